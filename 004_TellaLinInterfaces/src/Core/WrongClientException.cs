@@ -1,0 +1,27 @@
+using System;
+
+using TellaLin.Module.Infrastructure.Core;
+
+namespace TellaLin.Interfaces.Core
+{
+    [Serializable]
+    public class WrongClientException : TellaLinException
+    {
+        /// <summary>
+        /// Uses the resource text unformatted, so any placeholder in it stays literal here.
+        /// </summary>
+        public WrongClientException()
+            : base(ExceptionResources.WrongClientException)
+        {
+        }
+
+        /// <summary>
+        /// Fills the same resource text as the parameterless constructor, now with the version
+        /// inserted.
+        /// </summary>
+        public WrongClientException(string currentVersion)
+            : base(string.Format(ExceptionResources.WrongClientException, currentVersion))
+        {
+        }
+    }
+}

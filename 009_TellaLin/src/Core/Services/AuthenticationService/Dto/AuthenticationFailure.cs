@@ -1,0 +1,91 @@
+namespace TellaLin.Core.Services.AuthenticationService.Dto
+{
+    /// <summary>
+    /// The enum contains all possible reasons for authentication failure.
+    /// </summary>
+    public enum AuthenticationFailure
+    {
+        /// <summary>
+        /// The members after DataBelongsToDifferentProfile are numbered explicitly.
+        /// InsufficientRightsToMigrateDatabase is 11, which places it directly after
+        /// DataBelongsToDifferentProfile, which is 10. ServerNotInDomain follows NoWindowsPrincipal
+        /// as 15. Because these values travel over the wire, the numbers must not change.
+        /// </summary>
+        UnexpectedException = 0,
+
+        /// <summary>
+        /// No database connection available.
+        /// </summary>
+        NoDatabaseConnection,
+
+        /// <summary>
+        /// No remote connection available.
+        /// </summary>
+        NoRemoteConnection,
+
+        /// <summary>
+        /// An user profile could not be found.
+        /// </summary>
+        UserProfileNotFound,
+
+        /// <summary>
+        /// Password was incorrect.
+        /// </summary>
+        IncorrectPassword,
+
+        /// <summary>
+        /// No identity profile could be found.
+        /// </summary>
+        IdentityProfileNotFound,
+
+        /// <summary>
+        /// The password was empty.
+        /// </summary>
+        PasswordRequired,
+
+        /// <summary>
+        /// The database version is older than the one supported by this application.
+        /// </summary>
+        OldDatabaseVersion,
+
+        /// <summary>
+        /// The application version is outdated.
+        /// </summary>
+        TellaLinOutdated,
+
+        /// <summary>
+        /// The logon name is empty.
+        /// </summary>
+        NoLogonName,
+
+        /// <summary>
+        /// The currently logged on user is not the owner of this database connection.
+        /// </summary>
+        DataBelongsToDifferentProfile,
+
+        /// <summary>
+        /// The user is not allowed to perform an exceptional authentication because he is currently not in coverage.
+        /// </summary>
+        NotInCoverage = 12,
+
+        /// <summary>
+        /// The user has insufficient database rights. 
+        /// </summary>
+        InsufficientRights = 13,
+
+        /// <summary>
+        /// User has insufficient rights to migrate the TellaLin database.
+        /// </summary>
+        InsufficientRightsToMigrateDatabase = 11,
+
+        /// <summary>
+        /// The WindowsIdentity could not be resolved.
+        /// </summary>
+        NoWindowsPrincipal = 14,
+
+        /// <summary>
+        /// The server is no longer in a domain, or the database is accessed from another domain.
+        /// </summary>
+        ServerNotInDomain
+    }
+}

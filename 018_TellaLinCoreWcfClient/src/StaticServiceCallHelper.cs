@@ -1,0 +1,99 @@
+using System;
+using System.Diagnostics;
+using System.ServiceModel;
+using PrilaVia.Utils.IoC;
+using TellaLin.Core.Services.AuthenticationService.Dto;
+
+namespace TellaLin.Core.Wcf.Client
+{
+    public static class StaticServiceCallHelper
+    {
+        /// <summary>
+        /// Runs T and returns false with the exception message in error instead of throwing; error
+        /// is empty on success.
+        /// </summary>
+        public static bool SecuredWebCall(ICommunicationObject communicationObject, out string error, Action T)
+        {
+            error = string.Empty;
+            if (communicationObject == null)
+            {
+                try
+                {
+                    T();
+                }
+                catch (Exception ex)
+                {
+                    ReportServiceCallError(ex);
+                    error = ex.Message;
+                    return false;
+                }
+            }
+            else
+            {
+                try
+                {
+                    T();
+                    // Close only after T succeeds; on any failure the channel is aborted, since
+                    // closing a faulted channel throws.
+                    communicationObject.Close();
+                }
+                catch (Exception ex)
+                {
+                    communicationObject.Abort();
+                    ReportServiceCallError(ex);
+                    error = ex.Message;
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Logs the exception plus the current call stack; a logging failure is itself logged and
+        /// never reaches the caller.
+        /// </summary>
+        private static void ReportServiceCallError(Exception exception)
+        {
+            try
+            {
+                IoC.TechLogService.LogException(typeof(StaticServiceCallHelper), exception);
+
+                string env = System.Environment.NewLine;
+                string stackTrace = new StackTrace().ToString();
+                IoC.TechLogService.LogError(typeof(StaticServiceCallHelper), env + stackTrace);
+            }
+            catch (Exception ex)
+            {
+                IoC.TechLogService.LogException(typeof(StaticServiceCallHelper), ex);
+            }
+        }
+
+        /// <summary>
+        /// Returns true only when the call succeeded and no fault came back; a failed call keeps an
+        /// existing error or gets the generic text.
+        /// </summary>
+        public static bool EvaluateFault(this TpFault fault, bool webServiceSuccess, ref string error)
+        {
+            if (!webServiceSuccess)
+            {
+                if (string.IsNullOrEmpty(error))
+                {
+                    error = CoreStrings.GenericServiceCallError;
+                }
+
+                return false;
+            }
+            if (fault == null)
+            {
+                error = string.Empty;
+            }
+            else
+            {
+                error = fault.Message;
+                IoC.TechLogService.LogError(typeof(StaticServiceCallHelper), error);
+            }
+
+            return fault == null;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Windows;
+using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Enums.Core;
+using TellaLin.Enums.Settings;
+using TellaLin.UIDataModel.Grids;
+using TellaLin.Wpf.Common.UI.Service;
+
+namespace TellaLin.ClientInterfaces.ExportService
+{
+    /// <summary>
+    /// Time entry export and import working on TimeEntryDto rather than the ITimeEntry model.
+    /// </summary>
+    public interface ITimeEntryDtoExportService : ITellaLinService
+    {
+        /// <summary>
+        /// Turns one entry into its cell texts, one string per requested column.
+        /// </summary>
+        List<string> ExportToLine(IEnumerable<TimeSheetColumn> customerColumns, TimeEntryDto te, ViewingSystem viewingSystem);
+
+        List<TimeEntryDto> ImportData(IEnumerable<string> lines);
+
+        IDataObject CreateClipboardData(IEnumerable<TimeSheetColumn> teColumns, IEnumerable<TimeEntryDto> lte, ViewingSystem viewingSystem, ClipboardCommand command);
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using System.Windows;
+using TellaLin.Dao.Users;
+using TellaLin.Enums.Core;
+using TellaLin.Enums.Settings;
+using TellaLin.UIDataModel.Grids;
+using TellaLin.Wpf.Common.UI.Service;
+
+namespace TellaLin.ClientInterfaces.ExportService
+{
+    /// <summary>
+    /// Users can only be copied to the clipboard here; this interface has no import method.
+    /// </summary>
+    public interface IUserExportService : ITellaLinService
+    {
+        IDataObject CreateClipboardData(IEnumerable<UserColumn> userColumns, IEnumerable<IUser> users, ViewingSystem viewingSystem, ClipboardCommand command);
+
+    }
+}

@@ -1,0 +1,15 @@
+using TellaLin.UIDataModel.Settings;
+using TellaLin.Wpf.Common.UI.Service;
+
+namespace TellaLin.ClientInterfaces.SyncService
+{
+    /// <summary>
+    /// Loads and saves synchronization settings.
+    /// </summary>
+    public interface ITpSyncSettingsProvider : ITellaLinService
+    {
+        IRegSyncSettings LoadSyncSettings();
+
+        void SaveSyncSettings(IRegSyncSettings settings);
+    }
+}

@@ -1,0 +1,36 @@
+using System.ComponentModel;
+using TellaLin.Enums.Core;
+
+namespace TellaLin.Enums.Reporting {
+    /// <summary>
+    /// Colours are numbered in declaration order, from Green = 1 to Red = 6, so reordering them
+    /// renumbers them. Each label key equals the member name.
+    /// </summary>
+    [TypeConverter(typeof(UITypeConverter))]
+    public enum AttendanceState
+    {
+
+        [UIDescription(typeof(AttendanceStateRes), "Undefined", UIAttributeUsage.Both)]
+        Undefined,
+
+        [UIDescription(typeof(AttendanceStateRes), "Green", UIAttributeUsage.Both)]
+        Green,
+
+        [UIDescription(typeof(AttendanceStateRes), "Blue", UIAttributeUsage.Both)]
+        Blue,
+
+        [UIDescription(typeof(AttendanceStateRes), "Black", UIAttributeUsage.Both)]
+        Black,
+
+        [UIDescription(typeof(AttendanceStateRes), "Gray", UIAttributeUsage.Both)]
+        Gray,
+
+        [UIDescription(typeof(AttendanceStateRes), "Yellow", UIAttributeUsage.Both)]
+        Yellow,
+
+        [UIDescription(typeof(AttendanceStateRes), "Red", UIAttributeUsage.Both)]
+        Red
+
+    }
+
+}

@@ -1,0 +1,28 @@
+namespace TellaLin.Enums.Reports
+{
+    public enum TimeBase
+    {
+
+        /// <summary>
+        /// Zero means not set. The periods run from Daily = 1 to YearToDate = 5.
+        /// </summary>
+        Undefined,
+
+        // Daily
+        Daily,
+
+        // Weekly
+        Weekly,
+
+        // Monthly
+        Monthly,
+
+        // Yearly
+        Yearly,
+
+        // Acummulative year to date
+        YearToDate
+
+    }
+
+}

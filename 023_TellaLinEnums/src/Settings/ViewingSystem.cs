@@ -1,0 +1,23 @@
+using System.ComponentModel;
+using TellaLin.Enums.Core;
+
+namespace TellaLin.Enums.Settings
+{
+    [TypeConverter(typeof(UITypeConverter))]
+    public enum ViewingSystem
+    {
+        /// <summary>
+        /// Undefined is -1, so a default value of 0 is System60 rather than unset.
+        /// </summary>
+        [UIDescription(typeof(ViewingSystemRes), "Undefined", UIAttributeUsage.Both)]
+        Undefined = -1,
+
+        [UIDescription(typeof(ViewingSystemRes), "System60", UIAttributeUsage.Both)]
+        System60 = 0,
+
+        [UIDescription(typeof(ViewingSystemRes), "System100", UIAttributeUsage.Both)]
+        System100 = 1
+
+    }
+
+}

@@ -1,0 +1,14 @@
+namespace TellaLin.Web.Infrastructure
+{
+    /// <summary>
+    /// Implicit values 0 to 2; order matters if the value is persisted.
+    /// </summary>
+    public enum UpdateBehaviour
+    {
+        Inform,
+
+        Download,
+
+        Install
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace TellaLin.Dao.Settings
+{
+  /// <summary>
+  /// Interface for LoggingSettings
+  /// </summary>
+  public interface ILoggingSettings
+  {
+    /// <summary>
+    /// Id of the Users settings
+    /// </summary>
+    Guid UserId { get; set; }
+
+    /// <summary>
+    /// If auto break during auto logging should happen
+    /// </summary>
+    bool PreventDefaultBreak { get; set; }
+  }
+}

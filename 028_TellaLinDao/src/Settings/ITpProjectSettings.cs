@@ -1,0 +1,8 @@
+namespace TellaLin.Dao.Settings {
+	/// <summary>
+	/// Extends IEntity, so project settings are handled like other entities.
+	/// </summary>
+	public interface ITpProjectSettings: Dao.Core.IEntity {
+		bool InstantProjectCreation { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace System.Runtime.CompilerServices
+{
+    using System.ComponentModel;
+
+    [EditorBrowsable (EditorBrowsableState.Never)]
+    public record IsExternalInit
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using PrilaVia.Utils.Registry;
+
+namespace TellaLin.Business.Config
+{
+    public class TpBusinessConfiguration : Interfaces.ConfigurationProvider.ITpBusinessConfiguration
+    {
+        private IRegistry Registry { get; set; }
+
+        public TpBusinessConfiguration(IRegistry registry)
+        {
+            Registry = registry;
+        }
+
+       public string ModulePath
+        {
+            // Both accessors use the same "ModulePath" key; when it has never been set, the getter
+            // returns an empty string, not null.
+            get { return Registry.GetValue<string>("ModulePath",string.Empty);}
+            set { Registry.SetValue<string>("ModulePath", value); }
+        }
+     
+    }
+}

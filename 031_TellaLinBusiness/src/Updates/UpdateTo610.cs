@@ -1,0 +1,54 @@
+using TellaLin.Module.Infrastructure.DatabaseProvider;
+using TellaLin.Business.UpdateHelper;
+
+namespace TellaLin.Business.Updates
+{
+    /// <summary>
+    /// TellaLin 6.1.0
+    /// </summary>
+    public class UpdateTo610: DatabaseUpdate
+    {
+        protected override string GetPreSqlScript(TpDatabaseType dbType)
+        {
+            return "update610." + dbType + ".sql";
+        }
+
+        protected override string GetPostSqlScript(TpDatabaseType dbType)
+        {
+            return null;
+        }
+
+        protected override bool CanVersionUpdated(double version)
+        {
+            // Accepts 5.9 because the previous step stored "5.90", which is the same double.
+            return version == 5.9;
+        }
+
+        /// <summary>
+        /// Reports one step more than the base count, which raises the total used for progress.
+        /// </summary>
+        public override int UpdateSteps
+        {
+            get
+            {
+                return base.UpdateSteps + 1;
+            }
+        }
+        
+        protected override void InternalUpdate(ITellaLinConnection connection, ref int currentStep)
+        {            
+        }
+        
+        protected override void BeginUpdate(ITellaLinConnection connection)
+        {
+            // "6.10" is the same double as 6.1, which is the value the next step checks for.
+            SetVersion(connection, "6.10");
+            Factory.DatabaseProvider.BeginLogicalTransaction(connection);
+        }
+
+        protected override void CommitUpdate(ITellaLinConnection connection)
+        {
+            Factory.DatabaseProvider.CommitLogicalTransaction(connection);
+        }		
+    }
+}

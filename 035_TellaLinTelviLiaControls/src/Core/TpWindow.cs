@@ -1,0 +1,54 @@
+using System;
+using System.Windows;
+using TellaLin.Business.Client.ClientFactory;
+using TellaLin.Wpf.Common.UI.Core;
+
+namespace TellaLin.TelviLia.Controls.Core
+{
+    /// <summary>Abgeleitet, um einige Standardverhalten einzubauen.</summary>
+    public class TpWindow : Window
+    {
+        /// <summary>Konstruktor um ein Window anzulegen.</summary>
+        public TpWindow()
+        {
+            // Position is restored on Loaded, once the window exists, and saved on Closed, so each
+            // open and close round-trips the stored placement.
+            Loaded += OnRestoreWindowPositioning;
+            Closed += OnSaveWindowPositioning;
+        }
+
+        private void OnRestoreWindowPositioning(object sender, RoutedEventArgs e)
+        {
+            // Skipped in the Visual Studio designer, where the client provider is not set up.
+            if (!DesignMode)
+                TelviLiaProvider.RestoreWindowPositioning(this);
+        }
+
+        private void OnSaveWindowPositioning(object sender, EventArgs eventArgs)
+        {
+            if (!DesignMode)
+                TelviLiaProvider.SaveWindowPositioning(this);
+        }
+
+        /// <summary> Diese Eigenschaft gibt zurück ob sich das Fenster im Designmodus des Visual Studio befindet.</summary>
+        public bool DesignMode => System.IO.Path.GetFileNameWithoutExtension(System.Windows.Forms.Application.ExecutablePath).Equals("devenv");
+
+        /// <summary>
+        /// Diese Überschreibung setzt das Ergebnis der Dialog des Fensters falls es keines gibt
+        /// am Ende auf False.
+        /// </summary>
+        /// <param name="e">Argumente</param>
+        protected override void OnClosed(EventArgs e)
+        {
+            // Only a result still unset becomes false, so closing by the title bar reads as
+            // cancelled while an explicit true or false stays as it is.
+            if (DataContext is TpViewModelBase viewModelBase)
+                if (!viewModelBase.DialogResult.HasValue)
+                    viewModelBase.DialogResult = false;
+
+            // The result is set before the base call, so Closed handlers already see the final
+            // value.
+            base.OnClosed(e);
+        }
+    }
+}

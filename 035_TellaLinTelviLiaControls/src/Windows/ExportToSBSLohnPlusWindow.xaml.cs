@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using TellaLin.TelviLia.Controls.Core;
+
+namespace TellaLin.TelviLia.Controls.Windows
+{
+    public partial class ExportToSBSLohnPlusWindow : TpWindow
+    {
+        /// <summary>
+        /// Only loads the XAML; export behaviour is defined in markup and bindings.
+        /// </summary>
+        public ExportToSBSLohnPlusWindow()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using TellaLin.TelviLia.Controls.Core;
+
+namespace TellaLin.TelviLia.Controls.Windows;
+
+public partial class MonthEndClosingWindow : TpWindow
+{
+    /// <summary>
+    /// Code-behind only loads the XAML; named controls exist after InitializeComponent.
+    /// </summary>
+    public MonthEndClosingWindow()
+    {
+        InitializeComponent();
+    }
+}

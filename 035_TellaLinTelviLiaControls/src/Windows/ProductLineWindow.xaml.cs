@@ -1,0 +1,15 @@
+using System.Windows;
+using TellaLin.TelviLia.Controls.Core;
+
+namespace TellaLin.TelviLia.Controls.Windows;
+
+public partial class ProductLineWindow : TpWindow
+{
+    /// <summary>
+    /// Code-behind only loads the XAML; named controls exist after InitializeComponent.
+    /// </summary>
+    public ProductLineWindow()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,52 @@
+namespace TellaLin.CommonDialogs
+{
+    partial class WatcherOptionDialog
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // WatcherOptionDialog
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.ClientSize = new System.Drawing.Size(513, 286);
+            this.Name = "WatcherOptionDialog";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+
+
+            this.OnOkEvent += new TellaLin.CommonDialogs.Core.OnOkDelegate(this.OnOk);
+            this.Load += new System.EventHandler(this.OnLoad);
+
+            this.ResumeLayout(false);
+
+
+
+        }
+
+        #endregion
+    }
+}

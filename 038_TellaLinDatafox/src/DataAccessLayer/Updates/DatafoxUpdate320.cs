@@ -1,0 +1,65 @@
+using PrilaVia.Utils.Logging;
+using TellaLin.Common.DataAccess;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
+
+namespace TellaLin.Datafox.DataAccessLayer.Updates
+{
+    /// <summary>
+    /// Moves the schema from 1.95 to 3.20, for both Access and SQL Server.
+    /// </summary>
+    public class DatafoxUpdate320 : DatabaseUpdateBase
+    {
+        #region Constructor
+
+        public DatafoxUpdate320(ITechLogService techLogService)
+            : base("Datafox", techLogService)
+        {
+        }
+
+        #endregion
+
+        #region DatabaseUpdateBase Members
+
+        protected override string UpdateToVersion => "3.20";
+
+        /// <summary>
+        /// Requires the stored version to be exactly "1.95". Any other value, or no version, skips
+        /// this step.
+        /// </summary>
+        public override bool CheckUpdateVersion(string connection)
+        {
+            var tellaLinConnection = new TellaLinConnection(connection);
+
+            var appVersion = GetAppVersion(tellaLinConnection);
+            return (appVersion != null && appVersion.Version == "1.95");
+        }
+        #endregion
+
+        protected override string GetSqlScript(TpDatabaseType dbType)
+        {
+            switch (dbType)
+            {
+                // Each database type has its own script name.
+                case TpDatabaseType.Access:
+                    return "DatafoxUpdate320.Access.sql";
+
+                case TpDatabaseType.SqlServer:
+                    return "DatafoxUpdate320.SqlServer.sql";
+                default:
+                    throw new System.ArgumentOutOfRangeException(nameof(dbType), dbType, "The given database type is not supported.");
+            }
+        }
+
+        protected override string GetPostSqlScript(TpDatabaseType dbType)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// No code steps. The scripts carry the whole change.
+        /// </summary>
+        protected override void InternalUpdate(ITellaLinConnection connection, ref int currentStep)
+        {
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using PrilaVia.Data;
+using TellaLin.Dao.Users;
+using System;
+
+namespace TellaLin.Dao.Core
+{
+    [Serializable]
+    public abstract class AuditEntity : Entity, IMarkedValueObject, IAuditEntity
+    {
+        /// <summary>
+        /// The user keys are the stored columns; the IUser fields beside them are ignored by the
+        /// mapper and filled separately.
+        /// </summary>
+        private Guid createdBy;
+        private DateTime created;
+        private Guid lastUpdateBy;
+        private DateTime lastUpdate;
+        private IUser createdByUser;
+        private IUser lastUpdateByUser;
+
+        protected AuditEntity()
+        {
+        }
+
+        /// <summary>
+        /// Required with a foreign key to User, so an empty Guid has no matching user and the
+        /// record cannot be stored.
+        /// </summary>
+        [Required, ForeignKey(typeof(User), "Id"), PropertyName("CREATED_BY")]
+        public Guid CreatedBy { get { return createdBy; } set { createdBy = value; } }
+
+        [Required, PropertyName("CREATED")]
+        public DateTime Created { get { return created; } set { created = value; } }
+
+        [Required, ForeignKey(typeof(User), "Id"), PropertyName("LASTUPDATE_BY")]
+        public Guid LastUpdateBy { get { return lastUpdateBy; } set { lastUpdateBy = value; } }
+
+        [Required, PropertyName("LASTUPDATE")]
+        public DateTime LastUpdate { get { return lastUpdate; } set { lastUpdate = value; } }
+
+        /// <summary>
+        /// Not persisted; it stays null unless set, even when CreatedBy holds a valid key.
+        /// </summary>
+        [Ignore]
+        public IUser CreatedByUser { get { return createdByUser; } set { createdByUser = value; } }
+
+        [Ignore]
+        public IUser LastUpdateByUser { get { return lastUpdateByUser; } set { lastUpdateByUser = value; } }
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace TellaLin.Studio.NavigationEvents
+{
+    /// <summary>
+    /// Event for the navigation to the start view
+    /// </summary>
+    public class NavigateToStartView
+    {
+    }
+}

@@ -1,0 +1,43 @@
+namespace TellaLin.UIDataModel.Grids
+{
+    public enum ProjectColumn
+    {
+        /// <summary>
+        /// Each value is fixed; new columns go at the end so existing values do not change.
+        /// </summary>
+        ParentProjectId = 0,
+        ProjectId = 1,
+        ProjectDescription = 2,
+        ProjectOwner = 3,
+        ProjectLifeCycle = 4,
+        TextColor = 5,
+        BackgroundColor = 6,
+        StartDate = 7,
+        EndDate = 8,
+        MaxWorkingTime = 9,
+        CustomerRefNr = 10,
+        CustomerName = 11,
+        ProjectState = 12,
+        StateDescription = 13,
+        InheritCommonTasks = 14,
+        OrderBased = 15,
+        CostCenter = 16,
+        OrderType = 17,
+        ContractId = 18,
+        PlaceOfServiceProvision = 19,
+        ChargingJourneyTime = 20,
+        YellowTrafficLight = 21,
+        RedTrafficLight = 22,
+        /// <summary>
+        /// The member name is spelled this way; renaming it breaks code that uses the name.
+        /// </summary>
+        ProjectAvailibility = 23,
+        ProjectCode = 24,
+        Account = 25,
+        PricePerHour = 26,
+        Vat = 27,
+        Currency = 28,
+        RoundPrecisionInMinutes = 29,
+        Rounding = 30,
+    }
+}

@@ -1,0 +1,13 @@
+namespace TellaLin.UIDataModel.WebUpdate
+{
+    /// <summary>
+    /// None is 0, which is the default for a new value and for an unset field.
+    /// </summary>
+    public enum WebUpdateCheckEnum
+    {
+        Release = 1,
+        Beta = 2,
+        NightlyBuild = 3,
+        None = 0,
+    }
+}

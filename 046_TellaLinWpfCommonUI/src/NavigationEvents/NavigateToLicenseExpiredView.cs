@@ -1,0 +1,9 @@
+namespace TellaLin.Wpf.Common.UI.NavigationEvents
+{
+    /// <summary>
+    /// Message with no data that opens the screen telling the user the licence has expired.
+    /// </summary>
+    public class NavigateToLicenseExpiredView
+    {
+    }
+}
