@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+
+namespace PrilaVia.Utils.Mapping
+{
+	/// <summary>
+	/// The map of one source type onto one destination type. Members set up with ForMember follow their
+	/// option; every other writable destination member takes the source property of the same name.
+	/// </summary>
+	public class MemberInjection<TSource, TDestination> : IMemberInjection
+	{
+		private readonly Dictionary<string, Tuple<PropertyInfo, Func<object, object>>> members = new Dictionary<string, Tuple<PropertyInfo, Func<object, object>>>();
+
+		internal static IEnumerable<PropertyInfo> Properties(Type type) =>
+			type.GetProperties().Concat(type.GetInterfaces().SelectMany(i => i.GetProperties())).GroupBy(p => p.Name).Select(g => g.First());
+
+		public MemberInjection<TSource, TDestination> ForMember<TMember>(Expression<Func<TDestination, TMember>> destinationMember, Action<MemberOptions<TSource, TMember>> options)
+		{
+			var property = (PropertyInfo)((MemberExpression)destinationMember.Body).Member;
+			var option = new MemberOptions<TSource, TMember>();
+			options(option);
+			members[property.Name] = Tuple.Create(property, option.Value);
+			return this;
+		}
+
+		public object Map(object source, object target)
+		{
+			foreach (var property in Properties(typeof(TDestination)).Where(p => p.CanWrite))
+			{
+				if (members.TryGetValue(property.Name, out var member))
+				{
+					if (member.Item2 != null)
+						member.Item1.SetValue(target, member.Item2(source));
+					continue;
+				}
+				var from = Properties(typeof(TSource)).FirstOrDefault(p => p.Name == property.Name && p.CanRead && property.PropertyType.IsAssignableFrom(p.PropertyType));
+				if (from != null)
+					property.SetValue(target, from.GetValue(source));
+			}
+			return target;
+		}
+
+		/// <summary>
+		/// Throws when a writable destination member has no ForMember line; with samples given, maps
+		/// source onto destination once.
+		/// </summary>
+		public MemberInjection<TSource, TDestination> AssertConfigurationIsValid(TSource source, TDestination destination)
+		{
+			AssertConfigurationIsValid();
+			Map(source, destination);
+			return this;
+		}
+
+		public MemberInjection<TSource, TDestination> AssertConfigurationIsValid(TDestination destination) => AssertConfigurationIsValid();
+
+		public MemberInjection<TSource, TDestination> AssertConfigurationIsValid()
+		{
+			var missing = Properties(typeof(TDestination)).Where(p => p.CanWrite && !members.ContainsKey(p.Name)).Select(p => p.Name).ToList();
+			if (missing.Count > 0)
+				throw new InvalidOperationException($"Map {typeof(TSource).Name} -> {typeof(TDestination).Name}: unmapped members {string.Join(", ", missing)}");
+			return this;
+		}
+
+		void IMemberInjection.AssertConfigurationIsValid() => AssertConfigurationIsValid();
+	}
+
+	/// <summary>
+	/// How one destination member is filled: MapFrom, UseValue or Ignore.
+	/// </summary>
+	public class MemberOptions<TSource, TMember>
+	{
+		internal Func<object, object> Value { get; private set; }
+
+		public void MapFrom(Func<TSource, TMember> resolver) => Value = source => resolver((TSource)source);
+
+		public void UseValue(TMember value) => Value = source => value;
+
+		public void Ignore() => Value = null;
+	}
+}

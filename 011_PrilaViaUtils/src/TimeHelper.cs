@@ -1,0 +1,65 @@
+using System;
+
+namespace PrilaVia.Utils
+{
+	/// <summary>
+	/// Date and time helpers; also usable as extension methods.
+	/// </summary>
+	public static class TimeHelper
+	{
+		public static DateTime Now() => DateTime.Now;
+
+		public static DateTime Today => DateTime.Today;
+
+		/// <summary>
+		/// The date of date with the time of day of time.
+		/// </summary>
+		public static DateTime MergeDateTime(this DateTime date, DateTime time) => date.Date + time.TimeOfDay;
+
+		public static DateTime FirstDateInMonth(this DateTime date) => new DateTime(date.Year, date.Month, 1);
+
+		public static DateTime LastDateInMonth(this DateTime date) => date.FirstDateInMonth().AddMonths(1).AddDays(-1);
+
+		/// <summary>
+		/// Hours as a time span of whole minutes, e.g. 1.5 gives 1:30.
+		/// </summary>
+		public static TimeSpan ToTimeSpan(this double hours) => TimeSpan.FromMinutes(Math.Round(hours * 60));
+
+		/// <summary>
+		/// Total hours rounded to two places, e.g. 23:59 gives 23.98.
+		/// </summary>
+		public static double TotalHoursRounded(this TimeSpan time) => Math.Round(time.TotalHours, 2);
+
+		/// <summary>
+		/// Rounds to the nearest multiple of the given minutes.
+		/// </summary>
+		public static DateTime Round(this DateTime time, int minutes = 1) => new DateTime(Round(new TimeSpan(time.Ticks), minutes).Ticks, time.Kind);
+
+		public static TimeSpan Round(this TimeSpan time, int minutes = 1) => TimeSpan.FromMinutes(Math.Round(time.TotalMinutes / minutes) * minutes);
+
+		/// <summary>
+		/// Always a later date, one to seven days ahead.
+		/// </summary>
+		public static DateTime NextWeekday(DayOfWeek day, DateTime date) => date.AddDays(((int)day - (int)date.DayOfWeek + 6) % 7 + 1);
+
+		/// <summary>
+		/// The date itself when it falls on that weekday, else the last such day before.
+		/// </summary>
+		public static DateTime PreviousWeekday(DayOfWeek day, DateTime date) => date.AddDays(-(((int)date.DayOfWeek - (int)day + 7) % 7));
+
+		/// <summary>
+		/// True when lastUpdate lies within the given seconds of created (a record not changed since).
+		/// </summary>
+		public static bool EqualsCreated(DateTime lastUpdate, DateTime created, int seconds) => Math.Abs((lastUpdate - created).TotalSeconds) <= seconds;
+
+		public static bool IsEmpty(this DateTime date) => date == DateTime.MinValue;
+
+		public static DateTime ConvertToTargetTimeZone(this DateTime time, TimeZoneInfo target) => TimeZoneInfo.ConvertTime(time, target);
+
+		/// <summary>
+		/// A time given in the source zone, as local time.
+		/// </summary>
+		public static DateTime ConvertToLocalTimeZone(this DateTime time, TimeZoneInfo source) =>
+			TimeZoneInfo.ConvertTime(DateTime.SpecifyKind(time, DateTimeKind.Unspecified), source, TimeZoneInfo.Local);
+	}
+}

@@ -1,0 +1,7 @@
+namespace TellaLin.MVVM.EventAggregation
+{
+    public interface IHandleMessage<T>
+    {
+        void Handle(T message);
+    }
+}
