@@ -13,7 +13,7 @@ using TellaLin.Dao.Users;
 using TellaLin.Facade;
 using TellaLin.Interfaces;
 
-using PrilaVia.Windows;
+using PrilaVia.Utils.Localization;
 
 namespace TellaLin.Utils
 {
