@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using PrilaVia.Data.Core;
 using PrilaVia.Data.Exceptions;
 using PrilaVia.Data.Fields;
 using PrilaVia.Data.Internal;
@@ -223,6 +224,7 @@ namespace PrilaVia.Data
         public object Load(Type type, object id) => id is ICondition c ? Load(type, c) : Load(type, KeyCondition(type, id));
 
         public IList FlatSelect(Type type, ICondition condition) => Read(type, condition);
+        internal IList SelectTable(Type type, string tableName) => Read(type, null, tableName: tableName);
         public IList FlatSelect(Type type, ICondition condition, ICondition orderBy) => Read(type, condition, orderBy);
 
         public IList Select(Type type, ICondition condition, ICondition orderBy = null, int depth = int.MaxValue)

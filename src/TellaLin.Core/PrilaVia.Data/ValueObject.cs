@@ -54,6 +54,9 @@ namespace PrilaVia.Data
 
     public enum AssociationType { Object, Reference, List }
 
-    public enum SaveDepth { Flat, Complete }
+}
 
+namespace PrilaVia.Data.Core
+{
+    public enum SaveDepth { Flat, Complete }
 }

@@ -85,7 +85,7 @@ namespace TellaLin.Tests.Data
             Assert.Throws<DirtyObjectException>(() => Mapper.FlatSave(new Owner()));
         }
 
-        public void Dispose() => Mapper?.Dispose();
+        public virtual void Dispose() => Mapper?.Dispose();
     }
 
     public class SqliteObjectMapperTests : ObjectMapperTests
@@ -103,7 +103,7 @@ namespace TellaLin.Tests.Data
         protected override string Ddl => @"CREATE TABLE DT_OWNER (Id TEXT PRIMARY KEY, NAME TEXT NOT NULL, RANK INTEGER NOT NULL);
 CREATE TABLE DT_ITEM (Id TEXT PRIMARY KEY, OWNER_ID TEXT NOT NULL REFERENCES DT_OWNER(Id))";
 
-        public new void Dispose()
+        public override void Dispose()
         {
             base.Dispose();
             File.Delete(file);

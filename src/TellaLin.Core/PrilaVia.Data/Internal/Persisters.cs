@@ -26,12 +26,9 @@ namespace PrilaVia.Data
     /// <summary>SQLite through Mono.Data.Sqlite; foreign keys are enforced.</summary>
     public class SqlitePersister : Persister
     {
-        protected override IDbConnection CreateConnection(string connectionString) => new Mono.Data.Sqlite.SqliteConnection(connectionString);
-
-        public virtual void Connect(string file)
-        {
-            Connect("Data Source=" + file);
-        }
+        /// <summary>Takes a connection string or a plain file name.</summary>
+        protected override IDbConnection CreateConnection(string connectionString) =>
+            new Mono.Data.Sqlite.SqliteConnection(connectionString.Contains("=") ? connectionString : "Data Source=" + connectionString);
 
         protected override void SavelyOpenConnection()
         {

@@ -51,6 +51,8 @@ namespace PrilaVia.Data.Internal
             return persister.AddParameter(command.Parameters, ref n, value is IValueObject vo ? vo.Id : value, null).ParameterName.Also(() => counter.Value = n);
         }
 
+        public string Quote(string name) => persister.Quote(name);
+
         public void AddOrder(string order) => orders.Add(order);
         public void AddHint(string hint) => hints.Add(hint);
 

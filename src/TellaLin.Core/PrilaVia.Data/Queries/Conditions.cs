@@ -229,4 +229,26 @@ namespace PrilaVia.Data.Queries
             return null;
         }
     }
+
+    /// <summary>Items of a parent's linked list: the child's key IN the link rows of the parent.</summary>
+    public class CollectionParentCondition : ICondition
+    {
+        public CollectionParentCondition(Type parentType, string listProperty, Type childType, object parentId)
+        {
+            ParentType = parentType; ListProperty = listProperty; ChildType = childType; ParentId = parentId;
+        }
+
+        public Type ParentType { get; }
+        public string ListProperty { get; }
+        public Type ChildType { get; }
+        public object ParentId { get; }
+        public ConditionOperator Operator => ConditionOperator.And;
+
+        public string ToSql(QueryContext context)
+        {
+            var owner = TableMetaInfo.Get(ParentType);
+            return context.Column(ChildType, TableMetaInfo.Get(ChildType).Key.PropertyName) + " IN (SELECT " + context.Quote("Property") + " FROM "
+                   + context.Quote(ObjectMapper.LinkTable(owner, owner[ListProperty])) + " WHERE " + context.Quote("ParentObject") + " = " + context.Parameter(ParentId) + ")";
+        }
+    }
 }
