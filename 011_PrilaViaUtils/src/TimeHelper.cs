@@ -11,6 +11,30 @@ namespace PrilaVia.Utils
 
 		public static DateTime Today => DateTime.Today;
 
+		public static DateTime UtcNow => DateTime.UtcNow;
+
+		public static readonly TimeSpan Midday = TimeSpan.FromHours(12);
+
+		/// <summary>
+		/// Hours counted from today's midnight, e.g. 7.5 gives today 07:30.
+		/// </summary>
+		public static DateTime ToDateTime(double hours) => DateTime.Today.AddHours(hours);
+
+		/// <summary>
+		/// The overlap of two periods (start, end); an empty period at the later start when they do not overlap.
+		/// </summary>
+		public static Tuple<DateTime, DateTime> Union(Tuple<DateTime, DateTime> first, Tuple<DateTime, DateTime> second)
+		{
+			var start = first.Item1 > second.Item1 ? first.Item1 : second.Item1;
+			var end = first.Item2 < second.Item2 ? first.Item2 : second.Item2;
+			return new Tuple<DateTime, DateTime>(start, end > start ? end : start);
+		}
+
+		public static double TotalHours(Tuple<DateTime, DateTime> period) => (period.Item2 - period.Item1).TotalHours;
+
+		public static Tuple<DateTime, DateTime> Add(Tuple<DateTime, DateTime> period, TimeSpan offset) =>
+			new Tuple<DateTime, DateTime>(period.Item1 + offset, period.Item2 + offset);
+
 		/// <summary>
 		/// The date of date with the time of day of time.
 		/// </summary>

@@ -15,6 +15,7 @@ namespace PrilaVia.Utils.Registry
 	public class RegistryBase : IRegistry
 	{
 		private static readonly object FileLock = new object();
+		private static readonly Dictionary<string, string[]> Cache = new Dictionary<string, string[]>();
 
 		public static GetInjectRegistryValue GetInjectValue;
 		public static SetInjectRegistryValue SetInjectValue;
@@ -30,6 +31,17 @@ namespace PrilaVia.Utils.Registry
 		}
 
 		public string FileName { get; }
+
+		public string AppDataPath => FileName;
+
+		/// <summary>
+		/// Drops the lines kept from the file; the next read loads it again.
+		/// </summary>
+		public void ClearCache()
+		{
+			lock (FileLock)
+				Cache.Remove(FileName);
+		}
 
 		public T GetValue<T>(string key) => GetValue(key, default(T));
 
@@ -89,9 +101,11 @@ namespace PrilaVia.Utils.Registry
 		{
 			lock (FileLock)
 			{
-				if (!File.Exists(FileName))
+				if (!Cache.TryGetValue(FileName, out var lines) && File.Exists(FileName))
+					Cache[FileName] = lines = File.ReadAllLines(FileName);
+				if (lines == null)
 					return null;
-				var line = File.ReadAllLines(FileName).SkipWhile(l => !IsSection(l, section)).Skip(1)
+				var line = lines.SkipWhile(l => !IsSection(l, section)).Skip(1)
 					.TakeWhile(l => !l.TrimStart().StartsWith("[")).FirstOrDefault(l => IsKey(l, key));
 				return line?.Substring(line.IndexOf('=') + 1).Trim();
 			}
@@ -118,6 +132,7 @@ namespace PrilaVia.Utils.Registry
 					lines.Insert(end, key + "=" + value);
 				Directory.CreateDirectory(Path.GetDirectoryName(FileName));
 				File.WriteAllLines(FileName, lines);
+				Cache[FileName] = lines.ToArray();
 			}
 		}
 	}
