@@ -169,7 +169,7 @@ namespace PrilaVia.Data
                     if (p.Association == AssociationType.Reference)
                     {
                         if (!referenceIds.TryGetValue(new RefKey(obj, p), out var refId)) continue;
-                        var target = Read(p.ElementType, KeyCondition(p.ElementType, refId)).FirstOrDefault();
+                        var target = ReadStored(p.ElementType, t => KeyCondition(t, refId)).FirstOrDefault();
                         if (target != null) LoadRelations(new[] { target }, depth - 1);
                         p.PropertyInfo.SetValue(obj, target);
                     }
@@ -177,7 +177,7 @@ namespace PrilaVia.Data
                     {
                         var items = p.OneToMany != null
                             ? Read(p.ElementType, new AndCondition(p.ElementType, p.OneToMany.ForeignProperty, id))
-                            : Read(p.ElementType, new InCondition(p.ElementType, TableMetaInfo.Get(p.ElementType).Key.PropertyName, LinkIds(meta, p, id)));
+                            : ReadStored(p.ElementType, t => new InCondition(t, TableMetaInfo.Get(t).Key.PropertyName, LinkIds(meta, p, id)));
                         LoadRelations(items, depth - 1);
                         var list = p.PropertyInfo.GetValue(obj) as IList;
                         if (list == null || list.IsFixedSize)
@@ -194,6 +194,10 @@ namespace PrilaVia.Data
                 }
             }
         }
+
+        /// <summary>Objects of the type and of its subtypes stored in tables of their own.</summary>
+        private List<object> ReadStored(Type type, Func<Type, ICondition> condition) =>
+            TableMetaInfo.Get(type).StoredTypes.SelectMany(t => Read(t, condition(t))).ToList();
 
         internal static string LinkTable(TableMetaInfo owner, PropertyMetaInfo property) => owner.TableName + "_" + property.ColumnName;
 
@@ -223,7 +227,18 @@ namespace PrilaVia.Data
 
         public object Load(Type type, object id) => id is ICondition c ? Load(type, c) : Load(type, KeyCondition(type, id));
 
+        public IList Select(Type type) => Select(type, null);
         public IList FlatSelect(Type type, ICondition condition) => Read(type, condition);
+
+        /// <summary>The object a reference property of the stored owner points to, without its own relations.</summary>
+        public object FlatGetNestedObject(Type type, string property, object id)
+        {
+            var p = TableMetaInfo.Get(type)[property];
+            var owner = Read(type, KeyCondition(type, id)).FirstOrDefault();
+            return owner != null && referenceIds.TryGetValue(new RefKey(owner, p), out var refId)
+                ? ReadStored(p.ElementType, t => KeyCondition(t, refId)).FirstOrDefault()
+                : null;
+        }
         internal IList SelectTable(Type type, string tableName) => Read(type, null, tableName: tableName);
         public IList FlatSelect(Type type, ICondition condition, ICondition orderBy) => Read(type, condition, orderBy);
 
@@ -308,6 +323,8 @@ namespace PrilaVia.Data
         {
             if (obj == null || !done.Add(obj)) return;
             var meta = TableMetaInfo.Get(obj.GetType());
+            foreach (var p in meta.Properties.Where(p => p.IsGeneralLink && p.IsColumn && p.Association == AssociationType.Reference))
+                Save(p.PropertyInfo.GetValue(obj), done);
             Store(obj);
             var id = ((IValueObject)obj).Id;
             foreach (var p in meta.Properties.Where(p => !p.IsIgnore && p.Association == AssociationType.List && p.ElementType != null))
@@ -344,8 +361,10 @@ namespace PrilaVia.Data
             po.Properties.Key = id;
             po.Properties.KeyColumn = meta.Key.ColumnName;
             var templates = new Dictionary<string, FieldDescription>();
-            foreach (var p in meta.Columns)
+            var columns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (var p in meta.Columns.OrderBy(c => c.Association == AssociationType.Reference))
             {
+                if (!columns.Add(p.ColumnName)) continue;
                 var value = p.PropertyInfo.GetValue(obj);
                 if (p.Association == AssociationType.Reference) value = (value as IValueObject)?.Id;
                 if (p.IsRequired && value == null)
@@ -383,6 +402,11 @@ namespace PrilaVia.Data
                 command.CommandText = "DELETE FROM " + Persister.Quote(meta.TableName) + " WHERE " + Persister.Quote(meta.Key.ColumnName) + " IN (SELECT " + Persister.Quote("K") + " FROM (" + select.Replace("SELECT " + key, "SELECT " + key + " AS " + Persister.Quote("K")) + ") X)";
                 return Persister.ExecuteNonQuery(command);
             }
+        }
+
+        public void DeleteRecursive(Type type, ICondition condition)
+        {
+            foreach (var obj in Read(type, condition)) DeleteRecursive(obj);
         }
 
         /// <summary>Deletes the object after the items of its one-to-many lists, depth first.</summary>

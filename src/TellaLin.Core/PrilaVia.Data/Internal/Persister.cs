@@ -10,7 +10,27 @@ using PrilaVia.Data.Repository;
 
 namespace PrilaVia.Data
 {
-    public interface IPersister : IDisposable
+    /// <summary>A persister that runs hand-written SQL.</summary>
+    public interface INativePersister : IDisposable
+    {
+        int Execute(string sql);
+        int ExecuteWithParameter(string sql, params object[] parameters);
+        object ExecuteScalar(IDbCommand command);
+        int ExecuteNonQuery(IDbCommand command);
+        DataTable FillTable(string sql);
+        DataTable FillTable(IDbCommand command);
+    }
+
+    public interface ISqlTracer
+    {
+        void Trace(string sql);
+        void Rollback();
+    }
+}
+
+namespace PrilaVia.Data.Internal
+{
+    public interface IPersister : INativePersister
     {
         IDbConnection Connection { get; }
         IDbTransaction Transaction { get; set; }
@@ -23,23 +43,11 @@ namespace PrilaVia.Data
         void Update(string tableName, PersistentProperties fields, Dictionary<string, FieldDescription> fieldTemplates);
         IDbDataParameter AddParameter(IDataParameterCollection parameters, ref int numberOfParameter, object value, PropertyMetaInfo metaInfo);
         IDbCommand CreateCommand();
-        int Execute(string sql);
-        int ExecuteWithParameter(string sql, params object[] parameters);
-        object ExecuteScalar(IDbCommand command);
-        int ExecuteNonQuery(IDbCommand command);
-        DataTable FillTable(string sql);
-        DataTable FillTable(IDbCommand command);
         string Quote(string name);
         string Paging(string sql, int skip, int take);
         string Hint(string table, IEnumerable<string> hints);
         object ToDb(object value);
         object FromDb(object value, Type type);
-    }
-
-    public interface ISqlTracer
-    {
-        void Trace(string sql);
-        void Rollback();
     }
 }
 

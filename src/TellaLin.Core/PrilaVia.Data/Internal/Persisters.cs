@@ -53,14 +53,14 @@ namespace PrilaVia.Data
 
 namespace PrilaVia.Data.SqlServer
 {
-    /// <summary>Microsoft SQL Server through System.Data.SqlClient.</summary>
+    /// <summary>Microsoft SQL Server through Microsoft.Data.SqlClient.</summary>
     public class SqlPersister : Persister
     {
-        protected override IDbConnection CreateConnection(string connectionString) => new System.Data.SqlClient.SqlConnection(connectionString);
+        protected override IDbConnection CreateConnection(string connectionString) => new Microsoft.Data.SqlClient.SqlConnection(connectionString);
 
         public virtual void Connect(string database, string server, string additionalConnectionParameters = null)
         {
-            Connect(new System.Data.SqlClient.SqlConnectionStringBuilder(additionalConnectionParameters ?? "")
+            Connect(new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(additionalConnectionParameters ?? "")
             {
                 DataSource = server, InitialCatalog = database, IntegratedSecurity = true, PersistSecurityInfo = PersistSecurityInfo
             }.ConnectionString);
@@ -68,7 +68,7 @@ namespace PrilaVia.Data.SqlServer
 
         public virtual void Connect(string database, string server, string user, string password, string additionalConnectionParameters = null)
         {
-            Connect(new System.Data.SqlClient.SqlConnectionStringBuilder(additionalConnectionParameters ?? "")
+            Connect(new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(additionalConnectionParameters ?? "")
             {
                 DataSource = server, InitialCatalog = database, UserID = user, Password = password, PersistSecurityInfo = PersistSecurityInfo
             }.ConnectionString);
@@ -85,6 +85,13 @@ namespace PrilaVia.Data.SqlServer
     }
 
     public class Sql2000Persister : SqlPersister { }
+
+    /// <summary>A connection that retries; <see cref="Current"/> is the SQL Server connection in use.</summary>
+    public class ReliableSqlConnection
+    {
+        public ReliableSqlConnection(System.Data.Common.DbConnection current) { Current = current; }
+        public System.Data.Common.DbConnection Current { get; }
+    }
 }
 
 namespace PrilaVia.Data.Access
@@ -94,9 +101,9 @@ namespace PrilaVia.Data.Access
     {
         protected override IDbConnection CreateConnection(string connectionString) => new System.Data.OleDb.OleDbConnection(connectionString);
 
-        public virtual void Connect(string file, string password)
+        public virtual void Connect(string file, string password, string additionalConnectionParameters = null)
         {
-            Connect("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + ";Jet OLEDB:Database Password=" + password);
+            Connect("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + ";Jet OLEDB:Database Password=" + password + ";" + additionalConnectionParameters);
         }
 
         public override string Quote(string name) => "[" + name + "]";

@@ -34,6 +34,8 @@ namespace PrilaVia.Data.Internal
         public bool IsGroupBy { get; internal set; }
         public string Aggregate { get; internal set; }
         public string SelectFunction { get; internal set; }
+        /// <summary>A reference or list marked GeneralLink: its objects are saved with the owner.</summary>
+        public bool IsGeneralLink { get; internal set; }
 
         /// <summary>Stored in a column of the type's own table.</summary>
         public bool IsColumn => !IsIgnore && !IsVirtualLink && !IsProjected && Association != AssociationType.List;
@@ -51,6 +53,13 @@ namespace PrilaVia.Data.Internal
         public PropertyMetaInfo Key { get; private set; }
         public IEnumerable<PropertyMetaInfo> Columns => Properties.Where(p => p.IsColumn);
 
+        private List<Type> storedTypes;
+
+        /// <summary>The type and its subtypes that declare a table of their own; references and lists of the type are read from each.</summary>
+        public List<Type> StoredTypes => storedTypes ?? (storedTypes = Type.Assembly.GetTypes()
+            .Where(t => Type.IsAssignableFrom(t) && !t.IsAbstract && t.GetCustomAttributes(typeof(TableAttribute), false).Any(a => !(a is ViewAttribute)))
+            .OrderBy(t => t != Type).DefaultIfEmpty(Type).ToList());
+
         public PropertyMetaInfo this[string property]
         {
             get
@@ -62,6 +71,9 @@ namespace PrilaVia.Data.Internal
         }
 
         public static TableMetaInfo Get(Type type) => cache.GetOrAdd(type, Create);
+
+        /// <summary>The mapped types seen so far.</summary>
+        internal static ICollection<TableMetaInfo> Known => cache.Values;
 
         public static bool IsSimple(Type t)
         {
@@ -113,6 +125,7 @@ namespace PrilaVia.Data.Internal
             meta.IsProjected = meta.Projection != null;
             var bind = Attr<BindPropertyToAttribute>();
             var link = Attr<GeneralLinkAttribute>();
+            meta.IsGeneralLink = link != null;
             var type = pi.PropertyType;
             if (IsSimple(type))
             {

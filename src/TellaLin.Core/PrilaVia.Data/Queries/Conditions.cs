@@ -138,6 +138,8 @@ namespace PrilaVia.Data.Queries
         public string Property { get; }
         public IEnumerable Values { get; }
         public ICondition Select { get; }
+        /// <summary>False writes the values into the SQL as literals instead of parameters.</summary>
+        public bool UseBindParameter { get; set; } = true;
         public virtual ConditionOperator Operator => ConditionOperator.And;
         protected virtual string Keyword => " IN ";
 
@@ -145,7 +147,7 @@ namespace PrilaVia.Data.Queries
         {
             var column = context.Column(Type, Property);
             if (Select != null) return column + Keyword + "(" + context.Nested(Select) + ")";
-            var items = Values?.Cast<object>().Select(context.Parameter).ToList() ?? new List<string>();
+            var items = Values?.Cast<object>().Select(v => UseBindParameter ? context.Parameter(v) : new TypeMapper().GetParamValueAsSQLString(v)).ToList() ?? new List<string>();
             if (items.Count == 0) return Keyword == " IN " ? "1=0" : "1=1";
             return column + Keyword + "(" + string.Join(", ", items) + ")";
         }
@@ -157,6 +159,18 @@ namespace PrilaVia.Data.Queries
         public NotInCondition(Type type, string property, SubSelect subSelect) : base(type, property, subSelect) { }
         public NotInCondition(Type type, string property, UnionAll union) : base(type, property, union) { }
         protected override string Keyword => " NOT IN ";
+    }
+
+    /// <summary>A bracketed group linked to the previous part with the given operator.</summary>
+    public class Parenthesize : ConditionList
+    {
+        public Parenthesize(ConditionOperator conditionOperator, params ICondition[] conditions) : base(conditionOperator, conditions) { }
+    }
+
+    public static class ConditionExtensions
+    {
+        /// <summary>Adds a part to a condition that is a <see cref="ConditionList"/>.</summary>
+        public static void Add(this ICondition condition, ICondition part) => ((ConditionList)condition).Add(part);
     }
 
     /// <summary>SELECT of one property of a mapped type, filtered by a condition.</summary>
