@@ -13,6 +13,8 @@ namespace PrilaVia.Utils
 	{
 		public static bool IsNull(this object value) => value == null;
 
+		public static bool ImplementsInterface(this Type type, Type interfaceType) => type.GetInterfaces().Contains(interfaceType);
+
 		public static bool IsNotNull(this object value) => value != null;
 
 		public static bool IsEmpty(this Guid value) => value == Guid.Empty;

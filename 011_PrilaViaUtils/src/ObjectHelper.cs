@@ -13,7 +13,7 @@ namespace PrilaVia.Utils
 		/// <summary>
 		/// A new T carrying the values of all members of I (inherited interfaces included); null for null.
 		/// </summary>
-		public static T Clone<T, I>(I source) where T : class, I, new()
+		public static T Clone<T, I>(this I source) where T : class, I, new()
 		{
 			if (source == null)
 				return null;
@@ -26,7 +26,7 @@ namespace PrilaVia.Utils
 		/// <summary>
 		/// Like Clone, and also copies every public property of T that the source object has, beyond I.
 		/// </summary>
-		public static T ForceClone<T, I>(I source) where T : class, I, new()
+		public static T ForceClone<T, I>(this I source) where T : class, I, new()
 		{
 			var result = Clone<T, I>(source);
 			if (result == null)
@@ -45,9 +45,9 @@ namespace PrilaVia.Utils
 		/// <summary>
 		/// Clone for callers that may pass null.
 		/// </summary>
-		public static T LazyClone<T, I>(I source) where T : class, I, new() => Clone<T, I>(source);
+		public static T LazyClone<T, I>(this I source) where T : class, I, new() => Clone<T, I>(source);
 
-		public static List<T> CloneCollection<T, I>(IEnumerable<I> source) where T : class, I, new() =>
+		public static List<T> CloneCollection<T, I>(this IEnumerable<I> source) where T : class, I, new() =>
 			source.Select(Clone<T, I>).ToList();
 
 		/// <summary>

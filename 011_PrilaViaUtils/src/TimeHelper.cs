@@ -62,6 +62,24 @@ namespace PrilaVia.Utils
 		public static TimeSpan Round(this TimeSpan time, int minutes = 1) => TimeSpan.FromMinutes(Math.Round(time.TotalMinutes / minutes) * minutes);
 
 		/// <summary>
+		/// Rounds to whole multiples of the given minutes: to the nearest, up or down; NotRounded returns the time as it is.
+		/// </summary>
+		public static TimeSpan Round(this TimeSpan time, int minutes, TellaLin.Enums.TimeEntries.Rounding rounding)
+		{
+			switch (rounding)
+			{
+				case TellaLin.Enums.TimeEntries.Rounding.RoundUp:
+					return TimeSpan.FromMinutes(Math.Ceiling(time.TotalMinutes / minutes) * minutes);
+				case TellaLin.Enums.TimeEntries.Rounding.RoundDown:
+					return TimeSpan.FromMinutes(Math.Floor(time.TotalMinutes / minutes) * minutes);
+				case TellaLin.Enums.TimeEntries.Rounding.Rounded:
+					return Round(time, minutes);
+				default:
+					return time;
+			}
+		}
+
+		/// <summary>
 		/// Always a later date, one to seven days ahead.
 		/// </summary>
 		public static DateTime NextWeekday(DayOfWeek day, DateTime date) => date.AddDays(((int)day - (int)date.DayOfWeek + 6) % 7 + 1);

@@ -15,6 +15,8 @@ using TellaLin.Dao.AuditTrail;
 using TellaLin.Dao.Security;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
+using Action = System.Action;
+using AuditField = TellaLin.Common.DataAccess.AuditTrail.AuditField;
 
 namespace TellaLin.Common.DataAccess
 {
@@ -23,7 +25,7 @@ namespace TellaLin.Common.DataAccess
     /// clears the per-thread modification list; nested instances reuse the open transaction and
     /// leave it alone.
     /// </summary>
-    public class Transaction : ITransaction
+    public partial class Transaction : ITransaction
     {
         public bool IsNestedTransaction { get; }
 

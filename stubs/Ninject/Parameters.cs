@@ -17,7 +17,8 @@ namespace Ninject.Parameters
 	{
 		private readonly Func<IContext, ITarget, object> valueCallback;
 
-		public Parameter(string name, object value, bool shouldInherit) : this(name, (c, t) => value, shouldInherit) { }
+		/// <summary>throwWhenUnresolvable is accepted for callers that pass it; an unconsumed parameter never fails here.</summary>
+		public Parameter(string name, object value, bool shouldInherit = false, bool throwWhenUnresolvable = true) : this(name, (c, t) => value, shouldInherit) { }
 
 		public Parameter(string name, Func<IContext, object> valueCallback, bool shouldInherit) : this(name, (c, t) => valueCallback(c), shouldInherit) { }
 

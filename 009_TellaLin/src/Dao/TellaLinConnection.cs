@@ -145,6 +145,8 @@ namespace TellaLin.Dao
             }
         }
 
+        public string HardenedDisplayName => $"{TpDatabaseType}:{ServerName}/{DatabaseName}/{DatabaseFile}/{DbAlias}";
+
         private string applicationKey;
         /// <summary>
         /// Schlüssel der Anwendung (TerminalId)
@@ -253,6 +255,15 @@ namespace TellaLin.Dao
                             ";UID=" + this.UserName +
                             ";PWD=" + this.Password +
                             ";TRUSTED_CONNECTION=" + (TrustedConnection ? "yes" : "no");
+                        break;
+                    case TpDatabaseType.MariaDb:
+                        connectionString = "MARIADB;SERVER=" + this.ServerName +
+                            ";DATABASE=" + this.DatabaseName +
+                            ";UID=" + this.UserName +
+                            ";PWD=" + this.Password;
+                        break;
+                    case TpDatabaseType.Sqlite:
+                        connectionString = "SQLITE;FILE=" + this.DatabaseFile;
                         break;
                     case TpDatabaseType.WebService:
                         connectionString = "WEB;URL=" + this.Url +
@@ -379,8 +390,28 @@ namespace TellaLin.Dao
                     return;
                 }
 
+                if (value.Trim().ToLower().StartsWith("mariadb;") || value.Trim().ToLower().StartsWith("sqlite;"))
+                {
+                    foreach (var token in value.Split(';'))
+                    {
+                        string entry = token.ToUpper().Trim();
+                        string setting = token.Substring(token.IndexOf("=", StringComparison.Ordinal) + 1);
+                        if (entry.StartsWith("SERVER")) this.ServerName = setting;
+                        if (entry.StartsWith("DATABASE")) this.DatabaseName = setting;
+                        if (entry.StartsWith("UID")) this.UserName = setting;
+                        if (entry.StartsWith("PWD")) this.Password = setting;
+                        if (entry.StartsWith("FILE")) this.DatabaseFile = setting;
+                    }
+
+                    this.TpDatabaseType = value.Trim().ToLower().StartsWith("sqlite;") ? TpDatabaseType.Sqlite : TpDatabaseType.MariaDb;
+                    return;
+                }
+
                 // The fallback parses ADO-style keys. Here "Data Source" maps to ServerName, not
                 // DatabaseFile.
+                // "Server=" is MySqlConnector's key (MariaDB); a "Data Source" without a catalog is a
+                // SQLite file (Mono.Data.Sqlite).
+                var mariaDb = false;
                 foreach (var token in value.Split(';'))
                 {
                     var entry = token.ToUpper().Trim();
@@ -401,6 +432,15 @@ namespace TellaLin.Dao
                     {
                         this.ServerName = token.Substring(token.IndexOf("=", StringComparison.Ordinal) + 1);
                     }
+                    if (entry.StartsWith("SERVER="))
+                    {
+                        this.ServerName = token.Substring(token.IndexOf("=", StringComparison.Ordinal) + 1);
+                        mariaDb = true;
+                    }
+                    if (entry.StartsWith("DATABASE="))
+                    {
+                        this.DatabaseName = token.Substring(token.IndexOf("=", StringComparison.Ordinal) + 1);
+                    }
                     if (entry.StartsWith("INTEGRATED SECURITY"))
                     {
                         // Here the flag is "true"-based, unlike the "yes" used in the ODBC format.
@@ -411,9 +451,18 @@ namespace TellaLin.Dao
                 // The type becomes SqlServer only when both server and catalog are present.
                 // Otherwise the previous type is kept, even though fields may have been
                 // overwritten.
-                if (!string.IsNullOrEmpty(this.ServerName) && !string.IsNullOrEmpty(this.DatabaseName))
+                if (mariaDb)
+                {
+                    this.TpDatabaseType = TpDatabaseType.MariaDb;
+                }
+                else if (!string.IsNullOrEmpty(this.ServerName) && !string.IsNullOrEmpty(this.DatabaseName))
                 {
                     this.TpDatabaseType = TpDatabaseType.SqlServer;
+                }
+                else if (!string.IsNullOrEmpty(this.ServerName))
+                {
+                    this.DatabaseFile = this.ServerName;
+                    this.TpDatabaseType = TpDatabaseType.Sqlite;
                 }
             }
         }

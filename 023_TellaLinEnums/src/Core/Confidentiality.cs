@@ -19,6 +19,8 @@ namespace TellaLin.Enums.Core {
         [UIDescription(typeof(ConfidentialityRes), "Public", UIAttributeUsage.Both)]
         Public,
 
+        All,
+
     }
 
 }

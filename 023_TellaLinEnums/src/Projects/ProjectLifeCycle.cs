@@ -33,7 +33,13 @@ namespace TellaLin.Enums.Projects
 
         // Deleted status
         [UIDescription(typeof(ProjectLifeCycleRes), "Deleted", UIAttributeUsage.Both)]
-        Deleted = 0x8
+        Deleted = 0x8,
+
+        Archived = 0x10,
+
+        New = Planning, InPlanning = Planning, Running = Active, Open = Active, Opened = Active, Concluded = Done,
+
+        All = Planning | Active | Done | Deleted | Archived
 
     }
 

@@ -16,8 +16,12 @@ namespace TellaLin.Enums.Settings
         System60 = 0,
 
         [UIDescription(typeof(ViewingSystemRes), "System100", UIAttributeUsage.Both)]
-        System100 = 1
+        System100 = 1,
 
+        Time = System60,
+        Decimal = System100,
+        ViewingSystem60 = System60,
+        ViewingSystem100 = System100
     }
 
 }

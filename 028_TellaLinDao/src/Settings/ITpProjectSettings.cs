@@ -2,7 +2,7 @@ namespace TellaLin.Dao.Settings {
 	/// <summary>
 	/// Extends IEntity, so project settings are handled like other entities.
 	/// </summary>
-	public interface ITpProjectSettings: Dao.Core.IEntity {
+	public interface ITpProjectSettings: IEntity {
 		bool InstantProjectCreation { get; set; }
 	}
 }

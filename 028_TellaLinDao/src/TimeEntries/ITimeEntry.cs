@@ -1,4 +1,5 @@
 using System;
+using TellaLin.Enums.TimeEntries;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Dao.TimeEntries
@@ -28,5 +29,9 @@ namespace TellaLin.Dao.TimeEntries
     /// calculates logoff date
     /// </summary>
     DateTime LogoffDate { get; }
+
+    TimesApproval ProjectTimesApproval { get; set; }
+
+    TimesApproval AttendanceTimesApproval { get; set; }
   }
 }

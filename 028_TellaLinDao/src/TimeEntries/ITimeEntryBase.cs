@@ -24,6 +24,12 @@ namespace TellaLin.Dao.TimeEntries
     /// </summary>
     double CutTime100 { get; set; }
 
+    double WorktimeFactor { get; set; }
+
+    double BudgetWorktime100 { get; set; }
+
+    double BudgetFactor { get; set; }
+
     /// <summary>
     /// gibt an, ob die Aufzeichnung als wüchtiger Eintrag markiert werden soll
     /// </summary>

@@ -9,7 +9,6 @@ using TellaLin.Enums.Core;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.DatabaseProvider.Linq;
 
 namespace TellaLin.Dao.TimeEntries
 {

@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using TellaLin.Dao.Settings;
 using TellaLin.Enums.Settings;
 using TellaLin.Enums.TimeEntries;
-using EnumExtension = TellaLin.Utils.EnumExtension;
 
 namespace TellaLin.Dao.TimeEntries
 {
@@ -53,7 +52,7 @@ namespace TellaLin.Dao.TimeEntries
             return result;
         }
 
-        public static int CalculateDays(ITimeEntryEssentials entry, bool isSeries)
+        public static int CalculateDays(ITimeEntryEssentials entry, bool isSeries = false)
         {
             // An entry without a logoff time always counts as one day.
             if (entry.LogoffTime == DateTime.MinValue)

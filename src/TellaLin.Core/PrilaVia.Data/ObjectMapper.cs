@@ -356,7 +356,8 @@ namespace PrilaVia.Data
             var meta = TableMetaInfo.Get(obj.GetType());
             if (meta.IsView) throw new MapperBaseException(meta.TableName + " is a view and can not be saved.");
             var id = ((IValueObject)obj).Id;
-            var exists = Count(obj.GetType(), KeyCondition(obj.GetType(), id)) > 0;
+            var stored = FlatLoad(obj.GetType(), id);
+            var exists = stored != null;
             var po = new PersistentObject(obj.GetType(), id) { IsNew = !exists, IsModified = exists };
             po.Properties.Key = id;
             po.Properties.KeyColumn = meta.Key.ColumnName;
@@ -369,9 +370,11 @@ namespace PrilaVia.Data
                 if (p.Association == AssociationType.Reference) value = (value as IValueObject)?.Id;
                 if (p.IsRequired && value == null)
                     throw new DirtyObjectException("Required property " + obj.GetType().Name + "." + p.PropertyName + " has no value.");
+                var oldValue = exists ? p.PropertyInfo.GetValue(stored) : null;
+                if (p.Association == AssociationType.Reference) oldValue = (oldValue as IValueObject)?.Id;
                 var description = new FieldDescription(p);
                 templates[p.PropertyName] = description;
-                po.Properties.FieldProperties.Add(p.PropertyName, new Field(description, value, null) { IsNew = !exists, IsModified = exists });
+                po.Properties.FieldProperties.Add(p.PropertyName, new Field(description, value, oldValue) { IsNew = !exists, IsModified = exists && !Equals(oldValue, value) });
             }
             if (exists) Persister.Update(meta.TableName, po.Properties, templates);
             else Persister.Insert(meta.TableName, po.Properties, templates);

@@ -125,7 +125,7 @@ CREATE TABLE DT_ITEM (Id TEXT PRIMARY KEY, OWNER_ID TEXT NOT NULL REFERENCES DT_
             CreateSchema();
         }
 
-        private static void Root(string sql)
+        internal static void Root(string sql)
         {
             using (var p = Process.Start(new ProcessStartInfo("mysql", "-uroot") { RedirectStandardInput = true, UseShellExecute = false }))
             {

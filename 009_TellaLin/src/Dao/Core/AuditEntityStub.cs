@@ -1,4 +1,5 @@
 using System;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Dao.Core
 {
@@ -48,5 +49,9 @@ namespace TellaLin.Dao.Core
             get => lastUpdate;
             set => lastUpdate = value;
         }
+
+        public ICoreUser CreatedByUser { get; set; }
+
+        public ICoreUser LastUpdateByUser { get; set; }
     }
 }

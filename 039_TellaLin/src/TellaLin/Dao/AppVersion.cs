@@ -4,7 +4,7 @@ using PrilaVia.Data;
 namespace TellaLin.Dao
 {
     [Serializable, Table("GLOBAL")]
-    public class AppVersion : Core.Entity, Core.IAppVersion
+    public class AppVersion : Common.DataAccess.Entity, IAppVersion
     {
         private string appKey;
         private string version;

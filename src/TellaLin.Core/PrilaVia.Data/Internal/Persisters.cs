@@ -16,7 +16,7 @@ namespace PrilaVia.Data
         {
             Connect(new MySqlConnector.MySqlConnectionStringBuilder(additionalConnectionParameters ?? "")
             {
-                Server = server, Database = database, UserID = user, Password = password, AllowUserVariables = true
+                Server = server, Database = database, UserID = user, Password = password, AllowUserVariables = true, PersistSecurityInfo = true
             }.ConnectionString);
         }
 

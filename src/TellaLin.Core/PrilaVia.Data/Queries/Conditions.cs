@@ -165,6 +165,7 @@ namespace PrilaVia.Data.Queries
     public class Parenthesize : ConditionList
     {
         public Parenthesize(ConditionOperator conditionOperator, params ICondition[] conditions) : base(conditionOperator, conditions) { }
+        public Parenthesize(params ICondition[] conditions) : base(conditions) { }
     }
 
     public static class ConditionExtensions

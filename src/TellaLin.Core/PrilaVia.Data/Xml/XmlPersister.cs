@@ -77,7 +77,7 @@ namespace PrilaVia.Data.Xml
         {
             if (changed && Connection != null)
             {
-                foreach (var table in created)
+                foreach (var table in created.ToList())
                 {
                     var rows = FillTable("SELECT * FROM " + Quote(table));
                     if (rows.Rows.Count == 0) continue;

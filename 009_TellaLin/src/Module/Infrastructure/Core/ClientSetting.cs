@@ -8,6 +8,27 @@ namespace TellaLin.Module.Infrastructure.Core
         Default,
         LocalMachine,
         Intranet,
-        Ssl
+        Ssl,
+        Auto,
+        Connection,
+        DefaultClientSetting,
+        FatClient,
+        Instance,
+        IntranetTellaLinServiceHttp,
+        IntranetTellaLinServiceHttps,
+        IntranetTransportSecurity,
+        Local,
+        None,
+        NoneCultureSpecific,
+        ReadTimeout,
+        Server,
+        ServiceHost,
+        TimeRecordingPrecision,
+        TpProductionService,
+        WcfTellaLinServiceHttp,
+        Web,
+        WebNoSec,
+        WebService,
+        WorkModelService
     }
 }

@@ -23,6 +23,10 @@ namespace TellaLin.Module.Infrastructure.DatabaseProvider
         string Password { get; set; }
         bool IsEmpty { get; }
         string DisplayName { get; }
+        /// <summary>
+        /// Identifies the database (type and target, no credentials); used as a cache key.
+        /// </summary>
+        string HardenedDisplayName { get; }
         string ApplicationKey { get; set; }
 
         string ServerName { get; set; }

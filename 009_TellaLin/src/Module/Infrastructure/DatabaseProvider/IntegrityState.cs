@@ -18,6 +18,12 @@ namespace TellaLin.Module.Infrastructure.DatabaseProvider
         /// <summary>
         ///     Die Tabelle existiert, jedoch mit unzutreffenden Spalten.
         /// </summary>
-        MismatchedFields
+        MismatchedFields,
+
+        Optimal = Ok,
+        Valid = Ok,
+        TableMissing = MissingTable,
+        TableNotExist = MissingTable,
+        FieldMismatch = MismatchedFields
     }
 }

@@ -8,6 +8,22 @@ namespace TellaLin.Module.Infrastructure.DatabaseProvider
         Undefined,
         Access,
         SqlServer,
-        WebService = 4
+        WebService = 4,
+        AccessOleDb,
+        MariaDb,
+        Sqlite,
+        None = Undefined,
+        NotConnected = Undefined,
+        Unknown = Undefined,
+        MsAccess = Access,
+        MsAccess2007 = Access,
+        MsAccess64 = Access,
+        AccessJet = Access,
+        MSSqlServer = SqlServer,
+        SQLServerIntegrated = SqlServer,
+        SQLServerStandard = SqlServer,
+        TP50WebServiceDatabase = WebService,
+        TellaLinWebService = WebService,
+        SQLite = Sqlite
     }
 }

@@ -29,6 +29,12 @@ namespace PrilaVia.Model.PublicHolidays
 		/// replaces that entry through SetByInterface and converts it to the concrete class named
 		/// first.
 		/// </summary>
+		Guid IDistrict.Id
+		{
+			get => (Guid)Id;
+			set => Id = value;
+		}
+
 		IEasterDay IDistrict.EasterDay
 		{
 			get => list.FindByInterface<IEasterDay>();

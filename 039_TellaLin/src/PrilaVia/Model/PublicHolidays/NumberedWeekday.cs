@@ -1,6 +1,5 @@
 using System;
 using PrilaVia.Data;
-using PrilaVia.Data.Converter;
 using PrilaVia.Utils;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 

@@ -1,6 +1,5 @@
 using System;
 using PrilaVia.Data;
-using PrilaVia.Data.Converter;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace PrilaVia.Model.PublicHolidays

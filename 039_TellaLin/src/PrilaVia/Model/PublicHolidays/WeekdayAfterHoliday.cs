@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using PrilaVia.Data;
-using PrilaVia.Data.Converter;
 using PrilaVia.Utils;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 

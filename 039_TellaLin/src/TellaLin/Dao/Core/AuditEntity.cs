@@ -1,22 +1,22 @@
 using PrilaVia.Data;
-using TellaLin.Dao.Users;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
 using System;
 
-namespace TellaLin.Dao.Core
+namespace TellaLin.Common.DataAccess
 {
     [Serializable]
     public abstract class AuditEntity : Entity, IMarkedValueObject, IAuditEntity
     {
         /// <summary>
-        /// The user keys are the stored columns; the IUser fields beside them are ignored by the
+        /// The user keys are the stored columns; the ICoreUser fields beside them are ignored by the
         /// mapper and filled separately.
         /// </summary>
         private Guid createdBy;
         private DateTime created;
         private Guid lastUpdateBy;
         private DateTime lastUpdate;
-        private IUser createdByUser;
-        private IUser lastUpdateByUser;
+        private ICoreUser createdByUser;
+        private ICoreUser lastUpdateByUser;
 
         protected AuditEntity()
         {
@@ -42,10 +42,10 @@ namespace TellaLin.Dao.Core
         /// Not persisted; it stays null unless set, even when CreatedBy holds a valid key.
         /// </summary>
         [Ignore]
-        public IUser CreatedByUser { get { return createdByUser; } set { createdByUser = value; } }
+        public ICoreUser CreatedByUser { get { return createdByUser; } set { createdByUser = value; } }
 
         [Ignore]
-        public IUser LastUpdateByUser { get { return lastUpdateByUser; } set { lastUpdateByUser = value; } }
+        public ICoreUser LastUpdateByUser { get { return lastUpdateByUser; } set { lastUpdateByUser = value; } }
     }
 
 }

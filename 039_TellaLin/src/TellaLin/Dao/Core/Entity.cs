@@ -1,7 +1,7 @@
 using System;
 using PrilaVia.Data;
 
-namespace TellaLin.Dao.Core
+namespace TellaLin.Common.DataAccess
 {
     [Serializable]
     public abstract class Entity : IValueObject, ICreateObject, IEntity

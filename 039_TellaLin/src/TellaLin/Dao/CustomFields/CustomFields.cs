@@ -8,7 +8,8 @@ namespace TellaLin.Dao.CustomFields
     using Dao.Projects;
     using Dao.TimeEntries;
     using Dao.Users;
-    using Enums.CustomFields;
+    using User = Dao.Users.User;
+    using TellaLin.Enums.CustomFields;
     using Module.Infrastructure.DatabaseProvider;
     using Newtonsoft.Json;
 

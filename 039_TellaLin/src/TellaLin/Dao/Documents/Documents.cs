@@ -7,8 +7,9 @@ namespace TellaLin.Dao.Documents
     using Dao.Projects;
     using Dao.TimeEntries;
     using Dao.Users;
-    using Enums.CustomFields;
-    using Enums.Documents;
+    using User = Dao.Users.User;
+    using TellaLin.Enums.CustomFields;
+    using TellaLin.Enums.Documents;
     using Module.Infrastructure.DatabaseProvider;
 
     /// <summary>

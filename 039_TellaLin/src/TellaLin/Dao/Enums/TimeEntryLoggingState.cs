@@ -1,6 +1,6 @@
 using System;
 
-namespace TellaLin.Dao.Enums
+namespace TellaLin.Enums.TimeEntries
 {
 	/// <summary>
 	/// Whether and what is currently being logged.
@@ -11,6 +11,13 @@ namespace TellaLin.Dao.Enums
 		Undefined,
 		NoActiveEntry,
 		WorkTimeLogging,
-		BreakTimeLogging
+		BreakTimeLogging,
+		InactiveWithUnsavedTimeEntry,
+		LoggedMobile,
+
+		NotSet = Undefined,
+		EntryNotExist = NoActiveEntry, InactiveWithoutUnsavedTimeEntry = NoActiveEntry,
+		InAction = WorkTimeLogging, ActiveWorkTimeLogging = WorkTimeLogging, LoggedOn = WorkTimeLogging,
+		Paused = BreakTimeLogging, ActiveBreakTimeLogging = BreakTimeLogging, Onbreak = BreakTimeLogging
 	}
 }

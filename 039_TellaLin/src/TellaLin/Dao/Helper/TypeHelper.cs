@@ -2,8 +2,9 @@ using System;
 using System.Collections;
 using System.Diagnostics;
 using PrilaVia.Data;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
 
-namespace TellaLin.Dao.Helper
+namespace TellaLin.Dao.Core
 {
     /// <summary>
     /// Static helpers for list lookup and merging, emptiness tests over several types, and
@@ -138,6 +139,17 @@ namespace TellaLin.Dao.Helper
         public static bool IsEmpty(string text)
         {
             return (text == null || text.Length == 0);
+        }
+
+        /// <summary>
+        /// Marks the entity for insertion under a new Id; null stays null.
+        /// </summary>
+        public static T SetAsNew<T>(T entity) where T : class, IEntity
+        {
+            if (entity == null) return null;
+            entity.Id = Guid.NewGuid();
+            entity.IsNew = true;
+            return entity;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using TellaLin.Common.DataAccess;
 using PrilaVia.Data;
 using TellaLin.Dao.Users;
+using User = TellaLin.Dao.Users.User;
 
 namespace TellaLin.Dao.Licensing
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using TellaLin.Dao.Core;
 using TellaLin.Dao.Enums;
 using TellaLin.Dao.Users;
 
@@ -9,7 +10,7 @@ namespace TellaLin.Dao.Licensing
 	/// Extend user object with licenses to speed up license checks.
 	/// </summary>
 	[Serializable]
-	public class UserWithLicenseInfo : IUser
+	public class UserWithLicenseInfo : AuditEntityStub, IUser
 	{
 		#region Variables
 
@@ -58,6 +59,7 @@ namespace TellaLin.Dao.Licensing
 		/// </summary>
 		public UserWithLicenseInfo(IUser user, UserLicense license)
 		{
+			Id = user.Id;
 			userId = user.UserId;
 			logonName = user.LogonName;
 			rights = user.Rights;
@@ -120,6 +122,18 @@ namespace TellaLin.Dao.Licensing
 			get { return defaultBeginOfWork; }
 			set { defaultBeginOfWork = value; }
 		}
+
+		public TellaLin.Dao.Settings.INorneRexSettings WatcherSettings { get; set; }
+
+		public string Email { get; set; }
+
+		public string UserCode { get; set; }
+
+		public string TimeZone { get; set; }
+
+		public string ToAuditString() => SaveAsName;
+
+		public IWorkModel DefaultWorkModel { get; set; }
 
 		public bool SelfEmployed
 		{

@@ -14,6 +14,7 @@ namespace TellaLin.Dao.Projects {
 		string ProjectName { get; set; }
 		string ProjectDescription { get; set; }
 		bool IsProjectDeleted { get; set; }
+		System.Collections.Generic.List<IProjectUserRelation> UserRelations { get; set; }
 		/// <summary>
 		/// Read-only; derived by the implementer.
 		/// </summary>

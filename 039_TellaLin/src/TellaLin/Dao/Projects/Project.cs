@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using TellaLin.Common.Core;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.Customers;
@@ -144,6 +143,9 @@ namespace TellaLin.Dao.Projects
 			}
 		}
 		private string projectStateDescriptionBacking;
+
+		[PropertyName("DELETED")]
+		public bool IsProjectDeleted { get; set; }
 
 		[PropertyName("DONT_INHERIT_CT")]
 		public bool DontInheritCommonTasks { get; set; }

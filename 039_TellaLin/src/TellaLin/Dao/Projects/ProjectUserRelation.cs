@@ -4,6 +4,7 @@ using System.ComponentModel;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao.Customers;
 using TellaLin.Dao.Users;
+using User = TellaLin.Dao.Users.User;
 using TellaLin.Enums.Projects;
 
 namespace TellaLin.Dao.Projects

@@ -74,6 +74,9 @@ namespace TellaLin.Dao.Projects
         // Lifecycle in relation to Project
 
         [ForeignKey(typeof(Project), "Id", DeleteCascade.SimpleCascade)]
+        [PropertyName("DELETED")]
+        public bool IsDeleted { get; set; }
+
         [PropertyName("PROJECTID"), Unique(DESC_UNIQUE_GROUP)]
         public Guid ProjectId { get; set; }
 

@@ -5,6 +5,7 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Dao.Reporting
 {
+    using Enums = TellaLin.Enums;
 	/// <summary>
 	/// One row of a payroll export per user and salary type, linked to the export run through
 	/// ExportHistoryId.

@@ -6,6 +6,7 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Dao.Reporting
 {
+    using Enums = TellaLin.Enums;
 	/// <summary>
 	/// One payroll export run; its SalaryExport rows point back to it through HISTORY_ID.
 	/// </summary>

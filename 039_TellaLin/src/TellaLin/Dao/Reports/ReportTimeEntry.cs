@@ -1,5 +1,6 @@
 using System;
 using TellaLin.Dao.Enums;
+using TellaLin.Enums.TimeEntries;
 
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.TimeEntries;

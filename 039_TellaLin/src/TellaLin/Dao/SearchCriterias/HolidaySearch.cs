@@ -24,8 +24,8 @@ namespace TellaLin.Dao.SearchCriterias
 		public HolidaySearch(Country countryParam, District districtParam)
 		{
 			// A null country or district is stored as Guid.Empty.
-			country = countryParam != null ? countryParam.Id : Guid.Empty;
-			district = districtParam != null ? districtParam.Id : Guid.Empty;
+			country = countryParam != null ? (Guid)countryParam.Id : Guid.Empty;
+			district = districtParam != null ? (Guid)districtParam.Id : Guid.Empty;
 		}
 
 		public HolidaySearch(Guid countryId, Guid districtId)

@@ -1,7 +1,6 @@
 using System;
 using PrilaVia;
 using PrilaVia.Data;
-using Utils;
 using TellaLin.Enums.Users;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao.Core;

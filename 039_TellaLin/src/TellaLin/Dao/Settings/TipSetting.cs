@@ -2,6 +2,7 @@ using System;
 using PrilaVia.Data;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao.Users;
+using User = TellaLin.Dao.Users.User;
 
 namespace TellaLin.Dao.Settings
 {

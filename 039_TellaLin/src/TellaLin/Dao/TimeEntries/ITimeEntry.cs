@@ -1,5 +1,6 @@
 using System;
 using TellaLin.Dao.Enums;
+using TellaLin.Enums.TimeEntries;
 
 namespace TellaLin.Dao.TimeEntries {
     /// <summary>

@@ -512,6 +512,8 @@ namespace TellaLin.Dao.TimeEntries
         [Ignore]
         public TimeSpan Sick => TimeHelper.ToTimeSpan(Sick100);
 
+        public TimeSpan Worktime => TimeHelper.ToTimeSpan(WorkTime100);
+
         [Ignore]
         public double SickNotPaidAsDays => IsSicknessNotPaid ? DurationAsDay : 0;
 

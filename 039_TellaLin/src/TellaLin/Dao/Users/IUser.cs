@@ -1,5 +1,4 @@
 using System;
-using TellaLin.Dao.Bookings;
 using TellaLin.Dao.Enums;
 
 namespace TellaLin.Dao.Users
@@ -8,7 +7,7 @@ namespace TellaLin.Dao.Users
     /// Every member is read-write except SaveAsName, so implementers must supply a setter for each
     /// of the others.
     /// </summary>
-    public interface IUser
+    public interface IUser : TellaLin.Module.Infrastructure.DatabaseProvider.ICoreUser
     {
         Guid UserId { get; set; }
         string LogonName { get; set; }
@@ -16,8 +15,8 @@ namespace TellaLin.Dao.Users
         bool DefaultIsOvertimeCut { get; set; }
         bool DefaultIsOvertimePaid { get; set; }
         DateTime DefaultBeginOfWork { get; set; }
-        bool SelfEmployed { get; set; }
-        bool Employed { get; set; }
+        bool SelfEmployed { get; }
+        bool Employed { get; }
         double PreviousOvertime { get; set; }
         double PreviousSickdays { get; set; }
 
@@ -39,6 +38,9 @@ namespace TellaLin.Dao.Users
         double DefaultRemainingLeaveAsDays { get; set; }
 
         String Md5PassHash { get; set; }
+        string TimeZone { get; set; }
+        TellaLin.Dao.Settings.INorneRexSettings WatcherSettings { get; set; }
+        IWorkModel DefaultWorkModel { get; set; }
 
     }
 }

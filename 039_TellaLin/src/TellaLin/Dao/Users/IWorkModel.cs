@@ -15,12 +15,20 @@ namespace TellaLin.Dao.Users
 
         DateTime ValidSince { get; set; }
 
-        /// <summary>
-        ///   Returns the workday the model describes for the given day.
-        /// </summary>
-        Workday GetWorkday(DateTime day);
+        IWorkday Monday { get; set; }
+        IWorkday Tuesday { get; set; }
+        IWorkday Wednesday { get; set; }
+        IWorkday Thursday { get; set; }
+        IWorkday Friday { get; set; }
+        IWorkday Saturday { get; set; }
+        IWorkday Sunday { get; set; }
+        bool IsNew { get; set; }
+        bool IsShortTimeWork { get; set; }
+        Guid UserId { get; set; }
+        void SetCoreTime(DateTime? beginOfCoreTime, DateTime? endOfCoreTime);
+        string DisplayName { get; }
 
-        int WorkdaysPerWeek { get; set; }
+        double WorkdaysPerWeek { get; set; }
         double HoursPerWeek { get; set; }
     }
 }

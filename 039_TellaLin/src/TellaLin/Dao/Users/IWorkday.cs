@@ -3,7 +3,7 @@ using System;
 namespace TellaLin.Dao.Users
 {
 
-    public interface IWorkday
+    public interface IWorkday : TellaLin.Module.Infrastructure.DatabaseProvider.IEntity
     {
         /// <summary>
         ///   Does the user really have to work on this day, or is it his free day, e.g.
@@ -11,25 +11,19 @@ namespace TellaLin.Dao.Users
         /// </summary>
         bool HasToWork { get; set; }
 
-        /// <summary>
-        /// Plain flags with setters; nothing here ties them to the begin and end times.
-        /// </summary>
-        bool IsTimeFrameDefined { get; set; }
+        double WorkTime { get; set; }
+        double PaidTime { get; set; }
         DateTime BeginOfWork { get; set; }
-        DateTime EndOfWork { get; set; }
-
-        /// <summary>
-        ///   Returns <code>true</code> on a day on which a user punches breaks.
-        /// </summary>
-        bool IsBreakDefined { get; set; }
-        DateTime BeginOfBreak { get; set; }
-        DateTime EndOfBreak { get; set; }
-        double EstimatedWorkTime { get; set; }
-
-        /// <summary>
-        /// The only read-only member, so it cannot be assigned like EstimatedWorkTime; implementers
-        /// supply its value.
-        /// </summary>
-        double EstimatedBreakTime { get; }
+        double FractionOfDay { get; set; }
+        double WorktimeOffset { get; set; }
+        bool DynamicWorktime { get; set; }
+        DateTime? BeginOfCoreTime { get; set; }
+        DateTime? EndOfCoreTime { get; set; }
+        double EstimatedWorkTime { get; }
+        double EstimatedPaidTime { get; }
+        double EstimatedFractionOfDay { get; }
+        bool IsShortTimeWorkToday { get; }
+        IWorkday RegularWorkday { get; }
+        void SetRegularModel(bool isShortTimeWork, IWorkday regularWorkModel);
     }
 }

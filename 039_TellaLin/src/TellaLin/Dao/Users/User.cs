@@ -1,11 +1,9 @@
 using PrilaVia.Data;
-using PrilaVia.Data.Operational;
 using PrilaVia.Model.PublicHolidays;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using TellaLin.Common.DataAccess;
-using TellaLin.Composition;
 using TellaLin.Dao.AuditTrail;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.Settings;
@@ -239,6 +237,24 @@ namespace TellaLin.Dao.Users
         {
             get { return DefaultWorkModel; }
             set { DefaultWorkModel = PrilaVia.Utils.ObjectHelper.Clone<WorkModel, IWorkModel>(value); }
+        }
+
+        bool IUser.DefaultIsOvertimeCut
+        {
+            get { return DefaultOvertimeCutMode != OvertimeCutMode.NotSet; }
+            set { if (!value) DefaultOvertimeCutMode = OvertimeCutMode.NotSet; }
+        }
+
+        bool IUser.DefaultIsOvertimePaid
+        {
+            get { return DefaultIsPaidOvertimeCalculated; }
+            set { DefaultIsPaidOvertimeCalculated = value; }
+        }
+
+        int IUser.DefaultAnnualVacation
+        {
+            get { return (int)DefaultAnnualLeaveAsDays; }
+            set { DefaultAnnualLeaveAsDays = value; }
         }
         
         /// <summary>

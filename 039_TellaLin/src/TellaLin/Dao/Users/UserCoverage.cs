@@ -1,11 +1,9 @@
 using System;
 using PrilaVia.Data;
 using TellaLin.Common.DataAccess;
-using TellaLin.Composition;
 using TellaLin.Dao.AuditTrail;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using PrilaVia.Data.Configuration;
 
 namespace TellaLin.Dao.Users
 {

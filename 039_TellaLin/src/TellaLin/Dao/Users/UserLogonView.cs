@@ -1,10 +1,8 @@
 using System;
 using PrilaVia.Data;
 using TellaLin.Common.DataAccess;
-using TellaLin.Composition;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using PrilaVia.Data.Configuration;
 
 namespace TellaLin.Dao.Users
 {

@@ -1,7 +1,6 @@
 using System;
 using PrilaVia.Data;
 using TellaLin.Common.DataAccess;
-using TellaLin.Composition;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Dao.Users

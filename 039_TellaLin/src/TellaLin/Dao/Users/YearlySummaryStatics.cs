@@ -2,7 +2,6 @@ using PrilaVia;
 using PrilaVia.Data;
 using System;
 using System.ComponentModel;
-using TellaLin.Module.Infrastructure.Common;
 using TellaLin.Common;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao.Core;

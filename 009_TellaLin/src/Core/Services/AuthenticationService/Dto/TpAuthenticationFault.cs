@@ -16,6 +16,8 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         /// The message comes from module resources at construction time, so it is in the server's
         /// culture, not the caller's.
         /// </summary>
+        public TpAuthenticationFault() { }
+
         public TpAuthenticationFault(AuthenticationFailure failure)
         {
             Failure = failure;
@@ -80,6 +82,6 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         /// side.
         /// </summary>
         [DataMember]
-        public AuthenticationFailure Failure { get; private set; }
+        public AuthenticationFailure Failure { get; set; }
     }
 }

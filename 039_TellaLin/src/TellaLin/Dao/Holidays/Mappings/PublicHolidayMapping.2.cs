@@ -1,4 +1,3 @@
-using TellaLin.Shifts.Holidays;
 
 namespace TellaLin.Dao.Holidays.Mappings
 {

@@ -4,6 +4,7 @@ using PrilaVia.Utils.Mapping;
 
 namespace TellaLin.Dao.Holidays.Mappings
 {
+    using Enums = TellaLin.Enums;
     public static partial class PublicHolidayMapping
     {
         /// <summary>

@@ -1,0 +1,98 @@
+using System;
+using PrilaVia.Data;
+using PrilaVia.Data.Internal;
+using PrilaVia.Data.Util;
+using PrilaVia.Utils.IoC;
+using PrilaVia.Utils.Logging;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
+
+namespace TellaLin.Common.DataAccess
+{
+    /// <summary>
+    /// Base of the data access classes: opens mappers on the database a connection names.
+    /// </summary>
+    public partial class DataAccessBase
+    {
+        public DataAccessBase()
+            : this("Tp", IoC.TechLogService)
+        {
+        }
+
+        public DataAccessBase(string moduleKey, ITechLogService techLogService)
+        {
+            ModuleKey = moduleKey;
+            TechLogService = techLogService;
+        }
+
+        public string ModuleKey { get; }
+
+        protected ITechLogService TechLogService { get; }
+
+        /// <summary>
+        /// A mapper that joins the open transaction of this thread, or opens a new connection.
+        /// Returns null for database types without a persister.
+        /// </summary>
+        public ObjectMapper CreateMapper(ITellaLinConnection connection)
+        {
+            Transaction.AuditCacheKey = TellaLin.Dao.AuditTrail.AuditObjectModificationEvent.GetCacheKey(connection);
+            if (OBM.CurrentTransaction == null)
+            {
+                OBM.CurrentTransaction = new OBM.ThreadTransaction();
+            }
+
+            var current = OBM.CurrentTransaction;
+            if (current.TransactionContext != null && current.TransactionContext.IsValid)
+            {
+                return new ObjectMapper(current.ObjectFactory, current.TransactionContext);
+            }
+
+            var mapper = CreateAuditMapper(connection);
+            if (mapper != null)
+            {
+                current.TransactionContext = mapper.TransactionContext;
+            }
+
+            return mapper;
+        }
+
+        /// <summary>
+        /// A mapper on a connection of its own, outside the transaction of this thread.
+        /// </summary>
+        public ObjectMapper CreateAuditMapper(ITellaLinConnection connection)
+        {
+            var persister = GetPersister(connection);
+            return persister == null
+                ? null
+                : new ObjectMapper(new UniversalFactory(), persister, Transactions.SharedContext) { DatabaseVersion = connection.DatabaseVersion };
+        }
+
+        /// <summary>
+        /// The connected persister for the connection's database type (see DataAccessBase.2.cs).
+        /// </summary>
+        protected virtual IPersister GetPersister(ITellaLinConnection connection)
+        {
+            ITpDatabase database = null;
+            OpenDatabase(connection, ref database);
+            return database;
+        }
+
+        static partial void OpenDatabase(ITellaLinConnection connection, ref ITpDatabase database);
+
+        /// <summary>
+        /// Attaches the users behind the audit ids of an entity.
+        /// </summary>
+        protected virtual void EnrichEntity(ITellaLinConnection connection, Entity entity)
+        {
+            if (!(entity is AuditEntity auditEntity))
+            {
+                return;
+            }
+
+            using (var mapper = CreateMapper(connection))
+            {
+                auditEntity.CreatedByUser = mapper.FlatLoad(typeof(User), auditEntity.CreatedBy) as ICoreUser;
+                auditEntity.LastUpdateByUser = mapper.FlatLoad(typeof(User), auditEntity.LastUpdateBy) as ICoreUser;
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using PrilaVia.Data;
+
+namespace TellaLin.Common.DataAccess
+{
+    /// <summary>
+    /// Contract of Transaction.
+    /// </summary>
+    public interface ITransaction : IDisposable
+    {
+        bool IsNestedTransaction { get; }
+        ObjectMapper Mapper { get; }
+        void Rollback();
+        void Commit();
+        void Flush();
+    }
+}

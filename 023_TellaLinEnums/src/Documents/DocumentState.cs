@@ -1,0 +1,7 @@
+namespace TellaLin.Enums.Documents
+{
+    public enum DocumentState
+    {
+        Stored, TemporarilyStored
+    }
+}

@@ -1,0 +1,7 @@
+namespace TellaLin.Enums.Groups
+{
+    public enum GroupMemberType
+    {
+        None, Fix, Directory, Assistant, Administrator, MasterAdmin
+    }
+}

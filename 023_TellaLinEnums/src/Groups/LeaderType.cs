@@ -1,0 +1,7 @@
+namespace TellaLin.Enums.Groups
+{
+    public enum LeaderType
+    {
+        DirectLeader, ClassAdmin, FreeLeader
+    }
+}

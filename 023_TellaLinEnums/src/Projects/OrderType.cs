@@ -1,0 +1,8 @@
+namespace TellaLin.Enums.Projects
+{
+    public enum OrderType
+    {
+        Undefined, PrivateSectorTask, PublicServiceTask, SupplyOfTemporaryWorkers, ServiceContract, ContractToProduceAWork,
+        None = Undefined, Project = Undefined
+    }
+}

@@ -1,0 +1,10 @@
+namespace TellaLin.Enums.Projects
+{
+    /// <summary>
+    /// Members as the callers name them.
+    /// </summary>
+    public enum ProjectSorting
+    {
+        BarCode
+    }
+}

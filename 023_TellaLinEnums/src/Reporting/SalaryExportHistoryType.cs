@@ -1,0 +1,7 @@
+namespace TellaLin.Enums.Reporting
+{
+    public enum SalaryExportHistoryType
+    {
+        Undefined, History, ProgressData, Datev, BpoExport
+    }
+}

@@ -1,0 +1,7 @@
+namespace TellaLin.Enums.TimeEntries
+{
+    public enum ChangeRequestType
+    {
+        Create, Change, Delete
+    }
+}

@@ -1,0 +1,8 @@
+namespace TellaLin.Enums.TimeEntries
+{
+    public enum TimeEntrySearchPayment
+    {
+        All, Yes, No,
+        Both = All, Paid = Yes, NotPaid = No
+    }
+}

@@ -1,0 +1,10 @@
+namespace TellaLin.Enums.Users
+{
+    /// <summary>
+    /// Members as the callers name them.
+    /// </summary>
+    public enum HealthInsuranceType
+    {
+        NotSet
+    }
+}

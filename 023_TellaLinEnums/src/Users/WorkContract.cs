@@ -1,0 +1,57 @@
+namespace TellaLin.Enums.Users
+{
+    /// <summary>
+    /// Members as the callers name them.
+    /// </summary>
+    public enum WorkContract
+    {
+        Casual,
+        CompanyCar,
+        ContractFree,
+        Corporation,
+        DailyWage,
+        DemandOriented,
+        Employee,
+        Fixed,
+        FixedSalary,
+        FixedWorkingDaysPerWeek,
+        FixedWorkingTime,
+        Flextime,
+        Floating,
+        Free,
+        FreeWorker,
+        Freelancer,
+        FullTimeEmployee,
+        Hourly,
+        HourlyWage,
+        Intern,
+        Internal,
+        MarginalEmployed,
+        Memorial,
+        MinijobApprenticeStudentCommercial,
+        MinijobApprenticeStudentIndustrial,
+        Model,
+        Occasional,
+        PartTimeEmployee,
+        PerHour,
+        PerHourDaysOnly,
+        PerHourMonthsOnly,
+        SalaryLocal,
+        SalaryLocalWithNacht,
+        Seasonal,
+        Self,
+        SelfEmployed,
+        ShiftWorker,
+        Shiftworker,
+        Student,
+        Substitute,
+        TariffPayment,
+        Temporary,
+        Trainee,
+        TrustBasedWorktime,
+        Wage,
+        WageWorker,
+        Wageworker,
+        Worker
+    }
+}

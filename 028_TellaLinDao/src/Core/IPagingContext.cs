@@ -1,0 +1,9 @@
+namespace TellaLin.Dao.Core
+{
+    public interface IPagingContext
+    {
+        int FirstRow { get; set; }
+        int LastRow { get; set; }
+        int RowCount { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace TellaLin.Dao.Settings
+{
+    public interface ILexwareExport : ISalaryExport
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace TellaLin.Dao.Settings
+{
+    [Serializable]
+    public class LoggingSettingsStub : ILoggingSettings
+    {
+        public Guid UserId { get; set; }
+        public bool PreventDefaultBreak { get; set; }
+    }
+}
