@@ -89,6 +89,8 @@ namespace PrilaVia.Utils
 					entries.Remove(key);
 		}
 
+		public void RemoveWithCheck(Func<string, object, bool> check) => RemoveWithCheck<object>(check);
+
 		/// <summary>
 		/// The number of entries not expired whose key starts with keyPrefix.
 		/// </summary>

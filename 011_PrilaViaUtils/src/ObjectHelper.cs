@@ -26,11 +26,11 @@ namespace PrilaVia.Utils
 		/// <summary>
 		/// Like Clone, and also copies every public property of T that the source object has, beyond I.
 		/// </summary>
-		public static T ForceClone<T, I>(this I source) where T : class, I, new()
+		public static I ForceClone<T, I>(this I source) where T : class, I, new()
 		{
 			var result = Clone<T, I>(source);
 			if (result == null)
-				return null;
+				return result;
 
 			foreach (var target in typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
 			{
@@ -55,7 +55,7 @@ namespace PrilaVia.Utils
 		/// </summary>
 		/// <param name="inherited">also the members of the interfaces T derives from; else only those T declares</param>
 		/// <param name="exclude">members for which this returns true (given the member and the first object's value) are skipped</param>
-		public static bool MemberCompare<T>(T first, T second, bool inherited = false, Func<PropertyInfo, object, bool> exclude = null)
+		public static bool MemberCompare<T>(this T first, T second, bool inherited = false, Func<PropertyInfo, object, bool> exclude = null)
 		{
 			foreach (var property in Members(typeof(T), inherited))
 			{
@@ -74,7 +74,7 @@ namespace PrilaVia.Utils
 		/// <param name="inherited">also the members of the interfaces T derives from; else only those T declares</param>
 		/// <param name="copyNulls">whether null values overwrite the target's values</param>
 		/// <param name="exclude">members for which this returns true (given the member and the source value) are not copied</param>
-		public static T CopyMembers<T>(T source, T target, bool inherited, bool copyNulls, Func<PropertyInfo, object, bool> exclude = null)
+		public static T CopyMembers<T>(this T source, T target, bool inherited, bool copyNulls, Func<PropertyInfo, object, bool> exclude = null)
 		{
 			foreach (var property in Members(typeof(T), inherited))
 			{

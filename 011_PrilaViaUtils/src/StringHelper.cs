@@ -20,6 +20,10 @@ namespace PrilaVia.Utils
 		/// </summary>
 		public static string Translate(this string text) => Translate(text, Thread.CurrentThread.CurrentUICulture);
 
+		/// <param name="cultureName">e.g. "de-DE"; empty: the current UI language</param>
+		public static string Translate(this string text, string cultureName) =>
+			Translate(text, string.IsNullOrEmpty(cultureName) ? Thread.CurrentThread.CurrentUICulture : new CultureInfo(cultureName));
+
 		public static string Translate(this string text, CultureInfo culture)
 		{
 			if (text == null)

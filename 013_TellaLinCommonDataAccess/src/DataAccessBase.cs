@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using PrilaVia.Data;
+using PrilaVia.Data.Queries;
 using PrilaVia.Data.Internal;
 using PrilaVia.Data.Util;
 using PrilaVia.Utils.IoC;
@@ -92,6 +96,68 @@ namespace TellaLin.Common.DataAccess
             {
                 auditEntity.CreatedByUser = mapper.FlatLoad(typeof(User), auditEntity.CreatedBy) as ICoreUser;
                 auditEntity.LastUpdateByUser = mapper.FlatLoad(typeof(User), auditEntity.LastUpdateBy) as ICoreUser;
+            }
+        }
+
+        /// <summary>
+        /// Above this many ids a query joins a stored id group (TP_JOINED) instead of listing the ids.
+        /// </summary>
+        public const int JoinTableThreshold = 1000;
+
+        public bool UseJoinTable(ITellaLinConnection connection, IEnumerable ids)
+        {
+            return ids != null && ids.Cast<object>().Skip(JoinTableThreshold).Any();
+        }
+
+        /// <summary>
+        /// Stores the ids under a new group id and returns that group id.
+        /// </summary>
+        public Guid CreateJoinGroup(ITellaLinConnection connection, IEnumerable<Guid> ids)
+        {
+            var groupId = Guid.NewGuid();
+            using (var mapper = CreateMapper(connection))
+            using (var transaction = new Transaction(mapper))
+            {
+                foreach (var id in ids.Distinct())
+                {
+                    mapper.FlatSave(new JoinId { Id = id, GroupId = groupId, IsNew = true });
+                }
+                transaction.Commit();
+            }
+            return groupId;
+        }
+
+        /// <summary>
+        /// property IN (the ids of the join group)
+        /// </summary>
+        public ICondition CreateJoinCondition(ITellaLinConnection connection, Type type, string property, Guid joinGroupId)
+        {
+            return new InCondition(type, property, new SubSelect(typeof(JoinId), nameof(JoinId.Id), new AndCondition(typeof(JoinId), nameof(JoinId.GroupId), joinGroupId)));
+        }
+
+        /// <summary>
+        /// property IN ids, through a join group when there are many ids (joinGroupId is Guid.Empty otherwise).
+        /// </summary>
+        public ICondition CreateJoinCondition(ITellaLinConnection connection, Type type, string property, List<Guid> ids, out Guid joinGroupId)
+        {
+            joinGroupId = Guid.Empty;
+            if (!UseJoinTable(connection, ids))
+            {
+                return new InCondition(type, property, ids ?? new List<Guid>());
+            }
+            joinGroupId = CreateJoinGroup(connection, ids);
+            return CreateJoinCondition(connection, type, property, joinGroupId);
+        }
+
+        public void DeleteJoinGroup(ITellaLinConnection connection, Guid joinGroupId)
+        {
+            if (joinGroupId == Guid.Empty)
+            {
+                return;
+            }
+            using (var mapper = CreateMapper(connection))
+            {
+                mapper.Delete(typeof(JoinId), new AndCondition(typeof(JoinId), nameof(JoinId.GroupId), joinGroupId));
             }
         }
     }

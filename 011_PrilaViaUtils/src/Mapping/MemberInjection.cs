@@ -17,12 +17,32 @@ namespace PrilaVia.Utils.Mapping
 		internal static IEnumerable<PropertyInfo> Properties(Type type) =>
 			type.GetProperties().Concat(type.GetInterfaces().SelectMany(i => i.GetProperties())).GroupBy(p => p.Name).Select(g => g.First());
 
-		public MemberInjection<TSource, TDestination> ForMember<TMember>(Expression<Func<TDestination, TMember>> destinationMember, Action<MemberOptions<TSource, TMember>> options)
+		private bool ignoreUnmapped;
+
+		public MemberInjection<TSource, TDestination> ForMember<TMember>(Expression<Func<TDestination, TMember>> destinationMember, Action<MappingFactory<TMember>> options)
 		{
 			var property = (PropertyInfo)((MemberExpression)destinationMember.Body).Member;
-			var option = new MemberOptions<TSource, TMember>();
+			var option = new MappingFactory<TMember>();
 			options(option);
 			members[property.Name] = Tuple.Create(property, option.Value);
+			return this;
+		}
+
+		/// <summary>
+		/// The same, for options written as a block that returns the configured option.
+		/// </summary>
+		public MemberInjection<TSource, TDestination> ForMember<TMember>(Expression<Func<TDestination, TMember>> destinationMember, Func<MappingFactory<TMember>, object> options)
+		{
+			return ForMember(destinationMember, (Action<MappingFactory<TMember>>)(option => options(option)));
+		}
+
+		/// <summary>
+		/// Members without a ForMember line are left as they are instead of taking the source member
+		/// of the same name, and the configuration check passes them.
+		/// </summary>
+		public MemberInjection<TSource, TDestination> IgnoreUnmappedProperties()
+		{
+			ignoreUnmapped = true;
 			return this;
 		}
 
@@ -36,6 +56,8 @@ namespace PrilaVia.Utils.Mapping
 						member.Item1.SetValue(target, member.Item2(source));
 					continue;
 				}
+				if (ignoreUnmapped)
+					continue;
 				var from = Properties(typeof(TSource)).FirstOrDefault(p => p.Name == property.Name && p.CanRead && property.PropertyType.IsAssignableFrom(p.PropertyType));
 				if (from != null)
 					property.SetValue(target, from.GetValue(source));
@@ -58,26 +80,38 @@ namespace PrilaVia.Utils.Mapping
 
 		public MemberInjection<TSource, TDestination> AssertConfigurationIsValid()
 		{
-			var missing = Properties(typeof(TDestination)).Where(p => p.CanWrite && !members.ContainsKey(p.Name)).Select(p => p.Name).ToList();
+			var missing = Properties(typeof(TDestination)).Where(p => p.CanWrite && !ignoreUnmapped && !members.ContainsKey(p.Name)).Select(p => p.Name).ToList();
 			if (missing.Count > 0)
 				throw new InvalidOperationException($"Map {typeof(TSource).Name} -> {typeof(TDestination).Name}: unmapped members {string.Join(", ", missing)}");
 			return this;
 		}
 
 		void IMemberInjection.AssertConfigurationIsValid() => AssertConfigurationIsValid();
-	}
 
-	/// <summary>
-	/// How one destination member is filled: MapFrom, UseValue or Ignore.
-	/// </summary>
-	public class MemberOptions<TSource, TMember>
-	{
-		internal Func<object, object> Value { get; private set; }
+		/// <summary>
+		/// How one destination member is filled: MapFrom, UseValue or Ignore.
+		/// </summary>
+		public class MappingFactory<TMember>
+		{
+			internal Func<object, object> Value { get; private set; }
 
-		public void MapFrom(Func<TSource, TMember> resolver) => Value = source => resolver((TSource)source);
+			public MappingFactory<TMember> MapFrom(Func<TSource, TMember> resolver)
+			{
+				Value = source => resolver((TSource)source);
+				return this;
+			}
 
-		public void UseValue(TMember value) => Value = source => value;
+			public MappingFactory<TMember> UseValue(TMember value)
+			{
+				Value = source => value;
+				return this;
+			}
 
-		public void Ignore() => Value = null;
+			public MappingFactory<TMember> Ignore()
+			{
+				Value = null;
+				return this;
+			}
+		}
 	}
 }

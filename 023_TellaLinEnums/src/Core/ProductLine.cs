@@ -33,6 +33,8 @@ namespace TellaLin.Enums.Core
         Tp3,
         TpFlexible,
         TpOne,
-        WebApp
+        WebApp,
+        wp,
+        zp
     }
 }

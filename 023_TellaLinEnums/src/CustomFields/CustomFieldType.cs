@@ -7,6 +7,7 @@ namespace TellaLin.Enums.CustomFields
     {
         Bool,
         Boolean,
+        Date,
         DateTime,
         Decimal,
         DecimalNumber,

@@ -68,7 +68,14 @@ namespace TellaLin.Enums.CustomFields
 
         // Organization Data
         [UIDescription(typeof(SourceDataRes), "Organization", UIAttributeUsage.Both)]
-        Organization = 0x400
+        Organization = 0x400,
+
+        ChangeRequestTimeEntry = 0x800, CostCenterGroup = 0x1000, TimeWorkGroup = 0x2000, Salaryclaim = 0x4000, Accounting = 0x8000,
+        ProfileData = 0x10000, Holiday = 0x20000, Rule = 0x40000, WorkTimePattern = 0x80000, Absence = 0x100000, OvertimeOffset = 0x200000,
+        HomeofficeRequest = 0x400000, DirectPostingRequest = 0x800000, CorrectionRequest = 0x1000000, FlextimeRequest = 0x2000000,
+        TimeTransfer = 0x4000000, _CustomField = 0x8000000, Database = 0x10000000, UserPhoto = 0x20000000,
+        None = Undefined, User = Employee, Entries = TimeEntry, ActiveEntryDate = ActiveTimeEntry, TimeEntryLogging = ActiveTimeEntry,
+        Group = UserGroup, GroupManager = Department, SuperGroup = Branch, Analytics = Organization, Summary = MonthlySummary
 
     }
 

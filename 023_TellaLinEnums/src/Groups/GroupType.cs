@@ -29,6 +29,9 @@ namespace TellaLin.Enums.Groups
         // Organization
         [UIDescription(typeof(GroupTypeRes), "Organization", UIAttributeUsage.Both)]
         Organization,
+        Customer,
+        User,
+        None = Undefined, NotSet = Undefined, Group = Team
 
     }
 

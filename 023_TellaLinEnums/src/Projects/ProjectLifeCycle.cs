@@ -36,6 +36,8 @@ namespace TellaLin.Enums.Projects
         Deleted = 0x8,
 
         Archived = 0x10,
+        BulkImport = 0x20,
+        NotSet = Undefined, Any = All,
 
         New = Planning, InPlanning = Planning, Running = Active, Open = Active, Opened = Active, Concluded = Done,
 

@@ -16,7 +16,8 @@ namespace TellaLin.Enums.Settings {
         LastNameFirstName,
 
         [UIDescription(typeof(FullNameModeRes), "PrefixLastNameFirstName", UIAttributeUsage.Both)]
-        PrefixLastNameFirstName
+        PrefixLastNameFirstName,
+        Default = FirstNameLastName, Symbiosis = LastNameFirstName, SwitzerlandForFairStructured = PrefixLastNameFirstName
 
     }
 

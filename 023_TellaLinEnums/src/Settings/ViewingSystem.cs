@@ -21,7 +21,8 @@ namespace TellaLin.Enums.Settings
         Time = System60,
         Decimal = System100,
         ViewingSystem60 = System60,
-        ViewingSystem100 = System100
+        ViewingSystem100 = System100,
+        Buero = System60
     }
 
 }

@@ -27,7 +27,9 @@ namespace TellaLin.Enums.TimeEntries
 
         // Specifies the time entry should not be invoiced
         [UIDescription(typeof(TimeEntryMarkAsRes), "NotInvoiced", UIAttributeUsage.Both)]
-        NotInvoiced = 0x8
+        NotInvoiced = 0x8,
+
+        OnSite = Onsite
 
     }
 

@@ -1,8 +1,5 @@
 namespace TellaLin.Enums.TimeEntries
 {
-    /// <summary>
-    /// Members as the callers name them.
-    /// </summary>
     [System.Flags]
     public enum Weekdays
     {
@@ -12,6 +9,19 @@ namespace TellaLin.Enums.TimeEntries
         Wednesday = 4,
         Thursday = 8,
         Friday = 16,
-        All = 31
+        Saturday = 32,
+        Sunday = 64,
+        All = 127
+    }
+
+    public static class WeekdayConstants
+    {
+        /// <summary>
+        /// The flag of the weekday of the date.
+        /// </summary>
+        public static Weekdays Weekday(System.DateTime date)
+        {
+            return (Weekdays)(1 << (((int)date.DayOfWeek + 6) % 7));
+        }
     }
 }

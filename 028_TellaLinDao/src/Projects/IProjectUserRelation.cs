@@ -48,5 +48,7 @@ namespace TellaLin.Dao.Projects
     /// Die Bedeutung des Projektmitglieds
     /// </summary>
     ProjectMemberType MemberType { get; set; }
+    DateTime? EndDate { get; set; }
+    DateTime? StartDate { get; set; }
   }
 }

@@ -76,5 +76,8 @@ namespace TellaLin.Dao.Projects
     /// maximum working time per day on this task
     /// </summary>
     double? MaxTaskWorkingTimePerDay { get; set; }
+    double BudgetFactor { get; set; }
+    long TaskBackgroundColor { get; set; }
+    TaskLifeCycle TaskLifeCycle { get; set; }
   }
 }

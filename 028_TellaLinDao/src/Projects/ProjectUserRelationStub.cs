@@ -16,5 +16,7 @@ namespace TellaLin.Dao.Projects
         public Guid? CustomerId { get; set; }
         public Double? ChargingJourneyTime { get; set; }
         public ProjectMemberType MemberType { get; set; }
+        public DateTime? EndDate { get; set; }
+        public DateTime? StartDate { get; set; }
     }
 }

@@ -14,5 +14,11 @@ namespace TellaLin.Dao.Settings
         public string MailTimeEntryAuditToCustomMailAddress { get; set; }
         public MailReceiver MailFireAndHire { get; set; }
         public string MailFireAndHireToCustomMailAddress { get; set; }
+        public MailReceiver MailAutomaticallyClosedEntry { get; set; }
+        public string MailAutomaticallyClosedEntryToCustomMailAddress { get; set; }
+        public MailReceiver MailFinishedWork { get; set; }
+        public string MailFinishedWorkCustomMailAddress { get; set; }
+        public MailReceiver MailProjectAudit { get; set; }
+        public string MailProjectAuditToCustomMailAddress { get; set; }
     }
 }

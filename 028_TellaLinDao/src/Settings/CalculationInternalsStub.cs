@@ -23,5 +23,10 @@ namespace TellaLin.Dao.Settings
         public double? MonthlyOvertimeSurchargeStart { get; set; }
         public OvernightEntries OvernightEntries { get; set; }
         public SurchargePayment SurchargePayment { get; set; }
+        public bool IsDayPartRounded { get; set; }
+        public double PeriodForSeparatingDays { get; set; }
+        public bool UserCanNotBookOnPlannedAbsence { get; set; }
+        public bool UserCanOnlyBookInBetweenJoiningAndLeaving { get; set; }
+        public bool UserCanOnlyBookOnRegularWorkdays { get; set; }
     }
 }

@@ -34,5 +34,16 @@ namespace TellaLin.Dao.Settings
         public string OvertimeTypeNo { get; set; }
         public string OnCallServiceTypeNo { get; set; }
         public string ShortTimeWorkTypeNo { get; set; }
+        public TimeSpan NightShiftStartTime { get; set; }
+        public TimeSpan NightShiftEndTime1 { get; set; }
+        public TimeSpan NightShiftEndTime2 { get; set; }
+        public TimeSpan SaturdaySplitTime { get; set; }
+        public string MorningShiftTypeNo { get; set; }
+        public TimeSpan MorningShiftStartTime { get; set; }
+        public TimeSpan MorningShiftEndTime { get; set; }
+        public string EveningShiftTypeNo { get; set; }
+        public TimeSpan EveningShiftStartTime { get; set; }
+        public TimeSpan EveningShiftEndTime { get; set; }
+        public bool BookMissingButPaidWorkTimesToPaidOvertime { get; set; }
     }
 }

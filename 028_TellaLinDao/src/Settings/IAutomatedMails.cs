@@ -46,5 +46,11 @@ namespace TellaLin.Dao.Settings
     /// Custom mail receiver if nobody else should receive this mail
     /// </summary>
     string MailFireAndHireToCustomMailAddress { get; set; }
+    MailReceiver MailAutomaticallyClosedEntry { get; set; }
+    string MailAutomaticallyClosedEntryToCustomMailAddress { get; set; }
+    MailReceiver MailFinishedWork { get; set; }
+    string MailFinishedWorkCustomMailAddress { get; set; }
+    MailReceiver MailProjectAudit { get; set; }
+    string MailProjectAuditToCustomMailAddress { get; set; }
   }
 }

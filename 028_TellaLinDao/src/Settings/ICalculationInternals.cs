@@ -88,5 +88,10 @@ namespace TellaLin.Dao.Settings
     /// How surcharges are paid
     /// </summary>
     SurchargePayment SurchargePayment { get; set; }
+    bool IsDayPartRounded { get; set; }
+    double PeriodForSeparatingDays { get; set; }
+    bool UserCanNotBookOnPlannedAbsence { get; set; }
+    bool UserCanOnlyBookInBetweenJoiningAndLeaving { get; set; }
+    bool UserCanOnlyBookOnRegularWorkdays { get; set; }
   }
 }

@@ -57,5 +57,16 @@ namespace TellaLin.Dao.Settings
     /// Excess (Mehrarbeitszeitkonto) statistic should be exported (depends om exporttarget)
     /// </summary>
     bool StatisticWorkAccountTypeNoChecked { get; set; }
+    TimeSpan NightShiftStartTime { get; set; }
+    TimeSpan NightShiftEndTime1 { get; set; }
+    TimeSpan NightShiftEndTime2 { get; set; }
+    TimeSpan SaturdaySplitTime { get; set; }
+    string MorningShiftTypeNo { get; set; }
+    TimeSpan MorningShiftStartTime { get; set; }
+    TimeSpan MorningShiftEndTime { get; set; }
+    string EveningShiftTypeNo { get; set; }
+    TimeSpan EveningShiftStartTime { get; set; }
+    TimeSpan EveningShiftEndTime { get; set; }
+    bool BookMissingButPaidWorkTimesToPaidOvertime { get; set; }
   }
 }

@@ -1,4 +1,5 @@
 using System;
+using TellaLin.Enums.Projects;
 
 namespace TellaLin.Dao.Settings
 {
@@ -16,5 +17,6 @@ namespace TellaLin.Dao.Settings
     /// If auto break during auto logging should happen
     /// </summary>
     bool PreventDefaultBreak { get; set; }
+    ProjectSorting ProjectSorting { get; set; }
   }
 }

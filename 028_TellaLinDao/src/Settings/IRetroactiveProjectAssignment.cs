@@ -32,5 +32,6 @@ namespace TellaLin.Dao.Settings
     /// Minimum minutes of a time entry that has no project, in order to get reminded
     /// </summary>
     int MinimumUnassignedTimeInMinutes { get; set; }
+    bool IsDefaultBreakProjectAllowed { get; set; }
   }
 }

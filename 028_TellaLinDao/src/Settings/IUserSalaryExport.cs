@@ -31,5 +31,11 @@ namespace TellaLin.Dao.Settings
     /// On saturday, split the time if between those times worked
     /// </summary>
     TimeSpan? SaturdaySplitTime { get; set; }
+    string MorningShiftTypeNo { get; set; }
+    TimeSpan? MorningShiftStartTime { get; set; }
+    TimeSpan? MorningShiftEndTime { get; set; }
+    string EveningShiftTypeNo { get; set; }
+    TimeSpan? EveningShiftStartTime { get; set; }
+    TimeSpan? EveningShiftEndTime { get; set; }
   }
 }

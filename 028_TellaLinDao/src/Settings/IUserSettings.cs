@@ -1,3 +1,4 @@
+using System;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.Settings;
 
@@ -32,5 +33,7 @@ namespace TellaLin.Dao.Settings
     /// Users Settings name policy
     /// </summary>
     FullNameMode FullNameMode { get; set; }
+    Guid OnboardingProjectId { get; set; }
+    Guid OnboardingTaskId { get; set; }
   }
 }

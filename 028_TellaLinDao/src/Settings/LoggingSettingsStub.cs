@@ -1,4 +1,5 @@
 using System;
+using TellaLin.Enums.Projects;
 
 namespace TellaLin.Dao.Settings
 {
@@ -7,5 +8,6 @@ namespace TellaLin.Dao.Settings
     {
         public Guid UserId { get; set; }
         public bool PreventDefaultBreak { get; set; }
+        public ProjectSorting ProjectSorting { get; set; }
     }
 }

@@ -12,5 +12,6 @@ namespace TellaLin.Dao.Settings
         public int? RemindUserAfterDays { get; set; }
         public int? InformProjectLeadAfterDays { get; set; }
         public int MinimumUnassignedTimeInMinutes { get; set; }
+        public bool IsDefaultBreakProjectAllowed { get; set; }
     }
 }

@@ -28,5 +28,11 @@ namespace TellaLin.Dao.Settings
         public string OvertimeTypeNo { get; set; }
         public string OnCallServiceTypeNo { get; set; }
         public string ShortTimeWorkTypeNo { get; set; }
+        public string MorningShiftTypeNo { get; set; }
+        public TimeSpan? MorningShiftStartTime { get; set; }
+        public TimeSpan? MorningShiftEndTime { get; set; }
+        public string EveningShiftTypeNo { get; set; }
+        public TimeSpan? EveningShiftStartTime { get; set; }
+        public TimeSpan? EveningShiftEndTime { get; set; }
     }
 }

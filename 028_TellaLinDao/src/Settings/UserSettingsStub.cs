@@ -12,5 +12,7 @@ namespace TellaLin.Dao.Settings
         public bool DisableCreationOfMasterdataDuringImport { get; set; }
         public ProjectAvailability ProjectAvailabilityForNewProjects { get; set; }
         public FullNameMode FullNameMode { get; set; }
+        public Guid OnboardingProjectId { get; set; }
+        public Guid OnboardingTaskId { get; set; }
     }
 }

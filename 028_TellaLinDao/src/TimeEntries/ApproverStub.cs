@@ -9,5 +9,11 @@ namespace TellaLin.Dao.TimeEntries
     [Serializable]
     public class ApproverStub : AuditEntityStub, IApprover
     {
+        public Guid ApproverId { get; set; }
+        public string ApproverName { get; set; }
+        public string GroupName { get; set; }
+        public ApprovalOrigin Origin { get; set; }
+        public Guid UserId { get; set; }
+        public string UserName { get; set; }
     }
 }

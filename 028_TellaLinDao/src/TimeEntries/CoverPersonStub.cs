@@ -12,5 +12,9 @@ namespace TellaLin.Dao.TimeEntries
     [Serializable]
     public class CoverPersonStub : AuditEntityStub, ICoverPerson
     {
+        public Guid ApproverId { get; set; }
+        public IUser DefaultCoverPerson { get; set; }
+        public Guid DefaultCoverPersonId { get; set; }
+        public ApprovalOrigin Origin { get; set; }
     }
 }

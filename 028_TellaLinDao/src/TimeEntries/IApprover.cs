@@ -11,6 +11,12 @@ namespace TellaLin.Dao.TimeEntries
     /// </summary>
     public interface IApprover : IAuditEntity
     {
+        Guid ApproverId { get; set; }
+        string ApproverName { get; set; }
+        string GroupName { get; set; }
+        ApprovalOrigin Origin { get; set; }
+        Guid UserId { get; set; }
+        string UserName { get; set; }
 
     }
 }

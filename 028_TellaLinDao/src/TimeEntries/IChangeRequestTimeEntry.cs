@@ -8,7 +8,7 @@ namespace TellaLin.Dao.TimeEntries
     /// <summary>
     /// Contract of ChangeRequestTimeEntry.
     /// </summary>
-    public interface IChangeRequestTimeEntry
+    public interface IChangeRequestTimeEntry : ITimeEntry
     {
         string ChangeReason { get; set; }
         string DeclineReason { get; set; }

@@ -14,6 +14,10 @@ namespace TellaLin.Dao.TimeEntries
     /// </summary>
     public interface ICoverPerson : IAuditEntity
     {
+        Guid ApproverId { get; set; }
+        IUser DefaultCoverPerson { get; set; }
+        Guid DefaultCoverPersonId { get; set; }
+        ApprovalOrigin Origin { get; set; }
 
     }
 }

@@ -29,9 +29,8 @@ namespace TellaLin.Dao.TimeEntries
     /// calculates logoff date
     /// </summary>
     DateTime LogoffDate { get; }
-
-    TimesApproval ProjectTimesApproval { get; set; }
-
-    TimesApproval AttendanceTimesApproval { get; set; }
+    bool IsRemoteWork { get; }
+    double RemoteWork100 { get; }
+    double RemoteWorkAsDays { get; }
   }
 }

@@ -370,6 +370,12 @@ namespace TellaLin.Dao.TimeEntries
     /// both dates together when moving an entry to keep its span consistent.
     /// </summary>
     void SetLogoffDate(DateTime logoffDate);
+    TimesApproval ProjectTimesApproval { get; set; }
+    TimesApproval AttendanceTimesApproval { get; set; }
+    DateTime BookingDate { get; set; }
+    double WorkTimeAsDays { get; }
+    double UnfactoredWorktime100 { get; set; }
+    TimeSpan WorkTime { get; }
 
   }
 }

@@ -6,6 +6,7 @@ using TellaLin.Dao.Customers;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Core;
+using TellaLin.Enums.Projects;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
@@ -191,5 +192,8 @@ namespace TellaLin.Dao.TimeEntries
     /// search by creator id
     /// </summary>
     Guid CreatedBy { get; set; }
+    bool? DescriptionFilter { get; set; }
+    ProjectLifeCycle ProjectLifeCycle { get; set; }
+    TimesApprovalFilter TimesApprovalFilter { get; set; }
   }
 }

@@ -15,7 +15,7 @@ namespace TellaLin.Dao.TimeEntries
         /// The values are recomputed only for work entries. Other entry types return their stored
         /// WorkTime100 unchanged. This value is not rounded, unlike RecalcDuration.
         /// </summary>
-        public static double RecalcExactWorktime(this ITimeEntry entry)
+        public static double RecalcExactWorktimes(this ITimeEntry entry)
         {
             if (entry.Usage == TimeEntryType.Work)
             {
@@ -142,6 +142,27 @@ namespace TellaLin.Dao.TimeEntries
         public static bool IsDurationEntry(this ITimeEntryEssentials timeEntry)
         {
             return timeEntry.LogoffTime.Date == DateTime.MinValue;
+        }
+
+        /// <summary>
+        /// True when the next time frame starts after the previous one ends, less than periodForSeparatingDays hours
+        /// later (a longer gap separates two working days); false when either is missing or only a duration.
+        /// </summary>
+        public static bool BreakBetweenIsNeeded(this ITimeEntryEssentials previous, ITimeEntryEssentials next, double periodForSeparatingDays)
+        {
+            if (previous == null || next == null || !previous.IsTimeFrameEntry() || !next.IsTimeFrameEntry())
+                return false;
+
+            var gap = (next.LogonTime - previous.LogoffTime).TotalHours;
+            return gap > 0 && gap < periodForSeparatingDays;
+        }
+
+        /// <summary>
+        /// A time frame that ends at or before its start (e.g. cut off completely) is removed instead of stored.
+        /// </summary>
+        public static bool DontStore(ITimeEntryEssentials timeEntry)
+        {
+            return timeEntry.IsTimeFrameEntry() && timeEntry.LogoffTime <= timeEntry.LogonTime;
         }
 
         public static bool IsTimeFrameEntry(this ITimeEntryEssentials timeEntry)

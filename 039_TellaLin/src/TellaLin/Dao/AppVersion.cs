@@ -1,7 +1,7 @@
 using System;
 using PrilaVia.Data;
 
-namespace TellaLin.Dao
+namespace TellaLin.Common.DataAccess
 {
     [Serializable, Table("GLOBAL")]
     public class AppVersion : Common.DataAccess.Entity, IAppVersion

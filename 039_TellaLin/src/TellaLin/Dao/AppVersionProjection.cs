@@ -1,4 +1,5 @@
 using PrilaVia.Data.Projection.Attributes;
+using TellaLin.Common.DataAccess;
 
 namespace TellaLin.Dao
 {

@@ -29,6 +29,12 @@ namespace TellaLin.Module.Infrastructure.Core
         Web,
         WebNoSec,
         WebService,
-        WorkModelService
+        WorkModelService,
+        Standalone,
+        Configured,
+        DataFox,
+        Rs,
+        RecordingSettings,
+        TellaLinClient
     }
 }

@@ -7,6 +7,8 @@ namespace TellaLin.Common.DataAccess
     public abstract class Entity : IValueObject, ICreateObject, IEntity
     {
         protected Entity() { }
+
+        public const string PropId = nameof(Id);
         #region IValueObject Members
 
         /// <summary>

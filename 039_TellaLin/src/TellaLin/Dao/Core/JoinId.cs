@@ -3,7 +3,7 @@ using PrilaVia.Data;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 // ReSharper disable once CheckNamespace
-namespace TellaLin.Dao.Core
+namespace TellaLin.Common.DataAccess
 {
     [Serializable]
     [Table("TP_JOINED")]

@@ -1,4 +1,4 @@
-namespace TellaLin.Dao.Enums
+namespace TellaLin.Dao.Users
 {
     /// <summary>
     /// Physical removes the row; Logical keeps it, marked as deleted.
@@ -6,6 +6,8 @@ namespace TellaLin.Dao.Enums
     public enum DeleteMode
     {
         Physical,
-        Logical
+        Logical,
+        BackupRemove = Physical, ExactDelete = Physical, FullDelete = Physical, Hard = Physical,
+        AnonymizeOnly = Logical
     }
 }

@@ -33,6 +33,8 @@ namespace TellaLin.Enums.Users {
 		SystemAdmin = 16,
 		WorkmodelEdit = 17,
 		PublicHolidayRead = 18,
+		HrClient = 19,
+		System = 20,
 
 		ReadOnly = View, Timerecording = View,
 		Mutate = Edit, User = Edit, Employee = Edit, Presettings = Edit,

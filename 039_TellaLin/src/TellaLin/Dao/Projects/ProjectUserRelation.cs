@@ -31,6 +31,8 @@ namespace TellaLin.Dao.Projects
         [PropertyName("PROJECTID")]
         public Guid ProjectId { get; set; }
 
+        public const string PropProjectId = nameof(ProjectId);
+
 
         /// <summary>
         /// id of the user which has a relation to a project

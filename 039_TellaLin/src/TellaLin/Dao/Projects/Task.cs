@@ -80,6 +80,8 @@ namespace TellaLin.Dao.Projects
         [PropertyName("PROJECTID"), Unique(DESC_UNIQUE_GROUP)]
         public Guid ProjectId { get; set; }
 
+        public const string PropProjectId = nameof(ProjectId);
+
         [DefaultValue(TimeEntryType.WorkTime)]
         [PropertyName("USAGETYPE")]
         public TimeEntryType Usage { get; set; }

@@ -23,5 +23,8 @@ namespace TellaLin.Dao.Projects
         public double? MaxTaskWorkingTimePerDay { get; set; }
 
         public string ToAuditString() => Description;
+        public double BudgetFactor { get; set; }
+        public long TaskBackgroundColor { get; set; }
+        public TaskLifeCycle TaskLifeCycle { get; set; }
     }
 }

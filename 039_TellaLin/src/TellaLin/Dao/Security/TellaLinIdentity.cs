@@ -16,7 +16,7 @@ namespace TellaLin.Dao.Security
         /// Creates a new <see cref="TellaLinIdentity"/> instance.
         /// </summary>
         /// <param name="userIdentity">Defines the user object.</param>
-        public TellaLinIdentity(User userIdentity) : base(userIdentity.LogonName)
+        public TellaLinIdentity(TellaLin.Module.Infrastructure.DatabaseProvider.ICoreUser userIdentity) : base(userIdentity.LogonName)
         {
             // Name comes from LogonName through the base class, which throws ArgumentNullException
             // for a null name; the Guid is kept separately.

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Security.Principal;
 using System.Xml.Serialization;
 using TellaLin.Dao.Enums;
@@ -17,7 +19,8 @@ namespace TellaLin.Dao.Security
         /// carried along.
         /// </summary>
         [XmlIgnore, NonSerialized] private TellaLinIdentity identity;
-        private User logonUser;
+        private IUser logonUser;
+        private List<string> functions = new List<string>();
 
         /// <summary>
         /// Creates a principal that has no identity and zero roles.
@@ -31,11 +34,41 @@ namespace TellaLin.Dao.Security
         /// </summary>
         /// <param name="logonUserParam">User object that described the user.</param>
         /// <param name="identityParam">The identity associated with a Windows NT user.</param>
-        public TellaLinPrincipal(User logonUserParam, TellaLinIdentity identityParam)
+        public TellaLinPrincipal(IUser logonUserParam, TellaLinIdentity identityParam)
         {
             identity = identityParam;
             logonUser = logonUserParam;
         }
+
+        /// <param name="functions">the permission strings ("area@function") the user is granted</param>
+        public TellaLinPrincipal(IUser logonUser, IEnumerable<string> functions, TellaLinIdentity identity)
+            : this(logonUser, identity)
+        {
+            this.functions = functions?.ToList() ?? new List<string>();
+        }
+
+        public TellaLinPrincipal(IUser logonUser, string customerToken, string origin, IEnumerable<string> functions, TellaLinIdentity identity)
+            : this(logonUser, functions, identity)
+        {
+            CustomerToken = customerToken;
+            Origin = origin;
+        }
+
+        public IEnumerable<string> LogonUserFunctions => functions;
+
+        public string LogonName => logonUser?.LogonName;
+
+        public string CustomerToken { get; }
+
+        /// <summary>
+        /// Where the user works from (client, app, terminal, ...); stored with the entries the user logs.
+        /// </summary>
+        public string Origin { get; set; }
+
+        /// <summary>
+        /// The user is an application account (web services), not a person.
+        /// </summary>
+        public bool IsTechnicalAccount => logonUser?.Rights == UserRights.TellaLinAppUser;
 
         /// <summary>
         /// Determines whether the principal is a member of the specified string-based role.
@@ -53,8 +86,8 @@ namespace TellaLin.Dao.Security
             // Checked before parsing, so without a logon user even an unknown role name returns
             // false instead of throwing.
             if (logonUser == null) return false;
-            // Enum.Parse throws ArgumentException for a name not defined in UserRights.
-            var right = (UserRights) Enum.Parse(typeof (UserRights), role);
+            if (functions.Contains(role)) return true;
+            if (!Enum.TryParse(role, out UserRights right)) return false;
             // Rights are ranked: a user passes every role whose value is at or below their own.
             return logonUser.Rights >= right;
         }
@@ -100,7 +133,7 @@ namespace TellaLin.Dao.Security
         /// <summary>
         /// Sets the <see cref="User"/> that is logged on to a principal instance.
         /// </summary>
-        public User LogonUser
+        public IUser LogonUser
         {
             set { logonUser = value; }
         }

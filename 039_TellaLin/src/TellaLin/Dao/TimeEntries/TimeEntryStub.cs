@@ -103,5 +103,13 @@ namespace TellaLin.Dao.TimeEntries
         public void SetLogonDate(DateTime logonDate) => LogonTime = TimeHelper.MergeDateTime(logonDate, LogonTime);
 
         public void SetLogoffDate(DateTime logoffDate) => LogoffTime = TimeHelper.MergeDateTime(logoffDate, LogoffTime);
+        public DateTime BookingDate { get => bookingDate ?? LogonDate; set => bookingDate = value; }
+        public double WorkTimeAsDays => IsWorkTime ? DurationAsDay : 0;
+        public double UnfactoredWorktime100 { get; set; }
+        public TimeSpan WorkTime => TimeHelper.ToTimeSpan(WorkTime100);
+        public bool IsRemoteWork => Usage == TimeEntryType.RemoteWork;
+        public double RemoteWork100 => IsRemoteWork ? WorkTime100 : 0;
+        public double RemoteWorkAsDays => IsRemoteWork ? DurationAsDay : 0;
+        private DateTime? bookingDate;
     }
 }

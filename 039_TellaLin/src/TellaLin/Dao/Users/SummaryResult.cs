@@ -23,6 +23,10 @@ namespace TellaLin.Dao.Users
         ///   when the holiday is in the past regarding the current date but later
         ///   then the end of the summary itself 
         /// </summary>
-        Backcast
+        Backcast,
+
+        SummaryUnchanged,
+
+        Success = Ok
     };
 }

@@ -1,0 +1,8 @@
+namespace TellaLin.Enums.Documents
+{
+    public enum FileSystemEntryType
+    {
+        Document,
+        Folder
+    }
+}

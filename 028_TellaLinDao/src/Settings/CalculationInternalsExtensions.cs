@@ -1,0 +1,15 @@
+using System;
+
+namespace TellaLin.Dao.Settings
+{
+    public static class CalculationInternalsExtensions
+    {
+        /// <summary>
+        /// True when overbooking is allowed since a date on or before the given date
+        /// </summary>
+        public static bool IsOverbookingAllowedFor(this ICalculationInternals internals, DateTime date)
+        {
+            return internals.OverbookingIsAllowedSince.HasValue && internals.OverbookingIsAllowedSince.Value.Date <= date.Date;
+        }
+    }
+}
