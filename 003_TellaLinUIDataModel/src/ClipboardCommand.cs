@@ -1,4 +1,4 @@
-namespace TellaLin.UIDataModel
+namespace TellaLin.Enums.Core
 {
     /// <summary>
     /// Tells the paste side whether the source entries should be removed (Move) or kept (Copy).
@@ -7,6 +7,9 @@ namespace TellaLin.UIDataModel
     {
         None = 0,
         Move = 1,
-        Copy = 2
+        Copy = 2,
+        Cut = Move,
+        CopyAll = Copy,
+        All = Copy
     }
 }

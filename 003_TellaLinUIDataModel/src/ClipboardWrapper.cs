@@ -3,8 +3,9 @@ using System.Windows.Forms;
 using System.IO;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using TellaLin.Enums.Core;
 
-namespace TellaLin.UIDataModel
+namespace TellaLin.UIDataModel.Clipboard
 {
     /// <summary>
     /// Clipboard payload for a list of TElement that also carries CSV, plain-text and HTML

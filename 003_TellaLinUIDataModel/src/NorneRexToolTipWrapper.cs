@@ -2,7 +2,7 @@ using TellaLin.Dao.Settings;
 using TellaLin.Dao.Enums;
 using System.ComponentModel;
 
-namespace TellaLin.UIDataModel
+namespace TellaLin.UIDataModel.Databinding
 {
     /// <summary>
     /// Exposes the single tooltip mode as one boolean per choice, suited to binding radio buttons.

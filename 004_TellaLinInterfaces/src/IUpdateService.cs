@@ -4,7 +4,7 @@ using TellaLin.Dao;
 using TellaLin.Interfaces.Core;
 using TellaLin.Module.Infrastructure.UpdateService;
 
-namespace TellaLin.Interfaces
+namespace TellaLin.Interfaces.UpdateService
 {
     public delegate void UpdateInformDelegate(object caller, string version, Enum resource, int step, params string[] args);
 

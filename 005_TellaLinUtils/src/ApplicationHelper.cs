@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
+using System.Linq;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
@@ -10,9 +12,12 @@ using TellaLin.Dao.Licensing;
 using TellaLin.Dao.Security;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.Users;
-using TellaLin.Facade;
+using TellaLin.Business;
+using TellaLin.Enums.Core;
+using ModuleLicensingState = TellaLin.Module.Infrastructure.LicensingService.LicensingState;
 using TellaLin.Interfaces;
 
+using PrilaVia.Utils;
 using PrilaVia.Utils.Localization;
 
 namespace TellaLin.Utils
@@ -34,15 +39,15 @@ namespace TellaLin.Utils
 			connection.CurrentUserId = Guid.Empty;
 			string errText = string.Empty;
 			User user;
-			if (Factory.DatabaseProvider.IsDatabaseAvailable(connection, ref errText))
+			if (IsDatabaseAvailable(connection, ref errText))
 			{
-				user = Factory.UserService.GetCurrentUser(connection);
+				user = (User)Factory.UserService.GetCurrentUser(connection, EnvironmentHelper.LogonName);
 			}
 			else
 			{
 				// DB is not available so we need to create a fake identity
 				user = new User();
-				user.LogonName = Factory.UserService.LogonName;
+				user.LogonName = EnvironmentHelper.LogonName;
 				user.Rights = UserRights.System;
 			}
 			Factory.TechLogService.LogInformation(typeof(ApplicationHelper), "Set TellaLin principal to ", user.LogonName);
@@ -65,6 +70,114 @@ namespace TellaLin.Utils
 			// set connection 
 			connection.CurrentUserId = principal.LogonUserId;
 		}
+		static private bool IsDatabaseAvailable(ITellaLinConnection connection, ref string errText)
+		{
+			try
+			{
+				Factory.DatabaseProvider.IsDatabaseAvailable(connection);
+				return true;
+			}
+			catch (Exception ex)
+			{
+				errText = ex.Message;
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Sets the principal of the logged-on user with the permissions its rights give in the installed modules.
+		/// </summary>
+		static public void InitTellaLinPrincipal(ITellaLinConnection connection, string logonName, ProductLine productLine)
+		{
+			connection.CurrentUserId = Guid.Empty;
+			var user = Factory.UserService.GetCurrentUser(connection, logonName);
+			var functions = Factory.TechModuleProvider.GetInstalledModules().SelectMany(m => m.EvaluateAllowedFunctions(user.Rights.ToString())).ToList();
+			Factory.TechLogService.LogInformation(typeof(ApplicationHelper), "Set TellaLin principal to ", user.LogonName);
+			currentProductLine = productLine;
+			var principal = new TellaLinPrincipal(user, functions, new TellaLinIdentity(user));
+			if (!(Thread.CurrentPrincipal is TellaLinPrincipal))
+				AppDomain.CurrentDomain.SetThreadPrincipal(principal);
+			Thread.CurrentPrincipal = principal;
+			connection.CurrentUserId = principal.LogonUserId;
+		}
+
+		static private ProductLine currentProductLine = ProductLine.TellaLin;
+
+		/// <summary>
+		/// Logon name of the principal, null without a TellaLin principal.
+		/// </summary>
+		static public string PrincipalLogon
+		{
+			get { return (Thread.CurrentPrincipal as TellaLinPrincipal)?.LogonName; }
+		}
+
+		/// <summary>
+		/// Logon name of the identity the principal acts for, null without one.
+		/// </summary>
+		static public string IdentityLogon
+		{
+			get { return ((Thread.CurrentPrincipal as TellaLinPrincipal)?.Identity as TellaLinIdentity)?.Name; }
+		}
+
+		/// <summary>
+		/// Permissions of the principal; empty without a TellaLin principal.
+		/// </summary>
+		static public HashSet<string> PrincipalPermissions
+		{
+			get
+			{
+				var principal = Thread.CurrentPrincipal as TellaLinPrincipal;
+				return principal == null ? new HashSet<string>() : new HashSet<string>(principal.LogonUserFunctions);
+			}
+		}
+
+		/// <summary>
+		/// Product name of a product line (the one the principal was set for when none is given) with the version.
+		/// </summary>
+		static public string GetProductLabel(ProductLine? productLine = null)
+		{
+			var line = (productLine ?? currentProductLine).ToString();
+			return Reader.GetRegisteredString("ProductLine", line, line) + " v" + Application.ProductVersion;
+		}
+
+		/// <summary>
+		/// Shows the form on top of the other windows and gives it the focus.
+		/// </summary>
+		static public void BringFormToFront(Form form)
+		{
+			if (form.WindowState == FormWindowState.Minimized)
+				form.WindowState = FormWindowState.Normal;
+			form.TopMost = true;
+			form.Show();
+			form.Activate();
+			form.TopMost = false;
+		}
+
+		/// <summary>
+		/// Sets the title: licensing state (unless licensed), product label of the line, connection name.
+		/// </summary>
+		static public void SetApplicationLabel(Form appForm, string connectionName, ModuleLicensingState state, ProductLine productLine)
+		{
+			string labelPattern = string.Empty;
+			switch (state)
+			{
+				case ModuleLicensingState.Demo:
+				case ModuleLicensingState.Live:
+				case ModuleLicensingState.LicenseValid:
+				case ModuleLicensingState.None:
+					break;
+				default:
+					labelPattern += "{0} - "; break;
+			}
+			labelPattern += "{1}";
+			if (!string.IsNullOrEmpty(connectionName))
+				labelPattern += " [{2}]";
+			appForm.Text = string.Format(labelPattern,
+				Reader.GetRegisteredString("ApplicationHelper", state.ToString(), state.ToString()),
+				GetProductLabel(productLine),
+				connectionName);
+		}
+
 		/// <summary>
 		/// SetTellaLinIdentity
 		/// </summary>
@@ -251,7 +364,7 @@ namespace TellaLin.Utils
 					labelPattern += "{0} - "; break;
 			}
 			labelPattern += "{1}";
-			if (appSettings.BuildInfo != AppBuildInfo.Release)
+			if (appSettings.BuildInfo != AppBuildInfo.ReleaseBuild)
 				labelPattern += " - {2}";
 			if (connection != null)
 				labelPattern += " [{3}]";

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using TellaLin.Dao.Core;
+using TellaLin.Enums.Core;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.UIDataModel;
+using TellaLin.UIDataModel.Clipboard;
 
 namespace TellaLin.Business.Client
 {

@@ -1,14 +1,15 @@
 using System.ComponentModel;
 using TellaLin.Dao.WebUpdate;
-using TellaLin.Facade.Factory;
-using TellaLin.Interfaces;
-using TellaLin.Interfaces.Core;
-using TellaLin.Interfaces.WebUpdateService;
+using TellaLin.ClientInterfaces.Core;
+using TellaLin.ClientInterfaces.WebUpdateService;
 using System.Net;
 using System.Xml.XPath;
 using System.Configuration;
 using System.Diagnostics;
-using TellaLin.Registry;
+using TellaLin.Business.Client.Registry;
+using TellaLin.UIDataModel.WebUpdate;
+using PrilaVia.Utils.IoC;
+using PrilaVia.Utils.Mapping;
 using System.IO;
 using System;
 
@@ -16,24 +17,48 @@ namespace TellaLin.Business.Client
 {
     public class WebUpdateService : ClientServiceBase, IWebUpdateService, ITellaLinService
     {
+        public static void InitBinding()
+        {
+            if (!Mapper.TryRegister(typeof(WebUpdateService).FullName))
+                return;
+            IoC.Kernel.Bind<IWebUpdateService>().To(typeof(WebUpdateService)).InSingletonScope();
+        }
+
+        public IRegWebUpdate LoadWebUpdateSettings()
+        {
+            return new RegWebUpdate();
+        }
+
+        public void SaveWebUpdateSettings(IRegWebUpdate webUpdate)
+        {
+            var regObj = new RegWebUpdate
+            {
+                IsWebUpdateCheckActive = webUpdate.IsWebUpdateCheckActive,
+                LastWebUpdateCheck = webUpdate.LastWebUpdateCheck,
+                WebUpdateCheckEnum = webUpdate.WebUpdateCheckEnum,
+                TimeSpanInDaysBetweenCheck = webUpdate.TimeSpanInDaysBetweenCheck
+            };
+            regObj.Save();
+        }
+
         /// <summary>
         /// Determines whether [is update available] [the specified update info].
         /// </summary>
         /// <param name="updateInfo">The update info.</param>
         /// <param name="checkRoutine">The check routine.</param>
         /// <returns></returns>
-        public bool IsUpdateAvailable(out WebUpdateInfo updateInfo, out WebUpdateCheck checkRoutine)
+        public bool IsUpdateAvailable(out WebUpdateInfo updateInfo, out WebUpdateCheckEnum checkRoutine)
         {
-            checkRoutine = WebUpdateCheck.None;
+            checkRoutine = WebUpdateCheckEnum.None;
             updateInfo = null;
             var regObj = new RegWebUpdate();
 
-            TechLogService.LogMethodInvocation(GetType(), "CheckForNewerVersion");
+            LogService.LogMethodInvocation(GetType(), "CheckForNewerVersion");
 
             var wus = ConfigurationManager.GetSection("uipWebUpdate") as WebUpdateSection;
             if (wus == null)
             {
-                TechLogService.LogInformation(GetType(), "No WebUpdate Section found in configuration file");
+                LogService.LogInformation(GetType(), "No WebUpdate Section found in configuration file");
                 return false;
             }
 
@@ -42,25 +67,25 @@ namespace TellaLin.Business.Client
             regObj.LastWebUpdateCheck = DateTime.Today;
             regObj.Save();
 
-            if (regObj.WebUpdateCheck >= WebUpdateCheck.Nightly)
+            if (regObj.WebUpdateCheckEnum >= WebUpdateCheckEnum.NightlyBuild)
             {
-                checkRoutine = WebUpdateCheck.Nightly;
+                checkRoutine = WebUpdateCheckEnum.NightlyBuild;
                 updateInfo = GetWebUpdateInfo(wus.Nightly);
                 if (updateInfo != null && updateInfo.CompareTo(localVersion) > 0)
                     return true;
             }
 
-            if (regObj.WebUpdateCheck >= WebUpdateCheck.Beta)
+            if (regObj.WebUpdateCheckEnum >= WebUpdateCheckEnum.Beta)
             {
-                checkRoutine = WebUpdateCheck.Beta;
+                checkRoutine = WebUpdateCheckEnum.Beta;
                 updateInfo = GetWebUpdateInfo(wus.Beta);
                 if (updateInfo != null && updateInfo.CompareTo(localVersion) > 0)
                     return true;
             }
 
-            if (regObj.WebUpdateCheck >= WebUpdateCheck.Release)
+            if (regObj.WebUpdateCheckEnum >= WebUpdateCheckEnum.Release)
             {
-                checkRoutine = WebUpdateCheck.Release;
+                checkRoutine = WebUpdateCheckEnum.Release;
                 updateInfo = GetWebUpdateInfo(wus.Release);
                 if (updateInfo != null && updateInfo.CompareTo(localVersion) > 0)
                     return true;
@@ -76,7 +101,7 @@ namespace TellaLin.Business.Client
         /// <param name="checkRoutine">The check routine.</param>
         /// <param name="errorMsg">The error MSG.</param>
         /// <returns></returns>
-        public bool IsUpdateAvailable(out WebUpdateInfo updateInfo, out WebUpdateCheck checkRoutine, out string errorMsg)
+        public bool IsUpdateAvailable(out WebUpdateInfo updateInfo, out WebUpdateCheckEnum checkRoutine, out string errorMsg)
         {
             try
             {
@@ -86,10 +111,10 @@ namespace TellaLin.Business.Client
             catch (Exception ex)
             {
                 errorMsg = ex.Message;
-                TechLogService.LogException(GetType(), ex);
+                LogService.LogException(GetType(), ex);
             }
 
-            checkRoutine = WebUpdateCheck.None;
+            checkRoutine = WebUpdateCheckEnum.None;
             updateInfo = null;
             return false;
         }
@@ -102,14 +127,14 @@ namespace TellaLin.Business.Client
         /// <param name="downloadCompleted">The download completed.</param>
         /// <param name="cancelDownload">The cancel download.</param>
         /// <returns></returns>
-        public string DownloadWebUpdate(WebUpdateInfo updateInfo, DownloadProgressChangedEventHandler downloadProgress, AsyncCompletedEventHandler downloadCompleted, out PrilaVia.Utils.Action cancelDownload)
+        public string DownloadWebUpdate(WebUpdateInfo updateInfo, DownloadProgressChangedEventHandler downloadProgress, AsyncCompletedEventHandler downloadCompleted, out Action cancelDownload)
         {
-            TechLogService.LogMethodInvocation(GetType(), "DownloadWebUpdate", updateInfo.DownloadUrl);
+            LogService.LogMethodInvocation(GetType(), "DownloadWebUpdate", updateInfo.DownloadUrl);
 
             IsNotNull(updateInfo, "The updateInfo object is null");
             var temppath = Path.Combine(Path.GetTempPath(), Path.GetFileName(updateInfo.DownloadUrl));
 
-            var regObj = new RegWebUpdate();
+            var regObj = new RegProxySettings();
 
             var wc = new WebClient();
             wc.Credentials = regObj.Credentials;
@@ -140,10 +165,10 @@ namespace TellaLin.Business.Client
         /// <returns></returns>
         public WebUpdateInfo GetWebUpdateInfo(string padUrl)
         {
-            TechLogService.LogMethodInvocation(GetType(), "GetWebUpdateInfo", padUrl);
+            LogService.LogMethodInvocation(GetType(), "GetWebUpdateInfo", padUrl);
             IsNotEmpty(padUrl, "No url for the pad file specified");
 
-            var regObj = new RegWebUpdate();
+            var regObj = new RegProxySettings();
 
             using (var wc = new WebClient())
             {
@@ -174,7 +199,7 @@ namespace TellaLin.Business.Client
 
                     if (res != null && res.StatusCode == HttpStatusCode.NotFound)
                     {
-                        TechLogService.LogWarning(GetType(), string.Format("Not found: {0}", padUrl));
+                        LogService.LogWarning(GetType(), string.Format("Not found: {0}", padUrl));
                         return null;
                     }
                     throw;
@@ -187,21 +212,21 @@ namespace TellaLin.Business.Client
         /// </summary>
         /// <param name="webUpdateCheck">The web update check.</param>
         /// <returns></returns>
-        public WebUpdateInfo GetWebUpdateInfo(WebUpdateCheck webUpdateCheck)
+        public WebUpdateInfo GetWebUpdateInfo(WebUpdateCheckEnum webUpdateCheck)
         {
             var wus = ConfigurationManager.GetSection("uipWebUpdate") as WebUpdateSection;
             if (wus == null)
             {
-                TechLogService.LogInformation(GetType(), "No WebUpdate Section found in configuration file");
+                LogService.LogInformation(GetType(), "No WebUpdate Section found in configuration file");
                 return null;
             }
 
-            TechLogService.LogMethodInvocation(GetType(), "GetWebUpdateInfo", webUpdateCheck);
-            if (webUpdateCheck >= WebUpdateCheck.Nightly)
+            LogService.LogMethodInvocation(GetType(), "GetWebUpdateInfo", webUpdateCheck);
+            if (webUpdateCheck >= WebUpdateCheckEnum.NightlyBuild)
                 return GetWebUpdateInfo(wus.Nightly);
-            if (webUpdateCheck >= WebUpdateCheck.Beta)
+            if (webUpdateCheck >= WebUpdateCheckEnum.Beta)
                 return GetWebUpdateInfo(wus.Beta);
-            if (webUpdateCheck >= WebUpdateCheck.Release)
+            if (webUpdateCheck >= WebUpdateCheckEnum.Release)
                 return GetWebUpdateInfo(wus.Release);
 
             return null;

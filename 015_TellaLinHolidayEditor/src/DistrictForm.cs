@@ -14,13 +14,13 @@ namespace TellaLin.HolidayEditor {
             FormatError
         }
 
-        private readonly District district;
+        private readonly IDistrict district;
 
         public DistrictForm() {
             this.InitializeComponent();
         }    
 
-        public DistrictForm(District pDistrict) : this() {
+        public DistrictForm(IDistrict pDistrict) : this() {
             this.district = pDistrict;
         }
 
@@ -31,7 +31,7 @@ namespace TellaLin.HolidayEditor {
         private void okButton_Click(object sender, EventArgs e) {
             try {
                 district.Name = this.districtName.Text;
-                Country country = district as Country;
+                ICountry country = district as ICountry;
                 if(country != null) {
                     country.Culture = ((CultureInfo)cboCulture.SelectedItem).Name;
                 }
@@ -46,7 +46,7 @@ namespace TellaLin.HolidayEditor {
         /// <summary>
         /// Returns the same instance given to the constructor, not a copy.
         /// </summary>
-        public District GetData() {
+        public IDistrict GetData() {
             return district;
         }
 
@@ -54,7 +54,7 @@ namespace TellaLin.HolidayEditor {
             this.cboCulture.Items.Clear();
             // The combo lists every culture; culture fields appear only for countries.
             this.cboCulture.Items.AddRange(CultureInfo.GetCultures(CultureTypes.AllCultures));
-            Country country = district as Country;
+            ICountry country = district as ICountry;
             if(country != null) {
                 // CultureInfo.Equals compares by name, so a new instance selects the matching list
                 // entry.

@@ -11,7 +11,7 @@ namespace TellaLin.HolidayEditor {
     [Serializable]
     public class HolidayClipboardData {
         private ICollection holidayCollection = new ArrayList();
-        private District parent;
+        private IDistrict parent;
         private bool markedAsCut;
         public ICollection Holidays {
             get {
@@ -31,7 +31,7 @@ namespace TellaLin.HolidayEditor {
             }
         }
 
-        public District Parent {
+        public IDistrict Parent {
             get {
                 return this.parent;
             }
@@ -50,12 +50,12 @@ namespace TellaLin.HolidayEditor {
             holidayCollection = holidays;
         }
 
-        public HolidayClipboardData(ICollection holidays, District parent) {
+        public HolidayClipboardData(ICollection holidays, IDistrict parent) {
             holidayCollection = holidays;
             this.parent = parent;
         }
 
-        public HolidayClipboardData(ICollection holidays, District parent, Boolean markedAsCutParm) {
+        public HolidayClipboardData(ICollection holidays, IDistrict parent, Boolean markedAsCutParm) {
             holidayCollection = holidays;
             this.parent = parent;
             markedAsCut = markedAsCutParm;

@@ -149,7 +149,7 @@ namespace TellaLin.HolidayEditor
         /// </summary>
         private static void NormalizeTree(List<ICountry> list)
         {
-            var distinctHolidays = new List<Guid>();
+            var distinctHolidays = new List<object>();
 
             // Assigned null first so the anonymous method can call itself through the variable.
             NormalizeTreeDelegate normalizeTree = null;

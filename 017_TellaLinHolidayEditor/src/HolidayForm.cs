@@ -205,28 +205,28 @@ namespace TellaLin.HolidayEditor {
                     cboMonths.Visible = false;
                     chkReverse.Visible = true;
                     dateAfter.Visible = lblAfter.Visible = false;
-                    cboWeekday.SelectedIndex = ((IWeekdayAfterHoliday)resultHoliday).WeekDay;
+                    cboWeekday.SelectedIndex = (int)((IWeekdayAfterHoliday)resultHoliday).WeekDay;
                     // Number starts at 1 but the combo index starts at 0, so Number 3 selects
                     // index 2.
                     cboNumber.SelectedIndex = ((INumberedHoliday)(IWeekdayAfterHoliday)resultHoliday).Number - 1;
-                    chkReverse.Checked = ((INumberedHoliday)(IWeekdayAfterHoliday)resultHoliday).Revers;
+                    chkReverse.Checked = ((INumberedHoliday)(IWeekdayAfterHoliday)resultHoliday).Reverse;
                 } else if (resultHoliday is IWeekdayAfterDate) {
                     cboNumber.Visible = false;
                     cboWeekday.Visible = true;
                     cboMonths.Visible = false;
                     chkReverse.Visible = false;
-                    cboWeekday.SelectedIndex = ((IWeekdayAfterDate)resultHoliday).WeekDay;
+                    cboWeekday.SelectedIndex = (int)((IWeekdayAfterDate)resultHoliday).WeekDay;
                     lblAfter.Visible = dateAfter.Visible = true;
                     date.Enabled = false;
                 } else if(resultHoliday is INumberedWeekday) {
                     cboNumber.Visible = true;
                     cboNumber.SelectedIndex = ((INumberedWeekday)resultHoliday).Number - 1;
                     cboWeekday.Visible = true;
-                    cboWeekday.SelectedIndex = ((INumberedWeekday)resultHoliday).WeekDay;
+                    cboWeekday.SelectedIndex = (int)((INumberedWeekday)resultHoliday).WeekDay;
                     cboMonths.Visible = true;
                     cboMonths.SelectedIndex = ((INumberedWeekday)resultHoliday).Month - 1;
                     chkReverse.Visible = true;
-                    chkReverse.Checked = ((INumberedWeekday)resultHoliday).Revers;
+                    chkReverse.Checked = ((INumberedWeekday)resultHoliday).Reverse;
                 } else {
                     chkReverse.Visible = false;
                     cboNumber.Visible = false;
@@ -295,15 +295,15 @@ namespace TellaLin.HolidayEditor {
 
                 //hand over the information to the new created holiday-object the information from the form
                 if (ResultHoliday is IWeekdayAfterHoliday) {
-                    ((IWeekdayAfterHoliday)ResultHoliday).WeekDay = cboWeekday.SelectedIndex;
+                    ((IWeekdayAfterHoliday)ResultHoliday).WeekDay = (DayOfWeek)cboWeekday.SelectedIndex;
                     ((INumberedHoliday)(IWeekdayAfterHoliday)ResultHoliday).Number = cboNumber.SelectedIndex + 1;
-                    ((INumberedHoliday)(IWeekdayAfterHoliday)ResultHoliday).Revers = chkReverse.Checked;
+                    ((INumberedHoliday)(IWeekdayAfterHoliday)ResultHoliday).Reverse = chkReverse.Checked;
                     return;
                 }
                 // For this type, the reference date is stored in Day and Month and comes from
                 // dateAfter, not from date.
                 if (ResultHoliday is IWeekdayAfterDate) {
-                    ((IWeekdayAfterDate)ResultHoliday).WeekDay = cboWeekday.SelectedIndex;
+                    ((IWeekdayAfterDate)ResultHoliday).WeekDay = (DayOfWeek)cboWeekday.SelectedIndex;
                     ((IFixHoliday)ResultHoliday).Day = dateAfter.Value.Day;
                     ((IFixHoliday)ResultHoliday).Month = dateAfter.Value.Month;
                     return;
@@ -314,10 +314,10 @@ namespace TellaLin.HolidayEditor {
                     return;
                 }
                 if (ResultHoliday is INumberedWeekday) {
-                    ((INumberedWeekday)ResultHoliday).WeekDay = cboWeekday.SelectedIndex;
+                    ((INumberedWeekday)ResultHoliday).WeekDay = (DayOfWeek)cboWeekday.SelectedIndex;
                     ((INumberedHoliday)(INumberedWeekday)ResultHoliday).Number = cboNumber.SelectedIndex + 1;
                     ((INumberedWeekday)ResultHoliday).Month = cboMonths.SelectedIndex + 1;
-                    ((INumberedHoliday)(INumberedWeekday)ResultHoliday).Revers = chkReverse.Checked;
+                    ((INumberedHoliday)(INumberedWeekday)ResultHoliday).Reverse = chkReverse.Checked;
                     return;
                 }
             }
@@ -326,7 +326,7 @@ namespace TellaLin.HolidayEditor {
         private void okButton_Click(object sender, EventArgs e) {
             // A new holiday passes Guid.Empty. An edited one passes its own Id so that its current
             // name does not count as a duplicate.
-            Guid updateId = holiday != null ? holiday.Id : Guid.Empty;
+            Guid updateId = holiday != null ? (Guid)holiday.Id : Guid.Empty;
 
             // The name must be non-empty and unused by any other holiday of the district.
             // Otherwise nothing is saved and the dialog stays open.

@@ -388,7 +388,7 @@ namespace TellaLin.HolidayEditor
         {
             IOfficialHoliday matchingHoliday = district.OfficialHolidays.Find(delegate(IOfficialHoliday target)
             {
-                return target.Name == name && target.Id != id;
+                return target.Name == name && !id.Equals(target.Id);
             });
 
             return matchingHoliday;

@@ -1,23 +1,18 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using Linecode.CtrlState;
 using TellaLin.Utils;
 using TellaLin.CommonDialogs;
 using TellaLin.CommonDialogs.Core;
-using TellaLin.Wpf.Common.UI.Localization;
+using TellaLin.Interfaces.Exceptions;
 using PrilaVia.IO;
 using TellaLin.Interfaces;
 using System.Collections.Generic;
-using TellaLin.Module.Infrastructure.Licensing;
-using TellaLin.Model.PublicHolidays;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
-using PrilaVia.Utils.Collections;
 using TellaLin.Interfaces.HolidayService;
 using TellaLin.ClientInterfaces.HolidayService;
 using TellaLin.Module.Infrastructure.LicensingService;
-using TellaLin.Core.Routing;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using PrilaVia.Model.PublicHolidays;
 using TellaLin.Dao;
@@ -27,7 +22,6 @@ using TellaLin.Core.Wcf.Client.LicensingService;
 using System.ServiceModel;
 using TellaLin.Enums.Users;
 using TellaLin.Business.Client;
-using PrilaVia.Model.Comparing;
 using System.Threading;
 using TellaLin.Interfaces.Core;
 using TellaLin.Business;
@@ -206,7 +200,7 @@ namespace TellaLin.HolidayEditor
 				{
 					int maximumEmployees;
 					string companyName;
-					licenseState = s.GetLicensingState(out fault, out maximumEmployees, out companyName, authentication, ClientFactory.ClientApplicationKeys.ToList<string>());
+					licenseState = s.GetLicensingState(out fault, authentication, ClientFactory.ClientApplicationKeys, out maximumEmployees, out companyName);
 				});
 			}, default(ClientSetting), false);
 

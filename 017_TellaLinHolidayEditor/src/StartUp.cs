@@ -14,11 +14,9 @@ using TellaLin.Metro.Wpf.Controller;
 using TellaLin.Wpf.Common.UI;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
-using TellaLin.Module.Infrastructure.Controls.LanguageManager;
 using System.Windows;
 using System.Windows.Controls;
 using TellaLin.Core.Services;
-using TellaLin.Core.Services.CommonImplementation;
 using TellaLin.HolidayEditor.Core;
 
 namespace TellaLin.HolidayEditor
@@ -55,7 +53,7 @@ namespace TellaLin.HolidayEditor
 
 		#region initialize and run
 
-		private static bool InitConnection(out TellaLin.Dao.ITellaLinConnection currentConnection)
+		private static bool InitConnection(out ITellaLinConnection currentConnection)
 		{
 			var authenticationParameters = TpClientServiceLocator.Authentication;
 			var rememberUser = IoC.Kernel.Get<IClientRegistry>().RememberUser;
@@ -100,7 +98,7 @@ namespace TellaLin.HolidayEditor
 
 		private static void Run()
 		{
-			TellaLin.Dao.ITellaLinConnection dbConnection;
+			ITellaLinConnection dbConnection;
 
 			if (!InitConnection(out dbConnection))
 				return;
@@ -141,7 +139,7 @@ namespace TellaLin.HolidayEditor
 			ClientHolidayService.InitBinding();
 			TpHolidayServiceHoster.Init();
 
-			TpClientServiceLocator.Init();
+			TellaLin.TelviLia.Core.TpClientServiceLocator.Init();
 			// Blocks until every service host is open, so later steps can reach the local
 			// services.
 			TpHolidayServiceHoster.Start();

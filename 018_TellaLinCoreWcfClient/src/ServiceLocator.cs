@@ -127,6 +127,7 @@ namespace TellaLin.Core.Wcf.Client
 			// uses Default therefore matches exactly the bindings of that setting, and the name
 			// checks in the call helpers see that setting's name.
 			ClientParameter[ClientSetting.Default] = ClientParameter[setting];
+			ClientParameter[ClientSetting.Auto] = ClientParameter[setting];
 			// Requests carrying the LocalMachine parameter get the local-machine configuration, as
 			// one singleton.
 			IoC.Kernel.Bind<ITpServiceConfiguration>().To<TpLocalMachineServiceConfiguration>()
@@ -165,7 +166,7 @@ namespace TellaLin.Core.Wcf.Client
 			IoC.Kernel.Bind<ModuleServiceDelegate>().ToMethod((Func<IContext, ModuleServiceDelegate>)((IContext context) => SecuredAsyncServiceCall<ModuleServiceClient, IModuleService>));
 			// Default is skipped because it only aliases one of the other parameters. Binding it
 			// as well would register the same transport twice.
-			foreach (KeyValuePair<ClientSetting, IParameter> item in ClientParameter.Where((KeyValuePair<ClientSetting, IParameter> cp) => cp.Key != ClientSetting.Default))
+			foreach (KeyValuePair<ClientSetting, IParameter> item in ClientParameter.Where((KeyValuePair<ClientSetting, IParameter> cp) => cp.Key != ClientSetting.Default && cp.Key != ClientSetting.Auto))
 			{
 				IParameter parameter = item.Value;
 				// The prefix selects the client endpoint configuration. For example, LocalMachine

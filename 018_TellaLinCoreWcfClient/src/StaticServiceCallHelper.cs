@@ -12,7 +12,7 @@ namespace TellaLin.Core.Wcf.Client
         /// Runs T and returns false with the exception message in error instead of throwing; error
         /// is empty on success.
         /// </summary>
-        public static bool SecuredWebCall(ICommunicationObject communicationObject, out string error, Action T)
+        public static bool SecuredWebCall(this ICommunicationObject communicationObject, out string error, Action T)
         {
             error = string.Empty;
             if (communicationObject == null)
@@ -46,6 +46,29 @@ namespace TellaLin.Core.Wcf.Client
                 }
             }
             return true;
+        }
+
+        /// <summary>
+        /// Runs an API (SOAP proxy) call; on failure logs it, puts its message into error and returns default,
+        /// or rethrows when throwException is set.
+        /// </summary>
+        public static T SecuredApiCall<T>(Func<T> call, out string error, bool throwException)
+        {
+            error = string.Empty;
+            try
+            {
+                return call();
+            }
+            catch (Exception ex)
+            {
+                ReportServiceCallError(ex);
+                error = ex.Message;
+                if (throwException)
+                {
+                    throw;
+                }
+                return default(T);
+            }
         }
 
         /// <summary>

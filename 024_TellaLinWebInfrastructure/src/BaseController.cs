@@ -1,10 +1,8 @@
-using TellaLin.Common.Utils;
-
 using System.Web.Mvc;
 
 namespace TellaLin.Web.Infrastructure
 {
-    public class BaseController : Controller
+    public partial class BaseController : System.Web.Mvc.Controller
     {
         /// <summary>
         /// Returning true makes requests run through the synchronous ExecuteCore path.

@@ -9,6 +9,15 @@ namespace TellaLin.Web.Infrastructure
 
         Download,
 
-        Install
+        Install,
+
+        InformOnly = Inform,
+        InformAboutAvailableUpdate = Inform,
+        DownloadAndInform = Download,
+        DownloadAndInformOnly = Download,
+        DownloadUpdate = Download,
+        DownloadAndInstall = Install,
+        DownloadInstallAndInformOnly = Install,
+        AutomaticSilent = Install
     }
 }

@@ -10,7 +10,6 @@ namespace TellaLin.Update
     using Web.Infrastructure;
     using Microsoft.Owin.Hosting;
     using Module.Infrastructure.Configuration;
-    using Module.Infrastructure.Logging;
     using Authentication;
     using Business.Config;
     using Services;

@@ -3,7 +3,7 @@ using System;
 
 namespace TellaLin.Update
 {
-    public class ServiceSettings
+    public partial class ServiceSettings
     {
         public class ServiceSection : RegistryBase
         {

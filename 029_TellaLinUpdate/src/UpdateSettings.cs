@@ -5,7 +5,7 @@ using Ninject.Syntax;
 
 namespace TellaLin.Update
 {
-    public class UpdateSettings
+    public partial class UpdateSettings
     {
         public IRegistry Registry { get; }
 

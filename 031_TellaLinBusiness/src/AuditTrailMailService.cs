@@ -4,8 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Net;
 using PrilaVia.Utils;
-using PrilaVia.Utils.Extensions;
-using PrilaVia.Utils.Functions;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
 using PrilaVia.Utils.Registry;

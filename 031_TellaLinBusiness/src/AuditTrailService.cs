@@ -407,7 +407,7 @@ namespace TellaLin.Business
 
             var field = CustomFieldService.LoadCustomFieldDefinitions(
                     connection,
-                    fieldContent.CustomFieldId)
+                    new[] { fieldContent.CustomFieldId })
                 .FirstOrDefault();
 
             string MapDisplayValue(string displayValue)
@@ -661,14 +661,14 @@ namespace TellaLin.Business
                         break;
 
                     case "prj":
-                        var project = ProjectStorage.LoadProjectsById(connection, hex).FirstOrDefault();
+                        var project = ProjectStorage.LoadProjectsById(connection, new[] { hex }).FirstOrDefault();
                         result = result.Replace(
                             $"{type}:{hex}",
                             HttpUtility.HtmlAttributeEncode(project?.ProjectName ?? "NN"));
                         break;
 
                     case "tsk":
-                        var task = ProjectStorage.LoadTasksById(connection, hex).FirstOrDefault();
+                        var task = ProjectStorage.LoadTasksById(connection, new[] { hex }).FirstOrDefault();
                         result = result.Replace(
                             $"{type}:{hex}",
                             HttpUtility.HtmlAttributeEncode(task?.Description ?? "NN"));
@@ -734,7 +734,7 @@ namespace TellaLin.Business
                         break;
 
                     case "cf":
-                        var field = CustomFieldService.LoadCustomFieldDefinitions(connection, hex).FirstOrDefault();
+                        var field = CustomFieldService.LoadCustomFieldDefinitions(connection, new[] { hex }).FirstOrDefault();
                         result = result.Replace(
                             $"{type}:{hex}",
                             HttpUtility.HtmlAttributeEncode(field?.Name ?? "NN"));

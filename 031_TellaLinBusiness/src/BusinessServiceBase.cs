@@ -138,6 +138,10 @@ namespace TellaLin.Business
                 case TpDatabaseType.SqlServer:
                     return OpenSqlConnection(connection, sqlTracer);
 
+                case TpDatabaseType.MariaDb:
+                case TpDatabaseType.Sqlite:
+                    return OpenFileOrServerConnection(connection, sqlTracer);
+
                 case TpDatabaseType.AccessJet:
                 case TpDatabaseType.AccessOleDb:
                 case TpDatabaseType.Undefined:
@@ -204,6 +208,32 @@ namespace TellaLin.Business
                     database = sqlpm;
                 }
             }
+            return database;
+        }
+
+        /// <summary>
+        /// Opens a MariaDB or SQLite database and reads its stored version once, like OpenSqlConnection.
+        /// </summary>
+        private ITpDatabase OpenFileOrServerConnection(ITellaLinConnection connection, ISqlTracer tracer)
+        {
+            string version;
+            ITpDatabase database;
+            if (connection.TpDatabaseType == TpDatabaseType.MariaDb)
+            {
+                var mariaDb = new TpMariaDbDatabase { SqlTracer = tracer, OnConnectionFailed = Factory.OnConnectionFailed, CurrentUserId = connection.CurrentUserId };
+                mariaDb.Connect(connection.DatabaseName, connection.ServerName, connection.UserName, connection.Password);
+                version = connection.PhysicalDatabaseVersion == 0.0 ? mariaDb.GetLatestVersion(connection.ConnectionString, "Tp") : null;
+                database = mariaDb;
+            }
+            else
+            {
+                var sqlite = new TpSqliteDatabase { SqlTracer = tracer, OnConnectionFailed = Factory.OnConnectionFailed, CurrentUserId = connection.CurrentUserId };
+                sqlite.Connect(connection.DatabaseFile);
+                version = connection.PhysicalDatabaseVersion == 0.0 ? sqlite.GetLatestVersion(connection.ConnectionString, "Tp") : null;
+                database = sqlite;
+            }
+            if (version != null)
+                connection.PhysicalDatabaseVersion = ParseVersion(version);
             return database;
         }
 

@@ -8,7 +8,6 @@ using TellaLin.Dao.CustomFields;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.TimeEntries.Mappings;
 using TellaLin.Business.DataAccess;
-using TellaLin.Enums.AppSettings;
 using TellaLin.Enums.CustomFields;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Interfaces.ChangeRequestTimeEntryService;

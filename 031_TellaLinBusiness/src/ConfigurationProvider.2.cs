@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrilaVia.Diagnostics;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Mapping;
 using TellaLin.Dao.Settings;

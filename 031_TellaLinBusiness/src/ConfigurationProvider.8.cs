@@ -54,7 +54,7 @@ namespace TellaLin.Business
         /// <summary>
         /// Group of configurations for automated mails
         /// </summary>
-        public class AutomatedMailsGroup
+        public partial class AutomatedMailsGroup
         {
             #region Member
             

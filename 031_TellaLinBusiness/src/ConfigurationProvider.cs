@@ -16,11 +16,6 @@ namespace TellaLin.Business
 
 
         private const int HIERARCHY_LEVEL = 2;
-        /// <summary>
-        /// All reads and writes in this class go through this storage, using a group key and a
-        /// setting key. The typed default passed to LoadSetting is what a missing key yields.
-        /// </summary>
-        public ISettingsStorage SettingsStorage { get; }
 
         /// <summary>
         /// Reads the attendance options from the AttendanceSettings group. A missing key yields its

@@ -9,7 +9,6 @@ namespace TellaLin.Business
 	using TellaLin.Enums.Core;
 	using TellaLin.Enums.Users;
 	using TellaLin.Facade;
-	using TellaLin.Interfaces.ActivityService;
 	using TellaLin.Interfaces.MailingService;
 	using TellaLin.Module.Infrastructure.Configuration;
 	using TellaLin.Module.Infrastructure.DatabaseProvider;

@@ -9,13 +9,10 @@ using PrilaVia.Utils;
 using PrilaVia.Utils.Mapping;
 using TellaLin.Business.DataAccess;
 using TellaLin.Common.DataAccess;
-using TellaLin.Common.Utility;
 using TellaLin.Dao.CustomFields;
-using TellaLin.Dto.CustomFields;
 using TellaLin.Enums.CustomFields;
 using TellaLin.Interfaces.CustomFieldService;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.BusinessComponents.Constants;
 
 namespace TellaLin.Business
 {

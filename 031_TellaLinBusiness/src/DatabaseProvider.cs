@@ -8,13 +8,11 @@ using PrilaVia.Data.Exceptions;
 using PrilaVia.Data.Util;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
-using TellaLin.Business.Core;
 using TellaLin.Common.DataAccess;
 using TellaLin.Common.DataAccess.Mappings;
 using TellaLin.Dao.AuditTrail;
 using TellaLin.Interfaces.DatabaseProvider;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Common.Infrastructure;
 
 namespace TellaLin.Business
 {
@@ -310,7 +308,7 @@ namespace TellaLin.Business
         {
             get
             {
-                Uri uri = new Uri(Path.GetDirectoryName(GetType().Assembly.CodeBase.Replace("file:///", "").Replace("/", "\\")), UriKind.Absolute);
+                Uri uri = new Uri(Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath), UriKind.Absolute);
                 return uri.LocalPath;
             }
         }

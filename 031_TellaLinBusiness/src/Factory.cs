@@ -7,6 +7,7 @@ using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Registry;
 using TellaLin.Business.CachedServices;
 using TellaLin.Business.DataAccess;
+using TellaLin.Business.Config;
 using TellaLin.Business.Updates;
 using TellaLin.Common.DataAccess;
 using TellaLin.Common.DataAccess.Mappings;
@@ -26,7 +27,6 @@ using TellaLin.Interfaces.ProjectService;
 using TellaLin.Interfaces.ReportingService;
 using TellaLin.Interfaces.SummaryService;
 using TellaLin.Interfaces.SyncService;
-using TellaLin.Interfaces.TenantService;
 using TellaLin.Interfaces.TimeEntryFilterService;
 using TellaLin.Interfaces.TimeEntryLoggingService;
 using TellaLin.Interfaces.TimeEntryService;
@@ -35,8 +35,7 @@ using TellaLin.Interfaces.WorkModelService;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.UpdateService;
-using ITellaLinConnection = TellaLin.Module.Infrastructure.DatabaseProvider.ITellaLinConnection;
-using TellaLinConnection = TellaLin.Module.Infrastructure.DatabaseProvider.TellaLinConnection;
+using IDatabaseProvider = TellaLin.Interfaces.DatabaseProvider.IDatabaseProvider;
 
 namespace TellaLin.Business
 {
@@ -44,7 +43,7 @@ namespace TellaLin.Business
     /// Static entry point to the business layer: Init must run before any service property is read,
     /// because every property resolves from IoC.Kernel on each access.
     /// </summary>
-    public static class Factory
+    public static partial class Factory
     {
         /// <summary>
         /// Parameter name shared by the connection binding and its callers; renaming it breaks the
@@ -198,12 +197,12 @@ namespace TellaLin.Business
             // The base binding is registered ahead of the individual business services.
             BusinessServiceBase.InitBaseBinding();
             TellaLin.Business.CustomerService.InitBinding();
-            UserGroupService.InitBinding();
+            TellaLin.Business.UserGroupService.InitBinding();
             TellaLin.Business.WorkModelService.InitBinding();
             TpClientLicensingService.InitBinding();
             TellaLin.Business.TimeEntryService.InitBinding();
             MailingService.InitBindings();
-            ConfigurationProvider.InitBindings();
+            TellaLin.Business.ConfigurationProvider.InitBindings();
             Config.MailingServiceRegistry.InitBindings();
             CustomFieldService.InitBinding();
             DocumentService.InitBinding();
@@ -272,7 +271,7 @@ namespace TellaLin.Business
 
             // This IRegistry binding applies only inside TpBusinessConfiguration, so other
             // consumers of IRegistry are unaffected.
-            IoC.Kernel.Bind<IRegistry>().To<TpBusinessConfiguration.AppServerSection>().WhenInjectedInto<TpBusinessConfiguration>();
+            IoC.Kernel.Bind<IRegistry>().To<Config.MailingServiceRegistry.AppServerSection>().WhenInjectedInto<TpBusinessConfiguration>();
             IoC.Kernel.Bind<ITpBusinessConfiguration>().To<TpBusinessConfiguration>().InSingletonScope();
 
             AuditTrailService.InitBinding();

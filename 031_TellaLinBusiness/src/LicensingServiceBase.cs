@@ -7,7 +7,6 @@ using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using TellaLin.Business.DataAccess;
 using TellaLin.Business.LicensingService;
-using TellaLin.Business.Tools;
 using TellaLin.Dao.Licensing;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Core;
@@ -16,6 +15,7 @@ using TellaLin.Interfaces.LicensingService;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.LicensingService;
+using ILicensingService = TellaLin.Interfaces.LicensingService.ILicensingService;
 
 namespace TellaLin.Business
 {
@@ -215,7 +215,7 @@ namespace TellaLin.Business
                 var result = licensingService.RegisterLicense(reg, lang);
 
                 // if the registration isn't successful return error code
-                if (result.Result != RegistrationResult.Successfull)
+                if (result.Result != RegistrationResult.Ok)
                 {
                     throw new LicenseRegistrationException(result.Error);
                 }

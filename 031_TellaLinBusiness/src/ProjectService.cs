@@ -17,16 +17,13 @@ using TellaLin.Dao;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.Customers;
 using TellaLin.Dao.CustomFields;
-using TellaLin.Dao.IdleTask;
 using TellaLin.Dao.OrderConditions;
 using TellaLin.Dao.Projects;
-using TellaLin.Dao.Resources;
 using TellaLin.Dao.Scopes;
 using TellaLin.Dao.Scopes.ProjectSearch;
 using TellaLin.Dao.Security;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
-using TellaLin.Enums.Customers;
 using TellaLin.Enums.CustomFields;
 using TellaLin.Enums.Documents;
 using TellaLin.Enums.Projects;
@@ -37,8 +34,6 @@ using TellaLin.Interfaces.DocumentService;
 using TellaLin.Interfaces.ProjectService;
 using TellaLin.Interfaces.TimeEntryService;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.MessageService;
-using TellalinService.DataContracts;
 using ISettingsStorage = TellaLin.Business.DataAccess.ISettingsStorage;
 
 namespace TellaLin.Business

@@ -1,20 +1,14 @@
-using PrilaVia.Enums;
 using PrilaVia.Utils;
 using TellaLin.Business.DataAccess;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Users;
 using TellaLin.Interfaces.SummaryService;
-using TellaLin.Interfaces.TimeAccounts;
 using TellaLin.Interfaces.UserService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using TellaLin.Business.Mappings;
-using TellaLin.Dao.Calculations;
-using TellaLin.Enums.TellaLinRounding;
-using TellaLin.Enums.Countries;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using PrilaVia.Extensions;
 
 namespace TellaLin.Business
 {
@@ -22,8 +16,8 @@ namespace TellaLin.Business
     {
         protected ISummaryStorage SummaryStorage { get; }
         protected IUserStorage UserStorage { get; }
-        protected ISummaryServiceCache SummaryServiceCache { get; }
-        protected IUserService UserService { get; }
+        protected ISummaryServiceCache SummaryServiceCache => summaryServiceCache();
+        protected IUserService UserService => userService();
 
         public void ReCalculateYearlySummary(ITellaLinConnection connection, Guid userId)
         {

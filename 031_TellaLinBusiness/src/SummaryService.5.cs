@@ -1,17 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TellaLin.Business.AccountingMutation;
 using TellaLin.Business.DataAccess;
-using TellaLin.Business.Documents;
-using TellaLin.Business.Exporting;
 using TellaLin.Business.Mappings;
-using TellaLin.Business.Models;
 using TellaLin.Common.DataAccess;
-using TellaLin.Common.Exceptions;
-using TellaLin.Common.Extensions;
-using TellaLin.Common.Helpers;
-using TellaLin.Common.Utils;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.Users;
@@ -28,7 +20,6 @@ using TellaLin.Interfaces.SummaryService;
 using TellaLin.Interfaces.TimeEntryService;
 using TellaLin.Interfaces.WorkModelService;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Common.Configuration;
 using PrilaVia.Data;
 using PrilaVia.Utils;
 

@@ -5,27 +5,15 @@ namespace TellaLin.Business
     using System.Linq;
     using TellaLin.Business.DataAccess;
     using TellaLin.Business.Mappings;
-    using TellaLin.Dao.Leaves;
     using TellaLin.Dao.Users;
-    using TellaLin.Dao.WorkLogs;
     using TellaLin.Enums.Projects;
     using TellaLin.Enums.Users;
-    using TellaLin.Interfaces.LeaveService;
     using TellaLin.Interfaces.ProjectService;
     using TellaLin.Interfaces.SummaryService;
     using TellaLin.Interfaces.UserService;
-    using TellaLin.Interfaces.WorkLogService;
     using TellaLin.Module.Infrastructure.DatabaseProvider;
-    using TellaLin.Utils;
     using PrilaVia.Utils;
-    using Dao.Notifications;
-    using Enums.Leaves;
-    using Enums.Notifications;
-    using Enums.Users.ExportColumns;
     using Interfaces.Core;
-    using Interfaces.NotificationService;
-    using Interfaces.Rights;
-    using Utils;
 
     public partial class SummaryService : BusinessServiceBase, ISummaryService
     {

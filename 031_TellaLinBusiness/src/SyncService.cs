@@ -12,7 +12,6 @@ using System.Threading;
 using TellaLin.Business.DataAccess;
 using TellaLin.Business.DatabaseHelper;
 using TellaLin.Common.DataAccess;
-using TellaLin.Common.ExceptionHandling.Validation;
 using TellaLin.Dao.AuditTrail;
 using TellaLin.Dao.Customers;
 using TellaLin.Dao.MobileSync;

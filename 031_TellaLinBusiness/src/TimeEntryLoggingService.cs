@@ -1,7 +1,6 @@
 using PrilaVia.Data;
 using PrilaVia.Data.Queries;
 using PrilaVia.Utils;
-using PrilaVia.Utils.CrossCutting.Logging;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Mapping;
 using System;
@@ -18,7 +17,6 @@ using TellaLin.Interfaces.Core;
 using TellaLin.Interfaces.CustomFieldService;
 using TellaLin.Interfaces.DocumentService;
 using TellaLin.Interfaces.ProjectService;
-using TellaLin.Interfaces.Settings;
 using TellaLin.Interfaces.TimeEntryLoggingService;
 using TellaLin.Interfaces.TimeEntryService;
 using TellaLin.Interfaces.UserService;

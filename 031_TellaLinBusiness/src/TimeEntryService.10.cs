@@ -2,33 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PrilaVia.Utils;
-using PrilaVia.Utils.Persistence;
 using MoreLinq;
 using TellaLin.Common.DataAccess;
-using TellaLin.Dao.Interfaces;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
-using TellaLin.DatabaseAccess;
-using TellaLin.Dto.Extensions;
-using TellaLin.Dto.TimeEntries;
-using TellaLin.DtoExtensions.Projects;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.TimeEntries;
-using TellaLin.Extensions;
 using TellaLin.Interfaces.Core;
 using TellaLin.Interfaces.ProjectService;
 using TellaLin.Interfaces.TimeEntryService;
-using TellaLin.Managers.WorkTimeAccount;
-using TellaLin.Mapping;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Business {
-	public class TimeEntryService : BusinessServiceBase, ITimeEntryService, ITellaLinService {
-		protected IProjectService ProjectService {
-			get { return ServiceLocator.Current.GetService<IProjectService>(); }
-		}
+	public partial class TimeEntryService : BusinessServiceBase, ITimeEntryService, ITellaLinService {
 
 		/// <summary>
 		/// Fills ProjectDetails and TaskDetails on each row in place. Tasks are matched in a fixed

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using TellaLin.Common.DataAccess;
-using TellaLin.Common.Utils;
-using TellaLin.EntityBase;
 using TellaLin.Enums.CustomFields;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Users;
@@ -18,31 +16,18 @@ using TellaLin.Interfaces.ProjectService;
 using TellaLin.Interfaces.SummaryService;
 using TellaLin.Interfaces.TimeEntryService;
 using TellaLin.Interfaces.WorkModelService;
-using TellaLin.Module.Infrastructure.Connection;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.Registry;
-using TellaLin.Module.Infrastructure.Service;
-using TellaLin.Module.Infrastructure.Service.ParameterList;
-using TellaLin.Module.Infrastructure.Service.WorkModel;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Security;
 using TellaLin.Dao.Settings;
-using TellaLin.Dao.Settings.CalcVariables;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
-using PrilaVia.Common;
 
 namespace TellaLin.Business
 {
     public partial class TimeEntryService : BusinessServiceBase, ITimeEntryService
     {
-        protected ISummaryService SummaryService => Resolve<ISummaryService>();
-        protected IWorkModelService WorkModelService => Resolve<IWorkModelService>();
-        protected IProjectService ProjectService => Resolve<IProjectService>();
-        protected IConfigurationProvider ConfigurationProvider => Resolve<IConfigurationProvider>();
-        protected ICustomFieldService CustomFieldService => Resolve<ICustomFieldService>();
-        protected IDocumentService DocumentService => Resolve<IDocumentService>();
 
         private List<ITimeEntry> InternalSaveTimeEntry(ITellaLinConnection connection, ITimeEntry timeEntry, bool calculateSummary, out TimeEntrySaveResult saveResult)
         {
@@ -352,7 +337,7 @@ namespace TellaLin.Business
                             // An illness counts as half a day if it carries a half-day tag,
                             // otherwise as a full day. This is added on top of its own
                             // DurationAsDay before the existing entries are compared.
-                            duration += timeEntry.TechnicalTags != null && (timeEntry.TechnicalTags.Contains(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MiddayToEvening)) || timeEntry.TechnicalTags.Contains(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MorningToMidday))) ? 0.5 : 1;
+                            duration += timeEntry.TechnicalTags != null && (timeEntry.TechnicalTags.Contains(nameof(TechnicalTags.MiddayToEvening)) || timeEntry.TechnicalTags.Contains(nameof(TechnicalTags.MorningToMidday))) ? 0.5 : 1;
                         }
                         foreach (var tEntry in existing)
                         {
@@ -364,7 +349,7 @@ namespace TellaLin.Business
                                     // The same illness weighting is applied to the loaded entry.
                                     // This only changes the in-memory copy that is used for the
                                     // sum.
-                                    tEntry.DurationAsDay += tEntry.TechnicalTags != null && (tEntry.TechnicalTags.Contains(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MiddayToEvening)) || tEntry.TechnicalTags.Contains(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MorningToMidday))) ? 0.5 : 1;
+                                    tEntry.DurationAsDay += tEntry.TechnicalTags != null && (tEntry.TechnicalTags.Contains(nameof(TechnicalTags.MiddayToEvening)) || tEntry.TechnicalTags.Contains(nameof(TechnicalTags.MorningToMidday))) ? 0.5 : 1;
                                 }
                                 // An entry is deleted when the running day total goes above 1 or
                                 // the half-days collide. Its share is then taken back out, because
@@ -398,13 +383,13 @@ namespace TellaLin.Business
             if (duration > 1)
                 return true;
             //special case where overlapping of half-day is possible
-            if (!timeEntry.ContainsTechnicalTag(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MiddayToEvening)) && !timeEntry.ContainsTechnicalTag(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MorningToMidday)))
+            if (!timeEntry.ContainsTechnicalTag(nameof(TechnicalTags.MiddayToEvening)) && !timeEntry.ContainsTechnicalTag(nameof(TechnicalTags.MorningToMidday)))
                 return false;
-            if (timeEntry.ContainsTechnicalTag(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MiddayToEvening)) && timeEntry.ContainsTechnicalTag(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MiddayToEvening)) == existing.ContainsTechnicalTag(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MiddayToEvening)))
+            if (timeEntry.ContainsTechnicalTag(nameof(TechnicalTags.MiddayToEvening)) && timeEntry.ContainsTechnicalTag(nameof(TechnicalTags.MiddayToEvening)) == existing.ContainsTechnicalTag(nameof(TechnicalTags.MiddayToEvening)))
             {
                 return true;
             }
-            if (timeEntry.ContainsTechnicalTag(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MorningToMidday)) && timeEntry.ContainsTechnicalTag(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MorningToMidday)) == existing.ContainsTechnicalTag(nameof(Algorithms.SplitHalfDays.Adjustments.DailyWorktimeAccounting.MorningToMidday)))
+            if (timeEntry.ContainsTechnicalTag(nameof(TechnicalTags.MorningToMidday)) && timeEntry.ContainsTechnicalTag(nameof(TechnicalTags.MorningToMidday)) == existing.ContainsTechnicalTag(nameof(TechnicalTags.MorningToMidday)))
             {
                 return true;
             }

@@ -23,25 +23,9 @@ namespace TellaLin.Business
     using TellaLin.Interfaces.WorkModelService;
     using TellaLin.Module.Infrastructure.DatabaseProvider;
 
-    using Utils.Logging;
 
-    public class TimeEntryService : BusinessServiceBase, ITimeEntryService
+    public partial class TimeEntryService : BusinessServiceBase, ITimeEntryService
     {
-
-        protected ISummaryService SummaryService { get; }
-
-        protected IWorkModelService WorkModelService { get; }
-
-        protected IUserService UserService { get; }
-
-        protected IHolidayService HolidayService { get; }
-
-        protected IProjectService ProjectService { get; }
-
-        protected IConfigurationProvider ConfigurationProvider { get; }
-
-        protected ITimeEntryStorage TimeEntryStorage { get; }
-
         public List<ITimeEntry> SaveTimeEntrySeries(ITellaLinConnection connection, ITimeEntrySeries timeEntry, out TimeEntrySaveResult result, bool ignoreBookingRestrictions = false)
         {
             LogService.LogMethodInvocation(GetType(), "SaveTimeEntrySeries");

@@ -4,7 +4,6 @@ using System.Linq;
 using PrilaVia.Utils;
 using TellaLin.Business.DataAccess;
 using TellaLin.Dao.Customers;
-using TellaLin.Dao.Filters;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Enums.TimeEntries;

@@ -21,7 +21,6 @@ using TellaLin.Interfaces.TimeEntryService;
 using TellaLin.Interfaces.UserService;
 using TellaLin.Interfaces.WorkModelService;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.Logging;
 
 namespace TellaLin.Business
 {

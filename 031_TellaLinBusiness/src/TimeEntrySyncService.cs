@@ -11,7 +11,6 @@ using TellaLin.Dao;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.Customers;
 using TellaLin.Dao.Projects;
-using TellaLin.Dao.SummaryService;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.TimeEntries;

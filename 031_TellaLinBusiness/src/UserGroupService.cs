@@ -16,9 +16,7 @@ using TellaLin.Interfaces.UserGroupService;
 using PrilaVia.Utils;
 using TellaLin.Business.DataAccess;
 using PrilaVia.Utils.Logging;
-using TellaLin.Business.DataAccess.Entities;
 using IUserGroupStorage = TellaLin.Business.DataAccess.IUserGroupStorage;
-using TellaLin.Function.Infrastructure.Exceptions;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Business

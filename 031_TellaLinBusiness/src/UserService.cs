@@ -23,16 +23,13 @@ using TellaLin.Dao.OrderConditions;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
-using TellaLin.Dao.TellaLinUsers;
 using TellaLin.Dao.Users;
 using TellaLin.Dao.Users.Mappings;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.CustomFields;
 using TellaLin.Enums.Groups;
-using TellaLin.Enums.Offdays;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Users;
-using TellaLin.Enums.WorkModel;
 using TellaLin.Interfaces.CustomFieldService;
 using TellaLin.Interfaces.DocumentService;
 using TellaLin.Interfaces.ModuleProvider;
@@ -43,7 +40,7 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Business
 {
-    public class UserService : BusinessServiceBase, IUserService
+    public partial class UserService : BusinessServiceBase, IUserService
     {
         public static readonly Guid BackgroundUserId = new Guid("A7BE4E74-71B2-4C09-9BED-6A84E4631EDE");
 

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrilaVia.Utils.Cache;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
-using PrilaVia.Utils.Threading;
 using Ninject;
 using TellaLin.Business.CachedServices;
 using TellaLin.Business.DataAccess;

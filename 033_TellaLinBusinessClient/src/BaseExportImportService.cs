@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using TellaLin.ClientInterfaces.ImportService;
 using TellaLin.Enums.Settings;
+using TellaLin.Enums.Core;
 using TellaLin.UIDataModel.Clipboard;
 
 namespace TellaLin.Business.Client
@@ -348,7 +349,7 @@ namespace TellaLin.Business.Client
 		/// </summary>
 		/// <param name="columnEnum">The column enum to retrieve the header value for.</param>
 		/// <returns>The header value as registered in the resource file.</returns>
-		protected internal virtual string GetHeaderValue(TEnum columnEnum)
+		protected virtual string GetHeaderValue(TEnum columnEnum)
 		{
 			// The resource key is "Header" plus the enum name, e.g. "HeaderTransponderId" for
 			// TransponderColumn.TransponderId.

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using TellaLin.ClientInterfaces.HolidayService;
 using TellaLin.Core.Services.HolidayService.Dto;
 using TellaLin.Enums.PublicHolidays;
-using TellaLin.Wpf.Common.UI.Service;
 
 namespace TellaLin.Business.Client {
 

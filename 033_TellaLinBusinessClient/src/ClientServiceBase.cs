@@ -92,7 +92,7 @@ namespace TellaLin.Business.Client
 				// lets a different reader be injected instead.
 				if(reader == null)
 				{
-					reader = Localization.Singleton.GetReader(this.GetType().Assembly.GetName().Name);
+					reader = PrilaVia.Utils.Localization.Localization.Singleton.GetReader(this.GetType().Assembly.GetName().Name);
 				}
 				return reader;
 			}

@@ -6,7 +6,6 @@ using TellaLin.ClientInterfaces.ExportService;
 using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Enums.Settings;
 using TellaLin.UIDataModel.Grids;
-using TellaLin.Wpf.Common.UI.Service;
 
 namespace TellaLin.Business.Client {
   /// <summary>

@@ -6,7 +6,6 @@ using TellaLin.Core.Services.ProfileService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.UIDataModel.DiamantSoftware;
-using TellaLin.Wpf.Common.UI.Service;
 
 namespace TellaLin.Business.Client {
   public class DiamantSoftwareService : IDiamantSoftwareService {

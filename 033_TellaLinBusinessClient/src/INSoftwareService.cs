@@ -10,7 +10,6 @@ using TellaLin.Core.Services.ConfigurationService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Enums.Configuration;
-using TellaLin.Wpf.Common.UI.Service;
 using NZTimeEntry = TellaLin.UIDataModel.INSoftware.INNZTimeEntry;
 using TellaLin.Core.Services.ProfileService.Dto;
 

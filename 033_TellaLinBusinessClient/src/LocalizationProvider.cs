@@ -9,7 +9,7 @@ namespace TellaLin.Business.Client
     using TellaLin.Business.Client.Registry;
     using TellaLin.ClientInterfaces.LocalizationProvider;
     using TellaLin.Dao.Localization;
-    using TellaLin.Wpf.Common.UI.Service;
+    using TellaLin.ClientInterfaces.Core;
 
     using PrilaVia.Utils.IoC;
     using PrilaVia.Utils.Mapping;

@@ -11,7 +11,6 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Enums.Projects;
 using TellaLin.UIDataModel.Grids;
-using TellaLin.Wpf.Common.UI.Service;
 
 namespace TellaLin.Business.Client
 {

@@ -8,7 +8,6 @@ using TellaLin.ClientInterfaces.ExportService;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Enums.Settings;
 using TellaLin.Enums.TimeEntries;
-using TellaLin.Wpf.Common.UI.Service;
 
 namespace TellaLin.Business.Client
 {

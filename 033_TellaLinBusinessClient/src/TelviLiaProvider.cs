@@ -1,8 +1,6 @@
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Mapping;
-using IxriTra.Kernel.Model.MasterData.Contracts.Requests;
-using Ical.Net;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
@@ -12,28 +10,18 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using TellaLin.Business.Client.CachedServices;
-using TellaLin.Business.Client.Headers;
 using TellaLin.Business.Client.Registry;
 using TellaLin.Business.Client.Resources;
 using TellaLin.ClientInterfaces.ConfigurationProvider;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.Core.Services.DeclarationService.Dto;
-using TellaLin.Core.Services.HolydayService;
-using TellaLin.Core.Services.LeaveRequest.Dto;
-using TellaLin.Core.Services.ExtraInfoService.Dto;
-using TellaLin.Core.Services.TimeBookingService.Dto;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Users;
-using TellaLin.Enums.Company;
 using TellaLin.Enums.Configuration;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.Projects;
-using TellaLin.Enums.Resources;
 using TellaLin.Enums.Settings;
-using TellaLin.Enums.Shared;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.UIDataModel.FileExport;
 using TellaLin.UIDataModel.Grids;
 using TellaLin.UIDataModel.Reports;
 using TellaLin.UIDataModel.Settings;
@@ -48,7 +36,6 @@ namespace TellaLin.Business.Client
     using TellaLin.Core.Services;
     using TellaLin.Core.Services.AuthenticationService.Dto;
     using TellaLin.Wpf.Common.UI.Configuration;
-    using TellaLin.Wpf.Common.UI.Service;
 
     /// <summary>
     /// Client-side store for GUI and connection state. Positions, column layouts, connections and

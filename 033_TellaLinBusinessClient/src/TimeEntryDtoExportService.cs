@@ -8,11 +8,9 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Documents;
 using TellaLin.Business.Client.Resources;
-using TellaLin.ClientInterfaces.Service;
-using TellaLin.UIDataModel.Service;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.UIDataModel.Grids;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Enums.Settings;
@@ -64,7 +62,7 @@ namespace TellaLin.Business.Client
             values.Add(timeEntry.LogonTime.Date.ToShortDateString());
             break;
 
-          case TimeSheetColumn.DayOfWeek:
+          case TimeSheetColumn.Day:
             values.Add(timeEntry.LogonTime.Date.ToString("ddd"));
             break;
 
@@ -72,19 +70,19 @@ namespace TellaLin.Business.Client
             values.Add(timeEntry.HasBeenPaid ? CoreResource.Yes : CoreResource.NoLined);
             break;
 
-          case TimeSheetColumn.NotInvoiced:
+          case TimeSheetColumn.IsNotInvoiced:
             values.Add(timeEntry.IsNotInvoiced ? CoreResource.Yes : CoreResource.NoLined);
             break;
 
-          case TimeSheetColumn.TaskName:
+          case TimeSheetColumn.Task:
             values.Add(timeEntry.TaskName);
             break;
 
-          case TimeSheetColumn.TaskNameId:
+          case TimeSheetColumn.TaskId:
             values.Add(timeEntry.TaskNameId);
             break;
 
-          case TimeSheetColumn.TaskNameDescription:
+          case TimeSheetColumn.TaskDescription:
             values.Add(timeEntry.TaskDescription);
             break;
 
@@ -92,11 +90,11 @@ namespace TellaLin.Business.Client
             values.Add(timeEntry.Description);
             break;
 
-          case TimeSheetColumn.ProjectName:
+          case TimeSheetColumn.Project:
             values.Add(timeEntry.ProjectName);
             break;
 
-          case TimeSheetColumn.ProjectNameDescription:
+          case TimeSheetColumn.ProjectDescription:
             values.Add(timeEntry.ProjectDescription);
             break;
 
@@ -106,7 +104,7 @@ namespace TellaLin.Business.Client
             values.Add(string.IsNullOrEmpty(timeEntry.ProjectDescription) ? timeEntry.ProjectName : timeEntry.ProjectName + ", " + timeEntry.ProjectDescription);
             break;
 
-          case TimeSheetColumn.Logon:
+          case TimeSheetColumn.Start:
             // This test depends on the numeric order of TimeEntryType: only types at or below
             // SoloTime, or at or above BreakTime, show clock times. Inserting an enum member
             // between them changes which types get a blank cell.
@@ -127,7 +125,7 @@ namespace TellaLin.Business.Client
             }
             break;
 
-          case TimeSheetColumn.Logoff:
+          case TimeSheetColumn.End:
             if (timeEntry.Usage <= TimeEntryType.SoloTime || timeEntry.Usage >= TimeEntryType.BreakTime)
             {
               // "---" marks a logoff that TypeHelper reports as empty.
@@ -232,7 +230,7 @@ namespace TellaLin.Business.Client
             values.Add(timeEntry.LogonOrigin);
             break;
 
-          case TimeSheetColumn.LogonGeoLocation:
+          case TimeSheetColumn.LogonGeoAddress:
             // A missing location adds a null cell, not an empty string.
             values.Add(timeEntry.LogonLocation?.GeoAddress);
             break;
@@ -241,7 +239,7 @@ namespace TellaLin.Business.Client
             values.Add(timeEntry.LogoffOrigin);
             break;
 
-          case TimeSheetColumn.LogoffGeoLocation:
+          case TimeSheetColumn.LogoffGeoAddress:
             values.Add(timeEntry.LogoffLocation?.GeoAddress);
             break;
 
@@ -331,22 +329,22 @@ namespace TellaLin.Business.Client
           case TimeSheetColumn.Description:
             timeEntry.Description = value;
             break;
-          case TimeSheetColumn.ProjectName:
+          case TimeSheetColumn.Project:
             timeEntry.ProjectName = value;
             break;
-          case TimeSheetColumn.ProjectNameDescription:
+          case TimeSheetColumn.ProjectDescription:
             timeEntry.ProjectDescription = value;
             break;
-          case TimeSheetColumn.TaskName:
+          case TimeSheetColumn.Task:
             timeEntry.TaskDescription = value;
             break;
-          case TimeSheetColumn.TaskNameId:
+          case TimeSheetColumn.TaskId:
             timeEntry.TaskNameId = value;
             break;
-          case TimeSheetColumn.TaskNameDescription:
+          case TimeSheetColumn.TaskDescription:
             timeEntry.TaskDescription = value;
             break;
-          case TimeSheetColumn.Logon:
+          case TimeSheetColumn.Start:
             if (DateTime.TryParse(value, out date))
             {
               timeEntry.LogonTime = timeEntry.LogonTime.MergeDateTime(date);
@@ -363,7 +361,7 @@ namespace TellaLin.Business.Client
             }
             isLogon = true;
             break;
-          case TimeSheetColumn.Logoff:
+          case TimeSheetColumn.End:
             if (DateTime.TryParse(value, out date))
             {
               timeEntry.LogoffTime = timeEntry.LogoffTime.MergeDateTime(date);
@@ -474,7 +472,7 @@ namespace TellaLin.Business.Client
             timeEntry.IsOnSite = TrueStrings.Contains(value.ToUpperInvariant());
             break;
 
-          case TimeSheetColumn.NotInvoiced:
+          case TimeSheetColumn.IsNotInvoiced:
             timeEntry.IsNotInvoiced = TrueStrings.Contains(value.ToUpperInvariant());
             break;
 
@@ -482,7 +480,7 @@ namespace TellaLin.Business.Client
             timeEntry.LogonOrigin = value;
             break;
 
-          case TimeSheetColumn.LogonGeoLocation:
+          case TimeSheetColumn.LogonGeoAddress:
             timeEntry.LogonLocation = new GeoLocationDto { GeoAddress = value };
             break;
 
@@ -490,7 +488,7 @@ namespace TellaLin.Business.Client
             timeEntry.LogoffOrigin = value;
             break;
 
-          case TimeSheetColumn.LogoffGeoLocation:
+          case TimeSheetColumn.LogoffGeoAddress:
             timeEntry.LogoffLocation = new GeoLocationDto { GeoAddress = value };
             break;
         }
@@ -515,7 +513,7 @@ namespace TellaLin.Business.Client
       {
         case TimeSheetColumn.Date:
           return TimeSheetResource.Date;
-        case TimeSheetColumn.DayOfWeek:
+        case TimeSheetColumn.Day:
           return TimeSheetResource.Day;
         case TimeSheetColumn.Paid:
           return TimeSheetResource.Paid;
@@ -523,27 +521,27 @@ namespace TellaLin.Business.Client
           return TimeSheetResource.Description;
         case TimeSheetColumn.ProjectDisplayName:
           return TimeSheetResource.ProjectDisplayName;
-        case TimeSheetColumn.ProjectName:
+        case TimeSheetColumn.Project:
           return TimeSheetResource.Project;
-        case TimeSheetColumn.ProjectNameDescription:
+        case TimeSheetColumn.ProjectDescription:
           return TimeSheetResource.ProjectDescription;
-        case TimeSheetColumn.TaskName:
+        case TimeSheetColumn.Task:
           return TimeSheetResource.Task;
-        case TimeSheetColumn.TaskNameId:
+        case TimeSheetColumn.TaskId:
           return TimeSheetResource.TaskId;
-        case TimeSheetColumn.TaskNameDescription:
+        case TimeSheetColumn.TaskDescription:
           return TimeSheetResource.TaskDescription;
-        case TimeSheetColumn.Logon:
+        case TimeSheetColumn.Start:
           return TimeSheetResource.Start;
         case TimeSheetColumn.LogonOrigin:
           return TimeSheetResource.LogonOrigin;
-        case TimeSheetColumn.LogonGeoLocation:
+        case TimeSheetColumn.LogonGeoAddress:
           return TimeSheetResource.LogonGeoAddress;
-        case TimeSheetColumn.Logoff:
+        case TimeSheetColumn.End:
           return TimeSheetResource.End;
         case TimeSheetColumn.LogoffOrigin:
           return TimeSheetResource.LogoffOrigin;
-        case TimeSheetColumn.LogoffGeoLocation:
+        case TimeSheetColumn.LogoffGeoAddress:
           return TimeSheetResource.LogoffGeoAddress;
         case TimeSheetColumn.Worktime:
           return TimeSheetResource.Worktime;
@@ -569,7 +567,7 @@ namespace TellaLin.Business.Client
           return TimeSheetResource.IsImportant;
         case TimeSheetColumn.IsOnSite:
           return TimeSheetResource.IsOnSite;
-        case TimeSheetColumn.NotInvoiced:
+        case TimeSheetColumn.IsNotInvoiced:
           return TimeSheetResource.IsNotInvoiced;
         case TimeSheetColumn.Created:
           return TimeSheetResource.Created;

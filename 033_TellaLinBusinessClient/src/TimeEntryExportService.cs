@@ -18,7 +18,6 @@ using TellaLin.Enums.TimeEntries;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.UIDataModel.Grids;
 using TellaLin.UIDataModel.Settings;
-using TellaLin.Wpf.Common.UI.Service;
 
 namespace TellaLin.Business.Client
 {
@@ -52,7 +51,7 @@ namespace TellaLin.Business.Client
         {
             // TryRegister makes repeated calls return early, so the singleton binding is created
             // only once.
-            if (false == Mapping.Mapper.TryRegister(typeof(TimeEntryExportService).FullName)) { return; }
+            if (false == PrilaVia.Utils.Mapping.Mapper.TryRegister(typeof(TimeEntryExportService).FullName)) { return; }
             IoC.Kernel.Bind<ITimeEntryExportService>()
                 .To(typeof(TimeEntryExportService))
                 .InSingletonScope();
@@ -102,15 +101,15 @@ namespace TellaLin.Business.Client
                             : Resources.CoreResource.NoLined);
                         break;
 
-                    case TimeSheetColumn.ProjectTask:
+                    case TimeSheetColumn.Task:
                         exportLine.Add(timeEntry.TaskName);
                         break;
 
-                    case TimeSheetColumn.ProjectTaskId:
+                    case TimeSheetColumn.TaskId:
                         exportLine.Add(timeEntry.TaskNameId);
                         break;
 
-                    case TimeSheetColumn.ProjectTaskDescription:
+                    case TimeSheetColumn.TaskDescription:
                         exportLine.Add(timeEntry.TaskDescription);
                         break;
 
@@ -118,7 +117,7 @@ namespace TellaLin.Business.Client
                         exportLine.Add(timeEntry.Description);
                         break;
 
-                    case TimeSheetColumn.ProjectName:
+                    case TimeSheetColumn.Project:
                         exportLine.Add(timeEntry.ProjectName);
                         break;
 
@@ -225,7 +224,7 @@ namespace TellaLin.Business.Client
 
                     #region DrivingTime
 
-                    case TimeSheetColumn.DrivingTime:
+                    case TimeSheetColumn.Journey:
                         exportLine.Add(
                             TimeEntryHelper.ToString(timeEntry.DrivingTime100, viewingSystem));
                         break;
@@ -263,7 +262,7 @@ namespace TellaLin.Business.Client
 
                     #region Create
 
-                    case TimeSheetColumn.Create:
+                    case TimeSheetColumn.Created:
                         // Audit columns on an active entry are a single space, and a MinValue
                         // timestamp on other entries is an empty string.
                         if (false == isActiveTimeEntry)
@@ -446,7 +445,7 @@ namespace TellaLin.Business.Client
 
                     #region Project
 
-                    case TimeSheetColumn.ProjectName:
+                    case TimeSheetColumn.Project:
                         importedTimeEntry.ProjectName = cell;
                         break;
 
@@ -462,7 +461,7 @@ namespace TellaLin.Business.Client
 
                     #region Task
 
-                    case TimeSheetColumn.ProjectTask:
+                    case TimeSheetColumn.Task:
                         importedTimeEntry.TaskDescription = cell;
                         break;
 
@@ -470,7 +469,7 @@ namespace TellaLin.Business.Client
 
                     #region TaskId
 
-                    case TimeSheetColumn.ProjectTaskId:
+                    case TimeSheetColumn.TaskId:
                         importedTimeEntry.TaskNameId = cell;
                         break;
 
@@ -478,7 +477,7 @@ namespace TellaLin.Business.Client
 
                     #region TaskDescription
 
-                    case TimeSheetColumn.ProjectTaskDescription:
+                    case TimeSheetColumn.TaskDescription:
                         importedTimeEntry.TaskDescription = cell;
                         break;
 
@@ -628,7 +627,7 @@ namespace TellaLin.Business.Client
 
                     #region DrivingTime
 
-                    case TimeSheetColumn.DrivingTime:
+                    case TimeSheetColumn.Journey:
                         if (ConvertToDouble(cell, out importedAmount))
                         {
                             importedTimeEntry.Duration100 = importedAmount;
@@ -714,11 +713,11 @@ namespace TellaLin.Business.Client
                 case TimeSheetColumn.Paid: return Resources.TimeSheetResource.Paid;
                 case TimeSheetColumn.Description: return Resources.TimeSheetResource.Description;
                 case TimeSheetColumn.ProjectDisplayName: return Resources.TimeSheetResource.ProjectDisplayName;
-                case TimeSheetColumn.ProjectName: return Resources.TimeSheetResource.Project;
+                case TimeSheetColumn.Project: return Resources.TimeSheetResource.Project;
                 case TimeSheetColumn.ProjectDescription: return Resources.TimeSheetResource.ProjectDescription;
-                case TimeSheetColumn.ProjectTask: return Resources.TimeSheetResource.Task;
-                case TimeSheetColumn.ProjectTaskId: return Resources.TimeSheetResource.TaskId;
-                case TimeSheetColumn.ProjectTaskDescription: return Resources.TimeSheetResource.TaskDescription;
+                case TimeSheetColumn.Task: return Resources.TimeSheetResource.Task;
+                case TimeSheetColumn.TaskId: return Resources.TimeSheetResource.TaskId;
+                case TimeSheetColumn.TaskDescription: return Resources.TimeSheetResource.TaskDescription;
                 case TimeSheetColumn.Start: return Resources.TimeSheetResource.Start;
                 case TimeSheetColumn.LogonOrigin: return Resources.TimeSheetResource.LogonOrigin;
                 case TimeSheetColumn.LogonGeoAddress: return Resources.TimeSheetResource.LogonGeoAddress;
@@ -731,14 +730,14 @@ namespace TellaLin.Business.Client
                 case TimeSheetColumn.Leave: return Resources.TimeSheetResource.Leave;
                 case TimeSheetColumn.Overtime: return Resources.TimeSheetResource.Overtime;
                 case TimeSheetColumn.Sick: return Resources.TimeSheetResource.Sick;
-                case TimeSheetColumn.DrivingTime: return Resources.TimeSheetResource.Journey;
+                case TimeSheetColumn.Journey: return Resources.TimeSheetResource.Journey;
                 case TimeSheetColumn.OnCallService: return Resources.TimeSheetResource.OnCallService;
                 case TimeSheetColumn.CustomerName: return Resources.TimeSheetResource.CustomerName;
                 case TimeSheetColumn.CustomerRefNr: return Resources.TimeSheetResource.CustomerRefNr;
                 case TimeSheetColumn.IsImportant: return Resources.TimeSheetResource.IsImportant;
                 case TimeSheetColumn.IsOnSite: return Resources.TimeSheetResource.IsOnSite;
                 case TimeSheetColumn.IsNotInvoiced: return Resources.TimeSheetResource.IsNotInvoiced;
-                case TimeSheetColumn.Create: return Resources.TimeSheetResource.Created;
+                case TimeSheetColumn.Created: return Resources.TimeSheetResource.Created;
                 case TimeSheetColumn.CreatedBy: return Resources.TimeSheetResource.CreatedBy;
                 case TimeSheetColumn.LastUpdate: return Resources.TimeSheetResource.LastUpdate;
                 case TimeSheetColumn.LastUpdateBy: return Resources.TimeSheetResource.LastUpdateBy;

@@ -1,7 +1,6 @@
 using TellaLin.Business.Client.Registry;
 using TellaLin.ClientInterfaces.SyncService;
 using TellaLin.UIDataModel.Settings;
-using TellaLin.Wpf.Common.UI.Service;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 
@@ -16,7 +15,7 @@ namespace TellaLin.Business.Client
 
         public static void InitBinding()
         {
-            if (false == Mapping.Mapper.TryRegister(typeof(TpSyncSettingsProvider).FullName)) { return; }
+            if (false == PrilaVia.Utils.Mapping.Mapper.TryRegister(typeof(TpSyncSettingsProvider).FullName)) { return; }
 
             // Registry settings cannot differ during applications runtime: Singleton
             IoC.Kernel.Bind<ITpSyncSettingsProvider>()

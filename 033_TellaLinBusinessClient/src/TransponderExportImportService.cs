@@ -4,6 +4,7 @@ using System.Linq;
 using PrilaVia.Utils.IoC;
 using TellaLin.ClientInterfaces.ExportService;
 using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Datafox.Client.Entities;
 using TellaLin.Datafox.Entities;
 using TellaLin.UIDataModel.Grids;
 
@@ -61,7 +62,7 @@ namespace TellaLin.Business.Client
 						// null for these columns.
 						result.Add(transponder.User.LogonName);
 						break;
-					case TransponderColumn.Name:
+					case TransponderColumn.UserName:
 						result.Add(transponder.User.UserName);
 						break;
 					case TransponderColumn.TransponderId:
@@ -113,7 +114,7 @@ namespace TellaLin.Business.Client
 						case TransponderColumn.LogonName:
 							result.User.LogonName = valueColumnsArray[index];
 							break;
-						case TransponderColumn.Name:
+						case TransponderColumn.UserName:
 							result.User.UserName = valueColumnsArray[index];
 							break;
 						case TransponderColumn.TransponderId:

@@ -13,7 +13,6 @@ namespace TellaLin.Business.Client
     using TellaLin.Dao.Users;
     using TellaLin.Enums.Settings;
     using TellaLin.UIDataModel.Grids;
-    using TellaLin.Wpf.Common.UI.Service;
 
     /// <summary>
     /// Turns an IUser into one row of cells, in the order of the given columns. Import is not
@@ -68,7 +67,7 @@ namespace TellaLin.Business.Client
                         }
                         break;
 
-                    case UserColumn.Username:
+                    case UserColumn.UserName:
                         result.Add(user.UserName);
                         break;
 
@@ -118,7 +117,7 @@ namespace TellaLin.Business.Client
 
                     // Any cut mode other than None counts as restricted.
                     case UserColumn.IsOvertimeRestricted:
-                        result.Add(user.DefaultOvertimeCutMode == TellaLin.Enums.Shared.OvertimeCutMode.None ? CoreResource.NoLined : CoreResource.Yes);
+                        result.Add(user.DefaultOvertimeCutMode == TellaLin.Enums.Users.OvertimeCutMode.None ? CoreResource.NoLined : CoreResource.Yes);
                         break;
 
                     case UserColumn.IsOvertimePaid:
@@ -129,7 +128,7 @@ namespace TellaLin.Business.Client
                         result.Add(this.ToString(user.PreviousOvertime));
                         break;
 
-                    case UserColumn.PreviousSickdays:
+                    case UserColumn.PreviousSickDays:
                         result.Add(this.ToString(user.PreviousSickdays));
                         break;
 
@@ -165,7 +164,7 @@ namespace TellaLin.Business.Client
                     return UserResource.LogonName;
                 case UserColumn.Password:
                     return UserResource.Md5PassHash;
-                case UserColumn.Username:
+                case UserColumn.UserName:
                     return UserResource.UserName;
                 case UserColumn.Rights:
                     return UserResource.Rights;
@@ -177,7 +176,7 @@ namespace TellaLin.Business.Client
                     return UserResource.IsOvertimePaid;
                 case UserColumn.PreviousOvertime:
                     return UserResource.PreviousOvertime;
-                case UserColumn.PreviousSickdays:
+                case UserColumn.PreviousSickDays:
                     return UserResource.PreviousSickDays;
                 case UserColumn.DefaultBeginOfWork:
                     return UserResource.DefaultBeginOfWork;

@@ -1,5 +1,4 @@
 #region Usings
-using PrilaVia.Utils.Exceptions.System;
 
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Mapping;
@@ -16,11 +15,9 @@ using TellaLin.Business.Client.Resources;
 using TellaLin.ClientInterfaces.ExportService;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.ProfileService.Dto;
-using TellaLin.CoreServices.Members;
 using TellaLin.Enums.Settings;
 using TellaLin.Enums.Users;
 using TellaLin.UIDataModel.Grids;
-using TellaLin.Wpf.Common.UI.Service;
 #endregion
 
 namespace TellaLin.Business.Client

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using PrilaVia.Utils;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 using TellaLin.Dao;
 using TellaLin.Dao.Users;
 using TellaLin.Locale;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Threading;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Users;

@@ -6,7 +6,7 @@ using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using IxriTra;
 using CtrlState;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.CommonDialogs.Core;
 using TellaLin.Dao;

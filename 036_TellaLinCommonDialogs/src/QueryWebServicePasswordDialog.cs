@@ -3,11 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using CtrlState;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 using TellaLin.CommonDialogs.Core;
 using TellaLin.Dao;
 using TellaLin.Utils;
-using TelviLiaProvider = TellaLin.Business.Client.ClientFactory.TelviLiaProvider;
+using static TellaLin.Business.Client.ClientFactory;
 
 namespace TellaLin.CommonDialogs
 {
@@ -36,7 +36,7 @@ namespace TellaLin.CommonDialogs
         {
             this.Connection = connection;
             this.InitializeComponent();
-            this.user.Text = TelviLiaProvider.GetLogonName(connection);
+            this.user.Text = TelviLiaProvider.GetLogonName();
             this.password.Focus();
         }
 

@@ -6,7 +6,7 @@ using TellaLin.Dao;
 using TellaLin.Dao.Users;
 using TellaLin.Dao.TimeEntries; 
 using TellaLin.Utils;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 using TellaLin.CommonDialogs.Core;
 using TellaLin.Enums.Users; 
 

@@ -8,7 +8,8 @@ namespace TellaLin.CommonDialogs
         EditTimeEntry,
         EditActiveEntry,
         NewEntrySeries,
-        NewTimeEntry
+        NewTimeEntry,
+        EditArchivedEntry
     }
 
 }

@@ -1,6 +1,6 @@
 using PrilaVia.Utils;
 
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 
 using TellaLin.CommonDialogs.Core;
 
@@ -20,7 +20,6 @@ using TellaLin.Enums.Core;
 
 using TellaLin.Enums.TimeEntries;
 
-using TellaLin.Locale.Application;
 
 using TellaLin.Utils;
 using System;

@@ -212,7 +212,7 @@ namespace TellaLin.CommonDialogs
             this.holidaySelection.Margin = new System.Windows.Forms.Padding(9, 12, 9, 12);
             this.holidaySelection.Name = "holidaySelection";
             this.holidaySelection.SelectedCountryId = new System.Guid("00000000-0000-0000-0000-000000000000");
-            this.holidaySelection.SelectedDistrictId = new System.Guid("00000000-0000-0000-0000-000000000000");
+            this.holidaySelection.SelectedRegionId = new System.Guid("00000000-0000-0000-0000-000000000000");
             this.holidaySelection.Size = new System.Drawing.Size(402, 123);
             this.holidaySelection.TabIndex = 0;
             // 

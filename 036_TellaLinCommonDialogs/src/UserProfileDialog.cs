@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using TellaLin.UIDataModel.Settings;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 using TellaLin.CommonDialogs.Core;
 using TellaLin.Dao;
 using TellaLin.Utils;
@@ -42,7 +42,7 @@ namespace TellaLin.CommonDialogs
             //
 
             InitializeComponent();
-            holidaySelection.Initialize(Connection, identityIdParam);
+            holidaySelection.Initialize(identityIdParam);
             worktimeSettingsControl.Initialize(user);
             // Tells the defaults control whether summaries are locked up to some date.
             userDefaultsControl.Initialize(user, lockedUpTo.HasValue);
@@ -85,7 +85,7 @@ namespace TellaLin.CommonDialogs
                 userWorkContractControl.TakeData();
 
                 user.DefaultCountryId = holidaySelection.SelectedCountryId;
-                user.DefaultDistrictId = holidaySelection.SelectedDistrictId;
+                user.DefaultDistrictId = holidaySelection.SelectedRegionId;
 
                 UserService.SaveUser(Connection, user);
 

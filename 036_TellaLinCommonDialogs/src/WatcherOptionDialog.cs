@@ -4,7 +4,7 @@ using TellaLin.CommonDialogs.Option.Controls;
 using TellaLin.Dao;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.Users;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 
 namespace TellaLin.CommonDialogs
 {

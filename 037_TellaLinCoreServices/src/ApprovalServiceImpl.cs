@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 
-using CoreWCF;
+using System.ServiceModel;
 
 using MoreLinq;
 

@@ -5,27 +5,20 @@ using System.Linq;
 using PrilaVia;
 using PrilaVia.Utils;
 using PrilaVia.Utils.Logging;
-using CoreWCF;
+using System.ServiceModel;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;
-using TellaLin.Core.Services.Core.Mappings;
-using TellaLin.Core.Services.Core.Utilities;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.ProjectService.Mappings;
 using TellaLin.Core.Services.Resources;
 using TellaLin.Core.Services.TaskService;
 using TellaLin.Dao.AuditTrail;
 using TellaLin.Dao.Projects;
-using TellaLin.Dao.WorkingTime;
 using TellaLin.Enums.Core;
-using TellaLin.Enums.Messages;
 using TellaLin.Enums.Projects;
-using TellaLin.Enums.TechLog;
-using TellaLin.Enums.WorkingTime;
 using TellaLin.Interfaces.ProjectService;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.PermissionGuard;
 
 namespace TellaLin.Core.Services;
 

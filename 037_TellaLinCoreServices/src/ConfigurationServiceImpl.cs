@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
 using PrilaVia.Utils.Logging;
-using CoreWCF;
+using System.ServiceModel;
 using JetBrains.Annotations;
 using TellaLin.Core.Services.ConfigurationService;
 using TellaLin.Core.Services.ConfigurationService.Dto;
@@ -18,7 +18,6 @@ using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Dao.Users;
 using TellaLin.Dao.Settings;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.ExtensionMethods;
 using PrilaVia.Utils;
 using TellaLin.Enums.Users;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading;
 using PrilaVia.Utils;
 using PrilaVia.Utils.Logging;
-using CoreWCF;
+using System.ServiceModel;
 using MoreLinq;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;

@@ -15,7 +15,7 @@ using ICustomerService = TellaLin.Core.Services.CustomerService.ICustomerService
 using PrilaVia.Utils;
 using TellaLin.Core.Services.Core;
 using PrilaVia.Utils.Logging;
-using CoreWCF;
+using System.ServiceModel;
 
 namespace TellaLin.Core.Services
 {

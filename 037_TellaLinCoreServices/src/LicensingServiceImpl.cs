@@ -13,18 +13,15 @@ using TellaLin.Dao.Users;
 using TellaLin.Enums.Licenses;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.LicensingService;
-using TellaLin.Module.Infrastructure.LicensingService.Dto;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
 using PrilaVia.Utils.Mapping;
-using TellaLin.Dao.DatabaseMapping;
 using TellaLin.Enums.Users;
-using TellaLin.Enums.Utilities;
 using TellaLin.Interfaces.LicensingService;
 using TellaLin.Interfaces.UserService;
 using MoreLinq;
-using CoreWCF;
+using System.ServiceModel;
 
 namespace TellaLin.Core.Services
 {

@@ -17,7 +17,7 @@ namespace TellaLin.Core.Services
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using CoreWCF;
+    using System.ServiceModel;
     using TellaLin.Enums.CustomFields;
     using TellaLin.Module.Infrastructure;
     using UserGroupService.Dto;

@@ -2,31 +2,24 @@ namespace TellaLin.Core.Services
 {
   #region usings
 
+  using TellaLin.Core.Services.ReportingService.Mappings;
   using System;
   using System.Collections.Concurrent;
   using System.Collections.Generic;
   using System.Linq;
 
-  using PrilaVia.Common;
 
   using MoreLinq;
 
   using TellaLin.Core.Services.AuthenticationService.Dto;
   using TellaLin.Core.Services.AuthenticationService.Mappings;
   using TellaLin.Core.Services.Core;
-  using TellaLin.Core.Services.Core.Mappings;
   using TellaLin.Core.Services.Resources;
-  using TellaLin.Core.Services.ServiceLogService;
 
   using TellaLin.Core.Services.ReportingService;
-  using TellaLin.Dao.Businesses;
-  using TellaLin.Enums.Businesses;
   using TellaLin.Dao.AuditTrail;
-  using TellaLin.Dao.Constants;
   using TellaLin.Dao.Customers;
-  using TellaLin.Dao.Extensions;
   using TellaLin.Dao.Groups;
-  using TellaLin.Dao.Long;
   using TellaLin.Dao.Projects;
   using TellaLin.Dao.Settings;
   using TellaLin.Dao.TimeEntries;
@@ -49,7 +42,6 @@ namespace TellaLin.Core.Services
   using TellaLin.Dao.Users;
   using TellaLin.Enums.Reporting;
 
-  using TellaLin.Core.Services.ReportingService.Mappings;
   #endregion
 
   public partial class ReportingServiceImpl : BaseServiceImpl, IReportingService, IHandleBackendMessage<AuditObjectModificationEvent>,
@@ -57,7 +49,6 @@ namespace TellaLin.Core.Services
   {
     #region Private Properties
 
-    private DateTime CurrentMonth { get; }
 
     #endregion
 

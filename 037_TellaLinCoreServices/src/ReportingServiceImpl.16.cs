@@ -5,26 +5,21 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using PrilaVia.Utils;
-using PrilaVia.Utils.Cache;
 using PrilaVia.Utils.Logging;
-using CoreWCF;
+using System.ServiceModel;
 using MoreLinq;
 using TellaLin.Core.Services.Core;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.ReportingService;
 using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Dao.AuditTrail;
-using TellaLin.Dao.ClockingPatterns;
 using TellaLin.Dao.Reporting;
 using TellaLin.Dao.Users;
 using TellaLin.Dao.Users.Events;
 using TellaLin.Enums;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.Events;
-using TellaLin.Module.Infrastructure.Log;
-using TellaLin.Module.Infrastructure.Util;
 using TellaLin.Core.Services.ReportingService.Events;
-using UserEvents = TellaLin.Core.Services.ReportingService.Events.UserEvents;
 
 
 #endregion
@@ -53,7 +48,7 @@ namespace TellaLin.Core.Services
             if (fault != null) return null;
 
             var result = new List<ReportAttendanceDto>();
-            fault = ServiceHelper.ExecuteSafeCall(GetType, () =>
+            fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(GetType(), exc), () =>
             {
                 {
                     try

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.ServiceModel;
-using TellaLin.Core.Services.BusinessLogic;
 using TellaLin.Core.Services.ReportingService;
 using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Enums.Reporting;
@@ -11,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using PrilaVia.Utils;
 using MoreLinq;
-using TellaLin.Core.Services.AuthService;
 using TellaLin.Core.Services.ConfigurationService.Dto;
 using TellaLin.Core.Services.ConfigurationService.Mappings;
 using TellaLin.Core.Services.ReportingService.Events;
@@ -23,20 +21,13 @@ using TellaLin.Dao.Customers;
 using TellaLin.Dao.Groups;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.TimeEntries;
-using TellaLin.Dao.TimeTrack;
 using TellaLin.Dao.Users;
 using TellaLin.Dao.Users.Events;
-using TellaLin.Enums.Common;
-using TellaLin.Enums.Interfaces;
 using TellaLin.Enums.Settings;
 using TellaLin.Enums.TimeEntries;
-using TellaLin.Enums.TimeTrack;
 using TellaLin.Enums.Users;
-using TellaLin.Module.Infrastructure.BackendService;
 using TellaLin.Module.Infrastructure.Events;
-using TellaLin.Module.Infrastructure.Exceptions;
 using TellaLin.Interfaces.WorkModelService;
-using TellaLin.Module.Infrastructure.DatabaseProvider.Cache.Backend;
 
 namespace TellaLin.Core.Services
 {

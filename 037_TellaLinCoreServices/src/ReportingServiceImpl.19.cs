@@ -5,7 +5,7 @@ using System.Linq;
 
 using PrilaVia.Utils;
 
-using CoreWCF;
+using System.ServiceModel;
 
 using MoreLinq;
 
@@ -13,33 +13,20 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.AuthenticationService.Mappings;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Core.Services.Core;
-using TellaLin.Core.Services.Core.Exceptions;
-using TellaLin.Core.Services.Core.Mappings;
-using TellaLin.Core.Services.Core.Util;
-using TellaLin.Core.Services.MessagesService;
-using TellaLin.Core.Services.PrintService;
 using TellaLin.Core.Services.ReportingService;
 using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Core.Services.ReportingService.Events;
 using TellaLin.Core.Services.TimeEntryService.Dto;
-using TellaLin.Core.Services.WorkflowService;
-using TellaLin.Dao.AttendanceAttempts;
 using TellaLin.Dao.AuditTrail;
-using TellaLin.Dao.Contracts;
 using TellaLin.Dao.Groups;
-using TellaLin.Dao.Messages;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
 using TellaLin.Dao.Users.Events;
 using TellaLin.Enums;
-using TellaLin.Enums.AuditTrail;
-using TellaLin.Enums.Report;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.Events;
-using TellaLin.Module.Infrastructure.Notification;
-using TellaLin.Module.Infrastructure.Transaction;
 
 namespace TellaLin.Core.Services
 {

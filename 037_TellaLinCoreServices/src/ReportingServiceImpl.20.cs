@@ -15,26 +15,16 @@ using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Core.Services.UserGroupService;
 using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Dao.AuditTrail;
-using TellaLin.Dao.TimeBooking;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Reporting;
 using TellaLin.Enums.Users;
-using TellaLin.Module.Data;
-using TellaLin.Module.Data.Properties;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.Events;
-using TellaLin.Module.Infrastructure.Loca;
-using TellaLin.Module.Infrastructure.Workday;
-using TellaLin.Module.Infrastructure.Workmodel;
 using PrilaVia;
 using PrilaVia.Utils;
-using PrilaVia.Utils.CoreWCF;
 using PrilaVia.Utils.Mapping;
-using PrilaVia.Utils.Extensions;
 using PrilaVia.Utils.Logging;
-using PrilaVia.Utils.Tuple;
 using MoreLinq;
-using CoreWCF;
 
 namespace TellaLin.Core.Services {
     public partial class ReportingServiceImpl : BaseServiceImpl, IReportingService {

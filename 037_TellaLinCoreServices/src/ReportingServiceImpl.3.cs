@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrilaVia.Members;
 using PrilaVia.Model.PublicHolidays;
 using PrilaVia.Utils;
 using PrilaVia.Utils.Logging;
 using PrilaVia.Utils.Mapping;
-using CoreWCF;
+using System.ServiceModel;
 using MoreLinq;
-using TellaLin.Business.DataAccess.Entities;
-using TellaLin.Business.Evaluations;
-using TellaLin.Business.Handlers;
-using TellaLin.Business.Users;
 using TellaLin.Core.Services.AuditTrailService.Dto;
 using TellaLin.Core.Services.AuditTrailService.Mappings;
 using TellaLin.Core.Services.AuthenticationService.Dto;
@@ -23,7 +18,6 @@ using TellaLin.Dao;
 using TellaLin.Dao.AuditTrail;
 using TellaLin.Dao.Groups;
 using TellaLin.Dao.Settings;
-using TellaLin.Dao.SqlProvider;
 using TellaLin.Dao.Users;
 using TellaLin.Dao.Users.Events;
 using TellaLin.Enums;
@@ -33,8 +27,6 @@ using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.Events;
-using TellaLin.Module.Infrastructure.MemoryProvider;
-using Utils.Tenant;
 
 namespace TellaLin.Core.Services
 {

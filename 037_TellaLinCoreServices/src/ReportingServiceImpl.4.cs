@@ -5,7 +5,7 @@ namespace TellaLin.Core.Services
     using System.Data;
     using System.Linq;
     using PrilaVia.Utils;
-    using CoreWCF;
+    using System.ServiceModel;
     using MoreLinq;
     using TellaLin.Core.Services.AuthenticationService.Dto;
     using TellaLin.Core.Services.AuthenticationService.Mappings;
@@ -17,9 +17,7 @@ namespace TellaLin.Core.Services
     using TellaLin.Dao.Settings;
     using TellaLin.Dao.Users;
     using TellaLin.Enums.Users;
-    using TellaLin.Module.Infrastructure.Caching.BusinessObject;
     using TellaLin.Module.Infrastructure.Core;
-    using TellaLin.Module.Infrastructure.CoreWcf;
     using TellaLin.Module.Infrastructure.DatabaseProvider;
 
     public partial class ReportingServiceImpl : BaseServiceImpl, IReportingService

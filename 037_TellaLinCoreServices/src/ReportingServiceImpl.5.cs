@@ -4,28 +4,22 @@ using System.Data;
 using System.Linq;
 using PrilaVia.Model.PublicHolidays;
 using PrilaVia.Utils;
-using CoreWCF;
+using System.ServiceModel;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.AuthenticationService.Mappings;
 using TellaLin.Core.Services.Core;
 using TellaLin.Core.Services.ReportingService;
 using TellaLin.Core.Services.ReportingService.Dto;
-using TellaLin.Core.Services.RoleService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Mappings;
-using TellaLin.Core.Services.UserService.Dto;
 using TellaLin.Dao.AuditTrail;
-using TellaLin.Dao.Exceptions;
 using TellaLin.Dao.Groups;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.Users;
-using TellaLin.Enums.AuthenticationService;
 using TellaLin.Enums.Core;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.Db;
 using TellaLin.Module.Infrastructure.Events;
-using static PrilaVia.Utils.BasicExtensions;
 
 namespace TellaLin.Core.Services
 {

@@ -1,7 +1,7 @@
 namespace TellaLin.Core.Services {
     #region Using
 
-    using CoreWCF;
+    using System.ServiceModel;
     using PrilaVia;
     using PrilaVia.Utils;
     using PrilaVia.Model.PublicHolidays;

@@ -1,6 +1,6 @@
 #region
 using PrilaVia.Utils;
-using CoreWCF;
+using System.ServiceModel;
 using Ninject;
 using System;
 using System.Collections.Generic;
@@ -10,29 +10,21 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.ProjectService.Mappings;
+using TellaLin.Core.Services.ReportingService;
 using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Core.Services.ReportingService.Events;
 using TellaLin.Dao.AuditTrail;
-using TellaLin.Dao.AuditTrail.Attributes;
-using TellaLin.Dao.Base.Custom;
 using TellaLin.Dao.Customers;
 using TellaLin.Dao.Groups;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Settings;
-using TellaLin.Dao.Summary;
 using TellaLin.Dao.Users;
-using TellaLin.Enums.Aply.Filtering;
-using TellaLin.Enums.Audit;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.Events;
-using TellaLin.Module.Infrastructure.Exceptions;
-using TellaLin.Module.Infrastructure.Modules;
 using TellaLin.Dao.Users.Events;
-using TellaLin.Core.Services.Core.Mappings;
-using TellaLin.Core.Services.ReportingService.Reports;
 #endregion
 namespace TellaLin.Core.Services
 {

@@ -4,23 +4,17 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.Design;
 using System.Linq;
 using System.Threading;
-using PrilaVia.UtilExtensions;
 using PrilaVia.Utils;
-using CoreWCF;
+using System.ServiceModel;
 using Ninject;
 using Ninject.Activation;
-using TellaLin.Core.Extensions;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.Core.Services.AuthenticationService.DtoExtension;
 using TellaLin.Core.Services.Core;
-using TellaLin.Core.Services.Cultures;
 using TellaLin.Core.Services.ReportingService;
 using TellaLin.Core.Services.ReportingService.Dto;
-using TellaLin.Core.Services.ReportingService.Errors;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Mappings;
-using TellaLin.Core.Services.UserService.Dto;
 using TellaLin.Dao;
 using TellaLin.Dao.AuditTrail;
 using TellaLin.Dao.Groups;
@@ -30,12 +24,9 @@ using TellaLin.Dao.Users.Events;
 using TellaLin.Enums;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure;
-using TellaLin.Module.Infrastructure.Cache;
-using TellaLin.Module.Infrastructure.Container;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.Events;
-using TellaLin.Module.Infrastructure.Overtime.Calculation;
 
 namespace TellaLin.Core.Services
 {

@@ -5,21 +5,17 @@ using System.Linq;
 using System.Linq.Expressions;
 using PrilaVia.Utils;
 using PrilaVia.Utils.Logging;
-using PrilaVia.Utils.Time;
-using CoreWCF;
+using System.ServiceModel;
 using MoreLinq;
 using TellaLin.Core.Services.Core;
 using TellaLin.Core.Services.ReportingService;
 using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Core.Services.ReportingService.Events;
-using TellaLin.Entity.Status;
-using TellaLin.Entity.Work;
 using TellaLin.Interfaces.ConfigurationProvider;
 using TellaLin.Interfaces.CustomerService;
 using TellaLin.Interfaces.HolidayService;
 using TellaLin.Interfaces.ProjectService;
 using TellaLin.Interfaces.ReportingService;
-using TellaLin.Interfaces.SettingsService;
 using TellaLin.Interfaces.SummaryService;
 using TellaLin.Interfaces.TimeEntryLoggingService;
 using TellaLin.Interfaces.TimeEntryService;
@@ -29,27 +25,16 @@ using TellaLin.Interfaces.WorkModelService;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.Core.Backend;
 using TellaLin.Module.Infrastructure.Events;
-using TellaLin.Module.Infrastructure.Users;
-using TellaLin.Module.Infrastructure.Utils;
-using TellaLin.Persistence.Work;
-using TellaLin.Core.Services.UserAuthenticationService.Dto;
-using TellaLin.Core.Services.UserService.Dto;
 using TellaLin.Dao.AuditTrail;
-using TellaLin.Dao.Entities;
 using TellaLin.Dao.Users;
 using TellaLin.Dao.Users.Events;
-using TellaLin.Entity;
-using TellaLin.Entity.Util;
 using TellaLin.Module.Infrastructure;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.Status;
-using TellaLin.Module.Infrastructure.Users.Dependency;
-using TellaLin.Module.Infrastructure.Utils.Time;
 
 namespace TellaLin.Core.Services
 {
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, ConcurrencyMode = ConcurrencyMode.Multiple, AddressFilterMode = AddressFilterMode.Exact)]
-    public partial class ReportingServiceImpl : BaseServiceImpl, IReportingService, IDisposable,
+    public partial class ReportingServiceImpl : BaseServiceImpl, ReportingService.IReportingService, IDisposable,
         IHandleBackendMessage<AuditObjectModificationEvent>,
         IHandleBackendMessage<List<AuditObjectModificationEvent>>,
         IHandleBackendMessage<SetUserAttendanceEvent>,
@@ -68,7 +53,7 @@ namespace TellaLin.Core.Services
 
         // Explicit Constructor for for Unit tests
         private readonly TimeSpan userAttendanceCacheTimeSpan = TimeSpan.FromHours(12);
-        private readonly TimeSpan userAttendanceLockTimeout = Settings.Default.UserAttendanceLockTimeout;
+        private readonly TimeSpan userAttendanceLockTimeout = Properties.Settings.Default.UserAttendanceLockTimeout;
 
         [ExcludeFromCodeCoverage]
         public ReportingServiceImpl(
@@ -83,10 +68,10 @@ namespace TellaLin.Core.Services
             ICustomerService customerService = null,
             IUserGroupService userGroupService = null,
             IConfigurationProvider configurationProvider = null,
-            IReportingService reportingService = null,
+            Interfaces.ReportingService.IReportingService reportingService = null,
             ITechLogService techLogService = null)
             : base(
-            authenticationService: authenticationService,
+            internalAuthentication: authenticationService,
             configurationProvider: configurationProvider,
             summaryService: summaryService,
             userService: userService,
@@ -101,7 +86,7 @@ namespace TellaLin.Core.Services
             techLogService: techLogService)
         {
             // The subscription lasts until Dispose or the finalizer removes it.
-            Backend.Aggregator.Subscribe(this);
+            Aggregator.Subscribe(this);
         }
 
         ~ReportingServiceImpl()
@@ -118,7 +103,7 @@ namespace TellaLin.Core.Services
                 return;
             }
 
-            Backend.Aggregator.Unsubscribe(this);
+            Aggregator.Unsubscribe(this);
             isDisposed = true;
         }
 

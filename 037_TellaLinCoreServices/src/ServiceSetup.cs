@@ -4,7 +4,6 @@ using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.Events;
 using TellaLin.Cloud;
 using PrilaVia.Utils.Mapping;
-using PrilaVia.Utils.Concurrency;
 using PrilaVia.Utils.IoC;
 using Ninject;
 

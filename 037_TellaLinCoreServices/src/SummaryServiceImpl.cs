@@ -5,15 +5,14 @@ namespace TellaLin.Core.Services
 	using System.Linq;
 	using System.Threading;
 
-	using CoreWCF;
-	using CoreWCF.Configuration;
-	using CoreWCF.Dispatcher;
-	using CoreWCF.Description;
+	using System.ServiceModel;
+	using System.ServiceModel.Configuration;
+	using System.ServiceModel.Dispatcher;
+	using System.ServiceModel.Description;
 
 	using PrilaVia.Model.PublicHolidays;
 	using PrilaVia.Utils;
 	using PrilaVia.Utils.IoC;
-	using PrilaVia.Utils.Cache;
 
 	using TellaLin.Dao;
 	using TellaLin.Dao.AuditTrail;
@@ -26,7 +25,6 @@ namespace TellaLin.Core.Services
 	using TellaLin.Core.Services.AuthenticationService.Dto;
 	using TellaLin.Core.Services.Core;
 	using TellaLin.Core.Services.Core.Dto;
-	using TellaLin.Core.Services.Core.ExceptionHandling;
 	using TellaLin.Core.Services.SummaryService;
 	using TellaLin.Core.Services.SummaryService.Dto;
 	using TellaLin.Core.Services.SummaryService.Mappings;

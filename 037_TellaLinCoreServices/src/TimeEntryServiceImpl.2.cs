@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using PrilaVia.Utils;
-using CoreWCF;
+using System.ServiceModel;
 using MoreLinq;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;
@@ -17,10 +17,8 @@ using TellaLin.Dao.Security;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.TimeEntries;
-using TellaLin.Module.Infrastructure.Core.TellaLinMain;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Core.Services.Resources;
-using TellaLin.Resources;
 using TellaLin.Dao;
 
 namespace TellaLin.Core.Services

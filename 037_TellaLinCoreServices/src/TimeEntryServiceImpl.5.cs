@@ -1,12 +1,11 @@
 using PrilaVia.Utils;
-using CoreWCF;
+using System.ServiceModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Security.Principal;
 using System.Threading;
-using TellaLin.Core.Services.AddressBookService.Mappings;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;
 using TellaLin.Core.Services.Resources;
@@ -16,7 +15,6 @@ using TellaLin.Core.Services.TimeEntryService.Mappings;
 using TellaLin.Dao.AuditTrail;
 using TellaLin.Dao.Mails;
 using TellaLin.Dao.Projects;
-using TellaLin.Dao.Scheduling;
 using TellaLin.Dao.Security;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
@@ -30,7 +28,7 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Core.Services
 {
-    public partial class TimeEntryServiceImpl : BaseServiceImpl, ITimeEntryService
+    public partial class TimeEntryServiceImpl : BaseServiceImpl, TimeEntryService.ITimeEntryService
     {
         public void DeclineProjectTimes(out TpFault fault, TpAuthentication authentication, Guid[] timeEntryIds, string declineReason)
         {

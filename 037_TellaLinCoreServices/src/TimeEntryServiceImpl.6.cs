@@ -1,5 +1,5 @@
 using PrilaVia.Utils;
-using CoreWCF;
+using System.ServiceModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +27,7 @@ namespace TellaLin.Core.Services
 	/// <summary>
 	/// The TellaLin TimeEntry Service services
 	/// </summary>
-	public partial class TimeEntryServiceImpl : BaseServiceImpl, ITimeEntryService
+	public partial class TimeEntryServiceImpl : BaseServiceImpl, TimeEntryService.ITimeEntryService
 	{
 		public void MarkTimeEntries(out TpFault fault, TpAuthentication authentication, List<Guid> selectedIds, TimeEntryMarkAs markAs)
 		{

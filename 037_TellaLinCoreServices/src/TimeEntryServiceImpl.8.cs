@@ -4,39 +4,26 @@ using System.Linq;
 using System.Security.Principal;
 using System.Threading;
 
-using CoreWCF;
+using System.ServiceModel;
 
 using PrilaVia.Utils;
 
 using TellaLin.Dao.AuditTrail;
-using TellaLin.Dao.Business;
-using TellaLin.Dao.Internal;
 using TellaLin.Dao.Projects;
-using TellaLin.Dao.Projects.Timetracking;
 using TellaLin.Dao.Security;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
-using TellaLin.Dal.User;
-using TellaLin.Interfaces.AuditTrail;
-using TellaLin.Interfaces.Business;
-using TellaLin.Interfaces.Projects;
 using TellaLin.Interfaces.UserService;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;
 using TellaLin.Core.Services.Resources;
 using TellaLin.Core.Services.TimeEntryService.Dto;
-using TellaLin.Core.Services.UserService.Dto;
 using TellaLin.Enums;
-using TellaLin.Enums.Entity;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.TimeEntries;
-using TellaLin.Event.Context;
-using TellaLin.Interfaces.ActualValues;
 using TellaLin.Interfaces.TimeEntryService;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLinAPI.Services.Service.Impl.ApiLogger;
-using TimeEntryFilter = TellaLin.Core.Services.TimeEntryService.Dto.TimeEntryFilter;
 using TimeEntryFilterStub = TellaLin.Dao.TimeEntries.TimeEntryFilterStub;
 
 namespace TellaLin.Core.Services

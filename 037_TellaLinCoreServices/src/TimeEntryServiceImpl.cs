@@ -1,7 +1,7 @@
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
-using CoreWCF;
+using System.ServiceModel;
 using System.Diagnostics.CodeAnalysis;
 using System;
 using System.Collections.Generic;
@@ -28,7 +28,6 @@ using TellaLin.Interfaces.UserService;
 using TellaLin.Interfaces.WorkModelService;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.Core;
-using TellaLin.Module.Infrastructure.Core.Log;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Core.Services {
@@ -51,7 +50,7 @@ namespace TellaLin.Core.Services {
                                     [Injectable][AllowNull] IUserService userService = null,
                                     [Injectable][AllowNull] ISummaryService summaryService = null,
                                     [Injectable][AllowNull] IApplicationServerSettings applicationServerSettings = null) :
-            base(authenticationService, configurationProvider, summaryService, userService, projectService, timeEntryService: timeEntryService, workModelService: workModelService, timeEntryFilterService: timeEntryFilterService, synchService: syncService, techLogService: techLogService) {
+            base(authenticationService, configurationProvider, summaryService, userService, projectService, timeEntryService: timeEntryService, workModelService: workModelService, timeEntryFilterService: timeEntryFilterService, syncService: syncService, techLogService: techLogService) {
             // Without an injected instance, the settings are resolved from the Ninject kernel.
             this.ApplicationServerSettings = applicationServerSettings ?? IoC.Kernel.Get<IApplicationServerSettings>();
         }

@@ -5,7 +5,7 @@ using System.Threading;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
-using CoreWCF;
+using System.ServiceModel;
 using MoreLinq;
 using Ninject;
 using TellaLin.Cloud;

@@ -6,7 +6,7 @@ using System.Security.Principal;
 using System.Threading;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
-using MoreLinq;
+using static MoreLinq.Extensions.DistinctByExtension;
 using TellaLin.Core.Services.Core;
 using TellaLin.Core.Services.AuthenticationService;
 using TellaLin.Core.Services.AuthenticationService.Dto;
@@ -28,7 +28,7 @@ namespace TellaLin.Core.Services {
         public TpWinAuthenticationService() : this(null, null, null, null, null) { }
 
         public TpWinAuthenticationService(IInternalAuthentication authenticationService = null, Interfaces.UserService.IUserService userService = null, ITechModuleProvider techModuleProvider = null, ITechLogService techLogService = null, IMandantenConfigHandler mandantenConfigHandler = null)
-            : base(authenticationService: authenticationService,
+            : base(internalAuthentication: authenticationService,
                   userService: userService,
                   techLogService: techLogService) {
             TechModuleProvider =

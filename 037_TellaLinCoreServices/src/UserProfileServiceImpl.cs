@@ -13,15 +13,13 @@ using PrilaVia.Model.PublicHolidays;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
-using PrilaVia.Utils.NullObject;
 
-using CoreWCF;
+using System.ServiceModel;
 
 using MoreLinq;
 
 using Ninject;
 
-using TellaLin.Business.DataAccess.Entities;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.AuthenticationService.Mappings;
 using TellaLin.Core.Services.Core;
@@ -54,8 +52,6 @@ using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.Core.Backend;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.Extensions;
-using TellaLin.Module.Infrastructure.Service;
 #endregion
 
 namespace TellaLin.Core.Services
@@ -93,7 +89,7 @@ namespace TellaLin.Core.Services
             IWorkModelService workModelService,
             IApplicationServerSettings applicationServerSettings,
             ITechLogService techLogService)
-            : base(internalAuthentication, configurationProvider, summaryService, userService, userGroupService: userGroupService, techLogService: techLogService, licensingService: licensingServiceFunc, holidayService: holidayService, timeEntryService: timeEntryService, workModelService: workModelService)
+            : base(internalAuthentication, configurationProvider, summaryService, userService, userGroupService: userGroupService, techLogService: techLogService, licensingServiceFunc: licensingServiceFunc, holidayService: holidayService, timeEntryService: timeEntryService, workModelService: workModelService)
         {
             ApplicationServerSettings = applicationServerSettings;
             if (ApplicationServerSettings.IsNull() && IoC.Kernel.IsRegistered<IApplicationServerSettings>())

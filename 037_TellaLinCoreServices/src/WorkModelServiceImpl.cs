@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CoreWCF;
+using System.ServiceModel;
 using PrilaVia.Utils;
 using PrilaVia.Utils.Logging;
 using TellaLin.Core.Services.AuthenticationService.Dto;
@@ -23,7 +23,6 @@ using TellaLin.Interfaces.WorkModelService;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.Core.Backend;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.Resources;
 
 namespace TellaLin.Core.Services
 {
@@ -32,7 +31,7 @@ namespace TellaLin.Core.Services
     /// and never in fields.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, AddressFilterMode = AddressFilterMode.Any)]
-    public class WorkModelServiceImpl : BaseServiceImpl, IWorkModelService
+    public class WorkModelServiceImpl : BaseServiceImpl, WorkModelService.IWorkModelService
     {
         #region --Public--
 
@@ -45,7 +44,7 @@ namespace TellaLin.Core.Services
         /// Only authentication, user, time-entry, work-model and tech-log services are passed to
         /// the base; every other base dependency is null here.
         /// </summary>
-        public WorkModelServiceImpl(IInternalAuthentication internalAuthentication, IWorkModelService workModelService, IUserService userService, ITimeEntryService timeEntryService, ITechLogService techLogService) 
+        public WorkModelServiceImpl(IInternalAuthentication internalAuthentication, Interfaces.WorkModelService.IWorkModelService workModelService, IUserService userService, ITimeEntryService timeEntryService, ITechLogService techLogService) 
         : base(internalAuthentication, null!, null!, userService, null!, null!, null!, null!, null!, null!, timeEntryService, null!, workModelService, null!, null!, null!, null!, null!, null!, techLogService, null!, null!)
         {
         }

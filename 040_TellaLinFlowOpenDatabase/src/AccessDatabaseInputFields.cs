@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using PrilaVia.Utils.IoC;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 
 namespace TellaLin.Flow.OpenDatabase
 {

@@ -175,6 +175,12 @@ namespace TellaLin.Flow.OpenDatabase
                 SqlDatabaseInputFields.SetData(connection.TrustedConnection, connection.DatabaseName, connection.ServerName, connection.UserName, connection.Password);
             }
 
+            if (connection.TpDatabaseType == TellaLin.Module.Infrastructure.DatabaseProvider.TpDatabaseType.MariaDb || connection.TpDatabaseType == TellaLin.Module.Infrastructure.DatabaseProvider.TpDatabaseType.Sqlite)
+            {
+                BtnSQLServer.Checked = true;
+                SqlDatabaseInputFields.SetData(connection);
+            }
+
             // A web service connection has no input panel here, so the wizard falls back to Access
             // with empty fields.
             if (connection.TpDatabaseType == TellaLin.Module.Infrastructure.DatabaseProvider.TpDatabaseType.TellaLinWebService)

@@ -1,6 +1,7 @@
 using System.Data.SqlClient;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 using TellaLin.Interfaces.DatabaseProvider;
+using TellaLin.Interfaces.Exceptions;
 using TellaLin.Locale;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 

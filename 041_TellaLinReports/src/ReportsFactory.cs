@@ -11,6 +11,7 @@ using System.Windows;
 using System.Xml;
 using System.Xml.XPath;
 using TellaLin.UIDataModel.Reports;
+using TellaLin.UIDataModel.Settings;
 using TellaLin.Utils;
 using TellaLin.Wpf.Common.UI.Configuration;
 

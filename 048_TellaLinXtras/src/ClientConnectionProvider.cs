@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using TellaLin.Business.Client;
-using TellaLin.Business.Factory;
+using static TellaLin.Business.Factory;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;
 using TellaLin.Dao.Users;

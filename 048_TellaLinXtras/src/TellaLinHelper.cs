@@ -9,21 +9,18 @@ using System.Windows.Forms;
 using System.Xml;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
-using PrilaVia.Utils.IoC.Kernel;
+using PrilaVia.Utils.Localization;
 using PrilaVia.Windows;
-using Assistent;
 using log4net.Config;
 using TellaLin.Business;
 using TellaLin.Business.Client;
 using TellaLin.CommonDialogs;
 using TellaLin.Core.Services;
 using TellaLin.Dao.Licensing;
-using TellaLin.Enums.Client;
 using TellaLin.Enums.Core;
 using TellaLin.Flow.CreateDatabase;
 using TellaLin.Flow.OpenDatabase;
 using TellaLin.Interfaces.ModuleProvider;
-using TellaLin.Locale.Core;
 using TellaLin.MVVM.Controller;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.TelviLia.Controls;
@@ -34,6 +31,8 @@ using TellaLin.TelviLia.Controls.Windows;
 using TellaLin.UIDataModel.Settings;
 using TellaLin.UIDataModel.WebUpdate;
 using TellaLin.Utils;
+using TellaLin.Interfaces.LicensingService;
+using ModuleLicensingState = TellaLin.Module.Infrastructure.LicensingService.LicensingState;
 
 namespace TellaLin.Xtras
 {
@@ -58,7 +57,8 @@ namespace TellaLin.Xtras
             OpenDatabase,
             CreateNewDatabase,
             CheckForUpdates,
-            SqlServerCantBeUsedWithTpOne
+            SqlServerCantBeUsedWithTpOne,
+            TestLicense
         }
 
         #endregion Resources Enum
@@ -99,6 +99,43 @@ namespace TellaLin.Xtras
             {
                 ApplicationHelper.ShowException(null, null, e);
             }
+        }
+
+        /// <summary>
+        /// Starts a WinForms program that needs no set-up before the initialisation.
+        /// </summary>
+        public static void StartApplication(ApplicationRunDelegate runApplication)
+        {
+            StartApplication(() => { }, runApplication);
+        }
+
+        /// <summary>
+        /// Evaluates the licence of the user: tells the days left of a test licence, and without a valid
+        /// licence tells so and downgrades the principal to view rights.
+        /// </summary>
+        public static ModuleLicensingState CheckLicense(IWin32Window parent, ITellaLinConnection connection, Guid userId, ILicensingService licensingService)
+        {
+            int daysLeft;
+            string applicationKey;
+            var state = licensingService.GetLicensingState(connection, userId, out daysLeft, out applicationKey);
+            switch (state)
+            {
+                case ModuleLicensingState.LicenseValid:
+                    break;
+                case ModuleLicensingState.TestLicenseFound:
+                    if (daysLeft <= 15)
+                        ApplicationHelper.ShowInformation(parent, Reader, Resources.TestLicense, ApplicationHelper.ProductLabel, daysLeft.ToString());
+                    break;
+                case ModuleLicensingState.TestLicenseExpired:
+                    ApplicationHelper.ShowException(parent, null, new LicenseExpiredException());
+                    ApplicationHelper.DowngradePrincipal(TellaLin.Enums.Users.UserRights.View);
+                    break;
+                default:
+                    ApplicationHelper.ShowException(parent, null, new NoUserLicenseLeftException(ApplicationHelper.PrincipalLogon));
+                    ApplicationHelper.DowngradePrincipal(TellaLin.Enums.Users.UserRights.View);
+                    break;
+            }
+            return state;
         }
 
         #endregion public methods

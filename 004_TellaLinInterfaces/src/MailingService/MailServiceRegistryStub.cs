@@ -17,6 +17,7 @@ namespace TellaLin.Interfaces.MailingService
         public string SmtpAdministratorMail { get; set; }
         public bool SmtpRelayPermission { get; set; }
         public bool SmtpUseTellaLin { get; set; }
+        public bool ExtendedAssistantRights { get; set; }
         /// <summary>
         /// Always returns "de" regardless of any other setting, and cannot be assigned.
         /// </summary>

@@ -16,5 +16,8 @@ namespace TellaLin.Interfaces.DatabaseProvider
         /// </summary>
         public DatabaseNotAvailableException()
             : base(typeof(DatabaseNotAvailableException), MESSAGE) { }
+
+        public DatabaseNotAvailableException(string database)
+            : base(typeof(DatabaseNotAvailableException), "The TellaLin database {0} is not available.", database) { }
     }
 }

@@ -1,7 +1,8 @@
 using System.Security.Permissions;
+using TellaLin.Interfaces.Exceptions;
 
 
-namespace TellaLin.Interfaces.Exceptions
+namespace TellaLin.Interfaces.DatabaseProvider
 {
     /// <summary>
     /// Thrown when a connection points at a database that has not been set up yet.

@@ -1,7 +1,7 @@
 using System;
 using System.Security.Permissions;
 
-using PrilaVia.Windows;
+using PrilaVia.Utils.Localization;
 
 namespace TellaLin.Interfaces.Exceptions
 {
@@ -9,7 +9,7 @@ namespace TellaLin.Interfaces.Exceptions
     /// The exception, that should be thrown for every exception, that has to be 
     /// localized before shown to the user instead of a field or calling method name.
     ///</summary>
-    public class LocalizedException : ApplicationException
+    public class LocalizedException : TellaLin.Module.Infrastructure.Core.TellaLinException
     {
         ///<summary>
         /// Non public Constructor, that instanciate the template.

@@ -2,7 +2,7 @@ using System;
 using System.Security.Permissions;
 
 
-namespace TellaLin.Interfaces.Exceptions
+namespace TellaLin.Interfaces.TimeEntryLoggingService
 {
     /// <summary>
     /// Not localized: the text is built directly from the English MESSAGE.

@@ -1,4 +1,4 @@
-using TellaLin.Dao.Enums;
+using TellaLin.Enums.Users;
 
 namespace TellaLin.Interfaces.Exceptions
 {
@@ -16,7 +16,7 @@ namespace TellaLin.Interfaces.Exceptions
         /// </summary>
         public enum WhatDoDo
         {
-            DoOperation, AccessDatabase
+            DoOperation, AccessDatabase, Continue, Reenter
         }
 
         /// <summary>

@@ -16,5 +16,9 @@ namespace TellaLin.Interfaces.LicensingService
         public NoUserLicenseLeftException(string user)
             : base(typeof(NoUserLicenseLeftException), MESSAGE, user)
         { }
+
+        public NoUserLicenseLeftException(string user, string applicationKeys)
+            : base(typeof(NoUserLicenseLeftException), "No license of {1} left registering {0}.", user, applicationKeys)
+        { }
     }
 }

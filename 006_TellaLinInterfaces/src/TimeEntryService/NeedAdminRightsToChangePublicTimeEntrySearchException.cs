@@ -1,7 +1,7 @@
 using System.Security.Permissions;
 using TellaLin.Interfaces.Exceptions;
 
-namespace TellaLin.Interfaces.TimeEntryService
+namespace TellaLin.Interfaces.TimeEntryFilterService
 {
     /// <summary>
     /// Public report filters are time-entry searches shared by users, and changing them needs admin

@@ -1,6 +1,5 @@
 using System;
 using TellaLin.Interfaces.Core;
-using TellaLin.Dao.Exceptions;
 using System.Net;
 using System.Diagnostics;
 using PrilaVia.Utils;

@@ -44,5 +44,6 @@ namespace TellaLin.Core.Services.Config
         /// listed above.
         /// </summary>
         string BuildPath(IMandantenConfiguration config, string moduleServicePath);
+        string ServiceBaseUrl { get; }
     }
 }

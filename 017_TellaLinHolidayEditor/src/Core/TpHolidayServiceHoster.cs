@@ -7,12 +7,7 @@ using TellaLin.Core.Wcf.Client;
 using TellaLin.Module.Infrastructure.Core;
 using System.Threading;
 using System.Xml.Serialization;
-using TellaLin.Core.Xml.Summary;
 using System.ServiceModel.Description;
-using TellaLin.Core.Xml.WorkModel;
-using TellaLin.Core.Xml.UserGroup;
-using TellaLin.Core.Xml.Licensing;
-using TellaLin.Core.Xml.UserProfile;
 using System.ServiceModel.Configuration;
 using TellaLin.Core.Services;
 

@@ -4,6 +4,7 @@ using System.DirectoryServices.ActiveDirectory;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Action = System.Action;
 
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;

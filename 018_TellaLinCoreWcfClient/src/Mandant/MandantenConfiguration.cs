@@ -154,7 +154,7 @@ namespace TellaLin.Core.Wcf.Client.Mandant
 			{
 				if(this.ModuleUrls.All(m => m.Module != knownModule))
 				{
-					this.ModuleUrls.Add(value: new ModuleUrl { Module = knownModule, Url = null });
+					this.ModuleUrls.Add(new ModuleUrl { Module = knownModule, Url = null });
 				}
 			}
 		}

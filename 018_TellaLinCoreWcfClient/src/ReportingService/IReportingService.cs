@@ -2,7 +2,7 @@ namespace TellaLin.Core.Wcf.Client.ReportingService
 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="ReportingService.IReportingService")]
-    public interface IReportingService
+    public interface IReportingService : System.ServiceModel.ICommunicationObject
     {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IReportingService/GetDailySummaries", ReplyAction="http://tempuri.org/IReportingService/GetDailySummariesResponse")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(TellaLin.Core.Services.AuthenticationService.Dto.ValidatedAuthenticationDto))]

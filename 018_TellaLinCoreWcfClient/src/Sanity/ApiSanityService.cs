@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading;
+using Action = System.Action;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using Ninject.Parameters;
@@ -48,7 +49,7 @@ namespace TellaLin.Core.Wcf.Client.Sanity
         /// starts only after the previous one has yielded or timed out. A check that reports
         /// nothing within the wait is left out, so fewer than 18 entries can come back.
         /// </summary>
-        public IEnumerable<SanityCheck> EvaluateSanity(ClientSetting client)
+        public IEnumerable<SanityCheck> EvaluateSanity(ClientSetting client, IMandantenConfiguration mandant = null)
         {
             // The order of this list is the order of the returned checks. A new service needs a
             // method matching SanityCheckDelegate added here.
@@ -107,7 +108,7 @@ namespace TellaLin.Core.Wcf.Client.Sanity
         /// </summary>
         public string GetBaseUrl(
             ClientSetting client,
-            IMandantenConfiguration mandant
+            IMandantenConfiguration mandant = null
         )
         {
             var tpServiceConfiguration =

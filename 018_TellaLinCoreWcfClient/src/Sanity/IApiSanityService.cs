@@ -13,8 +13,8 @@ namespace TellaLin.Core.Wcf.Client.Sanity
         /// <summary>
         /// Returns the findings of the sanity checks for the given client.
         /// </summary>
-        IEnumerable<SanityCheck> EvaluateSanity(ClientSetting client);
+        IEnumerable<SanityCheck> EvaluateSanity(ClientSetting client, IMandantenConfiguration mandant = null);
 
-        string GetBaseUrl(ClientSetting client, IMandantenConfiguration mandant);
+        string GetBaseUrl(ClientSetting client, IMandantenConfiguration mandant = null);
     }
 }

@@ -3,7 +3,7 @@ using TellaLin.Core.Services.ProfileService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.UIDataModel.DiamantSoftware;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 
 namespace TellaLin.ClientInterfaces.DiamantSoftware
 {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using TellaLin.ClientInterfaces.Core;
 using TellaLin.Datafox.Entities;
 using TellaLin.Enums.Settings;
-using TellaLin.UIDataModel.Clipboard;
+using TellaLin.Enums.Core;
 using TpDatafoxComponents.Enums;
 
 namespace TellaLin.ClientInterfaces.ExportService

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Windows;
+using System.Windows.Forms;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.Settings;
@@ -17,7 +17,7 @@ namespace TellaLin.ClientInterfaces.ExportService
         UserRights,
         CustomerRefNr,
         CustomerName,
-        ScheduledWork,
+        MaxWorkingTime,
         ChargingJourneyTime,
         PricePerHour,
     }

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using System.Windows;
+using System.Windows.Forms;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.Settings;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 
 namespace TellaLin.ClientInterfaces.ExportService
 {
@@ -14,7 +14,7 @@ namespace TellaLin.ClientInterfaces.ExportService
     {
         TaskId,
         TaskName,
-        BookedAs,
+        TaskBooking,
         CostFactor,
     }
 

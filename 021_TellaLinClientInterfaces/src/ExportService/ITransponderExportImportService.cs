@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using TellaLin.ClientInterfaces.Core;
+using TellaLin.Datafox.Client.Entities;
 using TellaLin.Datafox.Entities;
 using TellaLin.Enums.Settings;
-using TellaLin.UIDataModel.Clipboard;
+using TellaLin.Enums.Core;
 using TellaLin.UIDataModel.Grids;
 
 namespace TellaLin.ClientInterfaces.ExportService

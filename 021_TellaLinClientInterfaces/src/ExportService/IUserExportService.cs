@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using System.Windows;
+using System.Windows.Forms;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.Settings;
 using TellaLin.UIDataModel.Grids;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 
 namespace TellaLin.ClientInterfaces.ExportService
 {

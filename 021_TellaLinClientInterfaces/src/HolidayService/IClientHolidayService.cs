@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using TellaLin.Core.Services.HolidayService.Dto;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 
 namespace TellaLin.ClientInterfaces.HolidayService
 {

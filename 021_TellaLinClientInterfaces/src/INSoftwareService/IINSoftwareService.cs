@@ -4,7 +4,7 @@ using TellaLin.Core.Services.ProfileService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.UIDataModel.INSoftware;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 
 namespace TellaLin.ClientInterfaces.INSoftwareService
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using TellaLin.Dao.Localization;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 
 namespace TellaLin.ClientInterfaces.LocalizationProvider
 {

@@ -1,5 +1,5 @@
 using TellaLin.UIDataModel.Settings;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 
 namespace TellaLin.ClientInterfaces.SyncService
 {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Net;
 using TellaLin.UIDataModel.WebUpdate;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 
 namespace TellaLin.ClientInterfaces.WebUpdateService
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using TellaLin.Business;
-using TellaLin.Business.Agents.Setting;
 using TellaLin.CommonDialogs;
 using TellaLin.Profiles.Properties;
 

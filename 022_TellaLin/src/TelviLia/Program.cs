@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
-using PrilaVia.Data.Bll;
-using PrilaVia.Assistent;
 using PrilaVia;
-using PrilaVia.Locale;
 using PrilaVia.IO;
-using TellaLin.Common.Locale;
 
 using TellaLin.Xtras;
 

@@ -22,7 +22,6 @@ using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
 using System.Xml.Linq;
-using TellaLin.Core.Module.Service;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.MailingService.Dto;
 using TellaLin.Core.Services.ProfileService.Dto;

@@ -7,7 +7,7 @@ namespace TellaLin.Web.Infrastructure.Encryption
         {
             if (!password.Contains("hash:"))
             {
-                return PrilaVia.Utils.Md5Crypt.ComputeHash(password);
+                return IxriTra.Md5Crypt.ComputeHash(password);
             }
             return password.Substring(5);
         }

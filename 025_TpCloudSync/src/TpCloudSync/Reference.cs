@@ -8,7 +8,7 @@ namespace TpCloudSync {
     [System.Runtime.Serialization.DataContractAttribute(Name="BindingResponseDto", Namespace="http://schemas.datacontract.org/2004/07/TellaLin.Azure.Sync.Role.Dto")]
     public partial class BindingResponseDto : TpCloudSync.BindingRequestDto {
         
-        private TpCloudSync.BindingState BindingStateField;
+        private TellaLin.Enums.MobileSync.BindingState BindingStateField;
         
         private System.DateTime CreatedField;
         
@@ -21,7 +21,7 @@ namespace TpCloudSync {
         private string UserNameField;
         
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public TpCloudSync.BindingState BindingState {
+        public TellaLin.Enums.MobileSync.BindingState BindingState {
             get {
                 return this.BindingStateField;
             }

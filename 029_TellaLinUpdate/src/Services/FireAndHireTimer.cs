@@ -21,7 +21,6 @@ using TellaLin.Core.Wcf.Client.UserProfileService;
 using TellaLin.Enums.Mails;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.Configuration;
-using TellaLin.Module.Infrastructure.Configuration.CustomSections;
 using TellaLin.Web.Infrastructure;
 using FireHireResources = TellaLin.Update.Resources.FireHire;
 

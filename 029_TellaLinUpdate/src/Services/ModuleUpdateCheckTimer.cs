@@ -12,7 +12,6 @@ using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Update.Resources;
 using TellaLin.Web.Infrastructure;
 using TellaLin.Business.Config;
-using TellaLin.Web.Infrastructure.ServiceRegistration;
 
 namespace TellaLin.Update.Services
 {

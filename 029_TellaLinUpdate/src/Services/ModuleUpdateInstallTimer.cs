@@ -13,7 +13,6 @@ using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Update.Resources;
 using TellaLin.Web.Infrastructure;
-using TellaLin.Web.Infrastructure.ServiceRegistration;
 using TellaLin.Business.Config;
 
 namespace TellaLin.Update.Services

@@ -11,10 +11,8 @@ using TellaLin.Core.Wcf.Client;
 using TellaLin.Core.Wcf.Client.AuthenticationService;
 using TellaLin.Core.Wcf.Client.MailingService;
 using TellaLin.Core.Wcf.Client.ModuleService;
-using TellaLin.Core.Wcf.Client.TpVersionUpdateService;
 using TellaLin.Enums.Mails;
 using TellaLin.Module.Infrastructure.Core;
-using TellaLin.Module.Infrastructure.Foundation.Constants;
 using TellaLin.Update.Resources;
 using TellaLin.Web.Infrastructure;
 

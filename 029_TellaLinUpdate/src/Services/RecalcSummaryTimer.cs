@@ -10,6 +10,7 @@ using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.Configuration;
+using Mandant = TellaLin.Core.Wcf.Client.Mandant;
 
 namespace TellaLin.Update.Services
 {

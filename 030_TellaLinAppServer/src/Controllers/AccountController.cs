@@ -7,7 +7,6 @@ using System.Web.Mvc;
 using System.Web.Routing;
 using System.Web.Security;
 
-using PrilaVia.Customization.Infrastructure.AuthService;
 using PrilaVia.Utils.Logging;
 
 using Ninject;
@@ -15,7 +14,6 @@ using Ninject;
 using TellaLin.AppServer.Configuration;
 using TellaLin.AppServer.Models;
 using TellaLin.Business.Config;
-using TellaLin.Core.Wcf.Client.Logging;
 using TellaLin.Dao;
 using TellaLin.Dao.Mails;
 using TellaLin.Interfaces.MailingService;
@@ -24,12 +22,11 @@ using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Web.Infrastructure;
 using TellaLin.Web.Infrastructure.Controller;
-using TellaLin.Web.Infrastructure.Security;
 using TellaLin.Enums.Mails;
 
 using PrilaVia.Utils.IoC;
 
-using Resources = TellaLin.AppServer.Resources.Account;
+using AccountResources = TellaLin.AppServer.Resources.Account;
 
 #endregion
 namespace TellaLin.AppServer.Controllers
@@ -92,7 +89,7 @@ namespace TellaLin.AppServer.Controllers
                     }
                     else
                     {
-                        ModelState.AddModelError("Exception", Resources.PasswordDoesNotMatch);
+                        ModelState.AddModelError("Exception", AccountResources.PasswordDoesNotMatch);
                     }
                 }
             }
@@ -116,7 +113,7 @@ namespace TellaLin.AppServer.Controllers
                     UnlockKey = Guid.NewGuid();
                     var escalateUrl = Url.Action("UnlockAccount", "Account", new { magicKey = UnlockKey },                    
                         Request?.Url?.Scheme);
-                    var body = string.Format(Resources.AccountLockedBody, escalateUrl);
+                    var body = string.Format(AccountResources.AccountLockedBody, escalateUrl);
                     var mailAdresses = (!string.IsNullOrEmpty(AppSettings.EmailOfApplicationServerAdmin) 
                         ? AppSettings.EmailOfApplicationServerAdmin : MailingSettings.SmtpAdministratorMail)
                         .Split(new[] { ';', ',' }).Select(mail => new PlainMailAddressStub()
@@ -124,7 +121,7 @@ namespace TellaLin.AppServer.Controllers
                             MailAddress = mail,
                             MailAddressType = MailAddressType.Technical,
                         }).ToList();
-                    MailingService.SendMail(conn, Resources.AccountLocked, body,  new List<IUserMailAddress>(), mailAdresses, null);
+                    MailingService.SendMail(conn, AccountResources.AccountLocked, body,  new List<IUserMailAddress>(), mailAdresses, null);
                     return true;
                 }
                 catch (Exception ex)
@@ -155,10 +152,10 @@ namespace TellaLin.AppServer.Controllers
                             MailAddress = mail,
                             MailAddressType = MailAddressType.Technical,
                         }).ToList();
-                    var body = string.Format(Resources.AdminSuccessfullyLoggedOnBody, 
+                    var body = string.Format(AccountResources.AdminSuccessfullyLoggedOnBody, 
                         PathHelper.ToAbsoluteUrl("~"),
                         IpAddressEvaluator.GetRemoteIpAddress());
-                    MailingService.SendMail(conn, Resources.AdminSuccessfullyLoggedOn, body, 
+                    MailingService.SendMail(conn, AccountResources.AdminSuccessfullyLoggedOn, body, 
                         new List<IUserMailAddress>(), mailAdresses, null);
                     return true;
                 }
@@ -316,7 +313,7 @@ namespace TellaLin.AppServer.Controllers
                 }
                 else
                 {
-                    ModelState.AddModelError("Exception", Resources.PasswordCouldNotBeChanged);
+                    ModelState.AddModelError("Exception", AccountResources.PasswordCouldNotBeChanged);
                 }
             }
 

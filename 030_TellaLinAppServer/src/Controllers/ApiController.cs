@@ -6,7 +6,6 @@ using TellaLin.AppServer.Models;
 using TellaLin.AppServer.Modules;
 using TellaLin.Core.Services.Config;
 using TellaLin.Core.Wcf.Client.Sanity;
-using TellaLin.Model.Support;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Web.Infrastructure;
 

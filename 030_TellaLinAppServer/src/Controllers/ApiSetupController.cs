@@ -11,6 +11,7 @@ using TellaLin.Core.Wcf.Client.Sanity;
 using TellaLin.Module.Infrastructure.Config;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.Core;
+using TellaLin.Web.Infrastructure;
 using TellaLin.Web.Infrastructure.Controller;
 
 namespace TellaLin.AppServer.Controllers

@@ -7,6 +7,7 @@ using TellaLin.AppServer.Models;
 using TellaLin.AppServer.Resources;
 using TellaLin.AppServer.Services;
 using TellaLin.Core.Services.LicensingService.Dto;
+using TellaLin.Core.Wcf.Client;
 using TellaLin.Module.Infrastructure;
 
 namespace TellaLin.AppServer.Controllers

@@ -2,6 +2,7 @@ using System.Web.Mvc;
 using PrilaVia.Utils.IoC;
 using Ninject;
 using TellaLin.AppServer.Models;
+using TellaLin.Web.Infrastructure;
 using TellaLin.Web.Infrastructure.Controller;
 using AppSettings = TellaLin.AppServer.Configuration.AppSettings;
 

@@ -19,6 +19,7 @@ using TellaLin.Dao.Admin;
 using TellaLin.Enums.Mails;
 using TellaLin.Enums.Users;
 using TellaLin.Interfaces.AdminService;
+using TellaLin.Core.Wcf.Client;
 using TellaLin.Module.Infrastructure;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.DatabaseProvider;

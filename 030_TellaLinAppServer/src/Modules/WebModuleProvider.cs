@@ -13,7 +13,7 @@ using Directory = System.IO.Directory;
 
 namespace TellaLin.AppServer.Modules
 {
-    public class WebModuleProvider : IWebModuleProvider
+    public class WebModuleProvider : IWebModuleProvider, Services.IModuleUpdateProvider
     {
         [ImportMany]
         IModuleInformation[] moduleInformations;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Threading;
 using AopAlliance.Intercept;
-using AopAlliance.Aop;
-using Spring.Aop;
 using TellaLin.Interfaces.WebServiceProvider;
 using TellaLin.Interfaces.Core;
 using TellaLin.Dao.Core;

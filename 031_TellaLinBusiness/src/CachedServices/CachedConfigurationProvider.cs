@@ -33,7 +33,7 @@ namespace TellaLin.Business.CachedServices
         public CachedConfigurationProvider(IConfigurationProvider nonChachedService) : base(nonChachedService) { }
 
         /// <summary>Initializes a new instance of the <see cref="CachedConfigurationProvider"/> class.</summary>
-        public CachedConfigurationProvider() : base() { }
+        public CachedConfigurationProvider() : base(default) { }
 
         /// <summary>
         /// Auto-registration is passed straight through and never cached, so each call reaches the

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using PrilaVia.Model.PublicHolidays;
 using PrilaVia.Utils;
-using PrilaVia.Utils.Cache;
 using Ninject;
 using TellaLin.Dao.Holidays;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Interfaces.HolidayService;
-using ITellaLinConnection = TellaLin.Module.Infrastructure.DatabaseProvider.ITellaLinConnection;
 
 namespace TellaLin.Business.CachedServices
 {
@@ -74,7 +72,7 @@ namespace TellaLin.Business.CachedServices
                     return results.Select(
                         h =>
                             {
-                                var hr = ObjectHelper.ForceClone<TimeEntryStub, ITimeEntry>(h);
+                                ITimeEntry hr = ObjectHelper.ForceClone<TimeEntryStub, ITimeEntry>(h);
                                 hr.UserId = search.UserId;
                                 return hr;
                             }).ToList();

@@ -9,10 +9,10 @@ using TellaLin.Dao.Mails;
 using TellaLin.Dao.SearchCriterias;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Mails;
+using MailAddressType = TellaLin.Enums.Mails.MailAddressType;
 using TellaLin.Enums.Users;
 using TellaLin.Interfaces.MailingService;
 using TellaLin.Module.Infrastructure.Core;
-using ITellaLinConnection = TellaLin.Module.Infrastructure.DatabaseProvider.ITellaLinConnection;
 
 namespace TellaLin.Business.CachedServices
 {

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using PrilaVia.Utils;
 using Ninject;
-using TellaLin.Business.Users;
-using TellaLin.Business.Validations;
-using TellaLin.DataAccess.DataBaseData;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Users;
@@ -15,7 +12,6 @@ using TellaLin.Interfaces.Core;
 using TellaLin.Interfaces.SummaryService;
 using TellaLin.Module.Infrastructure;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using DailySummaryEntryCalculation=TellaLin.Business.Validations.DailySummaryEntryCalculation;
 
 #endregion
 

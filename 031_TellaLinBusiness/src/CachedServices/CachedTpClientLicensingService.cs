@@ -8,6 +8,7 @@ using TellaLin.Dao.Users;
 using TellaLin.Interfaces.LicensingService;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.LicensingService;
+using ILicensingService = TellaLin.Interfaces.LicensingService.ILicensingService;
 using TellaLin.Enums.Licenses;
 
 namespace TellaLin.Business.CachedServices

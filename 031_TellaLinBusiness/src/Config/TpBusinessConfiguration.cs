@@ -2,7 +2,7 @@ using PrilaVia.Utils.Registry;
 
 namespace TellaLin.Business.Config
 {
-    public class TpBusinessConfiguration : Interfaces.ConfigurationProvider.ITpBusinessConfiguration
+    public class TpBusinessConfiguration : Module.Infrastructure.Configuration.ITpBusinessConfiguration
     {
         private IRegistry Registry { get; set; }
 
@@ -18,6 +18,11 @@ namespace TellaLin.Business.Config
             get { return Registry.GetValue<string>("ModulePath",string.Empty);}
             set { Registry.SetValue<string>("ModulePath", value); }
         }
+
+        /// <summary>
+        /// Seconds a command may run, as the clients' SqlTimeout entry.
+        /// </summary>
+        public int DefaultSqlTimeout => Registry.GetValue("SqlTimeout", 300);
      
     }
 }

@@ -13,12 +13,9 @@ using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Mapping;
 using TellaLin.Business.DatabaseHelper;
 using TellaLin.Common.DataAccess;
-using TellaLin.Dao.Approval;
-using TellaLin.Dao.Roles;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Approval;
-using TellaLin.Enums.Roles;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 #endregion

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using PrilaVia.Data.Linq;
-using PrilaVia.Data.Structure;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
@@ -19,7 +18,7 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 namespace TellaLin.Business.DataAccess
 {
     [ExcludeFromCodeCoverage]
-    public class CustomerStorage : TellaLinDataAccessBase, ICustomerStorage
+    public partial class CustomerStorage : TellaLinDataAccessBase, ICustomerStorage
     {
         private readonly InternalCodeFactory internalCodeFactory;
 

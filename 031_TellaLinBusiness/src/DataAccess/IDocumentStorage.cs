@@ -16,8 +16,8 @@ namespace TellaLin.Business.DataAccess
         IFolder CreateFolder(ITellaLinConnection connection, SourceData source, String path, string accessPermission, string managePermission, Guid documentTypeId);
         IFolder GetFolder(ITellaLinConnection connection, SourceData source, String path);
         IFolder LoadFolder(ITellaLinConnection connection, Guid folderId);
-        void SaveFolder(ITellaLinConnection connection, IEnumerable<IFolder> folders);
-        void DeleteFolder(ITellaLinConnection connection, IEnumerable<IFolder> folders);
+        void SaveFolder(ITellaLinConnection connection, params IEnumerable<IFolder> folders);
+        void DeleteFolder(ITellaLinConnection connection, params IEnumerable<IFolder> folders);
         IEnumerable<IDocumentType> GetDocumentTypes(ITellaLinConnection connection);
         IDocumentType LoadDocumentType(ITellaLinConnection connection, Guid documentTypeId);
         bool IsFolderInUse(ITellaLinConnection connection, Guid folderId);
@@ -47,9 +47,9 @@ namespace TellaLin.Business.DataAccess
         /// <summary>
         /// Null parentId, folderId or name are permitted by the signature.
         /// </summary>
-        IEnumerable<IDocument> ListDocuments(ITellaLinConnection connection, SourceData source, Guid? parentId, Guid? folderId, string name);
+        IEnumerable<IDocument> ListDocuments(ITellaLinConnection connection, SourceData source, Guid? parentId, Guid? folderId = null, string name = null);
         IEnumerable<IDocument> SearchDocuments(ITellaLinConnection connection, SourceData source, IDocument search);
-        IEnumerable<IDocument> SaveDocuments(ITellaLinConnection connection, SourceData source, IEnumerable<IDocument> documents);
+        IEnumerable<IDocument> SaveDocuments(ITellaLinConnection connection, SourceData source, params IEnumerable<IDocument> documents);
         void DeleteDocuments(ITellaLinConnection connection, SourceData source, IEnumerable<IDocument> documents);
         IDocument LoadDocument(ITellaLinConnection connection, SourceData source, Guid documentId);
         IEnumerable<IDocument> LoadDocuments(ITellaLinConnection connection, SourceData source, Guid[] documentIds);

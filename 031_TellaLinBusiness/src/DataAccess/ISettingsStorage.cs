@@ -34,7 +34,7 @@ namespace TellaLin.Business.DataAccess
         /// <summary>
         /// Turns a stored setting into TResult, with defaultValue as the fallback.
         /// </summary>
-        TResult Convert<TResult>(ITpSetting setting, TResult defaultValue);
+        TResult Convert<TResult>(ITpSetting setting, TResult defaultValue = default);
 
         void UpdateUserNames(ITellaLinConnection connection, FullNameMode settingsFullNameMode);
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TellaLin.Dao.Groups;
 using TellaLin.Enums.Groups;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Business.DataAccess.Entities;
 
 namespace TellaLin.Business.DataAccess
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using TellaLin.Dao.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Business.DataAccess.Entities;
 
 namespace TellaLin.Business.DataAccess
 {
@@ -14,7 +13,7 @@ namespace TellaLin.Business.DataAccess
 
         #region Push into Storage
 
-        List<IUser> SaveUsers(ITellaLinConnection connection, IEnumerable<IUser> users);
+        List<IUser> SaveUsers(ITellaLinConnection connection, params IEnumerable<IUser> users);
 
         /// <summary>
         /// Works on one user, given by id.

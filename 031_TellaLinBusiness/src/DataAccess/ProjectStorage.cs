@@ -15,14 +15,12 @@ using PrilaVia.Utils.Mapping;
 using TellaLin.Business.DatabaseHelper;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao.Core;
-using TellaLin.Dao.Orderings;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.SearchCriterias;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.DataAccess.Interfaces;
 using TellaLin.Business.Mappings;
 
 namespace TellaLin.Business.DataAccess

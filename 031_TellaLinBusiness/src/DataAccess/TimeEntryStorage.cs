@@ -17,16 +17,13 @@ using TellaLin.Business.DataAccess.Externals;
 using TellaLin.Business.DatabaseHelper;
 using TellaLin.Business.Resources;
 using TellaLin.Common.DataAccess;
-using TellaLin.Common.DataAccess.OqlMapping;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.Customers;
-using TellaLin.Dao.Group.Joins;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.TimeEntries.Mappings;
 using TellaLin.Dao.Users;
-using TellaLin.Enums.Billing;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 

@@ -7,7 +7,6 @@ namespace TellaLin.Business.DataAccess
     using PrilaVia.Utils.IoC;
     using PrilaVia.Utils.Logging;
     using PrilaVia.Utils.Mapping;
-    using TellaLin.Business.DataAccess.Entities;
     using TellaLin.Business.DatabaseHelper;
     using TellaLin.Common.DataAccess;
     using TellaLin.Dao.Groups;
@@ -24,7 +23,7 @@ namespace TellaLin.Business.DataAccess
     using UserGroupMember = Dao.Groups.UserGroupMember;
 
     [ExcludeFromCodeCoverage]
-    public class UserGroupStorage : TellaLinDataAccessBase, IUserGroupStorage
+    public partial class UserGroupStorage : TellaLinDataAccessBase, IUserGroupStorage
     {
         public static void InitBinding()
         {

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Threading;
-using PrilaVia.Core.Infrastructure.Services;
 using PrilaVia.Data;
 using PrilaVia.Data.Internal;
 using PrilaVia.Data.SqlServer;
 using PrilaVia.Utils.IoC;
-using TellaLin.Common.Authentication;
 using TellaLin.Common.DataAccess;
 using TellaLin.Interfaces.Core;
 using TellaLin.Module.Infrastructure.Configuration;
@@ -141,7 +139,7 @@ namespace TellaLin.Business.DatabaseHelper
             return parameter;
         }
 
-        public override void Connect(string database, string server, string additionalConnectionParameters)
+        public override void Connect(string database, string server, string additionalConnectionParameters = null)
         {
             AutoResetEvent connectionState = WaitToConnect(database, server, string.Empty, string.Empty, additionalConnectionParameters);
             while (true) {
@@ -162,7 +160,7 @@ namespace TellaLin.Business.DatabaseHelper
             }
         }
 
-        public override void Connect(string database, string server, string user, string password, string additionalConnectionParameters)
+        public override void Connect(string database, string server, string user, string password, string additionalConnectionParameters = null)
         {
             AutoResetEvent connectionState = WaitToConnect(database, server, user, password, additionalConnectionParameters);
             while (true) {

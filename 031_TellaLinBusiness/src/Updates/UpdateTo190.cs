@@ -9,7 +9,6 @@ using TellaLin.Dao.Users;
 using TellaLin.Dao.Settings;
 using TellaLin.Enums.Settings;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Dao.CompanySettings;
 
 namespace TellaLin.Business.Updates
 {

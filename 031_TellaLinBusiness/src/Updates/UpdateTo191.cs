@@ -1,7 +1,6 @@
 using TellaLin.Business.UpdateHelper;
 
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Module.Infrastructure.Extensions;
 
 namespace TellaLin.Business.Updates {
     /// <summary>

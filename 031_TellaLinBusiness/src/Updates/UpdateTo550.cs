@@ -1,6 +1,5 @@
 using System;
 using TellaLin.Business.UpdateHelper;
-using TellaLin.Dao.DataContracts;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Users;
 using TellaLin.Interfaces.SummaryService;

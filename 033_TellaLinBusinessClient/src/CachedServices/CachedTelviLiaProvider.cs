@@ -9,7 +9,7 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.UIDataModel.Grids;
 using TellaLin.UIDataModel.Reports;
 using TellaLin.UIDataModel.Settings;
-using TellaLin.Wpf.Common.UI.Service;
+using TellaLin.ClientInterfaces.Core;
 using System.Windows;
 using Ninject;
 

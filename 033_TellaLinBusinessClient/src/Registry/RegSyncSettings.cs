@@ -10,7 +10,7 @@ namespace TellaLin.Business.Client.Registry
         public string LastUsedDownloadMail { get; set; }
         public string LastUsedUploadMail { get; set; }
 
-        protected internal RegSyncSettings() : base("MelneTix")
+        public RegSyncSettings() : base("MelneTix")
 		{
 			ReadEntries();
 		}

@@ -37,38 +37,38 @@ namespace TellaLin.Business.Client.Registry
 		private readonly Dictionary<TimeSheetColumn, int> defaultSizes = new Dictionary<TimeSheetColumn, int>
 		{
 			{TimeSheetColumn.Date, 80},
-			{TimeSheetColumn.Weekday, 36},
-			{TimeSheetColumn.TimePeriodCode, 50},
-			{TimeSheetColumn.TimePeriod, 200},
+			{TimeSheetColumn.Day, 36},
+			{TimeSheetColumn.TaskId, 50},
+			{TimeSheetColumn.ProjectDisplayName, 200},
 			{TimeSheetColumn.Start, 120},
 			{TimeSheetColumn.End, 120},
-			{TimeSheetColumn.Duration, 120},
-			{TimeSheetColumn.TransactionType, 160},
-			{TimeSheetColumn.Premise, 160},
+			{TimeSheetColumn.Worktime, 120},
+			{TimeSheetColumn.Task, 160},
+			{TimeSheetColumn.IsOnSite, 160},
 			{TimeSheetColumn.Project, 160},
-			{TimeSheetColumn.AccountingCredit, 60},
-			{TimeSheetColumn.DynamicFields1, 60},
-			{TimeSheetColumn.DynamicFields4, 60},
-			{TimeSheetColumn.DynamicFields6, 60},
-			{TimeSheetColumn.DynamicFields7, 60},
-			{TimeSheetColumn.DynamicFields8, 60},
-			{TimeSheetColumn.DynamicFields9, 60},
-			{TimeSheetColumn.DynamicFields10, 60},
-			{TimeSheetColumn.DynamicFields5, 60},
-			{TimeSheetColumn.DynamicFields11, 60},
-			{TimeSheetColumn.LOA, 120},
-			{TimeSheetColumn.DynamicFields13, 60},
-			{TimeSheetColumn.DynamicFields14, 60},
-			{TimeSheetColumn.DynamicFields15, 60},
-			{TimeSheetColumn.DynamicFields16, 60},
-			{TimeSheetColumn.AccountingDebit, 60},
-			{TimeSheetColumn.CommentHeader, 120},
-			{TimeSheetColumn.DynamicFields3, 60},
-			{TimeSheetColumn.Comment, 120},
-			{TimeSheetColumn.DynamicFields19, 100},
-			{TimeSheetColumn.DynamicFields20, 100},
-			{TimeSheetColumn.DynamicFields21, 100},
-			{TimeSheetColumn.DynamicFields22, 100}
+			{TimeSheetColumn.Paid, 60},
+			{TimeSheetColumn.TaskDescription, 60},
+			{TimeSheetColumn.LogonGeoAddress, 60},
+			{TimeSheetColumn.LogoffGeoAddress, 60},
+			{TimeSheetColumn.CutTime, 60},
+			{TimeSheetColumn.Break, 60},
+			{TimeSheetColumn.Overtime, 60},
+			{TimeSheetColumn.Sick, 60},
+			{TimeSheetColumn.LogoffOrigin, 60},
+			{TimeSheetColumn.Journey, 60},
+			{TimeSheetColumn.Leave, 120},
+			{TimeSheetColumn.OnCallService, 60},
+			{TimeSheetColumn.CustomerName, 60},
+			{TimeSheetColumn.CustomerRefNr, 60},
+			{TimeSheetColumn.IsImportant, 60},
+			{TimeSheetColumn.IsNotInvoiced, 60},
+			{TimeSheetColumn.ProjectDescription, 120},
+			{TimeSheetColumn.LogonOrigin, 60},
+			{TimeSheetColumn.Description, 120},
+			{TimeSheetColumn.Created, 100},
+			{TimeSheetColumn.CreatedBy, 100},
+			{TimeSheetColumn.LastUpdate, 100},
+			{TimeSheetColumn.LastUpdateBy, 100}
 		};
 
 		public RegTimeSheetSettings() : base("TimeSheet")
@@ -94,9 +94,9 @@ namespace TellaLin.Business.Client.Registry
 			{
 				// TimePeriod, DynamicFields19 and DynamicFields20 are hidden by default; all other
 				// columns are shown.
-				var visVal = timeSheetColumn != TimeSheetColumn.TimePeriod
-							 && timeSheetColumn != TimeSheetColumn.DynamicFields19
-							 && timeSheetColumn != TimeSheetColumn.DynamicFields20;
+				var visVal = timeSheetColumn != TimeSheetColumn.ProjectDisplayName
+							 && timeSheetColumn != TimeSheetColumn.Created
+							 && timeSheetColumn != TimeSheetColumn.CreatedBy;
 				columns.Visibility[timeSheetColumn] = GetBoolean(timeSheetColumn + "_Visible", visVal);
 				// The default display index is the enum's numeric value, so default order follows
 				// enum order.

@@ -2,7 +2,7 @@ using System;
 using System.Configuration;
 using TellaLin.IxriTra;
 using TellaLin.UIDataModel.WebUpdate;
-using TellaLin.Utils;
+using TellaLin.UIDataModel.Settings;
 
 namespace TellaLin.Business.Client.Registry
 {

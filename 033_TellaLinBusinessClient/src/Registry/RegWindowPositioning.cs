@@ -3,7 +3,6 @@ using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Forms;
 using PrilaVia;
-using TellaLin.Utils.Configuration;
 
 namespace TellaLin.Business.Client.Registry
 {

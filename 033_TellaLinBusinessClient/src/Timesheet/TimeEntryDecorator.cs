@@ -386,6 +386,30 @@ namespace TellaLin.Business.Client.Timesheet
         /// <summary>
         /// Is important
         /// </summary>
+        public double WorktimeFactor { get; set; }
+
+        public double BudgetWorktime100 { get; set; }
+
+        public double BudgetFactor { get; set; }
+
+        public TimesApproval ProjectTimesApproval { get; set; }
+
+        public TimesApproval AttendanceTimesApproval { get; set; }
+
+        public DateTime BookingDate { get; set; }
+
+        public double UnfactoredWorktime100 { get; set; }
+
+        public TimeSpan WorkTime => Worktime;
+
+        public double WorkTimeAsDays => IsWorkTime ? DurationAsDay : 0;
+
+        public bool IsRemoteWork => Usage == TimeEntryType.RemoteWork;
+
+        public double RemoteWork100 => IsRemoteWork ? Duration100 : 0;
+
+        public double RemoteWorkAsDays => IsRemoteWork ? DurationAsDay : 0;
+
         public bool IsImportant
         {
             get => TimeEntry?.IsImportant ?? ActiveTimeEntry.IsImportant;

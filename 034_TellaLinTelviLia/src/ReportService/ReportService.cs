@@ -22,7 +22,6 @@ using TellaLin.Wpf.Common.UI.Controls.CustomFieldsControl;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.UIDataModel.Filtering;
 using TellaLin.Enums.Settings;
-using TellaLin.Wpf.Common.UI.Service;
 using TellaLin.Core.Services.ConfigurationService.Dto;
 using TellaLin.Core.Wcf.Client.ReportingService;
 using TellaLin.Core.Wcf.Client;

@@ -7,10 +7,7 @@ using Ninject.Syntax;
 
 using TellaLin.TelviLia.Controls.ViewModels;
 using TellaLin.TelviLia.Controls.ViewModels.Marker;
-using TellaLin.TelviLia.Controls.ViewModels.Terminals;
 using TellaLin.TelviLia.Controls.ViewModels.Updates;
-using TellaLin.TpClientInterfaces.ClientLogic;
-using TellaLin.TpClientInterfaces.MessageInterfaces;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.ViewModels;
 using TellaLin.TelviLia.Controls.CustomFieldsEditor;

@@ -11,12 +11,10 @@ using TellaLin.Enums.CustomFields;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.TelviLia.Controls.Controls.CustomFieldsEditor;
 using TellaLin.TelviLia.Controls.Resources;
-using TellaLin.TpGuiUI.ModernWpf.Controls;
+using TellaLin.Wpf.Extensions.Resources;
 using TellaLin.Wpf.Common.UI.Commands;
-using TellaLin.Wpf.Common.UI.Controls.Validation.Dto;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
-using TellaLin.Wpf.Common.UI.Events.WorkflowEvents.Interfaces;
 
 #endregion
 

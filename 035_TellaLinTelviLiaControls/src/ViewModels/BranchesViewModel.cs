@@ -4,6 +4,7 @@ using System.Windows.Input;
 using TellaLin.Enums.Groups;
 using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.Resources;
+using TellaLin.Wpf.Extensions.Resources;
 using TellaLin.Wpf.Common.UI.Events;
 
 namespace TellaLin.TelviLia.Controls.ViewModels

@@ -30,16 +30,12 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Media;
 using Application = System.Windows.Forms.Application;
-using TellaLin.Enums.LoggingSettings;
 using TellaLin.UIDataModel.WebUpdate;
 using TellaLin.UIDataModel.Reports;
 using MoreLinq;
 using TellaLin.TelviLia.Controls.NavigationEvents;
-using TellaLin.Enums.TransferProfiles;
 using TellaLin.UIDataModel.Datev;
 using TellaLin.UIDataModel.Settings;
-using Tellalin.Wpf.Common.UI.Application;
-using Tellalin.Wpf.Common.UI.Resources;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

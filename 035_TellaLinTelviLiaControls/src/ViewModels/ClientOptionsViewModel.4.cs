@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TellaLin.Client.Infrastructure.BusinessLogic;
-using TellaLin.Core.Interfaces.Manager;
 using TellaLin.Enums.Configuration;
 using TellaLin.Enums.Settings;
 using TellaLin.Wpf.Common.UI.Core;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TellaLin.Assistent;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.ConfigurationService.Dto;

@@ -17,15 +17,12 @@ using TellaLin.Enums.Settings;
 using TellaLin.Enums.Users;
 using TellaLin.Serialization;
 using TellaLin.Serialization.Client;
-using TellaLin.TelviLia.Controls.ViewModels.Validator;
 using TellaLin.TelviLia.Controls.Views;
 using TellaLin.Wpf.Common.UI;
-using TellaLin.Wpf.Common.UI.Commanding;
 using TellaLin.Wpf.Common.UI.Entities;
 using TellaLin.Wpf.Common.UI.ViewModels;
 using TellaLin.Wpf.Common.UI.Views;
 
-using TpClientServices;
 
 using Resources = TellaLin.TelviLia.Controls.Properties.Resources;
 

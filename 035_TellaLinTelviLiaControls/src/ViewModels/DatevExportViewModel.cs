@@ -35,7 +35,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         /// Derived screens perform the actual export. The command is registered with this handler
         /// in Initialize.
         /// </summary>
-        public abstract void ExecuteExportTimesCommand(object sender, ExecutedRoutedEventArgs eventArgs);
+        public abstract override void ExecuteExportTimesCommand(object sender, ExecutedRoutedEventArgs eventArgs);
 
         /// <summary>
         /// Passing all nulls makes every service fall back to container resolution, both here and
@@ -49,7 +49,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         protected DatevExportViewModel(Func<AuthenticationServiceDelegate> authenticationServiceFunc, Func<ProjectServiceDelegate> projectServiceFunc,
                                        Func<TimeEntryServiceDelegate> timeEntryServiceFunc, Func<UserProfileServiceDelegate> userProfileServiceFunc, Func<ReportingServiceDelegate> reportingServiceFunc,
                                        Func<ConfigurationServiceDelegate> configurationServiceFunc, Func<UserGroupServiceDelegate> userGroupServiceFunc, Func<SummaryServiceDelegate> summaryServiceFunc)
-            : base(authenticationServiceFunc, configurationServiceFunc, reportingServiceFunc, summaryServiceFunc, userProfileServiceFunc)
+            : base(authenticationServiceFunc, configurationServiceFunc, reportingServiceFunc, summaryServiceFunc, userProfileServiceFunc, userGroupServiceFunc)
         {
             // Each service is resolved through the kernel on every access unless a factory was
             // injected. Tests can pass their own factories to avoid the container.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
-using TellaLin.Base.ViewModels;
 using TellaLin.Enums.Groups;
 using TellaLin.Wpf.Common.UI.Controls;
 using TellaLin.Wpf.Common.UI.Events;

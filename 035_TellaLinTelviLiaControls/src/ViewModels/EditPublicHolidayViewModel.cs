@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrilaVia.Flow.Utils;
 using PrilaVia.Utils;
 using TellaLin.Core.Services.Core.Dto;
 using TellaLin.Core.Services.HolidayService.Dto;

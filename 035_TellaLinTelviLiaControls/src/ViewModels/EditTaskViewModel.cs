@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using TellaLin.Core.Services.ConfigService.Dto;
 using TellaLin.Core.Services.CustomFieldService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Wcf.Client;

@@ -1,22 +1,15 @@
 using System;
 using PrilaVia.Utils;
 using System.Linq;
-using TellaLin.Core.Common.Entities;
-using TellaLin.Core.Framework.Logging;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Core.Wcf.Client.UserGroupService;
 using TellaLin.Enums.Users;
 using TellaLin.MVVM.Commands;
-using TellaLin.TelviLia.Controls.Commands;
-using TellaLin.Utility.Extensions;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Entities;
 using System.Collections.Generic;
-using TellaLin.CommonResources.Gts;
-using TellaLin.DatafoxComponents.Services;
 using TellaLin.Enums.Groups;
-using TellaLin.TpClientComponents.ViewModels;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

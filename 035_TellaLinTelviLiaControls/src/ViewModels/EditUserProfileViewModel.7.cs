@@ -1,19 +1,12 @@
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using InfoBox.Datafox;
 using MoreLinq;
-using TellaLin.Config;
-using TellaLin.Constants;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Core.Wcf.Client.UserGroupService;
 using TellaLin.Enums.Groups;
-using TellaLin.Logging;
 using TellaLin.MVVM.Commands;
-using TellaLin.PayrollCore.EFCore.Services.Groups.Dto;
-using TellaLin.PayrollCore.EFCore.Services.Shifts.Dto;
-using TellaLin.TelviLia.Controls.Dialogs.EditUserProfile.TeamsTab.ItemTemplates;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Entities;
 

@@ -1,9 +1,7 @@
 using System;
-using PrilaVia.Business.Terminal.Client;
 using TellaLin.Core.Services.LicensingService.Dto;
 using TellaLin.MVVM.ViewModels;
 using TellaLin.MVVM.EventAggregation;
-using TellaLin.ClientNotifications.Messages;
 using TellaLin.MVVM.Controller;
 
 namespace TellaLin.TelviLia.Controls.ViewModels

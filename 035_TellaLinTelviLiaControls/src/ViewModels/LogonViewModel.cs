@@ -4,9 +4,7 @@ using System.ServiceModel;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
 using TellaLin.Business.Client;
-using TellaLin.Core.Integration;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.Core.Services.UserProfileService.Dto.Editable;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Core.Wcf.Client.LicensingService;
 using TellaLin.Enums.Core;
@@ -18,7 +16,6 @@ using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Entities;
 using TellaLin.Wpf.Common.UI.Events;
-using TellaLin.Wpf.Common.UI.Injection;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 using TellaLin.Wpf.Common.UI.ViewModels;
 

@@ -1,6 +1,5 @@
 using TellaLin.Datafox.Client.NavigationEvents;
 using TellaLin.Datafox.Client.ViewModels;
-using TellaLin.MVVM.DI;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.Wpf.Common.UI;

@@ -1,4 +1,3 @@
-using TellaLin.MVVM.DI;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.NavigationEvents.Updates;

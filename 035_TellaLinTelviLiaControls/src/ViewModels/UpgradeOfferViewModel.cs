@@ -12,7 +12,6 @@ using TellaLin.Core.Wcf.Client;
 using TellaLin.Core.Wcf.Client.LicensingService;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.Licenses;
-using TellaLin.MVVM.DI;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.Resources;

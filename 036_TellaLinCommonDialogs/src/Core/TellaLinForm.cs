@@ -67,6 +67,20 @@ namespace TellaLin.CommonDialogs.Core
         }
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="TellaLinForm" /> class on a connection.
+        /// </summary>
+        public TellaLinForm(ITellaLinConnection connection, string localizationSource)
+            : this(localizationSource)
+        {
+            this.Connection = connection;
+        }
+
+        /// <summary>
+        /// Gets or sets the connection the form works on.
+        /// </summary>
+        public ITellaLinConnection Connection { get; set; }
+
+        /// <summary>
         /// Gets the client registry.
         /// </summary>
         protected IClientRegistry ClientRegistry
@@ -160,7 +174,7 @@ namespace TellaLin.CommonDialogs.Core
                                             string appKey;
                                             // Days left and app key are returned by the service
                                             // but not used for the label.
-                                            licensingState = s.GetLicensingState(out fault, out daysLeft, out appKey, dtoAuth, ClientFactory.ClientApplicationKeys.ToList());
+                                            licensingState = s.GetLicensingState(out fault, dtoAuth, ClientFactory.ClientApplicationKeys, out daysLeft, out appKey);
                                         });
                             });
                     // A failed call becomes a FaultException, which the catch below turns into a

@@ -714,7 +714,7 @@ namespace TellaLin.Core.Services.AuthenticationService
                   result = true;
                   break;
                case LicensingState.New:
-                  IConfigurationMandant autoReg = ConfigurationProviderBl.LoadAutoRegistration(connection);
+                  var autoReg = ConfigurationProviderBl.LoadAutoRegistration(connection);
                   if (!autoReg.IsAutomaticLicensing)
                   {
                      throw new AutomaticLicensingException(user.SaveAsName);

@@ -3,7 +3,7 @@ using System;
 using PrilaVia.Utils;
 using PrilaVia.Utils.Logging;
 
-using CoreWCF.Channels;
+using System.ServiceModel.Channels;
 
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.AuthenticationService.Mappings;
@@ -83,7 +83,7 @@ namespace TellaLin.Core.Services.AuthenticationService
 		{
 			if (authentication == null)
 			{
-				fault = new TpAuthenticationFault { ErrorCode = 0, Failure = Core.AuthenticationFailure.Unknown, Message = "authentication is null" };
+				fault = new TpAuthenticationFault { ErrorCode = 0, Failure = AuthenticationFailure.Unknown, Message = "authentication is null" };
 				return null;
 			}
 
@@ -104,7 +104,7 @@ namespace TellaLin.Core.Services.AuthenticationService
 			// the lock lasts. A user of "*" is never refused here.
 			if (userAccess?.LockedUntil != null && TimeHelper.Now() < userAccess.LockedUntil.GetValueOrDefault() && authentication.TpUser != "*")
 			{
-				fault = new TpAuthenticationFault { ErrorCode = 16, Failure = Core.AuthenticationFailure.UserIsLockedOut, Message = string.Format(AuthenticationResource.UserLockedOut, authentication.TpUser, userAccess.LockedUntil.Value.ToShortTimeString()) };
+				fault = new TpAuthenticationFault { ErrorCode = 16, Failure = AuthenticationFailure.UserIsLockedOut, Message = string.Format(AuthenticationResource.UserLockedOut, authentication.TpUser, userAccess.LockedUntil.Value.ToShortTimeString()) };
 				return null;
 			}
 
@@ -115,12 +115,12 @@ namespace TellaLin.Core.Services.AuthenticationService
 			// Only credential and foreign-logon failures count. Other faults, such as missing
 			// rights, leave the counter untouched.
 			if (fault != null && fault is TpAuthenticationFault authenticationFault && (
-					authenticationFault.Failure == Core.AuthenticationFailure.UserNameAndPasswordInValid ||
-					authenticationFault.Failure == Core.AuthenticationFailure.UserWasNotFound ||
-					authenticationFault.Failure == Core.AuthenticationFailure.PasswordInvalid ||
-					authenticationFault.Failure == Core.AuthenticationFailure.ForeignAuthenticationFailed ||
-					authenticationFault.Failure == Core.AuthenticationFailure.ForeignAuthenticationMultipleUsers ||
-					authenticationFault.Failure == Core.AuthenticationFailure.ForeignAuthenticationNoMapping))
+					authenticationFault.Failure == AuthenticationFailure.UserNameAndPasswordInValid ||
+					authenticationFault.Failure == AuthenticationFailure.UserWasNotFound ||
+					authenticationFault.Failure == AuthenticationFailure.PasswordInvalid ||
+					authenticationFault.Failure == AuthenticationFailure.ForeignAuthenticationFailed ||
+					authenticationFault.Failure == AuthenticationFailure.ForeignAuthenticationMultipleUsers ||
+					authenticationFault.Failure == AuthenticationFailure.ForeignAuthenticationNoMapping))
 			{
 				// Sliding expiry: until a lock applies, the entry expires if no new failure comes
 				// within five minutes, which resets the count.

@@ -26,8 +26,8 @@ using TellaLin.Interfaces.UserGroupService;
 using TellaLin.Interfaces.UserService;
 using TellaLin.Interfaces.WorkModelService;
 using TellaLin.Module.Infrastructure.Core;
-using CoreWCF;
-using CoreWCF.Channels;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
 using Ninject;
 using SysSM = System.ServiceModel;
 
@@ -141,7 +141,7 @@ namespace TellaLin.Core.Services.Core
 		/// Any service argument may be null. The matching property resolves that service lazily on
 		/// first access instead of failing here.
 		/// </summary>
-		protected BaseServiceImpl(IInternalAuthentication internalAuthentication, IConfigurationProvider configurationProvider, ISummaryService summaryService, IUserService userService, IProjectService projectService, ICustomerService customerService, ICustomFieldService customFieldService, IDocumentService documentService, IHolidayService holidayService, IMailingService mailingService, ITimeEntryService timeEntryService, ITimeEntryLoggingService timeEntryLoggingService, IWorkModelService workModelService, ITimeEntryFilterService timeEntryFilterService, ISyncService syncService, IAuditTrailService auditTrailService, IUserGroupService userGroupService, IReportingService reportingService, Func<string[], ILicensingService> licensingServiceFunc, ITechLogService techLogService, IChangeRequestTimeEntryService changeRequestTimeEntryService, IApprovalService approvalService)
+		protected BaseServiceImpl(IInternalAuthentication internalAuthentication = null, IConfigurationProvider configurationProvider = null, ISummaryService summaryService = null, IUserService userService = null, IProjectService projectService = null, ICustomerService customerService = null, ICustomFieldService customFieldService = null, IDocumentService documentService = null, IHolidayService holidayService = null, IMailingService mailingService = null, ITimeEntryService timeEntryService = null, ITimeEntryLoggingService timeEntryLoggingService = null, IWorkModelService workModelService = null, ITimeEntryFilterService timeEntryFilterService = null, ISyncService syncService = null, IAuditTrailService auditTrailService = null, IUserGroupService userGroupService = null, IReportingService reportingService = null, Func<string[], ILicensingService> licensingServiceFunc = null, ITechLogService techLogService = null, IChangeRequestTimeEntryService changeRequestTimeEntryService = null, IApprovalService approvalService = null)
 		{
 			authentication = internalAuthentication;
 			userServiceBl = userService;

@@ -809,7 +809,7 @@ namespace TellaLin.Core.Services.ReportingService
             dto.StatisticWorkAccountTypeNo = salary.StatisticWorkAccountTypeNoChecked ? salary.StatisticWorkAccountTypeNo : string.Empty;
         }
 
-        public static ReportSalaryTimeDto CreateReportSalaryTimeDto(ReportUserDto user, DateTime reportedDate, TellaLin.Enums.Reporting.SalaryType salaryType, string costCenter, string bookingAccount, string personnelNumber, double time, double? hourlyWage, double? days)
+        public static ReportSalaryTimeDto CreateReportSalaryTimeDto(ReportUserDto user, DateTime reportedDate, TellaLin.Enums.Reporting.SalaryType salaryType, string costCenter, string bookingAccount, string personnelNumber, double time, double? hourlyWage, double? days = null)
         {
             var dto = new ReportSalaryTimeDto();
             FillReportSalaryTime(dto, user, reportedDate, salaryType, costCenter, bookingAccount, personnelNumber, time, hourlyWage, days);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using PrilaVia.Utils.Extensions;
 using PrilaVia.Utils.IoC;
 using System.ServiceModel;
 using System.Threading;

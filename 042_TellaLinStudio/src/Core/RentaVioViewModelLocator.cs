@@ -1,7 +1,6 @@
 using PrilaVia.Utils.IoC;
 using Ninject;
 using TellaLin.MVVM.ViewModels;
-using TellaLin.Studio.Core.Providers;
 using TellaLin.Studio.ViewModels;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.ViewModels;

@@ -14,20 +14,17 @@ using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.TimeEntryLoggingService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums;
-using TellaLin.Enums.EnumExtensions;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.LicensingService;
 using TellaLin.MVVM.EventAggregation;
-using TellaLin.MVVM.Wpf;
 using TellaLin.Studio.Entities;
 using TellaLin.Studio.Events;
 using TellaLin.Studio.NavigationEvents;
 using TellaLin.Studio.Resources;
 using TellaLin.Wpf.Common.UI.Core;
-using TellaLin.Wpf.Common.UI.Dialogs;
 
 namespace TellaLin.Studio.ViewModels
 {

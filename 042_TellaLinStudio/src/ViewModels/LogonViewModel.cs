@@ -1,5 +1,4 @@
 using System.Linq;
-using TellaLin.Studio.MetroWindows;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.ViewModels;
 

@@ -11,7 +11,6 @@ using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Core.Wcf.Client;
 using System.Windows;
 using TellaLin.Synchronize.Mappings;
-using TellaLin.UI.DataModel.TimeEntry;
 
 namespace TellaLin.Synchronize.Core
 {

@@ -72,7 +72,7 @@ namespace TellaLin.Synchronize.Core
             }
         }
 
-        public static void TpSyncService(ITpSyncCallbackService callback, Action<ITpSyncAsyncService> serviceCall)
+        public static void TpSyncService(ITpSyncCallbackService callback, Action<TellaLin.Core.Wcf.Client.SyncAsyncService.ITpSyncAsyncService> serviceCall)
         {
             // The callback is passed by constructor parameter name, so renaming "callbackInstance"
             // in the client breaks resolution.

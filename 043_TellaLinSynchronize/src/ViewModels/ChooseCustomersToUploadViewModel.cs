@@ -6,8 +6,6 @@ using Ninject;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.Core.Services.ClockingService;
-using TellaLin.Core.Services.CommonService.Dto;
 using TellaLin.Core.Services.CustomerService;
 using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Core.Services.ProjectService;
@@ -24,10 +22,6 @@ using TellaLin.Xtras;
 using TellaLin.Wpf.Common.UI.Assistent;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
-using TellaLin.Wpf.Common.UI.ErrorHandling;
-using TellaLin.Wpf.Common.UI.Navigation;
-using TellaLin.Xtras.Import.Projects;
-using TellaLin.Xtras.Import;
 
 namespace TellaLin.Synchronize.ViewModels
 {

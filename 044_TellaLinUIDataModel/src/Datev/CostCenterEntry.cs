@@ -2,7 +2,7 @@ namespace TellaLin.UIDataModel.Datev
 {
     public class CostCenterEntry
     {
-        public CostCenterEntry(string costCenter, string bookingAccount, string personnelNumber, double time, double? hourlyWage)
+        public CostCenterEntry(string costCenter, string bookingAccount, string personnelNumber, double time, double? hourlyWage = null)
         {
             // A null cost center becomes empty; the other strings stay as passed.
             this.CostCenter = costCenter ?? string.Empty;

@@ -5,7 +5,7 @@ namespace TellaLin.UIDataModel.Grids
         /// <summary>
         /// Each value is fixed; new columns go at the end so existing values do not change.
         /// </summary>
-        ParentProjectId = 0,
+        ParentProject = 0,
         ProjectId = 1,
         ProjectDescription = 2,
         ProjectOwner = 3,
@@ -17,10 +17,10 @@ namespace TellaLin.UIDataModel.Grids
         MaxWorkingTime = 9,
         CustomerRefNr = 10,
         CustomerName = 11,
-        ProjectState = 12,
-        StateDescription = 13,
-        InheritCommonTasks = 14,
-        OrderBased = 15,
+        Status = 12,
+        StatusDescription = 13,
+        IsOnBlackList = 14,
+        IsOrderBased = 15,
         CostCenter = 16,
         OrderType = 17,
         ContractId = 18,
@@ -31,10 +31,10 @@ namespace TellaLin.UIDataModel.Grids
         /// <summary>
         /// The member name is spelled this way; renaming it breaks code that uses the name.
         /// </summary>
-        ProjectAvailibility = 23,
+        Availability = 23,
         ProjectCode = 24,
         Account = 25,
-        PricePerHour = 26,
+        Price = 26,
         Vat = 27,
         Currency = 28,
         RoundPrecisionInMinutes = 29,

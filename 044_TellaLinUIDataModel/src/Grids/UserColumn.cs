@@ -9,7 +9,7 @@ namespace TellaLin.UIDataModel.Grids
         /// <summary>
         /// This is a column key; the enum itself holds no hash.
         /// </summary>
-        Md5PassHash = 1,
+        Password = 1,
         UserName = 2,
         Rights = 3,
         IsSelfEmployed = 4,

@@ -6,8 +6,8 @@ namespace TellaLin.UIDataModel.Grids
         /// Columns of the user group grid, each with a fixed number.
         /// </summary>
         GroupName = 0,
-        SaveAsName = 1,
-        IsAssistant = 2,
-        Email = 3
+        UserName = 1,
+        IsAssistent = 2,
+        EMail = 3
     }
 }

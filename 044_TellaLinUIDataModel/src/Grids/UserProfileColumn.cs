@@ -3,7 +3,7 @@ namespace TellaLin.UIDataModel.Grids
     public enum UserProfileColumn
     {
         LogonName = 0,
-        Password = 1,
+        Md5PassHash = 1,
         UserName = 2,
         Email = 3,
         Rights = 4,
@@ -31,7 +31,7 @@ namespace TellaLin.UIDataModel.Grids
         LeaveExpiration = 16,
         AnnualLeaveAsDays = 17,
         PreviousOvertime = 18,
-        PreviousSickdays = 19,
+        PreviousSickDays = 19,
         PreviousLeaveAsDays = 20
     }
 }

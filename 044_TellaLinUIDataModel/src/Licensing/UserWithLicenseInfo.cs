@@ -207,6 +207,10 @@ namespace TellaLin.UIDataModel.Licensing
       set { defaultAnnualVacation = value; }
     }
 
+    int IUser.DefaultAnnualVacation { get => (int)defaultAnnualVacation; set => defaultAnnualVacation = value; }
+
+    public bool DefaultIsOvertimePaid { get; set; }
+
     public double DefaultMaximumOvertime
     {
       get { return defaultMaximumOvertime; }

@@ -838,6 +838,8 @@ namespace TellaLin.UIDataModel.Reports
         /// </summary>
         System.Nullable<System.DateTime> IReportDailySummary.LogonTime => this.LogonTime;
         System.Nullable<System.DateTime> IReportDailySummary.LogoffTime => this.LogoffTime;
+
+        ReportUserDto IReportDailySummary.User => this.DailySummary.User;
         public ReportCustomerDto Customer { get => (ReportCustomerDto)this.TimeEntry.Customer; }
         /// <summary>
         /// The public LogonTime and LogoffTime come from the time entry. The uncut variants further
@@ -1187,5 +1189,35 @@ namespace TellaLin.UIDataModel.Reports
 
         #endregion
 
+        public bool IsPaidTimeCalculated => this.DailySummary.IsPaidTimeCalculated;
+        public DateTime? LogoffOfCurrentEntry => this.Attendance.LogoffOfCurrentEntry;
+        public DateTime? LogonOfNextEntry => this.Attendance.LogonOfNextEntry;
+        public DateTime BookingDate => this.TimeEntry.BookingDate;
+        public string EveningShiftTypeNo => this.TimeEntry.EveningShiftTypeNo;
+        public double EveningSurchargeTime100 => this.TimeEntry.EveningSurchargeTime100;
+        public string MorningShiftTypeNo => this.TimeEntry.MorningShiftTypeNo;
+        public double MorningSurchargeTime100 => this.TimeEntry.MorningSurchargeTime100;
+        public double WorktimeAsDays => this.TimeEntry.WorktimeAsDays;
+        public string HealthInsuranceId => this.User.HealthInsuranceId;
+        public string HealthInsuranceName => this.User.HealthInsuranceName;
+        public string HealthInsurancePolicyNumber => this.User.HealthInsurancePolicyNumber;
+        public TellaLin.Enums.Users.HealthInsuranceType HealthInsuranceType => this.User.HealthInsuranceType;
+        public string RegisteredInCountry => this.User.RegisteredInCountry;
+        public string UserAddressAddition => this.User.UserAddressAddition;
+        public string UserCity => this.User.UserCity;
+        public string UserCountry => this.User.UserCountry;
+        public string UserFaxNumber => this.User.UserFaxNumber;
+        public string UserFirstName => this.User.UserFirstName;
+        public TellaLin.Enums.Users.Gender UserGender => this.User.UserGender;
+        public string UserLastName => this.User.UserLastName;
+        public string UserMobileNumber => this.User.UserMobileNumber;
+        public string UserPhoneNumber => this.User.UserPhoneNumber;
+        public string UserPostcode => this.User.UserPostcode;
+        public string UserPrefix => this.User.UserPrefix;
+        public string UserRoomNumber => this.User.UserRoomNumber;
+        public string UserStreet => this.User.UserStreet;
+        public string UserStreetNumber => this.User.UserStreetNumber;
+        public string UserSuffix => this.User.UserSuffix;
+        public string UserTitle => this.User.UserTitle;
     }
 }

@@ -224,6 +224,8 @@ namespace TellaLin.UIDataModel.Reports
 
         public bool IsProjectDeleted => project.ProjectLifeCycle == ProjectLifeCycle.Deleted;
 
+        bool IProject.IsProjectDeleted { get => IsProjectDeleted; set => project.IsProjectDeleted = value; }
+
         public bool IsProjectDone => project.ProjectLifeCycle == ProjectLifeCycle.Done;
 
         public bool IsProjectActive => project.ProjectLifeCycle == ProjectLifeCycle.Active;
@@ -722,6 +724,8 @@ namespace TellaLin.UIDataModel.Reports
             set => user.DefaultAnnualLeaveAsDays = value;
         }
 
+        int IUser.DefaultAnnualVacation { get => user.DefaultAnnualVacation; set => user.DefaultAnnualVacation = value; }
+
         public double DefaultMaximumOvertime
         {
             get => user.DefaultMaximumOvertime;
@@ -824,5 +828,13 @@ namespace TellaLin.UIDataModel.Reports
             set => user.Email = value;
         }
         #endregion IUser
+
+        public string ToAuditString() => user.ToAuditString();
+        public ICoreUser CreatedByUser { get { return user.CreatedByUser; } set { user.CreatedByUser = value; } }
+        public ICoreUser LastUpdateByUser { get { return user.LastUpdateByUser; } set { user.LastUpdateByUser = value; } }
+        public string UserCode { get { return user.UserCode; } set { user.UserCode = value; } }
+        public ProjectMemberType MemberType { get { return projectUser.MemberType; } set { projectUser.MemberType = value; } }
+        public bool DefaultIsOvertimeCut { get { return user.DefaultIsOvertimeCut; } set { user.DefaultIsOvertimeCut = value; } }
+        public bool DefaultIsOvertimePaid { get { return user.DefaultIsOvertimePaid; } set { user.DefaultIsOvertimePaid = value; } }
     }
 }

@@ -479,6 +479,8 @@ namespace TellaLin.UIDataModel.Reports {
         /// </summary>
         [Obsolete]
         public string Usage => dailySummary.DailyUsage.ToString ( );
+
+        public ReportUserDto User => dailySummary.User;
     }
 
 }

@@ -372,5 +372,7 @@ namespace TellaLin.UIDataModel.Reports
 		public string StatisticWorkAccountTypeNo { get { return ((IReportSalaryExport)summary).StatisticWorkAccountTypeNo; } }
 
 		#endregion
-	}
+
+        public bool IsPaidTimeCalculated => summary.IsPaidTimeCalculated;
+    }
 }

@@ -618,5 +618,13 @@ namespace TellaLin.UIDataModel.Reports
         public string StatisticWorkAccountTypeNo => this.entry.StatisticWorkAccountTypeNo;
         #endregion
         #endregion
+
+        public DateTime BookingDate => this.entry.BookingDate;
+        public DateTime Date => this.entry.Date;
+        public string EveningShiftTypeNo => this.entry.EveningShiftTypeNo;
+        public double EveningSurchargeTime100 => this.entry.EveningSurchargeTime100;
+        public string MorningShiftTypeNo => this.entry.MorningShiftTypeNo;
+        public double MorningSurchargeTime100 => this.entry.MorningSurchargeTime100;
+        public double WorktimeAsDays => this.entry.WorktimeAsDays;
     }
 }

@@ -846,5 +846,27 @@ namespace TellaLin.UIDataModel.Reports
     }
 
     #endregion
+
+    public string HealthInsuranceId => user.HealthInsuranceId;
+    public string HealthInsuranceName => user.HealthInsuranceName;
+    public string HealthInsurancePolicyNumber => user.HealthInsurancePolicyNumber;
+    public TellaLin.Enums.Users.HealthInsuranceType HealthInsuranceType => user.HealthInsuranceType;
+    public string RegisteredInCountry => user.RegisteredInCountry;
+    public string UserAddressAddition => user.UserAddressAddition;
+    public string UserCity => user.UserCity;
+    public string UserCountry => user.UserCountry;
+    public string UserFaxNumber => user.UserFaxNumber;
+    public string UserFirstName => user.UserFirstName;
+    public TellaLin.Enums.Users.Gender UserGender => user.UserGender;
+    public string UserLastName => user.UserLastName;
+    public string UserMobileNumber => user.UserMobileNumber;
+    public string UserPhoneNumber => user.UserPhoneNumber;
+    public string UserPostcode => user.UserPostcode;
+    public string UserPrefix => user.UserPrefix;
+    public string UserRoomNumber => user.UserRoomNumber;
+    public string UserStreet => user.UserStreet;
+    public string UserStreetNumber => user.UserStreetNumber;
+    public string UserSuffix => user.UserSuffix;
+    public string UserTitle => user.UserTitle;
   }
 }

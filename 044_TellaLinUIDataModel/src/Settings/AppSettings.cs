@@ -24,6 +24,7 @@ namespace TellaLin.UIDataModel.Settings
     DebugBuild,
     NightlyBuild,
     BetaBuild,
-    ReleaseBuild
+    ReleaseBuild,
+    Debug = DebugBuild, DllDebug = NightlyBuild, BetaRelease = BetaBuild, Release = ReleaseBuild
   }
 }

@@ -9,5 +9,8 @@ namespace TellaLin.UIDataModel.WebUpdate
         Beta = 2,
         NightlyBuild = 3,
         None = 0,
+        Daily = Release, CheckSync = Release, First = Release,
+        BetaRelease = Beta, BetaCheckSync = Beta, All = Beta,
+        Staging = NightlyBuild, DailyCheckSync = NightlyBuild, Last = NightlyBuild,
     }
 }

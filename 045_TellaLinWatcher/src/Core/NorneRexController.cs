@@ -13,7 +13,6 @@ using TellaLin.MVVM.EventAggregation;
 using TellaLin.Utils;
 using TellaLin.Watcher.Events;
 using TellaLin.Watcher.NavigationEvents;
-using TellaLin.Wpf.Common.Extensions;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.Mappings;
 using TellaLin.Wpf.Common.UI.NavigationEvents;

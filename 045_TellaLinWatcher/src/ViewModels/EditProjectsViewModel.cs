@@ -11,6 +11,7 @@ using TellaLin.Core.Wcf.Client;
 using TellaLin.Metro.Wpf.Commands;
 using TellaLin.Metro.Wpf.EventAggregation;
 using TellaLin.Metro.Wpf.Events;
+using TellaLin.MVVM.Events;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;

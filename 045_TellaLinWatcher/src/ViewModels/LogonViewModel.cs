@@ -3,11 +3,12 @@ using System.Linq;
 using PrilaVia.Utils;
 using JetBrains.Annotations;
 using Ninject;
-using TellaLin.Business.Client.ClientFactory;
+using static TellaLin.Business.Client.ClientFactory;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Wpf.Common.UI.ViewModels;
 using TellaLin.Watcher.Entities;
+using TellaLin.Wpf.Common.UI.Entities;
 using TellaLin.Watcher.Events;
 
 namespace TellaLin.Watcher.ViewModels

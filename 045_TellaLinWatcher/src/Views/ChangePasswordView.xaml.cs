@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
 using TellaLin.Metro.Wpf.Helper;
-using TellaLin.Watcher.Extensions;
 using TellaLin.Watcher.ViewModels;
 using TellaLin.Wpf.Extensions.ViewTemplates;
 

@@ -1,5 +1,4 @@
 using System.Windows;
-using TellaLin.Wpf.Extensions.Reactive;
 using TellaLin.Wpf.Extensions.ViewTemplates;
 using TellaLin.Wpf.Extensions;
 

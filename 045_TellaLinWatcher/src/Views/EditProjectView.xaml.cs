@@ -2,7 +2,6 @@ using System.Windows;
 using TellaLin.Watcher.ViewModels;
 using TellaLin.Wpf.Extensions.ViewTemplates;
 using TellaLin.Metro.Wpf.Controls.TextBox;
-using TellaLin.Wpf.Extensions.Validation;
 
 namespace TellaLin.Watcher.Views
 {

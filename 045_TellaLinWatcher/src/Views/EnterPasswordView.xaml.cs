@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
-using TellaLin.Watcher.Extensions;
 using TellaLin.Watcher.ViewModels;
 using TellaLin.Wpf.Extensions.ViewTemplates;
 

@@ -1,4 +1,3 @@
-using TellaLin.Watcher.Extensions;
 using TellaLin.Watcher.ViewModels;
 using TellaLin.Wpf.Extensions.ViewTemplates;
 

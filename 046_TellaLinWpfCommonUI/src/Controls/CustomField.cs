@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Controls;
+using TellaLin.Core.Services.CustomFieldService;
+using TellaLin.Enums.CustomFields;
 
 namespace TellaLin.Wpf.Common.UI.Controls
 {
@@ -7,10 +9,11 @@ namespace TellaLin.Wpf.Common.UI.Controls
     /// A user-defined field; Name is also the key used to read and write its value on
     /// CustomFieldsViewModel.
     /// </summary>
-    public class CustomField
+    public class CustomField : ICustomField
     {
-        public CustomField(Guid customFieldId, string name, Type dataType, object value)
+        public CustomField(Guid customFieldId, bool isEditable, string name, Type dataType, object value)
         {
+            this.IsEditable = isEditable;
             this.Name = name;
             this.DataType = dataType;
             this.Value = value;
@@ -21,5 +24,10 @@ namespace TellaLin.Wpf.Common.UI.Controls
         public object Value { get; set; }
         public string Name { get; }
         public Type DataType { get; }
+        public bool IsEditable { get; }
+        public string Description => Name;
+        public string AccessPermission => null;
+        public string Group => null;
+        public CustomFieldType CustomFieldType => default;
     }
 }

@@ -2,16 +2,16 @@ namespace TellaLin.Wpf.Common.UI.Controls
 {
     #region directives
 
-    using PrilaVia.Utils.Exceptions;
     using PrilaVia.Utils.IoC;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Globalization;
     using System.Linq;
-    using Core.Services.CustomFieldService.Dto;
+    using TellaLin.Core.Services.CustomFieldService.Dto;
     using Enums.CustomFields;
     using Wpf.Extensions.Entities;
+    using TellaLin.Wpf.Common.UI.Entities;
 
     #endregion
 

@@ -15,7 +15,7 @@ using TellaLin.Core.Services.CustomFieldService;
 using TellaLin.Core.Services.CustomFieldService.Dto;
 using TellaLin.Enums.CustomFields;
 using TellaLin.Metro.Wpf.Converter;
-using TellaLin.Wpf.Common.UI.Converter;
+using TellaLin.Wpf.Common.UI.Entities;
 using TellaLin.Wpf.Extensions.Entities;
 using Xceed.Wpf.Toolkit;
 

@@ -18,7 +18,7 @@ namespace TellaLin.Wpf.Common.UI.Controls
         {
             var model = (CustomFieldsViewModel)instance;
 
-            customFields.AddRange(model.Fields.Select(f => new CustomFieldPropertyDescriptor(f)).Cast<PropertyDescriptor>());
+            customFields.AddRange(model.CustomFields.Cast<CustomField>().Select(f => new CustomFieldPropertyDescriptor(f)).Cast<PropertyDescriptor>());
         }
 
         public override PropertyDescriptorCollection GetProperties()

@@ -8,7 +8,6 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.TimeEntryLoggingService.Dto;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Entities;
-using TellaLin.Wpf.Common.UI.NavigationUtils;
 
 namespace TellaLin.Wpf.Common.UI.NavigationEvents
 {
@@ -16,9 +15,9 @@ namespace TellaLin.Wpf.Common.UI.NavigationEvents
     /// Message that opens the editor for the running time entry, with the project and task lists it
     /// may choose from.
     /// </summary>
-    public class NavigateToEditActiveTimeEntryView
+    public class NavigateToEditActiveTimeEntry
     {
-        public NavigateToEditActiveTimeEntryView(ActiveTimeEntryDto entry,
+        public NavigateToEditActiveTimeEntry(ActiveTimeEntryDto entry,
             IEnumerable<ProjectItem> projects, IEnumerable<TaskItem> commonTasks,
             TpAuthentication authentication)
         {

@@ -3,7 +3,7 @@ namespace TellaLin.Wpf.Common.UI.NavigationEvents
     /// <summary>
     /// Message with no data that opens the project editing screen.
     /// </summary>
-    public class NavigateToEditProjectsView
+    public class NavigateToEditProjects
     {
     }
 }

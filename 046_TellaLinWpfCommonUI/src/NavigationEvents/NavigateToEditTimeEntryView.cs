@@ -7,7 +7,6 @@ using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Entities;
 using PrilaVia.Utils;
-using TellaLin.Wpf.Common.UI.NavigationUtils;
 using PrilaVia.Utils.IoC;
 
 namespace TellaLin.Wpf.Common.UI.NavigationEvents
@@ -16,9 +15,9 @@ namespace TellaLin.Wpf.Common.UI.NavigationEvents
     /// Message that opens the editor for a saved time entry; same project and task handling as for
     /// the running entry.
     /// </summary>
-    public class NavigateToEditTimeEntryView : NavigateToProjectTaskSelectionBase
+    public class NavigateToEditTimeEntry : NavigateToProjectTaskSelectionBase
     {
-        public NavigateToEditTimeEntryView(TimeEntryDto entry, IEnumerable<ProjectItem> projects, IEnumerable<TaskItem> commonTasks,
+        public NavigateToEditTimeEntry(TimeEntryDto entry, IEnumerable<ProjectItem> projects, IEnumerable<TaskItem> commonTasks,
             TpAuthentication authentication)
             : base(projects, commonTasks)
         {

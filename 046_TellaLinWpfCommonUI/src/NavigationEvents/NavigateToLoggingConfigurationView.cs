@@ -9,9 +9,9 @@ namespace TellaLin.Wpf.Common.UI.NavigationEvents
     /// Message that opens logging settings, with the project and task lists the settings may refer
     /// to.
     /// </summary>
-    public class NavigateToLoggingConfigurationView : NavigateToProjectTaskSelectionBase
+    public class NavigateToLoggingConfiguration : NavigateToProjectTaskSelectionBase
     {
-        public NavigateToLoggingConfigurationView(LoggingSettingsDto settings, TpAuthentication authentication, IEnumerable<ProjectItem> projects, IEnumerable<TaskItem> commonTasks)
+        public NavigateToLoggingConfiguration(LoggingSettingsDto settings, TpAuthentication authentication, IEnumerable<ProjectItem> projects, IEnumerable<TaskItem> commonTasks)
             : base(projects, commonTasks)
         {
             // Settings are passed as given; no unknown project or task is added here, unlike the

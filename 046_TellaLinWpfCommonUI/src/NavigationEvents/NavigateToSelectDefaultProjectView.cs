@@ -9,7 +9,7 @@ namespace TellaLin.Wpf.Common.UI.NavigationEvents
     /// Message that opens the default project selection screen, carrying the current default choice
     /// and the lists to pick from.
     /// </summary>
-    public class NavigateToSelectDefaultProjectView : NavigateToProjectTaskSelectionBase
+    public class NavigateToSelectDefaultProject : NavigateToProjectTaskSelectionBase
     {
         private readonly DefaultProjectMode defaultProjectMode;
         private readonly Guid? defaultProjectId;
@@ -40,7 +40,7 @@ namespace TellaLin.Wpf.Common.UI.NavigationEvents
         /// Project and task ids may be null when no default is set; the base class takes the
         /// project and common task lists.
         /// </summary>
-        public NavigateToSelectDefaultProjectView(DefaultProjectMode defaultProjectMode, Guid? defaultProjectId, Guid? defaultTaskId, Guid uniquePageId, IEnumerable<ProjectItem> projects, IEnumerable<TaskItem> commonTasks)
+        public NavigateToSelectDefaultProject(DefaultProjectMode defaultProjectMode, Guid? defaultProjectId, Guid? defaultTaskId, Guid uniquePageId, IEnumerable<ProjectItem> projects, IEnumerable<TaskItem> commonTasks)
             : base(projects, commonTasks)
         {
             this.defaultProjectMode = defaultProjectMode;

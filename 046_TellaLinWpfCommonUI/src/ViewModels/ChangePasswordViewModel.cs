@@ -1,4 +1,3 @@
-using PrilaVia.Security;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using Ninject;

@@ -1,6 +1,5 @@
 using PrilaVia.Utils;
 using PrilaVia.Utils.Logging;
-using PrilaVia.Utils.Threading;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -119,7 +118,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
             }
         }
 
-        public AutoCompleteTextBox.AutoCompleteFilterDelegate FilterUserProfile
+        public Controls.AutoCompleteTextBox.AutoCompleteFilterDelegate FilterUserProfile
         {
             get { return LocalUpdateUserProfiles; }
         }

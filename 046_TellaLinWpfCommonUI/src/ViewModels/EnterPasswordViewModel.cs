@@ -143,7 +143,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
 			{
 				SetPropertyValue(
 					property: () => UserProfiles,
-					value: value == null ? null : value.Select(up => new ExtendedUserProfileDto(up)).ToObservableCollection(),
+					value: value == null ? null : value.Select(up => (UserProfileDto)new ExtendedUserProfileDto(up)).ToObservableCollection(),
 					notifyChangeType: NotifyChangeType.Auto);
 				Dispatch(() =>
 				{

@@ -14,7 +14,6 @@ using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
-using TellaLin.Wpf.Common.UI.Languages;
 using TellaLin.Wpf.Common.UI.Resources;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
@@ -255,7 +254,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                             LoginMode = LoginModeType.Login;
                         }
                     }, null);
-                }, suppressLogging: true);
+                });
             }
             catch (Exception)
             {
@@ -422,7 +421,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                                 }
                             }
                         }, null);
-                }, suppressLogging: false);
+                });
         }
 
         public BitmapSource ProfileImage
@@ -470,7 +469,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
         /// <summary>
         /// Autofilter delegate for UserProfiles.
         /// </summary>
-        public AutoCompleteTextBox.AutoCompleteFilterDelegate FilterUserProfile
+        public Controls.AutoCompleteTextBox.AutoCompleteFilterDelegate FilterUserProfile
         {
             get
             {
@@ -901,7 +900,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                                                 });
                                             }
                                         }, null);
-            }, suppressLogging: false);
+            });
         }
 
         public void Handle(NavigateToTrialLicenseExpired message)

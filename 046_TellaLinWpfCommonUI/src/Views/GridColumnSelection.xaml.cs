@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using TellaLin.Wpf.Common.UI.Views.Controls;
 
 namespace TellaLin.Wpf.Common.UI.Views
 {

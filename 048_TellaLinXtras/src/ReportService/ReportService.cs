@@ -23,7 +23,6 @@ using TellaLin.Enums.Groups;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
-using Utils;
 
 
 namespace TellaLin.Xtras.ReportService

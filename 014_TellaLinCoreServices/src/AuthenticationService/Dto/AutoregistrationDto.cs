@@ -35,6 +35,10 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         /// </summary>
         [DataMember]
         public LogonMethod ServerLogonMethod { get; set; }
+        [DataMember]
+        public string ProxySettings { get; set; }
 
+        [DataMember]
+        public bool TryToAuthenticationWithLocalAD { get; set; }
     }
 }

@@ -50,5 +50,7 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         /// </summary>
         [DataMember(Order = 500, IsRequired = false)]
 		public bool ApplyUserCoverage { get; set; }
+        [DataMember]
+        public DateRangeDto DateRange { get; set; } = new DateRangeDto();
     }
 }

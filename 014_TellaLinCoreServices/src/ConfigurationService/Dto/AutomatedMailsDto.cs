@@ -52,6 +52,23 @@ namespace TellaLin.Core.Services.ConfigurationService.Dto
         /// </summary>
         [DataMember(Order = 470)]
         public string MailFireAndHireToCustomMailAddress { get; set; }
+        [DataMember]
+        public MailReceiver MailProjectAudit { get; set; }
+
+        [DataMember]
+        public string MailProjectAuditToCustomMailAddress { get; set; }
+
+        [DataMember]
+        public MailReceiver MailFinishedWork { get; set; }
+
+        [DataMember]
+        public string MailFinishedWorkCustomMailAddress { get; set; }
+
+        [DataMember]
+        public MailReceiver MailAutomaticallyClosedEntry { get; set; }
+
+        [DataMember]
+        public string MailAutomaticallyClosedEntryToCustomMailAddress { get; set; }
     }
 
 

@@ -117,5 +117,18 @@ namespace TellaLin.Core.Services.ConfigurationService.Dto
         /// </summary>
         [DataMember(Order = 461)]
         public SurchargePayment SurchargePayment { get; set; }
+        [DataMember]
+        public bool IsDayPartRounded { get; set; }
+
+        [DataMember]
+        public bool UserCanOnlyBookInBetweenJoiningAndLeaving { get; set; }
+
+        [DataMember]
+        public bool UserCanNotBookOnPlannedAbsence { get; set; }
+
+        [DataMember]
+        public bool UserCanOnlyBookOnRegularWorkdays { get; set; }
+        [DataMember]
+        public double PeriodForSeparatingDays { get; set; }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Utils.Attributes;
 
 namespace TellaLin.Core.Services.ConfigurationService.Dto
 {
@@ -26,6 +25,7 @@ namespace TellaLin.Core.Services.ConfigurationService.Dto
 
         [DataMember]
         public string CorrectionCostCenter { get; set; }
-
+        [DataMember]
+        public string SaturdayWorkTypeNo { get; set; }
     }
 }

@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using Utils.Attributes;
+using TellaLin.Enums.Configuration;
 
 namespace TellaLin.Core.Services.ConfigurationService.Dto
 {
@@ -16,6 +16,7 @@ namespace TellaLin.Core.Services.ConfigurationService.Dto
 
         [DataMember]
         public string ClientNo { get; set; }
-
+        [DataMember]
+        public SalaryExportType ExportType { get; set; }
     }
 }

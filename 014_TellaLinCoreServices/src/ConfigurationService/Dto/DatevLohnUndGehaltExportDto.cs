@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Utils.Attributes;
 
 namespace TellaLin.Core.Services.ConfigurationService.Dto
 {

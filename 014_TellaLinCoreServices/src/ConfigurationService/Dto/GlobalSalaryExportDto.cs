@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 using TellaLin.Enums.Configuration;
 
@@ -62,5 +63,42 @@ namespace TellaLin.Core.Services.ConfigurationService.Dto
 
         [DataMember(Order = 480)]
         public bool StatisticWorkAccountTypeNoChecked { get; set; }
+        [DataMember]
+        public string EveningShiftTypeNo { get; set; }
+
+        [DataMember]
+        public string MorningShiftTypeNo { get; set; }
+
+        [DataMember]
+        public TimeSpan? NightShiftStartTime { get; set; }
+
+        [DataMember]
+        public TimeSpan? NightShiftEndTime1 { get; set; }
+
+        [DataMember]
+        public TimeSpan? NightShiftEndTime2 { get; set; }
+
+        [DataMember]
+        public TimeSpan? SaturdaySplitTime { get; set; }
+
+        [DataMember]
+        public TimeSpan? EveningShiftStartTime { get; set; }
+
+        [DataMember]
+        public TimeSpan? EveningShiftEndTime { get; set; }
+
+        [DataMember]
+        public TimeSpan? MorningShiftStartTime { get; set; }
+
+        [DataMember]
+        public TimeSpan? MorningShiftEndTime { get; set; }
+
+        [DataMember]
+        public bool BookMissingButPaidWorkTimesToPaidOvertime { get; set; }
+        [DataMember]
+        public string ClientNo { get; set; }
+
+        [DataMember]
+        public string AccountendNo { get; set; }
     }
 }

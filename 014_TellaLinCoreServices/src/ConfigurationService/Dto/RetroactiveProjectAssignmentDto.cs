@@ -34,5 +34,7 @@ namespace TellaLin.Core.Services.ConfigurationService.Dto
         /// </summary>
         [DataMember(Order = 510)]
         public int MinimumUnassignedTimeInMinutes { get; set; }
+        [DataMember]
+        public bool IsDefaultBreakProjectAllowed { get; set; }
     }
 }

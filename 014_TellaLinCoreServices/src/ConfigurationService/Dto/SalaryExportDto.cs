@@ -165,7 +165,22 @@ namespace TellaLin.Core.Services.ConfigurationService.Dto
         /// </summary>
         [DataMember]
         public TimeSpan? SaturdaySplitTime { get; set; }
+        [DataMember]
+        public string EveningShiftTypeNo { get; set; }
 
-       
+        [DataMember]
+        public string MorningShiftTypeNo { get; set; }
+
+        [DataMember]
+        public TimeSpan? EveningShiftStartTime { get; set; }
+
+        [DataMember]
+        public TimeSpan? EveningShiftEndTime { get; set; }
+
+        [DataMember]
+        public TimeSpan? MorningShiftStartTime { get; set; }
+
+        [DataMember]
+        public TimeSpan? MorningShiftEndTime { get; set; }
     }
 }

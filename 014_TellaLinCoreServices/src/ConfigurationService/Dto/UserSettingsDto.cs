@@ -47,6 +47,11 @@ namespace TellaLin.Core.Services.ConfigurationService.Dto
         /// </summary>
         [DataMember(Order = 520)]
         public FullNameMode FullNameMode { get; set; }
+        [DataMember]
+        public Guid OnboardingProjectId { get; set; }
+
+        [DataMember]
+        public Guid OnboardingTaskId { get; set; }
     }
 
 }

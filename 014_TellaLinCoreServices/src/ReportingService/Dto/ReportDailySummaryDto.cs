@@ -212,7 +212,7 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         /// so code using the interface and code using the DTO see one instance.
         /// </summary>
         [IgnoreDataMember]
-        IReportYearlySummary IReportSummary.YearlySummary { get { return YearlySummary; } }
+        ReportYearlySummaryDto IReportSummary.YearlySummary { get { return YearlySummary; } }
         [IgnoreDataMember]
         public ReportWorkModelDto WorkModel { get { return Summary.WorkModel; } }
         /// <summary>
@@ -220,7 +220,7 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         /// Summary.
         /// </summary>
         [IgnoreDataMember]
-        IReportWorkModel IReportSummary.WorkModel { get { return WorkModel; } }
+        ReportWorkModelDto IReportSummary.WorkModel { get { return WorkModel; } }
         [IgnoreDataMember]
         public int Month { get { return Summary.Month; } }
         [IgnoreDataMember]
@@ -466,7 +466,7 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         /// it on every read, so a null user makes each of them throw NullReferenceException.
         /// </summary>
         [IgnoreDataMember]
-        public IReportUser User { get { return Summary.User; } }
+        public ReportUserDto User { get { return Summary.User; } }
         [IgnoreDataMember]
         public string DisplayName { get { return Summary.DisplayName; } }
         [IgnoreDataMember]
@@ -747,9 +747,9 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         /// interface consumers share the same instances the serializer writes.
         /// </summary>
         [IgnoreDataMember]
-        IReportSummary IReportDailySummary.Summary { get { return Summary; } }
+        ReportSummaryDto IReportDailySummary.Summary { get { return Summary; } }
         [IgnoreDataMember]
-        IReportWorkday IReportDailySummary.Workday { get { return Workday; } }
+        ReportWorkdayDto IReportDailySummary.Workday { get { return Workday; } }
 
         /// <summary>
         /// Personal contact and insurance fields are read through User as well, so they are never
@@ -797,5 +797,73 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         public string HealthInsurancePolicyNumber { get { return User.HealthInsurancePolicyNumber; } }
         [IgnoreDataMember]
         public string RegisteredInCountry { get { return User.RegisteredInCountry; } }
+        [DataMember]
+        public double DailyAggregatedSick { get; set; }
+
+        [DataMember]
+        public double DailyAggregatedSickAsDays { get; set; }
+
+        [DataMember]
+        public double DailyAggregatedSickNotPaid { get; set; }
+
+        [DataMember]
+        public double DailyAggregatedSickNotPaidAsDays { get; set; }
+
+        [DataMember]
+        public double DailyConvertedLeave { get; set; }
+
+        [DataMember]
+        public double DailyConvertedLeaveAsDays { get; set; }
+
+        [DataMember]
+        public double DailyDrivingTime { get; set; }
+
+        [DataMember]
+        public double DailyDurationAsDays { get; set; }
+
+        [DataMember]
+        public int DailyDurationEntries { get; set; }
+
+        [DataMember]
+        public double DailyEveningSurchargeTime { get; set; }
+
+        [DataMember]
+        public double DailyMorningSurchargeTime { get; set; }
+
+        [DataMember]
+        public double? DailyOvertimeLimit { get; set; }
+
+        [DataMember]
+        public double? DailyPaidOvertimeLimit { get; set; }
+
+        [DataMember]
+        public string DailyProjectName { get; set; }
+
+        [DataMember]
+        public double? DailyRemainingLeave { get; set; }
+
+        [DataMember]
+        public double DailyRemainingLeaveAsDays { get; set; }
+
+        [DataMember]
+        public double DailyRemoteWork { get; set; }
+
+        [DataMember]
+        public double DailyRemoteWorkAsDays { get; set; }
+
+        [DataMember]
+        public string DailyTaskName { get; set; }
+
+        [DataMember]
+        public int DailyTimeFrameEntries { get; set; }
+
+        [DataMember]
+        public double DailyWorktimeAsDays { get; set; }
+
+        [DataMember]
+        public Guid? FirstDurationEntry { get; set; }
+
+        [DataMember]
+        public Guid? FirstTimeFrameEntry { get; set; }
     }
 }

@@ -82,5 +82,13 @@ namespace TellaLin.Core.Services.ReportingService.Dto
 
         [DataMember(Order = 370)]
         public double? MaxTaskWorkingTimePerDay { get; set; }
+        [DataMember]
+        public double BudgetFactor { get; set; }
+
+        [DataMember]
+        public long TaskBackgroundColor { get; set; }
+
+        [DataMember]
+        public TaskLifeCycle TaskLifeCycle { get; set; }
     }
 }

@@ -32,14 +32,14 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 
 
 		[IgnoreDataMember]
-		IReportWorkday IReportTimeEntry.Workday {
+		ReportWorkdayDto IReportTimeEntry.Workday {
 			get {
 				return Workday;
 			}
 		}
 
 		[IgnoreDataMember]
-		IReportCustomer IReportTimeEntry.Customer {
+		ReportCustomerDto IReportTimeEntry.Customer {
 			get {
 				return Customer;
 			}
@@ -51,7 +51,7 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 		/// neither falls back to the other when null.
 		/// </summary>
 		[IgnoreDataMember]
-		IReportCustomer IReportProject.Customer {
+		ReportCustomerDto IReportProject.Customer {
 			get {
 				return Project.Customer;
 			}
@@ -70,21 +70,21 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 		}
 
 		[IgnoreDataMember]
-		IReportProjectUser IReportTimeEntry.ProjectUser {
+		ReportProjectUserDto IReportTimeEntry.ProjectUser {
 			get {
 				return ProjectUser;
 			}
 		}
 
 		[IgnoreDataMember]
-		IReportUser IReportTimeEntry.User {
+		ReportUserDto IReportTimeEntry.User {
 			get {
 				return User;
 			}
 		}
 
 		[IgnoreDataMember]
-		IReportTask IReportTimeEntry.Task {
+		ReportTaskDto IReportTimeEntry.Task {
 			get {
 				return Task;
 			}
@@ -96,7 +96,7 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 		}
 
 		[IgnoreDataMember]
-		IReportProject IReportTimeEntry.Project {
+		ReportProjectDto IReportTimeEntry.Project {
 			get {
 				return Project;
 			}
@@ -192,6 +192,9 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 
 		[DataMember]
 		public Guid ProjectUserId { get; set; }
+
+		[DataMember]
+		public DateTime BookingDate { get; set; }
 
 		[DataMember]
 		public DateTime LogonTime { get; set; }
@@ -1249,6 +1252,14 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 		/// the result never reaches the project. The result is null when the project's list is
 		/// null, and reading it throws when Project itself is null.
 		/// </summary>
+		List<ReportTaskDto> IReportTimeEntry.TaskList => Project.TaskList;
+
+		List<ReportProjectUserDto> IReportTimeEntry.UserRelations => Project.UserRelations;
+
+		List<ReportTaskDto> IReportProject.TaskList => Project.TaskList;
+
+		List<ReportProjectUserDto> IReportProject.UserRelations => Project.UserRelations;
+
 		[IgnoreDataMember]
 		public List<IReportTask> TaskList {
 			get {
@@ -1628,6 +1639,34 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 		/// constructor.
 		/// </summary>
 		[IgnoreDataMember]
+		public bool IsBreakDefined {
+			get {
+				return Workday.IsBreakDefined;
+			}
+		}
+
+		[IgnoreDataMember]
+		public double ForceBreakAbove {
+			get {
+				return Workday.ForceBreakAbove;
+			}
+		}
+
+		[IgnoreDataMember]
+		public double EstimatedDuration {
+			get {
+				return Workday.EstimatedDuration;
+			}
+		}
+
+		[IgnoreDataMember]
+		public double EstimatedBreakTime {
+			get {
+				return Workday.EstimatedBreakTime;
+			}
+		}
+
+		[IgnoreDataMember]
 		public bool HasToWork {
 			get {
 				return Workday.HasToWork;
@@ -1957,6 +1996,20 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 		}
 
 		[IgnoreDataMember]
+		public string EveningShiftTypeNo {
+			get {
+				return User.EveningShiftTypeNo;
+			}
+		}
+
+		[IgnoreDataMember]
+		public string MorningShiftTypeNo {
+			get {
+				return User.MorningShiftTypeNo;
+			}
+		}
+
+		[IgnoreDataMember]
 		public string NightShiftTypeNo {
 			get {
 				return User.NightShiftTypeNo;
@@ -2165,5 +2218,31 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 				return User.RegisteredInCountry;
 			}
 		}
+		[DataMember]
+		public TimesApproval AttendanceTimesApproval { get; set; }
+
+		[DataMember]
+		public TimesApproval ProjectTimesApproval { get; set; }
+
+		[DataMember]
+		public double BudgetFactor { get; set; }
+
+		[DataMember]
+		public double BudgetWorktime100 { get; set; }
+
+		[DataMember]
+		public double EveningSurchargeTime100 { get; set; }
+
+		[DataMember]
+		public double MorningSurchargeTime100 { get; set; }
+
+		[DataMember]
+		public double RemoteWork100 { get; set; }
+
+		[DataMember]
+		public double UnfactoredWorktime100 { get; set; }
+
+		[DataMember]
+		public double WorktimeAsDays { get; set; }
 	}
 }

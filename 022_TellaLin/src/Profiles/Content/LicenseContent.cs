@@ -18,7 +18,6 @@ using TellaLin.UIDataModel.Clipboard;
 using TellaLin.Enums.Settings;
 using TellaLin.UIDataModel.Grids;
 using TellaLin.UIDataModel.Licensing;
-using TellaLin.Language;
 
 namespace TellaLin.Profiles.Content
 {

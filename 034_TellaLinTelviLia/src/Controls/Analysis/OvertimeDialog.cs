@@ -8,7 +8,7 @@ namespace TellaLin.TelviLia.Controls.Analysis
 
     using PrilaVia.Utils;
 
-    using TellaLin.Business.Factory;
+    using static TellaLin.Business.Factory;
     using TellaLin.Dao;
     using TellaLin.Dao.Users;
     using TellaLin.Enums.Users;

@@ -6,7 +6,7 @@ namespace TellaLin.TelviLia.Controls.ReportFilter
   using TellaLin.Dao;
   using TellaLin.Locale;
   using TellaLin.Dao.Users;
-  using TellaLin.Business.Factory;
+  using static TellaLin.Business.Factory;
   using TellaLin.Dao.Core;
 
   /// <summary>

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows.Forms;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
-using PrilaVia.Utils.UI.StateMachines;
 using CtrlState;
 using MoreLinq;
 using Ninject;

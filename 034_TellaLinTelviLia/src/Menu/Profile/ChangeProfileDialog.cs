@@ -10,7 +10,7 @@ namespace TellaLin.TelviLia.Menu.Profile
   using TellaLin.CommonDialogs.Core;
   using TellaLin.Dao;
   using TellaLin.Utils;
-  using TellaLin.Business.Factory;
+  using static TellaLin.Business.Factory;
   using TellaLin.Enums.Core;
 
   /// <summary>

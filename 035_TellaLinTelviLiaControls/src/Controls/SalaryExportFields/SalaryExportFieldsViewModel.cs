@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
 
-using Assistent.Extensions;
 
 using Ninject;
 

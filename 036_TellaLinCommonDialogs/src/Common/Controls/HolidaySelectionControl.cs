@@ -152,7 +152,7 @@ namespace TellaLin.CommonDialogs.Common.Controls
             BindingList<UserProfileDetailsDto> userDetails = null;
 
             holidayServiceDelegate.Invoke(s => countries = new BindingList<CountryDto>(s.GetCountries(out var fault, authentication)));
-            userProfileServiceDelegate.Invoke(s => userDetails = new BindingList<UserProfileDetailsDto>(s.LoadUserProfileDetails(out var fault, authentication, new System.Collections.Generic.List<Guid> { this.userId })));
+            userProfileServiceDelegate.Invoke(s => userDetails = new BindingList<UserProfileDetailsDto>(s.LoadUserProfileDetails(out var fault, authentication, new[] { this.userId })));
 
             // If either call gives no data, or the profile list is empty, both combos stay unbound
             // and a later call will try again.

@@ -45,7 +45,7 @@ namespace TellaLin.CommonDialogs.Option.Controls
             this.components = new System.ComponentModel.Container();
             this.Frame1 = new System.Windows.Forms.GroupBox();
             this.cboTasks = new System.Windows.Forms.ComboBox();
-            this.projectSelection = new TellaLin.CommonDialogs.Option.Controls.ProjectSelectionControl();
+            this.projectSelection = new TellaLin.CommonDialogs.ProjectSelectionControl();
             this.chkUseFixProject = new System.Windows.Forms.CheckBox();
             this.watcherBinding = new System.Windows.Forms.BindingSource(this.components);
             this.lblRecording = new System.Windows.Forms.Label();

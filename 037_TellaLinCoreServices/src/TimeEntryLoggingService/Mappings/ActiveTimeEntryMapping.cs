@@ -13,7 +13,7 @@ namespace TellaLin.Core.Services.TimeEntryLoggingService.Mappings
     /// entry, and the restricted save request to entry. Each map fails at startup if its member
     /// rules do not check out.
     /// </summary>
-    public static class ActiveTimeEntryMapping
+    public static partial class ActiveTimeEntryMapping
     {
         /// <summary>
         /// Call once before any of these maps is used. Repeated calls return early and do no harm.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TellaLin.Client.BusinessLayer.Interfaces.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Datafox.BusinessLayer.Entities;

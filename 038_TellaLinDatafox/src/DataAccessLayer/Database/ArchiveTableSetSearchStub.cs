@@ -111,6 +111,8 @@ namespace TellaLin.Datafox.DataAccessLayer.Database
         /// </summary>
         public bool ProjectBarcodeNotFound { get; set; }
 
+        public DateTime Created { get; set; }
+
         /// <summary>
         /// Gets or sets the date, when the data record was processed.
         /// </summary>

@@ -6,7 +6,7 @@ namespace TellaLin.Datafox.DataAccessLayer.Database
     /// <summary>
     /// Interface for search an archive table set.
     /// </summary>
-    public interface IArchiveTableSetSearch : IArchiveTableSet, ISearchCriteria
+    public interface IArchiveTableSetSearch : IArchiveTableSet, ISearchCriteria, IPagingContext
     {
         /// <summary>
         /// Gets or sets the from date search criteria.

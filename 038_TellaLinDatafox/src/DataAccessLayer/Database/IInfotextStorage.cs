@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TellaLin.Core.Services.CommonDataService.Dto;
 using TellaLin.Datafox.Enums;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 

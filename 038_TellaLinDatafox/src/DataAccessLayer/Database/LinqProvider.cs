@@ -6,7 +6,6 @@ using PrilaVia.Data.Linq;
 using PrilaVia.Data.Util;
 
 using TellaLin.Common.DataAccess;
-using TellaLin.Datafox.DataAccessLayer.DatabaseRepository.Generic;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Datafox.DataAccessLayer.Database

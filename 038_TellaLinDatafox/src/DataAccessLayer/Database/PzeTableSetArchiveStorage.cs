@@ -9,6 +9,7 @@ using TellaLin.Datafox.Enums;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
+using User = TellaLin.Common.DataAccess.User;
 
 namespace TellaLin.Datafox.DataAccessLayer.Database
 {
@@ -82,7 +83,7 @@ namespace TellaLin.Datafox.DataAccessLayer.Database
             // A null or empty error leaves Error as cloned, so an earlier message is not cleared.
             if (!string.IsNullOrEmpty(error))
             {
-                clone.Error = error.LimitOneLine(255);
+                clone.Error = TypeHelper.LimitOneLine(error, 255);
             }
             clone.Result = result;
 

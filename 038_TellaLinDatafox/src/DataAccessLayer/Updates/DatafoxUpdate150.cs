@@ -45,6 +45,7 @@ namespace TellaLin.Datafox.DataAccessLayer.Updates
             {
                 // Access has no script for this step.
                 case TpDatabaseType.Access:
+                case TpDatabaseType.MariaDb: case TpDatabaseType.Sqlite:
                     return null;
 
                 case TpDatabaseType.SqlServer:

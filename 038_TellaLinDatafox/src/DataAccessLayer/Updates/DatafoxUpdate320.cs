@@ -45,6 +45,7 @@ namespace TellaLin.Datafox.DataAccessLayer.Updates
 
                 case TpDatabaseType.SqlServer:
                     return "DatafoxUpdate320.SqlServer.sql";
+                case TpDatabaseType.MariaDb: case TpDatabaseType.Sqlite: return null;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(dbType), dbType, "The given database type is not supported.");
             }

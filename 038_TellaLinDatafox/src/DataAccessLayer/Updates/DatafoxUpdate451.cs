@@ -41,6 +41,7 @@ namespace TellaLin.Datafox.DataAccessLayer.Updates
 				case TpDatabaseType.SqlServer:
 					return "DatafoxUpdate451.SqlServer.sql";
 
+				case TpDatabaseType.MariaDb: case TpDatabaseType.Sqlite: return null;
 				default:
 					throw new ArgumentOutOfRangeException(nameof(dbType), dbType, "The given database type is not supported.");
 			}

@@ -55,6 +55,7 @@ namespace TellaLin.Datafox.DataAccessLayer.Updates
                     return "Datafox.Access.ddl";
                 case TpDatabaseType.SqlServer:
                     return "Datafox.SqlServer.ddl";
+                case TpDatabaseType.MariaDb: case TpDatabaseType.Sqlite: return null;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(dbType), dbType, "The given database type is not supported.");
             }
@@ -68,6 +69,7 @@ namespace TellaLin.Datafox.DataAccessLayer.Updates
                     return "DatafoxInit.Access.sql";
                 case TpDatabaseType.SqlServer:
                     return "DatafoxInit.SqlServer.sql";
+                case TpDatabaseType.MariaDb: case TpDatabaseType.Sqlite: return null;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(dbType), dbType, "The given database type is not supported.");
             }

@@ -55,46 +55,4 @@ namespace TellaLin.Interfaces.DocumentService
 
         void DeleteUnreferencedDocumentContent(ITellaLinConnection connection);
     }
-
-    /// <summary>
-    /// Thrown by UploadDocument when the content exceeds the configured per-file limit in MB.
-    /// </summary>
-    public class MaxFileSizeExceededException : Exception
-    {
-        public MaxFileSizeExceededException(long maxFileSizeMB) : base($"document size is to big, maximum file size {maxFileSizeMB} mb")
-        {
-        }
-    }
-
-    /// <summary>
-    /// Thrown when the stored total plus the new file would exceed the configured storage limit in
-    /// GB.
-    /// </summary>
-    public class MaxDatabaseStorageExceededException : Exception
-    {
-        public MaxDatabaseStorageExceededException(long maxDatabaseSizeGB) : base($"could not store document, maximum allowed database size is reached ({maxDatabaseSizeGB} gb)")
-        {
-        }
-    }
-
-    /// <summary>
-    /// Thrown when creating or renaming onto a path held by a folder that is not deleted.
-    /// </summary>
-    public class FolderExistsException : Exception
-    {
-        public FolderExistsException(string path) : base($@"Folder {path} already exists")
-        {
-        }
-    }
-
-    /// <summary>
-    /// Thrown when a document with the same name already exists for the same parent in the target
-    /// folder.
-    /// </summary>
-    public class DocumentExistsException : Exception
-    {
-        public DocumentExistsException(string name) : base($@"Document {name} already exists in folder")
-        {
-        }
-    }
 }

@@ -13,14 +13,12 @@ using TellaLin.Datafox.Client.NavigationEvents;
 using TellaLin.Datafox.Entities;
 using TellaLin.MVVM.Commands;
 using TellaLin.MVVM.EventAggregation;
-using TellaLin.StackedUI.Events;
 using TellaLin.TelviLia.Controls.Core;
 using TellaLin.TelviLia.Controls.DataFoxService;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.Resources;
 using TellaLin.Wpf.Common.UI.Assistent;
-using TellaLin.StackedUI.Model;
 
 namespace TellaLin.Datafox.Client.ViewModels
 {

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using MoreLinq;
-using TellaLin.ClientInterfaces.ClientLayoutConfiguration;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.LicensingService.Dto;
 using TellaLin.Core.Services.ReportingService.Dto;
