@@ -38,7 +38,6 @@ namespace PrilaVia.Utils
 
 		public static ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> values) => new ObservableCollection<T>(values);
 
-		public static HashSet<T> ToHashSet<T>(this IEnumerable<T> values) => new HashSet<T>(values);
 
 		/// <summary>
 		/// The only element matching the predicate; default when none or more than one match.

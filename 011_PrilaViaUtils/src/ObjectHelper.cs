@@ -26,7 +26,7 @@ namespace PrilaVia.Utils
 		/// <summary>
 		/// Like Clone, and also copies every public property of T that the source object has, beyond I.
 		/// </summary>
-		public static I ForceClone<T, I>(this I source) where T : class, I, new()
+		public static T ForceClone<T, I>(this I source) where T : class, I, new()
 		{
 			var result = Clone<T, I>(source);
 			if (result == null)

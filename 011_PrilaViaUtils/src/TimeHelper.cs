@@ -7,7 +7,7 @@ namespace PrilaVia.Utils
 	/// </summary>
 	public static class TimeHelper
 	{
-		public static DateTime Now() => DateTime.Now;
+		public static Func<DateTime> Now = () => DateTime.Now;
 
 		public static DateTime Today => DateTime.Today;
 
@@ -92,7 +92,7 @@ namespace PrilaVia.Utils
 		/// <summary>
 		/// True when lastUpdate lies within the given seconds of created (a record not changed since).
 		/// </summary>
-		public static bool EqualsCreated(DateTime lastUpdate, DateTime created, int seconds) => Math.Abs((lastUpdate - created).TotalSeconds) <= seconds;
+		public static bool EqualsCreated(DateTime lastUpdate, DateTime created, int seconds = 5) => Math.Abs((lastUpdate - created).TotalSeconds) <= seconds;
 
 		public static bool IsEmpty(this DateTime date) => date == DateTime.MinValue;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using PrilaVia.Data;
+using PrilaVia.Data.Exceptions;
 using PrilaVia.Data.Fields;
 using PrilaVia.Data.Internal;
 using PrilaVia.Data.Queries;
@@ -45,7 +46,7 @@ namespace TellaLin.Common.DataAccess
         }
 
         /// <summary>
-        /// The newest version row of the module, cached per database; version "0.0.0.0" when none.
+        /// The newest version row of the module, cached per database; version "0.0.0.0" when none or without version table.
         /// </summary>
         public static IAppVersion GetLatestVersion(IPersister persister, string connectionString, string moduleKey)
         {
@@ -55,14 +56,23 @@ namespace TellaLin.Common.DataAccess
         public static IAppVersion GetLatestVersion(IPersister persister, string moduleKey)
         {
             var mapper = new ObjectMapper(new UniversalFactory(), persister);
-            var version = mapper.FlatSelect(typeof(AppVersion), new AndCondition(typeof(AppVersion), nameof(AppVersion.AppKey), moduleKey),
+            IAppVersion version;
+            try
+            {
+                version = mapper.FlatSelect(typeof(AppVersion), new AndCondition(typeof(AppVersion), nameof(AppVersion.AppKey), moduleKey),
                                             new OrderBy(typeof(AppVersion), nameof(AppVersion.InstallDate), Ordering.Descending))
                                 .OfType<IAppVersion>().FirstOrDefault();
+            }
+            catch (SqlCoreException)
+            {
+                // A database without the version table is an empty one about to be created.
+                version = null;
+            }
             return version ?? new AppVersionStub { AppKey = moduleKey, Version = "0.0.0.0" };
         }
 
         /// <summary>Forgets the cached version of the module, or of all modules when it is null.</summary>
-        public static void ResetVersionCache(string connectionString, string moduleKey)
+        public static void ResetVersionCache(string connectionString, string moduleKey = null)
         {
             foreach (var key in versionCache.Keys.Where(k => moduleKey == null ? k.StartsWith(connectionString + "|") : k == connectionString + "|" + moduleKey))
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using PrilaVia.Data;
 
 namespace TellaLin.Common.DataAccess
@@ -11,7 +12,7 @@ namespace TellaLin.Common.DataAccess
         bool IsNestedTransaction { get; }
         ObjectMapper Mapper { get; }
         void Rollback();
-        void Commit();
+        List<IObjectModification> Commit();
         void Flush();
     }
 }

@@ -31,26 +31,31 @@ namespace TellaLin.Common.DataAccess
 
         /// <summary>
         /// Only the outermost transaction commits; a nested one leaves that to it. After the commit the
-        /// collected modifications are published, as one list of AuditObjectModificationEvent.
+        /// collected modifications are published, as one list of AuditObjectModificationEvent, and returned.
         /// </summary>
-        public void Commit()
+        public List<IObjectModification> Commit()
         {
             if (IsNestedTransaction)
             {
-                return;
+                return new List<IObjectModification>();
             }
 
             Flush();
             SafeCall(() => Mapper.Commit());
-            if (modifications == null || modifications.Count == 0)
+            var committed = GetPendingModifications();
+            if (committed.Count == 0)
             {
-                return;
+                return committed;
             }
 
             var identityId = (Thread.CurrentPrincipal?.Identity as TellaLinIdentity)?.UserId ?? Guid.Empty;
             var events = modifications.Select(m => new AuditObjectModificationEvent { CacheKey = AuditCacheKey, Object = m, IdentityId = identityId }).ToList();
-            modifications.Clear();
+            modifications = new List<IObjectModification>();
             Aggregator.PublishMessage(events);
+            return committed;
         }
+
+        /// <summary>The audit modifications flushed so far and not yet committed.</summary>
+        public List<IObjectModification> GetPendingModifications() => modifications ?? new List<IObjectModification>();
     }
 }

@@ -30,7 +30,7 @@ namespace TellaLin
 		/// <summary>
 		/// An application-relative URL ("~/Account/LogOn") as an absolute URL of the current request's host.
 		/// </summary>
-		public static string ToAbsoluteUrl(string relativeUrl) =>
+		public static string ToAbsoluteUrl(this string relativeUrl) =>
 			new Uri(HttpContext.Current.Request.Url, VirtualPathUtility.ToAbsolute(relativeUrl)).AbsoluteUri;
 	}
 }

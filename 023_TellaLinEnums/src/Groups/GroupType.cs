@@ -31,7 +31,13 @@ namespace TellaLin.Enums.Groups
         Organization,
         Customer,
         User,
-        None = Undefined, NotSet = Undefined, Group = Team
+        BusinessUnit,
+        Cost,
+        GlobalGroup,
+        LocalGroup,
+        ProjectGroup,
+        SystemGroup,
+        None = Undefined, NotSet = Undefined, Default = Undefined, Group = Team, OrganizationGroup = Organization, Project = ProjectGroup
 
     }
 

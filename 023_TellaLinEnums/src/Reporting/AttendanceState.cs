@@ -29,7 +29,9 @@ namespace TellaLin.Enums.Reporting {
         Yellow,
 
         [UIDescription(typeof(AttendanceStateRes), "Red", UIAttributeUsage.Both)]
-        Red
+        Red,
+
+        NotSet, Working, Mobile, OnBreak, Break, AfterWorkday, Absent, AbsentWithInputs, DuringAbsence, Holiday, HomeOffice, NoDevice, NoAccountAssigned, NoAttendance, ClockedIn, ClockedOut, ClockedOutWithInputs, CoreTimeViolation, Ill, InOffice, BusinessTrip
 
     }
 

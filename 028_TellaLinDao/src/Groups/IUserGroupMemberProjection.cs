@@ -9,10 +9,8 @@ namespace TellaLin.Dao.Groups
     /// <summary>
     /// Contract of UserGroupMemberProjection.
     /// </summary>
-    public interface IUserGroupMemberProjection
+    public interface IUserGroupMemberProjection : IEntity
     {
-        bool IsNew { get; set; }
-        Guid Id { get; set; }
         Guid UserGroupId { get; set; }
         GroupType GroupType { get; set; }
         Guid UserId { get; set; }

@@ -14,7 +14,7 @@ namespace PrilaVia.Model.PublicHolidays
         int? ValidUntilYear { get; set; }
         DateTime GetDate(int year);
         IOfficialHoliday Copy();
-        object Id { get; set; }
+        Guid Id { get; set; }
         bool IsNew { get; set; }
         string ValidationInformation { get; }
         bool IsValidFor(int year);

@@ -33,7 +33,7 @@ namespace TellaLin.Dao.Settings
     /// Users Settings name policy
     /// </summary>
     FullNameMode FullNameMode { get; set; }
-    Guid OnboardingProjectId { get; set; }
-    Guid OnboardingTaskId { get; set; }
+    string OnboardingProjectId { get; set; }
+    string OnboardingTaskId { get; set; }
   }
 }

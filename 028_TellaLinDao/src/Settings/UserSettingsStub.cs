@@ -12,7 +12,7 @@ namespace TellaLin.Dao.Settings
         public bool DisableCreationOfMasterdataDuringImport { get; set; }
         public ProjectAvailability ProjectAvailabilityForNewProjects { get; set; }
         public FullNameMode FullNameMode { get; set; }
-        public Guid OnboardingProjectId { get; set; }
-        public Guid OnboardingTaskId { get; set; }
+        public string OnboardingProjectId { get; set; }
+        public string OnboardingTaskId { get; set; }
     }
 }

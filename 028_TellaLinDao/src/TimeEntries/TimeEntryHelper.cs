@@ -340,6 +340,30 @@ namespace TellaLin.Dao.TimeEntries
             UpdateSaturdaySurchargedTimes(logonDate, entriesOnDate, calculationInternals, extradayWorkTime, intradayWorkTime, out saturdayWorktime, out saturdayWorktimeAm, out saturdayWorktimePm, out sundayWorktime);
         }
 
+        /// <summary>
+        /// As the overload above, plus the work hours inside the morning and evening shift windows of the logon date
+        /// (only those of the last entry when calculating incrementally).
+        /// </summary>
+        public static void CalculateSurchargedTimes(DateTime logonDate, bool isPublicHoliday, bool isNextDayPublicHoliday, bool hasToWork, bool isIncrementalCalculation, IEnumerable<ITimeEntryBase> entriesOnDate, IMergedSalaryExport calculationInternals, double worktimeOffset, double estimatedWorktime, double extradayWorkTime, double intradayWorkTime, out double nightSurchargeCoretime, out double nightSurchargeTime, out double saturdayWorktime, out double saturdayWorktimeAm, out double saturdayWorktimePm, out double sundayWorktime, out double publicHolidayWorktime, out double surchargedOvertime, out double eveningSurchargeTime, out double morningSurchargeTime)
+        {
+            var entries = entriesOnDate.ToList();
+            CalculateSurchargedTimes(logonDate, isPublicHoliday, isNextDayPublicHoliday, isIncrementalCalculation, entries, calculationInternals, worktimeOffset, estimatedWorktime, extradayWorkTime, intradayWorkTime, out nightSurchargeCoretime, out nightSurchargeTime, out saturdayWorktime, out saturdayWorktimeAm, out saturdayWorktimePm, out sundayWorktime, out publicHolidayWorktime, out surchargedOvertime);
+            var counted = (isIncrementalCalculation ? entries.Skip(entries.Count - 1) : entries).Where(e => e.Usage == TimeEntryType.Work).ToList();
+            eveningSurchargeTime = ShiftWorkTime(logonDate, calculationInternals.EveningShiftStartTime, calculationInternals.EveningShiftEndTime, counted);
+            morningSurchargeTime = ShiftWorkTime(logonDate, calculationInternals.MorningShiftStartTime, calculationInternals.MorningShiftEndTime, counted);
+        }
+
+        /// <summary>
+        /// Hours of the entries inside the window from start to end on the date (an end before the start lies on the next day); none when start equals end.
+        /// </summary>
+        private static double ShiftWorkTime(DateTime date, TimeSpan start, TimeSpan end, IEnumerable<ITimeEntryBase> entries)
+        {
+            if (start == end)
+                return 0;
+            var shift = new Tuple<DateTime, DateTime>(date.Date.Add(start), date.Date.Add(end < start ? end.Add(TimeSpan.FromDays(1)) : end));
+            return entries.Sum(e => TimeHelper.TotalHours(TimeHelper.Union(shift, new Tuple<DateTime, DateTime>(e.LogonTime, e.LogoffTime))));
+        }
+
         public static bool UpdateNightSurchargedTimes(IEnumerable<ITimeEntryBase> allEntriesOnDate, ICalculationInternals calculationInternals, out double nightSurchargeCoretime, out double nightSurchargeTime)
         {
             var worktimeEntriesOnDate = allEntriesOnDate.Where(e => e.Usage == TimeEntryType.Work).ToList();

@@ -238,5 +238,51 @@ namespace TellaLin.Dao.Users
     /// Cut time
     /// </summary>
     double CutTime { get; set; }
+
+    double? AggregatedLeave { get; set; }
+
+    double AggregatedLeaveAsDays { get; set; }
+
+    double AggregatedSick { get; set; }
+
+    double AggregatedSickAsDays { get; set; }
+
+    double AggregatedSickNotPaid { get; set; }
+
+    double AggregatedSickNotPaidAsDays { get; set; }
+
+    double? DailyConvertedLeave { get; set; }
+
+    double? DailyConvertedLeaveAsDays { get; set; }
+
+    int DailyDurationEntries { get; set; }
+
+    int DailyTimeFrameEntries { get; set; }
+
+    double DrivingTime { get; set; }
+
+    double DurationAsDays { get; set; }
+
+    double EveningSurchargeTime { get; set; }
+
+    Guid? FirstDurationEntry { get; set; }
+
+    Guid? FirstTimeFrameEntry { get; set; }
+
+    double MorningSurchargeTime { get; set; }
+
+    double? OvertimeLimit { get; set; }
+
+    double? PaidOvertimeLimit { get; set; }
+
+    string ProjectName { get; set; }
+
+    double RemoteWork { get; set; }
+
+    double RemoteWorkAsDays { get; set; }
+
+    string TaskName { get; set; }
+
+    double WorktimeAsDays { get; set; }
   }
 }

@@ -12,25 +12,17 @@ namespace TellaLin.Dao.Users
     /// <summary>
     /// Contract of YearlySummary.
     /// </summary>
-    public interface IYearlySummaryDbFields : IEntity
+    public interface IYearlySummaryDbFields : IYearlySummarySave
     {
-        Guid UserId { get; set; }
-        int Year { get; set; }
         Guid StaticsId { get; set; }
-        LeaveCarryForward LeaveCarryForward { get; set; }
-        LeaveExpiration LeaveExpiration { get; set; }
         double AdditionalLeaveAsDays { get; set; }
         double? AdditionalLeave { get; set; }
-        double AnnualLeaveAsDays { get; set; }
-        double? AnnualLeave { get; set; }
         double? ConvertedLeave { get; set; }
         double? ConvertedLeaveAsDays { get; set; }
         double DefaultAnnualLeaveAsDays { get; set; }
         double? DefaultAnnualLeave { get; set; }
         double ConvertedReducedLeaveAsDaysUntilExpiration { get; set; }
         double? ConvertedReducedLeaveUntilExpiration { get; set; }
-        LeaveCalculation LeaveCalculation { get; set; }
-        double LeavePerDay { get; set; }
         double LeaveAsDaysInYearUntilExpiration { get; set; }
         double LeaveAsDaysInYearNewPeriod { get; set; }
         double LeaveInYearUntilExpiration { get; set; }

@@ -14,6 +14,15 @@ namespace PrilaVia.Data
 {
     public enum Transactions { SharedContext }
 
+    /// <summary>How deep a load follows references and lists (the value is the depth).</summary>
+    public enum LoadLevel { ObjectOnly = 0, ObjectAndReferencesWithFixedReferencedCollections = 2 }
+
+    public enum LoadMode { FirstOrDefault }
+
+    public enum QueryOptions { None, Recursive }
+
+    public enum SaveLevel { ObjectAndReferences }
+
     /// <summary>The persister and open transaction that several mappers of one thread share.</summary>
     public class TransactionContext
     {
@@ -157,13 +166,13 @@ namespace PrilaVia.Data
         }
 
         /// <summary>Fills references and lists of loaded objects down to the given depth.</summary>
-        private void LoadRelations(IEnumerable<object> objects, int depth)
+        internal void LoadRelations(IEnumerable<object> objects, int depth)
         {
             if (depth <= 0) return;
             foreach (var obj in objects.ToList())
             {
                 var meta = TableMetaInfo.Get(obj.GetType());
-                var id = ((IValueObject)obj).Id;
+                var id = (obj as IValueObject)?.Id;
                 foreach (var p in meta.Properties.Where(p => !p.IsIgnore && p.ElementType != null))
                 {
                     if (p.Association == AssociationType.Reference)
@@ -225,7 +234,9 @@ namespace PrilaVia.Data
             return result.FirstOrDefault();
         }
 
-        public object Load(Type type, object id) => id is ICondition c ? Load(type, c) : Load(type, KeyCondition(type, id));
+        public object Load(Type type, object id, int depth = int.MaxValue) => id is ICondition c ? Load(type, c, depth) : Load(type, KeyCondition(type, id), depth);
+        public object Load(Type type, object id, LoadLevel level) => Load(type, id, (int)level);
+        public object Load(Type type, ICondition condition, LoadMode mode) => Load(type, condition);
 
         public IList Select(Type type) => Select(type, null);
         public IList FlatSelect(Type type, ICondition condition) => Read(type, condition);
@@ -239,7 +250,13 @@ namespace PrilaVia.Data
                 ? ReadStored(p.ElementType, t => KeyCondition(t, refId)).FirstOrDefault()
                 : null;
         }
-        internal IList SelectTable(Type type, string tableName) => Read(type, null, tableName: tableName);
+        /// <summary>Rows of a link table, with the objects they point to.</summary>
+        internal IList SelectTable(Type type, string tableName)
+        {
+            var result = Read(type, null, tableName: tableName);
+            LoadRelations(result, 1);
+            return result;
+        }
         public IList FlatSelect(Type type, ICondition condition, ICondition orderBy) => Read(type, condition, orderBy);
 
         public IList Select(Type type, ICondition condition, ICondition orderBy = null, int depth = int.MaxValue)
@@ -249,7 +266,15 @@ namespace PrilaVia.Data
             return result;
         }
 
-        public IList DistinctSelect(Type type, ICondition condition, ICondition orderBy = null) => Read(type, condition, orderBy, true);
+        public IList Select(Type type, ICondition condition, ICondition orderBy, LoadLevel level) => Select(type, condition, orderBy, (int)level);
+        public IList Select(Type type, ICondition condition, ICondition orderBy, QueryOptions options) => Select(type, condition, orderBy, options == QueryOptions.Recursive ? int.MaxValue : 0);
+
+        public IList DistinctSelect(Type type, ICondition condition, ICondition orderBy = null, QueryOptions options = QueryOptions.None)
+        {
+            var result = Read(type, condition, orderBy, true);
+            if (options == QueryOptions.Recursive) LoadRelations(result, int.MaxValue);
+            return result;
+        }
 
         /// <summary>One page of objects; page counts from 0.</summary>
         public IList FlatPaging(Type type, ICondition condition, ICondition orderBy, int page, int pageSize) => Read(type, condition, orderBy, false, page * pageSize, pageSize);
@@ -318,6 +343,13 @@ namespace PrilaVia.Data
 
         /// <summary>Stores the object together with its lists and their items.</summary>
         public void Save(object obj, SaveDepth depth = SaveDepth.Complete) => Save(obj, new HashSet<object>());
+        public void Save(object obj, SaveLevel level) => Save(obj);
+        /// <summary>Depth 1 stores the object's own columns only, more its lists too.</summary>
+        public void Save(object obj, int depth)
+        {
+            if (depth <= 1) Store(obj);
+            else Save(obj);
+        }
 
         private void Save(object obj, HashSet<object> done)
         {
@@ -412,15 +444,15 @@ namespace PrilaVia.Data
             foreach (var obj in Read(type, condition)) DeleteRecursive(obj);
         }
 
-        /// <summary>Deletes the object after the items of its one-to-many lists, depth first.</summary>
-        public void DeleteRecursive(object obj)
+        /// <summary>Deletes the object after the items of its one-to-many lists, depth first, down to the given depth.</summary>
+        public void DeleteRecursive(object obj, int depth = int.MaxValue)
         {
             if (obj == null) return;
             var meta = TableMetaInfo.Get(obj.GetType());
             var id = ((IValueObject)obj).Id;
-            foreach (var p in meta.Properties.Where(p => !p.IsIgnore && p.OneToMany != null))
+            foreach (var p in meta.Properties.Where(p => depth > 1 && !p.IsIgnore && p.OneToMany != null))
                 foreach (var child in Read(p.ElementType, new AndCondition(p.ElementType, p.OneToMany.ForeignProperty, id)))
-                    DeleteRecursive(child);
+                    DeleteRecursive(child, depth - 1);
             Delete(obj);
         }
         #endregion

@@ -50,6 +50,10 @@ namespace PrilaVia.Data
     {
         public object ParentObject { get; set; }
         public object Property { get; set; }
+
+        /// <summary>The object the row links to (column Property).</summary>
+        [PropertyName("Property")]
+        public TChild Client { get; set; }
     }
 
     public enum AssociationType { Object, Reference, List }

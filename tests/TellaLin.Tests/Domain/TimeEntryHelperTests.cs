@@ -1,7 +1,10 @@
+using System;
 using System.Globalization;
 using System.Threading;
 using TellaLin.Dao.TimeEntries;
+using TellaLin.Dao.Settings;
 using TellaLin.Enums.Settings;
+using TellaLin.Enums.TimeEntries;
 using Xunit;
 
 namespace TellaLin.Tests.Domain
@@ -34,6 +37,22 @@ namespace TellaLin.Tests.Domain
             Assert.Equal(0, TimeEntryHelper.ToValue("a:b", ViewingSystem.System60));
             Assert.Equal(0, TimeEntryHelper.ToValue("1:2:3", ViewingSystem.System60));
             Assert.Equal(0, TimeEntryHelper.ToValue("", ViewingSystem.System100));
+        }
+
+        [Fact]
+        public void EveningAndMorningSurchargeCountWorkInsideTheShiftWindows()
+        {
+            var day = new DateTime(2024, 3, 5);
+            var internals = new MergedSalaryExportStub { EveningShiftStartTime = TimeSpan.FromHours(18), EveningShiftEndTime = TimeSpan.FromHours(22) };
+            var entries = new[]
+            {
+                new TimeEntryStub { Usage = TimeEntryType.Work, LogonDate = day, LogonTime = day.AddHours(17), LogoffTime = day.AddHours(21), WorkTime100 = 4 },
+                new TimeEntryStub { Usage = TimeEntryType.Leave, LogonDate = day, LogonTime = day.AddHours(21), LogoffTime = day.AddHours(23) }
+            };
+            TimeEntryHelper.CalculateSurchargedTimes(day, false, false, true, false, entries, internals, 0, 8, 0, 4,
+                out _, out _, out _, out _, out _, out _, out _, out _, out var evening, out var morning);
+            Assert.Equal(3, evening);
+            Assert.Equal(0, morning);
         }
     }
 }

@@ -19,6 +19,8 @@ namespace PrilaVia.Data
         int ExecuteNonQuery(IDbCommand command);
         DataTable FillTable(string sql);
         DataTable FillTable(IDbCommand command);
+        IDbCommand CreateCommand();
+        IDbDataParameter CreateParameter(string name, Type type, object value, Internal.PropertyMetaInfo metaInfo);
     }
 
     public interface ISqlTracer
@@ -42,7 +44,7 @@ namespace PrilaVia.Data.Internal
         object Insert(string tableName, PersistentProperties fields, Dictionary<string, FieldDescription> fieldTemplates);
         void Update(string tableName, PersistentProperties fields, Dictionary<string, FieldDescription> fieldTemplates);
         IDbDataParameter AddParameter(IDataParameterCollection parameters, ref int numberOfParameter, object value, PropertyMetaInfo metaInfo);
-        IDbCommand CreateCommand();
+        ITypeMapper TypeMapper { get; }
         string Quote(string name);
         string Paging(string sql, int skip, int take);
         string Hint(string table, IEnumerable<string> hints);

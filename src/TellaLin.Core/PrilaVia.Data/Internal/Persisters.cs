@@ -101,8 +101,11 @@ namespace PrilaVia.Data.Access
     {
         protected override IDbConnection CreateConnection(string connectionString) => new System.Data.OleDb.OleDbConnection(connectionString);
 
+        public string DatabaseFile { get; private set; }
+
         public virtual void Connect(string file, string password, string additionalConnectionParameters = null)
         {
+            DatabaseFile = file;
             Connect("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + ";Jet OLEDB:Database Password=" + password + ";" + additionalConnectionParameters);
         }
 

@@ -12,10 +12,20 @@ namespace PrilaVia.Data.Internal
     /// <summary>How one property of a mapped type is stored.</summary>
     public class PropertyMetaInfo
     {
+        public PropertyMetaInfo() { }
+
+        /// <summary>A value of the given type stored under the given column, for hand-written parameters.</summary>
+        public PropertyMetaInfo(string name, Type type)
+        {
+            PropertyName = ColumnName = name;
+            propertyType = type;
+        }
+
+        private readonly Type propertyType;
         public string PropertyName { get; internal set; }
         public string ColumnName { get; internal set; }
         public PropertyInfo PropertyInfo { get; internal set; }
-        public Type PropertyType => PropertyInfo.PropertyType;
+        public Type PropertyType => propertyType ?? PropertyInfo.PropertyType;
         public int Length { get; internal set; }
         public bool IsRequired { get; internal set; }
         public bool IsIgnore { get; internal set; }

@@ -47,6 +47,24 @@ namespace PrilaVia.Data.Queries
             Type = type; Property = property; QueryOperator = queryOperator; Value = value;
         }
 
+        /// <summary>With the operator written as in SQL: =, &lt;&gt;, !=, &gt;, &gt;=, &lt;, &lt;=, LIKE.</summary>
+        public AndCondition(Type type, string property, string queryOperator, object value) : this(type, property, ParseOperator(queryOperator), value) { }
+
+        private static QueryOperator ParseOperator(string op)
+        {
+            switch (op.Trim().ToUpperInvariant())
+            {
+                case "=": return QueryOperator.Equal;
+                case "<>": case "!=": return QueryOperator.NotEqual;
+                case ">": return QueryOperator.Greater;
+                case ">=": return QueryOperator.GreaterOrEqual;
+                case "<": return QueryOperator.Less;
+                case "<=": return QueryOperator.LessOrEqual;
+                case "LIKE": return QueryOperator.Like;
+                default: throw new ArgumentException("Unknown operator " + op, nameof(op));
+            }
+        }
+
         public Type Type { get; }
         public string Property { get; }
         public QueryOperator QueryOperator { get; }
@@ -131,6 +149,7 @@ namespace PrilaVia.Data.Queries
     public class InCondition : ICondition
     {
         public InCondition(Type type, string property, IEnumerable values) { Type = type; Property = property; Values = values; }
+        public InCondition(Type type, string property, params object[] values) : this(type, property, (IEnumerable)values) { }
         public InCondition(Type type, string property, SubSelect subSelect) { Type = type; Property = property; Select = subSelect; }
         public InCondition(Type type, string property, UnionAll union) { Type = type; Property = property; Select = union; }
 
@@ -166,6 +185,16 @@ namespace PrilaVia.Data.Queries
     {
         public Parenthesize(ConditionOperator conditionOperator, params ICondition[] conditions) : base(conditionOperator, conditions) { }
         public Parenthesize(params ICondition[] conditions) : base(conditions) { }
+    }
+
+    /// <summary>Property names from expressions, checked by the compiler.</summary>
+    public static class X
+    {
+        public static string Prop<T>(System.Linq.Expressions.Expression<Func<T, object>> property)
+        {
+            var body = property.Body is System.Linq.Expressions.UnaryExpression u ? u.Operand : property.Body;
+            return ((System.Linq.Expressions.MemberExpression)body).Member.Name;
+        }
     }
 
     public static class ConditionExtensions

@@ -1,9 +1,21 @@
+using System;
 using TellaLin.Module.Infrastructure.Configuration;
 
 namespace TellaLin.Module.Infrastructure.Config
 {
-    public class TpIntranetServiceConfiguration : ITpServiceConfiguration
+    public class TpIntranetServiceConfiguration : ITpServiceConfiguration, TellaLin.Core.Services.Config.ITpServiceConfiguration
     {
+        private string serviceBaseUrl;
+
+        /// <summary>
+        /// The address the services are published under; only an absolute URL is taken (else UriFormatException).
+        /// </summary>
+        public string ServiceBaseUrl
+        {
+            get { return serviceBaseUrl; }
+            set { serviceBaseUrl = new Uri(value, UriKind.Absolute).AbsoluteUri.TrimEnd('/'); }
+        }
+
         public string GetAuthenticationServiceUrl(IMandantenConfiguration config)
         {
             return BuildPath(config, "/Api/TpAuth.svc");

@@ -35,6 +35,9 @@ namespace TellaLin.Module.Infrastructure.Core
         DataFox,
         Rs,
         RecordingSettings,
-        TellaLinClient
+        TellaLinClient,
+        Service,
+        Http1Dot1Client,
+        WcfClient
     }
 }

@@ -19,6 +19,12 @@ namespace PrilaVia.Model.PublicHolidays
 		[PropertyName("VALIDUNTILYEAR")]
 		public int? ValidUntilYear { get; set; }
 
+		Guid IOfficialHoliday.Id
+		{
+			get => (Guid)Id;
+			set => Id = value;
+		}
+
 		/// <summary>
 		/// Gibt das Datum des definierten Jahres zurück
 		/// </summary>

@@ -12,7 +12,7 @@ namespace PrilaVia.Model.PublicHolidays
 		public string Name { get; set; }
 		public int? ValidSinceYear { get; set; }
 		public int? ValidUntilYear { get; set; }
-		public object Id { get; set; } = Guid.NewGuid();
+		public Guid Id { get; set; } = Guid.NewGuid();
 		public bool IsNew { get; set; } = true;
 		public bool IsHalfDay { get; set; }
 

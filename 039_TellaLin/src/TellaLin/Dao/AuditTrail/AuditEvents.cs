@@ -23,8 +23,8 @@ namespace TellaLin.Dao.AuditTrail
         public string Hint { get; set; }
         public object[] Replacements { get; set; }
         public DateTime Time { get; set; }
-        public DateTime? StartDate { get; set; }
-        public DateTime? EndDate { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
         public List<AuditObjectModificationEvent> Modifications { get; } = new List<AuditObjectModificationEvent>();
 
         /// <summary>

@@ -57,6 +57,16 @@ namespace TellaLin.Enums.TimeEntries
         PaidOvertimeLimit,
         SpecialLeaveBooked,
         VacationBooked,
+        VirtualLogon,
+        VirtualLogoff,
+        VirtualOnBreak,
+        Commissioned,
+        PresentButNotPaid,
+        Conversion_Leave,
+        Conversion_Schedule,
+        CHILD_TASK,
+        PARENT_TASK,
+        PRODUCTION_MODE_TASK,
 
         Work = WorkTime, Worktime = WorkTime, WorkingTime = WorkTime, TimeEntry = WorkTime, Project = WorkTime,
         ProjectTime = WorkTime, ProjectTimes = WorkTime, ProjectTimeSlow = WorkTime, Regular = WorkTime, Effective = WorkTime,
@@ -70,6 +80,17 @@ namespace TellaLin.Enums.TimeEntries
         MissingWork = MissingWorkday, MissingWorktime = MissingWorkday,
         SickNotPaid = SicknessNotPaid, IllnessNotPaid = SicknessNotPaid,
         StandbyService = OnCallService,
-        Unknown = None, Unspecified = None
+        Unknown = None, Unspecified = None,
+        Time = WorkTime, Customer = WorkTime, Working = WorkTime, Normal = WorkTime,
+        Draw = DrivingTime, SoloTime = DrivingTime,
+        LeaveTime = Leave,
+        SickTime = Sickness, SicknessTime = Sickness, SicknessTimeNotPaid = SicknessNotPaid,
+        BreakTime = CutTime,
+        OnCall = OnCallService, OnCallServiceTime = OnCallService,
+        Present = AttendanceTime, Presence = AttendanceTime,
+        Mobile = RemoteWork,
+        Pause = BreakEntry, OnBreak = BreakEntry,
+        Surcharge = AdditionalPayment,
+        SetOvertimeLimit = OvertimeLimit, SetOvertimeLimitPaid = PaidOvertimeLimit
     }
 }

@@ -51,6 +51,7 @@ namespace TellaLin.Dao.Projects {
 		double RedTrafficLight { get; set; }
 		int RoundPrecisionInMinutes { get; set; }
 		Rounding Rounding { get; set; }
+		BookingType BookingType { get; set; }
 		bool? ShowAccountingDetails { get; set; }
 		string SortContent { get; set; }
 		List<ITask> TaskList { get; set; }

@@ -49,6 +49,7 @@ namespace TellaLin.Dao.Projects
         public double RedTrafficLight { get; set; }
         public int RoundPrecisionInMinutes { get; set; }
         public Rounding Rounding { get; set; }
+        public BookingType BookingType { get; set; }
         public bool? ShowAccountingDetails { get; set; }
         public string SortContent { get; set; }
         public List<ITask> TaskList { get; set; }

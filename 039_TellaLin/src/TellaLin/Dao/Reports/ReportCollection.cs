@@ -1,6 +1,6 @@
 using System.Configuration;
 
-namespace TellaLin.Dao.Reports
+namespace TellaLin.UIDataModel.Reports
 {
 	/// <summary>
 	/// Report elements are keyed by their Key attribute, so two reports with the same key conflict

@@ -1,7 +1,9 @@
 using System;
 using System.Configuration;
+using System.Linq;
+using TellaLin.Enums.Core;
 
-namespace TellaLin.Dao.Reports
+namespace TellaLin.UIDataModel.Reports
 {
 	/// <summary>
 	/// Configures a report.
@@ -76,6 +78,30 @@ namespace TellaLin.Dao.Reports
 			set { base["separate"] = value; }
 		}
 
+
+		/// <summary>
+		/// The product lines the report is offered for, a comma-separated list of ProductLine names.
+		/// </summary>
+		[ConfigurationProperty("productLines", DefaultValue = "", IsRequired = false)]
+		public string ProductLinesList
+		{
+			get { return (string)base["productLines"]; }
+			set { base["productLines"] = value; }
+		}
+
+		public ProductLine[] ProductLines
+		{
+			get { return ProductLinesList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(p => (ProductLine)Enum.Parse(typeof(ProductLine), p.Trim())).ToArray(); }
+		}
+
+		/// <summary>
+		/// The sub-reports the report definition refers to.
+		/// </summary>
+		[ConfigurationProperty("subReports", IsRequired = false)]
+		public SubReportCollection SubReports
+		{
+			get { return (SubReportCollection)base["subReports"]; }
+		}
 
 		/// <summary>
 		/// Allows access to the roles as a string array.

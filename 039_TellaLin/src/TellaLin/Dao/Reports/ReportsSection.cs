@@ -1,6 +1,6 @@
 using System.Configuration;
 
-namespace TellaLin.Dao.Reports
+namespace TellaLin.UIDataModel.Reports
 {
 	/// <summary>
 	/// Manages all available reports and configures the reports plugin dir.

@@ -9,6 +9,8 @@ namespace TellaLin.Dao.TimeEntries
     [Serializable]
     public class TimeEntryStub : AuditEntityStub, ITimeEntry
     {
+        /// <summary>Marks an entry that stands for a deleted one (sync).</summary>
+        public bool IsDeleted { get; set; }
         public double DurationAsDay { get; set; }
         public TimeSpan DurationTimeSpan { get; set; }
         public double LogoffTime100 { get; set; }

@@ -3,7 +3,7 @@ using System;
 namespace TellaLin.Dao.Users
 {
 
-    public interface IWorkday : TellaLin.Module.Infrastructure.DatabaseProvider.IEntity
+    public interface IWorkday : TellaLin.Module.Infrastructure.DatabaseProvider.IEntity, IEstimatedWorkTimeInfo
     {
         /// <summary>
         ///   Does the user really have to work on this day, or is it his free day, e.g.

@@ -1,6 +1,6 @@
 using System;
 
-namespace TellaLin.Dao.WebUpdate
+namespace TellaLin.UIDataModel.WebUpdate
 {
     /// <summary>
     /// Immutable description of an available update with its version split into numbers.

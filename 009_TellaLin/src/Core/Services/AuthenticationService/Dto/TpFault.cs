@@ -16,6 +16,9 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         {
         }
 
+        /// <summary>The fault as the text the audit trail stores: its message.</summary>
+        public static implicit operator string(TpFault fault) => fault?.Message;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="TpFault"/> class.
         /// </summary>

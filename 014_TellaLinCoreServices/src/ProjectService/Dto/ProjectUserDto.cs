@@ -1,0 +1,44 @@
+using System;
+using System.Runtime.Serialization;
+using TellaLin.Core.Services.Core.Dto;
+using TellaLin.Dao.Enums;
+using TellaLin.Enums.Projects;
+using TellaLin.Enums.Users;
+
+namespace TellaLin.Core.Services.ProjectService.Dto
+{
+    [Serializable]
+    [DataContract]
+    public class ProjectUserDto : EntityDto
+    {
+        [DataMember]
+        public string Email { get; set; }
+
+        [DataMember]
+        public string LogonName { get; set; }
+
+        [DataMember]
+        public ProjectMemberType MemberType { get; set; }
+
+        [DataMember]
+        public string PoolType { get; set; }
+
+        [DataMember]
+        public Guid ProjectId { get; set; }
+
+        [DataMember]
+        public string ProjectName { get; set; }
+
+        [DataMember]
+        public string SaveAsName { get; set; }
+
+        [DataMember]
+        public double ScheduledWork { get; set; }
+
+        [DataMember]
+        public string UserName { get; set; }
+
+        [DataMember]
+        public UserRights UserRights { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace TellaLin.Core.Services.ReportingService.Dto
+{
+    public interface IReportActiveTimeEntry : IReportTimeEntry
+    {
+    }
+}

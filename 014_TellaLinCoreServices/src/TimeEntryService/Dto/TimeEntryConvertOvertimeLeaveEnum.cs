@@ -1,0 +1,8 @@
+namespace TellaLin.Core.Services.TimeEntryService.Dto
+{
+    public enum TimeEntryConvertOvertimeLeaveEnum
+    {
+        OvertimeToLeave,
+        LeaveToOvertime
+    }
+}

@@ -1,0 +1,7 @@
+namespace TellaLin.Enums.TimeEntries
+{
+    public enum TimeEntryOvertimeLimitEnum
+    {
+        Balance
+    }
+}
