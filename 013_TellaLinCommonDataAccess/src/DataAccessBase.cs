@@ -102,6 +102,13 @@ namespace TellaLin.Common.DataAccess
         /// <summary>
         /// Above this many ids a query joins a stored id group (TP_JOINED) instead of listing the ids.
         /// </summary>
+        /// <summary>The newest version of this module stored in the database.</summary>
+        protected IAppVersion GetAppVersion(ITellaLinConnection connection)
+        {
+            using (ObjectMapper mapper = CreateMapper(connection))
+                return AuditTrailHelper.GetLatestVersion(mapper.Persister, connection.ConnectionString, ModuleKey);
+        }
+
         public const int JoinTableThreshold = 1000;
 
         public bool UseJoinTable(ITellaLinConnection connection, IEnumerable ids)

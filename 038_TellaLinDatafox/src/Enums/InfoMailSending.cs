@@ -1,0 +1,8 @@
+namespace TellaLin.Datafox.Enums
+{
+    public enum InfoMailSending
+    {
+        SendToManagers = 0,
+        Specific = 1
+    }
+}
