@@ -112,7 +112,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
 
                 service.BeginSetPassword(
                     Authentication,
-                    PrilaVia.Utils.Md5Crypt.ComputeHash(Password),
+                    IxriTra.Md5Crypt.ComputeHash(Password),
                     async =>
                     {
                         TpFault fault = null;

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using PrilaVia.Utils;
+using IxriTra;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Core.Services.AuthenticationService.Dto;

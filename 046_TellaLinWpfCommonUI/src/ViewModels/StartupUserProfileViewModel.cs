@@ -16,6 +16,7 @@ using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Resources;
 using PrilaVia.Utils;
+using IxriTra;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
 using TellaLin.Core.Services.AuthenticationService.Dto;

@@ -4,6 +4,7 @@ namespace TellaLin.Wpf.Common.UI.Controls.Documents
     using PrilaVia.Utils.IoC;
     using Ninject;
     using System;
+    using Action = System.Action;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Diagnostics;
