@@ -17,6 +17,13 @@ namespace PrilaVia.Utils
 
 		public static bool IsNotNull(this object value) => value != null;
 
+		/// <summary>Runs the action on the value unless it is null.</summary>
+		public static void IfNotNull<T>(this T value, Action<T> action) where T : class
+		{
+			if (value != null)
+				action(value);
+		}
+
 		public static bool IsEmpty(this Guid value) => value == Guid.Empty;
 
 		public static bool IsEmpty(this string value) => string.IsNullOrEmpty(value);

@@ -23,7 +23,7 @@ namespace PrilaVia.Utils
 		/// <summary>
 		/// The overlap of two periods (start, end); an empty period at the later start when they do not overlap.
 		/// </summary>
-		public static Tuple<DateTime, DateTime> Union(Tuple<DateTime, DateTime> first, Tuple<DateTime, DateTime> second)
+		public static Tuple<DateTime, DateTime> Union(this Tuple<DateTime, DateTime> first, Tuple<DateTime, DateTime> second)
 		{
 			var start = first.Item1 > second.Item1 ? first.Item1 : second.Item1;
 			var end = first.Item2 < second.Item2 ? first.Item2 : second.Item2;

@@ -145,7 +145,7 @@ namespace TellaLin.Common.DataAccess
         /// <summary>
         /// property IN ids, through a join group when there are many ids (joinGroupId is Guid.Empty otherwise).
         /// </summary>
-        public ICondition CreateJoinCondition(ITellaLinConnection connection, Type type, string property, List<Guid> ids, out Guid joinGroupId)
+        public ICondition CreateJoinCondition(ITellaLinConnection connection, Type type, string property, IEnumerable<Guid> ids, out Guid joinGroupId)
         {
             joinGroupId = Guid.Empty;
             if (!UseJoinTable(connection, ids))

@@ -66,7 +66,17 @@ namespace PrilaVia.Utils.Localization
 
 		public string GetRegisteredString(object owner, string key) => GetRegisteredString(owner, key, key);
 
-		public string GetRegisteredString(object owner, Enum key) => GetRegisteredString(owner, key.ToString());
+		/// <summary>
+		/// An enum field marked with a ResourceKeyAttribute (Section, Key, DefaultText) is looked up there.
+		/// </summary>
+		public string GetRegisteredString(object owner, Enum key)
+		{
+			var attribute = key.GetType().GetField(key.ToString())?.GetCustomAttributes(false).FirstOrDefault(a => a.GetType().Name == "ResourceKeyAttribute");
+			if (attribute == null)
+				return GetRegisteredString(owner, key.ToString());
+			string Value(string name) => (string)attribute.GetType().GetProperty(name).GetValue(attribute, null);
+			return GetRegisteredString(Value("Section"), Value("Key"), Value("DefaultText"));
+		}
 
 		public string GetRegisteredString(object owner, string key, string defaultText) =>
 			texts.TryGetValue(SectionOf(owner) + "|" + key, out var text) ? text : defaultText;

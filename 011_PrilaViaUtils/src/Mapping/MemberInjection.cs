@@ -66,8 +66,8 @@ namespace PrilaVia.Utils.Mapping
 		}
 
 		/// <summary>
-		/// Throws when a writable destination member has no ForMember line; with samples given, maps
-		/// source onto destination once.
+		/// Throws when a writable destination member has neither a ForMember line nor a source member of
+		/// its name; with samples given, maps source onto destination once.
 		/// </summary>
 		public MemberInjection<TSource, TDestination> AssertConfigurationIsValid(TSource source, TDestination destination)
 		{
@@ -80,7 +80,8 @@ namespace PrilaVia.Utils.Mapping
 
 		public MemberInjection<TSource, TDestination> AssertConfigurationIsValid()
 		{
-			var missing = Properties(typeof(TDestination)).Where(p => p.CanWrite && !ignoreUnmapped && !members.ContainsKey(p.Name)).Select(p => p.Name).ToList();
+			var missing = Properties(typeof(TDestination)).Where(p => p.CanWrite && !ignoreUnmapped && !members.ContainsKey(p.Name)
+				&& !Properties(typeof(TSource)).Any(f => f.Name == p.Name && f.CanRead && p.PropertyType.IsAssignableFrom(f.PropertyType))).Select(p => p.Name).ToList();
 			if (missing.Count > 0)
 				throw new InvalidOperationException($"Map {typeof(TSource).Name} -> {typeof(TDestination).Name}: unmapped members {string.Join(", ", missing)}");
 			return this;

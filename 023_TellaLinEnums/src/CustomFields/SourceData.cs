@@ -75,7 +75,11 @@ namespace TellaLin.Enums.CustomFields
         HomeofficeRequest = 0x400000, DirectPostingRequest = 0x800000, CorrectionRequest = 0x1000000, FlextimeRequest = 0x2000000,
         TimeTransfer = 0x4000000, _CustomField = 0x8000000, Database = 0x10000000, UserPhoto = 0x20000000,
         None = Undefined, User = Employee, Entries = TimeEntry, ActiveEntryDate = ActiveTimeEntry, TimeEntryLogging = ActiveTimeEntry,
-        Group = UserGroup, GroupManager = Department, SuperGroup = Branch, Analytics = Organization, Summary = MonthlySummary
+        Group = UserGroup, GroupManager = Department, SuperGroup = Branch, Analytics = Organization, Summary = MonthlySummary,
+        All = -1, NotEvaluated = Undefined, Work = TimeEntry, TimeEntries = TimeEntry, DatabaseChange = TimeEntry, TaskDescription = Task, Projects = Project,
+        BusinessUnit = Department, Cost = UserGroup, ProjectGroup = UserGroup, OrganizationGroup = UserGroup, PersonAbsence = Absence, AbsenceReason = 0x40000000,
+        EmployeeExpenses = Salaryclaim, EmployeeExpensesTransferred = Salaryclaim | Accounting, Project2UserGroup = Project | UserGroup, UserGroup2User = UserGroup | Employee,
+        UserCoverage = Employee | MonthlySummary, UserYearlySummaryCoverage = Employee | MonthlySummary | Organization
 
     }
 

@@ -37,7 +37,8 @@ namespace TellaLin.Enums.Groups
         LocalGroup,
         ProjectGroup,
         SystemGroup,
-        None = Undefined, NotSet = Undefined, Default = Undefined, Group = Team, OrganizationGroup = Organization, Project = ProjectGroup
+        None = Undefined, NotSet = Undefined, Default = Undefined, Group = Team, OrganizationGroup = Organization, Project = ProjectGroup,
+        All = Undefined, Teams = Team, Departments = Department, Branches = Branch
 
     }
 

@@ -41,7 +41,8 @@ namespace TellaLin.Enums.Projects
 
         New = Planning, InPlanning = Planning, Running = Active, Open = Active, Opened = Active, Concluded = Done,
 
-        All = Planning | Active | Done | Deleted | Archived
+        All = Planning | Active | Done | Deleted | Archived,
+        None = Undefined, Finished = Done, Inactive = Done, Deactivated = Deleted, NotDeleted = All & ~Deleted
 
     }
 

@@ -21,7 +21,8 @@ namespace TellaLin.Enums.Reports
         Yearly,
 
         // Acummulative year to date
-        YearToDate
+        YearToDate,
+        Day = Daily, Week = Weekly, Month = Monthly
 
     }
 

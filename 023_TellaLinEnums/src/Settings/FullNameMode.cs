@@ -17,7 +17,8 @@ namespace TellaLin.Enums.Settings {
 
         [UIDescription(typeof(FullNameModeRes), "PrefixLastNameFirstName", UIAttributeUsage.Both)]
         PrefixLastNameFirstName,
-        Default = FirstNameLastName, Symbiosis = LastNameFirstName, SwitzerlandForFairStructured = PrefixLastNameFirstName
+        Default = FirstNameLastName, Symbiosis = LastNameFirstName, SwitzerlandForFairStructured = PrefixLastNameFirstName,
+        FirstnameLastname = FirstNameLastName, LastnameFirstname = LastNameFirstName, BrazilianDutchKaizer = PrefixLastNameFirstName
 
     }
 

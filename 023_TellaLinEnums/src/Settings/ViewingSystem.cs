@@ -22,7 +22,9 @@ namespace TellaLin.Enums.Settings
         Decimal = System100,
         ViewingSystem60 = System60,
         ViewingSystem100 = System100,
-        Buero = System60
+        Buero = System60,
+        OriginalSystem = System60, ByHours = System60, Local = System60,
+        Industry = System100, Twelve = System100, TbdWeeks = System100, Date = System100, Person = System100, Client = System100, TpDesktopClient = System100
     }
 
 }

@@ -29,7 +29,8 @@ namespace TellaLin.Enums.TimeEntries
         [UIDescription(typeof(TimeEntryMarkAsRes), "NotInvoiced", UIAttributeUsage.Both)]
         NotInvoiced = 0x8,
 
-        OnSite = Onsite
+        OnSite = Onsite,
+        NONE = 0, PAID = Paid, Payed = Paid, IMPORTANT = Important, ON_SITE = Onsite, NOT_INVOICED = NotInvoiced, Unbilled = NotInvoiced
 
     }
 

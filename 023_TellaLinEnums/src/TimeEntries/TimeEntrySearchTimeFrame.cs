@@ -67,7 +67,8 @@ namespace TellaLin.Enums.TimeEntries
         /// <summary>
         ///     The today.
         /// </summary>
-        Today
+        Today,
+        All = AllEntries, Month = CurrentMonth
     }
 
     /// <summary>

@@ -15,6 +15,7 @@ namespace TellaLin.Enums.Users
         Normal,
         Now,
         TimeFrameAsMonth,
-        TimeLimit
+        TimeLimit,
+        Id = All
     }
 }

@@ -68,6 +68,7 @@ namespace TellaLin.Enums.Users
         Users,
         UsersActiveToday,
         UsersWithPersonnelNumber,
-        UsersWithoutPersonnelnumber
+        UsersWithoutPersonnelnumber,
+        Id = FilteredUsers
     }
 }

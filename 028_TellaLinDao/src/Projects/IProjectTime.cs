@@ -22,5 +22,9 @@ namespace TellaLin.Dao.Projects
     /// der Zeitleichterungswert zu diesem Tag
     /// </summary>
     Double AvailableWork { get; set; }
+
+    double ApprovedHours { get; set; }
+
+    double HoursToApprove { get; set; }
   }
 }

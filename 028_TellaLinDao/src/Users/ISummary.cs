@@ -15,5 +15,6 @@ namespace TellaLin.Dao.Users
     {
         double PreviousMonthOvertime { get; set; }
         double EstimatedWorkdays { get; set; }
+        bool IsOvertimeCut { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace TellaLin.Dao.Users
     /// <summary>
     /// Contract of SummarySearch.
     /// </summary>
-    public interface ISummarySearch : IPagingContext
+    public interface ISummarySearch : IPagingContext, IEntity
     {
         UserFiltering UserFiltering { get; set; }
         TimeFrameFiltering TimeFrameFiltering { get; set; }

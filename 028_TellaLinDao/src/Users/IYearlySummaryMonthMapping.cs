@@ -13,7 +13,6 @@ namespace TellaLin.Dao.Users
     /// </summary>
     public interface IYearlySummaryMonthMapping : IEntity
     {
-        User User { set; }
         Guid UserId { get; set; }
         int Month { get; set; }
         int Year { get; set; }
@@ -56,7 +55,6 @@ namespace TellaLin.Dao.Users
         OvertimeCutMode OvertimeCutMode { get; set; }
         bool IsPaidOvertimeCalculated { get; set; }
         double PaidOvertime { get; set; }
-        double OvertimePayment { get; set; }
         double? WithinCalcPaidOvertime { get; set; }
         double? EndCalcPaidOvertime { get; set; }
         bool HasInMonthOvertimeLimit { get; set; }

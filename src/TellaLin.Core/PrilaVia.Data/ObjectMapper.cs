@@ -357,6 +357,13 @@ namespace PrilaVia.Data
             var meta = TableMetaInfo.Get(obj.GetType());
             foreach (var p in meta.Properties.Where(p => p.IsGeneralLink && p.IsColumn && p.Association == AssociationType.Reference))
                 Save(p.PropertyInfo.GetValue(obj), done);
+            // Owned references (a work model's days) are stored before their owner; types marked
+            // [WeakReferenced] (users, ...) and views are only pointed at, never written from here.
+            foreach (var p in meta.Properties.Where(p => !p.IsGeneralLink && !p.IsIgnore && p.IsColumn && p.Association == AssociationType.Reference))
+            {
+                var value = p.PropertyInfo.GetValue(obj);
+                if (value is IValueObject && IsOwned(value.GetType())) Save(value, done);
+            }
             Store(obj);
             var id = ((IValueObject)obj).Id;
             foreach (var p in meta.Properties.Where(p => !p.IsIgnore && p.Association == AssociationType.List && p.ElementType != null))
@@ -381,6 +388,13 @@ namespace PrilaVia.Data
                     }
                 }
             }
+        }
+
+        private static bool IsOwned(Type type)
+        {
+            if (type.GetCustomAttributes(typeof(WeakReferencedAttribute), true).Any()) return false;
+            var table = type.GetCustomAttributes(typeof(TableAttribute), true).OfType<TableAttribute>().FirstOrDefault();
+            return table != null && !(table is ViewAttribute);
         }
 
         private void Store(object obj)
@@ -443,6 +457,9 @@ namespace PrilaVia.Data
         {
             foreach (var obj in Read(type, condition)) DeleteRecursive(obj);
         }
+
+        /// <summary>Deletes the object of the type with the given id as DeleteRecursive(object, int) does.</summary>
+        public void DeleteRecursive(Type type, object id, int depth) => DeleteRecursive(FlatLoad(type, id), depth);
 
         /// <summary>Deletes the object after the items of its one-to-many lists, depth first, down to the given depth.</summary>
         public void DeleteRecursive(object obj, int depth = int.MaxValue)

@@ -71,7 +71,29 @@ namespace PrilaVia.Data.Queries
         public object Value { get; }
         public virtual ConditionOperator Operator => ConditionOperator.And;
 
+        private List<ICondition> following;
+
+        /// <summary>Appends a part after this comparison; the whole renders bracketed: (this AND/OR part ...).</summary>
+        public void Add(ICondition condition)
+        {
+            if (condition != null) (following ?? (following = new List<ICondition>())).Add(condition);
+        }
+
         public virtual string ToSql(QueryContext context)
+        {
+            var own = ComparisonSql(context);
+            if (following == null) return own;
+            var sql = own;
+            foreach (var c in following)
+            {
+                var part = c.ToSql(context);
+                if (string.IsNullOrEmpty(part)) continue;
+                sql += (c.Operator == ConditionOperator.Or ? " OR " : " AND ") + part;
+            }
+            return "(" + sql + ")";
+        }
+
+        private string ComparisonSql(QueryContext context)
         {
             var column = context.Column(Type, Property);
             if (QueryOperator == QueryOperator.IsNull || (Value == null && QueryOperator == QueryOperator.Equal))
@@ -200,7 +222,11 @@ namespace PrilaVia.Data.Queries
     public static class ConditionExtensions
     {
         /// <summary>Adds a part to a condition that is a <see cref="ConditionList"/>.</summary>
-        public static void Add(this ICondition condition, ICondition part) => ((ConditionList)condition).Add(part);
+        public static void Add(this ICondition condition, ICondition part)
+        {
+            if (condition is AndCondition and) and.Add(part);
+            else ((ConditionList)condition).Add(part);
+        }
     }
 
     /// <summary>SELECT of one property of a mapped type, filtered by a condition.</summary>

@@ -91,6 +91,10 @@ namespace TellaLin.Enums.TimeEntries
         Mobile = RemoteWork,
         Pause = BreakEntry, OnBreak = BreakEntry,
         Surcharge = AdditionalPayment,
-        SetOvertimeLimit = OvertimeLimit, SetOvertimeLimitPaid = PaidOvertimeLimit
+        SetOvertimeLimit = OvertimeLimit, SetOvertimeLimitPaid = PaidOvertimeLimit,
+        IsWorkTime = WorkTime, IsDrivingTime = DrivingTime, IsOvertimeCompensation = TakeOvertime, IsLeave = Leave, IsSick = Sickness,
+        IsSickNotPaid = SicknessNotPaid, IsSpecialLeave = SpecialLeave, IsAbsence = Absence,
+        Special = SpecialLeave, FlextimeCompensation = TakeOvertime, UndefinedAbsence = None, Free = Weekend, OnDuty = VirtualLogon, OffDuty = VirtualLogoff,
+        Missing = MissingWorkday, IgnoreIncomplete = MissingWorkday, WebEntry = WorkTime, DataPreview = WorkTime
     }
 }

@@ -65,6 +65,8 @@ namespace TellaLin.Enums.Users {
 		Administrator = Admin, Administrate = Admin, Client = Admin,
 		Personnel = HumanResource,
 		PersonnelAndProjectManager = HumanResourceAndProjectManager, HumanResourceAndProjectManagement = HumanResourceAndProjectManager,
-		PrivacyOffice = PrivacyOfficer
+		PrivacyOffice = PrivacyOfficer,
+		Nothing = None, DataAdministrator = Edit, SystemAdministrator = Full, Supervisor = Admin, Everything = HumanResourceAndProjectManager,
+		All = View, EqualTo = View, Normal = Edit, Unknown = Undefined
 	}
 }

@@ -48,6 +48,14 @@ namespace TellaLin.Dao.Projects
             set => availableWork = Math.Max(value, 0);
         }
 
+        /// <summary>Not in the daily view: 0.</summary>
+        [Ignore]
+        public double ApprovedHours { get; set; }
+
+        /// <summary>Not in the daily view: 0.</summary>
+        [Ignore]
+        public double HoursToApprove { get; set; }
+
         [PropertyName("POOL")]
         public string PoolType { get; set; }
 

@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
 using PrilaVia.Data;
+using PrilaVia.Utils;
 using TellaLin.Common.DataAccess;
+using TellaLin.Dao.Enums;
 using TellaLin.Dao.Projects;
 using TellaLin.Enums.Configuration;
 using TellaLin.Enums.Settings;
@@ -11,8 +13,33 @@ namespace TellaLin.Dao.Settings
 {
     [Serializable]
     [Table("NORNEREX_SETTINGS")]
-    public class NorneRexSettings : Entity, INorneRexSettings, IEntity
+    public class NorneRexSettings : Entity, INorneRexSettings, IEntity, IEditableObject
     {
+        private NorneRexSettings backup;
+
+        [PropertyName("PRECISION")]
+        public TpPrecision Precision { get; set; }
+
+        [PropertyName("TOOLTIP")]
+        public TpToolTip ToolTip { get; set; }
+
+        [PropertyName("TOOLTIP_VISIBLE")]
+        public int ToolTipVisibleInSeconds { get; set; }
+
+        [PropertyName("TOOLTIP_OPAQUENESS")]
+        public int OpaquenesInPercent { get; set; }
+
+        public void BeginEdit() => backup = (NorneRexSettings)MemberwiseClone();
+
+        public void EndEdit() => backup = null;
+
+        /// <summary>Puts back the values held at BeginEdit.</summary>
+        public void CancelEdit()
+        {
+            backup?.CopyMembers(this, false, true);
+            backup = null;
+        }
+
         [PropertyName("REMAIND_TIMESPAN")]
         public int RemaindUserAfterMinutes { get; set; }
 

@@ -18,7 +18,9 @@ namespace TellaLin.Dao.Users
         bool DefaultIsOvertimeCut { get; set; }
         bool DefaultIsOvertimePaid { get; set; }
         DateTime DefaultBeginOfWork { get; set; }
-        bool SelfEmployed { get; }
+        bool SelfEmployed { get; set; }
+        bool IsRelatedToEmployer { get; set; }
+        bool IsFreedFromPensionInsurance { get; set; }
         bool Employed { get; }
         double PreviousOvertime { get; set; }
         double PreviousSickdays { get; set; }

@@ -452,6 +452,14 @@ namespace TellaLin.Dao.Users
 		}
 
 		/// <summary>
+		/// Whether the overtime of this month is limited to MaximumOvertime.
+		/// </summary>
+		[PropertyName("IS_OVERTIME_CUT")]
+		[Required]
+		[DefaultValue(false)]
+		public bool IsOvertimeCut { get; set; }
+
+		/// <summary>
 		/// Number of paid overtime hours in this month
 		/// </summary>
 		[IgnoreAttribute]

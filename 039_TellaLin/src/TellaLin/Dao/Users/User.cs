@@ -168,6 +168,14 @@ namespace TellaLin.Dao.Users
         public bool SelfEmployed
         {
             get { return workContract == WorkContract.SelfEmployed; }
+            // Clearing it makes a self-employed user a full-time employee; other contracts stay.
+            set
+            {
+                if (value)
+                    WorkContract = WorkContract.SelfEmployed;
+                else if (SelfEmployed)
+                    WorkContract = WorkContract.FullTimeEmployee;
+            }
         }
 
         [Ignore]
@@ -543,6 +551,14 @@ namespace TellaLin.Dao.Users
         [PropertyName("OTHER_JOBS")]
         [DefaultValue(false)]
         public bool HasOtherJobs { get; set; }
+
+        /// <summary>Not stored: no column holds it.</summary>
+        [Ignore]
+        public bool IsRelatedToEmployer { get; set; }
+
+        /// <summary>Not stored: no column holds it.</summary>
+        [Ignore]
+        public bool IsFreedFromPensionInsurance { get; set; }
 
         /// <summary>
         /// Bezeichnung des Tätigkeitsfeldes

@@ -135,6 +135,8 @@ namespace TellaLin.Dao.Users
         public String InsurancePolicyNumber { get; set; }
         public string InternationalBankAccountNumber { get; set; }
         public bool IsMainJob { get; set; }
+        public bool IsRelatedToEmployer { get; set; }
+        public bool IsFreedFromPensionInsurance { get; set; }
         public String JobDescription { get; set; }
         public String LastName { get; set; }
         public DateTime LastSyncTime { get; set; }

@@ -18,6 +18,9 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         /// </summary>
         public TpAuthenticationFault() { }
 
+        /// <summary>Message and FaultType from the exception (the licence fault).</summary>
+        public TpAuthenticationFault(Exception ex) : base(ex) { }
+
         public TpAuthenticationFault(AuthenticationFailure failure)
         {
             Failure = failure;

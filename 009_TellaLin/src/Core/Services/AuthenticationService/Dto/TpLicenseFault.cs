@@ -6,7 +6,7 @@ using TellaLin.Module.Infrastructure.LicensingService;
 namespace TellaLin.Core.Services.AuthenticationService.Dto
 {
     [Serializable, DataContract]
-    public class TpLicenseFault : TpFault
+    public class TpLicenseFault : TpAuthenticationFault
     {
         /// <summary>
         /// ErrorCode is -1 and Message and FaultType come from the exception, because of the base

@@ -53,6 +53,7 @@ namespace TellaLin.Dao.Groups.Mappings
                             .ForMember<Guid>(dest => dest.UserId, opt => opt.MapFrom(src => src.UserId))
                 .ForMember<bool>(dest => dest.IsDeleted, opt => opt.UseValue(false))
                 .ForMember<bool>(dest => dest.IsPrimaryGroup, opt => opt.MapFrom(src => src.IsPrimaryGroup))
+                .ForMember<string>(dest => dest.UserName, opt => opt.Ignore())
                             .ForMember<DateTime>(dest => dest.Created, opt => opt.MapFrom(src => src.Created))
                             .ForMember<Guid>(dest => dest.CreatedBy, opt => opt.MapFrom(src => src.CreatedBy))
                             .ForMember<DateTime>(dest => dest.LastUpdate, opt => opt.MapFrom(src => src.LastUpdate))
