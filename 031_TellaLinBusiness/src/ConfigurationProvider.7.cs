@@ -7,6 +7,7 @@ using PrilaVia.Data.Exceptions;
 using PrilaVia.Data.Queries;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao.Users;
+using User = TellaLin.Dao.Users.User;
 using TellaLin.Interfaces.ConfigurationProvider;
 using TellaLin.Interfaces.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;

@@ -344,7 +344,7 @@ namespace TellaLin.Business
                     {
                         Id = holidayDto.CountryId,
                         Name = holidayDto.Country,
-                        Districts = new DistrictStub[0]
+                        Districts = new List<IDistrict>()
                     };
                     countries.Add(country);
                 }

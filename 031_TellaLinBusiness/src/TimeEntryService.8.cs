@@ -160,7 +160,7 @@ namespace TellaLin.Business
 
             // The whole span counts as break, so the duration equals the break time, rounded to
             // hours.
-            virtualEntry.BreakTime100 = virtualEntry.DurationTimeSpan().TotalHoursRounded();
+            virtualEntry.BreakTime100 = virtualEntry.DurationTimeSpan.TotalHoursRounded();
             virtualEntry.Duration100 = virtualEntry.BreakTime100;
             return virtualEntry;
         }

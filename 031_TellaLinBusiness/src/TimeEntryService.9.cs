@@ -139,7 +139,7 @@ namespace TellaLin.Business
                                    where t.TaskDetails != null && commonTasks.All(ct => ct.Description != t.TaskDetails.Description)
                                    select t.TaskDetails into task
                                    group task by task.Description.ToLower() into taskGroup
-                                   select taskGroup.First()).ToArray();
+                                   select taskGroup.First()).ToList<ITask>();
                                return localProject;
                            }).Cast<IProject>().ToList();
 

@@ -24,6 +24,7 @@ using TellaLin.Dao.Projects;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
+using User = TellaLin.Dao.Users.User;
 using TellaLin.Dao.Users.Mappings;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.CustomFields;

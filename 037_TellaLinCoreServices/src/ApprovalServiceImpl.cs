@@ -141,7 +141,7 @@ namespace TellaLin.Core.Services
                                         {
                                             ProjectId = p.ProjectId
                                         })
-                                        .ToArray()
+                                        .ToFilterList()
                                 }
                             );
 
@@ -195,7 +195,7 @@ namespace TellaLin.Core.Services
                                     TimeFrame = TimeFrameFiltering.All,
 
                                     FilteredUsers = authorizedUsers
-                                    .ToArray()
+                                    .ToFilterList()
                                     ,
                                     FilterUsers = true
                                 }
@@ -274,7 +274,7 @@ namespace TellaLin.Core.Services
                             FilteredProjects = authorizedProjects.Select(p => new ProjectStub()
                             {
                                 ProjectId = p.ProjectId
-                            }).ToArray(),
+                            }).ToFilterList(),
                             FilterProjects = true
                         });
 
@@ -384,7 +384,7 @@ namespace TellaLin.Core.Services
                                 FilteredUsers = usersInOrgaUnit.Select(g => new UserStub()
                                 {
                                     UserId = g
-                                }).ToArray(),
+                                }).ToFilterList(),
                                 FilterUsers = true
                             });
 
@@ -418,7 +418,7 @@ namespace TellaLin.Core.Services
                                 FilteredUsers = authorizedUsers.Select(au => new UserStub()
                                 {
                                     UserId = au.UserId
-                                }).ToArray(),
+                                }).ToFilterList(),
                                 FilterUsers = true
                             });
 
@@ -847,7 +847,7 @@ namespace TellaLin.Core.Services
                         // The approver must be one of the identity's leading users; anyone else
                         // raises an exception, which ExecuteSafeCall turns into the returned
                         // fault.
-                        var hasApproverSufficientRigths = UserServiceBl.GetLeadingUsers(connection, new[] { Authentication.IdentityId }).Any(lu => lu.LeadingUser.Id == approver.ApproverId);
+                        var hasApproverSufficientRigths = UserServiceBl.GetLeadingUsers(connection, new[] { Authentication.IdentityId }, Array.Empty<GroupType>()).Any(lu => lu.LeadingUser.Id == approver.ApproverId);
                         if (hasApproverSufficientRigths)
                         {
 

@@ -68,7 +68,7 @@ namespace TellaLin.Core.Services
 				using (new ProfileRegion("LoadCustomFields"))
 				{
 					List<ICustomFieldContent> contentList;
-					List<ICustomField> fieldList;
+					List<TellaLin.Dao.CustomFields.ICustomField> fieldList;
 					CustomFieldServiceBl.LoadCustomFields(connection, sourceData, sourceDataId, out contentList, out fieldList);
 
 					// Fields the caller's roles may not see are dropped here, and the join below
@@ -107,7 +107,7 @@ namespace TellaLin.Core.Services
 				using (new ProfileRegion("ReportCustomFields"))
 				{
 					List<ICustomFieldContent> contentList;
-					List<ICustomField> fieldList;
+					List<TellaLin.Dao.CustomFields.ICustomField> fieldList;
 					CustomFieldServiceBl.ReportCustomFields(connection, sourceData, sourceDataIds, out contentList, out fieldList);
 
 					resultFields = fieldList.Select(f => f.ToCustomFieldDto()).Where(f => Thread.CurrentPrincipal.IsInRole(f.AccessPermission)).ToList();

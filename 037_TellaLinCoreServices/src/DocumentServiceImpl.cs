@@ -970,7 +970,7 @@ namespace TellaLin.Core.Services
 							{
 								foreach (var folder in folders)
 								{
-									foreach (var document in DocumentServiceBl.ListDocuments(connection, source, folderId: folder.Id))
+									foreach (var document in DocumentServiceBl.ListDocuments(connection, source, null, folderId: folder.Id))
 									{
 										// A document already matching every given value is
 										// skipped; a null or empty value counts as "keep", so it

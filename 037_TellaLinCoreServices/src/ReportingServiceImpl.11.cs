@@ -206,7 +206,7 @@ namespace TellaLin.Core.Services
                                            // days rather than showing a partial count.
                                            if (!s.Any(v => v.Days == null))
                                            {
-                                               days = internals.IsDayPartRounded ? TimeEntryHelper.RoundDayPart(s.Sum(v => v.Days)) : s.Sum(v => v.Days);
+                                               days = internals.IsDayPartRounded ? (s.Sum(v => v.Days) ?? 0).RoundDayPart() : s.Sum(v => v.Days);
                                            }
                                            return ReportServiceFactory.CreateReportSalaryTimeDto(u, d, st, cc, a, p, sum, s.Key.HourlyWage, days);
                                        })

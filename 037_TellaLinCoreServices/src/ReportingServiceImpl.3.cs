@@ -312,7 +312,7 @@ namespace TellaLin.Core.Services
 					var parentAuditData = new List<IAuditData>();
 					if (parentAuditObjectIds.Length > 0)
 					{
-						var parentAuditDataSearch = directSearch.BinaryClone<IAuditDataSearch>( );
+						IAuditDataSearch parentAuditDataSearch = directSearch.ForceClone<AuditDataSearchStub, IAuditDataSearch>();
 						// Type and id are cleared so this second search matches by parent ids
 						// only, across all object types.
 						parentAuditDataSearch.ObjectType = null;

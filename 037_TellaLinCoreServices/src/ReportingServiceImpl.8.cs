@@ -22,7 +22,6 @@ using TellaLin.Dao.Core;
 using TellaLin.Dao.Customers;
 using TellaLin.Dao.Groups;
 using TellaLin.Dao.Projects;
-using TellaLin.Dao.Reports;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;

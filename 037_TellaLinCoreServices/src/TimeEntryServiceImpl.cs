@@ -52,7 +52,7 @@ namespace TellaLin.Core.Services {
                                     [Injectable][AllowNull] IApplicationServerSettings applicationServerSettings = null) :
             base(authenticationService, configurationProvider, summaryService, userService, projectService, timeEntryService: timeEntryService, workModelService: workModelService, timeEntryFilterService: timeEntryFilterService, syncService: syncService, techLogService: techLogService) {
             // Without an injected instance, the settings are resolved from the Ninject kernel.
-            this.ApplicationServerSettings = applicationServerSettings ?? IoC.Kernel.Get<IApplicationServerSettings>();
+            this.ApplicationServerSettings = applicationServerSettings ?? (IoC.Kernel.IsRegistered<IApplicationServerSettings>() ? IoC.Kernel.Get<IApplicationServerSettings>() : null);
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace TellaLin.Core.Services {
                 timeEntryIds = TimeEntryServiceBl.SearchTimeEntries(connection, new TimeEntryFilterStub {
                     LogonTime = startDate,
                     LogoffTime = endDate,
-                    FilteredUsers = new[] { new UserStub { Id = user.Id } },
+                    FilteredUsers = new[] { new UserStub { Id = user.Id } }.ToFilterList(),
                     FilterUsers = true,
                     ShowBreaks = false,
                     ShowMissingdays = false,
@@ -343,7 +343,7 @@ namespace TellaLin.Core.Services {
             var timeEntryIds =  TimeEntryServiceBl.SearchTimeEntries(connection, new TimeEntryFilterStub {
                 LogonTime = dates.Min(),
                 LogoffTime = dates.Max(),
-                FilteredUsers = new[] { new UserStub { Id = Authentication.IdentityId } },
+                FilteredUsers = new[] { new UserStub { Id = Authentication.IdentityId } }.ToFilterList(),
                 FilterUsers = true,
                 ShowBreaks = false,
                 ShowMissingdays = false,

@@ -10,6 +10,7 @@ using TellaLin.Datafox.BusinessLayer.ServiceImplementation;
 using TellaLin.Datafox.DataAccessLayer;
 using TellaLin.Datafox.DataAccessLayer.Database;
 using TellaLin.Datafox.DataAccessLayer.Device;
+using TellaLin.Datafox.DataAccessLayer.Mappings;
 using TellaLin.Datafox.Entities;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
@@ -26,7 +27,7 @@ namespace TellaLin.Datafox
             InitBindings();
         }
 
-        /// <summary>Binds the Datafox services, storages and the device communicator once.</summary>
+        /// <summary>Sets up the settings map and binds the Datafox services, storages and the device communicator, once.</summary>
         public static void InitBindings()
         {
             if (!Mapper.TryRegister(typeof(DataFoxService).FullName))
@@ -34,6 +35,7 @@ namespace TellaLin.Datafox
                 return;
             }
 
+            DatafoxSettingsMapping.Init();
             AppSettingDao.InitBindings();
             IoC.Kernel.Bind<IDeviceManager>().To<DeviceManager>().InSingletonScope();
             IoC.Kernel.Bind<IDeviceLogStorage>().To<DeviceLogStorage>().InSingletonScope();

@@ -38,5 +38,6 @@ namespace TellaLin.Interfaces.CustomFieldService
         /// Source and target may be of different SourceData kinds.
         /// </summary>
         void CopyCustomFields(ITellaLinConnection connection, SourceData sourceData, Guid sourceDataId, SourceData targetData, Guid targetDataId);
+        void SaveCustomFieldsForMultipleTimeEntries(ITellaLinConnection connection, SourceData sourceData, List<Guid> timeEntryIds, List<ICustomFieldContent> toSave);
     }
 }

@@ -67,7 +67,8 @@ namespace PrilaVia.Utils.Mapping
 
 		/// <summary>
 		/// Throws when a writable destination member has neither a ForMember line nor a source member of
-		/// its name; with samples given, maps source onto destination once.
+		/// its name; with samples given, maps source onto destination once. Set-only members (no getter) cannot
+		/// be named in a ForMember expression and are not checked.
 		/// </summary>
 		public MemberInjection<TSource, TDestination> AssertConfigurationIsValid(TSource source, TDestination destination)
 		{
@@ -80,7 +81,7 @@ namespace PrilaVia.Utils.Mapping
 
 		public MemberInjection<TSource, TDestination> AssertConfigurationIsValid()
 		{
-			var missing = Properties(typeof(TDestination)).Where(p => p.CanWrite && !ignoreUnmapped && !members.ContainsKey(p.Name)
+			var missing = Properties(typeof(TDestination)).Where(p => p.CanWrite && p.CanRead && !ignoreUnmapped && !members.ContainsKey(p.Name)
 				&& !Properties(typeof(TSource)).Any(f => f.Name == p.Name && f.CanRead && p.PropertyType.IsAssignableFrom(f.PropertyType))).Select(p => p.Name).ToList();
 			if (missing.Count > 0)
 				throw new InvalidOperationException($"Map {typeof(TSource).Name} -> {typeof(TDestination).Name}: unmapped members {string.Join(", ", missing)}");

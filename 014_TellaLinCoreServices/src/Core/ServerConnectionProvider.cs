@@ -28,7 +28,9 @@ namespace TellaLin.Core.Services.Core
             var regBase = Registry as RegistryBase;
             if (regBase != null)
             {
-                // Watch file changes in Registry configuration file
+                // Watch file changes in Registry configuration file; its folder may not exist
+                // before the first setting is written.
+                Directory.CreateDirectory(Path.GetDirectoryName(regBase.AppDataPath));
                 registryWatcher = new FileSystemWatcher(Path.GetDirectoryName(regBase.AppDataPath), Path.GetFileName(regBase.AppDataPath));
                 // Edits, deletion and re-creation of the file all clear the cache, so the next
                 // read goes back to the file.

@@ -1,21 +1,23 @@
 namespace TellaLin.Enums.Settings
 {
     /// <summary>
-    /// Members as the callers name them.
+    /// How overtime is surcharged: not at all, after the working-time model's scheduled time, or
+    /// after a specified point. The callers use several names for each of the three modes.
     /// </summary>
     public enum OvertimeSurcharge
     {
+        No,
         AfterScheduledWorktime,
         AfterSpecifiedPoint,
-        Disabled,
-        FromNormal,
-        FromWage,
-        No,
-        NormalPlusOvertime,
-        NormalPlusOvertimeAndSpareTime,
-        NotSurcharged,
-        StartAfter,
-        SurchargedAfterDefinedTime,
-        SurchargedAfterWorkingTimeModel
+
+        Disabled = No,
+        NotSurcharged = No,
+        SurchargedAfterWorkingTimeModel = AfterScheduledWorktime,
+        NormalPlusOvertime = AfterScheduledWorktime,
+        FromNormal = AfterScheduledWorktime,
+        FromWage = AfterScheduledWorktime,
+        SurchargedAfterDefinedTime = AfterSpecifiedPoint,
+        StartAfter = AfterSpecifiedPoint,
+        NormalPlusOvertimeAndSpareTime = AfterSpecifiedPoint
     }
 }

@@ -87,7 +87,7 @@ namespace TellaLin.Business.DataAccess
       // one that gets saved.
       var auditDataForSaving = auditData.ForceClone<AuditData, IAuditData>();
       if (auditDataForSaving.ObjectModifications is not null)
-        auditDataForSaving.ObjectModifications = auditData.ObjectModifications.CloneCollection<AuditObject, IAuditObjectModification>().ToList();
+        auditDataForSaving.ObjectModifications = auditData.ObjectModifications.CloneCollection<AuditObject, IAuditObjectModification>().ToList<IAuditObjectModification>();
       using (var provider = new LinqProvider(connection))
       {
         // Saving the record and its modifications in one transaction means either all of them are

@@ -15,6 +15,7 @@ using TellaLin.Business.DatabaseHelper;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
+using User = TellaLin.Dao.Users.User;
 using TellaLin.Enums.Approval;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 

@@ -19,6 +19,7 @@ namespace TellaLin.Business.DataAccess
   using TellaLin.Dao.Settings;
   using TellaLin.Dao.TimeEntries;
   using TellaLin.Dao.Users;
+  using User = TellaLin.Dao.Users.User;
   using TellaLin.Enums.Settings;
   using TellaLin.Enums.Users;
   using TellaLin.Module.Infrastructure.DatabaseProvider;

@@ -19,6 +19,7 @@ using TellaLin.Dao.Projects;
 using TellaLin.Dao.SearchCriterias;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
+using User = TellaLin.Dao.Users.User;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Business.Mappings;

@@ -499,7 +499,7 @@ namespace TellaLin.Business.DataAccess {
                 // The work contract stored on that month's summary wins. Otherwise the user's
                 // current contract is used, and the result is null if neither exists.
                 return lp.Summaries.Where(s => s.UserId == userId && s.Month == month && s.Year == year)
-                    .Select(s => s.WorkContract).FirstOrDefault() ??
+                    .Select(s => (WorkContract?)s.WorkContract).FirstOrDefault() ??
                        lp.Users.Where(s => s.Id == userId).Select(s => s.WorkContract).FirstOrDefault();
             }
         }

@@ -21,6 +21,7 @@ using TellaLin.Dao.Groups;
 using TellaLin.Dao.SearchCriterias;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.Users;
+using User = TellaLin.Dao.Users.User;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
@@ -169,15 +170,15 @@ namespace TellaLin.Business.DataAccess
 
                 // !!! always filter out the [HR] user
 
-                users = users.Where(c => c.Rights != Rights.HrClient);
+                users = users.Where(c => c.Rights != UserRights.HrClient);
 
                 // Rights takes precedence; IsUserDeleted is only looked at when Rights is null.
-                // Deleted users are the ones with Rights.None.
+                // Deleted users are the ones with UserRights.None.
                 if (userSearch.Rights != null)
                     users = users.Where(c => c.Rights == userSearch.Rights);
                 else if (userSearch.IsUserDeleted != null)
                 {
-                    users = userSearch.IsUserDeleted.Value ? users.Where(u => u.Rights == Rights.None) : users.Where(u => u.Rights != Rights.None);
+                    users = userSearch.IsUserDeleted.Value ? users.Where(u => u.Rights == UserRights.None) : users.Where(u => u.Rights != UserRights.None);
                 }
                 switch (userSearch.UserFiltering)
                 {
@@ -293,13 +294,13 @@ namespace TellaLin.Business.DataAccess
                     // the following criteria are mututally exclusive
 
                     // !!! always filter out the [HR] user
-                    users = users.Where(c => c.Rights != Rights.HrClient);
+                    users = users.Where(c => c.Rights != UserRights.HrClient);
 
                     if (userSearch.Rights != null)
                         users = users.Where(c => c.Rights == userSearch.Rights);
                     else if (userSearch.IsUserDeleted != null)
                     {
-                        users = userSearch.IsUserDeleted.Value ? users.Where(u => u.Rights == Rights.None) : users.Where(u => u.Rights != Rights.None);
+                        users = userSearch.IsUserDeleted.Value ? users.Where(u => u.Rights == UserRights.None) : users.Where(u => u.Rights != UserRights.None);
                     }
 
                     switch (userSearch.UserFiltering)
@@ -560,8 +561,8 @@ namespace TellaLin.Business.DataAccess
                 // Access uses Any and other databases use Count > 0; both return whether at least
                 // one administrator with a KronosUser account exists.
                 return connection.TpDatabaseType == TpDatabaseType.Access
-                    ? linq.Users.Any(u => u.Rights == Rights.Administrator && u.UserAccountType == UserAccountType.KronosUser)
-                    : linq.Users.Count(u => u.Rights == Rights.Administrator && u.UserAccountType == UserAccountType.KronosUser) > 0;
+                    ? linq.Users.Any(u => u.Rights == UserRights.Administrator && u.UserAccountType == UserAccountType.KronosUser)
+                    : linq.Users.Count(u => u.Rights == UserRights.Administrator && u.UserAccountType == UserAccountType.KronosUser) > 0;
             }
         }
 

@@ -5,6 +5,7 @@ using PrilaVia.Data.Queries;
 using TellaLin.Business.DatabaseHelper;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao.Users;
+using User = TellaLin.Dao.Users.User;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using System.Collections;
 using System.Linq;

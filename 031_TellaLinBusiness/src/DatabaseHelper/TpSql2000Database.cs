@@ -20,7 +20,7 @@ namespace TellaLin.Business.DatabaseHelper
 		private Guid currentUserId = UserService.BackgroundUserId;
         public string GetLatestVersion(string softTitle)
         {
-            return AuditTrailHelper.GetLatestVersion(this, softTitle);
+            return AuditTrailHelper.GetLatestVersion(this, softTitle).Version;
         }
 
 		public string ServerVersion

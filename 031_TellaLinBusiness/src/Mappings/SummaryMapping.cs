@@ -52,6 +52,7 @@ namespace TellaLin.Business.Mappings
                 .ForMember(dest => dest.DecreasePaidTime, opt => opt.Ignore())
                 .ForMember(dest => dest.Overtime, opt => opt.Ignore())
                 .ForMember(dest => dest.OvertimeCutMode, opt => opt.MapFrom(src => src.DefaultOvertimeCutMode))
+                .ForMember(dest => dest.IsOvertimeCut, opt => opt.MapFrom(src => src.DefaultIsOvertimeCut))
                 .ForMember(dest => dest.OvertimeStartsAt, opt => opt.MapFrom(src => src.DefaultOvertimeStartsAt))
                 .ForMember(dest => dest.ExceptionForMinusWorkingTimeAccount, opt => opt.MapFrom(src => src.DefaultExceptionForMinusWorkingTimeAccount))
                 .ForMember(dest => dest.PaidOvertime, opt => opt.Ignore())

@@ -127,6 +127,7 @@ namespace TellaLin.Business.Mappings
                     opt => opt.MapFrom(src => ((IYearlySummarySave) src).LeaveExpiration))
                 .ForMember(dest => dest.LeavePerDay, opt => opt.MapFrom(src => ((IYearlySummarySave) src).LeavePerDay))
                 .ForMember(dest => dest.IsNew, opt => opt.Ignore())
+                .ForMember(dest => dest.UserName, opt => opt.Ignore())
                 .AssertConfigurationIsValid(new YearlySummaryStub(), new YearlySummaryStaticsStub());
         }
 

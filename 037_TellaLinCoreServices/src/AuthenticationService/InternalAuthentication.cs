@@ -711,6 +711,11 @@ namespace TellaLin.Core.Services.AuthenticationService
             {
                case LicensingState.Unregistered:
                case LicensingState.Trial:
+               // The states 031 LicensingServiceBase.GetLicensingState returns for a valid
+               // licence or a running test period.
+               case LicensingState.LicenseValid:
+               case LicensingState.LicenseFound:
+               case LicensingState.TestLicenseFound:
                   result = true;
                   break;
                case LicensingState.New:
@@ -723,6 +728,8 @@ namespace TellaLin.Core.Services.AuthenticationService
                   break;
                case LicensingState.Expired:
                case LicensingState.TrialExpired:
+               case LicensingState.TestLicenseExpired:
+               case LicensingState.LicenseExpired:
                   throw new LicenseExpiredException();
                case LicensingState.Technical:
                   break;

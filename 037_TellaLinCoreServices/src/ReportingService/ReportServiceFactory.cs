@@ -484,8 +484,8 @@ namespace TellaLin.Core.Services.ReportingService
             dto.DailyDrivingTime = dailySummary.DrivingTime;
             dto.DailyOvertimeLimit = dailySummary.OvertimeLimit;
             dto.DailyPaidOvertimeLimit = dailySummary.PaidOvertimeLimit;
-            dto.DailyConvertedLeaveAsDays = dailySummary.DailyConvertedLeaveAsDays;
-            dto.DailyConvertedLeave = dailySummary.DailyConvertedLeave;
+            dto.DailyConvertedLeaveAsDays = dailySummary.DailyConvertedLeaveAsDays ?? 0;
+            dto.DailyConvertedLeave = dailySummary.DailyConvertedLeave ?? 0;
 
             // These are the daily totals per contract, read from the contract value on the dto.
             // Taken overtime is removed from the spare time with a floor at zero before it is

@@ -277,8 +277,16 @@ namespace PrilaVia.Data
         }
 
         /// <summary>One page of objects; page counts from 0.</summary>
-        public IList FlatPaging(Type type, ICondition condition, ICondition orderBy, int page, int pageSize) => Read(type, condition, orderBy, false, page * pageSize, pageSize);
-        public IList FlatDistinctPaging(Type type, ICondition condition, ICondition orderBy, int page, int pageSize) => Read(type, condition, orderBy, true, page * pageSize, pageSize);
+        /// <summary>Rows firstRow..lastRow (1-based, inclusive; lastRow int.MaxValue = to the end), as the callers' PagingContext.FirstRow/LastRow.</summary>
+        public IList FlatPaging(Type type, ICondition condition, ICondition orderBy, int firstRow, int lastRow) => ReadRows(type, condition, orderBy, false, firstRow, lastRow);
+        public IList FlatDistinctPaging(Type type, ICondition condition, ICondition orderBy, int firstRow, int lastRow) => ReadRows(type, condition, orderBy, true, firstRow, lastRow);
+
+        private IList ReadRows(Type type, ICondition condition, ICondition orderBy, bool distinct, int firstRow, int lastRow)
+        {
+            var skip = Math.Max(0, firstRow - 1);
+            if (lastRow == int.MaxValue || lastRow <= 0) return skip == 0 ? Read(type, condition, orderBy, distinct) : Read(type, condition, orderBy, distinct, skip, int.MaxValue);
+            return Read(type, condition, orderBy, distinct, skip, Math.Max(0, lastRow - skip));
+        }
 
         public IList SelectIDs(Type type, ICondition condition, ICondition orderBy = null)
         {

@@ -31,13 +31,8 @@ namespace TellaLin.Core.Services.ConfigurationService.Mappings
             // named explicitly. This keeps a renamed property from silently dropping out of the
             // mapping.
             Mapper.CreateMap<IDatevExport, DatevExportDto>()
-                .ForMember(
-                    dto => dto.ExportType,
-                    opt =>
-                    {
-                        return opt.MapFrom(src => src.ExportType);
-                    }
-                )
+                // IDatevExport (028) keeps no export type; the DTO reports the default.
+                .ForMember(dto => dto.ExportType, opt => opt.Ignore())
                 .ForMember(
                     dto => dto.AccountendNo,
                     opt =>
@@ -204,6 +199,9 @@ namespace TellaLin.Core.Services.ConfigurationService.Mappings
                         return opt.MapFrom(src => src.OvertimeTypeNo);
                     }
                 )
+                // Not carried by IDatevExport (or computed by the query): left at the default.
+                .ForMember(d => d.SaturdayWorkTypeNo, opt => opt.Ignore())
+                .ForMember(d => d.SicknessNotPaidTypeNo, opt => opt.Ignore())
                 .AssertConfigurationIsValid()
             ;
 
@@ -211,13 +209,7 @@ namespace TellaLin.Core.Services.ConfigurationService.Mappings
             // wage-type codes. Any field added to both types needs a rule here as well as in the
             // read direction.
             Mapper.CreateMap<DatevExportSaveDto, IDatevExportSave>()
-                .ForMember(
-                    dto => dto.ExportType,
-                    opt =>
-                    {
-                        return opt.MapFrom(src => src.ExportType);
-                    }
-                )
+                // IDatevExportSave (028) keeps no export type, so DatevExportSaveDto.ExportType is not stored.
                 .ForMember(
                     dto => dto.AccountendNo,
                     opt =>

@@ -20,6 +20,9 @@ namespace TellaLin.Core.Services.LicensingService.Mappins
                 .ForMember(dto => dto.ValidForVersion, opt => opt.MapFrom(src => src.ValidForVersion))
                 .ForMember(dto => dto.Id, opt => opt.MapFrom(src => src.Id))
                 .ForMember(dto => dto.IsNew, opt => opt.MapFrom(src => src.IsNew))
+                // Not carried by IApplicationLicense (or computed by the query): left at the default.
+                .ForMember(d => d.ApplicationKey, opt => opt.Ignore())
+                .ForMember(d => d.IsLicenseValid, opt => opt.Ignore())
                 .AssertConfigurationIsValid();
         }
 

@@ -21,7 +21,7 @@ namespace TellaLin.Core.Services.ProjectService.Dto
         public ProjectMemberType MemberType { get; set; }
 
         [DataMember]
-        public string PoolType { get; set; }
+        public PoolType PoolType { get; set; }
 
         [DataMember]
         public Guid ProjectId { get; set; }

@@ -1597,6 +1597,9 @@ namespace TellaLin.Core.Services.ReportingService.Dto {
 			get {
 				return Task.WorktimeFactor;
 			}
+			set {
+				Task.WorktimeFactor = value;
+			}
 		}
 
 		[IgnoreDataMember]

@@ -53,6 +53,15 @@ namespace TellaLin.Core.Services.ApprovalService.Mappings
                     // is copied.
                     return opt.Ignore();
                 })
+                // Not carried by CoverPersonDto (or computed by the query): left at the default.
+                .ForMember(d => d.Id, opt => opt.Ignore())
+                .ForMember(d => d.IsNew, opt => opt.Ignore())
+                .ForMember(d => d.CreatedBy, opt => opt.Ignore())
+                .ForMember(d => d.Created, opt => opt.Ignore())
+                .ForMember(d => d.LastUpdateBy, opt => opt.Ignore())
+                .ForMember(d => d.LastUpdate, opt => opt.Ignore())
+                .ForMember(d => d.CreatedByUser, opt => opt.Ignore())
+                .ForMember(d => d.LastUpdateByUser, opt => opt.Ignore())
                 .AssertConfigurationIsValid(new CoverPersonStub());
         }
 

@@ -1,3 +1,4 @@
+using System;
 using PrilaVia.Utils.Mapping;
 using TellaLin.Core.Services.ConfigurationService.Dto;
 using TellaLin.Dao.Settings;
@@ -70,6 +71,9 @@ public static class GlobalSalaryExportDtoMapping
             .ForMember(dto => dto.MorningShiftEndTime, opt => opt.MapFrom(src => src.MorningShiftEndTime))
             .ForMember(dto => dto.BookMissingButPaidWorkTimesToPaidOvertime,
                 opt => opt.MapFrom(src => src.BookMissingButPaidWorkTimesToPaidOvertime))
+            // Not carried by IGlobalSalaryExport (or computed by the query): left at the default.
+            .ForMember(d => d.ClientNo, opt => opt.Ignore())
+            .ForMember(d => d.AccountendNo, opt => opt.Ignore())
             .AssertConfigurationIsValid();
 
         // This map mirrors the one above, member for member. When a setting is added to
@@ -113,14 +117,14 @@ public static class GlobalSalaryExportDtoMapping
                 opt => opt.MapFrom(src => src.StatisticWorkAccountTypeNoChecked))
             .ForMember(dto => dto.EveningShiftTypeNo, opt => opt.MapFrom(src => src.EveningShiftTypeNo))
             .ForMember(dto => dto.MorningShiftTypeNo, opt => opt.MapFrom(src => src.MorningShiftTypeNo))
-            .ForMember(dto => dto.NightShiftStartTime, opt => opt.MapFrom(src => src.NightShiftStartTime))
-            .ForMember(dto => dto.NightShiftEndTime1, opt => opt.MapFrom(src => src.NightShiftEndTime1))
-            .ForMember(dto => dto.NightShiftEndTime2, opt => opt.MapFrom(src => src.NightShiftEndTime2))
-            .ForMember(dto => dto.SaturdaySplitTime, opt => opt.MapFrom(src => src.SaturdaySplitTime))
-            .ForMember(dto => dto.EveningShiftStartTime, opt => opt.MapFrom(src => src.EveningShiftStartTime))
-            .ForMember(dto => dto.EveningShiftEndTime, opt => opt.MapFrom(src => src.EveningShiftEndTime))
-            .ForMember(dto => dto.MorningShiftStartTime, opt => opt.MapFrom(src => src.MorningShiftStartTime))
-            .ForMember(dto => dto.MorningShiftEndTime, opt => opt.MapFrom(src => src.MorningShiftEndTime))
+            .ForMember(dto => dto.NightShiftStartTime, opt => opt.MapFrom(src => src.NightShiftStartTime ?? TimeSpan.Zero))
+            .ForMember(dto => dto.NightShiftEndTime1, opt => opt.MapFrom(src => src.NightShiftEndTime1 ?? TimeSpan.Zero))
+            .ForMember(dto => dto.NightShiftEndTime2, opt => opt.MapFrom(src => src.NightShiftEndTime2 ?? TimeSpan.Zero))
+            .ForMember(dto => dto.SaturdaySplitTime, opt => opt.MapFrom(src => src.SaturdaySplitTime ?? TimeSpan.Zero))
+            .ForMember(dto => dto.EveningShiftStartTime, opt => opt.MapFrom(src => src.EveningShiftStartTime ?? TimeSpan.Zero))
+            .ForMember(dto => dto.EveningShiftEndTime, opt => opt.MapFrom(src => src.EveningShiftEndTime ?? TimeSpan.Zero))
+            .ForMember(dto => dto.MorningShiftStartTime, opt => opt.MapFrom(src => src.MorningShiftStartTime ?? TimeSpan.Zero))
+            .ForMember(dto => dto.MorningShiftEndTime, opt => opt.MapFrom(src => src.MorningShiftEndTime ?? TimeSpan.Zero))
             .ForMember(dto => dto.BookMissingButPaidWorkTimesToPaidOvertime,
                 opt => opt.MapFrom(src => src.BookMissingButPaidWorkTimesToPaidOvertime))
             .AssertConfigurationIsValid(new GlobalSalaryExportStub());

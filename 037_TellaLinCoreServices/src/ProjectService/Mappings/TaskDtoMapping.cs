@@ -36,6 +36,8 @@ namespace TellaLin.Core.Services.ProjectService.Mappings
                 .ForMember(target => target.TaskBackgroundColor,            opt => opt.MapFrom(src => src.TaskBackgroundColor))
                 .ForMember(target => target.LastUpdate,                      opt => opt.MapFrom(src => src.LastUpdate))
                 .ForMember(target => target.Created,                         opt => opt.MapFrom(src => src.Created))
+                // Not carried by DaoTask (or computed by the query): left at the default.
+                .ForMember(d => d.SaveAsName, opt => opt.Ignore())
                 .AssertConfigurationIsValid();
         }
 

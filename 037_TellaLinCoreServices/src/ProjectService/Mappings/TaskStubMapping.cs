@@ -87,7 +87,6 @@ namespace TellaLin.Core.Services.ProjectService.Mappings
                     src => src.MaxTaskWorkingTimePerDay))
                 .ForMember(target => target.IsNew, opt => opt.Ignore())
                 .ForMember(target => target.ProjectId, opt => opt.Ignore())
-                .ForMember(target => target.Project, opt => opt.Ignore())
                 .ForMember(target => target.LastUpdate, opt => opt.MapFrom(
                     src => src.LastUpdate))
                 .ForMember(target => target.LastUpdateBy, opt => opt.Ignore())
@@ -132,8 +131,6 @@ namespace TellaLin.Core.Services.ProjectService.Mappings
                     src => src.WorkTypeNo))
                 .ForMember(target => target.OtherTypeNo, opt => opt.MapFrom(
                     src => src.OtherTypeNo))
-                .ForMember(target => target.Project, opt => opt.MapFrom(
-                    src => src.Project))
                 .ForMember(target => target.WorkTimeRestriction, opt => opt.MapFrom(
                     src => src.WorkTimeRestriction))
                 .ForMember(target => target.MaxTaskWorkingTimePerDay, opt => opt.MapFrom(
@@ -152,6 +149,8 @@ namespace TellaLin.Core.Services.ProjectService.Mappings
                     src => src.TaskBackgroundColor))
                 .ForMember(dest => dest.BudgetFactor, opt => opt.MapFrom(
                     src => src.BudgetFactor))
+                // Not carried by ProjectTaskDto (or computed by the query): left at the default.
+                .ForMember(d => d.IsDeleted, opt => opt.Ignore())
                 .AssertConfigurationIsValid();
         }
     }

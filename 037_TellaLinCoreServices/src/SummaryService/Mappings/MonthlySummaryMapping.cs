@@ -185,6 +185,8 @@ namespace TellaLin.Core.Services.SummaryService.Mappings
                 .ForMember(dest => dest.PaidOvertimeLimit, opt => opt.Ignore())
                 .ForMember(dest => dest.ConvertedAnnualLeave, opt => opt.Ignore())
                 .ForMember(dest => dest.ConvertedAnnualLeaveAsDays, opt => opt.Ignore())
+                // Not carried by MonthlySummarySaveDto (or computed by the query): left at the default.
+                .ForMember(d => d.IsOvertimeCut, opt => opt.Ignore())
                 .AssertConfigurationIsValid(new MonthlySummaryDto { Date = new System.DateTime(2014, 1, 1) }, new SummaryStub());
         }
 

@@ -25,6 +25,12 @@ namespace TellaLin.Core.Services.SummaryService.Mappings
 				.ForMember(dto => dto.FilterSummaryIds, opt => opt.Ignore())
 				.ForMember(dto => dto.IsNew, opt => opt.Ignore())
 				.ForMember(dto => dto.Id, opt => opt.Ignore())
+				// Not carried by MonthlySummarySearchDto (or computed by the query): left at the default.
+				.ForMember(d => d.UserId, opt => opt.Ignore())
+				.ForMember(d => d.FilterUserCondition, opt => opt.Ignore())
+				.ForMember(d => d.FirstRow, opt => opt.Ignore())
+				.ForMember(d => d.LastRow, opt => opt.Ignore())
+				.ForMember(d => d.RowCount, opt => opt.Ignore())
 				.AssertConfigurationIsValid(new SummarySearchStub());
 		}
 

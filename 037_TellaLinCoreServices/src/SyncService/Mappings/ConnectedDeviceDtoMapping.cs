@@ -25,6 +25,8 @@ namespace TellaLin.Core.Services.SyncService.Mappings {
                   .ForMember(dto => dto.SyncMail, opt => opt.MapFrom(src => src.SyncMail))
                   .ForMember(dto => dto.UserProfile, opt => opt.Ignore())
                   .ForMember(dto => dto.BindingState, opt => opt.Ignore())
+                  // Not carried by IConnectedDevice (or computed by the query): left at the default.
+                  .ForMember(d => d.SyncedUserProfileName, opt => opt.Ignore())
                   .AssertConfigurationIsValid();
 
             // A DTO without a UserProfile maps to a device with UserId Guid.Empty; IsNew is left

@@ -26,9 +26,9 @@ namespace TellaLin.Core.Services.TimeEntryLoggingService.Mappings
                 .ForMember(dest => dest.FilterProjects, opt => opt.MapFrom(src => src.FilteredProjects != null && src.FilteredProjects.Count > 1))
                 .ForMember(dest => dest.FilterTasks, opt => opt.MapFrom(src => src.FilteredTasks != null && src.FilteredTasks.Count > 1))
                 .ForMember(dest => dest.FilterUsers, opt => opt.MapFrom(src => src.FilteredUsers != null && src.FilteredUsers.Count > 1))
-                .ForMember(dest => dest.FilteredProjects, opt => opt.MapFrom(src => src.FilteredProjects == null ? null : src.FilteredProjects.Select(p => new ProjectStub { Id = p }).ToArray()))
-                .ForMember(dest => dest.FilteredTasks, opt => opt.MapFrom(src => src.FilteredTasks == null ? null : src.FilteredTasks.Select(t => new TaskStub { Id = t }).ToArray()))
-                .ForMember(dest => dest.FilteredUsers, opt => opt.MapFrom(src => src.FilteredUsers == null ? null : src.FilteredUsers.Select(u => new UserStub { Id = u }).ToArray()))
+                .ForMember(dest => dest.FilteredProjects, opt => opt.MapFrom(src => src.FilteredProjects == null ? null : src.FilteredProjects.Select(p => new ProjectStub { Id = p }).ToFilterList()))
+                .ForMember(dest => dest.FilteredTasks, opt => opt.MapFrom(src => src.FilteredTasks == null ? null : src.FilteredTasks.Select(t => new TaskStub { Id = t }).ToFilterList()))
+                .ForMember(dest => dest.FilteredUsers, opt => opt.MapFrom(src => src.FilteredUsers == null ? null : src.FilteredUsers.Select(u => new UserStub { Id = u }).ToFilterList()))
                 .ForMember(dest => dest.FirstRow, opt => opt.MapFrom(src => src.UsePaging ? (src.Page * src.PageSize) + 1 : 0))
                 .ForMember(dest => dest.LastRow, opt => opt.MapFrom(src => src.UsePaging ? (src.Page + 1) * src.PageSize : int.MaxValue))
                 .ForMember(dest => dest.Id, opt => opt.Ignore())
@@ -37,6 +37,11 @@ namespace TellaLin.Core.Services.TimeEntryLoggingService.Mappings
                 .ForMember(dest => dest.TaskId, opt => opt.MapFrom(src => src.FilteredTasks != null && src.FilteredTasks.Count == 1 ? src.FilteredTasks.Single() : Guid.Empty))
                 .ForMember(dest => dest.RowCount, opt => opt.Ignore())
                 .ForMember(dest => dest.UserId, opt => opt.MapFrom(src => src.FilteredUsers != null && src.FilteredUsers.Count == 1 ? src.FilteredUsers.Single() : Guid.Empty))
+                // Not carried by ActiveTimeEntrySearchDto (or computed by the query): left at the default.
+                .ForMember(d => d.FilteredUserJoinGroup, opt => opt.Ignore())
+                .ForMember(d => d.FilteredUserJoinGroupCondition, opt => opt.Ignore())
+                .ForMember(d => d.Scope, opt => opt.Ignore())
+                .ForMember(d => d.OrderBy, opt => opt.Ignore())
                 .AssertConfigurationIsValid(new ActiveTimeEntryFilterStub());
         }
 

@@ -42,9 +42,9 @@ namespace TellaLin.Core.Services.TimeEntryService.Mappings
                   .ForMember(dest => dest.FilterTasks, opt => opt.MapFrom(src => (src.FilteredTasks != null && src.FilteredTasks.Count > 1)))
                   .ForMember(dest => dest.FilterUsers, opt => opt.MapFrom(src => (src.FilteredUsers != null && src.FilteredUsers.Count > 1)))
                   .ForMember(dest => dest.FilterCustomers, opt => opt.MapFrom(src => (src.FilteredCustomers != null && src.FilteredCustomers.Count >= 1)))
-                  .ForMember(dest => dest.FilteredProjects, opt => opt.MapFrom(src => src.FilteredProjects == null ? null : src.FilteredProjects.Select(p => new ProjectStub { Id = p }).ToArray()))
-                  .ForMember(dest => dest.FilteredTasks, opt => opt.MapFrom(src => src.FilteredTasks == null ? null : src.FilteredTasks.Select(t => new TaskStub { Id = t }).ToArray()))
-                  .ForMember(dest => dest.FilteredUsers, opt => opt.MapFrom(src => src.FilteredUsers == null ? null : src.FilteredUsers.Select(u => new Dao.Users.UserStub { Id = u }).ToArray()))
+                  .ForMember(dest => dest.FilteredProjects, opt => opt.MapFrom(src => src.FilteredProjects == null ? null : src.FilteredProjects.Select(p => new ProjectStub { Id = p }).ToFilterList()))
+                  .ForMember(dest => dest.FilteredTasks, opt => opt.MapFrom(src => src.FilteredTasks == null ? null : src.FilteredTasks.Select(t => new TaskStub { Id = t }).ToFilterList()))
+                  .ForMember(dest => dest.FilteredUsers, opt => opt.MapFrom(src => src.FilteredUsers == null ? null : src.FilteredUsers.Select(u => new Dao.Users.UserStub { Id = u }).ToFilterList()))
                   .ForMember(dest => dest.FirstRow, opt => opt.MapFrom(src => src.UsePaging ? (src.Page * src.PageSize) + 1 : 0))
                   .ForMember(dest => dest.LastRow, opt => opt.MapFrom(src => src.UsePaging ? (src.Page + 1) * src.PageSize : int.MaxValue))
                   .ForMember(dest => dest.Id, opt => opt.MapFrom(src => src.Id))
@@ -68,10 +68,10 @@ namespace TellaLin.Core.Services.TimeEntryService.Mappings
                   .ForMember(dest => dest.PreventDataPreview, opt => opt.MapFrom(src => src.PreventDataPreview))
                   .ForMember(dest => dest.TimeFrame, opt => opt.MapFrom(src => src.TimeFrame))
                   .ForMember(dest => dest.UserId, opt => opt.MapFrom(src => (src.FilteredUsers != null && src.FilteredUsers.Count == 1) ? src.FilteredUsers.Single() : Guid.Empty))
-                  .ForMember(dest => dest.FilteredCustomers, opt => opt.MapFrom(src => src.FilteredCustomers == null ? null : src.FilteredCustomers.Select(c => new CustomerStub { Id = c }).ToArray()))
-                  .ForMember(dest => dest.IsImportant, opt => opt.MapFrom(src => src.IsImportant))
-                  .ForMember(dest => dest.IsOnSite, opt => opt.MapFrom(src => src.IsOnSite))
-                  .ForMember(dest => dest.IsNotInvoiced, opt => opt.MapFrom(src => src.IsNotInvoiced))
+                  .ForMember(dest => dest.FilteredCustomers, opt => opt.MapFrom(src => src.FilteredCustomers == null ? null : src.FilteredCustomers.Select(c => new CustomerStub { Id = c }).ToFilterList()))
+                  .ForMember(dest => dest.IsImportant, opt => opt.MapFrom(src => src.IsImportant == null ? (byte?)null : (byte?)(src.IsImportant.Value ? 1 : 0)))
+                  .ForMember(dest => dest.IsOnSite, opt => opt.MapFrom(src => src.IsOnSite == null ? (byte?)null : (byte?)(src.IsOnSite.Value ? 1 : 0)))
+                  .ForMember(dest => dest.IsNotInvoiced, opt => opt.MapFrom(src => src.IsNotInvoiced == null ? (byte?)null : (byte?)(src.IsNotInvoiced.Value ? 1 : 0)))
                   .ForMember(dest => dest.EnhanceWithAuditTrail, opt => opt.MapFrom(src => src.EnhanceWithAuditTrail))
                   .ForMember(dest => dest.MergeOvernightEntries, opt => opt.MapFrom(src => src.MergeOvernightEntries))
                   .ForMember(dest => dest.TimeEntryTypes, opt => opt.Ignore())
@@ -80,6 +80,15 @@ namespace TellaLin.Core.Services.TimeEntryService.Mappings
                   .ForMember(dest => dest.ProjectLifeCycle, opt => opt.MapFrom(src => src.ProjectLifeCycle))
                   .ForMember(dest => dest.DescriptionFilter, opt => opt.MapFrom(src => src.DescriptionFilter))
                   .ForMember(dest => dest.TimesApprovalFilter, opt => opt.MapFrom(src => src.TimesApprovalFilter))
+                  // Query state of the 039 filter, computed when the search runs.
+                  .ForMember(dest => dest.FilterProjectsCondition, opt => opt.Ignore())
+                  .ForMember(dest => dest.FilterTasksCondition, opt => opt.Ignore())
+                  .ForMember(dest => dest.FilterUsersCondition, opt => opt.Ignore())
+                  .ForMember(dest => dest.FilterCustomersCondition, opt => opt.Ignore())
+                  .ForMember(dest => dest.HasGlobalProjectApproval, opt => opt.Ignore())
+                  .ForMember(dest => dest.HasGlobalAttendanceApproval, opt => opt.Ignore())
+                  .ForMember(dest => dest.Scope, opt => opt.Ignore())
+                  .ForMember(dest => dest.OrderBy, opt => opt.Ignore())
                   .AssertConfigurationIsValid(new TimeEntryFilterStub());
 
             // The reverse mapping rebuilds the id lists. The multi-id array is used when its flag
@@ -123,6 +132,7 @@ namespace TellaLin.Core.Services.TimeEntryService.Mappings
                   .ForMember(dest => dest.ProjectLifeCycle, opt => opt.MapFrom(src => ProjectLifeCycle.All))
                   .ForMember(dest => dest.DescriptionFilter, opt => opt.MapFrom(src => src.DescriptionFilter))
                   .ForMember(dest => dest.TimesApprovalFilter, opt => opt.MapFrom(src => src.TimesApprovalFilter))
+                  .ForMember(dest => dest.DisplayName, opt => opt.Ignore())
                   .AssertConfigurationIsValid(new TimeEntrySearchDto());
 
             Mapper.CreateMap<TimeEntryFilterSearchDto, ITimeEntryFilterSearch>()

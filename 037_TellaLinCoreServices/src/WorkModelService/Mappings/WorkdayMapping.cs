@@ -36,6 +36,12 @@ namespace TellaLin.Core.Services.WorkModelService.Mappings
                 .ForMember(dto => dto.Id, opt => opt.MapFrom(src => src.Id))
                 .ForMember(dto => dto.BeginOfCoreTime, opt => opt.MapFrom(src => src.BeginOfCoreTime))
                 .ForMember(dto => dto.EndOfCoreTime, opt => opt.MapFrom(src => src.EndOfCoreTime))
+                // Not carried by IWorkday (or computed by the query): left at the default.
+                .ForMember(d => d.BreakTime, opt => opt.Ignore())
+                .ForMember(d => d.EstimatedBreakTime, opt => opt.Ignore())
+                .ForMember(d => d.EstimatedDuration, opt => opt.Ignore())
+                .ForMember(d => d.ForceBreakAbove, opt => opt.Ignore())
+                .ForMember(d => d.IsBreakDefined, opt => opt.Ignore())
                 .AssertConfigurationIsValid();
 
             // The reverse map writes into a WorkdayStub, so validation is checked against that

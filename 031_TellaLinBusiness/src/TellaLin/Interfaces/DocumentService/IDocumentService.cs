@@ -39,7 +39,7 @@ namespace TellaLin.Interfaces.DocumentService
 
         IDocument MoveDocument(ITellaLinConnection connection, SourceData source, IDocument document, IFolder folder);
 
-        List<IDocument> ListDocuments(ITellaLinConnection connection, SourceData source, Guid? parentId, Guid? folderId, string name);
+        List<IDocument> ListDocuments(ITellaLinConnection connection, SourceData source, Guid? parentId, Guid? folderId = null, string name = null);
 
         List<IDocument> SearchDocuments(ITellaLinConnection connection, SourceData source, IDocument search);
 

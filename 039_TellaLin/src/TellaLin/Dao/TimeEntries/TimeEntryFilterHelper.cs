@@ -14,6 +14,8 @@ namespace TellaLin.Dao.TimeEntries
             filter.Payment = TimeEntrySearchPayment.All;
             filter.TimesApprovalFilter = TimesApprovalFilter.All;
             filter.TimeFrame = TimeFrameFiltering.All;
+            // Working-time entries are shown unless a caller hides them (the summary searches rely on it).
+            filter.ShowWorkingTime = true;
         }
 
         /// <summary>

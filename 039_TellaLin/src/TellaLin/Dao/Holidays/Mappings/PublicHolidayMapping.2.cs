@@ -32,6 +32,10 @@ namespace TellaLin.Dao.Holidays.Mappings
                 .ForMember(d => d.Weekday, o => o.MapFrom(s => s.WeekDay))
                 .ForMember(d => d.ReferencedHoliday, o => o.MapFrom(s => s.Reference?.ToPublicHoliday(DateTime.Today.Year)));
 
+            // A fixed holiday keeps day and month of the public holiday's date (the year is not stored).
+            Mapper.CreateMap<IPublicHoliday, IFixHoliday>()
+                .ForMember(d => d.Day, o => o.MapFrom(s => s.Date.Day))
+                .ForMember(d => d.Month, o => o.MapFrom(s => s.Date.Month));
             Mapper.CreateMap<IPublicHoliday, INumberedWeekday>().ForMember(d => d.WeekDay, o => o.MapFrom(s => s.Weekday));
             Mapper.CreateMap<IPublicHoliday, IWeekdayAfterDate>().ForMember(d => d.WeekDay, o => o.MapFrom(s => s.Weekday));
             Mapper.CreateMap<IPublicHoliday, IWeekdayAfterHoliday>()

@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using PrilaVia.Utils.IoC;
+using TellaLin.Business;
+using TellaLin.Business.Updates;
+using TellaLin.Dao.Customers;
+using TellaLin.Dao.Projects;
+using TellaLin.Dao.Security;
+using TellaLin.Dao.TimeEntries;
+using TellaLin.Dao.Users;
+using TellaLin.Enums.CustomFields;
+using TellaLin.Enums.TimeEntries;
+using TellaLin.Enums.Users;
+using TellaLin.Interfaces.SummaryService;
+using TellaLin.Interfaces.TimeEntryLoggingService;
+using TellaLin.Interfaces.TimeEntryService;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
+using TellaLin.Module.Infrastructure.LicensingService;
+using Xunit;
+
+namespace TellaLin.Tests.Business
+{
+    /// <summary>
+    /// The business jobs through Factory on a database the update chain created; the derived
+    /// classes pick MariaDB or SQLite.
+    /// </summary>
+    public abstract class BusinessTests
+    {
+        private static readonly object InitLock = new object();
+
+        protected ITellaLinConnection Connection { get; }
+
+        protected abstract void Prepare(ITellaLinConnection connection);
+
+        protected BusinessTests()
+        {
+            lock (InitLock)
+            {
+                if (!IoC.Kernel.IsRegistered<ITimeEntryLoggingService>())
+                    Factory.Init();
+            }
+
+            Connection = Factory.DatabaseProvider.CreateConnection();
+            Prepare(Connection);
+            IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(Connection);
+        }
+
+        private IUser LogOn(string logonName)
+        {
+            var created = Factory.UserService.CreateUser(Connection, logonName, Factory.ClientApplicationKeys, UserRights.User);
+            created.WorkModels.Add(Factory.WorkModelService.CreateWorkModel(new DateTime(2020, 1, 1), TimeSpan.FromHours(8)));
+            var user = Factory.UserService.SaveUser(Connection, created);
+            var logon = (User)Factory.UserService.GetCurrentUser(Connection, logonName);
+            Thread.CurrentPrincipal = new TellaLinPrincipal(logon, new TellaLinIdentity(logon));
+            Connection.CurrentUserId = user.Id;
+            return logon;
+        }
+
+        private ITimeEntry Entry(IUser user, DateTime logon, double hours)
+        {
+            return new TimeEntryStub { UserId = user.Id, LogonDate = logon.Date, LogonTime = logon, LogoffTime = logon.AddHours(hours), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1 };
+        }
+
+        [Fact]
+        public void CreatedUserLogsOnAndANewDatabaseRunsOnTrial()
+        {
+            var user = LogOn("anna");
+
+            Assert.Equal("anna", user.LogonName);
+            var state = Factory.GetTpClientLicensingService(Factory.ClientApplicationKeys).GetLicensingState(Connection, user.Id, out var daysLeft, out _);
+            Assert.Equal(LicensingState.TestLicenseFound, state);
+            Assert.InRange(daysLeft, 1, 30);
+        }
+
+        [Fact]
+        public void SavedEntryIsInTheMonthlySummaryAndALockedMonthRefusesChanges()
+        {
+            var user = LogOn("bert");
+            var day = new DateTime(2024, 3, 5, 8, 0, 0);
+
+            var project = Factory.ProjectService.SaveProject(Connection, new ProjectStub { ProjectName = "Intern" },
+                new List<ITask> { new TaskStub { Description = "Verwaltung", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
+                new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true } });
+            var task = Factory.ProjectService.LoadProject(Connection, project.Id, default).TaskList.Single();
+            ITimeEntry Booked(DateTime logon, double hours)
+            {
+                var entry = Entry(user, logon, hours);
+                entry.ProjectId = project.Id;
+                entry.TaskId = task.Id;
+                return entry;
+            }
+
+            Factory.TimeEntryService.SaveTimeEntry(Connection, Booked(day, 4), out _);
+            Assert.Single(Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = new DateTime(2024, 3, 1), LogoffTime = new DateTime(2024, 3, 31), UserId = user.Id }), e => e.WorkTime100 > 0);
+            var summary = Factory.SummaryService.CalculateMonthlySummary(Connection, user.Id, 3, 2024);
+            Assert.Equal(4, summary.Worktime, 2);
+
+            Factory.SummaryService.SetSummaryLocking(Connection, user.Id, new DateTime(2024, 3, 31));
+            Assert.Throws<SummaryIsLockedException>(() => Factory.TimeEntryService.SaveTimeEntry(Connection, Booked(day.AddDays(1), 2), out _));
+        }
+
+        [Fact]
+        public void ProjectKeepsItsTasksAndMembersAndCustomersAreFound()
+        {
+            var user = LogOn("carl");
+            var customer = Factory.CustomerService.SaveCustomers(Connection, new[] { new CustomerStub { CustomerName = "Brauerei", CustomerRefNr = "K-1" } }).Single();
+            var project = Factory.ProjectService.SaveProject(Connection, new ProjectStub { ProjectName = "Umbau", CustomerId = customer.Id },
+                new List<ITask> { new TaskStub { Description = "Planung" }, new TaskStub { Description = "Bau" } },
+                new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true } });
+
+            var loaded = Factory.ProjectService.LoadProject(Connection, project.Id, default);
+            Assert.Equal(new[] { "Bau", "Planung" }, loaded.TaskList.Select(t => t.Description).OrderBy(d => d));
+            Assert.Contains(Factory.ProjectService.GetProjectUsers(Connection, new[] { project.Id }), r => r.UserId == user.Id);
+            Assert.Equal("Brauerei", Factory.CustomerService.SearchCustomers(Connection, new CustomerSearchStub { CustomerName = "Brau" }).Single().CustomerName);
+        }
+
+        [Fact]
+        public void HolidaysAreReadForTheUsersDistrict()
+        {
+            var user = LogOn("dora");
+            var germany = Factory.HolidayService.GetCountryCollection(Connection).Single(c => c.Name == "Deutschland");
+            var bavaria = Factory.HolidayService.GetDistrictCollection(Connection, germany.Id).Single(d => d.Name == "Bayern");
+            user.DefaultCountryId = germany.Id;
+            user.DefaultDistrictId = bavaria.Id;
+            Factory.UserService.SaveUser(Connection, user);
+
+            var holidays = Factory.HolidayService.GetBankHolidays(Connection, user.Id, new DateTime(2024, 1, 1), new DateTime(2024, 1, 31));
+
+            Assert.Equal(new[] { 1, 6 }, holidays.Select(h => h.LogonDate.Day).OrderBy(d => d));
+        }
+
+        [Fact]
+        public void ANewDatabaseIsAtTheLatestVersionAndAnUpdateStepMovesItOn()
+        {
+            Assert.Equal(6.3, double.Parse(Factory.DatabaseProvider.GetAppVersion(Connection).Version, System.Globalization.CultureInfo.InvariantCulture));
+
+            new StepBack().To(Connection, "6.20");
+            IoC.Kernel.Get<UpdateTo630>().DoUpdate(Connection);
+
+            Assert.Equal(6.3, double.Parse(Factory.DatabaseProvider.GetAppVersion(Connection).Version, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        private class StepBack : UpdateTo630
+        {
+            public void To(ITellaLinConnection connection, string version) => SetVersion(connection, version);
+        }
+
+        [Fact]
+        public void StoredDocumentIsReadBack()
+        {
+            var user = LogOn("emil");
+            var folder = IoC.Kernel.Get<TellaLin.Interfaces.DocumentService.IDocumentService>().CreateFolder(Connection, SourceData.User, "/Verträge", "Admin", "Admin", Guid.Empty);
+            var content = Encoding.UTF8.GetBytes("Arbeitsvertrag");
+
+            var document = IoC.Kernel.Get<TellaLin.Interfaces.DocumentService.IDocumentService>()
+                .UploadDocument(Connection, SourceData.User, user.Id, folder, "vertrag.txt", "text/plain", content, out _);
+
+            Assert.Equal(content, IoC.Kernel.Get<TellaLin.Interfaces.DocumentService.IDocumentService>().DownloadDocumentContent(Connection, SourceData.User, document.ContentId));
+        }
+    }
+
+    [Collection("Kernel")]
+    public class SqliteBusinessTests : BusinessTests
+    {
+        protected override void Prepare(ITellaLinConnection connection)
+        {
+            connection.TpDatabaseType = TpDatabaseType.Sqlite;
+            connection.DatabaseFile = Path.Combine(Path.GetTempPath(), "tl-business-" + Guid.NewGuid() + ".db");
+        }
+    }
+
+    [Collection("Kernel")]
+    public class MariaDbBusinessTests : BusinessTests
+    {
+        private const string Database = "tl_business_tests";
+
+        protected override void Prepare(ITellaLinConnection connection)
+        {
+            TellaLin.Tests.Data.MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database}; " +
+                                                             "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
+                                                             $"GRANT ALL ON {Database}.* TO 'tl_data'@'127.0.0.1';");
+            connection.TpDatabaseType = TpDatabaseType.MariaDb;
+            connection.ServerName = "127.0.0.1";
+            connection.DatabaseName = Database;
+            connection.UserName = "tl_data";
+            connection.Password = "tl_data_pw";
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using TellaLin.Business.Client;
+using TellaLin.ClientInterfaces.ImportService;
+using TellaLin.Core.Services.CustomerService.Dto;
+using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Enums.TimeEntries;
+using TellaLin.Enums.Core;
+using TellaLin.Enums.Settings;
+using TellaLin.UIDataModel.Grids;
+using Xunit;
+
+namespace TellaLin.Tests.ClientServices
+{
+	public class ExportImportJobTests
+	{
+		/// <summary>
+		/// The bindings ClientFactory.InitBindings makes for these jobs; InitBindings as a whole also binds TelviLiaProvider,
+		/// whose members name WPF types, which Mono does not load.
+		/// </summary>
+		static ExportImportJobTests()
+		{
+			CustomerExportImportService.InitBinding();
+			TimeEntryDtoExportService.InitBinding();
+		}
+
+		private static string[] Csv(IDataObject data)
+		{
+			var csv = Encoding.UTF8.GetString(((MemoryStream)data.GetData(DataFormats.CommaSeparatedValue)).ToArray());
+			return csv.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+		}
+
+		[Fact]
+		public void CustomersExportedToCsvAreImportedBack()
+		{
+			var columns = new[] { CustomerColumn.CustomerName, CustomerColumn.CustomerRefNr, CustomerColumn.PostalAddress, CustomerColumn.IsCustomerDeleted };
+			var customers = new[]
+			{
+				new CustomerDto { CustomerName = "Acme; Ltd", CustomerRefNr = "K-1", PostalAddress = "Main St 1\nBerlin", IsCustomerDeleted = true },
+				new CustomerDto { CustomerName = "Beta", CustomerRefNr = "K-2" },
+			};
+			var service = ClientFactory.CustomerExportImportService;
+
+			var lines = Csv(service.CreateClipboardData(columns, customers, ViewingSystem.Decimal, ClipboardCommand.Copy));
+			var imported = service.ImportData(lines);
+
+			Assert.Equal(3, lines.Length);
+			Assert.Equal(new[] { "Acme; Ltd", "Beta" }, imported.Select(c => c.CustomerName));
+			Assert.Equal("Main St 1\nBerlin", imported[0].PostalAddress);
+			Assert.True(imported[0].IsCustomerDeleted);
+			Assert.False(imported[1].IsCustomerDeleted);
+			Assert.Equal("K-2", imported[1].CustomerRefNr);
+		}
+
+		[Fact]
+		public void ImportRejectsUnknownHeaderAndMissingRows()
+		{
+			var service = ClientFactory.CustomerExportImportService;
+
+			var unknown = Assert.Throws<HeaderNotValidException>(() => service.ImportData(new[] { "\"Customer-Name\";\"Shoe size\"", "\"Acme\";\"42\"" }));
+			Assert.Throws<NoImportDataFoundException>(() => service.ImportData(new[] { "\"Customer-Name\"" }));
+			Assert.Equal("Shoe size", unknown.Header);
+		}
+
+		[Fact]
+		public void TimeEntryExportWritesOneRowPerEntryWithClockTimesForWork()
+		{
+			var columns = new[] { TimeSheetColumn.Project, TimeSheetColumn.Task, TimeSheetColumn.Start, TimeSheetColumn.End, TimeSheetColumn.Worktime };
+			var work = new TimeEntryDto { ProjectName = "Apollo", TaskName = "Design", Usage = TimeEntryType.WorkTime, LogonTime = new DateTime(2024, 3, 4, 8, 0, 0), LogoffTime = new DateTime(2024, 3, 4, 12, 30, 0), WorkTime = 4.5 };
+			var leave = new TimeEntryDto { ProjectName = "Absence", TaskName = "Leave", Usage = TimeEntryType.Leave, LogonTime = new DateTime(2024, 3, 5), WorkTime = 8 };
+			var service = ClientFactory.TimeEntryExportDtoService;
+
+			var workCells = service.ExportToLine(columns, work, ViewingSystem.Time);
+			var leaveCells = service.ExportToLine(columns, leave, ViewingSystem.Time);
+			var lines = Csv(service.CreateClipboardData(columns, new[] { work, leave }, ViewingSystem.Time, ClipboardCommand.Copy));
+
+			Assert.Equal(new[] { "Apollo", "Design", work.LogonTime.ToShortTimeString(), work.LogoffTime.ToShortTimeString(), "4:30" }, workCells);
+			Assert.Equal(" ", leaveCells[2]);
+			Assert.Equal(3, lines.Length);
+		}
+	}
+}

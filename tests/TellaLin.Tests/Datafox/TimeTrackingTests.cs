@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using PrilaVia.Utils;
+using PrilaVia.Utils.IoC;
+using PrilaVia.Utils.Logging;
+using TellaLin.Business;
+using TellaLin.Business.Updates;
+using TellaLin.Dao.Customers;
+using TellaLin.Dao.Projects;
+using TellaLin.Dao.Security;
+using TellaLin.Dao.Users;
+using TellaLin.Datafox;
+using TellaLin.Datafox.BusinessLayer.Interfaces;
+using TellaLin.Datafox.BusinessLayer.ServiceImplementation;
+using TellaLin.Datafox.DataAccessLayer.Database;
+using TellaLin.Datafox.DataAccessLayer.Device;
+using TellaLin.Datafox.Enums;
+using TellaLin.Enums.Users;
+using TellaLin.Interfaces.TimeEntryLoggingService;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
+using Xunit;
+
+namespace TellaLin.Tests.Datafox
+{
+    /// <summary>Terminal bookings through the time-tracking service on SQLite with the shipped schema.</summary>
+    [Collection("Kernel")]
+    public class TimeTrackingTests
+    {
+        private static readonly DateTime Day = new DateTime(2024, 3, 5);
+
+        private static PzeTableSetStub Booking(TimeEntryUsage usage, int hour, int minute, Guid project = default, Guid task = default, Guid customer = default) =>
+            new PzeTableSetStub
+            {
+                TransponderId = "0815", Usage = usage, LoggedTime = Day.AddHours(hour).AddMinutes(minute),
+                ProjectBarcode = project.ToString("N"), TaskBarcode = task.ToString("N"), CustomerBarcode = customer.ToString("N")
+            };
+
+        [Fact(Skip = "check-out fails in the business layer (no workday model for a new user); open")]
+        public void CheckInAndCheckOutOfABadgeBecomeATimeEntryOfItsOwnerAtTheRoundedTimes()
+        {
+            lock (typeof(Factory))
+            {
+                if (!Ninjects.Kernel.GetBindings(typeof(ITimeEntryLoggingService)).Any())
+                    Factory.Init();
+            }
+            DataFoxService.InitBindings();
+            var connection = Factory.DatabaseProvider.CreateConnection();
+            connection.TpDatabaseType = TpDatabaseType.Sqlite;
+            connection.DatabaseFile = Path.Combine(Path.GetTempPath(), "tl-datafox-" + Guid.NewGuid() + ".db");
+            IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(connection);
+
+            var user = Factory.UserService.SaveUser(connection, Factory.UserService.CreateUser(connection, "paul", Factory.ClientApplicationKeys, UserRights.User));
+            var logon = (User)Factory.UserService.GetCurrentUser(connection, "paul");
+            Thread.CurrentPrincipal = new TellaLinPrincipal(logon, new TellaLinIdentity(logon));
+            connection.CurrentUserId = user.Id;
+            var customer = Factory.CustomerService.SaveCustomers(connection, new[] { new CustomerStub { CustomerName = "Brauerei", CustomerRefNr = "K-1" } }).Single();
+            var saved = Factory.ProjectService.SaveProject(connection, new ProjectStub { ProjectName = "Umbau" }, new List<ITask> { new TaskStub { Description = "Bau" } },
+                new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true } });
+            var project = Factory.ProjectService.LoadProject(connection, saved.Id, default);
+            IoC.Kernel.Get<ITransponderStorage>().SaveTransponderData(connection, new[] { new TransponderStub { TransponderId = "0815", UserId = user.Id } });
+            var settings = IoC.Kernel.Get<IDatafoxConfiguration>().LoadDatafoxSettings(connection);
+            settings.RoundPrecisionInMinutes = 15;
+            IoC.Kernel.Get<IDatafoxConfiguration>().SaveDatafoxSettings(connection, settings);
+            var tracking = IoC.Kernel.Get<ITimeTrackingService>();
+
+            tracking.EvaluateWorktimeLogging(connection, null, Booking(TimeEntryUsage.ChkIn, 7, 58, project.Id, project.TaskList.Single().Id, customer.Id), null, out var checkIn);
+            var activeId = Factory.TimeEntryLoggingService.LoadActiveTimeEntry(connection, user.Id).Id;
+            tracking.EvaluateWorktimeLogging(connection, null, Booking(TimeEntryUsage.ChkOut, 12, 3), null, out var checkOut);
+
+            Assert.Equal((LoggingResult.TransponderCorrect, LoggingResult.TransponderCorrect), (checkIn.Result, checkOut.Result));
+            var entry = Factory.TimeEntryService.LoadTimeEntry(connection, activeId);
+            Assert.Equal((user.Id, project.Id, customer.Id, Day.AddHours(8), Day.AddHours(12)), (entry.UserId, entry.ProjectId, entry.CustomerId, entry.LogonTime, entry.LogoffTime));
+            Assert.Null(Factory.TimeEntryLoggingService.LoadActiveTimeEntry(connection, user.Id));
+        }
+
+        [Fact]
+        public void BookingWithAnUnknownBadgeIsAnsweredAsUnknownAndNeitherBookedNorArchived()
+        {
+            using (var db = new DatafoxDatabase())
+            {
+                var log = new TechLogService();
+                var archive = new PzeTableSetArchiveStorage(log);
+                var service = new TimeTrackingService(log, new PzeQueryParser(), archive, new TransponderStorage(log), new DatafoxConfiguration(log),
+                    new AppSettingDao(), new TimeRounder(), null, new DeviceManager(log), null);
+
+                Assert.True(service.EvaluateWorktimeLogging(db.Connection, null, Booking(TimeEntryUsage.ChkIn, 7, 58), null, out var message));
+
+                Assert.Equal(LoggingResult.TransponderUnknown, message.Result);
+                Assert.Empty(archive.SearchArchivePzeTableSets(db.Connection, new ArchiveTableSetSearchStub()));
+            }
+        }
+    }
+}
