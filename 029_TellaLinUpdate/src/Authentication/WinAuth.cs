@@ -13,6 +13,7 @@ using TellaLin.Dao;
 using TellaLin.Dao.Users;
 using TellaLin.Interfaces.ModuleProvider;
 using TellaLin.Interfaces.UserService;
+using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Web.Infrastructure;
 using TellaLin.Web.Infrastructure.Encryption;

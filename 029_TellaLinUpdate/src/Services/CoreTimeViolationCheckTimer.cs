@@ -185,7 +185,7 @@ namespace TellaLin.Update.Services
                     // + 1 day become checks.
                     var startCoreTimeGroup =
                         (from ds in dailySummaries
-                         where ds.Rights >= TimeRights.User && ds.WorkContract != WorkContract.Floating && ds.DailyEstimatedWorktime - (ds.DailyLeave + ds.DailySpecialLeave + ds.DailySick + ds.DailyTakenOvertime) > 0
+                         where ds.Rights >= UserRights.User && ds.WorkContract != WorkContract.Floating && ds.DailyEstimatedWorktime - (ds.DailyLeave + ds.DailySpecialLeave + ds.DailySick + ds.DailyTakenOvertime) > 0
                          where ds.BeginOfCoreTime.HasValue && ds.BeginOfCoreTime.Value.ConvertToLocalTimeZone(UserStub.GetTimeZoneInfo(ds.TimeZone)) > TimeHelper.Now()
                          where ds.BeginOfCoreTime.Value.ConvertToLocalTimeZone(UserStub.GetTimeZoneInfo(ds.TimeZone)) < TimeHelper.Now().AddDays(1)
                          group ds by
@@ -197,7 +197,7 @@ namespace TellaLin.Update.Services
 
                     var endCoreTimeGroup =
                         (from ds in dailySummaries
-                         where ds.Rights >= TimeRights.User && ds.WorkContract != WorkContract.Floating && ds.DailyEstimatedWorktime - (ds.DailyLeave + ds.DailySpecialLeave + ds.DailySick + ds.DailyTakenOvertime) > 0
+                         where ds.Rights >= UserRights.User && ds.WorkContract != WorkContract.Floating && ds.DailyEstimatedWorktime - (ds.DailyLeave + ds.DailySpecialLeave + ds.DailySick + ds.DailyTakenOvertime) > 0
                          where ds.EndOfCoreTime.HasValue && ds.EndOfCoreTime.Value.ConvertToLocalTimeZone(UserStub.GetTimeZoneInfo(ds.TimeZone)) > TimeHelper.Now()
                          where ds.EndOfCoreTime.Value.ConvertToLocalTimeZone(UserStub.GetTimeZoneInfo(ds.TimeZone)) < TimeHelper.Now().AddDays(1)
                          group ds by

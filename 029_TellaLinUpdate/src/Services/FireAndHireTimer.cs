@@ -23,6 +23,7 @@ using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Web.Infrastructure;
 using FireHireResources = TellaLin.Update.Resources.FireHire;
+using ITpAuthenticationService = TellaLin.Core.Wcf.Client.AuthenticationService.ITpAuthenticationService;
 
 namespace TellaLin.Update.Services
 {

@@ -6,6 +6,7 @@ using TellaLin.AppServer.Models;
 using TellaLin.AppServer.Modules;
 using TellaLin.Core.Services.Config;
 using TellaLin.Core.Wcf.Client.Sanity;
+using TpIntranetServiceConfiguration = TellaLin.Module.Infrastructure.Config.TpIntranetServiceConfiguration;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Web.Infrastructure;
 

@@ -17,6 +17,7 @@ using TellaLin.Common.DataAccess;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Core.Wcf.Client.Mandant;
+using TellaLin.Dao;
 using TellaLin.Module.Infrastructure;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;

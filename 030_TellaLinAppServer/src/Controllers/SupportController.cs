@@ -15,6 +15,7 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.MailingService;
 using TellaLin.Core.Services.MailingService.Dto;
 using TellaLin.Core.Wcf.Client.Mandant;
+using TellaLin.Dao;
 using TellaLin.Dao.Admin;
 using TellaLin.Enums.Mails;
 using TellaLin.Enums.Users;
@@ -150,7 +151,7 @@ namespace TellaLin.AppServer.Controllers
 				};
 				// The mail result and fault are discarded, so a failed mail does not stop support
 				// access from starting.
-				_ = IoC.Kernel.Get<IMailingService>().SendMail(out TpFault fault, tc, Resources.Support.SupportAccess,
+				IoC.Kernel.Get<IMailingService>().SendMail(out TpFault fault, tc, Resources.Support.SupportAccess,
 					emailBody, mailAddresses, plainMailAddresses);
 
 				var adminService = IoC.Kernel.Get<IAdminService>();

@@ -39,6 +39,8 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
                 : new HashSet<string>(copyAuthentication.ValidatedPermissions);
         }
 
+        public TpAuthentication(string cultureInfo, string customerToken, string user, string hashedPassword) : this(cultureInfo, customerToken, user, hashedPassword, null) { }
+
         public TpAuthentication(string cultureInfo, string customerToken, string user, string hashedPassword, string origin)
         {
             if (String.IsNullOrEmpty(cultureInfo))

@@ -53,6 +53,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public ReportUserDto User { get; set; }
 
+        public Guid UserId => User.UserId;
+
         [DataMember]
         public string UserName { get; set; }
     }

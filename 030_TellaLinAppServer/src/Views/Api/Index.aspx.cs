@@ -3,6 +3,7 @@ using System.Web.Mvc;
 using PrilaVia.Utils.IoC;
 using TellaLin.AppServer.Modules;
 using TellaLin.Core.Services.Config;
+using TpIntranetServiceConfiguration = TellaLin.Module.Infrastructure.Config.TpIntranetServiceConfiguration;
 
 namespace TellaLin.AppServer.Views.Api
 {

@@ -1,0 +1,11 @@
+using TellaLin.Web.Infrastructure.Controller;
+
+namespace TellaLin.AppServer.Core
+{
+    /// <summary>
+    /// Session values of the application server's admin pages.
+    /// </summary>
+    public class SessionStore : SessionStoreBase
+    {
+    }
+}
