@@ -313,15 +313,18 @@ namespace TellaLin.Business
 				case UserRights.Edit:
 					return Permissions.ImportantEditRights;
 
+				case UserRights.Full:
 				case UserRights.Manager:
 					return Permissions.ImportantFullRights;
 
+				case UserRights.HumanResource:
 				case UserRights.CompetenceManagement:
 					return Permissions.ImportantHumanResourceRights;
 
 				case UserRights.HumanResourceAndProjectManagement:
 					return Permissions.ImportantHumanResourceAndProjectManagerRights;
 
+				case UserRights.Admin:
 				case UserRights.SystemAdmin:
 					return Permissions.ImportantAdminRights;
 

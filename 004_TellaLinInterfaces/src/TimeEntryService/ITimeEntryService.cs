@@ -45,6 +45,7 @@ namespace TellaLin.Interfaces.TimeEntryService
         List<ITimeEntry> SearchTimeEntries(ITellaLinConnection connection, ITimeEntryFilter filterCriteria);
         List<ITimeEntryRangeProjection> GetTimeEntryRange(ITellaLinConnection connection, ITimeEntryFilter filterCriteria);
         void DeleteTimeEntries(ITellaLinConnection connection, List<Guid> items);
+        void DeleteTimeEntries(ITellaLinConnection connection, IUserDelete userProfile);
         void ValidateTimeEntry(ITellaLinConnection connection, ITimeEntryEssentials timeEntryToValidate, bool timeEntrySeries, bool isDurationEntry = false);
         bool CheckTimeEntryOverlapping(ITellaLinConnection connection, ITimeEntry entryToCheckOverlapping, out List<Guid> underlyingProjectIds);
         void MarkTimeEntries(ITellaLinConnection connection, List<Guid> timeEntryIds, TimeEntryMarkAs mark);

@@ -69,7 +69,7 @@ namespace TellaLin.Tests.CoreServices
             connection.DatabaseFile = Path.Combine(Path.GetTempPath(), "tl-core-" + Guid.NewGuid() + ".db");
             IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(connection);
             IoC.Kernel.Get<IConnectionProvider>().SetDefaultConnection(connection.ConnectionString);
-            CreateUser(connection, "anna", UserRights.SystemAdmin);
+            CreateUser(connection, "anna", UserRights.Administrator);
             CreateUser(connection, "gast", UserRights.View);
         }
 
@@ -77,9 +77,7 @@ namespace TellaLin.Tests.CoreServices
         {
             var user = Factory.UserService.CreateUser(connection, logonName, Factory.ClientApplicationKeys, rights);
             user.Md5PassHash = Md5Crypt.ComputeHash("geheim");
-            // CreateUser makes the first user of a database an Administrator (Admin = 3), which
-            // 031 CoreModuleInformation does not grant permissions yet; the test sets the right
-            // it asked for.
+            // CreateUser makes every user an Administrator while no KronosUser administrator exists.
             user.Rights = rights;
             Factory.UserService.SaveUser(connection, user);
         }
@@ -100,7 +98,7 @@ namespace TellaLin.Tests.CoreServices
             Assert.IsType<TpAuthenticationFault>(fault);
         }
 
-        [Fact(Skip = "031 TimeEntryService.SaveTimeEntryCopies: GetWorkDayModel returns null for a user made by CreateUser (NullReferenceException); requests-business.txt")]
+        [Fact]
         public void SavedTimeEntryIsFound()
         {
             var service = new TimeEntryServiceImpl();
@@ -121,7 +119,7 @@ namespace TellaLin.Tests.CoreServices
             Assert.True(fault == null, fault?.ErrorCode + " " + fault?.Message);
             Assert.Equal(TimeEntrySaveResult.Success, saved.Result);
 
-            var found = service.SearchTimeEntries(out fault, LogOn("anna"), new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1) });
+            var found = service.SearchTimeEntries(out fault, LogOn("anna"), new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true });
             Assert.Null(fault);
             Assert.Equal("Planung", found.Single().Description);
         }

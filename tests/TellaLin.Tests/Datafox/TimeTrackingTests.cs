@@ -38,7 +38,7 @@ namespace TellaLin.Tests.Datafox
                 ProjectBarcode = project.ToString("N"), TaskBarcode = task.ToString("N"), CustomerBarcode = customer.ToString("N")
             };
 
-        [Fact(Skip = "check-out fails in the business layer (no workday model for a new user); open")]
+        [Fact]
         public void CheckInAndCheckOutOfABadgeBecomeATimeEntryOfItsOwnerAtTheRoundedTimes()
         {
             lock (typeof(Factory))

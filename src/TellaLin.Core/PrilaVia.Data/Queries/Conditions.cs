@@ -268,7 +268,7 @@ namespace PrilaVia.Data.Queries
         public string ToSql(QueryContext context) => context.Column(Type1, Property1) + " = " + context.Column(Type2, Property2);
     }
 
-    /// <summary>Orders the result by a property; adds nothing to the WHERE clause.</summary>
+    /// <summary>Orders the result by a property (or a comma-separated list); adds nothing to the WHERE clause.</summary>
     public class OrderBy : ICondition
     {
         public OrderBy(Type type, string property, Ordering ordering = Ordering.Ascending) { Type = type; Property = property; Ordering = ordering; }
@@ -280,7 +280,8 @@ namespace PrilaVia.Data.Queries
 
         public string ToSql(QueryContext context)
         {
-            context.AddOrder(context.Column(Type, Property) + (Ordering == Ordering.Descending ? " DESC" : ""));
+            foreach (var property in Property.Split(','))
+                context.AddOrder(context.Column(Type, property.Trim()) + (Ordering == Ordering.Descending ? " DESC" : ""));
             return null;
         }
     }

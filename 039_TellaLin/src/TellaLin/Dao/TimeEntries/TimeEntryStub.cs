@@ -14,7 +14,7 @@ namespace TellaLin.Dao.TimeEntries
         public double DurationAsDay { get; set; }
         public TimeSpan DurationTimeSpan { get; set; }
         public double LogoffTime100 { get; set; }
-        public DateTime LogoffDate { get; set; }
+        public DateTime LogoffDate { get => LogoffTime.Date; set => SetLogoffDate(value); }
         public TimesApproval ProjectTimesApproval { get; set; }
         public TimesApproval AttendanceTimesApproval { get; set; }
         public Guid TimeEntryId { get; set; }
@@ -28,7 +28,7 @@ namespace TellaLin.Dao.TimeEntries
         public bool IsNotInvoiced { get; set; }
         public string TechnicalTags { get; set; }
         public double LogonTime100 { get; set; }
-        public DateTime LogonDate { get; set; }
+        public DateTime LogonDate { get => LogonTime.Date; set => SetLogonDate(value); }
         public bool IsWorkTime { get; set; }
         public bool IsTakeOvertime { get; set; }
         public bool IsCutTime { get; set; }
