@@ -40,7 +40,7 @@ namespace TellaLin.Core.Services.ProjectService.Dto
         public bool DontInheritCommonTasks { get; set; }
 
         [DataMember]
-        public DateTime EndDate { get; set; }
+        public DateTime? EndDate { get; set; }
 
         [DataMember]
         public string FurtherAccountingDetails { get; set; }
@@ -115,7 +115,7 @@ namespace TellaLin.Core.Services.ProjectService.Dto
         public string SaveAsName { get; set; }
 
         [DataMember]
-        public DateTime StartDate { get; set; }
+        public DateTime? StartDate { get; set; }
 
         [DataMember]
         public List<TaskDto> TaskList { get; set; }

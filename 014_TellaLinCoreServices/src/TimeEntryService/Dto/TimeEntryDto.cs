@@ -16,7 +16,7 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
         public double BreakTime { get; set; }
 
         [DataMember]
-        public Guid CreatedBy { get; set; }
+        public TellaLin.Core.Services.AuthenticationService.Dto.UserProfileDto CreatedBy { get; set; }
 
         [DataMember]
         public Guid CustomerId { get; set; }
@@ -58,7 +58,7 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
         public bool IsVirtual { get; set; }
 
         [DataMember]
-        public Guid LastUpdatedBy { get; set; }
+        public TellaLin.Core.Services.AuthenticationService.Dto.UserProfileDto LastUpdatedBy { get; set; }
 
         [DataMember]
         public double Leave { get; set; }

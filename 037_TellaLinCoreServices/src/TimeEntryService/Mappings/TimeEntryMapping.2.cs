@@ -26,7 +26,7 @@ namespace TellaLin.Core.Services.TimeEntryService.Mappings
                 .ForMember(dto => dto.OnCallServiceTime, opt => opt.MapFrom(src => src.OnCallService100))
                 .ForMember(dto => dto.TakenOvertime, opt => opt.MapFrom(src => src.TakenOvertime100))
                 .ForMember(dto => dto.HasBeenPaid, opt => opt.MapFrom(src => src.IsPaid))
-                .ForMember(dto => dto.LastUpdatedBy, opt => opt.MapFrom(src => src.LastUpdateBy))
+                .ForMember(dto => dto.LastUpdatedBy, opt => opt.MapFrom(src => src.LastUpdateByUser.ToUserProfileDto()))
                 .ForMember(dto => dto.LogonLocation, opt => opt.MapFrom(src => Location(src.LogonLatitude, src.LogonLongitude, src.LogonGeoAccuracy, src.LogonGeoAddress)))
                 .ForMember(dto => dto.LogoffLocation, opt => opt.MapFrom(src => Location(src.LogoffLatitude, src.LogoffLongitude, src.LogoffGeoAccuracy, src.LogoffGeoAddress)));
 

@@ -66,9 +66,16 @@ namespace PrilaVia.Data.Internal
         private List<Type> storedTypes;
 
         /// <summary>The type and its subtypes that declare a table of their own; references and lists of the type are read from each.</summary>
-        public List<Type> StoredTypes => storedTypes ?? (storedTypes = Type.Assembly.GetTypes()
-            .Where(t => Type.IsAssignableFrom(t) && !t.IsAbstract && t.GetCustomAttributes(typeof(TableAttribute), false).Any(a => !(a is ViewAttribute)))
+        public List<Type> StoredTypes => storedTypes ?? (storedTypes = LoadableTypes(Type.Assembly)
+            .Where(t => t.GetCustomAttributes(typeof(TableAttribute), false).Any(a => !(a is ViewAttribute)) && !t.IsAbstract && Type.IsAssignableFrom(t))
             .OrderBy(t => t != Type).DefaultIfEmpty(Type).ToList());
+
+        /// <summary>The types of an assembly that load here (a type whose fields need an absent assembly is passed over).</summary>
+        private static IEnumerable<Type> LoadableTypes(System.Reflection.Assembly assembly)
+        {
+            try { return assembly.GetTypes(); }
+            catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
+        }
 
         public PropertyMetaInfo this[string property]
         {
