@@ -18,5 +18,6 @@ namespace TellaLin.UIDataModel.Reports
         UserMasterdata,
         UserAttendance,
         SalaryExport,
+        UserList,
     }
 }
