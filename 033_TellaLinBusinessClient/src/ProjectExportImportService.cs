@@ -284,7 +284,7 @@ namespace TellaLin.Business.Client
                             switch (project.Rounding)
                             {
                                 case Enums.TimeEntries.Rounding.NoRounding: exportValues.Add(ProjectTaskResource.Rounding_NotRounded); break;
-                                case Enums.TimeEntries.Rounding.Rounding: exportValues.Add(ProjectTaskResource.Rounding_Rounded); break;
+                                case Enums.TimeEntries.Rounding.Rounded: exportValues.Add(ProjectTaskResource.Rounding_Rounded); break;
                                 case Enums.TimeEntries.Rounding.RoundingUp: exportValues.Add(ProjectTaskResource.Rounding_RoundUp); break;
                                 case Enums.TimeEntries.Rounding.RoundingDown: exportValues.Add(ProjectTaskResource.Rounding_RoundDown); break;
                                 default: throw new ArgumentOutOfRangeException();
@@ -575,7 +575,7 @@ namespace TellaLin.Business.Client
                         if (monetaryAllowed)
                         {
                             if (values[i].Equals(ProjectTaskResource.Rounding_NotRounded, StringComparison.CurrentCultureIgnoreCase)) { project.Rounding = Enums.TimeEntries.Rounding.NoRounding; }
-                            if (values[i].Equals(ProjectTaskResource.Rounding_Rounded, StringComparison.CurrentCultureIgnoreCase)) { project.Rounding = Enums.TimeEntries.Rounding.Rounding; }
+                            if (values[i].Equals(ProjectTaskResource.Rounding_Rounded, StringComparison.CurrentCultureIgnoreCase)) { project.Rounding = Enums.TimeEntries.Rounding.Rounded; }
                             if (values[i].Equals(ProjectTaskResource.Rounding_RoundUp, StringComparison.CurrentCultureIgnoreCase)) { project.Rounding = Enums.TimeEntries.Rounding.RoundingUp; }
                             if (values[i].Equals(ProjectTaskResource.Rounding_RoundDown, StringComparison.CurrentCultureIgnoreCase)) { project.Rounding = Enums.TimeEntries.Rounding.RoundingDown; }
                         }

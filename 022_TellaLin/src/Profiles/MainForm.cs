@@ -474,7 +474,7 @@ namespace TellaLin.Profiles
         {
             try
             {
-                var existingModels = Factory.WorkModelService.LoadUserWorkModels(Connection, message.UserId);
+                var existingModels = Factory.WorkModelService.LoadUserWorkModels(Connection, new List<Guid> { message.UserId });
                 var dialog = new WorkModelDialog(Connection, existingModels);
 
                 message.DialogResult = dialog.ShowDialog()

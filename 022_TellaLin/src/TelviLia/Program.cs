@@ -4,6 +4,12 @@ using PrilaVia;
 using PrilaVia.IO;
 
 using TellaLin.Xtras;
+using PrilaVia.Utils.IoC;
+using TellaLin.Business.Client;
+using TellaLin.Core.Services;
+using TellaLin.Profiles.Core;
+using TellaLin.TelviLia.Controls.Core;
+using TellaLin.Wpf.Common.UI.Configuration;
 
 namespace TellaLin.TelviLia
 {
@@ -21,7 +27,21 @@ namespace TellaLin.TelviLia
             // Stored in a static field because the run delegate passed on the next line takes no
             // parameters.
             args = parameters;
-            TellaLinHelper.StartApplication(new TellaLinHelper.ApplicationRunDelegate(Run));
+            TellaLinHelper.StartApplication(InitializeClientHost, Run);
+        }
+
+        private static void InitializeClientHost()
+        {
+            ServiceSetup.Init();
+            ClientFactory.InitBindings();
+            ClientRegistry.InitBindings();
+            TelnoRoServiceHoster.Init();
+            TellaLin.TelviLia.Core.TpClientServiceLocator.Init();
+            TelnoRoServiceHoster.Start();
+            var app = new System.Windows.Application { MainWindow = new System.Windows.Window { Visibility = System.Windows.Visibility.Hidden } };
+            foreach (var dictionary in new[] { "/TpMetroWpfLibrary;component/Styles/MetroStyles.xaml", "/TpWpfExtensions;component/Styles/TpWpfExtensions.xaml", "/TelviLia.Controls;component/Resources/TpClientResource.xaml" })
+                app.Resources.MergedDictionaries.Add((System.Windows.ResourceDictionary)System.Windows.Application.LoadComponent(new Uri(dictionary, UriKind.Relative)));
+            TpClientKernel.Init();
         }
 
         private static void Run()

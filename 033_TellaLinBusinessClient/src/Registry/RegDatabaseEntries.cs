@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using PrilaVia.Utils.Registry;
-using TellaLin.IxriTra;
+using IxriTra;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 
 namespace TellaLin.Business.Client.Registry

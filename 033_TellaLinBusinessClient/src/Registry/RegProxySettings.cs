@@ -1,5 +1,5 @@
 using System.Net;
-using TellaLin.IxriTra;
+using IxriTra;
 using TellaLin.UIDataModel.Settings;
 
 namespace TellaLin.Business.Client.Registry

@@ -1,6 +1,6 @@
 using System;
 using System.Configuration;
-using TellaLin.IxriTra;
+using IxriTra;
 using TellaLin.UIDataModel.WebUpdate;
 using TellaLin.UIDataModel.Settings;
 

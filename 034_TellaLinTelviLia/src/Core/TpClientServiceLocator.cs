@@ -11,6 +11,7 @@ namespace TellaLin.TelviLia.Core
     using TellaLin.Core.Services.AuthenticationService.Dto;
     using TellaLin.Core.Services.Config;
     using TellaLin.Core.Wcf.Client;
+    using TellaLin.Module.Infrastructure.Core;
     using TellaLin.Utils;
 
     public class TpClientServiceLocator : ServiceLocator

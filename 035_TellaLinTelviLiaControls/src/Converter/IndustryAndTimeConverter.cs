@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using PrilaVia.Utils;
-using TellaLin.Business.Client.ClientFactory;
+using static TellaLin.Business.Client.ClientFactory;
 using TellaLin.Enums.Settings;
 using TellaLin.Wpf.Common.UI.Resources;
 

@@ -8,6 +8,7 @@ using Ninject.Syntax;
 using TellaLin.TelviLia.Controls.ViewModels;
 using TellaLin.TelviLia.Controls.ViewModels.Marker;
 using TellaLin.TelviLia.Controls.ViewModels.Updates;
+using TellaLin.TelviLia.Controls.ViewModels.Terminals;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.ViewModels;
 using TellaLin.TelviLia.Controls.CustomFieldsEditor;

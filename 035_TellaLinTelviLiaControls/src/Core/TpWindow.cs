@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using TellaLin.Business.Client.ClientFactory;
+using static TellaLin.Business.Client.ClientFactory;
 using TellaLin.Wpf.Common.UI.Core;
 
 namespace TellaLin.TelviLia.Controls.Core

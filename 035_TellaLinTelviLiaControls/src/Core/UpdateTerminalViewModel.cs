@@ -1,10 +1,9 @@
 using PrilaVia.Utils.IoC;
 using Ninject;
-using TellaLin.Core.Logging;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Datafox.Client.Events;
 using TellaLin.Datafox.Client.NavigationEvents;
-using TellaLin.Datafox.TellaLin.Datafox.Client.Resources;
+using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Datafox.Entities;
 using TellaLin.Datafox.Enums;
 using TellaLin.Module.Infrastructure.Core;

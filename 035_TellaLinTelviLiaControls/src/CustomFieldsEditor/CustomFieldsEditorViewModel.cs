@@ -9,10 +9,8 @@ using PrilaVia.Utils;
 using TellaLin.Core.Services.CustomFieldService.Dto;
 using TellaLin.Enums.CustomFields;
 using TellaLin.MVVM.EventAggregation;
-using TellaLin.TelviLia.Controls.Controls.CustomFieldsEditor;
 using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Wpf.Extensions.Resources;
-using TellaLin.Wpf.Common.UI.Commands;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
 

@@ -15,6 +15,7 @@ using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Controls;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Entities;
+using TellaLin.Wpf.Extensions.Entities;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Wpf.Common.UI.Resources;

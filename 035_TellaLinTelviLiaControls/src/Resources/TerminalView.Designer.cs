@@ -47,6 +47,24 @@ namespace TellaLin.TelviLia.Controls.Resources {
             }
         }
         
+        public static string Evo35Universal {
+            get {
+                return ResourceManager.GetString("Evo35Universal", resourceCulture);
+            }
+        }
+
+        public static string OtherDatafox {
+            get {
+                return ResourceManager.GetString("OtherDatafox", resourceCulture);
+            }
+        }
+
+        public static string Port {
+            get {
+                return ResourceManager.GetString("Port", resourceCulture);
+            }
+        }
+
         public static string Access {
             get {
                 return ResourceManager.GetString("Access", resourceCulture);

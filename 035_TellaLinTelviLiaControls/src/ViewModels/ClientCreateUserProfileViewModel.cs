@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using TellaLin.Business.Client.ClientFactory;
+using static TellaLin.Business.Client.ClientFactory;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Core.Wcf.Client;

@@ -5,8 +5,6 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Wcf.Client.AuthenticationService;
 using TellaLin.Utils;
 using TellaLin.Wpf.Common.UI.Entities;
-using TellaLin.Wpf.Common.UI.ModalDialogs;
-using TellaLin.Wpf.Common.UI.Utils;
 using TellaLin.Wpf.Common.UI.ViewModels;
 
 namespace TellaLin.TelviLia.Controls.ViewModels

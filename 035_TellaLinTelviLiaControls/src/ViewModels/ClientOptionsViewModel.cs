@@ -25,8 +25,6 @@ using TellaLin.Core.Services.ConfigurationService.Dto;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Core.Wcf.Client;
-using PrilaVia.Utils.Extension;
-using TellaLin.Enums.Common;
 using TellaLin.UIDataModel;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Enums;

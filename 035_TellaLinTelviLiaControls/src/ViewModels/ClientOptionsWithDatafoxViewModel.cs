@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrilaVia.Utils.Collections;
 using PrilaVia.Utils.IoC;
 using Ninject;
 using TellaLin.Core.Services.AuthenticationService.Dto;
@@ -11,8 +10,6 @@ using TellaLin.Module.Infrastructure.Core;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.TelviLia.Controls.DataFoxService;
 using TellaLin.TelviLia.Controls.Resources;
-using TellaLin.TelviLia.Controls.Resources.Datafox;
-using TellaLin.TelviLia.Controls.Views;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Entities;

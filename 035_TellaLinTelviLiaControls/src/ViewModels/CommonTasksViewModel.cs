@@ -25,7 +25,6 @@ using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
-using TellaLin.Wpf.Common.UI.Exceptions;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

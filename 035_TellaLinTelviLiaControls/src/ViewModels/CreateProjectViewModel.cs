@@ -11,6 +11,7 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Wpf.Common.UI.Controls;
+using TellaLin.Wpf.Common.UI.Controls.AutoCompleteTextBox;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Entities;
 using TellaLin.Wpf.Common.UI.Events;
@@ -166,7 +167,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         /// <summary>
         /// Holt einen Ausdruck der die FilterMethode für die Projekte enthält.
         /// </summary>
-        public AutoCompleteTextBox.AutoCompleteFilterDelegate ProjectFilter
+        public AutoCompleteFilterDelegate ProjectFilter
         {
             // The autocomplete box calls this with its current text and a callback, so each
             // keystroke search goes through UpdateProjects.
@@ -176,7 +177,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         /// <summary>
         /// Holt einen Ausdruck der die FilterMethode für die Kunden enthält.
         /// </summary>
-        public AutoCompleteTextBox.AutoCompleteFilterDelegate CustomerFilter
+        public AutoCompleteFilterDelegate CustomerFilter
         {
             get { return UpdateCustomers; }
         }
@@ -212,7 +213,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 async =>
                 {
                     TpFault fault = null;
-                    Core.Services.ProjectService.Dto.ProjectDto result = null;
+                    TellaLin.Core.Services.ProjectService.Dto.ProjectDto result = null;
 
                     var isSecuredWebCall = base.SecuredWebCall(s, () => { result = s.EndCreateProject(out fault, async); });
 
@@ -252,7 +253,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         /// only if that save succeeds.
         /// </summary>
         private void SetDefaultCustomer(
-            Core.Services.ProjectService.Dto.ProjectDto result, CustomerItem selectedCustomer, Action action)
+            TellaLin.Core.Services.ProjectService.Dto.ProjectDto result, CustomerItem selectedCustomer, Action action)
         {
             IsLoading = true;
 

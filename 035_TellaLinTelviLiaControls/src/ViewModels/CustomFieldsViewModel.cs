@@ -15,7 +15,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using TellaLin.TelviLia.Controls.Controls.CustomFieldsEditor;
 using TellaLin.TelviLia.Controls.CustomFieldsEditor;
 using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.Resources;

@@ -21,12 +21,10 @@ using TellaLin.Module.Infrastructure.Core;
 using TellaLin.MVVM.Commands;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.TelviLia.Controls.Core;
-using TellaLin.TelviLia.Controls.Properties;
 using TellaLin.UIDataModel.Grids;
 using TellaLin.Utils;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
-using TellaLin.Wpf.Common.UI.Exceptions;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using TellaLin.Enums.Groups;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.Resources;
-using Utils;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

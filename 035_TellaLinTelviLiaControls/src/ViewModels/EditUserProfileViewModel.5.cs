@@ -5,7 +5,6 @@ using System.Linq;
 using System.ServiceModel;
 using System.Threading.Tasks;
 
-using Utils;
 
 using Ninject;
 
@@ -15,32 +14,22 @@ using PrilaVia.Utils;
 
 using TellaLin.Core.Services.Core.Dto;
 using TellaLin.Core.Services.ProfileService.Dto;
-using TellaLin.Core.Services.UserService.Dto;
-using TellaLin.Core.Services.AbsenceService.Dto;
 using TellaLin.Core.Services.WorkModelService.Dto;
 using TellaLin.Core.Services.HolidayService.Dto;
 using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.Core.Services.AbsenceCalculationService.Dto;
 using TellaLin.Core.Wcf.Client.UserProfileService;
-using TellaLin.Core.Wcf.Client.UserService;
-using TellaLin.Core.Wcf.Client.AbsenceService;
 using TellaLin.Core.Wcf.Client.HolidayService;
 using TellaLin.Core.Wcf.Client.WorkModelService;
 using TellaLin.Core.Wcf.Client.UserGroupService;
-using TellaLin.Core.Wcf.Client.AbsenceCalculationService;
 
 using TellaLin.MVVM.Commands;
 
 using TellaLin.Wpf.Common.UI.Entities;
-using TellaLin.Wpf.Common.UI.Service;
-using TellaLin.Wpf.Common.UI.Interfaces;
-using TellaLin.Wpf.Common.UI.Controls.Navigation;
 using TellaLin.Wpf.Common.UI.Core;
 
 using TellaLin.Enums;
 using TellaLin.Enums.Users;
-using TellaLin.Enums.Absences;
 using TellaLin.Enums.Modules;
 
 using TellaLin.TelviLia.Controls.Resources;

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Input;
-using TellaLin.TelviLia.Controls.Properties;
 using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;

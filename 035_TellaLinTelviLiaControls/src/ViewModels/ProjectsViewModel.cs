@@ -17,7 +17,6 @@ namespace TellaLin.TelviLia.Controls.ViewModels
     using TellaLin.Core.Wcf.Client;
     using TellaLin.Enums.Core;
     using TellaLin.Enums.Projects;
-    using TellaLin.Enums.SearchServices;
     using TellaLin.Enums.Settings;
     using TellaLin.Module.Infrastructure.Core;
     using TellaLin.MVVM.Commands;
@@ -29,7 +28,6 @@ namespace TellaLin.TelviLia.Controls.ViewModels
     using TellaLin.Wpf.Common.UI.Core;
     using TellaLin.Wpf.Common.UI.Entities;
     using TellaLin.Wpf.Common.UI.Events;
-    using TellaLin.Wpf.Common.UI.Exceptions;
     using TellaLin.Wpf.Common.UI.Mappings;
     using TellaLin.Wpf.Common.UI.NavigationEvents;
     using TellaLin.Wpf.Common.UI.Resources;

@@ -1,7 +1,5 @@
 using PrilaVia.Utils;
-using PrilaVia.Utils.Globalization;
 using PrilaVia.Utils.IoC;
-using PrilaVia.Utils.Text;
 using JetBrains.Annotations;
 using MoreLinq;
 using System;

@@ -8,10 +8,10 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 {
 	public class SaveReportFilterViewModel : Wpf.Common.UI.Core.TpViewModelBase
 	{
-		private readonly Func<Core.Wcf.Client.TimeEntryServiceDelegate>
+		private readonly Func<TellaLin.Core.Wcf.Client.TimeEntryServiceDelegate>
 			timeEntryService;
 
-		protected Core.Services.TimeEntryService.Dto.TimeEntrySearchDto
+		protected TellaLin.Core.Services.TimeEntryService.Dto.TimeEntrySearchDto
 			TimeEntryFilter
 		{
 			get;
@@ -24,17 +24,17 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 		}
 
 		public SaveReportFilterViewModel(
-				Func<Core.Wcf.Client.TimeEntryServiceDelegate> timeEntryServiceFunc)
+				Func<TellaLin.Core.Wcf.Client.TimeEntryServiceDelegate> timeEntryServiceFunc)
 		{
 			// With no factory given, the service is resolved from the kernel on each access to
 			// TimeEntryService.
 			timeEntryService =
 				timeEntryServiceFunc ??
 					(() => PrilaVia.Utils.IoC.IoC.Kernel
-						.Get<Core.Wcf.Client.TimeEntryServiceDelegate>());
+						.Get<TellaLin.Core.Wcf.Client.TimeEntryServiceDelegate>());
 		}
 
-		public Core.Wcf.Client.TimeEntryServiceDelegate TimeEntryService =>
+		public TellaLin.Core.Wcf.Client.TimeEntryServiceDelegate TimeEntryService =>
 			timeEntryService();
 
 		public string ReportTitle
@@ -124,10 +124,10 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 				TimeEntryFilter,
 				async =>
 				{
-					Core.Services.TimeEntryService.Dto.TimeEntrySearchDto
+					TellaLin.Core.Services.TimeEntryService.Dto.TimeEntrySearchDto
 						savedFilter = null;
 
-					Core.Services.AuthenticationService.Dto.TpFault fault = null;
+					TellaLin.Core.Services.AuthenticationService.Dto.TpFault fault = null;
 
 					var result = SecuredWebCall(service,
 						() => savedFilter = service.EndSaveTimeEntryFilter(
@@ -163,7 +163,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 			// Permission check is ANDed onto the base result, so the base can still block. A null
 			// Authentication yields false, keeping OK disabled until a user is set.
 			eventArgs.CanExecute &= Authentication?.Permissions
-				.Contains(Core.Services.AuthenticationService.Dto.SecureModule.TimeEntryFilter, "manage") ?? false;
+				.Contains(TellaLin.Core.Services.AuthenticationService.Dto.SecureModule.TimeEntryFilter, "manage") ?? false;
 		}
 
 		public override void ExecuteOkDialogCommand(

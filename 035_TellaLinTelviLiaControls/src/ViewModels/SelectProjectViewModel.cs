@@ -1,5 +1,4 @@
 using PrilaVia.Utils;
-using PrilaVia.Utils.Common;
 using PrilaVia.Utils.IoC;
 using TellaLin.Core.Services.Core.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
@@ -19,8 +18,6 @@ using TellaLin.MVVM.EventAggregation;
 using PrilaVia.Utils.Logging;
 using System.ServiceModel;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using PrilaVia.Utils.SafeWpfDispatcher;
-using TellaLin.Wpf.Common.UI.Extensions;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 

@@ -5,6 +5,7 @@ using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.Wpf.Common.UI;
 using TellaLin.Wpf.Common.UI.Assistent;
 using TellaLin.Wpf.Common.UI.Events;
+using TellaLin.Wpf.Extensions.Assistent;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

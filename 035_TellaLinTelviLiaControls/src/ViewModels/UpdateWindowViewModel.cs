@@ -4,6 +4,7 @@ using TellaLin.TelviLia.Controls.NavigationEvents.Updates;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.Assistent;
 using TellaLin.Wpf.Common.UI.Core;
+using TellaLin.Wpf.Common.UI;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

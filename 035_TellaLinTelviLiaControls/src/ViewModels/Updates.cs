@@ -17,9 +17,7 @@ using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.UIDataModel.Settings;
 using TellaLin.UIDataModel.WebUpdate;
 using TellaLin.Wpf.Common.UI.Assistent;
-using TellaLin.Wpf.Common.UI.Common;
 using TellaLin.Wpf.Common.UI.Events;
-using TellaLin.Wpf.Common.UI.Http;
 using TellaLin.Wpf.Common.UI.Views;
 #region PageImports
 
@@ -31,11 +29,9 @@ using TellaLin.Enums.Core;
 using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.NavigationEvents.Updates;
 using TellaLin.TelviLia.Controls.Resources;
-using TellaLin.Wpf.Common.UI.Common;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
-using TellaLin.Wpf.Common.UI.Http;
 using TellaLin.Wpf.Common.UI.Views;
 using PrilaVia.Utils.IoC;
 using Ninject;

@@ -18,5 +18,7 @@ namespace TellaLin.UIDataModel.Grids
         PreviousOvertime = 7,
         PreviousSickDays = 8,
         DefaultBeginOfWork = 9,
+        EmployeeNumberDescription = LogonName, EmployeeFirstName = Password, EmployeeLastNameDescription = UserName,
+        EmployeeForename = Rights, LogonDescription = IsSelfEmployed, SelfEmployed = IsSelfEmployed,
     }
 }

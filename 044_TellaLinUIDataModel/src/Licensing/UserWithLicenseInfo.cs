@@ -314,5 +314,71 @@ namespace TellaLin.UIDataModel.Licensing
     }
 
     #endregion
+
+    public string TimeZone { get; set; }
+    public String AddressAddition { get; set; }
+    public string BankIdentifierCode { get; set; }
+    public String BankingInstitut { get; set; }
+    public String BirthName { get; set; }
+    public DateTime? Birthday { get; set; }
+    public String Birthplace { get; set; }
+    public String City { get; set; }
+    public string Country { get; set; }
+    public DateTime? DateOfJoining { get; set; }
+    public DateTime? DateOfLeaving { get; set; }
+    public double? DefaultAdditionalLeave { get; set; }
+    public double? DefaultAnnualLeave { get; set; }
+    public double DefaultAnnualLeaveAsDays { get; set; }
+    public bool DefaultExceptionForMinusWorkingTimeAccount { get; set; }
+    public LeaveCalculation DefaultLeaveCalculation { get; set; }
+    public double DefaultLeavePerDay { get; set; }
+    public double DefaultLowerOvertimeLimit { get; set; }
+    public double? DefaultPaidTime { get; set; }
+    public LeaveCalculation DefaultPreviousLeaveCalculation { get; set; }
+    public double DefaultPreviousLeavePerDay { get; set; }
+    public double? DefaultRemainingLeave { get; set; }
+    public WagePayment DefaultWagePayment { get; set; }
+    public String FaxNumber { get; set; }
+    public String FirstName { get; set; }
+    public String FurtherUserInformation { get; set; }
+    public Gender Gender { get; set; }
+    public bool? HasAttendanceTimesApproval { get; set; }
+    public bool HasOtherJobs { get; set; }
+    public string HealthInsuranceId { get; set; }
+    public string HealthInsuranceName { get; set; }
+    public string HealthInsurancePolicyNumber { get; set; }
+    public HealthInsuranceType HealthInsuranceType { get; set; }
+    public double HourlyWage { get; set; }
+    public String InsurancePolicyNumber { get; set; }
+    public string InternationalBankAccountNumber { get; set; }
+    public bool IsMainJob { get; set; }
+    public String JobDescription { get; set; }
+    public String LastName { get; set; }
+    public String MobileNumber { get; set; }
+    public String Nationality { get; set; }
+    public string OAuth2Provider { get; set; }
+    public string OAuth2UserId { get; set; }
+    public string PasswordSalt { get; set; }
+    public String PhoneNumber { get; set; }
+    public String Postcode { get; set; }
+    public String Prefix { get; set; }
+    public String PrivatePostalAddress { get; set; }
+    public string RegisteredInCountry { get; set; }
+    public String RoomNumber { get; set; }
+    public double Salary { get; set; }
+    public string Sha256PassHash { get; set; }
+    public String Street { get; set; }
+    public String StreetNumber { get; set; }
+    public String Suffix { get; set; }
+    public TimeZoneInfo TimeZoneInfo { get; set; }
+    public String Title { get; set; }
+    public Guid WatcherSettingsId { get; set; }
+    public WorkContract WorkContract { get; set; }
+    public string UserCode { get; set; }
+    public ICoreUser CreatedByUser { get; set; }
+    public ICoreUser LastUpdateByUser { get; set; }
+    public bool IsRelatedToEmployer { get; set; }
+    public bool IsFreedFromPensionInsurance { get; set; }
+    public string ToAuditString() => !string.IsNullOrEmpty(UserName) ? UserName : LogonName;
   }
 }

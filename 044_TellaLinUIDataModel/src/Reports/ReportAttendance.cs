@@ -846,7 +846,8 @@ namespace TellaLin.UIDataModel.Reports
         /// down come from the daily summary instead.
         /// </summary>
         public DateTime LogonTime { get => this.TimeEntry.LogonTime; }
-        public DateTime LogoffTime { get => this.TimeEntry.LogoffTime; }
+        public DateTime LogoffTime { get => this.TimeEntry.LogoffTime.GetValueOrDefault(); }
+        DateTime? IReportTimeEntry.LogoffTime => this.TimeEntry.LogoffTime;
         public bool IsPaid { get => this.TimeEntry.IsPaid; }
         public bool IsNotInvoiced { get => this.TimeEntry.IsNotInvoiced; }
         public double BreakTime100 { get => this.TimeEntry.BreakTime100; }

@@ -141,6 +141,10 @@ namespace TellaLin.UIDataModel.Reports
             set => times.AvailableWork = value;
         }
 
+        public double ApprovedHours { get => times?.ApprovedHours ?? 0; set => times.ApprovedHours = value; }
+
+        public double HoursToApprove { get => times?.HoursToApprove ?? 0; set => times.HoursToApprove = value; }
+
         /// <summary>
         /// Pool Type
         /// </summary>
@@ -645,6 +649,8 @@ namespace TellaLin.UIDataModel.Reports
 
         public bool SelfEmployed => user.SelfEmployed;
 
+        bool IUser.SelfEmployed { get => user.SelfEmployed; set => user.SelfEmployed = value; }
+
         public bool Employed => user.Employed;
 
         public WorkContract WorkContract
@@ -836,5 +842,46 @@ namespace TellaLin.UIDataModel.Reports
         public ProjectMemberType MemberType { get { return projectUser.MemberType; } set { projectUser.MemberType = value; } }
         public bool DefaultIsOvertimeCut { get { return user.DefaultIsOvertimeCut; } set { user.DefaultIsOvertimeCut = value; } }
         public bool DefaultIsOvertimePaid { get { return user.DefaultIsOvertimePaid; } set { user.DefaultIsOvertimePaid = value; } }
+
+        public Guid? DefaultTaskId { get => project.DefaultTaskId; set => project.DefaultTaskId = value; }
+        public string FurtherAccountingDetails { get => project.FurtherAccountingDetails; set => project.FurtherAccountingDetails = value; }
+        public bool? HasProjectTimesApproval { get => project.HasProjectTimesApproval; set => project.HasProjectTimesApproval = value; }
+        public bool? IsDescriptionMandatory { get => project.IsDescriptionMandatory; set => project.IsDescriptionMandatory = value; }
+        public bool IsMaxWorkingTimeExceedable { get => project.IsMaxWorkingTimeExceedable; set => project.IsMaxWorkingTimeExceedable = value; }
+        public bool IsTaskMandatory { get => project.IsTaskMandatory; set => project.IsTaskMandatory = value; }
+        public string ProjectCode { get => project.ProjectCode; set => project.ProjectCode = value; }
+        public ICoreUser ProjectOwner { get => project.ProjectOwner; set => project.ProjectOwner = value; }
+        public bool? ShowAccountingDetails { get => project.ShowAccountingDetails; set => project.ShowAccountingDetails = value; }
+        public string SortContent { get => project.SortContent; set => project.SortContent = value; }
+        public String AddressAddition { get => user.AddressAddition; set => user.AddressAddition = value; }
+        public String City { get => user.City; set => user.City = value; }
+        public string Country { get => user.Country; set => user.Country = value; }
+        public bool DefaultExceptionForMinusWorkingTimeAccount { get => user.DefaultExceptionForMinusWorkingTimeAccount; set => user.DefaultExceptionForMinusWorkingTimeAccount = value; }
+        public double DefaultLowerOvertimeLimit { get => user.DefaultLowerOvertimeLimit; set => user.DefaultLowerOvertimeLimit = value; }
+        public WagePayment DefaultWagePayment { get => user.DefaultWagePayment; set => user.DefaultWagePayment = value; }
+        public String FaxNumber { get => user.FaxNumber; set => user.FaxNumber = value; }
+        public String FirstName { get => user.FirstName; set => user.FirstName = value; }
+        public String FurtherUserInformation { get => user.FurtherUserInformation; set => user.FurtherUserInformation = value; }
+        public Gender Gender { get => user.Gender; set => user.Gender = value; }
+        public bool? HasAttendanceTimesApproval { get => user.HasAttendanceTimesApproval; set => user.HasAttendanceTimesApproval = value; }
+        public string HealthInsuranceId { get => user.HealthInsuranceId; set => user.HealthInsuranceId = value; }
+        public string HealthInsuranceName { get => user.HealthInsuranceName; set => user.HealthInsuranceName = value; }
+        public string HealthInsurancePolicyNumber { get => user.HealthInsurancePolicyNumber; set => user.HealthInsurancePolicyNumber = value; }
+        public HealthInsuranceType HealthInsuranceType { get => user.HealthInsuranceType; set => user.HealthInsuranceType = value; }
+        public String LastName { get => user.LastName; set => user.LastName = value; }
+        public String MobileNumber { get => user.MobileNumber; set => user.MobileNumber = value; }
+        public string OAuth2Provider { get => user.OAuth2Provider; set => user.OAuth2Provider = value; }
+        public string OAuth2UserId { get => user.OAuth2UserId; set => user.OAuth2UserId = value; }
+        public String PhoneNumber { get => user.PhoneNumber; set => user.PhoneNumber = value; }
+        public String Postcode { get => user.Postcode; set => user.Postcode = value; }
+        public String Prefix { get => user.Prefix; set => user.Prefix = value; }
+        public string RegisteredInCountry { get => user.RegisteredInCountry; set => user.RegisteredInCountry = value; }
+        public String RoomNumber { get => user.RoomNumber; set => user.RoomNumber = value; }
+        public String Street { get => user.Street; set => user.Street = value; }
+        public String StreetNumber { get => user.StreetNumber; set => user.StreetNumber = value; }
+        public String Suffix { get => user.Suffix; set => user.Suffix = value; }
+        public String Title { get => user.Title; set => user.Title = value; }
+        public Guid WatcherSettingsId { get => user.WatcherSettingsId; set => user.WatcherSettingsId = value; }
+        public BookingType BookingType { get => project.BookingType; set => project.BookingType = value; }
     }
 }

@@ -13,7 +13,7 @@ namespace TellaLin.UIDataModel.Reports {
     /// source changed in between.
     /// </summary>
     [Serializable]
-    public class ReportDailySummary : ReportSummary, IReportDailySummary {
+    public class ReportDailySummary : ReportSummary, IReportDailySummary, IReportWorkModel {
 
         /// <summary>
         /// Holds the same instance that is also handed to the base class. This class and

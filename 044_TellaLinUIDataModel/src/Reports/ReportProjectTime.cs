@@ -12,7 +12,7 @@ namespace TellaLin.UIDataModel.Reports
     /// field below, so that record's type must be serializable too.
     /// </summary>
     [Serializable]
-    public class ReportProjectTime : ReportEntity, IReportProjectTime
+    public class ReportProjectTime : ReportEntity, IReportProjectTime, IReportProject
     {
         /// <summary>
         /// The wrapper keeps no copies of its own. Every property reads from this record when it is

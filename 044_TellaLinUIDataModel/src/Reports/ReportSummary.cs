@@ -13,7 +13,7 @@ namespace TellaLin.UIDataModel.Reports
 	/// obsolete aliases and TimeZoneInfo.
 	/// </summary>
 	[Serializable]
-	public class ReportSummary : ReportEntity , IReportSummary
+	public class ReportSummary : ReportEntity , IReportSummary, IReportYearlySummary
         {
                 /// <summary>
                 /// Leaves the wrapped summary null, so any member that reads from it throws

@@ -255,7 +255,8 @@ namespace TellaLin.UIDataModel.Reports
         public DateTime LogonTime { get { return this.entry.LogonTime; } }
         public bool IsImportant { get { return this.entry.IsImportant; } }
         public bool IsOnSite { get { return this.entry.IsOnSite; } }
-        public DateTime LogoffTime { get { return this.entry.LogoffTime; } }
+        public DateTime LogoffTime { get { return this.entry.LogoffTime.GetValueOrDefault(); } }
+        DateTime? IReportTimeEntry.LogoffTime => this.entry.LogoffTime;
         public string Description { get { return this.entry.Description; } }
         public bool IsTaskDeleted { get { return this.entry.IsTaskDeleted; } }
         public TimeEntryType Usage { get { return this.entry.Usage; } }
@@ -490,7 +491,7 @@ namespace TellaLin.UIDataModel.Reports
         /// time, the result is 0.
         /// </summary>
         [Obsolete]
-        public double LogoffTime100 { get { return this.entry.LogoffTime.TimeOfDay.TotalHours; } }
+        public double LogoffTime100 { get { return this.LogoffTime.TimeOfDay.TotalHours; } }
 
         [Obsolete]
         public DateTime BreakTime
@@ -505,7 +506,7 @@ namespace TellaLin.UIDataModel.Reports
         public DateTime LogonDate { get { return this.entry.LogonTime.Date; } }
 
         [Obsolete]
-        public DateTime LogoffDate { get { return this.entry.LogoffTime.Date; } }
+        public DateTime LogoffDate { get { return this.LogoffTime.Date; } }
 
         [Obsolete]
         public TimeSpan DurationTimeSpan

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Web.Mvc;
 using PrilaVia.Utils.IoC;
 using TellaLin.AppServer.Controllers;
@@ -10,6 +12,7 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Core.Wcf.Client.Mandant;
+using TellaLin.Core.Wcf.Client.SummaryService;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Update;
 using TellaLin.Update.Services;
@@ -19,6 +22,11 @@ namespace TellaLin.Tests.Servers
 {
     public class ServerTests
     {
+        static ServerTests()
+        {
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "TellaLin"));
+        }
+
         private static IMandantenConfigHandler TenantHandler()
         {
             var handler = new MandantenConfigHandler(new PrilaVia.Utils.JsonFileHandler(), null);
@@ -68,7 +76,7 @@ namespace TellaLin.Tests.Servers
             handler.AddMandantenConfigurationToJsonFile(new MandantenConfiguration(token, "http://127.0.0.1:8089/" + token, "sqlite", Path.Combine(Path.GetTempPath(), token + ".sqlite"), "", ""));
             var user = new UserProfileDto { Id = Guid.NewGuid(), SaveAsName = "Anna" };
             var recalculated = new List<Guid>();
-            var summaries = new RecordingSummaryService(user, recalculated);
+            var summaries = RecordingSummaryService.Create(user, recalculated);
             IoC.Kernel.Rebind<SummaryServiceDelegate>().ToConstant(new SummaryServiceDelegate((call, client, _) => call(summaries)));
 
             using (var timer = new RecalcSummaryTimer(IoC.Kernel.Get<AppSettings>(), () => true, handler))
@@ -80,45 +88,32 @@ namespace TellaLin.Tests.Servers
         }
 
         /// <summary>The summary service as the timer sees it: one summary to recalculate, recalculations recorded.</summary>
-        private sealed class RecordingSummaryService : TellaLin.Core.Wcf.Client.SummaryService.ISummaryService
+        private sealed class RecordingSummaryService : RealProxy
         {
             private readonly UserProfileDto user;
             private readonly List<Guid> recalculated;
 
-            public RecordingSummaryService(UserProfileDto user, List<Guid> recalculated)
+            private RecordingSummaryService(UserProfileDto user, List<Guid> recalculated) : base(typeof(ISummaryService))
             {
                 this.user = user;
                 this.recalculated = recalculated;
             }
 
-            public List<MonthlySummaryDto> SearchMonthlySummaries(out TpFault fault, TpAuthentication authentication, MonthlySummarySearchDto searchDto)
-            {
-                fault = null;
-                return new List<MonthlySummaryDto> { new MonthlySummaryDto { User = user } };
-            }
+            public static ISummaryService Create(UserProfileDto user, List<Guid> recalculated) => (ISummaryService)new RecordingSummaryService(user, recalculated).GetTransparentProxy();
 
-            public TpFault ReCalculateAllSummaries(TpAuthentication authentication, UserSearchDto userFilter, DateTime? referenceDate)
+            public override IMessage Invoke(IMessage msg)
             {
-                recalculated.AddRange(userFilter.UserIds);
-                return null;
+                var call = (IMethodCallMessage)msg;
+                switch (call.MethodName)
+                {
+                    case nameof(ISummaryService.SearchMonthlySummaries):
+                        return new ReturnMessage(new List<MonthlySummaryDto> { new MonthlySummaryDto { User = user } }, new object[] { null, call.Args[1], call.Args[2] }, 3, call.LogicalCallContext, call);
+                    case nameof(ISummaryService.ReCalculateAllSummaries):
+                        recalculated.AddRange(((UserSearchDto)call.Args[1]).UserIds);
+                        return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+                }
+                throw new NotSupportedException(call.MethodName);
             }
-
-            public IAsyncResult BeginLoadAllMonthlySummaries(TpAuthentication authentication, AsyncCallback callback, object asyncState) => throw new NotSupportedException();
-            public List<MonthlySummaryDto> EndLoadAllMonthlySummaries(out TpFault fault, IAsyncResult result) => throw new NotSupportedException();
-            public List<DailySummaryDto> LoadDailySummaries(out TpFault fault, TpAuthentication authentication, DateTime startDate, DateTime endDate) => throw new NotSupportedException();
-            public MonthlySummaryDto LoadMonthlySummary(out TpFault fault, TpAuthentication authentication, DateTime? referenceDate) => throw new NotSupportedException();
-            public IAsyncResult BeginLoadTimeAccounts(TpAuthentication authentication, UserSearchDto userFilter, DateTime? referenceDate, AsyncCallback callback, object asyncState) => throw new NotSupportedException();
-            public List<TimeAccountDto> EndLoadTimeAccounts(out TpFault fault, IAsyncResult result) => throw new NotSupportedException();
-            public YearlySummaryDto LoadYearlySummary(out TpFault fault, TpAuthentication authentication, DateTime? referenceDate) => throw new NotSupportedException();
-            public IAsyncResult BeginReCalculateAllSummaries(TpAuthentication authentication, UserSearchDto userFilter, DateTime? referenceDate, AsyncCallback callback, object asyncState) => throw new NotSupportedException();
-            public void EndReCalculateAllSummaries(out TpFault fault, IAsyncResult result) => throw new NotSupportedException();
-            public IAsyncResult BeginSanity(AsyncCallback callback, object asyncState) => throw new NotSupportedException();
-            public DateTime EndSanity(out TpFault fault, IAsyncResult result) => throw new NotSupportedException();
-            public MonthlySummaryDto SaveMonthlySummary(out TpFault fault, TpAuthentication authentication, MonthlySummarySaveDto summary) => throw new NotSupportedException();
-            public IAsyncResult BeginSaveMonthlySummary(TpAuthentication authentication, MonthlySummarySaveDto summary, AsyncCallback callback, object asyncState) => throw new NotSupportedException();
-            public MonthlySummaryDto EndSaveMonthlySummary(out TpFault fault, IAsyncResult result) => throw new NotSupportedException();
-            public IAsyncResult BeginSaveYearlySummary(TpAuthentication authentication, YearlySummarySaveDto summary, AsyncCallback callback, object asyncState) => throw new NotSupportedException();
-            public YearlySummaryDto EndSaveYearlySummary(out TpFault fault, IAsyncResult result) => throw new NotSupportedException();
         }
     }
 }

@@ -31,7 +31,6 @@ using TellaLin.UIDataModel.Settings;
 using TellaLin.Utils;
 using TellaLin.Wpf.Common.UI.Configuration;
 
-using ViewingSystem = TellaLin.Enums.Settings.ViewingSystem;
 using MonthlySummaryDto = TellaLin.Core.Services.SummaryService.Dto.MonthlySummaryDto;
 using TellaLin.Enums.Core;
 using TellaLin.TelviLia.Controls.NavigationEvents;

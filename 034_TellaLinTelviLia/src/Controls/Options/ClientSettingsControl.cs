@@ -9,7 +9,6 @@ using TellaLin.CommonDialogs.Core;
  using TellaLin.UIDataModel.Reports;
 using TellaLin.UIDataModel.Settings;
 using TellaLin.Utils;
-using TellaLin.Core.Client.Exception;
 using TellaLin.Xtras;
 
 

@@ -7,7 +7,6 @@ using TellaLin.Business.Client;
 using TellaLin.CommonDialogs.Core;
 using TellaLin.UIDataModel.Settings;
 using TellaLin.Utils;
-using TellaLin.Core.Client.Exception;
 
 
 namespace TellaLin.TelviLia.Controls.Options

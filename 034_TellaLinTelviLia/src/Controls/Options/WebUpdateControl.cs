@@ -5,7 +5,6 @@ using System.ServiceModel;
 
 using TellaLin.Business.Client;
 using TellaLin.CommonDialogs.Core;
-using TellaLin.Core.Client.Exception;
 using TellaLin.UIDataModel.WebUpdate;
 using TellaLin.Utils;
 using TellaLin.Dao.Core;

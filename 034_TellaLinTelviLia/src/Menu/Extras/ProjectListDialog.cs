@@ -10,7 +10,6 @@ using TellaLin.CommonDialogs.Core;
 using TellaLin.Dao;
 using TellaLin.Dao.Projects;
 using TellaLin.Utils;
-using Utils;
 
 namespace TellaLin.TelviLia.Menu.Extras
 {

@@ -22,6 +22,7 @@ using TellaLin.Wpf.Common.UI.Controls.Documents;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.Resources;
+using IDocumentService = TellaLin.Core.Wcf.Client.DocumentService.IDocumentService;
 
 namespace TellaLin.TelviLia.Controls.Controls.Documents
 {

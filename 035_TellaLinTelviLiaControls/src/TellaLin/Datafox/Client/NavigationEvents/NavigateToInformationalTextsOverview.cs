@@ -1,4 +1,3 @@
-using TellaLin.Core.Logging;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Datafox.Entities;
 

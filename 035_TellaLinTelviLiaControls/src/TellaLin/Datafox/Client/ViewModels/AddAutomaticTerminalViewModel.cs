@@ -150,7 +150,7 @@ namespace TellaLin.Datafox.Client.ViewModels
 
                             if (Device == null)
                             {
-                                Error = TellaLin.Datafox.Client.Resources.TerminalView.SearchNoDeviceFound;
+                                Error = global::TellaLin.TelviLia.Controls.Resources.TerminalView.SearchNoDeviceFound;
                             }
 
                             // Advancing is delayed through the dispatcher so it runs after the

@@ -9,7 +9,7 @@ using PrilaVia.Utils.IoC;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Datafox.Client.Events;
 using TellaLin.Datafox.Client.NavigationEvents;
-using TellaLin.Datafox.TellaLin.Datafox.Client.Resources;
+using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Datafox.Enums;
 using TellaLin.Datafox.Entities;
 using TellaLin.MVVM.Commands;

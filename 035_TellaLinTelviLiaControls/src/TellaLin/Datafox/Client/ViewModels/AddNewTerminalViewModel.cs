@@ -35,8 +35,8 @@ namespace TellaLin.Datafox.Client.ViewModels
 
             this.IpAdressSearch = new ObservableCollection<Resource<IpAdressSearchType>>
             {
-                new Resource<IpAdressSearchType>(global::TellaLin.Datafox.TellaLin.Datafox.Client.Resources.TerminalView.AutomaticIp, IpAdressSearchType.Automatic),
-                new Resource<IpAdressSearchType>(global::TellaLin.Datafox.TellaLin.Datafox.Client.Resources.TerminalView.ManualIp, IpAdressSearchType.Manual)
+                new Resource<IpAdressSearchType>(global::TellaLin.TelviLia.Controls.Resources.TerminalView.AutomaticIp, IpAdressSearchType.Automatic),
+                new Resource<IpAdressSearchType>(global::TellaLin.TelviLia.Controls.Resources.TerminalView.ManualIp, IpAdressSearchType.Manual)
             };
             // Defaults the choice to Automatic, the first entry, so NextStep has a selection even
             // if the user never touches the list.

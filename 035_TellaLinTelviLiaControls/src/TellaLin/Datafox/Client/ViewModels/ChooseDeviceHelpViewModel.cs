@@ -4,7 +4,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using TellaLin.Datafox.Client.NavigationEvents;
 using TellaLin.Datafox.Enums;
-using TellaLin.Datafox.TellaLin.Datafox.Client.Resources;
+using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Wpf.Common.UI.Assistent;
 using TellaLin.Wpf.Common.UI.Entities;
 

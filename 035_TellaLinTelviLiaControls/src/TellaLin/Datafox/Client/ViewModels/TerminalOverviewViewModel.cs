@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
-using Localization = TellaLin.Datafox.TellaLin.Datafox.Client.Resources;
+using Localization = TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Datafox.Client.Events;
 using TellaLin.Datafox.Client.NavigationEvents;

@@ -15,10 +15,9 @@ using TellaLin.Core.Wcf.Client;
 using TellaLin.Datafox.Client.Entities;
 using TellaLin.Datafox.Client.Events;
 using TellaLin.Datafox.Client.NavigationEvents;
-using TellaLin.Datafox.Client.Service.Interfaces;
+using TellaLin.ClientInterfaces.ExportService;
 using TellaLin.Datafox.Entities;
 using TellaLin.Datafox.Enums;
-using TellaLin.Datafox.TellaLin.Datafox.Client.Resources;
 using TellaLin.Enums.Reporting;
 using TellaLin.Enums.Settings;
 using TellaLin.Enums.Users;
@@ -30,9 +29,7 @@ using TellaLin.TelviLia.Controls.Entities;
 using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Wpf.Common.UI.Assistent;
 using TellaLin.Wpf.Common.UI.Events;
-using TellaLin.Wpf.Common.UI.Exceptions;
 using ClipboardCommand = TellaLin.Enums.Core.ClipboardCommand;
-using IServiceDelegate = TellaLin.Core.Wcf.Client.IServiceDelegate<TellaLin.Core.Wcf.Client.AuthenticationService.ITpAuthenticationService>;
 
 namespace TellaLin.Datafox.Client.ViewModels
 {

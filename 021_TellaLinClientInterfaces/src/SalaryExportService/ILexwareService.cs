@@ -1,0 +1,8 @@
+using TellaLin.ClientInterfaces.Core;
+
+namespace TellaLin.ClientInterfaces.SalaryExportService
+{
+    public interface ILexwareService : ISalaryExportService, ITellaLinService
+    {
+    }
+}

@@ -1,0 +1,199 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Navigation;
+using TellaLin.Datafox.Client.NavigationEvents;
+using TellaLin.Enums.Groups;
+using TellaLin.TelviLia.Controls.Controls.Documents;
+using TellaLin.Metro.Wpf.Controller;
+using TellaLin.MVVM.EventAggregation;
+using TellaLin.MVVM.ViewModels;
+using TellaLin.TelviLia.Controls.CustomFieldsEditor;
+using TellaLin.TelviLia.Controls.NavigationEvents;
+using TellaLin.TelviLia.Controls.NavigationEvents.Marker;
+using TellaLin.TelviLia.Controls.NavigationEvents.Updates;
+using TellaLin.TelviLia.Controls.Windows;
+using TellaLin.Wpf.Common.UI.NavigationEvents;
+
+namespace TellaLin.TelviLia.Controls.Core
+{
+    /// <summary>
+    /// Opens the client's window for each navigation message and hands the window's view model the
+    /// message; the pages of the assistant windows are shown in the frame of the open window.
+    /// </summary>
+    public class TpClientController : BaseController,
+        IHandleMessage<NavigateToAssignCustomer>, IHandleMessage<NavigateToChangeMarker>, IHandleMessage<NavigateToChooseProductLine>,
+        IHandleMessage<NavigateToCreateWorkmodel>, IHandleMessage<NavigateToCustomFields>, IHandleMessage<NavigateToDSGVDataDeletion>,
+        IHandleMessage<NavigateToDSGVOSecurityQuestion>, IHandleMessage<NavigateToDatevExportLODAS>, IHandleMessage<NavigateToDatevExportLohnUndGehalt>,
+        IHandleMessage<NavigateToDepartmentsView>, IHandleMessage<NavigateToDiamantSoftwareExport>, IHandleMessage<NavigateToDocumentStore>,
+        IHandleMessage<NavigateToDownloadICSFile>, IHandleMessage<NavigateToEditCountry>, IHandleMessage<NavigateToEditHolidays>,
+        IHandleMessage<NavigateToEditMonthlySummary>, IHandleMessage<NavigateToEditProjectMember>, IHandleMessage<NavigateToEditPublicHoliday>,
+        IHandleMessage<NavigateToEditRegion>, IHandleMessage<NavigateToEditTask>, IHandleMessage<NavigateToEditUserProfile>,
+        IHandleMessage<NavigateToEditYearlySummary>, IHandleMessage<NavigateToGfpImpulsExport>, IHandleMessage<NavigateToInSoftwareExport>,
+        IHandleMessage<NavigateToInfoDialog>, IHandleMessage<NavigateToSBSLohnPlusExport>, IHandleMessage<NavigateToEditCustomField>,
+        IHandleMessage<NavigateToAddCustomer>, IHandleMessage<NavigateToEditCustomer>, IHandleMessage<NavigateToEditProject>,
+        IHandleMessage<NavigateToSelectProject>, IHandleMessage<NavigateToEditTimeEntry>,
+        IHandleMessage<NavigateToUpdateWindow>, IHandleMessage<NavigateToCheckUpdatePage>, IHandleMessage<NavigateToDownloadUpdatePage>,
+        IHandleMessage<NavigateToSetMarkerPage>, IHandleMessage<NavigateToShowMarkerResultPage>,
+        IHandleMessage<NavigateToTransponder>, IHandleMessage<NavigateToTransponderOverview>,
+        IHandleMessage<NavigateToTerminal>, IHandleMessage<NavigateToTerminalOverview>, IHandleMessage<NavigateToAddManualTerminal>,
+        IHandleMessage<NavigateToEditTerminal>, IHandleMessage<NavigateToAddNewTerminal>, IHandleMessage<NavigateToAddAutomaticTerminal>, IHandleMessage<NavigateToChooseDeviceHelp>, IHandleMessage<NavigateToDeviceHelp>, IHandleMessage<NavigateToUpdateTerminal>,
+        IHandleMessage<NavigateToTeamsView>, IHandleMessage<NavigateToEditUserGroup>, IHandleMessage<NavigateToChangeReportFilter>, IHandleMessage<NavigateToCreateFolder>
+    {
+        private const string PagePath = "/TelviLia.Controls;component/";
+
+        private readonly TpClientViewModelLocator locator = new TpClientViewModelLocator();
+
+        public void Handle(NavigateToAssignCustomer message) => ShowDialog(new AssignCustomerWindow(), locator.AssignCustomerViewModel, message);
+
+        public void Handle(NavigateToChangeMarker message) => ShowDialog(new ChangeMarkerWindow(), locator.ChangeMarkerViewModel, message);
+
+        public void Handle(NavigateToChooseProductLine message) => ShowDialog(new ProductLineWindow(), locator.ProductLineViewModel, message);
+
+        public void Handle(NavigateToCreateWorkmodel message) => ShowDialog(new EditWorkmodelWindow(), locator.CreateWorkmodelViewModel, message);
+
+        public void Handle(NavigateToCustomFields message) => ShowDialog(new CustomFieldsWindow(), locator.CustomFieldsViewModel, message);
+
+        public void Handle(NavigateToDSGVDataDeletion message) => ShowDialog(new DSGVODataDeletionWindow(), locator.DSGVODataDeletionViewModel, message);
+
+        public void Handle(NavigateToDSGVOSecurityQuestion message) => ShowDialog(new DSGVOSecurityWindow(), locator.DSGVOSecurityViewModel, message);
+
+        public void Handle(NavigateToDatevExportLODAS message) => message.DialogResult = ShowDialog(new DatevExportToLodasWindow(), locator.DatevExportToLodasViewModel, message);
+
+        public void Handle(NavigateToDatevExportLohnUndGehalt message) => message.DialogResult = ShowDialog(new DatevExportLohnUndGehaltWindow(), locator.DatevExportToLohnUndGehaltViewModel, message);
+
+        public void Handle(NavigateToDepartmentsView message) => ShowDialog(new DepartmentsWindow(), locator.DepartmentsViewModel, message);
+
+        public void Handle(NavigateToDiamantSoftwareExport message) => ShowDialog(new DiamantSoftwareExportWindow(), locator.DiamantSoftwareExportViewModel, message);
+
+        public void Handle(NavigateToDocumentStore message) => ShowDialog(new DocumentStoreWindow(), locator.DocumentStoreViewModel, message);
+
+        public void Handle(NavigateToDownloadICSFile message) => ShowDialog(new DownloadICSFileWindow(), locator.DownloadICSFileViewModel, message);
+
+        public void Handle(NavigateToEditCountry message) => ShowDialog(new EditCountryWindow(), locator.EditCountryViewModel, message);
+
+        public void Handle(NavigateToEditHolidays message) => ShowDialog(new EditHolidaysWindow(), locator.EditHolidaysViewModel, message);
+
+        public void Handle(NavigateToEditMonthlySummary message) => ShowDialog(new EditMonthlySummaryWindow(), locator.MonthlySummaryViewModel, message);
+
+        public void Handle(NavigateToEditProjectMember message) => ShowDialog(new EditProjectMemberWindow(), locator.EditProjectMemberViewModel, message);
+
+        public void Handle(NavigateToEditPublicHoliday message) => ShowDialog(new EditPublicHolidayWindow(), locator.EditPublicHolidayViewModel, message);
+
+        public void Handle(NavigateToEditRegion message) => ShowDialog(new EditRegionWindow(), locator.EditRegionViewModel, message);
+
+        public void Handle(NavigateToEditTask message) => message.DialogResult = ShowDialog(new EditTaskWindow(), locator.EditTaskViewModel, message);
+
+        public void Handle(NavigateToEditUserProfile message) => ShowDialog(new EditUserProfileWindow(), locator.EditUserProfileViewModel, message);
+
+        public void Handle(NavigateToEditYearlySummary message) => ShowDialog(new EditYearlySummaryWindow(), locator.YearlySummaryViewModel, message);
+
+        public void Handle(NavigateToGfpImpulsExport message) => message.DialogResult = ShowDialog(new ExportToGfpImpulsLohnUndGehaltWindow(), locator.ExportToGfpImpulsLohnUndGehaltViewModel, message);
+
+        public void Handle(NavigateToInSoftwareExport message) => ShowDialog(new InSoftwareExportWindow(), locator.InSoftwareExportViewModel, message);
+
+        public void Handle(NavigateToInfoDialog message) => ShowDialog(new InfoDialogWindow(), locator.InfoDialogViewModel, message);
+
+        public void Handle(NavigateToSBSLohnPlusExport message) => message.DialogResult = ShowDialog(new ExportToSBSLohnPlusWindow(), locator.ExportToSBSLohnPlusViewModel, message);
+
+        public void Handle(NavigateToEditCustomField message) => ShowDialog(new EditCustomFieldWindow(), locator.EditCustomFieldViewModel, message);
+
+        public void Handle(NavigateToAddCustomer message) => message.DialogResult = ShowDialog(new EditCustomerWindow(), locator.EditCustomerViewModel, message);
+
+        public void Handle(NavigateToEditCustomer message) => message.DialogResult = ShowDialog(new EditCustomerWindow(), locator.EditCustomerViewModel, message);
+
+        public void Handle(NavigateToEditProject message) => message.DialogResult = ShowDialog(new EditProjectWindow(), locator.EditProjectViewModel, message);
+
+        public void Handle(NavigateToSelectProject message) => message.DialogResult = ShowDialog(new SelectProjectWindow(), locator.SelectProjectViewModel, message);
+
+        public void Handle(NavigateToEditTimeEntry message) => ShowDialog(new EditTimeEntryWindow(), locator.ClientEditTimeEntryViewModel, message);
+
+        public void Handle(NavigateToUpdateWindow message) => ShowDialog(new UpdateWindow(), locator.UpdateWindowViewModel, message);
+
+        public void Handle(NavigateToCheckUpdatePage message) => NavigateToPage(PagePath + "Windows/Updates/CheckUpdatePage.xaml", message);
+
+        public void Handle(NavigateToDownloadUpdatePage message) => NavigateToPage(PagePath + "Windows/Updates/DownloadUpdatePage.xaml", message);
+
+        public void Handle(NavigateToSetMarkerPage message) => NavigateToPage(PagePath + "Windows/Marker/SetMarkerPage.xaml", message);
+
+        public void Handle(NavigateToShowMarkerResultPage message) => NavigateToPage(PagePath + "Windows/Marker/ShowMarkerResultPage.xaml", message);
+
+        public void Handle(NavigateToTeamsView message) => ShowDialog(new TeamsWindow(), locator.TeamsViewModel, message);
+
+        public void Handle(NavigateToEditUserGroup message)
+        {
+            switch (message.GroupType)
+            {
+                case GroupType.Team:
+                    message.DialogResult = ShowDialog(new EditTeamWindow(), locator.EditTeamViewModel, message);
+                    break;
+                case GroupType.Department:
+                    message.DialogResult = ShowDialog(new EditDepartmentWindow(), locator.EditDepartmentViewModel, message);
+                    break;
+                default:
+                    message.DialogResult = ShowDialog(new EditBranchWindow(), locator.EditBranchViewModel, message);
+                    break;
+            }
+        }
+
+        public void Handle(NavigateToChangeReportFilter message) => message.DialogResult = ShowDialog(new SaveReportFilterWindow(), locator.ChangeReportFilterViewModel, message);
+
+        public void Handle(NavigateToCreateFolder message) => message.DialogResult = ShowDialog(new CreateFolderWindow(), locator.CreateFolderViewModel, message);
+
+        public void Handle(NavigateToTransponder message) => ShowDialog(new TransponderWindow(), locator.TransponderViewModel, message);
+
+        public void Handle(NavigateToTransponderOverview message) => NavigateToPage(PagePath + "Windows/Terminals/TransponderOverview.xaml", message);
+
+        public void Handle(NavigateToTerminal message) => ShowDialog(new TerminalWindow(), locator.TerminalViewModel, message);
+
+        public void Handle(NavigateToTerminalOverview message) => NavigateToPage(PagePath + "Windows/Terminals/TerminalOverview.xaml", message);
+
+        public void Handle(NavigateToAddManualTerminal message) => NavigateToPage(PagePath + "Windows/Terminals/AddManualTerminal.xaml", message);
+
+        public void Handle(NavigateToEditTerminal message) => NavigateToPage(PagePath + "Windows/Terminals/AddManualTerminal.xaml", message);
+
+        public void Handle(NavigateToAddNewTerminal message) => NavigateToPage(PagePath + "Windows/Terminals/AddNewTerminal.xaml", message);
+
+        public void Handle(NavigateToAddAutomaticTerminal message) => NavigateToPage(PagePath + "Windows/Terminals/AddAutomaticTerminal.xaml", message);
+
+        public void Handle(NavigateToChooseDeviceHelp message) => NavigateToPage(PagePath + "Windows/Terminals/ChooseDeviceHelp.xaml", message);
+
+        public void Handle(NavigateToDeviceHelp message) => NavigateToPage(PagePath + "Windows/Terminals/DeviceHelp.xaml", message);
+
+        public void Handle(NavigateToUpdateTerminal message) => NavigateToPage(PagePath + "Windows/Terminals/UpdateTerminal.xaml", message);
+
+        /// <summary>Gives a shown page without a view model the one the locator hands out for it.</summary>
+        protected override void OnNavigated(object sender, NavigationEventArgs e)
+        {
+            if (e.Content is FrameworkElement page && page.DataContext == null && PageViewModels.TryGetValue(page.GetType().Name, out var property))
+            {
+                page.DataContext = typeof(TpClientViewModelLocator).GetProperty(property).GetValue(locator);
+            }
+
+            base.OnNavigated(sender, e);
+        }
+
+        private static readonly Dictionary<string, string> PageViewModels = new Dictionary<string, string>
+        {
+            { "CheckUpdatePage", nameof(TpClientViewModelLocator.CheckUpdateViewModel) },
+            { "DownloadUpdatePage", nameof(TpClientViewModelLocator.DownloadUpdateViewModel) },
+            { "SetMarkerPage", nameof(TpClientViewModelLocator.SetMarkerViewModel) },
+            { "ShowMarkerResultPage", nameof(TpClientViewModelLocator.ShowMarkerResultViewModel) },
+            { "TransponderOverview", nameof(TpClientViewModelLocator.TransponderOverviewViewModel) },
+            { "TerminalOverview", nameof(TpClientViewModelLocator.TerminalOverviewViewModel) },
+            { "AddManualTerminal", nameof(TpClientViewModelLocator.AddManualTerminalViewModel) },
+            { "AddNewTerminal", nameof(TpClientViewModelLocator.AddNewTerminalViewModel) },
+            { "AddAutomaticTerminal", nameof(TpClientViewModelLocator.AddAutomaticTerminalViewModel) },
+            { "ChooseDeviceHelp", nameof(TpClientViewModelLocator.ChooseDeviceHelpViewModel) },
+            { "DeviceHelp", nameof(TpClientViewModelLocator.DeviceHelpViewModel) },
+            { "UpdateTerminal", nameof(TpClientViewModelLocator.UpdateTerminalViewModel) },
+        };
+
+        /// <summary>Shows the window modally on the view model, initialized with the message; true when confirmed.</summary>
+        private static bool ShowDialog(Window window, ViewModelBase viewModel, object message)
+        {
+            window.DataContext = viewModel;
+            viewModel.InitializePage(message);
+            return window.ShowDialog() == true;
+        }
+    }
+}
