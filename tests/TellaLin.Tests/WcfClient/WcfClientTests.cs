@@ -1,18 +1,22 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.ServiceModel;
 using PrilaVia.Utils.IoC;
 using TellaLin.Cloud;
+using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Core.Services.HolidayService.Dto;
 using TellaLin.Core.Services.SyncService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Wcf.Client;
-using TellaLin.Core.Wcf.Client.Mandant;
 using TellaLin.Core.Wcf.Client.Sanity;
 using TellaLin.Core.Wcf.Client.WCF;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.Core;
+using TellaLin.Tests.CoreServices;
 using Xunit;
 
 namespace TellaLin.Tests.WcfClient
@@ -23,54 +27,33 @@ namespace TellaLin.Tests.WcfClient
         /// <summary>Binds the client services against one tenant whose base address is baseUrl.</summary>
         private static void InitClient(string baseUrl)
         {
-            var tenant = new MandantenConfiguration { ApplicationBaseUrl = baseUrl, CustomerToken = "test" };
-            IoC.Kernel.Rebind<IMandantenConfiguration>().ToMethod(c => tenant);
+            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration { ApplicationBaseUrl = baseUrl });
             if (!IoC.Kernel.IsRegistered<HolidayServiceDelegate>())
             {
                 new ServiceLocator().InitServiceBindings(ClientSetting.Intranet);
             }
         }
 
-        [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-        private class HolidayService : TellaLin.Core.Services.HolidayService.IHolidayService
-        {
-            public List<TellaLin.Core.Services.HolidayService.Dto.CountryDto> GetCountries(out TpFault fault, TpAuthentication authentication)
-            {
-                fault = null;
-                return new List<TellaLin.Core.Services.HolidayService.Dto.CountryDto>();
-            }
-
-            public void SaveCountries(out TpFault fault, TpAuthentication authentication, List<TellaLin.Core.Services.HolidayService.Dto.CountryDto> countries)
-            {
-                fault = countries.Count == 0 ? new TpFault("no countries") : null;
-            }
-
-            public DateTime Sanity(out TpFault fault)
-            {
-                fault = null;
-                return new DateTime(2024, 5, 1);
-            }
-        }
-
         [Fact]
         public void DelegateCallReachesServiceHostedOnLoopback()
         {
-            var baseUrl = "http://127.0.0.1:" + new Random().Next(20000, 30000);
-            var host = new ServiceHost(new HolidayService());
+            CoreServiceSetup.InitWithNewDatabase();
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var baseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var host = new ServiceHost(typeof(HolidayServiceImpl));
             host.AddServiceEndpoint(typeof(TellaLin.Core.Services.HolidayService.IHolidayService), new BasicHttpBinding(), baseUrl + "/Api/TpHolidays.svc");
             host.Open();
             try
             {
                 InitClient(baseUrl);
-                var serverTime = DateTime.MinValue;
                 TpFault fault = null;
-                TpFault saveFault = null;
-                IoC.Kernel.Get<HolidayServiceDelegate>()(s => serverTime = s.EndSanity(out fault, s.BeginSanity(null, null)), throwException: true);
-                IoC.Kernel.Get<HolidayServiceDelegate>()(s => saveFault = s.EndSaveCountries(s.BeginSaveCountries(null, new List<TellaLin.Core.Services.HolidayService.Dto.CountryDto>(), null)), throwException: true);
+                List<CountryDto> countries = null;
+                IoC.Kernel.Get<HolidayServiceDelegate>()(s => countries = s.GetCountries(out fault, CoreServiceSetup.LogOn("anna")), throwException: true);
 
-                Assert.Null(fault);
-                Assert.Equal(new DateTime(2024, 5, 1), serverTime);
-                Assert.Equal("no countries", saveFault.Message);
+                Assert.True(fault == null, fault?.Message);
+                Assert.NotEmpty(countries);
             }
             finally
             {
