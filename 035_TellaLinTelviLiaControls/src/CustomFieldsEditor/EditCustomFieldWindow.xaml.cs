@@ -4,6 +4,7 @@ namespace TellaLin.TelviLia.Controls.CustomFieldsEditor
     using System.Windows.Controls;
     using TellaLin.TelviLia.Controls.Core;
     using TellaLin.Wpf.Common.UI.Entities;
+    using TellaLin.Wpf.Extensions.Entities;
     /// <summary>
     /// Interaction logic for EditCustomFieldWindow.xaml
     /// </summary>

@@ -14,6 +14,8 @@ namespace TellaLin.TelviLia.Controls.Resources
         public static string Preview => "Preview";
 
         public static string PreviousMonthCorrection => "Previous month correction";
+
+        public static string AllMember => "All members";
     }
 
     public static class Holidays
@@ -144,6 +146,18 @@ namespace TellaLin.TelviLia.Controls.Resources
         public static string Personal_NoCountry => "Personal no country";
 
         public static string UserProfileTitle => "User profile: {0}";
+
+        public static string FireQuestion => "Do you really want to fire this user?";
+
+        public static string FireUserProfile => "Fire user";
+
+        public static string RehireQuestion => "Do you really want to rehire this user?";
+
+        public static string RehireUserProfile => "Rehire user";
+
+        public static string DeleteQuestion => "Do you really want to delete this user?";
+
+        public static string DeleteUserProfile => "Delete user";
     }
 
     public static class UpgradeOffer
@@ -242,5 +256,114 @@ namespace TellaLin.TelviLia.Controls.Resources
         public static string Unlimited => "Unlimited";
 
         public static string WatcherOnly => "Watcher only";
+    }
+
+    public static class CustomFieldsView
+    {
+        public static string DeleteSelectedFields => "Delete selected fields";
+
+        public static string DuplicatePropertyNames => "Duplicate property name: {0}";
+
+        public static string FieldName => "Field name";
+
+        public static string FieldType_Boolean => "Boolean";
+
+        public static string FieldType_Date => "Date";
+
+        public static string FieldType_DateTime => "Date time";
+
+        public static string FieldType_Decimal => "Decimal";
+
+        public static string FieldType_Integer => "Integer";
+
+        public static string FieldType_MultiSelection => "Multi selection";
+
+        public static string FieldType_Multiline => "Multiline text";
+
+        public static string FieldType_SingleSelection => "Single selection";
+
+        public static string FieldType_Text => "Text";
+
+        public static string FieldType_Time => "Time";
+
+        public static string FieldType_TimeSpan => "Time span";
+
+        public static string Group => "Group";
+
+        public static string InvalidKey => "Invalid key";
+
+        public static string InvalidPropertyName => "Invalid property name";
+
+        public static string PropertyName => "Property name";
+    }
+
+    public static class UpdateWindowResources
+    {
+        public static string CheckForPrefix => "Check for";
+
+        public static string DownloadComplete => "Download complete";
+
+        public static string Downloading => "Downloading {0} {1}";
+
+        public static string NewVersionAvailable => "New version available";
+
+        public static string NewerVersionInstalled => "Newer version installed";
+
+        public static string NoUpdateAvailable => "No update available";
+
+        public static string UpgradeIsNeeded => "Upgrade is needed";
+
+        public static string UpgradeIsSoonAvailable => "Upgrade is soon available";
+
+        public static string Version => "Version";
+    }
+
+    public static class MobileSync
+    {
+        public static string Binding_BoundToDevice => "Bound to device";
+
+        public static string Binding_BoundToOtherDevice => "Bound to other device";
+
+        public static string Binding_BoundToThisDevice => "Bound to this device";
+
+        public static string Binding_NotRegistered => "Not registered";
+
+        public static string Binding_Registered => "Registered";
+
+        public static string Binding_WaitingForConfirmation => "Waiting for confirmation";
+
+        public static string DisconnectClient => "Disconnect client";
+
+        public static string ReallyDisconnect => "Really disconnect";
+    }
+
+    public static class ChangeMarkerView
+    {
+        public static string Important => "Important";
+
+        public static string NotInvoiced => "Not invoiced";
+
+        public static string OnSite => "On site";
+
+        public static string Paid => "Paid";
+    }
+
+    public static class PrecisionRes
+    {
+        public static string Fifteen => "Fifteen";
+
+        public static string Five => "Five";
+
+        public static string Minute => "Minute";
+
+        public static string Six => "Six";
+
+        public static string Ten => "Ten";
+
+        public static string Thirty => "Thirty";
+
+        public static string Three => "Three";
+
+        public static string Twelve => "Twelve";
     }
 }

@@ -25,6 +25,7 @@ using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
+using TellaLin.TelviLia.Controls.Events;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

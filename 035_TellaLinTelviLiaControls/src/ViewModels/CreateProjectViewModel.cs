@@ -304,7 +304,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         {
             // Results are paged to MaxPageSize and include projects of every life cycle state,
             // without tasks.
-            var searchDto = new Core.Services.ProjectService.Dto.ProjectSearchDto()
+            var searchDto = new TellaLin.Core.Services.ProjectService.Dto.ProjectSearchDto()
             {
                 GenericSearch = searchValue,
                 UsePaging = true,
@@ -317,7 +317,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                s => s.BeginSearchAuthorizedProjects(Authentication, searchDto,
                async =>
                {
-                   var foundProjects = new List<Core.Services.ProjectService.Dto.ProjectDto>();
+                   var foundProjects = new List<TellaLin.Core.Services.ProjectService.Dto.ProjectDto>();
                    TpFault fault = null;
 
                    var isSecuredWebCall = base.SecuredWebCall(s, () => { foundProjects = s.EndSearchAuthorizedProjects(out fault, async); });
@@ -342,7 +342,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         public void UpdateCustomers(string searchValue, Action resultAction)
         {
             // Paged to MaxPageSize; the service call itself limits results to active customers.
-            var searchDto = new Core.Services.CustomerService.Dto.CustomerSearchDto()
+            var searchDto = new TellaLin.Core.Services.CustomerService.Dto.CustomerSearchDto()
             {
                 GenericSearch = searchValue,
                 UsePaging = true,
@@ -353,7 +353,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                s => s.BeginSearchActiveCustomers(Authentication, searchDto,
                async =>
                {
-                   var foundCustomers = new List<Core.Services.CustomerService.Dto.CustomerDto>();
+                   var foundCustomers = new List<TellaLin.Core.Services.CustomerService.Dto.CustomerDto>();
                    TpFault fault = null;
 
                    var isSecuredWebCall = base.SecuredWebCall(s, () => { foundCustomers = s.EndSearchActiveCustomers(out fault, async); });

@@ -27,6 +27,7 @@ using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
+using TellaLin.TelviLia.Controls.Events;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

@@ -47,8 +47,8 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             // title before the caller's action runs.
             Action action = delegate
             {
-                Title = Controls.Resources.DepartmentView.EditDepartmentTitle;
-                WindowTitle = Controls.Resources.DepartmentView.EditDepartmentTitle;
+                Title = Resources.DepartmentView.EditDepartmentTitle;
+                WindowTitle = Resources.DepartmentView.EditDepartmentTitle;
 
                 // The caller's action runs last, so it sees the edit titles already in place.
                 afterAction();
@@ -71,8 +71,8 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             // department, and before the caller's action runs.
             Action action = delegate
             {
-                Title = Controls.Resources.DepartmentView.CreateTitle;
-                WindowTitle = Controls.Resources.DepartmentView.CreateTitle;
+                Title = Resources.DepartmentView.CreateTitle;
+                WindowTitle = Resources.DepartmentView.CreateTitle;
 
                 afterAction();
             };
@@ -91,7 +91,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         {
             // The message box shows Yes, No and Cancel; any answer other than Yes, including
             // closing the box, aborts the delete and the base command is never run.
-            string question = string.Format(Controls.Resources.DepartmentView.DeleteDepartmentQuestion, UserGroup.GroupName);
+            string question = string.Format(Resources.DepartmentView.DeleteDepartmentQuestion, UserGroup.GroupName);
             if (EventAggregator.PublishMessage(new MessageBoxEvent(question, CoreStrings.SecurityQuestion, MessageBoxButton.YesNoCancel, MessageBoxImage.Question)).MessageBoxResult != MessageBoxResult.Yes)
             {
                 return;
@@ -123,14 +123,14 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 // Dictionary.Add throws if the key already exists, so this assumes the base
                 // validation never reports "GroupName" itself. A name of only whitespace counts as
                 // missing.
-                invalidFields.Add("GroupName", string.Format(CoreStrings.MandatoryField, Controls.Resources.DepartmentView.DepartmentName));
+                invalidFields.Add("GroupName", string.Format(CoreStrings.MandatoryField, Resources.DepartmentView.DepartmentName));
             }
 
             if (CurrentGroupLeader == null)
             {
                 // The key must match the property name "CurrentGroupLeader"; the same rule
                 // applies, Add throws if the base already reported this key.
-                invalidFields.Add("CurrentGroupLeader", string.Format(CoreStrings.MandatoryField,Controls.Resources.DepartmentView.DepartmentLeader));
+                invalidFields.Add("CurrentGroupLeader", string.Format(CoreStrings.MandatoryField,Resources.DepartmentView.DepartmentLeader));
             }
 
             return invalidFields;

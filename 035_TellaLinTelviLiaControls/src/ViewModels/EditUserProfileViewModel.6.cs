@@ -10,6 +10,7 @@ using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Entities;
 using System.Collections.Generic;
 using TellaLin.Enums.Groups;
+using TellaLin.Wpf.Extensions.Entities;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

@@ -185,7 +185,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         {
             get
             {
-                return string.Format(Controls.Resources.UserProfileView.UserProfileTitle, SaveAsName);
+                return string.Format(Resources.UserProfileView.UserProfileTitle, SaveAsName);
             }
         }
 

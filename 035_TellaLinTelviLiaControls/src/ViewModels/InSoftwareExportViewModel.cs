@@ -23,6 +23,7 @@ using TellaLin.Enums.Configuration;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
+using TellaLin.TelviLia.Controls.Events;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

@@ -31,6 +31,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
     using TellaLin.Wpf.Common.UI.Mappings;
     using TellaLin.Wpf.Common.UI.NavigationEvents;
     using TellaLin.Wpf.Common.UI.Resources;
+    using TellaLin.TelviLia.Controls.Events;
 
     /// <summary>
     /// This screen lists authorized projects for one stage and search text, changes their stage,

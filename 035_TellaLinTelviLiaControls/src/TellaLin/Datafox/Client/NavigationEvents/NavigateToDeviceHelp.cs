@@ -11,7 +11,7 @@ namespace TellaLin.Datafox.Client.NavigationEvents
     public class NavigateToDeviceHelp
     {
         public NavigateToDeviceHelp(TpAuthentication authentication, string imageUrl, string title, string helpText,
-                                    Action nextStep)
+                                    Action nextStep = null)
         {
             Authentication = authentication;
             NextStep = nextStep;

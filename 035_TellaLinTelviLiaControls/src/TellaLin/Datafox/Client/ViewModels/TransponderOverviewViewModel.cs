@@ -29,6 +29,7 @@ using TellaLin.TelviLia.Controls.Entities;
 using TellaLin.TelviLia.Controls.Resources;
 using TellaLin.Wpf.Common.UI.Assistent;
 using TellaLin.Wpf.Common.UI.Events;
+using TellaLin.TelviLia.Controls.Events;
 using ClipboardCommand = TellaLin.Enums.Core.ClipboardCommand;
 
 namespace TellaLin.Datafox.Client.ViewModels
