@@ -21,6 +21,8 @@ namespace TellaLin.Enums.Core {
 
         All,
 
+        GlobalPrivate,
+
     }
 
 }

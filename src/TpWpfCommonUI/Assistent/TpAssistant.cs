@@ -15,6 +15,12 @@ namespace TellaLin.Wpf.Common.UI.Assistent
         {
         }
 
+        public bool SuccessfullyFinished
+        {
+            get => GetPropertyValue(() => SuccessfullyFinished);
+            set => SetPropertyValue(() => SuccessfullyFinished, value);
+        }
+
         public abstract bool IsNextStepEnabled { get; }
 
         public abstract bool IsPreviousStepEnabled { get; }

@@ -105,8 +105,8 @@ namespace TellaLin.Wpf.Common.UI.Core
             set => SetPropertyValue(() => DialogResult, value);
         }
 
-        /// <summary>True while <see cref="ValidateViewModel"/> finds no error.</summary>
-        public bool IsValid => !ValidateViewModel().Any();
+        /// <summary>True while <see cref="ValidateViewModel"/> finds no error; setting it only raises the change.</summary>
+        public bool IsValid { get => !ValidateViewModel().Any(); set => OnPropertyChanged(() => IsValid); }
 
         public ICommand OkDialogCommand
         {

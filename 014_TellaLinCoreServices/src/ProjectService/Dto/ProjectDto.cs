@@ -76,6 +76,9 @@ namespace TellaLin.Core.Services.ProjectService.Dto
         public string ParentProjectName { get; set; }
 
         [DataMember]
+        public Guid ParentProjectId { get; set; }
+
+        [DataMember]
         public string PlaceOfServiceProvision { get; set; }
 
         [DataMember]
@@ -128,5 +131,12 @@ namespace TellaLin.Core.Services.ProjectService.Dto
 
         [DataMember]
         public double YellowTrafficLight { get; set; }
+
+        /// <summary>
+        /// True when no date is given or the date lies within StartDate..EndDate (open ends allowed).
+        /// </summary>
+        public bool IsValidForReferenceDate(DateTime? referenceDate) =>
+            referenceDate == null || (StartDate == null || StartDate.Value.Date <= referenceDate.Value.Date) &&
+            (EndDate == null || EndDate.Value.Date >= referenceDate.Value.Date);
     }
 }

@@ -17,6 +17,9 @@ namespace TellaLin.Core.Services.ProjectService.Dto
         public double CostFactor { get; set; }
 
         [DataMember]
+        public bool IsDeleted { get; set; }
+
+        [DataMember]
         public double? MaxTaskWorkingTimePerDay { get; set; }
 
         [DataMember]

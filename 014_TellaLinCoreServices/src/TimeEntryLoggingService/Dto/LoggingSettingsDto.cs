@@ -4,6 +4,7 @@ using TellaLin.Enums.Projects;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.ConfigurationService.Dto;
 using TellaLin.Enums.Settings;
+using TellaLin.Enums.Configuration;
 
 namespace TellaLin.Core.Services.TimeEntryLoggingService.Dto
 {

@@ -1,4 +1,4 @@
-namespace TellaLin.Enums.Settings
+namespace TellaLin.Enums.Configuration
 {
     /// <summary>
     /// Members as the callers name them.
