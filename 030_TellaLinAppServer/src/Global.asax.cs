@@ -38,7 +38,6 @@ namespace TellaLin.AppServer
                     return;
                 }
 
-                ServerSettings.Register();
                 AppSettings.Register();
                 UpdateSettings.InitBindings();
                 MandantSettings.InitBindings();
@@ -48,7 +47,7 @@ namespace TellaLin.AppServer
                 locator.InitConfigurationBindings();
                 locator.InitServiceBindings(ClientSetting.Intranet);
 
-                Factory.Init();
+                if (!IoC.Kernel.IsRegistered<Interfaces.TimeEntryLoggingService.ITimeEntryLoggingService>()) Factory.Init();
                 ServiceSetup.Init();
 
                 IoC.Kernel.Bind<SessionStore>().ToSelf();
