@@ -8,10 +8,6 @@ namespace TellaLin.Datafox.DataAccessLayer.Datafox
         /// <summary>
         /// Cuts <paramref name="value"/> to at most <paramref name="length"/> characters; null becomes empty.
         /// </summary>
-        public static string Limit(string value, int length)
-        {
-            value = value ?? string.Empty;
-            return value.Length > length ? value.Substring(0, length) : value;
-        }
+        public static string Limit(string value, int length) => PrilaVia.Utils.StringHelper.Limit(value ?? string.Empty, length);
     }
 }
