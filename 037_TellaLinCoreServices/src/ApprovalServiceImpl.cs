@@ -141,7 +141,7 @@ namespace TellaLin.Core.Services
                                         {
                                             ProjectId = p.ProjectId
                                         })
-                                        .ToFilterList()
+                                        .ToArray()
                                 }
                             );
 
@@ -195,7 +195,7 @@ namespace TellaLin.Core.Services
                                     TimeFrame = TimeFrameFiltering.All,
 
                                     FilteredUsers = authorizedUsers
-                                    .ToFilterList()
+                                    .ToArray()
                                     ,
                                     FilterUsers = true
                                 }
@@ -274,7 +274,7 @@ namespace TellaLin.Core.Services
                             FilteredProjects = authorizedProjects.Select(p => new ProjectStub()
                             {
                                 ProjectId = p.ProjectId
-                            }).ToFilterList(),
+                            }).ToArray(),
                             FilterProjects = true
                         });
 
@@ -384,7 +384,7 @@ namespace TellaLin.Core.Services
                                 FilteredUsers = usersInOrgaUnit.Select(g => new UserStub()
                                 {
                                     UserId = g
-                                }).ToFilterList(),
+                                }).ToArray(),
                                 FilterUsers = true
                             });
 
@@ -418,7 +418,7 @@ namespace TellaLin.Core.Services
                                 FilteredUsers = authorizedUsers.Select(au => new UserStub()
                                 {
                                     UserId = au.UserId
-                                }).ToFilterList(),
+                                }).ToArray(),
                                 FilterUsers = true
                             });
 

@@ -101,7 +101,7 @@ namespace TellaLin.Core.Services
                     var entriesForIdleTime = TimeEntryServiceBl.SearchTimeEntries(connection,
                         new TimeEntryFilterStub
                             {
-                                FilteredUsers = coreUsersInThisTimeZone.CloneCollection<UserStub, IUser>().ToFilterList(),
+                                FilteredUsers = coreUsersInThisTimeZone.CloneCollection<UserStub, IUser>().ToArray(),
                                 FilterUsers = true,
                                 EntryAtTime = currentUserTime,
                                 EnhanceWithAuditTrail = false,
@@ -140,7 +140,7 @@ namespace TellaLin.Core.Services
 
             var activeTimeEntryFilter = new ActiveTimeEntryFilterStub
             {
-                FilteredUsers = coreUsers.CloneCollection<UserStub, IUser>().ToFilterList(),
+                FilteredUsers = coreUsers.CloneCollection<UserStub, IUser>().ToArray(),
                 FilterUsers = true
             };
 

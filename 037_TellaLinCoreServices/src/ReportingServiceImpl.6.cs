@@ -85,7 +85,7 @@ namespace TellaLin.Core.Services {
                 // selection limits the report.
                 IActiveTimeEntryFilter activeTimeEntryFilter = new ActiveTimeEntryFilterStub
                 {
-                    FilteredUsers = coreUsers.ToFilterList()
+                    FilteredUsers = coreUsers
                 };
 
                 List<IActiveTimeEntry> coreEntries = TimeEntryLoggingServiceBl.SearchActiveTimeEntries(connection,

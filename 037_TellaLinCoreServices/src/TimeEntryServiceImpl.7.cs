@@ -136,9 +136,9 @@ namespace TellaLin.Core.Services
         {
           new TaskStub() { Id = SystemProjects.SET_OVERTIMELIMITID },
           new TaskStub() { Id = SystemProjects.SET_OVERTIMELIMIT_PAIDID }
-        }.ToFilterList(),
+        },
         FilterUsers = true,
-        FilteredUsers = userIds.Select(id => new UserStub() { UserId = id }).ToFilterList()
+        FilteredUsers = userIds.Select(id => new UserStub() { UserId = id }).ToArray()
       });
 
       var workModelsOfFilteredUsers = WorkModelServiceBl.GetWorkModelsAtDate(connection,
@@ -276,9 +276,9 @@ namespace TellaLin.Core.Services
         {
           new TaskStub() { Id = SystemProjects.SET_OVERTIMELIMITID },
           new TaskStub() { Id = SystemProjects.SET_OVERTIMELIMIT_PAIDID }
-        }.ToFilterList(),
+        },
         FilterUsers = true,
-        FilteredUsers = userIds.Select(id => new UserStub() { UserId = id }).ToFilterList()
+        FilteredUsers = userIds.Select(id => new UserStub() { UserId = id }).ToArray()
       });
 
       foreach (var userId in userIds)

@@ -73,9 +73,9 @@ namespace TellaLin.Core.Services
                 FilteredTasks = new TaskStub[] {
                     new TaskStub { Id = SystemProjects.OVERTIME_TO_LEAVE_TASKID },
                     new TaskStub { Id = SystemProjects.LEAVE_TO_OVERTIME_TASKID }
-                }.ToFilterList(),
+                },
                 FilterUsers = true,
-                FilteredUsers = userIds.Select(id => new UserStub { UserId = id }).ToFilterList()
+                FilteredUsers = userIds.Select(id => new UserStub { UserId = id }).ToArray()
             };
                 
             // One search covers all covered users, and per-user matching happens in memory inside
@@ -210,9 +210,9 @@ namespace TellaLin.Core.Services
                 FilteredTasks = new TaskStub[] {
                     new TaskStub { Id = SystemProjects.OVERTIME_TO_LEAVE_TASKID },
                     new TaskStub { Id = SystemProjects.LEAVE_TO_OVERTIME_TASKID }
-                }.ToFilterList(),
+                },
                 FilterUsers = true,
-                FilteredUsers = userIds.Select(id => new UserStub { UserId = id }).ToFilterList()
+                FilteredUsers = userIds.Select(id => new UserStub { UserId = id }).ToArray()
             };
 
             List<ITimeEntry> alreadyExistingEntries = TimeEntryServiceBl.SearchTimeEntries(connection, filter);

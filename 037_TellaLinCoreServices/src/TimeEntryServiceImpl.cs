@@ -275,7 +275,7 @@ namespace TellaLin.Core.Services {
                 timeEntryIds = TimeEntryServiceBl.SearchTimeEntries(connection, new TimeEntryFilterStub {
                     LogonTime = startDate,
                     LogoffTime = endDate,
-                    FilteredUsers = new[] { new UserStub { Id = user.Id } }.ToFilterList(),
+                    FilteredUsers = new[] { new UserStub { Id = user.Id } },
                     FilterUsers = true,
                     ShowBreaks = false,
                     ShowMissingdays = false,
@@ -343,7 +343,7 @@ namespace TellaLin.Core.Services {
             var timeEntryIds =  TimeEntryServiceBl.SearchTimeEntries(connection, new TimeEntryFilterStub {
                 LogonTime = dates.Min(),
                 LogoffTime = dates.Max(),
-                FilteredUsers = new[] { new UserStub { Id = Authentication.IdentityId } }.ToFilterList(),
+                FilteredUsers = new[] { new UserStub { Id = Authentication.IdentityId } },
                 FilterUsers = true,
                 ShowBreaks = false,
                 ShowMissingdays = false,

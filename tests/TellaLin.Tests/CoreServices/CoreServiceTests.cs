@@ -64,6 +64,10 @@ namespace TellaLin.Tests.CoreServices
             var found = service.SearchTimeEntries(out fault, LogOn("anna"), new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true });
             Assert.Null(fault);
             Assert.Equal("Planung", found.Single().Description);
+
+            // Filtered to other projects, the entry is not found.
+            var others = new System.Collections.Generic.List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
+            Assert.Empty(service.SearchTimeEntries(out fault, LogOn("anna"), new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true, FilteredProjects = others }));
         }
 
         [Fact]
