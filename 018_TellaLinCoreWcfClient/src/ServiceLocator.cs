@@ -66,6 +66,10 @@ namespace TellaLin.Core.Wcf.Client
 			{
 				ClientSetting.Ssl,
 				new Parameter("Ssl", ClientSetting.Ssl, throwWhenUnresolvable: false)
+			},
+			{
+				ClientSetting.FatClient,
+				new Parameter("FatClient", ClientSetting.FatClient, throwWhenUnresolvable: false)
 			}
 		};
 
@@ -131,7 +135,7 @@ namespace TellaLin.Core.Wcf.Client
 			// Requests carrying the LocalMachine parameter get the local-machine configuration, as
 			// one singleton.
 			IoC.Kernel.Bind<ITpServiceConfiguration>().To<TpLocalMachineServiceConfiguration>()
-				.When((IRequest req) => req.Parameters.Contains(ClientParameter[ClientSetting.LocalMachine]))
+				.When((IRequest req) => req.Parameters.Contains(ClientParameter[ClientSetting.LocalMachine]) || req.Parameters.Contains(ClientParameter[ClientSetting.FatClient]))
 				.InSingletonScope();
 			// Intranet and Ssl share one configuration class. What separates them is the endpoint
 			// name prefix chosen below.
@@ -212,6 +216,8 @@ namespace TellaLin.Core.Wcf.Client
 				IoC.Kernel.Bind<DocumentServiceClient>().ToProvider<DocumentServiceClient>(new WcfServiceProvider<DocumentServiceClient>(prefix + "DocumentService", () => IoC.Kernel.Get<ITpServiceConfiguration>(parameter).GetDocumentServiceUrl(CurrentMandantConfiguration))).When((IRequest req) => req.Parameters.Contains(parameter));
 				IoC.Kernel.Bind<ModuleServiceClient>().ToProvider<ModuleServiceClient>(new WcfServiceProvider<ModuleServiceClient>(prefix + "ModuleService", () => IoC.Kernel.Get<ITpServiceConfiguration>(parameter).GetModuleServiceUrl(CurrentMandantConfiguration))).When((IRequest req) => req.Parameters.Contains(parameter));
 			}
+			// The newer callers' settings (no option, no culture, long timeout) take the chosen transport.
+			ClientParameter[ClientSetting.None] = ClientParameter[ClientSetting.NoneCultureSpecific] = ClientParameter[ClientSetting.AbsoluteTimeoutIn15Minutes] = ClientParameter[setting];
 		}
 
 		/// <summary>

@@ -54,6 +54,11 @@ namespace TellaLin.Tests.WcfClient
 
                 Assert.True(fault == null, fault?.Message);
                 Assert.NotEmpty(countries);
+
+                // The newer callers' settings go the same way.
+                countries = null;
+                IoC.Kernel.Get<HolidayServiceDelegate>()(s => countries = s.GetCountries(out fault, CoreServiceSetup.LogOn("anna")), ClientSetting.AbsoluteTimeoutIn15Minutes, true);
+                Assert.NotEmpty(countries);
             }
             finally
             {
