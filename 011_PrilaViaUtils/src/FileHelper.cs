@@ -9,7 +9,7 @@ namespace PrilaVia.Utils
 		/// <summary>
 		/// All lines of a file, read even while another program holds it open for writing.
 		/// </summary>
-		public static string[] ReadAllLinesUninterrupted(string fileName, Encoding encoding)
+		public static string[] ReadAllLinesUninterrupted(this string fileName, Encoding encoding)
 		{
 			var lines = new List<string>();
 			using (var stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))

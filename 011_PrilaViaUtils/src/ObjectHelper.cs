@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
 
 namespace PrilaVia.Utils
 {
@@ -49,6 +51,20 @@ namespace PrilaVia.Utils
 
 		public static List<T> CloneCollection<T, I>(this IEnumerable<I> source) where T : class, I, new() =>
 			source.Select(Clone<T, I>).ToList();
+
+		/// <summary>
+		/// A deep copy made by binary serialization; the object graph must be [Serializable].
+		/// </summary>
+		public static T BinaryClone<T>(this T source)
+		{
+			using (var stream = new MemoryStream())
+			{
+				var formatter = new BinaryFormatter();
+				formatter.Serialize(stream, source);
+				stream.Position = 0;
+				return (T)formatter.Deserialize(stream);
+			}
+		}
 
 		/// <summary>
 		/// True when all members of T have equal values in both objects.

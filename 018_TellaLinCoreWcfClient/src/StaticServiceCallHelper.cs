@@ -48,6 +48,30 @@ namespace TellaLin.Core.Wcf.Client
             return true;
         }
 
+        /// <summary>Message of the last failed call or fault seen by the forms without an error argument.</summary>
+        public static string Error { get; private set; }
+
+        /// <summary>
+        /// <see cref="SecuredWebCall(ICommunicationObject, out string, Action)"/> with the message kept in <see cref="Error"/>.
+        /// </summary>
+        public static bool SecuredWebCall(object service, Action T)
+        {
+            var success = SecuredWebCall(service as ICommunicationObject, out var error, T);
+            Error = error;
+            return success;
+        }
+
+        /// <summary>
+        /// <see cref="EvaluateFault(TpFault, bool, ref string)"/> with the message kept in <see cref="Error"/>.
+        /// </summary>
+        public static bool EvaluateFault(bool webServiceSuccess, TpFault fault, TpAuthentication authentication)
+        {
+            var error = Error;
+            var result = fault.EvaluateFault(webServiceSuccess, ref error);
+            Error = error;
+            return result;
+        }
+
         /// <summary>
         /// Runs an API (SOAP proxy) call; on failure logs it, puts its message into error and returns default,
         /// or rethrows when throwException is set.

@@ -45,7 +45,7 @@ namespace TellaLin.AppServer
 
                 var locator = new ServiceLocator();
                 locator.InitConfigurationBindings();
-                locator.InitServiceBindings(ClientSetting.Intranet);
+                if (!IoC.Kernel.IsRegistered<AuthenticationServiceDelegate>()) locator.InitServiceBindings(ClientSetting.Intranet);
 
                 if (!IoC.Kernel.IsRegistered<Interfaces.TimeEntryLoggingService.ITimeEntryLoggingService>()) Factory.Init();
                 ServiceSetup.Init();
@@ -60,7 +60,9 @@ namespace TellaLin.AppServer
                 IoC.Kernel.Bind<HttpContextBase>().ToMethod(_ => new HttpContextWrapper(HttpContext.Current)).When(_ => HttpContext.Current != null);
 
                 var bin = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin");
-                IoC.Kernel.Get<WebModuleProvider>().UpdateModuleCatalogue(new[] { Directory.Exists(bin) ? bin : AppDomain.CurrentDomain.BaseDirectory });
+                var moduleFolders = new[] { Directory.Exists(bin) ? bin : AppDomain.CurrentDomain.BaseDirectory };
+                Factory.TechModuleProvider.UpdateModuleCatalogue(moduleFolders);
+                IoC.Kernel.Get<WebModuleProvider>().UpdateModuleCatalogue(moduleFolders);
             }
         }
 
@@ -68,10 +70,10 @@ namespace TellaLin.AppServer
         {
             GlobalInitialization();
 
+            RouteTable.Routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
+            RouteTable.Routes.IgnoreRoute("{*path}", new { path = @".*\.svc(/.*)?" });
             GlobalConfiguration.Configure(WebApiConfig.Register);
             GlobalFilters.Filters.Add(new TpExpectionHandler());
-            RouteTable.Routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
-            RouteTable.Routes.IgnoreRoute("{resource}.svc/{*pathInfo}");
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}", new { controller = "Module", action = "Index", id = UrlParameter.Optional });
         }
     }

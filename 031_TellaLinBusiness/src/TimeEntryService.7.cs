@@ -173,6 +173,11 @@ namespace TellaLin.Business
             TimeEntryStorage.DeleteTimeEntryOverlapping(connection, entryToCheckOverlapping, deleteRelatedObjects);
         }
 
+        public void GetTimeEntryRange(ITellaLinConnection connection, Guid userId, out DateTime? firstEntry, out DateTime? lastEntry)
+        {
+            TimeEntryStorage.GetTimeEntryRange(connection, userId, out firstEntry, out lastEntry);
+        }
+
         public List<ITimeEntryRangeProjection> GetTimeEntryRange(ITellaLinConnection connection, List<Guid> userIds)
         {
             // A user with no entries gets DateTime.MinValue for both ends, so callers must treat

@@ -29,7 +29,7 @@ using TellaLin.TelviLia.Content;
 using TellaLin.TelviLia.Controls.Options;
 using TellaLin.TelviLia.Controls.Events;
 using TellaLin.TelviLia.Controls.NavigationEvents;
-using TellaLin.TelviLia.Controls.NavigationEvents.Terminals;
+using TellaLin.Datafox.Client.NavigationEvents;
 using TellaLin.TelviLia.Controls.Windows;
 using TellaLin.TelviLia.Menu.Extras;
 using TellaLin.TelviLia.Menu.Profile;

@@ -33,7 +33,7 @@ namespace TellaLin.CommonDialogs
         {
             InitializeComponent();
             EditProject = projectId == Guid.Empty ? ProjectService.CreateProject(connection) : ProjectService.LoadProject(connection, projectId, TaskLifeCycle.Active);
-            txtName.Text = EditProject.Name;
+            txtName.Text = EditProject.ProjectName;
         }
 
         public IProject EditProject { get; private set; }
@@ -47,7 +47,7 @@ namespace TellaLin.CommonDialogs
             }
             try
             {
-                EditProject.Name = txtName.Text.Trim();
+                EditProject.ProjectName = txtName.Text.Trim();
                 EditProject = ProjectService.SaveProject(Connection, EditProject, null, null);
                 DialogResult = DialogResult.OK;
                 Close();

@@ -11,6 +11,7 @@ using TellaLin.Dao;
 using TellaLin.Utils;
 using TellaLin.UIDataModel.Databinding;
 using TellaLin.Enums.Users;
+using TellaLin.Enums.Projects;
 using System.Collections;
 
 namespace TellaLin.CommonDialogs
@@ -83,7 +84,7 @@ namespace TellaLin.CommonDialogs
 
                     SetTaskBinding(projectEntryDialog.EditProject);
 
-                    cboProjects.SelectedItem = TypeHelper.MatchSourceInList(projectBinding.DataSource as IList, projectEntryDialog.EditProject);
+                    cboProjects.SelectedItem = TypeHelper.MatchSourceInList(projectBinding.DataSource as IList, projectEntryDialog.EditProject.Id);
                 }
             }
             catch (Exception exc)
@@ -148,7 +149,7 @@ namespace TellaLin.CommonDialogs
 
                 // The combo box item is reloaded by id before its tasks are used, since the bound
                 // list comes from a search.
-                IProject selectedProject = ProjectService.LoadProject(connection, SelectedProject.Id, false);
+                IProject selectedProject = ProjectService.LoadProject(connection, SelectedProject.Id, TaskLifeCycle.None);
 
                 if (selectedProject == null)
                 {
@@ -229,7 +230,7 @@ namespace TellaLin.CommonDialogs
                     // combo box sees the new item before it is selected a second time.
                     if (cboProjects.SelectedItem == null && addNotFoundItems)
                     {
-                        projectList.Add(ProjectService.LoadProject(connection, preSelectedProject, false));
+                        projectList.Add(ProjectService.LoadProject(connection, preSelectedProject, TaskLifeCycle.None));
                         projectBinding.DataSource = projectList;
                         // The list instance is unchanged, so the binding source is reset
                         // explicitly to make the combo box pick up the appended project.

@@ -203,11 +203,11 @@ namespace TellaLin.CommonDialogs
         var task = (ITask)cboTasks.SelectedItem;
         if(task != null) {
 
-          TimeEntry.TaskName = task.Description;
+          TimeEntry.TaskDescription = task.Description;
           TimeEntry.TaskId = task.Id;
         } else {
 
-          TimeEntry.TaskName = string.Empty;
+          TimeEntry.TaskDescription = string.Empty;
           TimeEntry.TaskId = Guid.Empty;
         }
 
@@ -249,7 +249,7 @@ namespace TellaLin.CommonDialogs
 
         // On an overlap, Yes accepts the entry despite the overlap, No closes the dialog
         // discarding it, and Cancel keeps the dialog open for editing.
-        if(TimeEntryService.CheckTimeEntryOverlapping(Connection, timeEntry)) {
+        if(TimeEntryService.CheckTimeEntryOverlapping(Connection, timeEntry, out _)) {
           switch(MessageBox.Show(Reader.GetRegisteredString(this, Resource.EntryOverlappingQuestion), ApplicationHelper.GetProductLabel(ProductLine.TellaLin), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question)) {
             case DialogResult.Cancel:
               return;

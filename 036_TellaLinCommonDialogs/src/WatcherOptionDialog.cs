@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using TellaLin.CommonDialogs.Core;
 using TellaLin.CommonDialogs.Option.Controls;
 using TellaLin.Dao;
@@ -49,7 +51,7 @@ namespace TellaLin.CommonDialogs
             Text = Text + " - " + user.SaveAsName;
             // The settings are loaded once here and passed to both option controls below. OnOk
             // saves this same watcherSettings reference.
-            watcherSettings = ConfigurationProvider.LoadNorneRexSettings(Connection, userId);
+            watcherSettings = ConfigurationProvider.LoadNorneRexSettings(Connection, new List<Guid> { userId }).FirstOrDefault();
             
             if (showLanguageSettings)
             {
@@ -67,7 +69,7 @@ namespace TellaLin.CommonDialogs
         /// </summary>
         private void OnOk()
         {
-            ConfigurationProvider.SaveNorneRexSettings(Connection, userId, watcherSettings);
+            ConfigurationProvider.SaveNorneRexSettings(Connection, watcherSettings);
         }
     }
 }

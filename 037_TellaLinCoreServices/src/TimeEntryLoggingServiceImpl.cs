@@ -12,12 +12,14 @@ using PrilaVia.Utils.Mapping;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.AuthenticationService.Mappings;
 using TellaLin.Core.Services.Core;
+using TellaLin.Core.Services.CustomerService.Mappings;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.ProjectService.Mappings;
 using TellaLin.Core.Services.TimeEntryLoggingService.Dto;
 using TellaLin.Core.Services.TimeEntryLoggingService.Mappings;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Mappings;
+using TellaLin.Dao.Customers;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
@@ -308,7 +310,10 @@ namespace TellaLin.Core.Services
                 context.ActiveTimeEntry = TimeEntryLoggingServiceBl.LoadActiveTimeEntry(connection, IdentityId).ToActiveTimeEntryDto();
 
                 var settings = LoadSettings(connection, IdentityId) ?? ConfigurationProviderBl.DefaultNorneRexSettings();
-                context.Settings = settings.ToLoggingSettingsDto(UserServiceBl.LoadUser(connection, IdentityId), ConfigurationProviderBl.LoadRetroactiveProjectAssignment(connection), ConfigurationProviderBl.LoadLoggingSettings(connection, IdentityId));
+                var user = UserServiceBl.LoadUser(connection, IdentityId);
+                context.Settings = settings.ToLoggingSettingsDto(user, ConfigurationProviderBl.LoadRetroactiveProjectAssignment(connection), ConfigurationProviderBl.LoadLoggingSettings(connection, IdentityId));
+                context.TimeZone = user?.TimeZone;
+                context.Customers = CustomerServiceBl.SearchCustomers(connection, new CustomerSearchStub { IsCustomerDeleted = false }).Select(c => c.ToCustomerDto()).ToList();
                 var defaultProject = context.Settings.DefaultProjectId is Guid defaultProjectId && defaultProjectId != Guid.Empty ? ProjectServiceBl.LoadProject(connection, defaultProjectId, TaskLifeCycle.None) : null;
                 context.Settings.DefaultProjectName = defaultProject?.ProjectName ?? string.Empty;
                 context.Settings.DefaultTaskName = defaultProject?.TaskList?.FirstOrDefault(t => t.Id == context.Settings.DefaultTaskId)?.Description ?? string.Empty;

@@ -23,12 +23,14 @@ namespace TellaLin.Reports
 		{
 			get
 			{
-				// CodeBase is a file URI; the prefix is stripped and slashes flipped so
-				// Path.GetDirectoryName can take the folder of this assembly.
-				Uri u = new Uri(Path.GetDirectoryName(typeof(ReportsFactory).Assembly.CodeBase.Replace("file:///", "").Replace("/", "\\")));
-				return u.LocalPath;
+				// CodeBase is a file URI; its local path gives the folder of this assembly.
+				Uri u = new Uri(typeof(ReportsFactory).Assembly.CodeBase);
+				return Path.GetDirectoryName(u.LocalPath);
 			}
 		}
+
+		// Kept apart so LoadRawReport compiles where WPF is missing (Mono) and only pack URIs need it.
+		static Stream PackStream(string fileName) => Application.GetResourceStream(new Uri(fileName)).Stream;
 
 		static XmlDocument LoadRawReport(string fileName)
 		{
@@ -38,7 +40,7 @@ namespace TellaLin.Reports
 			// Report is pre-defined and in the TellaLin.Reports (this) assembly
 			if (fileName.StartsWith("pack://"))
 			{
-				StreamReader sr = new StreamReader( Application.GetResourceStream(new Uri(fileName)).Stream );
+				StreamReader sr = new StreamReader( PackStream(fileName) );
 				doc = new XmlDocument();
 				xmlString = sr.ReadToEnd();
 				// Text is translated before parsing, so translated strings must stay well-formed
@@ -141,6 +143,13 @@ namespace TellaLin.Reports
 			definition = document.InnerXml.Replace("@TPVERSION@", version); // Modifications to reports should be done in this method only.
 			
 			return new StringReader(definition);
+		}
+
+		/// <summary>The report's translated name from the "TpReports" texts, else its configured name.</summary>
+		public static string GetReportName(ReportElement report)
+		{
+			var name = PrilaVia.Utils.Localization.Localization.Singleton.GetReader("TpReports").GetRegisteredString(report, report.Key, report.Name);
+			return name == "???" ? report.Name : name;
 		}
 	}
 }

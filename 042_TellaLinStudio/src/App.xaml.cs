@@ -155,7 +155,7 @@ namespace TellaLin.Studio
                                                               {
                                                                   profiles =
                                                                       (from i in service.EndSearchAuthorizedUsers(out fault, async) select new UserProfileItem(i)).ToList();
-                                                              }, fault, tpAuthentication)))
+                                                              }), fault, tpAuthentication))
                                                           {
                                                               // The join keeps only profiles whose LogonName
                                                               // appears in EnabledUserProfiles, in profile order.

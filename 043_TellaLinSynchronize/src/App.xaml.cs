@@ -201,7 +201,7 @@ namespace TellaLin.Synchronize
                         System.Windows.MessageBox.Show(TellaLin.Synchronize.Resources.Resource.AccountNotSecured, ApplicationHelper.GetProductLabel(ProductLine.Monitoring));
                         earlyExit = true;
                     }
-                    else if (tpAuthenticationFault != null && tpAuthenticationFault.Failure != TellaLin.Core.Services.Core.AuthenticationFailure.PasswordNotChange)
+                    else if (tpAuthenticationFault != null && tpAuthenticationFault.Failure != TellaLin.Core.Services.AuthenticationService.Dto.AuthenticationFailure.PasswordNotChange)
                     {
                         System.Windows.MessageBox.Show(fault.Message, ApplicationHelper.GetProductLabel(ProductLine.Monitoring));
                         earlyExit = true;
@@ -222,7 +222,7 @@ namespace TellaLin.Synchronize
         /// Runs the call and closes the channel on success. On any exception it aborts the channel
         /// and returns false. Objects that are not communication objects just run the call.
         /// </summary>
-        private static bool SecuredWebCall(object communicationObject, Action webCall)
+        private static bool SecuredWebCall(object communicationObject, System.Action webCall)
         {
             var channel = communicationObject as System.ServiceModel.ICommunicationObject;
             try

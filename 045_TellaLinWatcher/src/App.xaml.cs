@@ -235,7 +235,7 @@ namespace TellaLin.Watcher
         /// faulted channel throws. The exception is swallowed and only reported through the return
         /// value.
         /// </summary>
-        private static bool SecuredWebCall(object communicationObject, Action T)
+        private static bool SecuredWebCall(object communicationObject, System.Action T)
         {
             var networkCommunicationObject = communicationObject as ICommunicationObject;
 

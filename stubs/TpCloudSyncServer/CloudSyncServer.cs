@@ -1,5 +1,7 @@
 // Stand-in for the cloud sync server (TpSyncService.svc): a loopback WCF host that keeps what is
-// pushed with PushTimeEntries2 per connection uid and returns (and forgets) it on PullTimeEntries2.
+// pushed with PushTimeEntries2 per connection uid and returns (and forgets) it on PullTimeEntries2;
+// what is pushed with PushTimeEntries/PushStaticData it keeps under a new access code (mailed, here:
+// MailedAccessCodes) and returns on a pull with that code and address until MarkAsProcessed.
 // The address comes from the setting TPCLOUDSYNC_URL (environment), else a free loopback port.
 using System;
 using System.Collections.Generic;
@@ -19,12 +21,30 @@ namespace TpCloudSyncServer
 
         [OperationContract(Action = "http://tempuri.org/ITpSyncService/PullTimeEntries2", ReplyAction = "http://tempuri.org/ITpSyncService/PullTimeEntries2Response")]
         PullTimeEntries2Response PullTimeEntries2(PullTimeEntries2Request request);
+
+        [OperationContract(Action = "http://tempuri.org/ITpSyncService/PushTimeEntries", ReplyAction = "http://tempuri.org/ITpSyncService/PushTimeEntriesResponse")]
+        PushTimeEntriesResponse PushTimeEntries(PushTimeEntriesRequest request);
+
+        [OperationContract(Action = "http://tempuri.org/ITpSyncService/PullTimeEntries", ReplyAction = "http://tempuri.org/ITpSyncService/PullTimeEntriesResponse")]
+        PullTimeEntriesResponse PullTimeEntries(PullTimeEntriesRequest request);
+
+        [OperationContract(Action = "http://tempuri.org/ITpSyncService/PushStaticData", ReplyAction = "http://tempuri.org/ITpSyncService/PushStaticDataResponse")]
+        PushStaticDataResponse PushStaticData(PushStaticDataRequest request);
+
+        [OperationContract(Action = "http://tempuri.org/ITpSyncService/PullStaticData", ReplyAction = "http://tempuri.org/ITpSyncService/PullStaticDataResponse")]
+        PullStaticDataResponse PullStaticData(PullStaticDataRequest request);
+
+        [OperationContract(Action = "http://tempuri.org/ITpSyncService/MarkAsProcessed", ReplyAction = "http://tempuri.org/ITpSyncService/MarkAsProcessedResponse")]
+        TpSyncFault MarkAsProcessed(string accessCode);
     }
 
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public class CloudSyncServer : ICloudSyncServer, IDisposable
     {
         private readonly Dictionary<Guid, PushTimeEntries2Request> store = new Dictionary<Guid, PushTimeEntries2Request>();
+        private readonly Dictionary<string, PushTimeEntriesRequest> pushedTimeEntries = new Dictionary<string, PushTimeEntriesRequest>();
+        private readonly Dictionary<string, PushStaticDataRequest> pushedStaticData = new Dictionary<string, PushStaticDataRequest>();
+        private readonly Random random = new Random();
         private readonly ServiceHost host;
 
         public CloudSyncServer()
@@ -36,6 +56,9 @@ namespace TpCloudSyncServer
         }
 
         public string Url { get; }
+
+        /// <summary>The access code of the last push per e-mail address (the real server mails it there).</summary>
+        public Dictionary<string, string> MailedAccessCodes { get; } = new Dictionary<string, string>();
 
         public PushTimeEntries2Response PushTimeEntries2(PushTimeEntries2Request request)
         {
@@ -71,7 +94,68 @@ namespace TpCloudSyncServer
             };
         }
 
+        public PushTimeEntriesResponse PushTimeEntries(PushTimeEntriesRequest request)
+        {
+            lock (store)
+            {
+                pushedTimeEntries[NewAccessCode(request.emailAdress)] = request;
+            }
+            return new PushTimeEntriesResponse(new SyncTicketDto(), null);
+        }
+
+        public PullTimeEntriesResponse PullTimeEntries(PullTimeEntriesRequest request)
+        {
+            PushTimeEntriesRequest pushed;
+            lock (store)
+            {
+                if (!pushedTimeEntries.TryGetValue(request.accessCode ?? string.Empty, out pushed) || pushed.emailAdress != request.emailAdress)
+                {
+                    return new PullTimeEntriesResponse { PullTimeEntriesResult = NoValidAccessCode() };
+                }
+            }
+            return new PullTimeEntriesResponse(null, pushed.timeEntries, pushed.referencedProjects, pushed.referencedCommonTasks, pushed.referencedCustomers);
+        }
+
+        public PushStaticDataResponse PushStaticData(PushStaticDataRequest request)
+        {
+            lock (store)
+            {
+                pushedStaticData[NewAccessCode(request.emailAdress)] = request;
+            }
+            return new PushStaticDataResponse(new SyncTicketDto(), null);
+        }
+
+        public PullStaticDataResponse PullStaticData(PullStaticDataRequest request)
+        {
+            PushStaticDataRequest pushed;
+            lock (store)
+            {
+                if (!pushedStaticData.TryGetValue(request.accessCode ?? string.Empty, out pushed) || pushed.emailAdress != request.emailAdress)
+                {
+                    return new PullStaticDataResponse { PullStaticDataResult = NoValidAccessCode() };
+                }
+            }
+            return new PullStaticDataResponse(null, pushed.projects, pushed.commonTasks, pushed.customers);
+        }
+
+        public TpSyncFault MarkAsProcessed(string accessCode)
+        {
+            lock (store)
+            {
+                return pushedTimeEntries.Remove(accessCode ?? string.Empty) | pushedStaticData.Remove(accessCode ?? string.Empty) ? null : NoValidAccessCode();
+            }
+        }
+
         public void Dispose() => host.Close();
+
+        private string NewAccessCode(string emailAdress)
+        {
+            var code = new string(Enumerable.Range(0, 6).Select(i => (char)('A' + random.Next(26))).ToArray());
+            MailedAccessCodes[emailAdress ?? string.Empty] = code;
+            return code;
+        }
+
+        private static TpSyncFault NoValidAccessCode() => new TpSyncFault { ErrorCode = 1, Reason = "No valid access code" };
 
         private static int FreePort()
         {

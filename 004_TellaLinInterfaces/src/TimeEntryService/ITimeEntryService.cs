@@ -44,6 +44,8 @@ namespace TellaLin.Interfaces.TimeEntryService
         void DeleteTimeEntry(ITellaLinConnection connection, Guid timeEntryId);
         List<ITimeEntry> SearchTimeEntries(ITellaLinConnection connection, ITimeEntryFilter filterCriteria);
         List<ITimeEntryRangeProjection> GetTimeEntryRange(ITellaLinConnection connection, ITimeEntryFilter filterCriteria);
+        List<ITimeEntryRangeProjection> GetTimeEntryRange(ITellaLinConnection connection, List<Guid> userIds);
+        void GetTimeEntryRange(ITellaLinConnection connection, Guid userId, out DateTime? firstEntry, out DateTime? lastEntry);
         void DeleteTimeEntries(ITellaLinConnection connection, List<Guid> items);
         void DeleteTimeEntries(ITellaLinConnection connection, IUserDelete userProfile);
         void ValidateTimeEntry(ITellaLinConnection connection, ITimeEntryEssentials timeEntryToValidate, bool timeEntrySeries, bool isDurationEntry = false);

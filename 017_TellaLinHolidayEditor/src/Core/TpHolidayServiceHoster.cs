@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using PrilaVia.Utils.IoC;
 using TellaLin.Core.Services.Config;
+using TellaLin.Module.Infrastructure.Configuration;
 using System.ServiceModel;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Module.Infrastructure.Core;
@@ -57,7 +58,7 @@ namespace TellaLin.HolidayEditor.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).AuthenticationServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).GetAuthenticationServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -65,7 +66,7 @@ namespace TellaLin.HolidayEditor.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).SummaryServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).GetSummaryServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -73,7 +74,7 @@ namespace TellaLin.HolidayEditor.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).WorkModelServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).GetWorkModelServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -81,7 +82,7 @@ namespace TellaLin.HolidayEditor.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).UserGroupServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).GetUserGroupServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -89,7 +90,7 @@ namespace TellaLin.HolidayEditor.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).LicensingServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).GetLicensingServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -97,7 +98,7 @@ namespace TellaLin.HolidayEditor.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).UserProfileServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Connection]).GetUserProfileServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 

@@ -42,6 +42,15 @@ namespace TellaLin.Core.Wcf.Client.DocumentService
         IAsyncResult BeginListDocuments(TpAuthentication authentication, SourceData source, Guid parentId, AsyncCallback callback, object asyncState = null);
         List<FileSystemEntryDto> EndListDocuments(out TpFault fault, IAsyncResult result);
         [OperationContract]
+        List<FileSystemEntryDto> ListFolder(out TpFault fault, TpAuthentication authentication, SourceData source);
+        IAsyncResult BeginListFolder(TpAuthentication authentication, SourceData source, AsyncCallback callback, object asyncState = null);
+        List<FileSystemEntryDto> EndListFolder(out TpFault fault, IAsyncResult result);
+        [OperationContract]
+        [return: MessageParameter(Name = "fault")]
+        TpFault RenameFolder(TpAuthentication authentication, SourceData source, string oldPath, string newPath);
+        IAsyncResult BeginRenameFolder(TpAuthentication authentication, SourceData source, string oldPath, string newPath, AsyncCallback callback, object asyncState = null);
+        TpFault EndRenameFolder(IAsyncResult result);
+        [OperationContract]
         DateTime Sanity(out TpFault fault);
         IAsyncResult BeginSanity(AsyncCallback callback, object asyncState = null);
         DateTime EndSanity(out TpFault fault, IAsyncResult result);
@@ -90,6 +99,14 @@ namespace TellaLin.Core.Wcf.Client.DocumentService
         private delegate List<FileSystemEntryDto> ListDocumentsCall(out TpFault fault, TpAuthentication authentication, SourceData source, Guid parentId);
         public IAsyncResult BeginListDocuments(TpAuthentication authentication, SourceData source, Guid parentId, AsyncCallback callback, object asyncState = null) => new ListDocumentsCall(Channel.ListDocuments).BeginInvoke(out _, authentication, source, parentId, callback, asyncState);
         public List<FileSystemEntryDto> EndListDocuments(out TpFault fault, IAsyncResult result) => ((ListDocumentsCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public List<FileSystemEntryDto> ListFolder(out TpFault fault, TpAuthentication authentication, SourceData source) => Channel.ListFolder(out fault, authentication, source);
+        private delegate List<FileSystemEntryDto> ListFolderCall(out TpFault fault, TpAuthentication authentication, SourceData source);
+        public IAsyncResult BeginListFolder(TpAuthentication authentication, SourceData source, AsyncCallback callback, object asyncState = null) => new ListFolderCall(Channel.ListFolder).BeginInvoke(out _, authentication, source, callback, asyncState);
+        public List<FileSystemEntryDto> EndListFolder(out TpFault fault, IAsyncResult result) => ((ListFolderCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public TpFault RenameFolder(TpAuthentication authentication, SourceData source, string oldPath, string newPath) => Channel.RenameFolder(authentication, source, oldPath, newPath);
+        private delegate TpFault RenameFolderCall(TpAuthentication authentication, SourceData source, string oldPath, string newPath);
+        public IAsyncResult BeginRenameFolder(TpAuthentication authentication, SourceData source, string oldPath, string newPath, AsyncCallback callback, object asyncState = null) => new RenameFolderCall(Channel.RenameFolder).BeginInvoke(authentication, source, oldPath, newPath, callback, asyncState);
+        public TpFault EndRenameFolder(IAsyncResult result) => ((RenameFolderCall)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
         public DateTime Sanity(out TpFault fault) => Channel.Sanity(out fault);
         private delegate DateTime SanityCall(out TpFault fault);
         public IAsyncResult BeginSanity(AsyncCallback callback, object asyncState = null) => new SanityCall(Channel.Sanity).BeginInvoke(out _, callback, asyncState);

@@ -45,6 +45,10 @@ namespace TellaLin.Core.Wcf.Client.TimeEntryService
         IAsyncResult BeginSearchTimeEntries(TpAuthentication authentication, TimeEntrySearchDto searchDto, AsyncCallback callback, object asyncState = null);
         List<TimeEntryDto> EndSearchTimeEntries(out TpFault fault, IAsyncResult result);
         [OperationContract]
+        TimeEntrySearchDto SaveTimeEntryFilter(out TpFault fault, TpAuthentication authentication, TimeEntrySearchDto timeEntryFilter);
+        IAsyncResult BeginSaveTimeEntryFilter(TpAuthentication authentication, TimeEntrySearchDto timeEntryFilter, AsyncCallback callback, object asyncState = null);
+        TimeEntrySearchDto EndSaveTimeEntryFilter(out TpFault fault, IAsyncResult result);
+        [OperationContract]
         List<TimeEntrySearchDto> SearchTimeEntryFilters(out TpFault fault, TpAuthentication authentication, TimeEntryFilterSearchDto searchFilterCriteria);
         IAsyncResult BeginSearchTimeEntryFilters(TpAuthentication authentication, TimeEntryFilterSearchDto searchFilterCriteria, AsyncCallback callback, object asyncState = null);
         List<TimeEntrySearchDto> EndSearchTimeEntryFilters(out TpFault fault, IAsyncResult result);
@@ -87,6 +91,10 @@ namespace TellaLin.Core.Wcf.Client.TimeEntryService
         private delegate List<TimeEntryDto> SearchTimeEntriesCall(out TpFault fault, TpAuthentication authentication, TimeEntrySearchDto searchDto);
         public IAsyncResult BeginSearchTimeEntries(TpAuthentication authentication, TimeEntrySearchDto searchDto, AsyncCallback callback, object asyncState = null) => new SearchTimeEntriesCall(Channel.SearchTimeEntries).BeginInvoke(out _, authentication, searchDto, callback, asyncState);
         public List<TimeEntryDto> EndSearchTimeEntries(out TpFault fault, IAsyncResult result) => ((SearchTimeEntriesCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public TimeEntrySearchDto SaveTimeEntryFilter(out TpFault fault, TpAuthentication authentication, TimeEntrySearchDto timeEntryFilter) => Channel.SaveTimeEntryFilter(out fault, authentication, timeEntryFilter);
+        private delegate TimeEntrySearchDto SaveTimeEntryFilterCall(out TpFault fault, TpAuthentication authentication, TimeEntrySearchDto timeEntryFilter);
+        public IAsyncResult BeginSaveTimeEntryFilter(TpAuthentication authentication, TimeEntrySearchDto timeEntryFilter, AsyncCallback callback, object asyncState = null) => new SaveTimeEntryFilterCall(Channel.SaveTimeEntryFilter).BeginInvoke(out _, authentication, timeEntryFilter, callback, asyncState);
+        public TimeEntrySearchDto EndSaveTimeEntryFilter(out TpFault fault, IAsyncResult result) => ((SaveTimeEntryFilterCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
         public List<TimeEntrySearchDto> SearchTimeEntryFilters(out TpFault fault, TpAuthentication authentication, TimeEntryFilterSearchDto searchFilterCriteria) => Channel.SearchTimeEntryFilters(out fault, authentication, searchFilterCriteria);
         private delegate List<TimeEntrySearchDto> SearchTimeEntryFiltersCall(out TpFault fault, TpAuthentication authentication, TimeEntryFilterSearchDto searchFilterCriteria);
         public IAsyncResult BeginSearchTimeEntryFilters(TpAuthentication authentication, TimeEntryFilterSearchDto searchFilterCriteria, AsyncCallback callback, object asyncState = null) => new SearchTimeEntryFiltersCall(Channel.SearchTimeEntryFilters).BeginInvoke(out _, authentication, searchFilterCriteria, callback, asyncState);

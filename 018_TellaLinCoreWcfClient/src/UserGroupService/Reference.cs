@@ -21,6 +21,11 @@ namespace TellaLin.Core.Wcf.Client.UserGroupService
         IAsyncResult BeginDeleteUserGroups(TpAuthentication authentication, List<Guid> userGroupIds, AsyncCallback callback, object asyncState = null);
         TpFault EndDeleteUserGroups(IAsyncResult result);
         [OperationContract]
+        [return: MessageParameter(Name = "fault")]
+        TpFault SaveMembers(TpAuthentication authentication, List<UserGroupSaveMemberDto> members);
+        IAsyncResult BeginSaveMembers(TpAuthentication authentication, List<UserGroupSaveMemberDto> members, AsyncCallback callback, object asyncState = null);
+        TpFault EndSaveMembers(IAsyncResult result);
+        [OperationContract]
         UserGroupDto LoadUserGroup(out TpFault fault, TpAuthentication authentication, Guid groupId);
         [OperationContract]
         DateTime Sanity(out TpFault fault);
@@ -56,6 +61,10 @@ namespace TellaLin.Core.Wcf.Client.UserGroupService
         private delegate TpFault DeleteUserGroupsCall(TpAuthentication authentication, List<Guid> userGroupIds);
         public IAsyncResult BeginDeleteUserGroups(TpAuthentication authentication, List<Guid> userGroupIds, AsyncCallback callback, object asyncState = null) => new DeleteUserGroupsCall(Channel.DeleteUserGroups).BeginInvoke(authentication, userGroupIds, callback, asyncState);
         public TpFault EndDeleteUserGroups(IAsyncResult result) => ((DeleteUserGroupsCall)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
+        public TpFault SaveMembers(TpAuthentication authentication, List<UserGroupSaveMemberDto> members) => Channel.SaveMembers(authentication, members);
+        private delegate TpFault SaveMembersCall(TpAuthentication authentication, List<UserGroupSaveMemberDto> members);
+        public IAsyncResult BeginSaveMembers(TpAuthentication authentication, List<UserGroupSaveMemberDto> members, AsyncCallback callback, object asyncState = null) => new SaveMembersCall(Channel.SaveMembers).BeginInvoke(authentication, members, callback, asyncState);
+        public TpFault EndSaveMembers(IAsyncResult result) => ((SaveMembersCall)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
         public UserGroupDto LoadUserGroup(out TpFault fault, TpAuthentication authentication, Guid groupId) => Channel.LoadUserGroup(out fault, authentication, groupId);
         public DateTime Sanity(out TpFault fault) => Channel.Sanity(out fault);
         private delegate DateTime SanityCall(out TpFault fault);

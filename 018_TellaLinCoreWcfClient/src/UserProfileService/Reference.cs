@@ -41,6 +41,31 @@ namespace TellaLin.Core.Wcf.Client.UserProfileService
         DateTime EndSanity(out TpFault fault, IAsyncResult result);
         [OperationContract]
         List<UserProfileRightsDto> SaveUserProfileRights(out TpFault fault, TpAuthentication authentication, List<UserProfileRightsDto> rights);
+        IAsyncResult BeginSaveUserProfileRights(TpAuthentication authentication, List<UserProfileRightsDto> rights, AsyncCallback callback, object asyncState = null);
+        List<UserProfileRightsDto> EndSaveUserProfileRights(out TpFault fault, IAsyncResult result);
+        [OperationContract]
+        List<UserProfileDetailsDto> SaveUserProfileDetails(out TpFault fault, TpAuthentication authentication, List<UserProfileDetailsDto> details);
+        IAsyncResult BeginSaveUserProfileDetails(TpAuthentication authentication, List<UserProfileDetailsDto> details, AsyncCallback callback, object asyncState = null);
+        List<UserProfileDetailsDto> EndSaveUserProfileDetails(out TpFault fault, IAsyncResult result);
+        [OperationContract]
+        List<UserProfileSensitiveDto> SaveUserProfileSensitive(out TpFault fault, TpAuthentication authentication, List<UserProfileSensitiveDto> sensitive);
+        IAsyncResult BeginSaveUserProfileSensitive(TpAuthentication authentication, List<UserProfileSensitiveDto> sensitive, AsyncCallback callback, object asyncState = null);
+        List<UserProfileSensitiveDto> EndSaveUserProfileSensitive(out TpFault fault, IAsyncResult result);
+        [OperationContract]
+        List<UserProfileDefaultsDto> SaveUserProfileDefaults(out TpFault fault, TpAuthentication authentication, List<UserProfileDefaultsDto> defaults);
+        IAsyncResult BeginSaveUserProfileDefaults(TpAuthentication authentication, List<UserProfileDefaultsDto> defaults, AsyncCallback callback, object asyncState = null);
+        List<UserProfileDefaultsDto> EndSaveUserProfileDefaults(out TpFault fault, IAsyncResult result);
+        [OperationContract]
+        List<UserProfileDefaultsDto> LoadUserProfileDefaults(out TpFault fault, TpAuthentication authentication, List<Guid> userIds);
+        [OperationContract]
+        List<UserDSGVOInfoDto> SearchUserProfilesToDelete(out TpFault fault, TpAuthentication authentication, int olderThanYears, UserSearchDto userSearchDto);
+        IAsyncResult BeginSearchUserProfilesToDelete(TpAuthentication authentication, int olderThanYears, UserSearchDto userSearchDto, AsyncCallback callback, object asyncState = null);
+        List<UserDSGVOInfoDto> EndSearchUserProfilesToDelete(out TpFault fault, IAsyncResult result);
+        [OperationContract]
+        [return: MessageParameter(Name = "fault")]
+        TpFault UploadProfileImage(TpAuthentication authentication, List<UserProfileImageDto> profileImages);
+        IAsyncResult BeginUploadProfileImage(TpAuthentication authentication, List<UserProfileImageDto> profileImages, AsyncCallback callback, object asyncState = null);
+        TpFault EndUploadProfileImage(IAsyncResult result);
         IAsyncResult BeginDeleteDSGVOData(TpAuthentication authentication, Guid[] userIds, int years, AsyncCallback callback, object asyncState = null);
         TpFault EndDeleteDSGVOData(IAsyncResult result);
     }
@@ -72,6 +97,30 @@ namespace TellaLin.Core.Wcf.Client.UserProfileService
         public IAsyncResult BeginSanity(AsyncCallback callback, object asyncState = null) => new SanityCall(Channel.Sanity).BeginInvoke(out _, callback, asyncState);
         public DateTime EndSanity(out TpFault fault, IAsyncResult result) => ((SanityCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
         public List<UserProfileRightsDto> SaveUserProfileRights(out TpFault fault, TpAuthentication authentication, List<UserProfileRightsDto> rights) => Channel.SaveUserProfileRights(out fault, authentication, rights);
+        private delegate List<UserProfileRightsDto> SaveUserProfileRightsCall(out TpFault fault, TpAuthentication authentication, List<UserProfileRightsDto> rights);
+        public IAsyncResult BeginSaveUserProfileRights(TpAuthentication authentication, List<UserProfileRightsDto> rights, AsyncCallback callback, object asyncState = null) => new SaveUserProfileRightsCall(Channel.SaveUserProfileRights).BeginInvoke(out _, authentication, rights, callback, asyncState);
+        public List<UserProfileRightsDto> EndSaveUserProfileRights(out TpFault fault, IAsyncResult result) => ((SaveUserProfileRightsCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public List<UserProfileDetailsDto> SaveUserProfileDetails(out TpFault fault, TpAuthentication authentication, List<UserProfileDetailsDto> details) => Channel.SaveUserProfileDetails(out fault, authentication, details);
+        private delegate List<UserProfileDetailsDto> SaveUserProfileDetailsCall(out TpFault fault, TpAuthentication authentication, List<UserProfileDetailsDto> details);
+        public IAsyncResult BeginSaveUserProfileDetails(TpAuthentication authentication, List<UserProfileDetailsDto> details, AsyncCallback callback, object asyncState = null) => new SaveUserProfileDetailsCall(Channel.SaveUserProfileDetails).BeginInvoke(out _, authentication, details, callback, asyncState);
+        public List<UserProfileDetailsDto> EndSaveUserProfileDetails(out TpFault fault, IAsyncResult result) => ((SaveUserProfileDetailsCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public List<UserProfileSensitiveDto> SaveUserProfileSensitive(out TpFault fault, TpAuthentication authentication, List<UserProfileSensitiveDto> sensitive) => Channel.SaveUserProfileSensitive(out fault, authentication, sensitive);
+        private delegate List<UserProfileSensitiveDto> SaveUserProfileSensitiveCall(out TpFault fault, TpAuthentication authentication, List<UserProfileSensitiveDto> sensitive);
+        public IAsyncResult BeginSaveUserProfileSensitive(TpAuthentication authentication, List<UserProfileSensitiveDto> sensitive, AsyncCallback callback, object asyncState = null) => new SaveUserProfileSensitiveCall(Channel.SaveUserProfileSensitive).BeginInvoke(out _, authentication, sensitive, callback, asyncState);
+        public List<UserProfileSensitiveDto> EndSaveUserProfileSensitive(out TpFault fault, IAsyncResult result) => ((SaveUserProfileSensitiveCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public List<UserProfileDefaultsDto> SaveUserProfileDefaults(out TpFault fault, TpAuthentication authentication, List<UserProfileDefaultsDto> defaults) => Channel.SaveUserProfileDefaults(out fault, authentication, defaults);
+        private delegate List<UserProfileDefaultsDto> SaveUserProfileDefaultsCall(out TpFault fault, TpAuthentication authentication, List<UserProfileDefaultsDto> defaults);
+        public IAsyncResult BeginSaveUserProfileDefaults(TpAuthentication authentication, List<UserProfileDefaultsDto> defaults, AsyncCallback callback, object asyncState = null) => new SaveUserProfileDefaultsCall(Channel.SaveUserProfileDefaults).BeginInvoke(out _, authentication, defaults, callback, asyncState);
+        public List<UserProfileDefaultsDto> EndSaveUserProfileDefaults(out TpFault fault, IAsyncResult result) => ((SaveUserProfileDefaultsCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public List<UserProfileDefaultsDto> LoadUserProfileDefaults(out TpFault fault, TpAuthentication authentication, List<Guid> userIds) => Channel.LoadUserProfileDefaults(out fault, authentication, userIds);
+        public List<UserDSGVOInfoDto> SearchUserProfilesToDelete(out TpFault fault, TpAuthentication authentication, int olderThanYears, UserSearchDto userSearchDto) => Channel.SearchUserProfilesToDelete(out fault, authentication, olderThanYears, userSearchDto);
+        private delegate List<UserDSGVOInfoDto> SearchUserProfilesToDeleteCall(out TpFault fault, TpAuthentication authentication, int olderThanYears, UserSearchDto userSearchDto);
+        public IAsyncResult BeginSearchUserProfilesToDelete(TpAuthentication authentication, int olderThanYears, UserSearchDto userSearchDto, AsyncCallback callback, object asyncState = null) => new SearchUserProfilesToDeleteCall(Channel.SearchUserProfilesToDelete).BeginInvoke(out _, authentication, olderThanYears, userSearchDto, callback, asyncState);
+        public List<UserDSGVOInfoDto> EndSearchUserProfilesToDelete(out TpFault fault, IAsyncResult result) => ((SearchUserProfilesToDeleteCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public TpFault UploadProfileImage(TpAuthentication authentication, List<UserProfileImageDto> profileImages) => Channel.UploadProfileImage(authentication, profileImages);
+        private delegate TpFault UploadProfileImageCall(TpAuthentication authentication, List<UserProfileImageDto> profileImages);
+        public IAsyncResult BeginUploadProfileImage(TpAuthentication authentication, List<UserProfileImageDto> profileImages, AsyncCallback callback, object asyncState = null) => new UploadProfileImageCall(Channel.UploadProfileImage).BeginInvoke(authentication, profileImages, callback, asyncState);
+        public TpFault EndUploadProfileImage(IAsyncResult result) => ((UploadProfileImageCall)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
         private TpFault DeleteDSGVOData(TpAuthentication authentication, Guid[] userIds, int years) => Channel.DeleteUserProfileDataOlderThan(authentication, years, userIds.ToList());
         private delegate TpFault DeleteDSGVODataCall(TpAuthentication authentication, Guid[] userIds, int years);
         public IAsyncResult BeginDeleteDSGVOData(TpAuthentication authentication, Guid[] userIds, int years, AsyncCallback callback, object asyncState = null) => new DeleteDSGVODataCall(DeleteDSGVOData).BeginInvoke(authentication, userIds, years, callback, asyncState);

@@ -9,13 +9,14 @@ namespace TellaLin.Enums.Core
     {
         public static readonly string[] ImportantViewRights =
         {
-            "core@logon", "logging@access", "projects@access", "commonTasks@access", "timeEntries@access", "timeEntries@restrictedEdit"
+            "core@logon", "logging@access", "projects@access", "commonTasks@access", "timeEntries@access", "timeEntries@restrictedEdit",
+            "timeAccounts@access"
         };
 
         public static readonly string[] ImportantEditRights =
         {
             "core@logon", "sync@access", "logging@access", "logging@manage", "logging@settings", "projects@access", "projects@upload",
-            "commonTasks@access", "timeEntries@manage", "timeEntries@access", "timeEntries@upload"
+            "commonTasks@access", "timeEntries@manage", "timeEntries@access", "timeEntries@upload", "timeAccounts@access"
         };
 
         public static readonly string[] ImportantFullRights = ImportantEditRights.Concat(new[]

@@ -5,6 +5,8 @@ namespace TellaLin.Enums.Projects
     /// </summary>
     public enum ProjectSorting
     {
-        BarCode
+        BarCode,
+        /// <summary>By alphabet: the stored default (LoggingSettings.ProjectSortingDefault = 1).</summary>
+        Alphabetical
     }
 }

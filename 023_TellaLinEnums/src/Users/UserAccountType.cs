@@ -11,10 +11,11 @@ namespace TellaLin.Enums.Users
         KronosUser,
         NoSystemUser,
         None,
-        NotSet,
         Support,
         TechnicalUser,
         TellaLinUser,
-        User
+        User,
+        // UserSearch starts with default(UserAccountType) and filters on the type only when it is not NotSet.
+        NotSet = Default
     }
 }

@@ -45,7 +45,6 @@ namespace TellaLin.Enums.Users
         Principal,
         ReturnUserFilterOnly,
         SearchAll,
-        SelectedUser,
         SelectedUsersAndUsersWithActiveTimeEntries,
         Selection,
         ShowAll,
@@ -61,7 +60,7 @@ namespace TellaLin.Enums.Users
         UsersWithPersonnelNumber,
         UsersWithoutPersonnelnumber,
         Id = FilteredUsers,
-        CurrentUser = None, LogonUser = None,
+        CurrentUser = None, LogonUser = None, SelectedUser = None,
         All = Unfiltered, AnyUser = Unfiltered, ListOfUsers = Unfiltered,
         OnlyUsersIncluded = FilteredUsers, SelectedUsers = FilteredUsers, SubstituteOtherUsers = FilteredUsers, Filtered = FilteredUsers
     }

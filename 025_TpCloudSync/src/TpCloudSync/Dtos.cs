@@ -14,7 +14,7 @@ namespace TpCloudSync
         [DataMember]
         public System.Guid Id { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 1)]
         public int ApiVersion { get; set; }
     }
 
@@ -49,22 +49,22 @@ namespace TpCloudSync
         [DataMember]
         public TimeEntryType Usage { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 9)]
         public double CutTime { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 10)]
         public double Duration { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 11)]
         public bool IsImportant { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 12)]
         public bool IsNotInvoiced { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 13)]
         public bool IsOnSite { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 22)]
         public System.Guid CustomerId { get; set; }
     }
 
@@ -110,69 +110,75 @@ namespace TpCloudSync
         public System.DateTime StartDate { get; set; }
 
         [DataMember]
+        public System.Collections.Generic.List<TaskDto> TaskList { get; set; }
+
+        [DataMember]
         public long TextColor { get; set; }
 
         [DataMember]
         public double Vat { get; set; }
 
         [DataMember]
+        public bool WorkingTimeRestriction { get; set; }
+
+        [DataMember(Order = 15)]
         public string Account { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 16)]
         public BookingType BookingType { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 17)]
         public System.Nullable<double> ChargingJourneyTime { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 18)]
         public string ContractId { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 19)]
         public string CostCenter { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 20)]
         public bool DontInheritCommonTasks { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 21)]
         public string FurtherAccountingDetails { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 22)]
         public bool IsMaxWorkingTimeExceedable { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 23)]
         public bool IsOrderBased { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 24)]
         public ProjectState ManualProjectState { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 25)]
         public OrderType OrderType { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 26)]
         public string PlaceOfServiceProvision { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 27)]
         public string ProjectCode { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 28)]
         public ProjectLifeCycle ProjectLifeCycle { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 29)]
         public string ProjectStateDescription { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 30)]
         public double RedTrafficLight { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 31)]
         public int RoundPrecisionInMinutes { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 32)]
         public Rounding Rounding { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 33)]
         public double YellowTrafficLight { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 34)]
         public System.Guid CustomerId { get; set; }
     }
 
@@ -185,31 +191,31 @@ namespace TpCloudSync
         [DataMember]
         public string TaskName { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 2)]
         public double CostFactor { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 3)]
         public System.Nullable<double> MaxTaskWorkingTimePerDay { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 4)]
         public string OtherTypeNo { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 5)]
         public string TaskCode { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 6)]
         public string TaskNameId { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 7)]
         public TimeEntryType Usage { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 8)]
         public TimeRestriction WorkTimeRestriction { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 9)]
         public string WorkTypeNo { get; set; }
 
-        [DataMember]
+        [DataMember(Order = 10)]
         public double WorktimeFactor { get; set; }
     }
 
@@ -239,6 +245,24 @@ namespace TpCloudSync
 
         [DataMember]
         public bool IsCustomerDeleted { get; set; }
+
+        [DataMember]
+        public string ContactPerson { get; set; }
+
+        [DataMember]
+        public string ContactPersonJobPosition { get; set; }
+
+        [DataMember]
+        public string FaxNumber { get; set; }
+
+        [DataMember]
+        public string MobileNumber { get; set; }
+
+        [DataMember]
+        public string VatRegNo { get; set; }
+
+        [DataMember]
+        public string Website { get; set; }
     }
 
     [DataContract(Name = "SyncTicketDto", Namespace = "http://schemas.datacontract.org/2004/07/TellaLin.Azure.Sync.Role.Dto")]
@@ -257,7 +281,7 @@ namespace TpCloudSync
         public System.Nullable<System.Guid> ClientConnectionUid { get; set; }
     }
 
-    [DataContract(Name = "TpSyncFault", Namespace = "http://schemas.datacontract.org/2004/07/TellaLin.Azure.Sync.Role.Dto")]
+    [DataContract(Name = "TpSyncFault", Namespace = "http://schemas.datacontract.org/2004/07/TellaLin.Azure.Sync.Role.Core")]
     public partial class TpSyncFault
     {
         [DataMember]

@@ -42,7 +42,7 @@ namespace TellaLin.TelviLia.Controls.CustomFieldsEditor
                 // Only errors keyed on Value count, so errors for other properties never block
                 // this row. FirstOrDefault on key/value pairs returns a default pair, whose null
                 // Key means no match.
-                var firstError = errors?.FirstOrDefault(v => v.Key == nameof(EditCustomFieldViewModel.Value));
+                var firstError = errors?.FirstOrDefault(v => v.Key == nameof(EditCustomFieldViewModel.Values));
                 if (firstError?.Key != null)
                 {
                     // Returns the first violation

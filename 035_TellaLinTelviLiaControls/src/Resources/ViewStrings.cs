@@ -127,6 +127,8 @@ namespace TellaLin.TelviLia.Controls.Resources
 
     public static class UserProfileView
     {
+        public static System.Globalization.CultureInfo Culture { get; set; }
+
         public static string AdminSetCoreTimesQuestion => "Admin set core times?";
 
         public static string AdminSetCoreTimesTitle => "Admin set core times";
@@ -216,6 +218,8 @@ namespace TellaLin.TelviLia.Controls.Resources
 
     public static class DepartmentView
     {
+        public static System.Globalization.CultureInfo Culture { get; set; }
+
         public static string CreateTitle => "Create";
 
         public static string DeleteDepartmentQuestion => "Delete department {0}?";
@@ -365,5 +369,22 @@ namespace TellaLin.TelviLia.Controls.Resources
         public static string Three => "Three";
 
         public static string Twelve => "Twelve";
+    }
+
+    public static class Transponder
+    {
+        public static string NotLicensed => "Not licensed";
+
+        public static string TransponderFileName => "Transponder";
+    }
+
+    public static class WorkModelView
+    {
+        public static System.Globalization.CultureInfo Culture { get; set; }
+    }
+
+    public static class ProjectView
+    {
+        public static System.Globalization.CultureInfo Culture { get; set; }
     }
 }

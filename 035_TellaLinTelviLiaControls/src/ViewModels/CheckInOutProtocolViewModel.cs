@@ -32,6 +32,7 @@ using TellaLin.UIDataModel.Settings;
 using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
+using TpDatafoxComponents.Enums;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
 {

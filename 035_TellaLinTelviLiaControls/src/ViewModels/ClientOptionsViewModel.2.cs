@@ -325,7 +325,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
             IsLoading = true;
             // IsLoading is set here and is expected to be reset in OnCostCenterSettingsLoaded.
-            ConfigurationService.Invoke(svc => svc.BeginLoadCostCenterSettings(Authentication, OnCostCenterSettingsLoaded, null));
+            ConfigurationService.Invoke(svc => svc.BeginLoadCostCenterSettings(Authentication, async => OnCostCenterSettingsLoaded(svc, async, okAction), null));
         }
 
         #endregion CostCenter
@@ -345,7 +345,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             }
 
             IsLoading = true;
-            ConfigurationService.Invoke(service => service.BeginLoadCalculationSettings(Authentication, OnCalculationSettingsLoaded, null));
+            ConfigurationService.Invoke(service => service.BeginLoadCalculationSettings(Authentication, async => OnCalculationSettingsLoaded(service, async, okAction), null));
         }
 
         #endregion Calculation
@@ -431,7 +431,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             }
 
             IsLoading = true;
-            ConfigurationService.Invoke(service => service.BeginLoadUserSettings(Authentication, OnUserSettingsLoaded, null));
+            ConfigurationService.Invoke(service => service.BeginLoadUserSettings(Authentication, async => OnUserSettingsLoaded(service, async, okAction), null));
         }
 
         #endregion User
@@ -449,7 +449,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 return;
             }
 
-            ConfigurationService.Invoke(service => service.BeginLoadDatevSettings(Authentication, OnDatevSettingsLoaded, null));
+            ConfigurationService.Invoke(service => service.BeginLoadDatevSettings(Authentication, async => OnDatevSettingsLoaded(service, async, okAction), null));
         }
 
         #endregion Datev

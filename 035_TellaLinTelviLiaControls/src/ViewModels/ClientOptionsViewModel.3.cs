@@ -49,7 +49,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                     List<Autoregistration> registration = null;
                     // If the wrapped End call fails, registration stays null, and the Count check
                     // below skips it.
-                    var success = SecuredWebCall(s, delegate () { registration = s.EndGetAutoRegistration(out fault, async); });
+                    var success = SecuredWebCall(s, delegate () { registration = new[] { s.EndGetAutoRegistration(out fault, async) }.Where(r => r != null).ToList(); });
                     // The busy flag is cleared before the result is evaluated, so it drops on
                     // faults as well.
                     IsLoading = false;
@@ -69,11 +69,11 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                             }
                             if (registration[0].IsAutoregistrationAllowed != null)
                             {
-                                IsAutoregistrationAllowed = registration[0].IsAutoregistrationAllowed.Value;
+                                IsAutoregistrationAllowed = registration[0].IsAutoregistrationAllowed;
                             }
                             if (registration[0].IsAutomaticLicensing != null)
                             {
-                                IsAutomaticLicensingAllowed = registration[0].IsAutomaticLicensing.Value;
+                                IsAutomaticLicensingAllowed = registration[0].IsAutomaticLicensing;
                             }
                             // This keeps the server state so that SaveAutoregistration can tell
                             // whether anything was edited.

@@ -58,7 +58,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             // loop and this call would be sent without the edits or with unedited values.
             LoggingService.Invoke(s => s.BeginSaveLoggingSettings(
                 Authentication,
-                LoggingSettings.Where(l => l.IsSelected).Select(l => l.WrappedDto).ToList(),
+                LoggingSettings.Where(l => l.IsSelected).Select(l => l.WrappedDto).FirstOrDefault(),
                 async =>
                 {
                     TpFault fault = null;

@@ -31,11 +31,11 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 Authentication = message.Authentication;
                 Years = 10;
                 IsLoading = true;
-                IoC.Kernel.Get<ReportingServiceDelegate>()(s => s.BeginGetReportDSGVOInfo(Authentication, new UserSearchDto { UsePaging = false }, async =>
+                IoC.Kernel.Get<UserProfileServiceDelegate>()(s => s.BeginSearchUserProfilesToDelete(Authentication, Years, new UserSearchDto { UsePaging = false }, async =>
                 {
                     TpFault fault = null;
                     List<UserDSGVOInfoDto> infos = null;
-                    var success = SecuredWebCall(s, () => infos = s.EndGetReportDSGVOInfo(out fault, async));
+                    var success = SecuredWebCall(s, () => infos = s.EndSearchUserProfilesToDelete(out fault, async));
                     IsLoading = false;
                     if (EvaluateFault(success, fault, null, Authentication))
                     {

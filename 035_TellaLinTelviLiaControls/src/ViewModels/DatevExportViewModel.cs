@@ -203,7 +203,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                                                                                async =>
                                                                                {
                                                                                    TpFault
-                                                                                       fault;
+                                                                                       fault = null;
                                                                                    // SecuredWebCall wraps the End call. Its boolean
                                                                                    // result and the fault out-parameter are both handed
                                                                                    // to EvaluateFault, which decides whether the
@@ -270,7 +270,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             UserGroupService.Invoke(up => up.BeginSearchCoveredUserGroups(Authentication, userGroupSearch, async =>
                                                                                                             {
                                                                                                                 TpFault
-                                                                                                                    fault;
+                                                                                                                    fault = null;
                                                                                                                 List
                                                                                                                     <
                                                                                                                     UserGroupDto

@@ -221,12 +221,12 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 			UserProfileService.Invoke(service =>
 			{
 				// The whole current image is sent as bytes, not a difference.
-				service.BeginSetUserProfileImage(Authentication, UserId, ProfileImage.ToBytes(), async =>
+				service.BeginUploadProfileImage(Authentication, new List<UserProfileImageDto> { new UserProfileImageDto { Id = UserId, ImageFormat = ImageFormat.Original, ImageData = ProfileImage.ToBytes() } }, async =>
 				{
 					TpFault fault = null;
 					// Runs in the asynchronous completion callback. okAction is invoked from here,
 					// not from the caller's thread.
-					var success = SecuredWebCall(service, () => fault = service.EndSetUserProfileImage(async));
+					var success = SecuredWebCall(service, () => fault = service.EndUploadProfileImage(async));
 					if (EvaluateFault(success, fault))
 					{
 						okAction();
@@ -249,16 +249,16 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 			IsLoading = true;
 			AuthenticationService.Invoke(service =>
 			{
-				service.BeginResetUserPassword(Authentication, UserId, Password, async =>
+				service.BeginSetPassword(IdentityAuthentication, IxriTra.Md5Crypt.ComputeHash(Password), async =>
 				{
 					TpFault fault = null;
-					var success = SecuredWebCall(service, () => fault = service.EndResetUserPassword(async));
+					var success = SecuredWebCall(service, () => fault = service.EndSetPassword(async));
 					// A password policy violation puts the server's exception on Error, so the
 					// user sees why the password was refused. EvaluateFault then decides whether
 					// the chain goes on.
-					if (fault?.Code == TpFaultCode.TpAuthenticationFaultCodePasswordViolation)
+					if (fault?.ErrorCode == (int)TpFaultCode.TpAuthenticationFaultCodePasswordViolation)
 					{
-						Error = fault.Exception;
+						Error = fault.Message;
 					}
 					if (EvaluateFault(success, fault))
 					{
@@ -285,10 +285,10 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 				IsLoading = true;
 				UserProfileService.Invoke(service =>
 				{
-					service.BeginSaveUserProfileRights(Authentication, UserId, SelectedUserRight?.Value ?? default, async =>
+					service.BeginSaveUserProfileRights(Authentication, new List<UserProfileRightsDto> { new UserProfileRightsDto { Id = UserId, UserRights = SelectedUserRight?.Value ?? default } }, async =>
 					{
 						var fault = default(TpFault);
-						var success = SecuredWebCall(service, () => fault = service.EndSaveUserProfileRights(async));
+						var success = SecuredWebCall(service, () => service.EndSaveUserProfileRights(out fault, async));
 						if (EvaluateFault(success, fault))
 						{
 							okAction();
@@ -355,7 +355,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 				{
 					var dto = new UserProfileSensitiveDto
 					{
-						UserId = UserId,
+						Id = UserId,
 						BirthName = BirthName,
 						PrivatePostalAddress = PrivatePostalAddress,
 						Birthday = Birthday,
@@ -375,10 +375,10 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 						FurtherUserInformation = FurtherUserInformation
 					};
 
-					service.BeginSaveUserProfileSensitives(Authentication, dto, async =>
+					service.BeginSaveUserProfileSensitive(Authentication, new List<UserProfileSensitiveDto> { dto }, async =>
 					{
 						var fault = default(TpFault);
-						var success = SecuredWebCall(service, () => fault = service.EndSaveUserProfileSensitives(async));
+						var success = SecuredWebCall(service, () => service.EndSaveUserProfileSensitive(out fault, async));
 						if (EvaluateFault(success, fault))
 						{
 							okAction();
@@ -429,7 +429,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 			{
 				var dto = new UserProfileDetailsDto
 				{
-					UserId = UserId,
+					Id = UserId,
 					LogonName = LogonName,
 					PersonnelNumber = PersonnelNumber,
 					UserCode = UserCode,
@@ -454,10 +454,10 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 					LeavePerDay = LeavePerDay,
 					AnnualLeaveAsDays = AnnualLeaveAsDays,
 				};
-				service.BeginSaveUserProfileDetails(Authentication, dto, async =>
+				service.BeginSaveUserProfileDetails(Authentication, new List<UserProfileDetailsDto> { dto }, async =>
 				{
 					var fault = default(TpFault);
-					var success = SecuredWebCall(service, () => fault = service.EndSaveUserProfileDetails(async));
+					var success = SecuredWebCall(service, () => service.EndSaveUserProfileDetails(out fault, async));
 					if (EvaluateFault(success, fault))
 					{
 						okAction();
@@ -490,20 +490,22 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 				{
 					var dto = new UserProfileDefaultsDto
 					{
-						UserId = UserId,
+						Id = UserId,
 						PreviousSickdays = PreviousSickdays,
 						PreviousOvertime = PreviousOvertime,
-						PreviousLeaveAvailable = PreviousLeaveAvailable,
-						PreviousLeave = PreviousLeave,
-						PreviousLeaveAsDays = PreviousLeaveAsDays,
-						PreviousLeavePerDay = PreviousLeavePerDay,
-						PreviousLeaveCalculation = SelectedPreviousLeaveCalculation?.Value ?? default
+						LeaveSettting = PreviousLeaveAvailable ? LeaveSettting.Available : LeaveSettting.ManualInput,
+						AdditionalLeave = PreviousLeaveAvailable ? PreviousLeave : null,
+						AdditionalLeaveAsDays = PreviousLeaveAvailable ? PreviousLeaveAsDays : 0,
+						RemainingLeave = PreviousLeaveAvailable ? 0 : PreviousLeave,
+						RemainingLeaveAsDays = PreviousLeaveAvailable ? 0 : PreviousLeaveAsDays,
+						LeavePerDay = PreviousLeavePerDay,
+						LeaveCalculation = SelectedPreviousLeaveCalculation?.Value ?? default
 					};
 
-					service.BeginSaveUserProfileDefaults(Authentication, dto, async =>
+					service.BeginSaveUserProfileDefaults(Authentication, new List<UserProfileDefaultsDto> { dto }, async =>
 					{
 						var fault = default(TpFault);
-						var success = SecuredWebCall(service, () => fault = service.EndSaveUserProfileDefaults(async));
+						var success = SecuredWebCall(service, () => service.EndSaveUserProfileDefaults(out fault, async));
 						if (EvaluateFault(success, fault))
 						{
 							okAction();

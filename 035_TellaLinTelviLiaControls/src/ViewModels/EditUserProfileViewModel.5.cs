@@ -47,7 +47,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
         private void LoadUserProfileDetails(Action okAction)
         {
-            Task.Factory.StartNew(() => SecuredWebCall((IUserProfileService service) =>
+            Task.Factory.StartNew(() => UserProfileService((IUserProfileService service) =>
             {
                 TpAuthentication authentication = this.Authentication;
 
@@ -130,7 +130,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
         private void LoadCurrentWorkmodel(Action okAction)
         {
-            Task.Factory.StartNew(() => SecuredWebCall((IWorkModelService service) =>
+            Task.Factory.StartNew(() => WorkModelService((IWorkModelService service) =>
             {
                 // The work model is read for the identity that is logged in, not for the edited
                 // user, and only for the model valid today.
@@ -166,7 +166,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
         private void LoadCountryDefinition(Action okAction)
         {
-            Task.Factory.StartNew(() => SecuredWebCall((IHolidayService service) =>
+            Task.Factory.StartNew(() => HolidayService((IHolidayService service) =>
             {
                 TpAuthentication authentication = this.Authentication;
 
@@ -212,13 +212,13 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 IdentityAuthorization = this.IdentityAuthentication
             };
 
-            Task.Factory.StartNew(() => SecuredWebCall((IUserGroupService service) =>
+            Task.Factory.StartNew(() => UserGroupService((IUserGroupService service) =>
             {
                 TpAuthentication authentication = this.Authentication;
                 service.BeginSearchUserGroups(authentication, groupSearch, async =>
                 {
                     TpFault fault = null;
-                    List<UserGroupResultDto> groups = null;
+                    List<UserGroupDto> groups = null;
 
                     Boolean success = SecuredWebCall(service, () =>
                     {

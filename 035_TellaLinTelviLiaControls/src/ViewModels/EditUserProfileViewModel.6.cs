@@ -88,9 +88,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
             // ErrorInfo is set only by the handler passed here; faults raised inside the callback
             // go through EvaluateFault instead.
-            UserCache.GetServiceInstance<IUserGroupService, UserGroupServiceClient>()
-                     .Execute(Authentication, c => ErrorInfo = "Unable to search user groups!",
-                              innerAction);
+            UserGroupService(innerAction);
         }
 
         private void LoadUserGroupAssignments(Action okAction)
@@ -129,9 +127,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
             IsLoading = true;
 
-            UserCache.GetServiceInstance<IUserGroupService, UserGroupServiceClient>()
-                     .Execute(Authentication, c => ErrorInfo = "Unable to search user group assignments!",
-                              innerAction);
+            UserGroupService(innerAction);
         }
 
         #endregion

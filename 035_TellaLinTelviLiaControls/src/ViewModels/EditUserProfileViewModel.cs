@@ -37,7 +37,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
              {
                  // The image arrives through the SetUserProfileImage callback. okAction runs right
                  // after the request, inside the same service invocation.
-                 s.GetUserImage(SetUserProfileImage);
+                 SetUserProfileImage(s.DownloadProfileImages(out _, Authentication, ImageFormat.Original, new[] { UserId }.ToList()));
                  if (okAction != null)
                  {
                      okAction();
@@ -50,7 +50,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
              IsLoading = true;
              UserProfileService.Invoke(s =>
              {
-                 s.GetUserRightList(SetUserProfileRights);
+                 SetUserProfileRights(s.LoadUserProfileRights(out _, Authentication, new[] { UserId }.ToList()));
                  if (okAction != null)
                  {
                      okAction();
@@ -65,7 +65,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
              {
                  // Defaults are applied only when the server returns data, so existing values stay
                  // as they are when the result is null.
-                 var defaultData = s.GetInitializeUserProfileCosts();
+                 var defaultData = s.LoadUserProfileDefaults(out _, Authentication, new[] { UserId }.ToList())?.FirstOrDefault();
                  if (defaultData != null)
                  {
                      SetUserProfileDefaults(defaultData);

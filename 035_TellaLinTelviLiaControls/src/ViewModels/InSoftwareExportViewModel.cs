@@ -168,6 +168,11 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             }
         }
 
+        public bool IsSelected {
+            get => GetPropertyValue(() => IsSelected);
+            set => SetPropertyValue(() => IsSelected, value);
+        }
+
         public ObservableCollection<UserProfileDetailsDto> StaffMembers {
             get => GetPropertyValue(() => StaffMembers);
             set => SetPropertyValue(() => StaffMembers, value);

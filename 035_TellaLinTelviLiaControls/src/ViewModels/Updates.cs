@@ -425,10 +425,10 @@ namespace Terminals
                 {
                     // upgradeNeeded and fault are written by EndIsLicenseUpgradeNeeded inside the
                     // secured call, so they must be read only after it returns.
-                    var success = StaticServiceCallHelper.SecuredWebCall(service, () =>
+                    var success = StaticServiceCallHelper.SecuredWebCall(service as System.ServiceModel.ICommunicationObject, out var error, () =>
                         upgradeNeeded = service.EndIsLicenseUpgradeNeeded(out fault, async));
                     IsLoading = false;
-                    if (StaticServiceCallHelper.EvaluateFault(success, fault, Authentication))
+                    if (StaticServiceCallHelper.EvaluateFault(fault, success, ref error))
                         afterAction(upgradeNeeded);
                     else afterAction(false);
                 }, null);

@@ -20,7 +20,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             base.InitializePage(extraData);
             Authentication = TpClientServiceLocator.Authentication;
             IsLoading = true;
-            IoC.Kernel.Get<UserProfileServiceDelegate>()(s => s.BeginLoadUserProfileDetails(Authentication, new List<System.Guid> { Authentication.UserId }, async =>
+            IoC.Kernel.Get<UserProfileServiceDelegate>()(s => s.BeginLoadUserProfileDetails(Authentication, new List<System.Guid> { ((TellaLin.Dao.Security.TellaLinPrincipal)System.Threading.Thread.CurrentPrincipal).LogonUserId }, async =>
             {
                 TpFault fault = null;
                 List<UserProfileDetailsDto> details = null;

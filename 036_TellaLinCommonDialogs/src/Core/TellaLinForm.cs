@@ -69,7 +69,7 @@ namespace TellaLin.CommonDialogs.Core
         /// <summary>
         /// Initializes a new instance of the <see cref="TellaLinForm" /> class on a connection.
         /// </summary>
-        public TellaLinForm(ITellaLinConnection connection, string localizationSource)
+        public TellaLinForm(ITellaLinConnection connection, string localizationSource = null)
             : this(localizationSource)
         {
             this.Connection = connection;

@@ -61,12 +61,12 @@ namespace TellaLin.Synchronize.Mappings
 				IsDeleted = task.IsDeleted,
 				TaskNameId = task.TaskNameId,
 				TaskCode = task.TaskCode,
-				Usage = System.Enum.TryParse<SyncService.TimeEntryType>(task.Usage.ToString(), out var usage) ? usage : SyncService.TimeEntryType.Work,
+				Usage = System.Enum.TryParse<SyncService.TimeEntryType>(task.Usage.ToString(), out var usage) ? usage : SyncService.TimeEntryType.WorkTime,
 				CostFactor = task.CostFactor,
 				WorktimeFactor = task.WorktimeFactor,
 				WorkTypeNo = task.WorkTypeNo,
 				OtherTypeNo = task.OtherTypeNo,
-				WorkTimeRestriction = System.Enum.TryParse<SyncService.TimeRestriction>(task.WorkTimeRestriction.ToString(), out var workTimeRestriction) ? workTimeRestriction : SyncService.TimeRestriction.None,
+				WorkTimeRestriction = System.Enum.TryParse<SyncService.TimeRestriction>(task.WorkTimeRestriction.ToString(), out var workTimeRestriction) ? workTimeRestriction : SyncService.TimeRestriction.NoRestriction,
 				MaxTaskWorkingTimePerDay = task.MaxTaskWorkingTimePerDay
 			};
 

@@ -96,7 +96,7 @@ namespace TellaLin.Synchronize.Mappings
 				LogonTime = timeEntry.LogonTime,
 				LogoffTime = timeEntry.LogoffTime,
 				HasBeenPaid = timeEntry.HasBeenPaid,
-				Usage = System.Enum.TryParse<SyncService.TimeEntryType>(timeEntry.Usage.ToString(), out var usage) ? usage : SyncService.TimeEntryType.Work,
+				Usage = System.Enum.TryParse<SyncService.TimeEntryType>(timeEntry.Usage.ToString(), out var usage) ? usage : SyncService.TimeEntryType.WorkTime,
 				BreakTime = timeEntry.BreakTime,
 				Duration = timeEntry.Duration,
 				CutTime = timeEntry.CutTime,

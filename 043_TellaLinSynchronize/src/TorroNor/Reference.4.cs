@@ -30,6 +30,24 @@ namespace TellaLin.Synchronize.TorroNor {
 
         [DataMember]
         public bool IsCustomerDeleted { get; set; }
+
+        [DataMember]
+        public string ContactPerson { get; set; }
+
+        [DataMember]
+        public string ContactPersonJobPosition { get; set; }
+
+        [DataMember]
+        public string FaxNumber { get; set; }
+
+        [DataMember]
+        public string MobileNumber { get; set; }
+
+        [DataMember]
+        public string VatRegNo { get; set; }
+
+        [DataMember]
+        public string Website { get; set; }
     }
 
     [DataContract(Name = "SyncTicketDto", Namespace = "http://schemas.datacontract.org/2004/07/TellaLin.Azure.Sync.Role.Dto")]

@@ -186,7 +186,7 @@ namespace TellaLin.Watcher.Core
         AutoResetEvent waitHandle = new AutoResetEvent(false);
 
         // Set up the action to invoke on the UI thread
-        Action action = () =>
+        System.Action action = () =>
                         {
                           try
                           {

@@ -501,7 +501,7 @@ namespace TellaLin.Watcher.ViewModels
                 if (task != null)
                 {
                     task.Entity = message.Task;
-                    task.Description = message.Task.TaskName;
+                    task.Description = message.Task.TaskDescription;
                     task.IsDeleted = message.Task.IsDeleted;
                     // Changing fields of an existing item does not change the collection itself.
                     // The explicit notify at its index makes the view redraw that row.

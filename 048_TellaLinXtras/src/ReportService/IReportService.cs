@@ -30,5 +30,7 @@ namespace TellaLin.Xtras.ReportService
             );
 
         void ExportToExcel(string excelFile, LocalReport report);
+        string GetReportName(ReportElement reportElement);
+        System.Collections.Generic.List<ReportElement> SearchReports();
     }
 }

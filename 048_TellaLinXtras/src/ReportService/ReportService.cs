@@ -968,6 +968,13 @@ namespace TellaLin.Xtras.ReportService
             }
         }
 
+        public string GetReportName(ReportElement reportElement) => ReportsFactory.GetReportName(reportElement);
+
+        /// <summary>The reports of the "uipReports" section that the current principal holds a role for.</summary>
+        public List<ReportElement> SearchReports() =>
+            ((ReportsSection)System.Configuration.ConfigurationManager.GetSection("uipReports")).Reports.Cast<ReportElement>()
+                .Where(report => report.RolesArray.Any(Thread.CurrentPrincipal.IsInRole)).ToList();
+
         #region Nested type: UserData
 
         private class UserData

@@ -101,6 +101,7 @@ namespace TellaLin.Synchronize.ViewModels
 
         public override void InitializePage(object extraData)
         {
+            base.InitializePage(extraData);
             LogonName = LogonName ?? MelneTixServiceLocator.Authentication.TpUser;
             EventAggregator.PublishMessage(new SetFocusOnPasswordBoxEvent());
         }
@@ -138,10 +139,6 @@ namespace TellaLin.Synchronize.ViewModels
         }
 
         public IEnumerable<SynchronizationMode> SyncModes => Enum.GetValues(typeof(SynchronizationMode)).Cast<SynchronizationMode>();
-
-        public override void InitializePage(object extraData)
-        {
-        }
 
         public override void NextStep()
         {
@@ -183,6 +180,7 @@ namespace TellaLin.Synchronize.ViewModels
 
         public override void InitializePage(object extraData)
         {
+            base.InitializePage(extraData);
             if (extraData is NavigateToEnterSyncDataPage message)
             {
                 SyncMode = message.SyncMode;
@@ -247,6 +245,7 @@ namespace TellaLin.Synchronize.ViewModels
 
         public override void InitializePage(object extraData)
         {
+            base.InitializePage(extraData);
             var authentication = MelneTixServiceLocator.Authentication;
             IsLoading = true;
             IoC.Kernel.Get<ProjectServiceDelegate>()(s => s.BeginSearchActiveProjects(authentication, new ProjectSearchDto(), async =>
@@ -284,10 +283,6 @@ namespace TellaLin.Synchronize.ViewModels
         public DateTime Since { get => GetPropertyValue(() => Since); set => SetPropertyValue(() => Since, value); }
 
         public string EmailAddress { get => GetPropertyValue(() => EmailAddress); set => SetPropertyValue(() => EmailAddress, value); }
-
-        public override void InitializePage(object extraData)
-        {
-        }
 
         public override void NextStep()
         {
@@ -335,6 +330,7 @@ namespace TellaLin.Synchronize.ViewModels
 
         public override void InitializePage(object extraData)
         {
+            base.InitializePage(extraData);
             if (extraData is NavigateToEnterUploadDataPage message)
             {
                 Request = message;
@@ -383,6 +379,7 @@ namespace TellaLin.Synchronize.ViewModels
 
         public override void InitializePage(object extraData)
         {
+            base.InitializePage(extraData);
             if (!(extraData is NavigateToUploadProjectsPage message))
             {
                 return;
@@ -416,6 +413,7 @@ namespace TellaLin.Synchronize.ViewModels
 
         public override void InitializePage(object extraData)
         {
+            base.InitializePage(extraData);
             if (!(extraData is NavigateToUploadTimeEntryPage message))
             {
                 return;
@@ -456,6 +454,7 @@ namespace TellaLin.Synchronize.ViewModels
 
         public override void InitializePage(object extraData)
         {
+            base.InitializePage(extraData);
             if (!(extraData is NavigateToSynchronizeTimeEntryPage message))
             {
                 return;
@@ -508,6 +507,7 @@ namespace TellaLin.Synchronize.ViewModels
 
         public override void InitializePage(object extraData)
         {
+            base.InitializePage(extraData);
             if (!(extraData is NavigateToSynchronizeProjectsPage message))
             {
                 return;

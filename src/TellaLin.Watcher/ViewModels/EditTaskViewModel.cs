@@ -58,7 +58,7 @@ namespace TellaLin.Watcher.ViewModels
             Authentication = NorneRexServiceLocator.Authentication;
             Error = null;
             task = message.Task ?? new TaskDto { Usage = TimeEntryType.WorkTime, CostFactor = 1 };
-            TaskName = task.TaskName;
+            TaskName = task.TaskDescription;
             Usage = task.Usage;
             CostFactor = task.CostFactor;
         }
@@ -81,7 +81,7 @@ namespace TellaLin.Watcher.ViewModels
 
         public override void ExecuteOkDialogCommand(object sender, ExecutedRoutedEventArgs eventArgs)
         {
-            task.TaskName = TaskName;
+            task.TaskDescription = TaskName;
             task.Usage = Usage;
             task.CostFactor = CostFactor;
             var context = request.Context;
@@ -89,7 +89,7 @@ namespace TellaLin.Watcher.ViewModels
             IoC.Kernel.Get<CommonTaskServiceDelegate>()(s => s.BeginSaveCommonTasks(Authentication, new[] { task }, async =>
             {
                 TpFault fault = null;
-                var success = SecuredWebCall(s, () => s.EndSaveCommonTasks(out fault, async));
+                var success = SecuredWebCall(s, () => fault = s.EndSaveCommonTasks(async));
                 IsLoading = false;
                 if (EvaluateFault(success, fault, null, Authentication))
                 {

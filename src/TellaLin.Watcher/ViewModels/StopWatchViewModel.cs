@@ -136,7 +136,7 @@ namespace TellaLin.Watcher.ViewModels
         {
             var projectId = CurrentProject.Id;
             Guid? taskId = CurrentTask?.Id;
-            Logging(service => service.BeginStartWorkTimeLogging(Authentication, projectId, taskId, Description, null, async =>
+            Logging(service => service.BeginStartWorkTimeLogging(Authentication, projectId, taskId, null, Description, null, null, async =>
             {
                 TpFault fault = null;
                 ActiveTimeEntryDto entry = null;
@@ -148,7 +148,7 @@ namespace TellaLin.Watcher.ViewModels
 
         private void StopLogging()
         {
-            Logging(service => service.BeginEndLogging(Authentication, null, async =>
+            Logging(service => service.BeginEndLogging(Authentication, null, null, async =>
             {
                 TpFault fault = null;
                 List<TimeEntryDto> today = null;

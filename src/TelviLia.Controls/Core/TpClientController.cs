@@ -6,12 +6,14 @@ using TellaLin.Enums.Groups;
 using TellaLin.TelviLia.Controls.Controls.Documents;
 using TellaLin.Metro.Wpf.Controller;
 using TellaLin.MVVM.EventAggregation;
+using TellaLin.MVVM.Events;
 using TellaLin.MVVM.ViewModels;
 using TellaLin.TelviLia.Controls.CustomFieldsEditor;
 using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.NavigationEvents.Marker;
 using TellaLin.TelviLia.Controls.NavigationEvents.Updates;
 using TellaLin.TelviLia.Controls.Windows;
+using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 
 namespace TellaLin.TelviLia.Controls.Core
@@ -37,7 +39,9 @@ namespace TellaLin.TelviLia.Controls.Core
         IHandleMessage<NavigateToTransponder>, IHandleMessage<NavigateToTransponderOverview>,
         IHandleMessage<NavigateToTerminal>, IHandleMessage<NavigateToTerminalOverview>, IHandleMessage<NavigateToAddManualTerminal>,
         IHandleMessage<NavigateToEditTerminal>, IHandleMessage<NavigateToAddNewTerminal>, IHandleMessage<NavigateToAddAutomaticTerminal>, IHandleMessage<NavigateToChooseDeviceHelp>, IHandleMessage<NavigateToDeviceHelp>, IHandleMessage<NavigateToUpdateTerminal>,
-        IHandleMessage<NavigateToTeamsView>, IHandleMessage<NavigateToEditUserGroup>, IHandleMessage<NavigateToChangeReportFilter>, IHandleMessage<NavigateToCreateFolder>
+        IHandleMessage<NavigateToTeamsView>, IHandleMessage<NavigateToEditUserGroup>, IHandleMessage<NavigateToChangeReportFilter>, IHandleMessage<NavigateToCreateFolder>,
+        IHandleMessage<NavigateToSaveReportFilter>, IHandleMessage<NavigateToOrganizeReportFilter>, IHandleMessage<NavigateToProjects>,
+        IHandleMessage<GoBackPageNavigationRequest>
     {
         private const string PagePath = "/TelviLia.Controls;component/";
 
@@ -137,6 +141,12 @@ namespace TellaLin.TelviLia.Controls.Core
 
         public void Handle(NavigateToChangeReportFilter message) => message.DialogResult = ShowDialog(new SaveReportFilterWindow(), locator.ChangeReportFilterViewModel, message);
 
+        public void Handle(NavigateToSaveReportFilter message) => message.DialogResult = ShowDialog(new SaveReportFilterWindow(), locator.SaveReportFilterViewModel, message);
+
+        public void Handle(NavigateToOrganizeReportFilter message) => message.DialogResult = ShowDialog(new OrganizeReportFilterWindow(), locator.OrganizeReportFilterViewModel, message);
+
+        public void Handle(NavigateToProjects message) => ShowDialog(new ProjectsWindow(), locator.ProjectsViewModel, message);
+
         public void Handle(NavigateToCreateFolder message) => message.DialogResult = ShowDialog(new CreateFolderWindow(), locator.CreateFolderViewModel, message);
 
         public void Handle(NavigateToTransponder message) => ShowDialog(new TransponderWindow(), locator.TransponderViewModel, message);
@@ -160,6 +170,8 @@ namespace TellaLin.TelviLia.Controls.Core
         public void Handle(NavigateToDeviceHelp message) => NavigateToPage(PagePath + "Windows/Terminals/DeviceHelp.xaml", message);
 
         public void Handle(NavigateToUpdateTerminal message) => NavigateToPage(PagePath + "Windows/Terminals/UpdateTerminal.xaml", message);
+
+        public void Handle(GoBackPageNavigationRequest message) => Handle(new GoBackNavigationRequest());
 
         /// <summary>Gives a shown page without a view model the one the locator hands out for it.</summary>
         protected override void OnNavigated(object sender, NavigationEventArgs e)

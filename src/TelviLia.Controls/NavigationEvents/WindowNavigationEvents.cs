@@ -1,6 +1,7 @@
 using System;
 using TellaLin.Enums.Groups;
 using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Core.Services.TimeEntryService.Dto;
 
 namespace TellaLin.TelviLia.Controls.NavigationEvents
 {
@@ -75,5 +76,42 @@ namespace TellaLin.TelviLia.Controls.NavigationEvents
         public GroupType GroupType { get; }
         public Guid UserGroupId { get; }
         public bool DialogResult { get; set; }
+    }
+
+    /// <summary>Opens the dialog that saves the report filter under a title, public or private.</summary>
+    public class NavigateToSaveReportFilter
+    {
+        public NavigateToSaveReportFilter(TpAuthentication authentication, TimeEntrySearchDto timeEntryFilter)
+        {
+            Authentication = authentication;
+            TimeEntryFilter = timeEntryFilter;
+        }
+
+        public TpAuthentication Authentication { get; }
+        public TimeEntrySearchDto TimeEntryFilter { get; }
+        public bool DialogResult { get; set; }
+    }
+
+    /// <summary>Opens the dialog that organizes the saved private and public report filters.</summary>
+    public class NavigateToOrganizeReportFilter
+    {
+        public NavigateToOrganizeReportFilter(TpAuthentication authentication)
+        {
+            Authentication = authentication;
+        }
+
+        public TpAuthentication Authentication { get; }
+        public bool DialogResult { get; set; }
+    }
+
+    /// <summary>Opens the list of projects.</summary>
+    public class NavigateToProjects
+    {
+        public NavigateToProjects(TpAuthentication authentication)
+        {
+            Authentication = authentication;
+        }
+
+        public TpAuthentication Authentication { get; }
     }
 }

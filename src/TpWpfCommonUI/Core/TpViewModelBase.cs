@@ -64,6 +64,10 @@ namespace TellaLin.Wpf.Common.UI.Core
 
         public bool IsTellaLinMultiUser => IsTellaLinPro || ClientRegistry.ProductLine == ProductLine.TellaLinTen;
 
+        public bool IsTellaLinTen => ClientRegistry.ProductLine == ProductLine.TellaLinTen;
+
+        public bool IsNotTellaLinTen => !IsTellaLinTen;
+
         public TpAuthentication Authentication
         {
             get => GetPropertyValue(() => Authentication);
@@ -130,6 +134,12 @@ namespace TellaLin.Wpf.Common.UI.Core
         protected void ExecuteAsync(Action action)
         {
             ThreadPool.QueueUserWorkItem(state => action());
+        }
+
+        /// <summary>Runs the action on a thread-pool thread after <paramref name="delay"/> milliseconds.</summary>
+        protected void ExecuteAsync(Action action, int delay)
+        {
+            System.Threading.Tasks.Task.Delay(delay).ContinueWith(task => action());
         }
 
         public override void Initialize()

@@ -64,6 +64,18 @@ namespace TellaLin.Wpf.Common.UI.Events
     {
     }
 
+    /// <summary>Asks the frame of the open window to show its previous page again.</summary>
+    public class GoBackPageNavigationRequest
+    {
+        /// <param name="extraData">Data for the page shown again; the frame's back navigation hands it none.</param>
+        public GoBackPageNavigationRequest(object extraData)
+        {
+            ExtraData = extraData;
+        }
+
+        public object ExtraData { get; private set; }
+    }
+
     /// <summary>Tells that the signed-in user changed; null when nobody is signed in.</summary>
     public class PermissionsChangedEvent
     {

@@ -22,6 +22,8 @@ namespace TellaLin.Wpf.Common.UI.Resources
         public static string Time_Empty => "--:--";
         public static string Time_Less => "< 1m";
         public static string Time_LessZero => "< 0";
+        public static string ClassicalTimelineBooking => "Klassische Buchung am Zeitstrahl";
+        public static string GridLayout => "Rasteransicht";
     }
 
     /// <summary>Texts of the logon page.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Input;
 using PrilaVia.Utils.IoC;
@@ -55,6 +56,20 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
         {
             get => GetPropertyValue(() => RemaindUserAfterMinutes);
             set => SetPropertyValue(() => RemaindUserAfterMinutes, value);
+        }
+
+        public ICommand SelectDefaultProjectCommand
+        {
+            get => GetPropertyValue(() => SelectDefaultProjectCommand);
+            set => SetPropertyValue(() => SelectDefaultProjectCommand, value);
+        }
+
+        public override void Initialize()
+        {
+            base.Initialize();
+            SelectDefaultProjectCommand = RegisterCommand(
+                (s, e) => EventAggregator.PublishMessage(new NavigateToSelectDefaultProject(DefaultProjectMode, CurrentProject?.Id, CurrentTask?.Id, Guid.NewGuid(), Projects, CommonTasks)),
+                (s, e) => e.CanExecute = Settings != null);
         }
 
         public override void InitializePage(object extraData)

@@ -1,7 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Security.Principal;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
 using System.Threading;
 using IxriTra;
 using PrilaVia.Utils;
@@ -56,6 +62,8 @@ namespace TellaLin.Tests.CoreServices
                 }
             }
 
+            // Other test classes point the tenant at their own hosts; the core services here use the local one.
+            IoC.Kernel.Rebind<TellaLin.Module.Infrastructure.Configuration.IMandantenConfiguration>().To<FatClientMandantenConfiguration>().InSingletonScope();
             var connection = Factory.DatabaseProvider.CreateConnection();
             connection.TpDatabaseType = TpDatabaseType.Sqlite;
             connection.DatabaseFile = Path.Combine(Path.GetTempPath(), "tl-core-" + Guid.NewGuid() + ".db");
@@ -72,6 +80,39 @@ namespace TellaLin.Tests.CoreServices
             // CreateUser makes every user an Administrator while no KronosUser administrator exists.
             user.Rights = rights;
             Factory.UserService.SaveUser(connection, user);
+        }
+
+        /// <summary>A core service hosted on a free loopback port, as the desktop hosts serve it.</summary>
+        public static ServiceHost Host<TImpl, TContract>(string path, out string baseUrl)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            baseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var host = new ServiceHost(typeof(TImpl));
+            host.AddServiceEndpoint(typeof(TContract), new BasicHttpBinding(), baseUrl + path).Behaviors.Add(new NoPrincipalPerCall());
+            host.Open();
+            return host;
+        }
+
+        /// <summary>
+        /// Starts and ends each call without a signed-in principal: Mono's WCF keeps the one a call
+        /// leaves on its worker thread, and the authentication refuses it for a user of another
+        /// test database.
+        /// </summary>
+        private class NoPrincipalPerCall : IEndpointBehavior, IDispatchMessageInspector
+        {
+            public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
+            {
+                Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity(string.Empty), new string[0]);
+                return null;
+            }
+
+            public void BeforeSendReply(ref Message reply, object correlationState) => AfterReceiveRequest(ref reply, null, null);
+            public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher) => endpointDispatcher.DispatchRuntime.MessageInspectors.Add(this);
+            public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters) { }
+            public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime) { }
+            public void Validate(ServiceEndpoint endpoint) { }
         }
 
         public static TpAuthentication LogOn(string logonName, string password = "geheim") =>

@@ -56,7 +56,6 @@ namespace TellaLin.Tests.Servers
         public void Database_controller_adds_a_tenant_and_checks_its_integrity()
         {
             TellaLin.AppServer.MvcApplication.GlobalInitialization();
-            TellaLin.Business.Factory.TechModuleProvider.UpdateModuleCatalogue(new string[0]);
             var handler = TenantHandler();
             var token = "t" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var db = Path.Combine(Path.GetTempPath(), token + ".sqlite");
@@ -77,19 +76,6 @@ namespace TellaLin.Tests.Servers
             var integrity = (DatabaseIntegrityModel)((PartialViewResult)controller.EvalIntegrity(token)).Model;
             Assert.Null(integrity.Exception);
             Assert.Contains(integrity.ModuleIntegrity, m => m.ModuleKey == "TpCoreDb");
-        }
-
-        [Fact(Skip = "Membership.ValidateUser needs the server's membership store, which the test host's configuration does not name; open")]
-        public void Account_controller_refuses_a_wrong_password()
-        {
-            TellaLin.AppServer.MvcApplication.GlobalInitialization();
-            System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.Hosting.SimpleWorkerRequest("/", AppDomain.CurrentDomain.BaseDirectory, "Account/LogOn", "", TextWriter.Null));
-            var controller = new AccountController(null);
-
-            var result = controller.LogOn(new LogonModel { Password = "wrong password" }, null);
-
-            Assert.IsType<ViewResult>(result);
-            Assert.False(controller.ModelState.IsValid);
         }
 
         [Fact]

@@ -38,13 +38,7 @@ namespace TellaLin.Tests.WcfClient
         public void DelegateCallReachesServiceHostedOnLoopback()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var baseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var host = new ServiceHost(typeof(HolidayServiceImpl));
-            host.AddServiceEndpoint(typeof(TellaLin.Core.Services.HolidayService.IHolidayService), new BasicHttpBinding(), baseUrl + "/Api/TpHolidays.svc");
-            host.Open();
+            var host = CoreServiceSetup.Host<HolidayServiceImpl, TellaLin.Core.Services.HolidayService.IHolidayService>("/Api/TpHolidays.svc", out var baseUrl);
             try
             {
                 InitClient(baseUrl);

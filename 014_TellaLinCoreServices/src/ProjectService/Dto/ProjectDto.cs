@@ -132,6 +132,9 @@ namespace TellaLin.Core.Services.ProjectService.Dto
         [DataMember]
         public double YellowTrafficLight { get; set; }
 
+        /// <summary>Done or deleted: the watcher shows such a project as removed from its list.</summary>
+        public bool IsProjectDeleted => (ProjectLifeCycle & (ProjectLifeCycle.Done | ProjectLifeCycle.Deleted)) != 0;
+
         /// <summary>
         /// True when no date is given or the date lies within StartDate..EndDate (open ends allowed).
         /// </summary>

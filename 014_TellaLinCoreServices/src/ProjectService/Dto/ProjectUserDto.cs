@@ -9,14 +9,8 @@ namespace TellaLin.Core.Services.ProjectService.Dto
 {
     [Serializable]
     [DataContract]
-    public class ProjectUserDto : EntityDto
+    public class ProjectUserDto : TellaLin.Core.Services.AuthenticationService.Dto.UserProfileDto
     {
-        [DataMember]
-        public string Email { get; set; }
-
-        [DataMember]
-        public string LogonName { get; set; }
-
         [DataMember]
         public ProjectMemberType MemberType { get; set; }
 
@@ -30,13 +24,7 @@ namespace TellaLin.Core.Services.ProjectService.Dto
         public string ProjectName { get; set; }
 
         [DataMember]
-        public string SaveAsName { get; set; }
-
-        [DataMember]
         public double ScheduledWork { get; set; }
-
-        [DataMember]
-        public string UserName { get; set; }
 
         [DataMember]
         public UserRights UserRights { get; set; }

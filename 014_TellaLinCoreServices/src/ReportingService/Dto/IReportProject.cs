@@ -4,7 +4,7 @@ using TellaLin.Enums.Projects;
 
 namespace TellaLin.Core.Services.ReportingService.Dto
 {
-    public interface IReportProject
+    public interface IReportProject : IReportCustomer
     {
         string Account { get; }
         string AutomaticProjectImage { get; }

@@ -212,5 +212,21 @@ namespace TellaLin.Core.Services.ReportingService.Dto
 
         [DataMember]
         public double YellowTrafficLight { get; set; }
+
+        public string ContactPerson => Customer?.ContactPerson;
+        public string ContactPersonJobPosition => Customer?.ContactPersonJobPosition;
+        public string CustomerCode => Customer?.CustomerCode;
+        public Guid CustomerId => Customer?.CustomerId ?? Guid.Empty;
+        public string CustomerName => Customer?.CustomerName;
+        public string CustomerRefNr => Customer?.CustomerRefNr;
+        public string EMailAddress => Customer?.EMailAddress;
+        public string FaxNumber => Customer?.FaxNumber;
+        public bool IsCustomerDeleted => Customer?.IsCustomerDeleted ?? false;
+        public string MobileNumber => Customer?.MobileNumber;
+        public string Notes => Customer?.Notes;
+        public string PhoneNumber => Customer?.PhoneNumber;
+        public string PostalAddress => Customer?.PostalAddress;
+        public string VatRegNo => Customer?.VatRegNo;
+        public string Website => Customer?.Website;
     }
 }

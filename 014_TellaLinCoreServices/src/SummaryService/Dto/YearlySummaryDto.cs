@@ -16,7 +16,7 @@ namespace TellaLin.Core.Services.SummaryService.Dto
         [DataMember]
         public double AdditionalLeaveAsDays { get; set; }
         [DataMember]
-        public DateTime? EndDate { get; set; }
+        public DateTime EndDate { get; set; }
 
         [DataMember]
         public double LeaveAsDaysInYear { get; set; }
@@ -68,7 +68,7 @@ namespace TellaLin.Core.Services.SummaryService.Dto
         public double SickNotPaidAsDaysInYear { get; set; }
 
         [DataMember]
-        public DateTime? StartDate { get; set; }
+        public DateTime StartDate { get; set; }
 
         [DataMember]
         public UserProfileDto User { get; set; }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
@@ -34,5 +35,12 @@ namespace TellaLin.Core.Services.TimeEntryLoggingService.Dto
 
         [DataMember]
         public List<TimeEntryDto> TodayEntries { get; set; }
+
+        [DataMember]
+        public List<CustomerDto> Customers { get; set; }
+
+        /// <summary>Time-zone id of the user, empty for the local zone.</summary>
+        [DataMember]
+        public string TimeZone { get; set; }
     }
 }

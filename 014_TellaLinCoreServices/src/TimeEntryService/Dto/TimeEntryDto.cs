@@ -7,19 +7,19 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
 {
     [Serializable]
     [DataContract]
-    public class TimeEntryDto : AuditEntityDto
+    public class TimeEntryDto : TimeEntrySaveDto
     {
+        [DataMember]
+        public DateTime LastUpdate { get; set; }
+
+        [DataMember(Order = 2)]
+        public DateTime Created { get; set; }
+
         [DataMember]
         public long BackgroundColor { get; set; }
 
         [DataMember]
-        public double BreakTime { get; set; }
-
-        [DataMember]
         public TellaLin.Core.Services.AuthenticationService.Dto.UserProfileDto CreatedBy { get; set; }
-
-        [DataMember]
-        public Guid CustomerId { get; set; }
 
         [DataMember]
         public string CustomerName { get; set; }
@@ -28,31 +28,10 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
         public string CustomerRefNr { get; set; }
 
         [DataMember]
-        public double CutTime { get; set; }
-
-        [DataMember]
-        public string Description { get; set; }
-
-        [DataMember]
         public double DrivingTime { get; set; }
 
         [DataMember]
-        public double Duration { get; set; }
-
-        [DataMember]
         public double DurationAsDay { get; set; }
-
-        [DataMember]
-        public bool HasBeenPaid { get; set; }
-
-        [DataMember]
-        public bool IsImportant { get; set; }
-
-        [DataMember]
-        public bool IsNotInvoiced { get; set; }
-
-        [DataMember]
-        public bool IsOnSite { get; set; }
 
         [DataMember]
         public bool IsVirtual { get; set; }
@@ -64,25 +43,10 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
         public double Leave { get; set; }
 
         [DataMember]
-        public GeoLocationDto LogoffLocation { get; set; }
-
-        [DataMember]
         public string LogoffOrigin { get; set; }
 
         [DataMember]
-        public DateTime LogoffTime { get; set; }
-
-        [DataMember]
-        public GeoLocationDto LogonLocation { get; set; }
-
-        [DataMember]
-        public string LogonName { get; set; }
-
-        [DataMember]
         public string LogonOrigin { get; set; }
-
-        [DataMember]
-        public DateTime LogonTime { get; set; }
 
         [DataMember]
         public double OnCallServiceTime { get; set; }
@@ -91,13 +55,7 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
         public string ProjectDescription { get; set; }
 
         [DataMember]
-        public Guid ProjectId { get; set; }
-
-        [DataMember]
         public string ProjectName { get; set; }
-
-        [DataMember]
-        public Guid SiblingId { get; set; }
 
         [DataMember]
         public double Sick { get; set; }
@@ -107,9 +65,6 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
 
         [DataMember]
         public string TaskDescription { get; set; }
-
-        [DataMember]
-        public Guid TaskId { get; set; }
 
         [DataMember]
         public string TaskName { get; set; }
@@ -122,9 +77,6 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
 
         [DataMember]
         public long TextColor { get; set; }
-
-        [DataMember]
-        public TimeEntryType Usage { get; set; }
 
         [DataMember]
         public Guid UserId { get; set; }

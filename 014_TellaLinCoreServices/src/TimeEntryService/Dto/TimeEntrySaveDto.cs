@@ -7,6 +7,7 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
 {
     [Serializable]
     [DataContract]
+    [KnownType(typeof(TimeEntryDto))]
     public class TimeEntrySaveDto : EntityDto
     {
         [DataMember]
@@ -62,6 +63,9 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
 
         [DataMember]
         public Guid TaskId { get; set; }
+
+        [DataMember]
+        public Guid SiblingId { get; set; }
 
         [DataMember]
         public TimeEntryType Usage { get; set; }

@@ -14,6 +14,7 @@ using TellaLin.Dao.Users;
 using TellaLin.Utils;
 using TellaLin.Dao.Licensing;
 using TellaLin.Enums.Users;
+using TellaLin.Enums.Core;
 using TellaLin.UIDataModel.Clipboard;
 using TellaLin.Enums.Settings;
 using TellaLin.UIDataModel.Grids;

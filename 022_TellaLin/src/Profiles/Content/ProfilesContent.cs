@@ -362,7 +362,7 @@ namespace TellaLin.Profiles.Content
       try
       {
         Kernel.Instance.EventAggregator.PublishMessage<NavigateToEditUserProfile>(
-          new NavigateToEditUserProfile(userId));
+          new NavigateToEditUserProfile(TpClientServiceLocator.Authentication, userId));
         OnUpdateUserList(sender);
       }
       catch (Exception ex)

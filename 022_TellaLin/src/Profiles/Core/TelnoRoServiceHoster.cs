@@ -6,6 +6,7 @@ using PrilaVia.Utils.IoC;
 using Ninject;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.Config;
+using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Module.Infrastructure.Core;
 
@@ -93,7 +94,7 @@ namespace TellaLin.Profiles.Core
                 // The configuration is resolved from the kernel on every read, using the name
                 // stored under ClientSetting.Configured. A null or malformed URL makes the Uri
                 // constructor throw.
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).AuthenticationServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).GetAuthenticationServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -104,7 +105,7 @@ namespace TellaLin.Profiles.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).SummaryServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).GetSummaryServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -115,7 +116,7 @@ namespace TellaLin.Profiles.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).WorkModelServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).GetWorkModelServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -126,7 +127,7 @@ namespace TellaLin.Profiles.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).UserGroupServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).GetUserGroupServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -137,7 +138,7 @@ namespace TellaLin.Profiles.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).HolidayServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).GetHolidayServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -148,7 +149,7 @@ namespace TellaLin.Profiles.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).LicensingServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).GetLicensingServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 
@@ -159,7 +160,7 @@ namespace TellaLin.Profiles.Core
         {
             get
             {
-                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).UserProfileServiceUrl);
+                return new Uri(IoC.Kernel.Get<ITpServiceConfiguration>(ServiceLocator.ClientParameter[ClientSetting.Configured]).GetUserProfileServiceUrl(IoC.Kernel.Get<IMandantenConfiguration>()));
             }
         }
 

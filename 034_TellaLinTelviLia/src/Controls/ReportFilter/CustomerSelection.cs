@@ -72,7 +72,7 @@ namespace TellaLin.TelviLia.Controls.ReportFilter
             }
             catch (Exception ex)
             {
-                this.ShowException(null, ex);
+                ApplicationHelper.ShowException(this, null, ex);
             }
         }
 

@@ -68,7 +68,7 @@ namespace TellaLin.TelviLia.Controls.ReportFilter {
                         // Day and week bases cast the combo index straight to
                         // TimeEntrySearchTimeFrame, so the combo order must match that enum's
                         // declaration order as filled by BindData.
-                        this.filterFilter.TimeFrame = (TimeEntrySearchTimeFrame) this.cboTimeFrame.SelectedIndex;
+                        this.filterFilter.TimeFrame = (TimeFrameFiltering)(TimeEntrySearchTimeFrame) this.cboTimeFrame.SelectedIndex;
                         break;
                     case TimeBase.Month:
                         // Month base lists TimeFrameFiltering values, so the index is mapped by
@@ -76,9 +76,9 @@ namespace TellaLin.TelviLia.Controls.ReportFilter {
                         // back to Month.
                         var userTimeFrame = (TimeFrameFiltering) this.cboTimeFrame.SelectedIndex;
                         if (Enum.TryParse(userTimeFrame.ToString(), out TimeEntrySearchTimeFrame searchTimeFrame))
-                            this.filterFilter.TimeFrame = searchTimeFrame;
+                            this.filterFilter.TimeFrame = (TimeFrameFiltering)searchTimeFrame;
                         else
-                            this.filterFilter.TimeFrame = TimeEntrySearchTimeFrame.Month;
+                            this.filterFilter.TimeFrame = (TimeFrameFiltering)TimeEntrySearchTimeFrame.Month;
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -179,7 +179,7 @@ namespace TellaLin.TelviLia.Controls.ReportFilter {
         /// Initialize.
         /// </summary>
         public bool UserDefinedTimeFrame(object sender) {
-            return filterFilter == null || filterFilter.TimeFrame == TimeEntrySearchTimeFrame.UserDefined;
+            return filterFilter == null || (TimeEntrySearchTimeFrame)filterFilter.TimeFrame == TimeEntrySearchTimeFrame.UserDefined;
         }
 
         /// <summary>

@@ -182,11 +182,11 @@ namespace TellaLin.TelviLia.Controls.TimeSheet
                 columns.SetColumn(TimeSheetColumn.Break, columnBreak);
                 columns.SetColumn(TimeSheetColumn.Date, columnDate);
                 columns.SetColumn(TimeSheetColumn.Day, columnDay);
-                columns.SetColumn(TimeSheetColumn.Logoff, columnEnd);
+                columns.SetColumn(TimeSheetColumn.End, columnEnd);
                 columns.SetColumn(TimeSheetColumn.Leave, columnLeave);
                 columns.SetColumn(TimeSheetColumn.Paid, columnPaid);
                 columns.SetColumn(TimeSheetColumn.Project, columnProject);
-                columns.SetColumn(TimeSheetColumn.Logon, columnStart);
+                columns.SetColumn(TimeSheetColumn.Start, columnStart);
                 columns.SetColumn(TimeSheetColumn.Task, columnTask);
                 columns.SetColumn(TimeSheetColumn.Worktime, columnWorktime);
                 columns.SetColumn(TimeSheetColumn.Description, columnDescription);
@@ -571,7 +571,7 @@ namespace TellaLin.TelviLia.Controls.TimeSheet
 
             var allColumns = Enum.GetValues(typeof(TimeSheetColumn)).OfType<TimeSheetColumn>().Where(v => v != TimeSheetColumn.Project && v != TimeSheetColumn.Task).ToList();
             var data = ClientFactory.TimeEntryExportDtoService.CreateClipboardData(allColumns, items.Select(t => t.TimeEntry).Where(t => t != null), ViewingSystem, ClipboardCommand.Copy);
-            return data;
+            return new System.Windows.DataObject(data);
         }
 
         public void Cut()
@@ -881,13 +881,13 @@ namespace TellaLin.TelviLia.Controls.TimeSheet
                 case TimeSheetColumn.TaskDescription:
                     timeEntries.Sort((te1, te2) => te1.TaskDescription.Nvl() != te2.TaskDescription.Nvl() ? te1.TaskDescription.Nvl().CompareTo(te2.TaskDescription.Nvl()) * SortOrder : te1.LogonTime.CompareTo(te2.LogonTime) * SortOrder);
                     break;
-                case TimeSheetColumn.TaskNameId:
+                case TimeSheetColumn.TaskId:
                     timeEntries.Sort((te1, te2) => te1.TaskNameId.Nvl() != te2.TaskNameId.Nvl() ? te1.TaskNameId.Nvl().CompareTo(te2.TaskNameId.Nvl()) * SortOrder : te1.LogonTime.CompareTo(te2.LogonTime) * SortOrder);
                     break;
                 case TimeSheetColumn.Description:
                     timeEntries.Sort((te1, te2) => te1.Description.Nvl() != te2.Description.Nvl() ? te1.Description.Nvl().CompareTo(te2.Description.Nvl()) * SortOrder : te1.LogonTime.CompareTo(te2.LogonTime) * SortOrder);
                     break;
-                case TimeSheetColumn.ProjectDBName:
+                case TimeSheetColumn.ProjectDisplayName:
                     timeEntries.Sort((te1, te2) => te1.ProjectName.Nvl() != te2.ProjectName.Nvl() ? te1.ProjectName.Nvl().CompareTo(te2.ProjectName.Nvl()) * SortOrder : te1.LogonTime.CompareTo(te2.LogonTime) * SortOrder);
                     break;
                 case TimeSheetColumn.ProjectDescription:
@@ -896,10 +896,10 @@ namespace TellaLin.TelviLia.Controls.TimeSheet
                 case TimeSheetColumn.Project:
                     timeEntries.Sort((te1, te2) => te1.ProjectDisplayName.Nvl() != te2.ProjectDisplayName.Nvl() ? te1.ProjectDisplayName.Nvl().CompareTo(te2.ProjectDisplayName.Nvl()) * SortOrder : te1.LogonTime.CompareTo(te2.LogonTime) * SortOrder);
                     break;
-                case TimeSheetColumn.Logon:
+                case TimeSheetColumn.Start:
                     timeEntries.Sort((te1, te2) => te1.LogonTime.TimeOfDay != te2.LogonTime.TimeOfDay ? te1.LogonTime.TimeOfDay.CompareTo(te2.LogonTime.TimeOfDay) * SortOrder : te1.LogonTime.CompareTo(te2.LogonTime) * SortOrder);
                     break;
-                case TimeSheetColumn.Logoff:
+                case TimeSheetColumn.End:
                     timeEntries.Sort((te1, te2) => te1.LogoffTime.TimeOfDay != te2.LogoffTime.TimeOfDay ? te1.LogoffTime.TimeOfDay.CompareTo(te2.LogoffTime.TimeOfDay) * SortOrder : te1.LogonTime.CompareTo(te2.LogonTime) * SortOrder);
                     break;
                 case TimeSheetColumn.Worktime:

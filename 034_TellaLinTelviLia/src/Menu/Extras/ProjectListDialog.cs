@@ -280,7 +280,7 @@ namespace TellaLin.TelviLia.Menu.Extras
 			{
 				// Every selected project is marked as done in one call, then the list reloads with
 				// the current filter.
-				Business.Factory.ProjectService.MarkProjectsAsDone(this.Connection, this.lstProjects.SelectedItems.OfType<ListViewItem>().Select(i => (Guid)i.Tag));
+				Business.Factory.ProjectService.SetProjectLifeCycle(this.Connection, this.lstProjects.SelectedItems.OfType<ListViewItem>().Select(i => (Guid)i.Tag), TellaLin.Enums.Projects.ProjectLifeCycle.Done);
 
 				this.OnLoad(sender, e);
 			}

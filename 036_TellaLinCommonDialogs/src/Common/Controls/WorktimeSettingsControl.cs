@@ -115,7 +115,7 @@ namespace TellaLin.CommonDialogs.Common.Controls
             // Picks the last work model whose ValidSince is not after today, so WorkModels must be
             // ordered by ascending ValidSince. If none has started yet, the user's default work
             // model is used instead.
-            IWorkModel workModel = user.WorkModels.Reverse().FirstOrDefault(wm => wm.ValidSince <= TimeHelper.Today) ?? user.DefaultWorkModel;
+            IWorkModel workModel = user.WorkModels.AsEnumerable().Reverse().FirstOrDefault(wm => wm.ValidSince <= TimeHelper.Today) ?? user.DefaultWorkModel;
 
             txtAnnualVacation.Text = User.DefaultAnnualVacation.ToString(CultureInfo.InvariantCulture);
             chkRestrictMaxOvertime.Checked = User.DefaultOvertimeCutMode != OvertimeCutMode.None;
@@ -142,7 +142,7 @@ namespace TellaLin.CommonDialogs.Common.Controls
         /// <param name="user1">The user.</param>
         public void InitializeWorkModels(IUser user1)
         {
-            IWorkModel workModel = user1.WorkModels.Reverse().FirstOrDefault(wm => wm.ValidSince <= TimeHelper.Today) ?? user1.DefaultWorkModel;
+            IWorkModel workModel = user1.WorkModels.AsEnumerable().Reverse().FirstOrDefault(wm => wm.ValidSince <= TimeHelper.Today) ?? user1.DefaultWorkModel;
 
             txtWorkingDays.Text = workModel.WorkdaysPerWeek.ToString(CultureInfo.InvariantCulture);
             txtWeeklyHours.Text = workModel.HoursPerWeek.ToString(CultureInfo.InvariantCulture);

@@ -45,7 +45,7 @@ namespace TellaLin.CommonDialogs.Option.Controls
 			// Without settings the binding keeps its design-time type source, so the radio buttons
 			// show no stored value.
 			if( this.settings != null )
-				watcherBinding.DataSource = new NorneRexPrecisionWrapper( settings );
+				watcherBinding.DataSource = new NorneRexPrecisionWrapper( (NorneRexSettings)settings );
 		}
 
 

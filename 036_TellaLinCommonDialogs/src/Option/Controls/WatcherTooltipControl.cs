@@ -33,7 +33,7 @@ namespace TellaLin.CommonDialogs.Option.Controls
             if (settings != null)
             {
                 // The wrapper exposes each tooltip mode as its own bool, one per radio button.
-                watcherBinding.DataSource = new NorneRexToolTipWrapper(settings);
+                watcherBinding.DataSource = new NorneRexToolTipWrapper((NorneRexSettings)settings);
             }
             
             // Applies the enabled rules to the freshly bound values.

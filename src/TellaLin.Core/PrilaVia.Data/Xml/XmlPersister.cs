@@ -31,7 +31,7 @@ namespace PrilaVia.Data.Xml
 
         public override IDbCommand CreateCommand()
         {
-            foreach (var meta in TableMetaInfo.Known.ToList().Where(m => !loading && !m.IsView && created.Add(m.TableName)))
+            foreach (var meta in TableMetaInfo.Known.ToList().Where(m => !loading && !m.IsView && m.Columns.Any() && created.Add(m.TableName)))
             {
                 var columns = meta.Columns.GroupBy(c => c.ColumnName, StringComparer.OrdinalIgnoreCase)
                     .ToDictionary(g => g.Key, g => SqlType(g.First()), StringComparer.OrdinalIgnoreCase);

@@ -38,6 +38,7 @@ namespace TellaLin.Module.Infrastructure.Core
         TellaLinClient,
         Service,
         Http1Dot1Client,
-        WcfClient
+        WcfClient,
+        AbsoluteTimeoutIn15Minutes
     }
 }

@@ -195,6 +195,15 @@ namespace TellaLin.Dao.Users
 
               break;
 
+            case UserFiltering.OnlyActiveUsers:
+              where.Add(new AndCondition(typeof(User), "Rights", QueryOperator.GreaterOrEqual, UserRights.View));
+              if (this.FilteredUserIds != null && this.FilteredUserIds.Any())
+              {
+                where.Add(new InCondition(typeof(User), "Id", FilteredUserIds));
+              }
+
+              break;
+
             default:
               // Any UserFiltering value not handled above makes reading Condition throw.
               throw new ArgumentOutOfRangeException();

@@ -195,7 +195,7 @@ namespace TellaLin.Datafox.Client.ViewModels
                             DispatchDelayed(() =>
                             {
                                 EventAggregator.PublishMessage(
-                                    new NavigateToUpdateTerminal(Authentication, new List<DeviceDto> {device}));
+                                    new NavigateToUpdateTerminal(Authentication, new List<DeviceDto> {device}, false));
                             });
                         }
                     }, null);

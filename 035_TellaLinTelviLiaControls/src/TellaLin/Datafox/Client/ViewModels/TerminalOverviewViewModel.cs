@@ -19,6 +19,7 @@ using TellaLin.Wpf.Common.UI.Configuration;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.Resources;
 using TellaLin.Wpf.Common.UI.Assistent;
+using TellaLin.Wpf.Extensions.Assistent;
 
 namespace TellaLin.Datafox.Client.ViewModels
 {

@@ -16,6 +16,7 @@ using TellaLin.Datafox.Client.Entities;
 using TellaLin.Datafox.Client.Events;
 using TellaLin.Datafox.Client.NavigationEvents;
 using TellaLin.ClientInterfaces.ExportService;
+using TellaLin.ClientInterfaces.ImportService;
 using TellaLin.Datafox.Entities;
 using TellaLin.Datafox.Enums;
 using TellaLin.Enums.Reporting;

@@ -1,0 +1,1 @@
+<%@ Application Inherits="TellaLin.AppServer.MvcApplication" Language="C#" %>

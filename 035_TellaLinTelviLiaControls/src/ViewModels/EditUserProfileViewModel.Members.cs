@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Media.Imaging;
+using Ninject;
+using PrilaVia.Utils.IoC;
+using TellaLin.Core.Services.CustomFieldService.Dto;
+using TellaLin.Core.Services.ProfileService.Dto;
+using TellaLin.Core.Services.UserGroupService.Dto;
+using TellaLin.Core.Wcf.Client;
+using TellaLin.Enums.Groups;
+using TellaLin.Enums.Users;
+using TellaLin.TelviLia.Controls.Controls.SalaryExportFields;
+using TellaLin.Wpf.Common.UI.Core;
+using TellaLin.Wpf.Extensions.Entities;
+
+namespace TellaLin.TelviLia.Controls.ViewModels
+{
+    public partial class EditUserProfileViewModel : TpViewModelBase
+    {
+        private SalaryExportFieldsViewModel salaryExportFields;
+
+        private UserProfileServiceDelegate UserProfileService => IoC.Kernel.Get<UserProfileServiceDelegate>();
+        private AuthenticationServiceDelegate AuthenticationService => IoC.Kernel.Get<AuthenticationServiceDelegate>();
+        private CustomFieldServiceDelegate CustomFieldService => IoC.Kernel.Get<CustomFieldServiceDelegate>();
+        private UserGroupServiceDelegate UserGroupService => IoC.Kernel.Get<UserGroupServiceDelegate>();
+        private WorkModelServiceDelegate WorkModelService => IoC.Kernel.Get<WorkModelServiceDelegate>();
+        private HolidayServiceDelegate HolidayService => IoC.Kernel.Get<HolidayServiceDelegate>();
+
+        /// <summary>The profile as loaded; the save steps send only what differs from it.</summary>
+        private UserProfileDetailsDto OriginalUserProfileDetails { get; set; }
+        private UserProfileRightsDto OriginalUserProfileRights { get; set; }
+        private UserProfileSensitiveDto OriginalUserProfileSensitives { get; set; }
+        private UserProfileDefaultsDto OriginalUserProfileDefaults { get; set; }
+        private byte[] OriginalImageData { get; set; }
+        private List<UserGroupAssignmentDto> OriginalUserGroupAssignments { get; set; }
+
+        /// <summary>Salary export fields of the edited user, created with the authentication at first use.</summary>
+        public SalaryExportFieldsViewModel SalaryExportFields => salaryExportFields ??= new SalaryExportFieldsViewModel(Authentication);
+
+        public ObservableCollection<CustomFieldContentDto> CustomFieldContent
+        {
+            get { return GetPropertyValue(() => CustomFieldContent) ?? new ObservableCollection<CustomFieldContentDto>(); }
+            set { SetPropertyValue(() => CustomFieldContent, value); }
+        }
+
+        /// <summary>The lower overtime limit applies to partially paid overtime only.</summary>
+        public bool CanCalculateSurplusTime => SelectedWagePayment?.Value == WagePayment.PartialPaid;
+
+        private void SetUserProfileImage(List<UserProfileImageDto> images)
+        {
+            OriginalImageData = images?.FirstOrDefault()?.ImageData;
+            if (OriginalImageData != null)
+            {
+                var image = BitmapFrame.Create(new MemoryStream(OriginalImageData), BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+                image.Freeze();
+                ProfileImage = image;
+            }
+        }
+
+        private void SetUserProfileRights(List<UserProfileRightsDto> rights)
+        {
+            OriginalUserProfileRights = rights?.FirstOrDefault();
+            SelectedUserRight = UserRights.FirstOrDefault(ur => ur.Value == OriginalUserProfileRights?.UserRights);
+        }
+
+        private void SetUserProfileDefaults(UserProfileDefaultsDto data)
+        {
+            OriginalUserProfileDefaults = data;
+            DefaultsAreLocked = data.IsLocked;
+            PreviousOvertime = data.PreviousOvertime;
+            PreviousSickdays = data.PreviousSickdays;
+            PreviousLeaveAvailable = data.LeaveSettting == LeaveSettting.Available;
+            PreviousLeavePerDay = data.LeavePerDay;
+            SelectedPreviousLeaveCalculation = PreviousLeaveCalculationTypes?.FirstOrDefault(lc => lc.Value == data.LeaveCalculation);
+            PreviousLeave = PreviousLeaveAvailable ? data.AdditionalLeave : data.RemainingLeave;
+            PreviousLeaveAsDays = PreviousLeaveAvailable ? data.AdditionalLeaveAsDays : data.RemainingLeaveAsDays;
+        }
+
+        /// <summary>Marks and selects the primary team, department and branch of the loaded assignments.</summary>
+        private void InitializeGroupInfoCollections()
+        {
+            SelectedTeam = SelectPrimaryGroup(Teams, GroupType.Team);
+            SelectedDepartment = SelectPrimaryGroup(Departments, GroupType.Department);
+            SelectedBranch = SelectPrimaryGroup(Branches, GroupType.Branch);
+        }
+
+        private SelectedResource<UserGroupDto> SelectPrimaryGroup(IEnumerable<SelectedResource<UserGroupDto>> groups, GroupType groupType)
+        {
+            var primaryId = OriginalUserGroupAssignments?.FirstOrDefault(a => a.GroupType == groupType && a.IsPrimaryGroup)?.GroupId;
+            var primary = groups?.FirstOrDefault(g => g.Value.Id == primaryId);
+            if (primary != null)
+            {
+                primary.IsSelected = true;
+            }
+            return primary;
+        }
+    }
+}

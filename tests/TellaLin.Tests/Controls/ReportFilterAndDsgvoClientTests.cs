@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using PrilaVia.Utils;
+using PrilaVia.Utils.IoC;
+using TellaLin.Core.Services;
+using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Core.Services.ProfileService.Dto;
+using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Core.Wcf.Client;
+using TellaLin.Enums.Core;
+using TellaLin.Module.Infrastructure.Configuration;
+using TellaLin.Module.Infrastructure.Core;
+using TellaLin.Tests.CoreServices;
+using Xunit;
+
+namespace TellaLin.Tests.Controls
+{
+    [Collection("Kernel")]
+    public class ReportFilterAndDsgvoClientTests
+    {
+        /// <summary>Hosts the service on a free loopback port at the address the client derives from the base url.</summary>
+        private static ServiceHost Host<TImpl, TContract>(string path, out string baseUrl)
+        {
+            var host = CoreServiceSetup.Host<TImpl, TContract>(path, out baseUrl);
+            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration { ApplicationBaseUrl = baseUrl });
+            if (!IoC.Kernel.IsRegistered<HolidayServiceDelegate>())
+            {
+                new ServiceLocator().InitServiceBindings(ClientSetting.Intranet);
+            }
+            return host;
+        }
+
+        /// <summary>The save-report-filter dialog's call: the filter comes back stored, under its title.</summary>
+        [Fact]
+        public void SavedReportFilterComesBackThroughTheClient()
+        {
+            CoreServiceSetup.InitWithNewDatabase();
+            var host = Host<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc", out _);
+            try
+            {
+                TpFault fault = null;
+                TimeEntrySearchDto saved = null;
+                IoC.Kernel.Get<TimeEntryServiceDelegate>()(s =>
+                    saved = s.EndSaveTimeEntryFilter(out fault, s.BeginSaveTimeEntryFilter(CoreServiceSetup.LogOn("anna"), new TimeEntrySearchDto { ReportTitle = "Monat", Confidentiality = Confidentiality.Private }, null)), throwException: true);
+
+                Assert.True(fault == null, fault?.Message);
+                Assert.Equal("Monat", saved.ReportTitle);
+                Assert.NotEqual(System.Guid.Empty, saved.Id);
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+
+        /// <summary>The OK of that dialog needs timeEntryFilter@manage; the right to publish alone is not enough.</summary>
+        [Fact]
+        public void SavingAFilterNeedsTheManageRightOfTheModule()
+        {
+            Assert.True(new HashSet<string> { "timeEntryFilter@manage" }.Contains(SecureModule.TimeEntryFilter, "manage"));
+            Assert.False(new HashSet<string> { "timeEntryFilter@managePublic" }.Contains(SecureModule.TimeEntryFilter, "manage"));
+        }
+
+        /// <summary>The GDPR deletion list is a licensed feature: without the licence the screen gets the licence fault, no list.</summary>
+        [Fact]
+        public void DeletionListIsRefusedWithoutLicence()
+        {
+            CoreServiceSetup.InitWithNewDatabase();
+            var host = Host<UserProfileServiceImpl, TellaLin.Core.Services.ProfileService.IUserProfileService>("/Api/TpUserProfiles.svc", out _);
+            try
+            {
+                TpFault fault = null;
+                List<UserDSGVOInfoDto> infos = null;
+                IoC.Kernel.Get<UserProfileServiceDelegate>()(s =>
+                    infos = s.EndSearchUserProfilesToDelete(out fault, s.BeginSearchUserProfilesToDelete(CoreServiceSetup.LogOn("anna"), 10, new UserSearchDto { UsePaging = false }, null)), throwException: true);
+
+                Assert.Equal(AuthenticationFailure.TellaLinLicenseFault, Assert.IsType<TpAuthenticationFault>(fault).Failure);
+                Assert.Null(infos);
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+
+        /// <summary>The marker result page narrows its own copy of the filter; the caller's filter stays as it was.</summary>
+        [Fact]
+        public void ClonedFilterIsIndependentOfTheOriginal()
+        {
+            var filter = new TimeEntrySearchDto { ShowWeekends = true, ReportTitle = "Monat" };
+
+            var copy = filter.BinaryClone();
+            copy.ShowWeekends = false;
+
+            Assert.True(filter.ShowWeekends);
+            Assert.Equal("Monat", copy.ReportTitle);
+        }
+    }
+}

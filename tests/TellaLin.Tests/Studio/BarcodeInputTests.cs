@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PrilaVia.Utils.IoC;
+using TellaLin.Business;
+using TellaLin.Core.Services;
+using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Core.Services.CustomerService.Dto;
+using TellaLin.Core.Services.ProjectService.Dto;
+using TellaLin.Enums.Projects;
+using TellaLin.Enums.Users;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
+using TellaLin.Tests.CoreServices;
+using Xunit;
+
+namespace TellaLin.Tests.Studio
+{
+    /// <summary>
+    /// The Studio's barcode input (BarcodeInputViewModel, a WPF view model) resolves scanned codes
+    /// through the core services; these are its searches, sent as it sends them.
+    /// </summary>
+    [Collection("Kernel")]
+    public class BarcodeInputTests
+    {
+        private readonly TpAuthentication anna;
+
+        public BarcodeInputTests()
+        {
+            CoreServiceSetup.InitWithNewDatabase();
+            anna = CoreServiceSetup.LogOn("anna");
+        }
+
+        [Fact]
+        public void ScannedUserCodeFindsOnlyThatEnabledProfile()
+        {
+            var paul = CreateUserWithCode("paul", "4711");
+            var service = new TpAuthenticationService();
+
+            var users = service.SearchAuthorizedUsers(out var fault, anna,
+                new UserSearchDto { UsePaging = false, UserFiltering = UserFiltering.OnlyActiveUsers, UserIds = new[] { paul }, UserCode = "4711" });
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal("paul", Assert.Single(users).LogonName);
+            // A profile not enabled on this kiosk is not found by its code.
+            Assert.Empty(service.SearchAuthorizedUsers(out fault, anna,
+                new UserSearchDto { UsePaging = false, UserFiltering = UserFiltering.OnlyActiveUsers, UserIds = new[] { Guid.NewGuid() }, UserCode = "4711" }));
+        }
+
+        [Fact]
+        public void ScannedProjectCodeBringsItsTasksAndCustomer()
+        {
+            var customers = new CustomerServiceImpl();
+            var customer = customers.CreateCustomer(out var fault, anna);
+            customer.CustomerName = "Kunde Nord";
+            customer.CustomerRefNr = "1007";
+            customer.CustomerCode = "K7";
+            customer = customers.SaveCustomers(out fault, anna, new[] { customer })?.Single();
+            Assert.True(fault == null, fault?.Message);
+            var projects = new ProjectServiceImpl();
+            var project = projects.CreateProject(out fault, anna, "Umbau", "Umbau Halle 2", "U2", null);
+            project.ProjectAvailability = ProjectAvailability.Public;
+            project.Customer = customer;
+            project.TaskList = new List<TaskDto> { new TaskDto { TaskDescription = "Montage", TaskCode = "T1" } };
+            projects.SaveProject(out fault, anna, project);
+            Assert.True(fault == null, fault?.Message);
+
+            var found = Assert.Single(projects.SearchProjects(out fault, anna, ProjectScan("U2")));
+            Assert.Equal(customer.Id, found.Customer.Id);
+            Assert.Contains(found.TaskList, t => t.TaskCode == "T1");
+            Assert.Equal(customer.Id, customers.SearchActiveCustomers(out fault, anna, new CustomerSearchDto { UsePaging = false, CustomerCode = "K7" }).Single().Id);
+            // An unknown code finds nothing: the Studio shows "not found".
+            Assert.Empty(projects.SearchProjects(out fault, anna, ProjectScan("U9")));
+        }
+
+        private static ProjectSearchDto ProjectScan(string code) => new ProjectSearchDto
+        {
+            UsePaging = false, ProjectCode = code, EnrichWithTasks = true, EnrichWithUserDefinedCustomer = true, InTimeFrame = true, ProjectLifeCycle = ProjectLifeCycle.Active
+        };
+
+        private static Guid CreateUserWithCode(string logonName, string code)
+        {
+            var connection = Factory.DatabaseProvider.CreateConnection();
+            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
+            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, "anna");
+            var user = Factory.UserService.CreateUser(connection, logonName, Factory.ClientApplicationKeys, UserRights.View);
+            user.UserCode = code;
+            user.Rights = UserRights.View;
+            return Factory.UserService.SaveUser(connection, user).Id;
+        }
+    }
+}
