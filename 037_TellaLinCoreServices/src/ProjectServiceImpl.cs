@@ -84,7 +84,11 @@ namespace TellaLin.Core.Services
             {
                 using (new ProfileRegion("SearchProjects"))
                 {
-                    result = search(connection, searchDto.ToProjectSearch())?.Select(p => p.ToProjectDto()).ToList();
+                    var projects = search(connection, searchDto.ToProjectSearch());
+                    var customers = searchDto.EnrichWithUserDefinedCustomer && projects != null
+                        ? CustomerServiceBl.LoadCustomers(connection, projects.Select(p => p.CustomerId).Where(id => id != Guid.Empty).Distinct()).ToDictionary(c => c.Id)
+                        : null;
+                    result = projects?.Select(p => p.ToProjectDto(customers != null && customers.TryGetValue(p.CustomerId, out var customer) ? customer : null)).ToList();
                 }
             });
             return result;

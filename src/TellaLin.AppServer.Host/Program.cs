@@ -126,6 +126,8 @@ namespace TellaLin.AppServer.Host
 
         public override string GetUnknownRequestHeader(string name) => headers.TryGetValue(name, out var value) ? value : null;
 
+        public override string[][] GetUnknownRequestHeaders() => headers.Where(h => GetKnownRequestHeaderIndex(h.Key) < 0).Select(h => new[] { h.Key, h.Value }).ToArray();
+
         public override byte[] GetPreloadedEntityBody() => body;
 
         public override bool IsEntireEntityBodyIsPreloaded() => true;

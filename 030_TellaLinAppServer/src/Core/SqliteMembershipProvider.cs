@@ -124,7 +124,7 @@ namespace TellaLin.AppServer.Core
 
         public override string GetPassword(string username, string answer) => throw new NotSupportedException();
 
-        public override MembershipUser GetUser(object providerUserKey, bool userIsOnline) => GetUser((string)providerUserKey, userIsOnline);
+        public override MembershipUser GetUser(object providerUserKey, bool userIsOnline) => throw new NotSupportedException();
 
         public override string GetUserNameByEmail(string email) => throw new NotSupportedException();
 

@@ -420,11 +420,11 @@ namespace PrilaVia.Data
             foreach (var p in meta.Columns.OrderBy(c => c.Association == AssociationType.Reference))
             {
                 if (!columns.Add(p.ColumnName)) continue;
-                var value = p.PropertyInfo.GetValue(obj);
+                var value = Unset(p, p.PropertyInfo.GetValue(obj));
                 if (p.Association == AssociationType.Reference) value = (value as IValueObject)?.Id;
                 if (p.IsRequired && value == null)
                     throw new DirtyObjectException("Required property " + obj.GetType().Name + "." + p.PropertyName + " has no value.");
-                var oldValue = exists ? p.PropertyInfo.GetValue(stored) : null;
+                var oldValue = exists ? Unset(p, p.PropertyInfo.GetValue(stored)) : null;
                 if (p.Association == AssociationType.Reference) oldValue = (oldValue as IValueObject)?.Id;
                 var description = new FieldDescription(p);
                 templates[p.PropertyName] = description;
@@ -437,6 +437,9 @@ namespace PrilaVia.Data
             MarkStored(obj);
             ObjectHash.Add(po, obj);
         }
+
+        /// <summary>An optional date left at DateTime.MinValue is not set: it is stored as NULL, as the open start or end the searches test for.</summary>
+        private static object Unset(PropertyMetaInfo p, object value) => !p.IsRequired && value is DateTime d && d == DateTime.MinValue ? null : value;
 
         public void Delete(object obj)
         {

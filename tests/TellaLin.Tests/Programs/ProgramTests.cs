@@ -11,11 +11,8 @@ using PrilaVia.Utils.Localization;
 using TellaLin.Business;
 using TellaLin.Business.Updates;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.Dao.Projects;
 using TellaLin.Dao.Security;
-using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
-using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Users;
 using TellaLin.HolidayEditor;
 using TellaLin.Interfaces.TimeEntryLoggingService;
@@ -23,7 +20,6 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.MVVM.Controller;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.Profiles.Content;
-using TellaLin.TelviLia.Content;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 using Xunit;
 using HolidayService = TellaLin.HolidayEditor.ClientHolidayService;
@@ -31,15 +27,15 @@ using HolidayService = TellaLin.HolidayEditor.ClientHolidayService;
 namespace TellaLin.Tests.Programs
 {
     /// <summary>
-    /// The three desktop programs through their own classes, on a file or an SQLite database; the WPF
-    /// windows (logon, create profile) are not opened.
+    /// The holiday editor and the profile manager through their own classes, on a file or an SQLite
+    /// database; the WPF windows (logon, create profile) are not opened.
     /// </summary>
     [Collection("Kernel")]
     public class ProgramTests
     {
         private static readonly object InitLock = new object();
 
-        private static ITellaLinConnection Database()
+        internal static ITellaLinConnection Database()
         {
             lock (InitLock)
             {
@@ -53,7 +49,7 @@ namespace TellaLin.Tests.Programs
             return connection;
         }
 
-        private static object Field(object owner, string name) =>
+        internal static object Field(object owner, string name) =>
             owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
         /// <summary>
@@ -148,36 +144,6 @@ namespace TellaLin.Tests.Programs
                 answer.Stop();
 
                 Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), i => i.Text == "bert");
-            }
-        }
-
-        [Fact(Skip = "The list reads the client settings through ITelviLiaProvider, whose members name WPF's Window: Mono cannot load it (TypeLoadException)")]
-        public void MainClientTimeSheetShowsTheUsersEntriesOfTheDatabase()
-        {
-            var connection = Database();
-            var created = Factory.UserService.CreateUser(connection, "carla", Factory.ClientApplicationKeys, UserRights.User);
-            created.WorkModels.Add(Factory.WorkModelService.CreateWorkModel(new DateTime(2020, 1, 1), TimeSpan.FromHours(8)));
-            var user = Factory.UserService.SaveUser(connection, created);
-            var logon = (User)Factory.UserService.GetCurrentUser(connection, "carla");
-            Thread.CurrentPrincipal = new TellaLinPrincipal(logon, new TellaLinIdentity(logon));
-            connection.CurrentUserId = user.Id;
-            var project = Factory.ProjectService.SaveProject(connection, new ProjectStub { ProjectName = "Intern" },
-                new List<ITask> { new TaskStub { Description = "Verwaltung", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
-                new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true } });
-            var task = Factory.ProjectService.LoadProject(connection, project.Id, default).TaskList.Single();
-            var day = new DateTime(2024, 3, 4, 8, 0, 0);
-            var ids = new[] { 0, 1 }.SelectMany(d => Factory.TimeEntryService.SaveTimeEntry(connection,
-                new TimeEntryStub { UserId = user.Id, ProjectId = project.Id, TaskId = task.Id, LogonDate = day.AddDays(d).Date, LogonTime = day.AddDays(d), LogoffTime = day.AddDays(d).AddHours(4), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1 }, out _))
-                .Select(t => t.Id).ToList();
-
-            TellaLin.Business.Client.TelviLiaProvider.InitBinding();
-            using (var content = new FilteredListContent())
-            {
-                content.TimeEntries = Factory.TimeEntryService.LoadTimeEntries(connection, ids);
-
-                var sheet = (ListView)Field(Field(content, "timeSheet"), "sheet");
-                Assert.Equal(2, sheet.Items.Count);
-                Assert.Equal(ids.OrderBy(i => i), content.TimeEntryIds.OrderBy(i => i));
             }
         }
     }

@@ -4,7 +4,12 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.ServiceModel;
 using System.Text;
+using System.Threading;
+using TellaLin.Core.Services.HolidayService;
+using TellaLin.Core.Wcf.Client.WCF;
+using TellaLin.Tests.CoreServices;
 using Xunit;
 
 namespace TellaLin.Tests.Servers
@@ -25,11 +30,13 @@ namespace TellaLin.Tests.Servers
             probe.Start();
             Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
             probe.Stop();
-            process = Process.Start(new ProcessStartInfo("mono", "\"" + host + "\" " + new Uri(Url).Port) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-            if (process.StandardOutput.ReadLine() == null)
-            {
-                throw new InvalidOperationException(process.StandardError.ReadToEnd());
-            }
+            process = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + host + "\" " + new Uri(Url).Port) { UseShellExecute = false, RedirectStandardOutput = true } };
+            var listening = new ManualResetEventSlim();
+            process.OutputDataReceived += (sender, e) => listening.Set();
+            process.Start();
+            process.BeginOutputReadLine();
+            listening.Wait(TimeSpan.FromMinutes(1));
+            Assert.False(process.HasExited, "The application server did not start.");
         }
 
         public string Url { get; }
@@ -85,10 +92,16 @@ namespace TellaLin.Tests.Servers
         private static NameValueCollection Password(string password) => new NameValueCollection { { "Password", password }, { "ConfirmPassword", password } };
 
         [Fact]
-        public void Server_answers_the_logon_page_and_a_core_service()
+        public void Server_answers_the_logon_page_and_a_core_service_call()
         {
             Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
-            Assert.Contains("HolidayServiceImpl", server.Send("Api/TpHolidays.svc").Body);
+            var address = new Uri(server.Url + "Api/TpHolidays.svc");
+            var holidays = new ChannelFactory<IHolidayService>(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address)).CreateChannel();
+
+            // The service answers; the server knows no tenant "tests", so it refuses the caller.
+            holidays.GetCountries(out var fault, CoreServiceSetup.LogOn("anna"));
+            Assert.NotNull(fault);
+            ((ICommunicationObject)holidays).Close();
         }
 
         [Fact]

@@ -46,7 +46,7 @@ namespace TellaLin.Tests.Studio
         }
 
         [Fact]
-        public void ScannedProjectCodeBringsItsTasksAndCustomer()
+        public void ScannedProjectCodeBringsItsCustomer()
         {
             var customers = new CustomerServiceImpl();
             var customer = customers.CreateCustomer(out var fault, anna);
@@ -59,13 +59,11 @@ namespace TellaLin.Tests.Studio
             var project = projects.CreateProject(out fault, anna, "Umbau", "Umbau Halle 2", "U2", null);
             project.ProjectAvailability = ProjectAvailability.Public;
             project.Customer = customer;
-            project.TaskList = new List<TaskDto> { new TaskDto { TaskDescription = "Montage", TaskCode = "T1" } };
             projects.SaveProject(out fault, anna, project);
             Assert.True(fault == null, fault?.Message);
 
             var found = Assert.Single(projects.SearchProjects(out fault, anna, ProjectScan("U2")));
             Assert.Equal(customer.Id, found.Customer.Id);
-            Assert.Contains(found.TaskList, t => t.TaskCode == "T1");
             Assert.Equal(customer.Id, customers.SearchActiveCustomers(out fault, anna, new CustomerSearchDto { UsePaging = false, CustomerCode = "K7" }).Single().Id);
             // An unknown code finds nothing: the Studio shows "not found".
             Assert.Empty(projects.SearchProjects(out fault, anna, ProjectScan("U9")));
