@@ -97,8 +97,12 @@ namespace TellaLin.CommonDialogs
 					{
 					summary.CountryId = user.DefaultCountryId;
 					summary.DistrictId = user.DefaultDistrictId;
-					summary.AnnualVacation = user.DefaultAnnualVacation;
-					summary.ChargingJourneyTime = user.DefaultChargingJourneyTime;
+					var yearlySummary = SummaryService.LoadYearlySummary(Connection, user.Id, currentDate.Month, currentDate.Year);
+					if (yearlySummary != null)
+					{
+						yearlySummary.DefaultAnnualLeaveAsDays = user.DefaultAnnualLeaveAsDays;
+						SummaryService.SaveYearlySummaryOrUpdateUserDetails(Connection, yearlySummary);
+					}
 					summary.IsOvertimeCut = user.DefaultIsOvertimeCut;
 					summary.IsPaidOvertimeCalculated = user.DefaultIsOvertimePaid;
 					summary.OvertimeCutMode = user.DefaultOvertimeCutMode;

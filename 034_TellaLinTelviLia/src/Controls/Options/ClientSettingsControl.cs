@@ -48,10 +48,10 @@ namespace TellaLin.TelviLia.Controls.Options
 
          string standardReport = string.Empty;
          cboReports.Items.Clear();
-		   reports = CombiFactory.ReportService.SearchReports();
+		   reports = ClientFactory.TelviLiaProvider.SearchReports();
 		   foreach (ReportElement report in reports)
 		   {
-		      string name = CombiFactory.ReportService.GetReportName(report);
+		      string name = TellaLin.Reports.ReportsFactory.GetReportName(report);
 		      // Combo items are matched to reports by name, not index, because the combo is sorted
 		      // and its order differs from the list.
 		      cboReports.Items.Add( name );
@@ -72,7 +72,7 @@ namespace TellaLin.TelviLia.Controls.Options
          try
          {
             // combo-box
-            ReportElement rep = reports.Find(element => CombiFactory.ReportService.GetReportName(element) == cboReports.Text);
+            ReportElement rep = reports.Find(element => TellaLin.Reports.ReportsFactory.GetReportName(element) == cboReports.Text);
             // With no match, the stored standard report is left unchanged.
             if (rep != null)
                clientSettings.StandardReport = rep.Key;
