@@ -34,7 +34,7 @@ namespace TellaLin.Enums.Core
             "projectsMonetary@access"
         }).ToArray();
 
-        public static readonly string[] ImportantPrivacyOfficeRights = { "core@logon", "dsgvo@report", "userProfiles@access" };
+        public static readonly string[] ImportantPrivacyOfficeRights = { "core@logon", "dsgvo@report", "dsgvo@access", "dsgvo@manage", "userProfiles@access" };
 
         public static readonly string[] ImportantAssistantRights = ImportantEditRights.Concat(new[] { "userProfiles@access", "summary@access" }).ToArray();
 
@@ -43,7 +43,19 @@ namespace TellaLin.Enums.Core
             "core@administrate", "core@switchIdentity", "userProfiles@manage", "userGroups@access", "userGroups@manage", "summary@manage",
             "salaryExport@manage", "publicHolidays@manage", "customers@access", "customers@manage", "licenses@manage", "documentStore@access",
             "documentStore@manage", "document@access", "document@upload", "projectsMonetary@manage", "timeEntryFilter@manage",
-            "timeEntryFilter@managePublic"
+            "timeEntryFilter@managePublic",
+            // the further functions the services and screens check
+            "attendance@report", "auditTrail@access", "commonTasks@export", "commonTasks@import", "convertOvertimeAndLeave@manage",
+            "coverPerson@manage", "customFields@access", "customFields@manage", "customers@import", "device@manage", "device@update",
+            "devicelogs@access", "document@manage", "dsgvo@access", "dsgvo@manage", "lastUpdate@access", "legalhold@manage",
+            "licenses@access", "mails@access", "monthend@access", "monthend@manage", "monthend@reset", "password@manage",
+            "permissions@access", "permissions@manage", "projects@export", "projects@import", "projects@report", "projects@seeall",
+            "projectsMonetary@export", "projectsMonetary@import", "publicHolidays@export", "salary@export", "summary@reportAnon",
+            "timeAccounts@report", "timeEntries@accessApprover", "timeEntries@accessProjectApproval", "timeEntries@accessWorkTimesApproval",
+            "timeEntries@adminWorkTimesApproval", "timeEntries@ignoreRestrictions", "timeEntries@import", "timeEntries@manageTimesApproval",
+            "timeEntryFilter@access", "transponder@export", "transponder@import", "userProfiles@export", "userProfiles@import",
+            "userProfiles@seeall", "userSensitive@export", "userSensitive@import", "userSensitive@manage", "withinOvertimelimit@manage",
+            "workdayModels@access", "workdayModels@manage"
         }).ToArray();
     }
 }

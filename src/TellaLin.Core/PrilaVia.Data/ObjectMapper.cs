@@ -377,6 +377,9 @@ namespace PrilaVia.Data
             foreach (var p in meta.Properties.Where(p => !p.IsIgnore && p.Association == AssociationType.List && p.ElementType != null))
             {
                 var items = (p.PropertyInfo.GetValue(obj) as IEnumerable)?.Cast<object>().ToList() ?? new List<object>();
+                // A one-to-many child points at its owner through the foreign property the relation names.
+                if (p.OneToMany != null)
+                    foreach (var item in items) item.GetType().GetProperty(p.OneToMany.ForeignProperty)?.SetValue(item, id);
                 foreach (var item in items) Save(item, done);
                 if (p.OneToMany != null) continue;
                 using (var command = Persister.CreateCommand())

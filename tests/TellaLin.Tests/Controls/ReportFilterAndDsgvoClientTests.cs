@@ -64,21 +64,28 @@ namespace TellaLin.Tests.Controls
             Assert.False(new HashSet<string> { "timeEntryFilter@managePublic" }.Contains(SecureModule.TimeEntryFilter, "manage"));
         }
 
-        /// <summary>The GDPR deletion list is a licensed feature: without the licence the screen gets the licence fault, no list.</summary>
+        /// <summary>The GDPR deletion list loads for the administrator; a user without the right gets the refusal, no list.</summary>
         [Fact]
-        public void DeletionListIsRefusedWithoutLicence()
+        public void DeletionListIsOpenToTheAdministratorOnly()
         {
             CoreServiceSetup.InitWithNewDatabase();
             var host = Host<UserProfileServiceImpl, TellaLin.Core.Services.ProfileService.IUserProfileService>("/Api/TpUserProfiles.svc", out _);
             try
             {
-                TpFault fault = null;
-                List<UserDSGVOInfoDto> infos = null;
-                IoC.Kernel.Get<UserProfileServiceDelegate>()(s =>
-                    infos = s.EndSearchUserProfilesToDelete(out fault, s.BeginSearchUserProfilesToDelete(CoreServiceSetup.LogOn("anna"), 10, new UserSearchDto { UsePaging = false }, null)), throwException: true);
+                List<UserDSGVOInfoDto> Search(string user, out TpFault fault)
+                {
+                    TpFault result = null;
+                    List<UserDSGVOInfoDto> infos = null;
+                    IoC.Kernel.Get<UserProfileServiceDelegate>()(s =>
+                        infos = s.EndSearchUserProfilesToDelete(out result, s.BeginSearchUserProfilesToDelete(CoreServiceSetup.LogOn(user), 10, new UserSearchDto { UsePaging = false }, null)), throwException: true);
+                    fault = result;
+                    return infos;
+                }
 
+                Assert.NotNull(Search("anna", out var fault));
+                Assert.True(fault == null, fault?.Message);
+                Assert.Null(Search("gast", out fault));
                 Assert.Equal(AuthenticationFailure.TellaLinLicenseFault, Assert.IsType<TpAuthenticationFault>(fault).Failure);
-                Assert.Null(infos);
             }
             finally
             {

@@ -46,7 +46,7 @@ namespace TellaLin.Tests.Studio
         }
 
         [Fact]
-        public void ScannedProjectCodeBringsItsCustomer()
+        public void ScannedProjectCodeBringsItsTasksAndCustomer()
         {
             var customers = new CustomerServiceImpl();
             var customer = customers.CreateCustomer(out var fault, anna);
@@ -61,9 +61,12 @@ namespace TellaLin.Tests.Studio
             project.Customer = customer;
             projects.SaveProject(out fault, anna, project);
             Assert.True(fault == null, fault?.Message);
+            fault = projects.ImportProjectTasks(anna, new List<ProjectTaskDto> { new ProjectTaskDto { Project = "Umbau", TaskDescription = "Montage", TaskCode = "T1" } });
+            Assert.True(fault == null, fault?.Message);
 
             var found = Assert.Single(projects.SearchProjects(out fault, anna, ProjectScan("U2")));
             Assert.Equal(customer.Id, found.Customer.Id);
+            Assert.Contains(found.TaskList, t => t.TaskCode == "T1");
             Assert.Equal(customer.Id, customers.SearchActiveCustomers(out fault, anna, new CustomerSearchDto { UsePaging = false, CustomerCode = "K7" }).Single().Id);
             // An unknown code finds nothing: the Studio shows "not found".
             Assert.Empty(projects.SearchProjects(out fault, anna, ProjectScan("U9")));
