@@ -21,6 +21,9 @@ using TellaLin.Interfaces.TimeEntryService;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Module.Infrastructure.LicensingService;
 using Xunit;
+using TellaLin.Dao.Groups;
+using TellaLin.Enums.Groups;
+using TellaLin.Interfaces.ProjectService;
 
 namespace TellaLin.Tests.Business
 {
@@ -49,9 +52,10 @@ namespace TellaLin.Tests.Business
             IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(Connection);
         }
 
-        private IUser LogOn(string logonName)
+        private IUser LogOn(string logonName, UserRights rights = UserRights.User)
         {
-            var created = Factory.UserService.CreateUser(Connection, logonName, Factory.ClientApplicationKeys, UserRights.User);
+            var created = Factory.UserService.CreateUser(Connection, logonName, Factory.ClientApplicationKeys, rights);
+            created.Rights = rights;
             created.WorkModels.Add(Factory.WorkModelService.CreateWorkModel(new DateTime(2020, 1, 1), TimeSpan.FromHours(8)));
             var user = Factory.UserService.SaveUser(Connection, created);
             var logon = (User)Factory.UserService.GetCurrentUser(Connection, logonName);
@@ -160,6 +164,67 @@ namespace TellaLin.Tests.Business
                 .UploadDocument(Connection, SourceData.User, user.Id, folder, "vertrag.txt", "text/plain", content, out _);
 
             Assert.Equal(content, IoC.Kernel.Get<TellaLin.Interfaces.DocumentService.IDocumentService>().DownloadDocumentContent(Connection, SourceData.User, document.ContentId));
+        }
+
+        /// <summary>A project with the given pools, the user its only member, and 4 hours the user booked on it.</summary>
+        private IProject BookedProject(IUser user, double projectPool, double? personalPool)
+        {
+            var project = Factory.ProjectService.SaveProject(Connection, new ProjectStub { ProjectName = "Budget", MaxWorkingTime = projectPool },
+                new List<ITask> { new TaskStub { Description = "Arbeit", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
+                new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true, MaxWorkingTime = personalPool } });
+            var logon = new DateTime(2024, 3, 5, 8, 0, 0);
+            Factory.TimeEntryService.SaveTimeEntry(Connection, new TimeEntryStub
+            {
+                UserId = user.Id, ProjectId = project.Id, TaskId = Factory.ProjectService.LoadProject(Connection, project.Id, default).TaskList.Single().Id,
+                LogonDate = logon.Date, LogonTime = logon, LogoffTime = logon.AddHours(4), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1
+            }, out _);
+            return project;
+        }
+
+        [Fact]
+        public void TeamLeaderAndGroupAdministratorLeadAMember()
+        {
+            var leader = LogOn("lena", UserRights.Manager);
+            var admin = LogOn("adam");
+            var member = LogOn("mia");
+            var team = new UserGroup { GroupName = "Team A", GroupType = GroupType.Team, GroupLeaderId = leader.Id };
+            team.GroupMembers = new List<UserGroupMember>
+            {
+                new UserGroupMember { UserGroupId = team.Id, UserId = member.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix },
+                new UserGroupMember { UserGroupId = team.Id, UserId = admin.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Administrator }
+            };
+            Factory.UserGroupService.SaveUserGroup(Connection, team);
+
+            var leaders = Factory.UserService.GetLeaders(Connection, new[] { member.Id });
+
+            Assert.All(leaders, l => Assert.Equal(member.Id, l.UserId));
+            Assert.Equal(new[] { Tuple.Create(admin.Id, UserRights.User), Tuple.Create(leader.Id, UserRights.Manager) }.OrderBy(t => t.Item1),
+                leaders.Select(l => Tuple.Create(l.LeaderId, l.LeaderRights)).OrderBy(t => t.Item1));
+        }
+
+        [Fact]
+        public void ProjectOverviewAddsThePoolsAndTheBookedHours()
+        {
+            var user = LogOn("paul");
+            var project = BookedProject(user, 40, 10);
+
+            var overview = Factory.ProjectService.GetProjectTimeOverview(Connection, new[] { project.Id }).Single();
+
+            Assert.Equal(project.Id, overview.ProjectId);
+            Assert.Equal(new[] { 40, 10, 50, 4, 46.0 }, new[] { overview.SharedPool, overview.PrivatePool, overview.ScheduledWork, overview.HoursWorked, overview.AvailableWork });
+        }
+
+        [Fact]
+        public void MemberOfTheSharedPoolCannotBookBeyondWhatIsLeft()
+        {
+            var user = LogOn("pia");
+            var project = BookedProject(user, 5, null);
+
+            var time = Factory.ProjectService.GetProjectTimes(Connection, new[] { project.Id }, new[] { user.Id }).Single();
+
+            Assert.Equal("S", time.PoolType);
+            Assert.Equal(new[] { 5, 4, 1.0 }, new[] { time.ScheduledWork, time.HoursWorked, time.AvailableWork });
+            Assert.Throws<ProjectMaxTimeExceededException>(() => Factory.ProjectService.CheckProjectMaxWorkingTime(Connection, project.Id, user.Id, null, 2));
         }
     }
 
