@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Navigation;
 using TellaLin.Datafox.Client.NavigationEvents;
@@ -13,6 +14,7 @@ using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.NavigationEvents.Marker;
 using TellaLin.TelviLia.Controls.NavigationEvents.Updates;
 using TellaLin.TelviLia.Controls.Windows;
+using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 
@@ -41,6 +43,9 @@ namespace TellaLin.TelviLia.Controls.Core
         IHandleMessage<NavigateToEditTerminal>, IHandleMessage<NavigateToAddNewTerminal>, IHandleMessage<NavigateToAddAutomaticTerminal>, IHandleMessage<NavigateToChooseDeviceHelp>, IHandleMessage<NavigateToDeviceHelp>, IHandleMessage<NavigateToUpdateTerminal>,
         IHandleMessage<NavigateToTeamsView>, IHandleMessage<NavigateToEditUserGroup>, IHandleMessage<NavigateToChangeReportFilter>, IHandleMessage<NavigateToCreateFolder>,
         IHandleMessage<NavigateToSaveReportFilter>, IHandleMessage<NavigateToOrganizeReportFilter>, IHandleMessage<NavigateToProjects>,
+        IHandleMessage<NavigateToBranchesView>, IHandleMessage<NavigateToCheckInOutProtocol>, IHandleMessage<NavigateToCreateProject>,
+        IHandleMessage<NavigateToEditCommonTasks>, IHandleMessage<NavigateToSelectCustomer>, IHandleMessage<NavigateToUpgradeOffer>,
+        IHandleMessage<NavigateToAdminSetCoreTimes>, IHandleMessage<NavigateToAddApplicationLicense>,
         IHandleMessage<GoBackPageNavigationRequest>
     {
         private const string PagePath = "/TelviLia.Controls;component/";
@@ -171,6 +176,29 @@ namespace TellaLin.TelviLia.Controls.Core
 
         public void Handle(NavigateToUpdateTerminal message) => NavigateToPage(PagePath + "Windows/Terminals/UpdateTerminal.xaml", message);
 
+        public void Handle(NavigateToBranchesView message) => ShowDialog(new BranchesWindow(), locator.BranchesViewModel, message);
+
+        public void Handle(NavigateToCheckInOutProtocol message) => message.DialogResult = ShowDialog(new CheckInOutProtocolWindow(), locator.CheckInOutProtocolViewModel, message);
+
+        public void Handle(NavigateToCreateProject message) => message.DialogResult = ShowDialog(new CreateProjectWindow(), locator.CreateProjectViewModel, message);
+
+        public void Handle(NavigateToEditCommonTasks message) => message.DialogResult = ShowDialog(new CommonTasksWindow(), locator.CommonTasksViewModel, message);
+
+        /// <summary>Shows the customer list; the first selected customer is the result.</summary>
+        public void Handle(NavigateToSelectCustomer message)
+        {
+            var viewModel = locator.CustomerViewModel;
+            var confirmed = ShowDialog(new CustomersWindow(), viewModel, message);
+            message.Result = viewModel.SelectedCustomers.FirstOrDefault();
+            message.DialogResult = confirmed && message.Result != null;
+        }
+
+        public void Handle(NavigateToUpgradeOffer message) => message.DialogResult = ShowDialog(new UpgradeOfferWindow(), locator.UpgradeOfferViewModel, message);
+
+        public void Handle(NavigateToAdminSetCoreTimes message) => message.DialogResult = ShowDialog(new AdminSetCoreTimesWindow(), locator.AdminSetCoreTimesViewModel, message);
+
+        public void Handle(NavigateToAddApplicationLicense message) => message.DialogResult = ShowDialog(new AddApplicationLicenseWindow(), locator.AddApplicationLicenseViewModel, message);
+
         public void Handle(GoBackPageNavigationRequest message) => Handle(new GoBackNavigationRequest());
 
         /// <summary>Gives a shown page without a view model the one the locator hands out for it.</summary>
@@ -204,6 +232,18 @@ namespace TellaLin.TelviLia.Controls.Core
         private static bool ShowDialog(Window window, ViewModelBase viewModel, object message)
         {
             window.DataContext = viewModel;
+            // The dialog ends when its view model sets a result (OK, cancel, close commands).
+            if (viewModel is TpViewModelBase dialog)
+            {
+                dialog.DialogResult = null;
+                System.ComponentModel.PropertyChangedEventHandler close = (s, e) =>
+                {
+                    if (e.PropertyName == nameof(TpViewModelBase.DialogResult) && dialog.DialogResult.HasValue && window.IsVisible)
+                        window.DialogResult = dialog.DialogResult;
+                };
+                dialog.PropertyChanged += close;
+                window.Closed += (s, e) => dialog.PropertyChanged -= close;
+            }
             viewModel.InitializePage(message);
             return window.ShowDialog() == true;
         }
