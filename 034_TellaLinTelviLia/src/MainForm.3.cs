@@ -25,6 +25,7 @@ using TellaLin.Enums.Settings;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.MVVM.Controller;
+using TellaLin.Reports;
 using TellaLin.TelviLia.Content;
 using TellaLin.TelviLia.Controls.Options;
 using TellaLin.TelviLia.Controls.Events;
@@ -33,7 +34,9 @@ using TellaLin.Datafox.Client.NavigationEvents;
 using TellaLin.TelviLia.Controls.Windows;
 using TellaLin.TelviLia.Menu.Extras;
 using TellaLin.TelviLia.Menu.Profile;
+using TellaLin.TelviLia.ReportService;
 using TellaLin.UIDataModel.Grids;
+using TellaLin.UIDataModel.Reports;
 using TellaLin.Utils;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
@@ -224,6 +227,7 @@ namespace TellaLin.TelviLia {
 
     public MainForm() : base("TelviLia") {
       InitializeComponent();
+      Load += OnLoadReports;
     }
 
     public ITellaLinConnection Connection { get; private set; }
@@ -314,6 +318,20 @@ namespace TellaLin.TelviLia {
       lstGroups.Items.Add(Reader.GetRegisteredString(this, Resources.AllGroups));
       lstGroups.Items.AddRange(Factory.UserGroupService.SearchUserGroups(Connection, new UserGroupSearchStub()).Select(g => (object)g.GroupName).ToArray());
       lstGroups.SelectedIndex = 0;
+    });
+
+    private void OnLoadReports(object sender, EventArgs e) => Run(() => menuReports.DropDownItems.AddRange(ClientFactory.TelviLiaProvider.SearchReports()
+      .Select(r => (ToolStripItem)new ToolStripMenuItem(ReportsFactory.GetReportName(r), null, (s, a) => ShowReport(r))).ToArray()));
+
+    /// <summary>Builds the report for the time sheet's filter and saves it as an Excel file.</summary>
+    private void ShowReport(ReportElement element) => Run(() => {
+      using (var dialog = new SaveFileDialog { Filter = "Excel|*.xls", FileName = element.Key }) {
+        if (dialog.ShowDialog(this) != DialogResult.OK) return;
+        var service = IoC.Kernel.Get<IReportService>();
+        var report = service.CreateReport();
+        service.InitializeReport(Authentication, element, report, content.TimeEntryFilter);
+        service.ExportToExcel(dialog.FileName, report);
+      }
     });
 
     private void OnClosing(object sender, FormClosingEventArgs e) => e.Cancel = ApplicationHelper.ShowQuestion(this, Reader, Resources.CloseTellaLin) != DialogResult.Yes;

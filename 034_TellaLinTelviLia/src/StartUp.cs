@@ -31,6 +31,7 @@ namespace TellaLin.TelviLia
 		{
 			ServiceSetup.Init();
 			ClientFactory.InitBindings();
+			IoC.Kernel.Bind<ReportService.IReportService>().To<ReportService.ReportService>().InSingletonScope();
 			ClientRegistry.InitBindings();
 			TpClientServiceHoster.Init();
 			TpClientServiceLocator.Init();

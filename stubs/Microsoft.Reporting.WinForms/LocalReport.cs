@@ -68,7 +68,7 @@ namespace Microsoft.Reporting.WinForms
             {
                 text.AppendLine().AppendLine(source.Name);
                 var rows = (source.Value as System.Collections.IEnumerable)?.Cast<object>().ToList() ?? new List<object>();
-                var properties = rows.Count == 0 ? new System.Reflection.PropertyInfo[0] : rows[0].GetType().GetProperties();
+                var properties = rows.Count == 0 ? new System.Reflection.PropertyInfo[0] : rows[0].GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0).ToArray();
                 text.AppendLine(string.Join("\t", properties.Select(p => p.Name)));
                 foreach (var row in rows)
                     text.AppendLine(string.Join("\t", properties.Select(p => p.GetValue(row, null))));

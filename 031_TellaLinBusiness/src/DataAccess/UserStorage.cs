@@ -312,6 +312,7 @@ namespace TellaLin.Business.DataAccess
                         case UserFiltering.AnyUser:
                             // any user        
                             break;
+                        case UserFiltering.ByUserIds:
                         case UserFiltering.FilteredUsers:
                             // only users from the list
                             if (userSearch.FilteredUserIds.Length == 0)

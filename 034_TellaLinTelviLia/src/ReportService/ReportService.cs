@@ -20,7 +20,7 @@ using TellaLin.UIDataModel.Reports;
 using TellaLin.UIDataModel.Settings;
 using TellaLin.Wpf.Common.UI.Controls.CustomFieldsControl;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.UIDataModel.Filtering;
+using CustomFieldHelper = TellaLin.Wpf.Common.UI.Controls.CustomFieldHelper;
 using TellaLin.Enums.Settings;
 using TellaLin.Core.Services.ConfigurationService.Dto;
 using TellaLin.Core.Wcf.Client.ReportingService;
@@ -34,6 +34,7 @@ using PrilaVia.Utils;
 
 namespace TellaLin.TelviLia.ReportService
 {
+    using Core = TellaLin.Core;
     public class ReportService : ClientServiceBase, IReportService
     {
         private readonly Func<ReportingServiceDelegate> reportingService = () => IoC.Kernel.Get<ReportingServiceDelegate>();
@@ -190,7 +191,7 @@ namespace TellaLin.TelviLia.ReportService
 
                 switch (reportElement.Type)
                 {
-                    case ReportType.Salary:
+                    case ReportType.SalaryExport:
                         ReportingService(service => call = StaticServiceCallHelper.SecuredWebCall
                         (service as ICommunicationObject, out error, () => salaryTimeResult = service.GetSalaryTimes(out fault, authentication, filterCriteria.LogonTime ?? DateTime.Today,  userSearchDto)?.ToList()));
 
@@ -204,7 +205,7 @@ namespace TellaLin.TelviLia.ReportService
                         users = salaryTimeResult.DistinctBy(u => u.User.UserId).Where(u => u.User.UserId != Guid.Empty).Select(u => new ReportUser(u.User)).ToList();
                         reportSalary = salaryTimeResult.Select(s => new ReportSalary(s)).ToList();
                         break;
-                    case ReportType.Both:
+                    case ReportType.UserBased:
                         ReportingService(service => call = StaticServiceCallHelper.SecuredWebCall
                             (service as ICommunicationObject, out error, () => timeEntryResult = service.GetReportTimeEntriesUserBased(out fault, authentication, filterCriteria)?.ToList()));
 
@@ -218,7 +219,7 @@ namespace TellaLin.TelviLia.ReportService
                         // OfType.
                         projectsPrequel = timeEntryResult.DistinctBy(p => p.ProjectId).Where(p => p.ProjectId != Guid.Empty).OfType<IReportProject>().ToList();
                         timeEntries = timeEntryResult.Select(t => new ReportTimeEntry(t, viewingSystem, clientSettings)).ToList();
-                        users = timeEntryResult.DistinctBy(u => u.UserId).Where(u => u.UserId != Guid.Empty).Select(u => new ReportUser(u)).ToList();
+                        users = timeEntryResult.DistinctBy(u => u.UserId).Where(u => u.UserId != Guid.Empty).Select(u => new ReportUser(u.User)).ToList();
                         // A parent is resolved only among projects in this same result. Otherwise
                         // it stays null until the missing-parent pass adds it as a separate row.
                         reportProjects = projectsPrequel.Select(p => new ReportProject(p, projectsPrequel.FirstOrDefault(pp => pp.Id == p.ParentProjectId), null)).ToList();
@@ -228,7 +229,7 @@ namespace TellaLin.TelviLia.ReportService
                         // contribute through a later row.
                         tasks = timeEntryResult.Where(t => t.TaskList != null).DistinctBy(t => t.ProjectId).SelectMany(p => p.TaskList).Select(p => new ReportTask(p)).ToList();
                         break;
-                    case ReportType.User:
+                    case ReportType.ProjectBased:
                         // The user filter is cleared before the call, so this project-based query
                         // spans all users. The change stays visible to the caller.
                         filterCriteria.FilteredUsers = null;
@@ -243,12 +244,12 @@ namespace TellaLin.TelviLia.ReportService
                         projectsPrequel = projectTimesResult.DistinctBy(p => p.ProjectId).Where(p => p.ProjectId != Guid.Empty).OfType<IReportProject>().ToList();
                         reportProjectTimes = projectTimesResult.Select(pt => new ReportProjectTime(pt)).ToList();
                         reportProjects = projectsPrequel.Select(p => new ReportProject(p, projectsPrequel.FirstOrDefault(pp => pp.Id == p.ParentProjectId), reportProjectTimes.Where(pt => pt.ProjectId == p.ProjectId))).ToList();
-                        users = projectTimesResult.DistinctBy(u => u.UserId).Where(u => u.UserId != Guid.Empty).Select(u => new ReportUser(u)).ToList();
+                        users = projectTimesResult.DistinctBy(u => u.UserId).Where(u => u.UserId != Guid.Empty).Select(u => new ReportUser(u.User)).ToList();
                         timeEntries = timeEntryResult.Select(t => new ReportTimeEntry(t, viewingSystem, clientSettings)).ToList();
                         customers = timeEntryResult.DistinctBy(c => c.CustomerId).Where(c => c.CustomerId != Guid.Empty).Select(c => new ReportCustomer(c)).ToList();
                         tasks = projectTimesResult.Where(t => t.TaskList != null).DistinctBy(t => t.ProjectId).SelectMany(p => p.TaskList).Select(p => new ReportTask(p)).ToList();
                         break;
-                    case ReportType.ProjectUser:
+                    case ReportType.ProjectUserBased:
                         ReportingService(service => call = StaticServiceCallHelper.SecuredWebCall
                             (service as ICommunicationObject, out error, () => timeEntryResult = service.GetReportTimeEntriesProjectBased(out fault, out projectTimesResult, authentication, filterCriteria)?.ToList()));
 
@@ -260,12 +261,12 @@ namespace TellaLin.TelviLia.ReportService
                         projectsPrequel = timeEntryResult.DistinctBy(p => p.ProjectId).Where(p => p.ProjectId != Guid.Empty).OfType<IReportProject>().ToList();
                         reportProjectTimes = projectTimesResult.Select(pt => new ReportProjectTime(pt)).ToList();
                         timeEntries = timeEntryResult.Select(t => new ReportTimeEntry(t, viewingSystem, clientSettings)).ToList();
-                        users = timeEntryResult.DistinctBy(u => u.UserId).Where(u => u.UserId != Guid.Empty).Select(u => new ReportUser(u)).ToList();
+                        users = timeEntryResult.DistinctBy(u => u.UserId).Where(u => u.UserId != Guid.Empty).Select(u => new ReportUser(u.User)).ToList();
                         reportProjects = projectsPrequel.Select(p => new ReportProject(p, projectsPrequel.FirstOrDefault(pp => pp.Id == p.ParentProjectId), reportProjectTimes.Where(pt => pt.ProjectId == p.ProjectId))).ToList();
                         customers = timeEntryResult.DistinctBy(c => c.CustomerId).Where(c => c.CustomerId != Guid.Empty).Select(c => new ReportCustomer(c)).ToList();
                         tasks = projectTimesResult.Where(t => t.TaskList != null).DistinctBy(t => t.ProjectId).SelectMany(p => p.TaskList).Select(p => new ReportTask(p)).ToList();
                         break;
-                    case ReportType.Project:
+                    case ReportType.ProjectTimesBased:
                         projectSearch = new ProjectSearchDto
                         {
                             ProjectIds = filterCriteria.FilteredProjects
@@ -284,51 +285,51 @@ namespace TellaLin.TelviLia.ReportService
                         projectsPrequel = projectTimesResult.DistinctBy(p => p.ProjectId).Where(p => p.ProjectId != Guid.Empty).OfType<IReportProject>().ToList();
                         reportProjectTimes = projectTimesResult.Select(pt => new ReportProjectTime(pt)).ToList();
                         reportProjects = projectsPrequel.Select(p => new ReportProject(p, projectsPrequel.FirstOrDefault(pp => pp.Id == p.ParentProjectId), reportProjectTimes.Where(pt => pt.ProjectId == p.ProjectId))).ToList();
-                        users = projectTimesResult.DistinctBy(u => u.UserId).Where(u => u.UserId != Guid.Empty).Select(u => new ReportUser(u)).ToList();
+                        users = projectTimesResult.DistinctBy(u => u.UserId).Where(u => u.UserId != Guid.Empty).Select(u => new ReportUser(u.User)).ToList();
                         // Unlike the other cases, task lists are not de-duplicated per project
                         // here. A project with several time rows lists its tasks once per row.
                         tasks = projectTimesResult.Where(t => t.TaskList != null).SelectMany(p => p.TaskList).Select(p => new ReportTask(p)).ToList();
                         break;
-                    case ReportType.Monthly:
+                    case ReportType.SummaryBased:
                         // The range is widened to whole months. For example, 15 Mar to 10 Apr
                         // becomes 1 Mar to 30 Apr. Both LogonTime and LogoffTime must have values,
                         // or .Value throws.
                         ReportingService
-                            (service => call = StaticServiceCallHelper.SecuredWebCall(service as ICommunicationObject, out error, () => monthlyResult = service.GetMonthlySummaries(out fault, authentication, filterCriteria.LogonTime.Value.FirstDateInMonth(), filterCriteria.LogoffTime.Value.LastDateInMonth(), filterCriteria.FilteredUsers)?.ToList()));
+                            (service => call = StaticServiceCallHelper.SecuredWebCall(service as ICommunicationObject, out error, () => monthlyResult = service.GetMonthlySummaries(out fault, authentication, filterCriteria.LogonTime.Value.FirstDateInMonth(), filterCriteria.LogoffTime.Value.LastDateInMonth(), userSearchDto)?.ToList()));
 
                         if (!StaticServiceCallHelper.EvaluateFault(fault, call, ref error))
                         {
                             throw new FaultException(error);
                         }
 
-                        users = monthlyResult.DistinctBy(u => u.UserId).Select(u => new ReportUser(u)).ToList();
+                        users = monthlyResult.DistinctBy(u => u.UserId).Select(u => new ReportUser(u.User)).ToList();
                         summaries = monthlyResult.Select(u => new ReportSummary(u)).ToList();
                         break;
-                    case ReportType.Daily:
+                    case ReportType.SummaryDetailBased:
                         ReportingService
-                            (service => call = StaticServiceCallHelper.SecuredWebCall(service as ICommunicationObject, out error, () => dailyResult = service.GetDailySummaries(out fault, authentication, filterCriteria.LogonTime.Value.FirstDateInMonth(), filterCriteria.LogoffTime.Value.LastDateInMonth(), filterCriteria.FilteredUsers).ToList()));
+                            (service => call = StaticServiceCallHelper.SecuredWebCall(service as ICommunicationObject, out error, () => dailyResult = service.GetDailySummaries(out fault, authentication, filterCriteria.LogonTime.Value.FirstDateInMonth(), filterCriteria.LogoffTime.Value.LastDateInMonth(), userSearchDto).ToList()));
 
                         if (!StaticServiceCallHelper.EvaluateFault(fault, call, ref error))
                         {
                             throw new FaultException(error);
                         }
 
-                        users = dailyResult.DistinctBy(u => u.UserId).Select(u => new ReportUser(u)).ToList();
+                        users = dailyResult.DistinctBy(u => u.UserId).Select(u => new ReportUser(u.User)).ToList();
                         // One summary is kept per user and month. For example, 30 daily rows for
                         // one user in one month give one summary.
                         summaries = dailyResult.DistinctBy(d => new { d.UserId, d.Month, d.Year }).Select(s => new ReportSummary(s)).ToList();
                         dailySummaries = dailyResult.Select(s => new ReportDailySummary(s)).ToList();
                         break;
-                    case ReportType.DailyAnonymized:
+                    case ReportType.AnonymizedSummaryDetailBased:
                         ReportingService
-                            (service => call = StaticServiceCallHelper.SecuredWebCall(service as ICommunicationObject, out error, () => dailyResult = service.GetDailySummariesAnonymized(out fault, authentication, filterCriteria.LogonTime.Value.FirstDateInMonth(), filterCriteria.LogoffTime.Value.LastDateInMonth(), filterCriteria.FilteredUsers)?.ToList()));
+                            (service => call = StaticServiceCallHelper.SecuredWebCall(service as ICommunicationObject, out error, () => dailyResult = service.GetDailySummariesAnonymized(out fault, authentication, filterCriteria.LogonTime.Value.FirstDateInMonth(), filterCriteria.LogoffTime.Value.LastDateInMonth(), userSearchDto)?.ToList()));
 
                         if (!StaticServiceCallHelper.EvaluateFault(fault, call, ref error))
                         {
                             throw new FaultException(error);
                         }
 
-                        users = dailyResult.DistinctBy(u => u.UserId).Select(u => new ReportUser(u)).ToList();
+                        users = dailyResult.DistinctBy(u => u.UserId).Select(u => new ReportUser(u.User)).ToList();
                         summaries = dailyResult.DistinctBy(d => new { d.UserId, d.Month, d.Year }).Select(s => new ReportSummary(s)).ToList();
                         dailySummaries = dailyResult.Select(s => new ReportDailySummary(s)).ToList();
                         break;
@@ -348,7 +349,7 @@ namespace TellaLin.TelviLia.ReportService
                         report.DataSources.Add(new ReportDataSource("DSGVO", dsgvo));
                         report.DataSources.Add(new ReportDataSource("LeadingUsers", leadingUsers));
                         break;
-                    case ReportType.Projects:
+                    case ReportType.ProjectMasterdata:
                         projectSearchDto = new ProjectSearchDto
                         {
                             ProjectLifeCycle = Enums.Projects.ProjectLifeCycle.Active,
@@ -373,7 +374,7 @@ namespace TellaLin.TelviLia.ReportService
                         customers = projectResult.Where(c => c.CustomerId != Guid.Empty).DistinctBy(c => c.CustomerId).Select(p => new ReportCustomer(p.Customer)).ToList();
                         tasks = projectResult.Where(t => t.TaskList != null).SelectMany(p => p.TaskList).Select(p => new ReportTask(p)).ToList();
                         break;
-                    case ReportType.Customers:
+                    case ReportType.CustomerMasterdata:
                         customerSearchDto = new CustomerSearchDto
                         {
                             IsCustomerDeleted = false,
@@ -390,7 +391,7 @@ namespace TellaLin.TelviLia.ReportService
 
                         customers = customerResult.Select(c => new ReportCustomer(c)).ToList();
                         break;
-                    case ReportType.Users:
+                    case ReportType.UserMasterdata:
                         userSearchDto = new TellaLin.Core.Services.AuthenticationService.Dto.UserSearchDto
                         {
                             IsUserDeleted = false,
@@ -408,7 +409,7 @@ namespace TellaLin.TelviLia.ReportService
 
                         users = userResult.Select(c => new ReportUser(c)).ToList();
                         break;
-                    case ReportType.Attendance:
+                    case ReportType.UserAttendance:
                         userSearchDto = new TellaLin.Core.Services.AuthenticationService.Dto.UserSearchDto
                         {
                             IsUserDeleted = false,
@@ -426,14 +427,14 @@ namespace TellaLin.TelviLia.ReportService
 
                         projectsPrequel = attendanceResult.Where(p => p.ProjectId != Guid.Empty).DistinctBy(p => p.ProjectId).Select(p => p.Project).OfType<IReportProject>().ToList();
                         // The same attendance row is passed in all four constructor positions.
-                        reportAttendance = attendanceResult.Select(c => new ReportAttendance(c, c, c, c)).ToList();
+                        reportAttendance = attendanceResult.Select(c => new ReportAttendance(c.User, c, c.TimeEntry, c.DailySummary)).ToList();
                         reportProjects = projectsPrequel.Select(p => new ReportProject(p, projectsPrequel.FirstOrDefault(pp => pp.Id == p.ParentProjectId), null)).ToList();
                         customers = attendanceResult.Where(c => c.CustomerId != Guid.Empty).DistinctBy(c => c.CustomerId).Select(p => new ReportCustomer(p.Customer)).ToList();
                         tasks = attendanceResult.Where(t => t.TaskId != Guid.Empty).DistinctBy(t => t.TaskId).Select(t => new ReportTask(t.Task)).ToList();
                         users = attendanceResult.Where(t => t.UserId != Guid.Empty).DistinctBy(u => u.UserId).Select(t => new ReportUser(t.User)).ToList();
                         // Only rows with a summary produce summaries, one per user and month.
-                        summaries = attendanceResult.Where(s => s.SummaryId != Guid.Empty).DistinctBy(d => new { d.UserId, d.Month, d.Year }).Select(s => new ReportSummary(s)).ToList();
-                        dailySummaries = attendanceResult.Where(s => s.DailySummary != null).Select(s => new ReportDailySummary(s)).ToList();
+                        summaries = attendanceResult.Where(s => s.SummaryId != Guid.Empty).DistinctBy(d => new { d.UserId, d.Month, d.Year }).Select(s => new ReportSummary(s.DailySummary)).ToList();
+                        dailySummaries = attendanceResult.Where(s => s.DailySummary != null).Select(s => new ReportDailySummary(s.DailySummary)).ToList();
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -537,7 +538,7 @@ namespace TellaLin.TelviLia.ReportService
         /// returns before any service call. Calling it twice for the same entities adds duplicate
         /// fields.
         /// </summary>
-        private void AddCustomFields<T>(TpAuthentication authentication, SourceData sourceData, IEnumerable<T> entities, Func<T, Guid> getId) where T : ICustomFields
+        private void AddCustomFields<T>(TpAuthentication authentication, SourceData sourceData, IEnumerable<T> entities, Func<T, Guid> getId)
         {
             if (entities == null || !entities.Any())
             {
@@ -560,9 +561,9 @@ namespace TellaLin.TelviLia.ReportService
                     var content = customFieldContent.FirstOrDefault(fc => fc.CustomFieldId == field.Id && fc.ParentId == getId(entity));
 
                     var customField = new CustomField(Guid.NewGuid(), field.AccessPermission, true, field.Group, field.Name, field.PropertyName, CustomFieldHelper.ConvertCustomFieldType(field.FieldType),
-                        CustomFieldHelper.GetFieldValue(field, content));
+                        CustomFieldHelper.GetFieldValue(field, content), field.FieldType);
 
-                    entity.CustomFields.Add(customField);
+                    ((ICustomFields)entity).CustomFields.Add(customField);
 
                     // Auto-completer and tree-view fields get a second field named with a "Key"
                     // suffix. It carries the raw content object alongside the converted display
@@ -570,8 +571,8 @@ namespace TellaLin.TelviLia.ReportService
                     if (field.FieldType == CustomFieldType.TpAutoCompleter || field.FieldType == CustomFieldType.TpTreeView)
                     {
                         customField = new CustomField(Guid.NewGuid(), field.AccessPermission, true, field.Group, field.Name + "Key", field.PropertyName + "Key", CustomFieldHelper.ConvertCustomFieldType(field.FieldType),
-                            content);
-                        entity.CustomFields.Add(customField);
+                            content, field.FieldType);
+                        ((ICustomFields)entity).CustomFields.Add(customField);
                     }
                 }
             }
@@ -591,7 +592,7 @@ namespace TellaLin.TelviLia.ReportService
             List<CustomFieldDto> cf = null;
 
             CustomFieldService(service => call = StaticServiceCallHelper.SecuredWebCall(service as ICommunicationObject, out error, () =>
-                fault = service.ReportCustomFields(out cfc, out cf, authentication, sourceData, sourceIds)));
+                fault = service.ReportCustomFields(authentication, sourceData, sourceIds, out cfc, out cf)));
 
             if (!StaticServiceCallHelper.EvaluateFault(fault, call, ref error))
             {

@@ -89,6 +89,12 @@ namespace TellaLin.Tests.CoreServices
             probe.Start();
             baseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
+            return Host<TImpl, TContract>(baseUrl, path);
+        }
+
+        /// <summary>A core service hosted beside others under the same base address.</summary>
+        public static ServiceHost Host<TImpl, TContract>(string baseUrl, string path)
+        {
             var host = new ServiceHost(typeof(TImpl));
             host.AddServiceEndpoint(typeof(TContract), new BasicHttpBinding(), baseUrl + path).Behaviors.Add(new NoPrincipalPerCall());
             host.Open();

@@ -55,6 +55,24 @@ namespace TellaLin.Core.Services.ReportingService.Dto
 
         public Guid UserId => User.UserId;
 
+        public Guid ProjectId => TimeEntry?.ProjectId ?? Guid.Empty;
+
+        public ReportProjectDto Project => TimeEntry?.Project;
+
+        public Guid CustomerId => TimeEntry?.CustomerId ?? Guid.Empty;
+
+        public ReportCustomerDto Customer => TimeEntry?.Customer;
+
+        public Guid TaskId => TimeEntry?.TaskId ?? Guid.Empty;
+
+        public ReportTaskDto Task => TimeEntry?.Task;
+
+        public Guid SummaryId => DailySummary?.SummaryId ?? Guid.Empty;
+
+        public int Month => DailySummary?.Month ?? 0;
+
+        public int Year => DailySummary?.Year ?? 0;
+
         [DataMember]
         public string UserName { get; set; }
     }

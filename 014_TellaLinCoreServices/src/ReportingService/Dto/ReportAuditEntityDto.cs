@@ -4,10 +4,23 @@ using TellaLin.Core.Services.Core.Dto;
 
 namespace TellaLin.Core.Services.ReportingService.Dto
 {
+    /// <summary>
+    /// Not an AuditEntityDto: the report DTOs keep object identity on the wire (IsReference), which
+    /// a data contract may only declare when its base does too.
+    /// </summary>
     [Serializable]
-    [DataContract]
-    public class ReportAuditEntityDto : AuditEntityDto, IReportEntity
+    [DataContract(IsReference = true)]
+    public class ReportAuditEntityDto : IReportEntity
     {
+        [DataMember]
+        public Guid Id { get; set; } = Guid.NewGuid();
+
+        [DataMember]
+        public DateTime LastUpdate { get; set; }
+
+        [DataMember(Order = 2)]
+        public DateTime Created { get; set; }
+
         [DataMember]
         public Guid CreatedBy { get; set; }
 

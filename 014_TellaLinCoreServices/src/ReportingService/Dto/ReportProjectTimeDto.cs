@@ -45,5 +45,11 @@ namespace TellaLin.Core.Services.ReportingService.Dto
 
         [DataMember]
         public double UserScheduledWork { get; set; }
+
+        public Guid ProjectId => Project?.ProjectId ?? Guid.Empty;
+
+        public Guid UserId => User?.UserId ?? Guid.Empty;
+
+        public System.Collections.Generic.List<ReportTaskDto> TaskList => Project?.TaskList;
     }
 }

@@ -78,6 +78,16 @@ namespace TellaLin.UIDataModel.Reports
 			set { base["separate"] = value; }
 		}
 
+		/// <summary>
+		/// The report also lists the time entries of its period, whatever its type.
+		/// </summary>
+		[ConfigurationProperty("details", DefaultValue = false, IsRequired = false)]
+		public bool Details
+		{
+			get { return (bool)base["details"]; }
+			set { base["details"] = value; }
+		}
+
 
 		/// <summary>
 		/// The product lines the report is offered for, a comma-separated list of ProductLine names.

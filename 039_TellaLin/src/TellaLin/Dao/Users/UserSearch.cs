@@ -178,6 +178,7 @@ namespace TellaLin.Dao.Users
 
               break;
 
+            case UserFiltering.CoveredUsers:
             case UserFiltering.SubstituteOtherUsers:
               // A custom FilterUserCondition takes precedence over FilteredUserIds. When both are
               // null or empty, nothing is added and every user remains.
