@@ -487,7 +487,7 @@ public class AuditTrailMailService
         string actionName = objectModification.Modification switch
         {
             Modification.New => AuditTrail.NewObj,
-            Modification.Edit => AuditTrail.EditObj,
+            Modification.Edit or Modification.Save => AuditTrail.EditObj,
             Modification.Delete => AuditTrail.DelObj,
             _ => throw new ArgumentOutOfRangeException()
         };
@@ -669,7 +669,7 @@ public class AuditTrailMailService
         string actionName = objectModification.Modification switch
         {
             Modification.New => AuditTrail.NewObj,
-            Modification.Edit => AuditTrail.EditObj,
+            Modification.Edit or Modification.Save => AuditTrail.EditObj,
             Modification.Delete => AuditTrail.DelObj,
             _ => throw new ArgumentOutOfRangeException()
         };
