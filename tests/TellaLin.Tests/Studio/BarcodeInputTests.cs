@@ -30,6 +30,16 @@ namespace TellaLin.Tests.Studio
             anna = CoreServiceSetup.LogOn("anna");
         }
 
+        /// <summary>The kiosk's setup page lists the profiles it may enable (StartViewModel's search).</summary>
+        [Fact]
+        public void SetupListsTheProfiles()
+        {
+            var users = new TpAuthenticationService().SearchAuthorizedUsers(out var fault, anna,
+                new UserSearchDto { IsUserDeleted = false, UsePaging = false, UserFiltering = UserFiltering.BelongingToAuthorizedObjects });
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(new[] { "anna", "gast" }, users.Select(u => u.LogonName).Intersect(new[] { "anna", "gast" }).OrderBy(n => n));
+        }
+
         [Fact]
         public void ScannedUserCodeFindsOnlyThatEnabledProfile()
         {

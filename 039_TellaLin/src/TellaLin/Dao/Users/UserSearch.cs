@@ -166,6 +166,7 @@ namespace TellaLin.Dao.Users
           switch (UserFiltering)
           {
             case UserFiltering.Unfiltered:
+            case UserFiltering.BelongingToAuthorizedObjects:
               break;
 
             case UserFiltering.LogonUser:
