@@ -561,9 +561,18 @@ namespace TellaLin.TelviLia {
 
     private void OnAddOnsMelneTix(object sender, EventArgs e) => Run(() => Start("TellaLin.Synchronize.exe"));
 
-    private void OnSyncMobileDevices(object sender, EventArgs e) => new SyncDeviceWindow().ShowDialog();
+    private void OnSyncMobileDevices(object sender, EventArgs e) => ShowSyncDevices();
 
-    private void OnConnectMobileDevices(object sender, EventArgs e) => new SyncDeviceWindow().ShowDialog();
+    private void OnConnectMobileDevices(object sender, EventArgs e) => ShowSyncDevices();
+
+    /// <summary>The mobile devices connected for sync, listed by their view model.</summary>
+    private static void ShowSyncDevices()
+    {
+      var viewModel = IoC.Kernel.Get<TellaLin.TelviLia.Controls.ViewModels.SyncDeviceViewModel>();
+      var window = new SyncDeviceWindow { DataContext = viewModel };
+      viewModel.InitializePage(null);
+      window.ShowDialog();
+    }
 
     private void OnTerminalsEditClick(object sender, EventArgs e) => Publish(new NavigateToTerminalOverview(Authentication));
 
