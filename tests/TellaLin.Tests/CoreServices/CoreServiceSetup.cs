@@ -85,11 +85,18 @@ namespace TellaLin.Tests.CoreServices
         /// <summary>A core service hosted on a free loopback port, as the desktop hosts serve it.</summary>
         public static ServiceHost Host<TImpl, TContract>(string path, out string baseUrl)
         {
+            baseUrl = FreeLoopbackAddress();
+            return Host<TImpl, TContract>(baseUrl, path);
+        }
+
+        /// <summary>http://127.0.0.1 with a port that is free now.</summary>
+        public static string FreeLoopbackAddress()
+        {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            baseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            var address = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            return Host<TImpl, TContract>(baseUrl, path);
+            return address;
         }
 
         /// <summary>A core service hosted beside others under the same base address.</summary>

@@ -99,13 +99,10 @@ namespace TellaLin.Tests.CoreServices
 
         private static void CallHostedService()
         {
-            var address = new Uri("http://127.0.0.1:" + (20000 + new Random().Next(20000)) + "/TpAuthentication.svc");
-            var host = new ServiceHost(typeof(TpAuthenticationService), address);
-            host.AddServiceEndpoint(typeof(ITpAuthenticationService), new BasicHttpBinding(), "");
-            host.Open();
+            var host = Host<TpAuthenticationService, ITpAuthenticationService>("/TpAuthentication.svc", out var baseUrl);
             try
             {
-                var factory = new ChannelFactory<ITpAuthenticationService>(new BasicHttpBinding(), new EndpointAddress(address));
+                var factory = new ChannelFactory<ITpAuthenticationService>(new BasicHttpBinding(), new EndpointAddress(baseUrl + "/TpAuthentication.svc"));
                 var now = factory.CreateChannel().Sanity(out var fault);
 
                 Assert.Null(fault);

@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
@@ -26,10 +25,7 @@ namespace TellaLin.Tests.Servers
         {
             var host = Path.Combine(Path.GetDirectoryName(typeof(RunningAppServer).Assembly.Location).Replace(Path.Combine("tests", "TellaLin.Tests"), Path.Combine("projects", "TellaLin.AppServer.Host")), "TellaLin.AppServer.Host.exe");
             File.Delete(Path.Combine(Path.GetDirectoryName(host), "www", "App_Data", "AppServerMembership.sqlite"));
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
+            Url = TellaLin.Tests.CoreServices.CoreServiceSetup.FreeLoopbackAddress() + "/";
             process = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + host + "\" " + new Uri(Url).Port) { UseShellExecute = false, RedirectStandardOutput = true } };
             var listening = new ManualResetEventSlim();
             process.OutputDataReceived += (sender, e) => listening.Set();
