@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using static TellaLin.Business.Client.ClientFactory;
 using TellaLin.Wpf.Common.UI.Core;
@@ -15,6 +16,26 @@ namespace TellaLin.TelviLia.Controls.Core
             // open and close round-trips the stored placement.
             Loaded += OnRestoreWindowPositioning;
             Closed += OnSaveWindowPositioning;
+            DataContextChanged += OnDataContextChanged;
+        }
+
+        /// <summary>The dialog ends when its view model sets a result (OK, cancel and close commands).</summary>
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            if (e.OldValue is TpViewModelBase previous)
+                previous.PropertyChanged -= OnViewModelPropertyChanged;
+            if (e.NewValue is TpViewModelBase viewModel)
+            {
+                viewModel.DialogResult = null;
+                viewModel.PropertyChanged += OnViewModelPropertyChanged;
+            }
+        }
+
+        private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            var result = ((TpViewModelBase)sender).DialogResult;
+            if (e.PropertyName == nameof(TpViewModelBase.DialogResult) && result.HasValue && IsVisible)
+                DialogResult = result;
         }
 
         private void OnRestoreWindowPositioning(object sender, RoutedEventArgs e)
@@ -43,8 +64,11 @@ namespace TellaLin.TelviLia.Controls.Core
             // Only a result still unset becomes false, so closing by the title bar reads as
             // cancelled while an explicit true or false stays as it is.
             if (DataContext is TpViewModelBase viewModelBase)
+            {
+                viewModelBase.PropertyChanged -= OnViewModelPropertyChanged;
                 if (!viewModelBase.DialogResult.HasValue)
                     viewModelBase.DialogResult = false;
+            }
 
             // The result is set before the base call, so Closed handlers already see the final
             // value.

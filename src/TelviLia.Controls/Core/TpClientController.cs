@@ -14,7 +14,6 @@ using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.NavigationEvents.Marker;
 using TellaLin.TelviLia.Controls.NavigationEvents.Updates;
 using TellaLin.TelviLia.Controls.Windows;
-using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 
@@ -232,18 +231,6 @@ namespace TellaLin.TelviLia.Controls.Core
         private static bool ShowDialog(Window window, ViewModelBase viewModel, object message)
         {
             window.DataContext = viewModel;
-            // The dialog ends when its view model sets a result (OK, cancel, close commands).
-            if (viewModel is TpViewModelBase dialog)
-            {
-                dialog.DialogResult = null;
-                System.ComponentModel.PropertyChangedEventHandler close = (s, e) =>
-                {
-                    if (e.PropertyName == nameof(TpViewModelBase.DialogResult) && dialog.DialogResult.HasValue && window.IsVisible)
-                        window.DialogResult = dialog.DialogResult;
-                };
-                dialog.PropertyChanged += close;
-                window.Closed += (s, e) => dialog.PropertyChanged -= close;
-            }
             viewModel.InitializePage(message);
             return window.ShowDialog() == true;
         }
