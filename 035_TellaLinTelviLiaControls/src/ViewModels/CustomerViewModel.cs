@@ -68,6 +68,9 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
 		public override void InitializePage(object extraData)
 		{
+			// The customer list's message carries no authentication; the signed-in one is used,
+			// as for the searches.
+			Authentication = TpClientServiceLocator.Authentication;
 		}
 
 		private void LoadCustomers()

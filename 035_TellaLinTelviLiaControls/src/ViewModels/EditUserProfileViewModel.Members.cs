@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -12,7 +13,9 @@ using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.Groups;
 using TellaLin.Enums.Users;
 using TellaLin.TelviLia.Controls.Controls.SalaryExportFields;
+using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.Wpf.Common.UI.Core;
+using TellaLin.Wpf.Common.UI.Entities;
 using TellaLin.Wpf.Extensions.Entities;
 
 namespace TellaLin.TelviLia.Controls.ViewModels
@@ -35,6 +38,41 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         private UserProfileDefaultsDto OriginalUserProfileDefaults { get; set; }
         private byte[] OriginalImageData { get; set; }
         private List<UserGroupAssignmentDto> OriginalUserGroupAssignments { get; set; }
+
+        public override void Initialize()
+        {
+            base.Initialize();
+            FireUserProfileCommand = RegisterCommand(ExecuteFireUserProfileCommand, CanExecuteFireUserProfileCommand);
+            ActivateUserProfileCommand = RegisterCommand(ExecuteActivateUserProfileCommand, CanExecuteActivateUserProfileCommand);
+            DeleteUserProfileCommand = RegisterCommand(ExecuteDeleteUserProfileCommand, CanExecuteDeleteUserProfileCommand);
+            // The choices the loaders select from; each offers every value of its enum.
+            LeaveCalculationTypes = ResourcesOf<LeaveCalculation>();
+            PreviousLeaveCalculationTypes = ResourcesOf<LeaveCalculation>();
+            WorkContracts = ResourcesOf<WorkContract>();
+            WagePayments = ResourcesOf<WagePayment>();
+            OvertimeLimitations = ResourcesOf<OvertimeCutMode>();
+            LeaveCarryForwards = ResourcesOf<LeaveCarryForward>();
+            LeaveExpirations = ResourcesOf<LeaveExpiration>();
+            UserRights = ResourcesOf<TellaLin.Enums.Users.UserRights>();
+            TimeZones = new ObservableCollection<TimeZoneInfo>(TimeZoneInfo.GetSystemTimeZones());
+        }
+
+        /// <summary>Takes the authentication and user of the message and loads the profile: countries and groups first, which the details select from.</summary>
+        public override void InitializePage(object extraData)
+        {
+            base.InitializePage(extraData);
+            if (extraData is NavigateToEditUserProfile message)
+            {
+                Authentication = message.Authentication;
+                UserId = message.UserId;
+                LoadCountryDefinition(() => ComposeSearchResources(() => LoadUserProfileDetails(() => LoadUserGroupAssignments(() =>
+                    LoadUserProfileRights(() => LoadUserProfileDefaults(() => LoadUserProfileImage(() => LoadCurrentWorkmodel(() =>
+                        SalaryExportFields.LoadSalaryExportFields(UserId, () => { }, () => Error = SalaryExportFields.Error)))))))));
+            }
+        }
+
+        private static ObservableCollection<Resource<T>> ResourcesOf<T>() =>
+            new ObservableCollection<Resource<T>>(Enum.GetValues(typeof(T)).Cast<T>().Select(v => new Resource<T>(v.ToString(), v)));
 
         /// <summary>Salary export fields of the edited user, created with the authentication at first use.</summary>
         public SalaryExportFieldsViewModel SalaryExportFields => salaryExportFields ??= new SalaryExportFieldsViewModel(Authentication);
