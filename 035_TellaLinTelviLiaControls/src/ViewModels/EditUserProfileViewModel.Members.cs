@@ -66,8 +66,8 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 Authentication = message.Authentication;
                 UserId = message.UserId;
                 LoadCountryDefinition(() => ComposeSearchResources(() => LoadUserProfileDetails(() => LoadUserGroupAssignments(() =>
-                    LoadUserProfileRights(() => LoadUserProfileDefaults(() => LoadUserProfileImage(() => LoadCurrentWorkmodel(() =>
-                        SalaryExportFields.LoadSalaryExportFields(UserId, () => { }, () => Error = SalaryExportFields.Error)))))))));
+                    LoadUserProfileRights(() => LoadUserProfileDefaults(() => LoadUserProfileImage(() =>
+                        SalaryExportFields.LoadSalaryExportFields(UserId, () => LoadCurrentWorkmodel(() => { }), () => Error = SalaryExportFields.Error))))))));
             }
         }
 
