@@ -72,6 +72,9 @@ namespace TellaLin.AppServer
 
             RouteTable.Routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
             RouteTable.Routes.IgnoreRoute("{*path}", new { path = @".*\.svc(/.*)?" });
+            // The admin pages under Api/ come before the Web API route; Api is also the folder of the .svc files.
+            RouteTable.Routes.RouteExistingFiles = true;
+            RouteTable.Routes.MapRoute("Api", "Api/{action}", new { controller = "Api", action = "Index" });
             GlobalConfiguration.Configure(WebApiConfig.Register);
             GlobalFilters.Filters.Add(new TpExpectionHandler());
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}", new { controller = "Module", action = "Index", id = UrlParameter.Optional });

@@ -453,7 +453,7 @@ namespace TellaLin.AppServer.Controllers
         /// </summary>
         /// <returns></returns>
         [Authorize]
-        public async Task<ActionResult> Update(string customerToken = null)
+        public ActionResult Update(string customerToken = null)
         {
             var model = new UpdateModel();
 
@@ -530,7 +530,7 @@ namespace TellaLin.AppServer.Controllers
                         // RunUpdates looks the entry up by that token.
                         currentUpdates.TryAdd(config.CustomerToken, updates.GetEnumerator());
                         // initiate recursive updating (checks for more updates after each update)
-                        await RunUpdates(config.CustomerToken);
+                        RunUpdates(config.CustomerToken).GetAwaiter().GetResult();
                     }
                 }
             }
