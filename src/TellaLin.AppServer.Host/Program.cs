@@ -116,6 +116,9 @@ namespace TellaLin.AppServer.Host
 
         public override string GetUriPath() => filePath + pathInfo;
 
+        // SimpleWorkerRequest gives no raw URL for the root ("/"), where MVC's link generation needs one.
+        public override string GetRawUrl() => GetUriPath() + (string.IsNullOrEmpty(GetQueryString()) ? "" : "?" + GetQueryString());
+
         public override string GetFilePath() => filePath;
 
         public override string GetPathInfo() => pathInfo;
