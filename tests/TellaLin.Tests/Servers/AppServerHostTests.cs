@@ -37,11 +37,15 @@ namespace TellaLin.Tests.Servers
 
         public string Url { get; }
 
+        /// <summary>The cookies of the answers so far (the administrator's logon); sent with each request.</summary>
+        public CookieContainer Cookies { get; } = new CookieContainer();
+
         /// <summary>Status, Location header and body of a request that follows no redirect.</summary>
         public (HttpStatusCode Status, string Location, string Body) Send(string path, NameValueCollection form = null)
         {
             var request = (HttpWebRequest)WebRequest.Create(Url + path);
             request.AllowAutoRedirect = false;
+            request.CookieContainer = Cookies;
             request.Timeout = 120000;
             if (form != null)
             {

@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Threading;
+using PrilaVia.Utils.IoC;
+using TellaLin.Business;
+using TellaLin.Business.Updates;
+using TellaLin.Core.Wcf.Client.Mandant;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
+using TellaLin.Tests.Data;
+using Xunit;
+
+namespace TellaLin.Tests.Servers
+{
+    /// <summary>
+    /// The administration pages of the running server after the administrator's logon; on a host of their own, as
+    /// AppServerHostTests locks the account.
+    /// </summary>
+    [Collection("Kernel")]
+    public class AppServerPagesTests : IClassFixture<RunningAppServer>
+    {
+        private readonly RunningAppServer server;
+
+        public AppServerPagesTests(RunningAppServer server)
+        {
+            this.server = server;
+            var password = new NameValueCollection { { "Password", "geheim1" }, { "ConfirmPassword", "geheim1" } };
+            // The first test registers the administrator; the logon's cookie goes with the later requests.
+            server.Send("Account/Register", password);
+            server.Send("Account/LogOn", password);
+        }
+
+        /// <summary>A tenant as the Config page posts it: the data[key].Field dictionary the actions read.</summary>
+        private static NameValueCollection Tenant(string key, string token, string applicationUrl, string database) => new NameValueCollection
+        {
+            { $"data[{key}].Token", token }, { $"data[{key}].ApplicationUrl", applicationUrl }, { $"data[{key}].SqlServer", "127.0.0.1" }, { $"data[{key}].Database", database }
+        };
+
+        private string Sanity(string token) => server.Send("Database/EvalSanity", new NameValueCollection { { "customerToken", token } }).Body;
+
+        [Fact]
+        public void Each_page_of_the_navigation_answers_its_own_view()
+        {
+            var navigation = Regex.Match(server.Send("").Body, "<nav>(.*)</nav>").Groups[1].Value;
+            var pages = Regex.Matches(navigation, "href=\"/([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).Where(p => p != "Account/LogOff").ToList();
+            var titles = new List<string>();
+            foreach (var page in pages)
+            {
+                var answer = server.Send(page);
+                Assert.Equal(HttpStatusCode.OK, answer.Status);
+                titles.Add(Regex.Match(answer.Body, "<title>[^<]* - ([^<]+)</title>").Groups[1].Value);
+            }
+
+            // The error page has no title; it also signs the administrator out, so the later pages would answer a redirect.
+            Assert.Contains("Database/Config", pages);
+            Assert.DoesNotContain("", titles);
+            Assert.Equal(pages.Count, titles.Distinct().Count());
+        }
+
+        [Fact]
+        public void Config_page_actions_add_edit_and_delete_a_tenant()
+        {
+            var token = "c" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // The tenant answers to this server's address, so Database/Index shows its database.
+            var url = server.Url + token;
+
+            var added = server.Send("Database/AddDatabaseConfiguration", Tenant("0", token, url, "db1")).Body;
+            var duplicate = server.Send("Database/AddDatabaseConfiguration", Tenant("0", token, url, "db1")).Body;
+            var edited = server.Send("Database/EditDatabaseConfiguration", Tenant(token, token, url, "db2")).Body;
+            var index = server.Send("Database/Index").Body;
+            var deleted = server.Send("Database/DeleteDatabaseConfiguration", new NameValueCollection { { $"data[{token}].Token", token } }).Body;
+
+            Assert.Contains("\"Errors\":[]", added);
+            Assert.Contains("is already configured for another tenant", duplicate);
+            Assert.Contains("\"Errors\":[]", edited);
+            Assert.Contains("<tr><th>Database</th><td>db2</td></tr>", index);
+            Assert.Contains("\"Errors\":\"\"", deleted);
+            Assert.DoesNotContain(token, server.Send("Database/Sanity").Body);
+        }
+
+        [Fact]
+        public void Database_update_brings_a_MariaDb_tenant_one_step_behind_to_the_latest_version()
+        {
+            const string database = "tl_appserver_update_tests";
+            MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database}; " +
+                                          "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
+                                          $"GRANT ALL ON {database}.* TO 'tl_data'@'127.0.0.1';");
+            TellaLin.AppServer.MvcApplication.GlobalInitialization();
+            var connection = Factory.DatabaseProvider.CreateConnection();
+            connection.TpDatabaseType = TpDatabaseType.MariaDb;
+            connection.ServerName = "127.0.0.1";
+            connection.DatabaseName = database;
+            connection.UserName = "tl_data";
+            connection.Password = "tl_data_pw";
+            // Created at the latest version, then set back to the one the last step (UpdateTo630) takes.
+            IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(connection);
+            MariaDbObjectMapperTests.Root($"UPDATE {database}.GLOBAL SET VERSION = '6.20' WHERE APPKEY = 'Tp';");
+            var token = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var tenants = new MandantenConfigHandler(new PrilaVia.Utils.JsonFileHandler(), null);
+            tenants.AddMandantenConfigurationToJsonFile(new MandantenConfiguration(token, "http://127.0.0.1:8089/" + token, "", "", "", "") { ConnectionString = connection.ConnectionString });
+            try
+            {
+                // The server reads the tenant list again when the file changes.
+                var before = Sanity(token);
+                for (var i = 0; i < 50 && before.Contains(TellaLin.AppServer.Resources.Database.NoConnection); i++)
+                {
+                    Thread.Sleep(200);
+                    before = Sanity(token);
+                }
+
+                var update = server.Send("Database/Update?customerToken=" + token);
+
+                Assert.Contains("<td>TpCoreDb</td><td>6.20</td><td>yes</td>", before);
+                Assert.Equal(HttpStatusCode.OK, update.Status);
+                Assert.Contains("<h2>Update " + token + "</h2>", update.Body);
+                Assert.DoesNotContain("class=\"error\"", update.Body);
+                Assert.Contains("<td>TpCoreDb</td><td>6.30</td><td>no</td>", Sanity(token));
+            }
+            finally
+            {
+                tenants.DeleteMandantenConfiguration(token);
+            }
+        }
+    }
+}
