@@ -88,7 +88,8 @@ namespace TellaLin.Tests.Servers
             MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database}; " +
                                           "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
                                           $"GRANT ALL ON {database}.* TO 'tl_data'@'127.0.0.1';");
-            TellaLin.AppServer.MvcApplication.GlobalInitialization();
+            if (!IoC.Kernel.IsRegistered<TellaLin.Interfaces.TimeEntryLoggingService.ITimeEntryLoggingService>())
+                Factory.Init();
             var connection = Factory.DatabaseProvider.CreateConnection();
             connection.TpDatabaseType = TpDatabaseType.MariaDb;
             connection.ServerName = "127.0.0.1";
