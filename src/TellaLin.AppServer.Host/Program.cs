@@ -157,6 +157,13 @@ namespace TellaLin.AppServer.Host
             }
         }
 
+        // A request that fails before the application runs (e.g. in Application_Start) ends with the final flush of its
+        // error page and no EndOfRequest.
+        public override void FlushResponse(bool finalFlush)
+        {
+            if (finalFlush) Done.Set();
+        }
+
         public override void EndOfRequest() => Done.Set();
     }
 }

@@ -90,7 +90,9 @@ namespace TellaLin.Core.Wcf.Client.Mandant
 		private void RegisterRegistryWatcher()
 		{
 			// Watches only the JSON file, and only its Changed and Created events; a delete leaves
-			// the current list in memory.
+			// the current list in memory. The folder the list is written to is made first, as the
+			// installer would have made it.
+			Directory.CreateDirectory(Path.GetDirectoryName(dbConnectionFile));
 			this.registryWatcher = new FileSystemWatcher(Path.GetDirectoryName(dbConnectionFile), Path.GetFileName(dbConnectionFile));
 
 			// File system events can fire several times per save, so the list may be reread and

@@ -27,11 +27,6 @@ namespace TellaLin.Tests.Servers
         // The tenants of the other test classes' hosts come back after each test here.
         private readonly IMandantenConfigHandler previousHandler = IoC.Kernel.IsRegistered<IMandantenConfigHandler>() ? IoC.Kernel.Get<IMandantenConfigHandler>() : null;
 
-        static ServerTests()
-        {
-            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "TellaLin"));
-        }
-
         public void Dispose()
         {
             System.Web.HttpContext.Current = null;
