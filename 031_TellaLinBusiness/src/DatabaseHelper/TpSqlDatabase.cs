@@ -131,7 +131,7 @@ namespace TellaLin.Business.DatabaseHelper
             // The parameter number is formatted to at least two digits, so 3 becomes "@p03" and
             // 100 becomes "@p100". The counter is advanced only after the parameter has been
             // added.
-            IDbDataParameter parameter = new Microsoft.Data.SqlClient.SqlParameter("@p" + numberOfParameter.ToString("00"), type) {
+            IDbDataParameter parameter = new System.Data.SqlClient.SqlParameter("@p" + numberOfParameter.ToString("00"), type) {
                 Value = convertedValue ?? DBNull.Value
             };
             parameters.Add(parameter);

@@ -53,14 +53,14 @@ namespace PrilaVia.Data
 
 namespace PrilaVia.Data.SqlServer
 {
-    /// <summary>Microsoft SQL Server through Microsoft.Data.SqlClient.</summary>
+    /// <summary>Microsoft SQL Server through System.Data.SqlClient.</summary>
     public class SqlPersister : Persister
     {
-        protected override IDbConnection CreateConnection(string connectionString) => new Microsoft.Data.SqlClient.SqlConnection(connectionString);
+        protected override IDbConnection CreateConnection(string connectionString) => new System.Data.SqlClient.SqlConnection(connectionString);
 
         public virtual void Connect(string database, string server, string additionalConnectionParameters = null)
         {
-            Connect(new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(additionalConnectionParameters ?? "")
+            Connect(new System.Data.SqlClient.SqlConnectionStringBuilder(additionalConnectionParameters ?? "")
             {
                 DataSource = server, InitialCatalog = database, IntegratedSecurity = true, PersistSecurityInfo = PersistSecurityInfo
             }.ConnectionString);
@@ -68,7 +68,7 @@ namespace PrilaVia.Data.SqlServer
 
         public virtual void Connect(string database, string server, string user, string password, string additionalConnectionParameters = null)
         {
-            Connect(new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(additionalConnectionParameters ?? "")
+            Connect(new System.Data.SqlClient.SqlConnectionStringBuilder(additionalConnectionParameters ?? "")
             {
                 DataSource = server, InitialCatalog = database, UserID = user, Password = password, PersistSecurityInfo = PersistSecurityInfo
             }.ConnectionString);
