@@ -194,12 +194,22 @@ namespace TellaLin.AppServer.Controllers
                         // The IIS reset is delayed two seconds so this JSON response can reach the
                         // client before the application restarts. It runs only after a successful
                         // add, because a duplicate throws before this point.
+                        // A failed call is logged as on the update settings page: thrown on the timer
+                        // thread it would end the server (Mono has no named-pipe client at all). The
+                        // tenant handler already holds the new tenant.
                         new System.Threading.Timer(
                             obj =>
                             {
-                                using (var install = new Install.InstallationServiceClient())
+                                try
                                 {
-                                    install.ResetIIS();
+                                    using (var install = new Install.InstallationServiceClient())
+                                    {
+                                        install.ResetIIS();
+                                    }
+                                }
+                                catch (Exception ex)
+                                {
+                                    IoC.TechLogService.LogWarning(GetType(), ex.Message);
                                 }
                             }, null, TimeSpan.FromSeconds(2.0d), System.Threading.Timeout.InfiniteTimeSpan);
                     }
