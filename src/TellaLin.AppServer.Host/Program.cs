@@ -78,6 +78,10 @@ namespace TellaLin.AppServer.Host
             var request = new Request(verb, path, query, headers, body, remoteAddress, port);
             HttpRuntime.ProcessRequest(request);
             request.Done.WaitOne();
+            // Mono opens a .svc's help page on the request thread under a transaction scope that it never ends (the
+            // transaction flow of the metadata binding); the thread goes back to the pool without it, so connections
+            // opened on it later do not enlist.
+            System.Transactions.Transaction.Current = null;
             request.Answer.Body = request.Output.ToArray();
             return request.Answer;
         }
