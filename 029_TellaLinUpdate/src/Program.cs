@@ -12,6 +12,8 @@ namespace TellaLin.Update
         public static void Main(string[] args)
         {
             UpdateProviderSetup.Init();
+            // The download, cache, log and backup folders, as the installer makes them.
+            IoC.Kernel.Get<AppSettings>().Init();
             var service = new AppService();
             service.StartServiceHost();
             var stop = new ManualResetEvent(false);
