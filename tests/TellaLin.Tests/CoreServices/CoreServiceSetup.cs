@@ -73,7 +73,7 @@ namespace TellaLin.Tests.CoreServices
             CreateUser(connection, "gast", UserRights.View);
         }
 
-        private static void CreateUser(ITellaLinConnection connection, string logonName, UserRights rights)
+        internal static void CreateUser(ITellaLinConnection connection, string logonName, UserRights rights)
         {
             var user = Factory.UserService.CreateUser(connection, logonName, Factory.ClientApplicationKeys, rights);
             user.Md5PassHash = Md5Crypt.ComputeHash("geheim");

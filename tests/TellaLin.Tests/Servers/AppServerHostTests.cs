@@ -6,8 +6,21 @@ using System.Net;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
+using IxriTra;
+using PrilaVia.Utils;
+using PrilaVia.Utils.IoC;
+using TellaLin.Business;
+using TellaLin.Business.Updates;
+using TellaLin.Core.Services.AuthenticationService;
+using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.HolidayService;
+using TellaLin.Core.Services.ProjectService;
+using TellaLin.Core.Services.ProjectService.Dto;
+using TellaLin.Core.Wcf.Client.Mandant;
 using TellaLin.Core.Wcf.Client.WCF;
+using TellaLin.Enums.Users;
+using TellaLin.Interfaces.TimeEntryLoggingService;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 
@@ -38,10 +51,11 @@ namespace TellaLin.Tests.Servers
         public string Url { get; }
 
         /// <summary>Status, Location header and body of a request that follows no redirect.</summary>
-        public (HttpStatusCode Status, string Location, string Body) Send(string path, NameValueCollection form = null)
+        public (HttpStatusCode Status, string Location, string Body) Send(string path, NameValueCollection form = null, CookieContainer cookies = null)
         {
             var request = (HttpWebRequest)WebRequest.Create(Url + path);
             request.AllowAutoRedirect = false;
+            request.CookieContainer = cookies;
             request.Timeout = 120000;
             if (form != null)
             {
@@ -76,6 +90,41 @@ namespace TellaLin.Tests.Servers
         }
     }
 
+    /// <summary>The server started after a MariaDB tenant (user anna, password "geheim") was written to the tenant list.</summary>
+    public sealed class TenantAppServer : IDisposable
+    {
+        private const string Database = "tl_apphost_tests";
+
+        public TenantAppServer()
+        {
+            TellaLin.Tests.Data.MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database}; " +
+                                                             "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
+                                                             $"GRANT ALL ON {Database}.* TO 'tl_data'@'127.0.0.1';");
+            if (!IoC.Kernel.IsRegistered<ITimeEntryLoggingService>())
+                Factory.Init();
+            var connection = Factory.DatabaseProvider.CreateConnection();
+            connection.TpDatabaseType = TpDatabaseType.MariaDb;
+            connection.ServerName = "127.0.0.1";
+            connection.DatabaseName = Database;
+            connection.UserName = "tl_data";
+            connection.Password = "tl_data_pw";
+            IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(connection);
+            CoreServiceSetup.CreateUser(connection, "anna", UserRights.Administrator);
+            Token = "h" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            new MandantenConfigHandler(new JsonFileHandler(), null).AddMandantenConfigurationToJsonFile(
+                new MandantenConfiguration { CustomerToken = Token, ApplicationBaseUrl = "http://localhost/" + Token, ConnectionString = connection.ConnectionString });
+            Server = new RunningAppServer();
+        }
+
+        public string Token { get; }
+
+        public RunningAppServer Server { get; }
+
+        public void Dispose() => Server.Dispose();
+    }
+
+    // The host tests share the web root's membership store: one server at a time.
+    [Collection("Kernel")]
     public class AppServerHostTests : IClassFixture<RunningAppServer>
     {
         private readonly RunningAppServer server;
@@ -85,7 +134,7 @@ namespace TellaLin.Tests.Servers
             this.server = server;
         }
 
-        private static NameValueCollection Password(string password) => new NameValueCollection { { "Password", password }, { "ConfirmPassword", password } };
+        internal static NameValueCollection Password(string password) => new NameValueCollection { { "Password", password }, { "ConfirmPassword", password } };
 
         [Fact]
         public void Server_answers_the_logon_page_and_a_core_service_call()
@@ -120,6 +169,81 @@ namespace TellaLin.Tests.Servers
             // No tenant answers the server's address, so no unlock mail goes out.
             Assert.EndsWith("/Account/AccountIsLocked2", fifth.Location);
             Assert.EndsWith("/Account/AccountIsLocked2", afterLock.Location);
+        }
+    }
+
+    [Collection("Kernel")]
+    public class AppServerDatabasePageTests : IClassFixture<RunningAppServer>
+    {
+        private readonly RunningAppServer server;
+
+        public AppServerDatabasePageTests(RunningAppServer server)
+        {
+            this.server = server;
+        }
+
+        [Fact]
+        public void Server_answers_after_a_tenant_is_added_on_the_database_page()
+        {
+            var cookies = new CookieContainer();
+            server.Send("Account/Register", AppServerHostTests.Password("geheim1"));
+            server.Send("Account/LogOn", AppServerHostTests.Password("geheim1"), cookies);
+            var token = "s" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+            var added = server.Send("Database/AddDatabaseConfiguration", new NameValueCollection
+            {
+                { "data[0].Key", token }, { "data[0].Value.Token", token }, { "data[0].Value.ApplicationUrl", "http://localhost/" + token },
+                { "data[0].Value.SqlServer", "127.0.0.1" }, { "data[0].Value.Database", token }, { "data[0].Value.UserName", "sa" }, { "data[0].Value.Password", "geheim" }
+            }, cookies);
+            // The page resets the web server two seconds after its answer.
+            Thread.Sleep(TimeSpan.FromSeconds(3));
+
+            Assert.Contains("\"Errors\":[]", added.Body);
+            Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
+            // The new tenant is served: no SQL Server listens here, so each call answers the SQL client's connection
+            // error, and the server lives on.
+            var address = new Uri(server.Url + "Api/TpHolidays.svc");
+            var holidays = new ChannelFactory<IHolidayService>(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address)).CreateChannel();
+            for (var i = 0; i < 2; i++)
+            {
+                holidays.GetCountries(out var fault, new TpAuthentication("de-DE", token, "anna", Md5Crypt.ComputeHash("geheim"), "tests"));
+                Assert.Contains("provider", fault?.Message);
+            }
+            Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
+        }
+    }
+
+    [Collection("Kernel")]
+    public class AppServerTenantTests : IClassFixture<TenantAppServer>
+    {
+        private readonly TenantAppServer fixture;
+
+        public AppServerTenantTests(TenantAppServer fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        private T Channel<T>(string service)
+        {
+            var address = new Uri(fixture.Server.Url + "Api/" + service);
+            return new ChannelFactory<T>(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address)).CreateChannel();
+        }
+
+        [Fact]
+        public void First_project_save_after_the_start_succeeds_on_a_MariaDB_tenant()
+        {
+            var anna = new TpAuthentication("de-DE", fixture.Token, "anna", Md5Crypt.ComputeHash("geheim"), "tests");
+            var projects = Channel<IProjectService>("TpProjects.svc");
+            // The administrator's page and a client's logon come first; each service opened on a request thread of
+            // the server (Mono leaves an open transaction scope there).
+            fixture.Server.Send("Account/LogOn");
+            Channel<ITpAuthenticationService>("TpAuth.svc").ValidateAuthentication(out var fault, anna, Factory.ClientApplicationKeys);
+            Assert.True(fault == null, fault?.Message);
+
+            var project = projects.SaveProject(out fault, anna, new ProjectDto { ProjectName = "Umbau" });
+
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal("Umbau", projects.LoadProject(out fault, anna, project.Id).ProjectName);
         }
     }
 }
