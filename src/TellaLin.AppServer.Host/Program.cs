@@ -78,6 +78,10 @@ namespace TellaLin.AppServer.Host
             var request = new Request(verb, path, query, headers, body, remoteAddress, port);
             HttpRuntime.ProcessRequest(request);
             request.Done.WaitOne();
+            // Mono opens a .svc's help page on the request thread under a transaction scope that it never ends (the
+            // transaction flow of the metadata binding); the thread goes back to the pool without it, so connections
+            // opened on it later do not enlist.
+            System.Transactions.Transaction.Current = null;
             request.Answer.Body = request.Output.ToArray();
             return request.Answer;
         }
@@ -158,6 +162,13 @@ namespace TellaLin.AppServer.Host
                 file.Read(data, 0, data.Length);
                 Output.Write(data, 0, data.Length);
             }
+        }
+
+        // A request that fails before the application runs (e.g. in Application_Start) ends with the final flush of its
+        // error page and no EndOfRequest.
+        public override void FlushResponse(bool finalFlush)
+        {
+            if (finalFlush) Done.Set();
         }
 
         public override void EndOfRequest() => Done.Set();
