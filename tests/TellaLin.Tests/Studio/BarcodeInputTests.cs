@@ -55,6 +55,24 @@ namespace TellaLin.Tests.Studio
                 new UserSearchDto { UsePaging = false, UserFiltering = UserFiltering.OnlyActiveUsers, UserIds = new[] { Guid.NewGuid() }, UserCode = "4711" }));
         }
 
+        /// <summary>The kiosk's /skip start (App.SkipSettings) finds the active profiles; a deleted one is not among them.</summary>
+        [Fact]
+        public void SkipStartFindsTheActiveProfilesButNoDeletedOne()
+        {
+            var paul = CreateUserWithCode("paul", "4711");
+            var connection = Factory.DatabaseProvider.CreateConnection();
+            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
+            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, "anna");
+            Factory.UserService.DeleteUser(connection, paul, TellaLin.Dao.Users.DeleteMode.Logical);
+
+            var users = new TpAuthenticationService().SearchAuthorizedUsers(out var fault, anna, new UserSearchDto { UserFiltering = UserFiltering.OnlyTimeStudioProfils });
+            Assert.True(fault == null, fault?.Message);
+            var names = users.Select(u => u.LogonName).ToList();
+            Assert.Contains("anna", names);
+            Assert.Contains("gast", names);
+            Assert.DoesNotContain("paul", names);
+        }
+
         [Fact]
         public void ScannedProjectCodeBringsItsTasksAndCustomer()
         {

@@ -198,6 +198,7 @@ namespace TellaLin.Dao.Users
               break;
 
             case UserFiltering.OnlyActiveUsers:
+            case UserFiltering.OnlyTimeStudioProfils:
               where.Add(new AndCondition(typeof(User), "Rights", QueryOperator.GreaterOrEqual, UserRights.View));
               if (this.FilteredUserIds != null && this.FilteredUserIds.Any())
               {
