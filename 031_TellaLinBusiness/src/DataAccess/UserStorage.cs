@@ -313,6 +313,7 @@ namespace TellaLin.Business.DataAccess
                             // any user        
                             break;
                         case UserFiltering.ByUserIds:
+                        case UserFiltering.FilterUsers:
                         case UserFiltering.FilteredUsers:
                             // only users from the list
                             if (userSearch.FilteredUserIds.Length == 0)

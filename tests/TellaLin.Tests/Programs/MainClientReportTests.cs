@@ -6,6 +6,7 @@ using System.ServiceModel;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Registry;
 using TellaLin.Core.Services;
+using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.Projects;
@@ -33,13 +34,7 @@ namespace TellaLin.Tests.Programs
         public void TimeEntryReportListsTheSavedEntriesAndExportsThem()
         {
             InitWithNewDatabase();
-            var projects = new ProjectServiceImpl();
-            var project = projects.CreateProject(out var fault, LogOn("anna"), "Umbau", "Umbau Halle 2", "U2", null);
-            project.ProjectAvailability = ProjectAvailability.Public;
-            project = projects.SaveProject(out fault, LogOn("anna"), project);
-            new TimeEntryServiceImpl().ValidateAndSaveTimeEntryCopies(out fault, LogOn("anna"), new TimeEntryCopiesDto { IsNew = true, LogonTime = Day, LogoffTime = Day.AddHours(4), Duration = 4, Weekdays = Weekdays.All,
-                Usage = TimeEntryType.Project, Description = "Planung", ProjectId = project.Id, TaskId = project.TaskList?.FirstOrDefault()?.Id ?? Guid.Empty });
-            Assert.True(fault == null, fault?.Message);
+            BookPlanning();
             TellaLin.Business.Client.TelviLiaProvider.InitBinding();
 
             // The rows read the signed-in user's rights, as the client binds them at logon.
@@ -54,6 +49,35 @@ namespace TellaLin.Tests.Programs
             });
         }
 
+        /// <summary>
+        /// A project-based report lists the booked project with its hours: the reporting service's
+        /// project times joined into report projects as the client's report service joins them.
+        /// </summary>
+        [Fact]
+        public void ProjectBasedReportListsTheBookedProjectWithItsHours()
+        {
+            InitWithNewDatabase();
+            var project = BookPlanning();
+            // The project times are kept per project member.
+            var fault = new ProjectServiceImpl().ImportProjectUserRelations(LogOn("anna"), new List<TellaLin.Core.Services.ProjectService.Dto.ProjectUserRelationDto> { new TellaLin.Core.Services.ProjectService.Dto.ProjectUserRelationDto { Project = "Umbau", SaveAsName = "anna" } });
+            Assert.True(fault == null, fault?.Message);
+
+            var entries = new ReportingServiceImpl().GetReportTimeEntriesProjectBased(out fault, LogOn("anna"), out var projectTimes,
+                new TimeEntrySearchDto { LogonTime = Day.Date, LogoffTime = Day.Date.AddDays(1), ShowWorkingTime = true });
+            Assert.True(fault == null, fault?.Message);
+            var projectsPrequel = projectTimes.GroupBy(p => p.ProjectId).Select(g => g.First()).Where(p => p.ProjectId != Guid.Empty).OfType<IReportProject>().ToList();
+            var reportProjectTimes = projectTimes.Select(pt => new ReportProjectTime(pt)).ToList();
+            var reportProjects = projectsPrequel.Select(p => new ReportProject(p, projectsPrequel.FirstOrDefault(pp => pp.Id == p.ParentProjectId), reportProjectTimes.Where(pt => pt.ProjectId == p.ProjectId))).ToList();
+
+            var listed = Assert.Single(reportProjects);
+            Assert.Equal(project.Id, listed.ProjectId);
+            Assert.Equal("Umbau", listed.ProjectName);
+            Assert.Equal(4, listed.HoursWorked);
+            var row = Assert.Single(reportProjectTimes);
+            Assert.Equal("anna", row.LogonName);
+            Assert.Equal(4, row.HoursWorked);
+        }
+
         /// <summary>A refused logon stops the report at its first service call; nothing is filled.</summary>
         [Fact]
         public void ReportOfARefusedLogonIsAFault()
@@ -61,6 +85,19 @@ namespace TellaLin.Tests.Programs
             InitWithNewDatabase();
 
             Assert.Throws<FaultException>(() => Run(LogOn("anna", "falsch"), (service, report, folder) => { }));
+        }
+
+        /// <summary>Books anna four hours of "Planung" on Day on a new public project "Umbau".</summary>
+        private static TellaLin.Core.Services.ProjectService.Dto.ProjectDto BookPlanning()
+        {
+            var projects = new ProjectServiceImpl();
+            var project = projects.CreateProject(out var fault, LogOn("anna"), "Umbau", "Umbau Halle 2", "U2", null);
+            project.ProjectAvailability = ProjectAvailability.Public;
+            project = projects.SaveProject(out fault, LogOn("anna"), project);
+            new TimeEntryServiceImpl().ValidateAndSaveTimeEntryCopies(out fault, LogOn("anna"), new TimeEntryCopiesDto { IsNew = true, LogonTime = Day, LogoffTime = Day.AddHours(4), Duration = 4, Weekdays = Weekdays.All,
+                Usage = TimeEntryType.Project, Description = "Planung", ProjectId = project.Id, TaskId = project.TaskList?.FirstOrDefault()?.Id ?? Guid.Empty });
+            Assert.True(fault == null, fault?.Message);
+            return project;
         }
 
         /// <summary>Hosts the services the report service calls under one base address, fills an "Hours" report (user based) for Day and hands it over.</summary>

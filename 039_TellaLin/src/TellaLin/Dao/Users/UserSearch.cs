@@ -166,6 +166,7 @@ namespace TellaLin.Dao.Users
           switch (UserFiltering)
           {
             case UserFiltering.Unfiltered:
+            case UserFiltering.ShowAll:
             case UserFiltering.BelongingToAuthorizedObjects:
               break;
 
@@ -180,6 +181,7 @@ namespace TellaLin.Dao.Users
               break;
 
             case UserFiltering.CoveredUsers:
+            case UserFiltering.FilterUsers:
             case UserFiltering.SubstituteOtherUsers:
               // A custom FilterUserCondition takes precedence over FilteredUserIds. When both are
               // null or empty, nothing is added and every user remains.
