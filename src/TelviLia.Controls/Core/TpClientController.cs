@@ -10,6 +10,7 @@ using TellaLin.MVVM.EventAggregation;
 using TellaLin.MVVM.Events;
 using TellaLin.MVVM.ViewModels;
 using TellaLin.TelviLia.Controls.CustomFieldsEditor;
+using TellaLin.TelviLia.Controls.Events;
 using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.NavigationEvents.Marker;
 using TellaLin.TelviLia.Controls.NavigationEvents.Updates;
@@ -24,6 +25,7 @@ namespace TellaLin.TelviLia.Controls.Core
     /// message; the pages of the assistant windows are shown in the frame of the open window.
     /// </summary>
     public class TpClientController : BaseController,
+        IHandleMessage<SaveFileDialogEvent>, IHandleMessage<OpenFileDialogEvent>,
         IHandleMessage<NavigateToAssignCustomer>, IHandleMessage<NavigateToChangeMarker>, IHandleMessage<NavigateToChooseProductLine>,
         IHandleMessage<NavigateToCreateWorkmodel>, IHandleMessage<NavigateToCustomFields>, IHandleMessage<NavigateToDSGVDataDeletion>,
         IHandleMessage<NavigateToDSGVOSecurityQuestion>, IHandleMessage<NavigateToDatevExportLODAS>, IHandleMessage<NavigateToDatevExportLohnUndGehalt>,
@@ -199,6 +201,23 @@ namespace TellaLin.TelviLia.Controls.Core
         public void Handle(NavigateToAddApplicationLicense message) => message.DialogResult = ShowDialog(new AddApplicationLicenseWindow(), locator.AddApplicationLicenseViewModel, message);
 
         public void Handle(GoBackPageNavigationRequest message) => Handle(new GoBackNavigationRequest());
+
+        /// <summary>Shows the save dialog with the message's file name, extension and filter; hands back the choice.</summary>
+        public void Handle(SaveFileDialogEvent message)
+        {
+            var dialog = new Microsoft.Win32.SaveFileDialog { FileName = message.FileName, DefaultExt = message.DefaultExt, Filter = message.Filter };
+            message.Result = dialog.ShowDialog();
+            message.FileName = dialog.FileName;
+            message.FilterIndex = dialog.FilterIndex;
+        }
+
+        /// <summary>Shows the open dialog with the message's file name, extension and filter; hands back the choice.</summary>
+        public void Handle(OpenFileDialogEvent message)
+        {
+            var dialog = new Microsoft.Win32.OpenFileDialog { FileName = message.FileName, DefaultExt = message.DefaultExt, Filter = message.Filter };
+            message.Result = dialog.ShowDialog();
+            message.FileName = dialog.FileName;
+        }
 
         /// <summary>Gives a shown page without a view model the one the locator hands out for it.</summary>
         protected override void OnNavigated(object sender, NavigationEventArgs e)
