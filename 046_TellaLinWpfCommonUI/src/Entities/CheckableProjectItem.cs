@@ -11,7 +11,7 @@ namespace TellaLin.Wpf.Common.UI.Entities
     /// List entry for a project whose visibility follows its lifecycle state and the lifecycle
     /// filter broadcast by ShowProjectsEvent.
     /// </summary>
-    public class CheckableProjectItem : CheckableListItem<ProjectDto>, IHandleMessage<ShowProjectsEvent>
+    public class CheckableProjectItem : CheckableListItem<ProjectDto>, IHandleMessage<ShowProjectsEvent>, IHandleMessage<ShowDeletedProjectsEvent>
     {
         readonly bool allowedToManageProjects;
 
@@ -95,6 +95,8 @@ namespace TellaLin.Wpf.Common.UI.Entities
             ShowActiveProjects = (message.ShowProjectLifeCycle & Enums.Projects.ProjectLifeCycle.Active) == Enums.Projects.ProjectLifeCycle.Active;
             ShowPlannedProjects = (message.ShowProjectLifeCycle & Enums.Projects.ProjectLifeCycle.Planning) == Enums.Projects.ProjectLifeCycle.Planning;
         }
+
+        public void Handle(ShowDeletedProjectsEvent message) => ShowDeletedProjects = message.ShowDeleted;
 
         /// <summary>
         /// Deleted projects can never be deleted again, and without manage rights nothing can be

@@ -46,15 +46,4 @@ namespace TellaLin.Watcher.Events
 
         public TaskDto Task { get; }
     }
-
-    /// <summary>Deleted projects are shown (true) or hidden.</summary>
-    public class ShowDeletedProjectsEvent
-    {
-        public ShowDeletedProjectsEvent(bool showDeleted)
-        {
-            ShowDeleted = showDeleted;
-        }
-
-        public bool ShowDeleted { get; }
-    }
 }

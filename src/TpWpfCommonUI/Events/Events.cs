@@ -98,6 +98,17 @@ namespace TellaLin.Wpf.Common.UI.Events
         public ProjectLifeCycle ShowProjectLifeCycle { get; set; }
     }
 
+    /// <summary>Deleted projects are shown (true) or hidden in the project lists.</summary>
+    public class ShowDeletedProjectsEvent
+    {
+        public ShowDeletedProjectsEvent(bool showDeleted)
+        {
+            ShowDeleted = showDeleted;
+        }
+
+        public bool ShowDeleted { get; }
+    }
+
     /// <summary>Asks to reload the documents of the record <see cref="ParentId"/> of kind <see cref="RelatedTo"/>.</summary>
     public class UpdateDocumentsUploadDownloadEvent
     {
