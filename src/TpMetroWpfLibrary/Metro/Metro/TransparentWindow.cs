@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using TellaLin.Metro.Wpf.Controller;
@@ -11,9 +12,10 @@ namespace TellaLin.Metro.Wpf.Metro
 {
     /// <summary>
     /// Borderless main window that closes and changes its state on request messages and reports
-    /// its closing through <see cref="ApplicationIsClosingEvent"/> and <see cref="ApplicationClosedEvent"/>.
+    /// its closing through <see cref="ApplicationIsClosingEvent"/> and <see cref="ApplicationClosedEvent"/>;
+    /// on <see cref="HideMenuItemsRequest"/> it hides the menu items it shows.
     /// </summary>
-    public class TransparentWindow : Window, IHandleMessage<CloseApplicationCommand>, IHandleMessage<WindowStateApplicationCommand>
+    public class TransparentWindow : Window, IHandleMessage<CloseApplicationCommand>, IHandleMessage<WindowStateApplicationCommand>, IHandleMessage<HideMenuItemsRequest>
     {
         public static readonly RoutedCommand MinimizeCommand = new RoutedCommand("Minimize", typeof(TransparentWindow));
 
@@ -37,6 +39,28 @@ namespace TellaLin.Metro.Wpf.Metro
         public void Handle(WindowStateApplicationCommand message)
         {
             WindowState = message.WindowState;
+        }
+
+        /// <summary>Collapses every menu item in the window, those of the page in its frame included.</summary>
+        public void Handle(HideMenuItemsRequest message)
+        {
+            HideMenuItems(this);
+        }
+
+        private static void HideMenuItems(DependencyObject element)
+        {
+            for (var i = 0; i < VisualTreeHelper.GetChildrenCount(element); i++)
+            {
+                var child = VisualTreeHelper.GetChild(element, i);
+                if (child is MenuItem item)
+                {
+                    item.Visibility = Visibility.Collapsed;
+                }
+                else
+                {
+                    HideMenuItems(child);
+                }
+            }
         }
 
         protected override void OnClosing(CancelEventArgs e)
