@@ -127,6 +127,8 @@ namespace TellaLin.Core.Wcf.Client
 		/// </summary>
 		public virtual void InitServiceBindings(ClientSetting setting)
 		{
+			// The client's own local services (and the server's pipe endpoints) take the local-machine transport.
+			ClientParameter[ClientSetting.Local] = ClientParameter[ClientSetting.Standalone] = ClientParameter[ClientSetting.ServiceHost] = ClientParameter[ClientSetting.WcfClient] = ClientParameter[ClientSetting.LocalMachine];
 			// Default now points at the same parameter object as the chosen setting. A call that
 			// uses Default therefore matches exactly the bindings of that setting, and the name
 			// checks in the call helpers see that setting's name.
@@ -168,9 +170,9 @@ namespace TellaLin.Core.Wcf.Client
 			IoC.Kernel.Bind<CustomFieldServiceDelegate>().ToMethod((Func<IContext, CustomFieldServiceDelegate>)((IContext context) => SecuredAsyncServiceCall<CustomFieldServiceClient, ICustomFieldService>));
 			IoC.Kernel.Bind<DocumentServiceDelegate>().ToMethod((Func<IContext, DocumentServiceDelegate>)((IContext context) => SecuredAsyncServiceCall<DocumentServiceClient, IDocumentService>));
 			IoC.Kernel.Bind<ModuleServiceDelegate>().ToMethod((Func<IContext, ModuleServiceDelegate>)((IContext context) => SecuredAsyncServiceCall<ModuleServiceClient, IModuleService>));
-			// Default is skipped because it only aliases one of the other parameters. Binding it
-			// as well would register the same transport twice.
-			foreach (KeyValuePair<ClientSetting, IParameter> item in ClientParameter.Where((KeyValuePair<ClientSetting, IParameter> cp) => cp.Key != ClientSetting.Default && cp.Key != ClientSetting.Auto))
+			// Default and the other aliases are skipped because they only point at one of the
+			// transports. Binding them as well would register the same transport twice.
+			foreach (KeyValuePair<ClientSetting, IParameter> item in ClientParameter.Where((KeyValuePair<ClientSetting, IParameter> cp) => cp.Value.Name == cp.Key.ToString()))
 			{
 				IParameter parameter = item.Value;
 				// The prefix selects the client endpoint configuration. For example, LocalMachine
@@ -216,8 +218,13 @@ namespace TellaLin.Core.Wcf.Client
 				IoC.Kernel.Bind<DocumentServiceClient>().ToProvider<DocumentServiceClient>(new WcfServiceProvider<DocumentServiceClient>(prefix + "DocumentService", () => IoC.Kernel.Get<ITpServiceConfiguration>(parameter).GetDocumentServiceUrl(CurrentMandantConfiguration))).When((IRequest req) => req.Parameters.Contains(parameter));
 				IoC.Kernel.Bind<ModuleServiceClient>().ToProvider<ModuleServiceClient>(new WcfServiceProvider<ModuleServiceClient>(prefix + "ModuleService", () => IoC.Kernel.Get<ITpServiceConfiguration>(parameter).GetModuleServiceUrl(CurrentMandantConfiguration))).When((IRequest req) => req.Parameters.Contains(parameter));
 			}
-			// The newer callers' settings (no option, no culture, long timeout) take the chosen transport.
-			ClientParameter[ClientSetting.None] = ClientParameter[ClientSetting.NoneCultureSpecific] = ClientParameter[ClientSetting.AbsoluteTimeoutIn15Minutes] = ClientParameter[setting];
+			// The sanity pages' https settings take the Ssl transport; the other settings the callers
+			// pass (no option, no culture, long timeout, the programs' own names) the chosen one.
+			ClientParameter[ClientSetting.Web] = ClientParameter[ClientSetting.IntranetTellaLinServiceHttps] = ClientParameter[ClientSetting.Ssl];
+			foreach (ClientSetting other in new[] { ClientSetting.None, ClientSetting.NoneCultureSpecific, ClientSetting.AbsoluteTimeoutIn15Minutes, ClientSetting.TellaLinClient, ClientSetting.TpProductionService, ClientSetting.RecordingSettings, ClientSetting.Configured, ClientSetting.Connection, ClientSetting.DataFox, ClientSetting.Rs, ClientSetting.Service, ClientSetting.Http1Dot1Client, ClientSetting.DefaultClientSetting, ClientSetting.Instance, ClientSetting.ReadTimeout, ClientSetting.Server, ClientSetting.WebService, ClientSetting.TimeRecordingPrecision, ClientSetting.WorkModelService, ClientSetting.IntranetTellaLinServiceHttp, ClientSetting.WcfTellaLinServiceHttp, ClientSetting.WebNoSec })
+			{
+				ClientParameter[other] = ClientParameter[setting];
+			}
 		}
 
 		/// <summary>
