@@ -9,6 +9,9 @@ using TellaLin.Studio.NavigationEvents;
 using TellaLin.Wpf.Common.UI.Mappings;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 using TellaLin.Wpf.Common.UI.Events;
+using TellaLin.Wpf.Common.UI.Resources;
+using TellaLin.Enums.Core;
+using TellaLin.Utils;
 
 
 namespace TellaLin.Studio.Core
@@ -17,6 +20,7 @@ namespace TellaLin.Studio.Core
     /// The main controller 
     /// </summary>
     public class RentaVioController : BaseController, IHandleMessage<ApplicationClosedEvent>, IHandleMessage<NavigateToStartView>,
+        IHandleMessage<NavigateToTrialLicenseExpired>, IHandleMessage<NavigateToLicenseExpired>, IHandleMessage<NavigateToNoLicenseLeft>,
         IHandleMessage<NavigateToTellaLinStudioView>, IHandleMessage<NavigateToLoggingConfiguration>,
          IHandleMessage<NavigateToEditTimeEntry>, IHandleMessage<NavigateToEditActiveTimeEntry>, IHandleMessage<EnterPasswordEvent>,
         IHandleMessage<NavigateToStudioClosingView>, IHandleMessage<NavigateToChangePassword>, IHandleMessage<TpForceBindingUpdateEvent>
@@ -48,6 +52,22 @@ namespace TellaLin.Studio.Core
         public void Handle(ApplicationClosedEvent message)
         {
             RentaVioServiceHoster.Stop();
+        }
+
+        // The Studio has no registration page: a licence fault is told in a message.
+        public void Handle(NavigateToTrialLicenseExpired message)
+        {
+            MessageBox.Show(StartupUserProfileStrings.TrialLicenseExpiredInformation, ApplicationHelper.GetProductLabel(ProductLine.TellaLinPro));
+        }
+
+        public void Handle(NavigateToLicenseExpired message)
+        {
+            MessageBox.Show(StartupUserProfileStrings.LicenseExpiredInformation, ApplicationHelper.GetProductLabel(ProductLine.TellaLinPro));
+        }
+
+        public void Handle(NavigateToNoLicenseLeft message)
+        {
+            MessageBox.Show(StartupUserProfileStrings.NoLicenseLeft, ApplicationHelper.GetProductLabel(ProductLine.TellaLinPro));
         }
 
 
