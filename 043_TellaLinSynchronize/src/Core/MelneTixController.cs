@@ -9,6 +9,10 @@ using IS = TellaLin.Metro.Wpf.Frames.AnimationMode;
 using System.Threading;
 using TellaLin.Synchronize.Pages;
 using System.Windows.Navigation;
+using TellaLin.Enums.Core;
+using TellaLin.Utils;
+using TellaLin.Wpf.Common.UI.NavigationEvents;
+using TellaLin.Wpf.Common.UI.Resources;
 
 namespace TellaLin.Synchronize.Core
 {
@@ -26,7 +30,10 @@ namespace TellaLin.Synchronize.Core
         IHandleMessage<NavigateToSynchronizeProjectsPage>,
         IHandleMessage<NavigateToChooseTimeEntriesToUploadPage>,
         IHandleMessage<NavigateToUploadTimeEntryPage>,
-        IHandleMessage<ApplicationClosedEvent>
+        IHandleMessage<ApplicationClosedEvent>,
+        IHandleMessage<NavigateToTrialLicenseExpired>,
+        IHandleMessage<NavigateToLicenseExpired>,
+        IHandleMessage<NavigateToNoLicenseLeft>
     {
         public void Handle(NavigateToEnterSyncDataPage message)
         {
@@ -36,6 +43,22 @@ namespace TellaLin.Synchronize.Core
         public void Handle(ApplicationClosedEvent message)
         {
             MelneTixServiceHoster.Stop();
+        }
+
+        // Synchronize has no registration page: a licence fault is told in a message.
+        public void Handle(NavigateToTrialLicenseExpired message)
+        {
+            MessageBox.Show(StartupUserProfileStrings.TrialLicenseExpiredInformation, ApplicationHelper.GetProductLabel(ProductLine.Monitoring));
+        }
+
+        public void Handle(NavigateToLicenseExpired message)
+        {
+            MessageBox.Show(StartupUserProfileStrings.LicenseExpiredInformation, ApplicationHelper.GetProductLabel(ProductLine.Monitoring));
+        }
+
+        public void Handle(NavigateToNoLicenseLeft message)
+        {
+            MessageBox.Show(StartupUserProfileStrings.NoLicenseLeft, ApplicationHelper.GetProductLabel(ProductLine.Monitoring));
         }
 
         public void Handle(NavigateToValidatePulledTimeEntryPage message)
