@@ -17,6 +17,8 @@ using TellaLin.Wpf.Common.UI.NavigationEvents;
 using System.Windows;
 using System.Windows.Controls;
 using TellaLin.Core.Services;
+using TellaLin.Core.Wcf.Client;
+using TellaLin.Business;
 using TellaLin.HolidayEditor.Core;
 
 namespace TellaLin.HolidayEditor
@@ -35,7 +37,7 @@ namespace TellaLin.HolidayEditor
 			// The culture callback overrides WPF's default Language metadata, which can be done
 			// only once per type in a process, so that WPF bindings format with the chosen
 			// culture.
-			TellaLinHelper.StartApplication(InitializeClientHost, Run, delegate(CultureInfo culture)
+			TellaLinHelper.StartApplication(() => { InitializeClientHost(); InitializeWpf(); }, Run, delegate(CultureInfo culture)
 			{
 				FrameworkElement.LanguageProperty.OverrideMetadata(
 							   typeof(FrameworkElement),
@@ -133,8 +135,9 @@ namespace TellaLin.HolidayEditor
 
 		private static void InitializeClientHost()
 		{
+			Factory.Init();
+			FatClientMandantenConfigHandler.Init();
 			ServiceSetup.Init();
-			ClientFactory.InitBindings();
 			ClientRegistry.InitBindings();
 			ClientHolidayService.InitBinding();
 			TpHolidayServiceHoster.Init();
@@ -143,6 +146,15 @@ namespace TellaLin.HolidayEditor
 			// Blocks until every service host is open, so later steps can reach the local
 			// services.
 			TpHolidayServiceHoster.Start();
+		}
+
+		/// <summary>
+		/// The client's settings provider (its interface names WPF's Window) and the hidden WPF
+		/// application the logon and the other WPF windows use.
+		/// </summary>
+		private static void InitializeWpf()
+		{
+			ClientFactory.InitBindings();
 			// Only one WPF Application may exist per AppDomain; it is created hidden to hold the
 			// merged style dictionaries that the WPF views look up.
 			var app = new System.Windows.Application() { MainWindow = new Window() { Visibility = Visibility.Hidden} };

@@ -1,8 +1,10 @@
 using System;
 using System.Windows;
 using PrilaVia.Utils.IoC;
+using TellaLin.Business;
 using TellaLin.Business.Client;
 using TellaLin.Core.Services;
+using TellaLin.Core.Wcf.Client;
 using TellaLin.TelviLia.Controls.Core;
 using TellaLin.TelviLia.Core;
 using TellaLin.Utils;
@@ -24,18 +26,28 @@ namespace TellaLin.TelviLia
 		private static void Main(string[] parameters)
 		{
 			args = parameters;
-			TellaLinHelper.StartApplication(InitializeClientHost, Run);
+			TellaLinHelper.StartApplication(() => { InitializeClientHost(); InitializeWpf(); }, Run);
 		}
 
 		private static void InitializeClientHost()
 		{
+			Factory.Init();
+			FatClientMandantenConfigHandler.Init();
 			ServiceSetup.Init();
-			ClientFactory.InitBindings();
 			IoC.Kernel.Bind<ReportService.IReportService>().To<ReportService.ReportService>().InSingletonScope();
 			ClientRegistry.InitBindings();
 			TpClientServiceHoster.Init();
 			TpClientServiceLocator.Init();
 			TpClientServiceHoster.Start();
+		}
+
+		/// <summary>
+		/// The client's settings provider (its interface names WPF's Window) and the hidden WPF
+		/// application with the styles the logon and the other WPF windows use.
+		/// </summary>
+		private static void InitializeWpf()
+		{
+			ClientFactory.InitBindings();
 			var app = new Application { MainWindow = new Window { Visibility = Visibility.Hidden } };
 			foreach (var dictionary in new[] { "/TpMetroWpfLibrary;component/Styles/MetroStyles.xaml", "/TpWpfExtensions;component/Styles/TpWpfExtensions.xaml", "/TelviLia.Controls;component/Resources/TpClientResource.xaml" })
 				app.Resources.MergedDictionaries.Add((ResourceDictionary)Application.LoadComponent(new Uri(dictionary, UriKind.Relative)));

@@ -27,17 +27,27 @@ namespace TellaLin.TelviLia
             // Stored in a static field because the run delegate passed on the next line takes no
             // parameters.
             args = parameters;
-            TellaLinHelper.StartApplication(InitializeClientHost, Run);
+            TellaLinHelper.StartApplication(() => { InitializeClientHost(); InitializeWpf(); }, Run);
         }
 
         private static void InitializeClientHost()
         {
+            TellaLin.Business.Factory.Init();
+            TellaLin.Core.Wcf.Client.FatClientMandantenConfigHandler.Init();
             ServiceSetup.Init();
-            ClientFactory.InitBindings();
             ClientRegistry.InitBindings();
             TelnoRoServiceHoster.Init();
             TellaLin.TelviLia.Core.TpClientServiceLocator.Init();
             TelnoRoServiceHoster.Start();
+        }
+
+        /// <summary>
+        /// The client's settings provider (its interface names WPF's Window) and the hidden WPF
+        /// application the logon and the other WPF windows use.
+        /// </summary>
+        private static void InitializeWpf()
+        {
+            ClientFactory.InitBindings();
             var app = new System.Windows.Application { MainWindow = new System.Windows.Window { Visibility = System.Windows.Visibility.Hidden } };
             foreach (var dictionary in new[] { "/TpMetroWpfLibrary;component/Styles/MetroStyles.xaml", "/TpWpfExtensions;component/Styles/TpWpfExtensions.xaml", "/TelviLia.Controls;component/Resources/TpClientResource.xaml" })
                 app.Resources.MergedDictionaries.Add((System.Windows.ResourceDictionary)System.Windows.Application.LoadComponent(new Uri(dictionary, UriKind.Relative)));
