@@ -22,6 +22,8 @@ using TellaLin.Flow.CreateDatabase;
 using TellaLin.Flow.OpenDatabase;
 using TellaLin.Interfaces.ModuleProvider;
 using TellaLin.MVVM.Controller;
+using TellaLin.MVVM.EventAggregation;
+using TellaLin.Wpf.Common.UI.NavigationEvents;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.TelviLia.Controls;
 using TellaLin.TelviLia.Controls.Core;
@@ -82,6 +84,7 @@ namespace TellaLin.Xtras
                 // initApplication runs before Initialize, so it cannot rely on logging,
                 // translations or modules yet.
                 initApplication();
+                Kernel.Instance.EventAggregator.Subscribe(DatabaseAssistants);
 
                 var cultureInfo = Initialize(new WindowWrapper(Process.GetCurrentProcess().MainWindowHandle));
 
@@ -483,6 +486,24 @@ namespace TellaLin.Xtras
             return result
                        ? connection
                        : originalConnection;
+        }
+
+        private static readonly LogonDatabaseAssistants DatabaseAssistants = new LogonDatabaseAssistants();
+
+        /// <summary>Answers the logon window's asks for a new or another database with the assistants above.</summary>
+        private class LogonDatabaseAssistants : IHandleMessage<NavigateToCreateDatabase>, IHandleMessage<NavigateToOpenDatabase>
+        {
+            public void Handle(NavigateToCreateDatabase message)
+            {
+                CreateNewConnection(null, ClientFactory.TelviLiaProvider.GetDefaultConnection(), out var result);
+                message.Result = result;
+            }
+
+            public void Handle(NavigateToOpenDatabase message)
+            {
+                EstablishNewConnection(null, ClientFactory.TelviLiaProvider.GetDefaultConnection(), out var result);
+                message.Result = result;
+            }
         }
 
         private static XmlElement GetPreparedConfigNode(XmlDocument xml)

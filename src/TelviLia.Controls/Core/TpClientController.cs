@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Navigation;
@@ -10,6 +11,7 @@ using TellaLin.MVVM.EventAggregation;
 using TellaLin.MVVM.Events;
 using TellaLin.MVVM.ViewModels;
 using TellaLin.TelviLia.Controls.CustomFieldsEditor;
+using TellaLin.TelviLia.Controls.Events;
 using TellaLin.TelviLia.Controls.NavigationEvents;
 using TellaLin.TelviLia.Controls.NavigationEvents.Marker;
 using TellaLin.TelviLia.Controls.NavigationEvents.Updates;
@@ -45,7 +47,8 @@ namespace TellaLin.TelviLia.Controls.Core
         IHandleMessage<NavigateToBranchesView>, IHandleMessage<NavigateToCheckInOutProtocol>, IHandleMessage<NavigateToCreateProject>,
         IHandleMessage<NavigateToEditCommonTasks>, IHandleMessage<NavigateToSelectCustomer>, IHandleMessage<NavigateToUpgradeOffer>,
         IHandleMessage<NavigateToAdminSetCoreTimes>, IHandleMessage<NavigateToAddApplicationLicense>,
-        IHandleMessage<GoBackPageNavigationRequest>
+        IHandleMessage<GoBackPageNavigationRequest>,
+        IHandleMessage<NavigateToStartupUserProfile>, IHandleMessage<NavigateToMigrateDatabaseEvent>, IHandleMessage<NavigateToCreateUserProfile>, IHandleMessage<OpenWebsiteEvent>
     {
         private const string PagePath = "/TelviLia.Controls;component/";
 
@@ -199,6 +202,15 @@ namespace TellaLin.TelviLia.Controls.Core
         public void Handle(NavigateToAddApplicationLicense message) => message.DialogResult = ShowDialog(new AddApplicationLicenseWindow(), locator.AddApplicationLicenseViewModel, message);
 
         public void Handle(GoBackPageNavigationRequest message) => Handle(new GoBackNavigationRequest());
+
+        /// <summary>The logon; the view model hands the result to the message's callback.</summary>
+        public void Handle(NavigateToStartupUserProfile message) => ShowDialog(new StartupUserProfileWindow(), locator.LogonViewModel, message);
+
+        public void Handle(NavigateToMigrateDatabaseEvent message) => ShowDialog(new MigrateDatabaseWindow(), locator.MigrateDatabaseViewModel, message);
+
+        public void Handle(NavigateToCreateUserProfile message) => message.DialogResult = ShowDialog(new CreateUserProfileWindow(), locator.CreateUserProfileViewModel, message);
+
+        public void Handle(OpenWebsiteEvent message) => Process.Start(message.Url);
 
         /// <summary>Gives a shown page without a view model the one the locator hands out for it.</summary>
         protected override void OnNavigated(object sender, NavigationEventArgs e)
