@@ -27,6 +27,7 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.MVVM.Controller;
 using TellaLin.Reports;
 using TellaLin.TelviLia.Content;
+using TellaLin.TelviLia.Controls.ReportFilter;
 using TellaLin.TelviLia.Controls.Options;
 using TellaLin.TelviLia.Controls.Events;
 using TellaLin.TelviLia.Controls.NavigationEvents;
@@ -258,6 +259,14 @@ namespace TellaLin.TelviLia {
       toolStripContainer.ContentPanel.Controls.Clear();
       toolStripContainer.ContentPanel.Controls.Add(control);
       content = newContent;
+      // The time sheet's context menu and double-click, which the content raises as its events.
+      foreach (var (name, handler) in new (string, EventHandler)[] {
+        ("CreateNewEntry", OnEditCreateNewEntry), ("CreateNewEntrySeries", OnEditCreateNewEntrySeries), ("CreateNewEntryCopies", OnEditCreateNewEntryCopies),
+        ("EditEntry", OnEditEditEntry), ("CutEntries", OnEditCut), ("CopyEntries", OnEditCopy), ("PasteEntries", OnEditPaste), ("DeleteEntries", OnEditDelete),
+        ("SelectAll", OnEditSelectAll), ("AssignToCustomer", OnAssignToCustomer), ("MarkAsPaid", OnEditMarkAsPaid), ("MarkAsOpen", OnEditMarkAsOpen),
+        ("MarkAsImportant", OnEditMarkAsImportant), ("MarkAsUnimportant", OnEditMarkAsUnImportant), ("MarkAsOnsite", OnEditMarkAsOnsite),
+        ("MarkAsOffsite", OnEditMarkAsOffsite), ("MarkAsNotInvoiced", OnMarkAsNotInvoiced), ("MarkAsInvoiced", OnMarkAsInvoiced) })
+        control.GetType().GetEvent(name).AddEventHandler(control, handler);
       if (content is FilteredListContent filtered) {
         filtered.Initialize(identityId, filter);
         LoadTimeEntries();
@@ -449,6 +458,15 @@ namespace TellaLin.TelviLia {
 
     private void OnEditMarkAsOffsite(object sender, EventArgs e) => Mark(TimeEntryMarkAs.Onsite, false);
 
+    private void OnMarkAsNotInvoiced(object sender, EventArgs e) => Mark(TimeEntryMarkAs.NotInvoiced, true);
+
+    private void OnMarkAsInvoiced(object sender, EventArgs e) => Mark(TimeEntryMarkAs.NotInvoiced, false);
+
+    private void OnAssignToCustomer(object sender, EventArgs e) {
+      Publish(new NavigateToAssignCustomer(content.SelectedTimeEntryIds, Guid.Empty));
+      Run(LoadTimeEntries);
+    }
+
     private void OnViewUpdateView(object sender, EventArgs e) => Run(LoadTimeEntries);
 
     private void OnViewShowColumn(object sender, EventArgs e) {
@@ -489,10 +507,12 @@ namespace TellaLin.TelviLia {
 
     private void OnViewShowDataPreview(object sender, EventArgs e) => Toggle(viewShowDataPreview);
 
-    private void OnViewChangeReportFilter(object sender, EventArgs e) {
-      var message = Publish(new NavigateToChangeReportFilter(Authentication, content.TimeEntryFilter));
-      if (message.DialogResult) Run(() => SetContent(new FilteredListContent(), message.TimeEntryFilter));
-    }
+    private void OnViewChangeReportFilter(object sender, EventArgs e) => Run(() => {
+      var filter = content.TimeEntryFilter;
+      using (var dialog = new ReportFilterDialog(filter, Authentication, identityId)) {
+        if (dialog.ShowDialog(this) == DialogResult.OK) SetContent(new FilteredListContent(), filter);
+      }
+    });
 
     private List<TimeEntrySearchDto> Filters() {
       List<TimeEntrySearchDto> filters = null;
@@ -507,6 +527,7 @@ namespace TellaLin.TelviLia {
     });
 
     private void OnViewOrganizeReportFilter(object sender, EventArgs e) => Run(() => {
+      Publish(new NavigateToOrganizeReportFilter(Authentication));
       lstViewUseFilter.Items.Clear();
       lstViewUseFilter.Items.AddRange(Filters().Cast<object>().ToArray());
       lstViewUseFilter.ComboBox.DisplayMember = "DisplayName";
@@ -574,9 +595,9 @@ namespace TellaLin.TelviLia {
       window.ShowDialog();
     }
 
-    private void OnTerminalsEditClick(object sender, EventArgs e) => Publish(new NavigateToTerminalOverview(Authentication));
+    private void OnTerminalsEditClick(object sender, EventArgs e) => Publish(new NavigateToTerminal(Authentication));
 
-    private void OnTransponderClick(object sender, EventArgs e) => Publish(new NavigateToTransponderOverview(Authentication));
+    private void OnTransponderClick(object sender, EventArgs e) => Publish(new NavigateToTransponder(Authentication));
 
     private void OnTerminalsCheckInOutClick(object sender, EventArgs e) => Publish(new NavigateToCheckInOutProtocol(Authentication));
 
@@ -594,8 +615,8 @@ namespace TellaLin.TelviLia {
 
     private void OnHelpUserManual(object sender, EventArgs e) => Publish(new OpenWebsiteEvent(Reader.GetRegisteredString(this, Resources.TellaLinSupport)));
 
-    private void OnHelpVisitTellaLin(object sender, EventArgs e) => Publish(new OpenWebsiteEvent(Reader.GetRegisteredString(this, Resources.TellaLinConsulting)));
+    private void OnHelpVisitTellaLin(object sender, EventArgs e) => Publish(new OpenWebsiteEvent(Reader.GetRegisteredString(this, Resources.TellaLinSupport)));
 
-    private void OnDownloadQuicksupport(object sender, EventArgs e) => Publish(new OpenWebsiteEvent(Reader.GetRegisteredString(this, Resources.TellaLinSupport)));
+    private void OnDownloadQuicksupport(object sender, EventArgs e) => Publish(new OpenWebsiteEvent(Reader.GetRegisteredString(this, Resources.TellaLinConsulting)));
   }
 }

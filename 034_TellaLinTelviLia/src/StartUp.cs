@@ -36,6 +36,8 @@ namespace TellaLin.TelviLia
 			ServiceSetup.Init();
 			IoC.Kernel.Bind<ReportService.IReportService>().To<ReportService.ReportService>().InSingletonScope();
 			ClientRegistry.InitBindings();
+			ArchiveTableSetExportService.InitBinding();
+			TransponderExportImportService.InitBinding();
 			TpClientServiceHoster.Init();
 			TpClientServiceLocator.Init();
 			TpClientServiceHoster.Start();

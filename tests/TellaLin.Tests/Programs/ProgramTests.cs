@@ -98,6 +98,26 @@ namespace TellaLin.Tests.Programs
             Assert.Equal(new DateTime(2025, 1, 1), district.OfficialHolidays.Single(h => h.Name == "Neujahr").GetDate(2025));
         }
 
+        [Fact]
+        public void HolidayEditorSavesTheOpenedCountriesToTheDatabase()
+        {
+            var connection = Database();
+            var file = Path.GetTempFileName();
+            HolidayService.InitBinding();
+            IoC.Kernel.Get<IClientHolidayService>().SetHolidayDefinitionsToXml(file, new List<ICountry> { new Country { Name = "Österreich", Culture = "de-AT", Districts = new List<IDistrict> { new District { Name = "Tirol", OfficialHolidays = new List<IOfficialHoliday> { new FixHoliday { Name = "Staatsfeiertag", Day = 1, Month = 5 } } } } } });
+
+            Localization.BaseDirectoryReader = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "locale");
+            using (var form = new MainForm { LocalizationSource = "TellaLin.HolidayEditor", Connection = connection })
+            {
+                RunWithFile(form, "openDialog", file, "privateOpenXML");
+                form.GetType().GetMethod("privateSaveDb", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+            }
+
+            var district = Factory.HolidayService.GetHolidayDefinitionsFromDb(connection).Single(c => c.Name == "Österreich").Districts.Single();
+            Assert.Equal("Tirol", district.Name);
+            Assert.Equal(new DateTime(2025, 5, 1), district.OfficialHolidays.Single().GetDate(2025));
+        }
+
         private class TestKernel : Kernel
         {
             private readonly IEventAggregator aggregator = new EventAggregator();

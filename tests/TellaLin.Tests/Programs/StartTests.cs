@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using Xunit;
 
 namespace TellaLin.Tests.Programs
@@ -25,8 +26,12 @@ namespace TellaLin.Tests.Programs
                 {
                     return e.InnerException.ToString();
                 }
-                return (bool)assembly.GetType(hoster).GetProperty("IsRunning").GetValue(null) ? null : "hosts not open";
+                // The host thread sets IsRunning just after it lets the start go on.
+                var isRunning = assembly.GetType(hoster).GetProperty("IsRunning");
+                return SpinWait.SpinUntil(() => (bool)isRunning.GetValue(null), TimeSpan.FromSeconds(10)) ? null : "hosts not open";
             }
+
+            public void Stop(string program, string hoster) => Assembly.Load(program).GetType(hoster).GetMethod("Stop").Invoke(null, null);
         }
 
         [Theory]
@@ -37,7 +42,15 @@ namespace TellaLin.Tests.Programs
         {
             var domain = AppDomain.CreateDomain(program, null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(StartTests).Assembly.Location) });
             var start = (Start)domain.CreateInstanceAndUnwrap(typeof(Start).Assembly.FullName, typeof(Start).FullName);
-            Assert.Null(start.Failure(program, startUp, hoster));
+            try
+            {
+                Assert.Null(start.Failure(program, startUp, hoster));
+            }
+            finally
+            {
+                start.Stop(program, hoster);
+                AppDomain.Unload(domain);
+            }
         }
     }
 }
