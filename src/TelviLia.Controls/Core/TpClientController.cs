@@ -48,7 +48,7 @@ namespace TellaLin.TelviLia.Controls.Core
         IHandleMessage<NavigateToEditCommonTasks>, IHandleMessage<NavigateToSelectCustomer>, IHandleMessage<NavigateToUpgradeOffer>,
         IHandleMessage<NavigateToAdminSetCoreTimes>, IHandleMessage<NavigateToAddApplicationLicense>,
         IHandleMessage<GoBackPageNavigationRequest>,
-        IHandleMessage<NavigateToStartupUserProfile>, IHandleMessage<NavigateToMigrateDatabaseEvent>, IHandleMessage<NavigateToCreateUserProfile>, IHandleMessage<OpenWebsiteEvent>
+        IHandleMessage<NavigateToStartupUserProfile>, IHandleMessage<NavigateToMigrateDatabaseEvent>, IHandleMessage<NavigateToCreateUserProfile>, IHandleMessage<OpenWebsiteEvent>, IHandleMessage<MessageBoxEvent>
     {
         private const string PagePath = "/TelviLia.Controls;component/";
 
@@ -211,6 +211,9 @@ namespace TellaLin.TelviLia.Controls.Core
         public void Handle(NavigateToCreateUserProfile message) => message.DialogResult = ShowDialog(new CreateUserProfileWindow(), locator.CreateUserProfileViewModel, message);
 
         public void Handle(OpenWebsiteEvent message) => Process.Start(message.Url);
+
+        /// <summary>The view models' questions (the logon's update question among them).</summary>
+        public void Handle(MessageBoxEvent message) => message.MessageBoxResult = MessageBox.Show(message.Message, message.Caption, message.Button, message.Image);
 
         /// <summary>Gives a shown page without a view model the one the locator hands out for it.</summary>
         protected override void OnNavigated(object sender, NavigationEventArgs e)
