@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Navigation;
@@ -47,7 +48,8 @@ namespace TellaLin.TelviLia.Controls.Core
         IHandleMessage<NavigateToBranchesView>, IHandleMessage<NavigateToCheckInOutProtocol>, IHandleMessage<NavigateToCreateProject>,
         IHandleMessage<NavigateToEditCommonTasks>, IHandleMessage<NavigateToSelectCustomer>, IHandleMessage<NavigateToUpgradeOffer>,
         IHandleMessage<NavigateToAdminSetCoreTimes>, IHandleMessage<NavigateToAddApplicationLicense>,
-        IHandleMessage<GoBackPageNavigationRequest>
+        IHandleMessage<GoBackPageNavigationRequest>,
+        IHandleMessage<NavigateToStartupUserProfile>, IHandleMessage<NavigateToMigrateDatabaseEvent>, IHandleMessage<NavigateToCreateUserProfile>, IHandleMessage<OpenWebsiteEvent>, IHandleMessage<MessageBoxEvent>
     {
         private const string PagePath = "/TelviLia.Controls;component/";
 
@@ -218,6 +220,18 @@ namespace TellaLin.TelviLia.Controls.Core
             message.Result = dialog.ShowDialog();
             message.FileName = dialog.FileName;
         }
+
+        /// <summary>The logon; the view model hands the result to the message's callback.</summary>
+        public void Handle(NavigateToStartupUserProfile message) => ShowDialog(new StartupUserProfileWindow(), locator.LogonViewModel, message);
+
+        public void Handle(NavigateToMigrateDatabaseEvent message) => ShowDialog(new MigrateDatabaseWindow(), locator.MigrateDatabaseViewModel, message);
+
+        public void Handle(NavigateToCreateUserProfile message) => message.DialogResult = ShowDialog(new CreateUserProfileWindow(), locator.CreateUserProfileViewModel, message);
+
+        public void Handle(OpenWebsiteEvent message) => Process.Start(message.Url);
+
+        /// <summary>The view models' questions (the logon's update question among them).</summary>
+        public void Handle(MessageBoxEvent message) => message.MessageBoxResult = MessageBox.Show(message.Message, message.Caption, message.Button, message.Image);
 
         /// <summary>Gives a shown page without a view model the one the locator hands out for it.</summary>
         protected override void OnNavigated(object sender, NavigationEventArgs e)
