@@ -1,6 +1,7 @@
 namespace TellaLin.TelviLia.Core
 {
     using System;
+    using System.Linq;
     using System.ServiceModel;
     using System.Threading;
     using PrilaVia.Utils;
@@ -11,8 +12,11 @@ namespace TellaLin.TelviLia.Core
     using TellaLin.Core.Services.AuthenticationService.Dto;
     using TellaLin.Core.Services.Config;
     using TellaLin.Core.Wcf.Client;
+    using TellaLin.Core.Wcf.Client.WCF;
     using TellaLin.Module.Infrastructure.Core;
+    using TellaLin.TelviLia.Controls.DataFoxService;
     using TellaLin.Utils;
+    using DatafoxServiceDelegate = TellaLin.TelviLia.Controls.Core.DatafoxServiceDelegate;
 
     public class TpClientServiceLocator : ServiceLocator
     {
@@ -84,6 +88,24 @@ namespace TellaLin.TelviLia.Core
         }
 
         #endregion Static Methods
+
+        #region Methods
+
+        /// <summary>
+        ///   Binds the core service delegates, then the terminal service's the same way: one DataFoxServiceClient per
+        ///   transport, at that transport's service base plus "/Api/TpDatafox.svc".
+        /// </summary>
+        public override void InitServiceBindings(ClientSetting setting)
+        {
+            base.InitServiceBindings(setting);
+            IoC.Kernel.Bind<DatafoxServiceDelegate>().ToMethod((Func<IContext, DatafoxServiceDelegate>)(context => SecuredAsyncServiceCall<DataFoxServiceClient, IDataFoxService>));
+            foreach (var parameter in ClientParameter.Values.Distinct())
+            {
+                IoC.Kernel.Bind<DataFoxServiceClient>().ToProvider<DataFoxServiceClient>(new WcfServiceProvider<DataFoxServiceClient>("DataFoxService", () => IoC.Kernel.Get<TellaLin.Module.Infrastructure.Config.ITpServiceConfiguration>(parameter).BuildPath(CurrentMandantConfiguration, "/Api/TpDatafox.svc"))).When(req => req.Parameters.Contains(parameter));
+            }
+        }
+
+        #endregion Methods
 
         #region Properties
 

@@ -1,6 +1,6 @@
+using PrilaVia.Utils.IoC;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.TelviLia.Controls.Core;
-using TellaLin.TelviLia.Controls.DataFoxService;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Events;
 
@@ -14,17 +14,17 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             base.InitializePage(extraData);
             Authentication = TpClientServiceLocator.Authentication;
             IsLoading = true;
-            var client = new DataFoxServiceClient();
-            client.PollAndIntegrateDeviceDataCompleted += (s, e) =>
+            IoC.Kernel.Get<DatafoxServiceDelegate>()(service => service.BeginPollAndIntegrateDeviceData(Authentication, async =>
             {
+                TpFault fault = null;
+                var success = SecuredWebCall(service, () => fault = service.EndPollAndIntegrateDeviceData(async));
                 IsLoading = false;
-                if (EvaluateFault(e.Error == null, e.Error == null ? e.Result : null, null, Authentication))
+                if (EvaluateFault(success, fault, null, Authentication))
                 {
                     EventAggregator.PublishMessage(new UpdateEntriesEvent());
                     DialogResult = true;
                 }
-            };
-            client.PollAndIntegrateDeviceDataAsync(Authentication);
+            }, null));
         }
     }
 }

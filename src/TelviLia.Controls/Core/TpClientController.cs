@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Navigation;
 using TellaLin.Datafox.Client.NavigationEvents;
+using TellaLin.Datafox.Client.ViewModels;
 using TellaLin.Enums.Groups;
 using TellaLin.TelviLia.Controls.Controls.Documents;
 using TellaLin.Metro.Wpf.Controller;
@@ -40,6 +41,7 @@ namespace TellaLin.TelviLia.Controls.Core
         IHandleMessage<NavigateToTransponder>, IHandleMessage<NavigateToTransponderOverview>,
         IHandleMessage<NavigateToTerminal>, IHandleMessage<NavigateToTerminalOverview>, IHandleMessage<NavigateToAddManualTerminal>,
         IHandleMessage<NavigateToEditTerminal>, IHandleMessage<NavigateToAddNewTerminal>, IHandleMessage<NavigateToAddAutomaticTerminal>, IHandleMessage<NavigateToChooseDeviceHelp>, IHandleMessage<NavigateToDeviceHelp>, IHandleMessage<NavigateToUpdateTerminal>,
+        IHandleMessage<NavigateToShowTerminalProtocol>, IHandleMessage<NavigateToInformationalTextsOverview>,
         IHandleMessage<NavigateToTeamsView>, IHandleMessage<NavigateToEditUserGroup>, IHandleMessage<NavigateToChangeReportFilter>, IHandleMessage<NavigateToCreateFolder>,
         IHandleMessage<NavigateToSaveReportFilter>, IHandleMessage<NavigateToOrganizeReportFilter>, IHandleMessage<NavigateToProjects>,
         IHandleMessage<NavigateToBranchesView>, IHandleMessage<NavigateToCheckInOutProtocol>, IHandleMessage<NavigateToCreateProject>,
@@ -174,6 +176,10 @@ namespace TellaLin.TelviLia.Controls.Core
         public void Handle(NavigateToDeviceHelp message) => NavigateToPage(PagePath + "Windows/Terminals/DeviceHelp.xaml", message);
 
         public void Handle(NavigateToUpdateTerminal message) => NavigateToPage(PagePath + "Windows/Terminals/UpdateTerminal.xaml", message);
+
+        public void Handle(NavigateToShowTerminalProtocol message) => ShowDialog(new TerminalProtocolWindow(), new TerminalProtocolViewModel(), message);
+
+        public void Handle(NavigateToInformationalTextsOverview message) => ShowDialog(new InformationalTextsWindow(), new InformationalTextsViewModel(), message);
 
         public void Handle(NavigateToBranchesView message) => ShowDialog(new BranchesWindow(), locator.BranchesViewModel, message);
 

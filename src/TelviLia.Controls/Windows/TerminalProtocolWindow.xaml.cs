@@ -1,0 +1,11 @@
+namespace TellaLin.TelviLia.Controls.Windows
+{
+    /// <summary>Shows the device log rows of one terminal.</summary>
+    public partial class TerminalProtocolWindow : Core.TpWindow
+    {
+        public TerminalProtocolWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
