@@ -101,6 +101,18 @@ namespace TellaLin.Tests.Servers
         }
 
         [Fact]
+        public void Server_answers_the_terminal_service_the_client_calls()
+        {
+            var address = new Uri(server.Url + "Api/TpDatafox.svc");
+            var datafox = new TellaLin.TelviLia.Controls.DataFoxService.DataFoxServiceClient(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address));
+
+            // As for the core services: no tenant "tests" on the server, so the caller is refused.
+            datafox.LoadDeviceOverview(out var fault, CoreServiceSetup.LogOn("anna"));
+            Assert.NotNull(fault);
+            datafox.Close();
+        }
+
+        [Fact]
         public void Account_controller_refuses_a_wrong_password_and_locks_the_account_after_five()
         {
             server.Send("Account/Register", Password("geheim1"));
