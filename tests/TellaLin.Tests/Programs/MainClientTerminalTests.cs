@@ -23,17 +23,11 @@ namespace TellaLin.Tests.Programs
         [Fact]
         public void BoundDatafoxDelegateAddsATerminalByHandAndFindsItInTheDeviceOverview()
         {
-            // The start's bindings set the transport every later call defaults to; they are made in a domain of their own.
+            // The start's bindings set the transport every later call defaults to; they are made in a domain of their own
+            // (left loaded: Mono can crash later in code the domains shared once it is unloaded).
             var tests = typeof(MainClientTerminalTests).Assembly.Location;
-            var domain = AppDomain.CreateDomain("main client", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(tests), ConfigurationFile = tests + ".config" });
-            try
-            {
-                domain.DoCallBack(AddTerminalThroughTheStartBindings);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            AppDomain.CreateDomain("main client", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(tests), ConfigurationFile = tests + ".config" })
+                .DoCallBack(AddTerminalThroughTheStartBindings);
         }
 
         private static void AddTerminalThroughTheStartBindings()
