@@ -1,7 +1,11 @@
 namespace TellaLin.Update
 {
     using System;
+    using System.IO;
     using System.Threading;
+    using log4net.Appender;
+    using log4net.Config;
+    using log4net.Layout;
     using PrilaVia.Utils.IoC;
 
     /// <summary>
@@ -11,6 +15,11 @@ namespace TellaLin.Update
     {
         public static void Main(string[] args)
         {
+            // The tech log goes to the logs folder of the server settings.
+            AppSettings.Register();
+            var log = new FileAppender { File = Path.Combine(IoC.Kernel.Get<AppSettings>().LogsFolder, "TellaLin.Update.log"), Layout = new PatternLayout("%date %-5level %logger - %message%newline") };
+            log.ActivateOptions();
+            BasicConfigurator.Configure(log);
             UpdateProviderSetup.Init();
             var service = new AppService();
             service.StartServiceHost();

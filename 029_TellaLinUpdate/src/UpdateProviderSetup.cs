@@ -26,6 +26,8 @@ namespace TellaLin.Update
             var locator = new TpUpdateProviderServiceLocator();
             IoC.Kernel.Bind<TpUpdateProviderServiceLocator>().ToConstant(locator);
             locator.InitConfigurationBindings();
+            // No tenant is bound until a timer's region enters one; the locator takes the first configured tenant meanwhile.
+            IoC.Kernel.Unbind<IMandantenConfiguration>();
             locator.InitServiceBindings(ClientSetting.Intranet);
 
             Factory.Init();
