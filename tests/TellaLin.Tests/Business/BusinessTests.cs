@@ -148,7 +148,7 @@ namespace TellaLin.Tests.Business
             Assert.Equal(6.3, double.Parse(Factory.DatabaseProvider.GetAppVersion(Connection).Version, System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        private class StepBack : UpdateTo630
+        internal class StepBack : UpdateTo630
         {
             public void To(ITellaLinConnection connection, string version) => SetVersion(connection, version);
         }

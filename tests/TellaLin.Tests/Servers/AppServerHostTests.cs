@@ -21,11 +21,17 @@ namespace TellaLin.Tests.Servers
     {
         private readonly Process process;
 
-        public RunningAppServer()
+        public RunningAppServer() : this(null)
+        {
+        }
+
+        /// <summary>Runs prepare with the server's address before the server starts.</summary>
+        internal RunningAppServer(Action<string> prepare)
         {
             var host = Path.Combine(Path.GetDirectoryName(typeof(RunningAppServer).Assembly.Location).Replace(Path.Combine("tests", "TellaLin.Tests"), Path.Combine("projects", "TellaLin.AppServer.Host")), "TellaLin.AppServer.Host.exe");
             File.Delete(Path.Combine(Path.GetDirectoryName(host), "www", "App_Data", "AppServerMembership.sqlite"));
             Url = TellaLin.Tests.CoreServices.CoreServiceSetup.FreeLoopbackAddress() + "/";
+            prepare?.Invoke(Url);
             process = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + host + "\" " + new Uri(Url).Port) { UseShellExecute = false, RedirectStandardOutput = true } };
             var listening = new ManualResetEventSlim();
             process.OutputDataReceived += (sender, e) => listening.Set();

@@ -13,22 +13,19 @@ using Xunit;
 namespace TellaLin.Tests.Servers
 {
     /// <summary>
-    /// The update service (TellaLin.Update.exe) started as its own process on the machine's settings: a tenant list and
-    /// TellaLin.ini sections, put back afterwards.
+    /// The machine's tenant list (one tenant) and TellaLin.ini settings ("section/key") as the server programs read
+    /// them at start; the previous ones come back on Dispose.
     /// </summary>
-    public sealed class RunningUpdateService : IDisposable
+    public sealed class MachineSettings : IDisposable
     {
-        private static readonly string DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "TellaLin");
         // Named as the tenant handler names it, so it is the same file with and without MONO_IOMAP.
         private static readonly string TenantFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"TellaLin\dbConnections.json");
         private readonly string previousTenants;
         private readonly (RegistryBase Section, string Key, string Value)[] previousSettings;
-        private Process process;
 
-        /// <summary>Writes the tenant list (one tenant) and the settings ("section/key" = value) the service reads at start.</summary>
-        public RunningUpdateService(string token, string serverUrl, string connectionString, params (string Key, object Value)[] settings)
+        public MachineSettings(string token, string serverUrl, string connectionString, params (string Key, object Value)[] settings)
         {
-            Directory.CreateDirectory(DataFolder);
+            Directory.CreateDirectory(Path.GetDirectoryName(TenantFile));
             previousTenants = File.Exists(TenantFile) ? File.ReadAllText(TenantFile) : null;
             File.WriteAllText(TenantFile, "{\"Configurations\":[{\"CustomerToken\":\"" + token + "\",\"ApplicationBaseUrl\":\"" + serverUrl + "\",\"ConnectionString\":\"" + connectionString + "\"}]}");
             previousSettings = settings.Select(s =>
@@ -41,21 +38,8 @@ namespace TellaLin.Tests.Servers
             }).ToArray();
         }
 
-        public Process Start()
-        {
-            var exe = Path.Combine(Path.GetDirectoryName(typeof(RunningUpdateService).Assembly.Location).Replace(Path.Combine("tests", "TellaLin.Tests"), Path.Combine("projects", "TellaLin.Update")), "TellaLin.Update.exe");
-            process = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardOutput = true } };
-            process.Start();
-            process.BeginOutputReadLine();
-            return process;
-        }
-
         public void Dispose()
         {
-            if (process != null && !process.HasExited)
-                process.Kill();
-            process?.WaitForExit();
-            process?.Dispose();
             foreach (var setting in previousSettings)
                 setting.Section.SetValue(setting.Key, setting.Value);
             if (previousTenants == null)
@@ -67,6 +51,16 @@ namespace TellaLin.Tests.Servers
 
     public class UpdateServiceTests
     {
+        /// <summary>The update service (TellaLin.Update.exe) as its own process.</summary>
+        internal static Process StartUpdateService()
+        {
+            var exe = Path.Combine(Path.GetDirectoryName(typeof(UpdateServiceTests).Assembly.Location).Replace(Path.Combine("tests", "TellaLin.Tests"), Path.Combine("projects", "TellaLin.Update")), "TellaLin.Update.exe");
+            var process = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardOutput = true } };
+            process.Start();
+            process.BeginOutputReadLine();
+            return process;
+        }
+
         [Fact]
         public void Update_check_against_a_server_that_does_not_answer_mails_the_error_and_the_service_keeps_running()
         {
@@ -94,17 +88,21 @@ namespace TellaLin.Tests.Servers
                 }
             }) { IsBackground = true }.Start();
 
-            using (var service = new RunningUpdateService("u" + Guid.NewGuid().ToString("N").Substring(0, 8), serverUrl, "SQLITE;FILE=" + Path.Combine(Path.GetTempPath(), "tl-update.db"),
+            using (new MachineSettings("u" + Guid.NewGuid().ToString("N").Substring(0, 8), serverUrl, "SQLITE;FILE=" + Path.Combine(Path.GetTempPath(), "tl-update.db"),
                 ("UpdateCheck/DueTime", 0), ("ApplicationServer/UpdateEmail", "admin@example.org"), ("CoreServices/AuthenticationPort", 0)))
+            using (var process = StartUpdateService())
             {
-                var process = service.Start();
                 // The update checks run at once; their failed call ends in the error mail to the tenant's mailing service.
                 var deadline = DateTime.Now.AddMinutes(1);
                 while (DateTime.Now < deadline && !process.HasExited && !calls.Any(c => c.StartsWith("/Api/TpMailing.svc")))
                     Thread.Sleep(200);
                 Thread.Sleep(2000);
+                var ended = process.HasExited;
+                if (!ended)
+                    process.Kill();
+                process.WaitForExit();
 
-                Assert.False(process.HasExited, "The update service ended.");
+                Assert.False(ended, "The update service ended.");
                 Assert.Contains(calls, c => c.StartsWith("/Api/TpModules.svc") && c.Contains("<GetModuleUpdates"));
                 Assert.Contains(calls, c => c.StartsWith("/Api/TpMailing.svc") && c.Contains("<subject>Modul-Update-Fehler</subject><body>Bei der Aktualisierung ist ein Fehler aufgetreten: "));
             }
