@@ -88,7 +88,7 @@ namespace TellaLin.Tests.Servers
         public void Module_update_install_timer_backs_the_tenant_database_up_and_brings_it_to_the_latest_version()
         {
             // The install timer runs a quarter of an hour after the update time; it cannot fall in the first quarter of a day.
-            var wait = TimeSpan.FromMinutes(15.5) - DateTime.Now.TimeOfDay;
+            var wait = TimeSpan.FromMinutes(15.5) - DateTime.Now.AddSeconds(10).TimeOfDay;
             if (wait > TimeSpan.Zero)
                 Thread.Sleep(wait);
             var updateTime = DateTime.Now.AddSeconds(10).TimeOfDay - TimeSpan.FromMinutes(15);
