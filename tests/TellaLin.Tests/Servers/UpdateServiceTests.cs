@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using PrilaVia.Utils.Registry;
+using TellaLin.Module.Infrastructure.Configuration;
+using TellaLin.Tests.CoreServices;
+using Xunit;
+
+namespace TellaLin.Tests.Servers
+{
+    /// <summary>
+    /// The machine's tenant list (one tenant) and TellaLin.ini settings ("section/key") as the server programs read
+    /// them at start; the previous ones come back on Dispose.
+    /// </summary>
+    public sealed class MachineSettings : IDisposable
+    {
+        // Named as the tenant handler names it, so it is the same file with and without MONO_IOMAP.
+        private static readonly string TenantFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"TellaLin\dbConnections.json");
+        private readonly string previousTenants;
+        private readonly (RegistryBase Section, string Key, string Value)[] previousSettings;
+
+        public MachineSettings(string token, string serverUrl, string connectionString, params (string Key, object Value)[] settings)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(TenantFile));
+            previousTenants = File.Exists(TenantFile) ? File.ReadAllText(TenantFile) : null;
+            File.WriteAllText(TenantFile, "{\"Configurations\":[{\"CustomerToken\":\"" + token + "\",\"ApplicationBaseUrl\":\"" + serverUrl + "\",\"ConnectionString\":\"" + connectionString + "\"}]}");
+            previousSettings = settings.Select(s =>
+            {
+                var section = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", s.Key.Split('/')[0]);
+                var key = s.Key.Split('/')[1];
+                var previous = section.GetValue<string>(key, string.Empty);
+                section.SetValue(key, s.Value);
+                return (section, key, previous);
+            }).ToArray();
+        }
+
+        public void Dispose()
+        {
+            foreach (var setting in previousSettings)
+                setting.Section.SetValue(setting.Key, setting.Value);
+            if (previousTenants == null)
+                File.Delete(TenantFile);
+            else
+                File.WriteAllText(TenantFile, previousTenants);
+        }
+    }
+
+    public class UpdateServiceTests
+    {
+        /// <summary>The update service (TellaLin.Update.exe) as its own process.</summary>
+        internal static Process StartUpdateService()
+        {
+            var exe = Path.Combine(Path.GetDirectoryName(typeof(UpdateServiceTests).Assembly.Location).Replace(Path.Combine("tests", "TellaLin.Tests"), Path.Combine("projects", "TellaLin.Update")), "TellaLin.Update.exe");
+            var process = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardOutput = true } };
+            process.Start();
+            process.BeginOutputReadLine();
+            return process;
+        }
+
+        [Fact]
+        public void Update_check_against_a_server_that_does_not_answer_mails_the_error_and_the_service_keeps_running()
+        {
+            // The tenant's server: every call is recorded and answered with 404.
+            var serverUrl = CoreServiceSetup.FreeLoopbackAddress();
+            var calls = new ConcurrentQueue<string>();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(serverUrl + "/");
+            listener.Start();
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    try
+                    {
+                        var context = listener.GetContext();
+                        using (var reader = new StreamReader(context.Request.InputStream))
+                            calls.Enqueue(context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
+                        context.Response.StatusCode = 404;
+                        context.Response.Close();
+                    }
+                    catch (Exception) when (!listener.IsListening)
+                    {
+                    }
+                }
+            }) { IsBackground = true }.Start();
+
+            using (new MachineSettings("u" + Guid.NewGuid().ToString("N").Substring(0, 8), serverUrl, "SQLITE;FILE=" + Path.Combine(Path.GetTempPath(), "tl-update.db"),
+                ("UpdateCheck/DueTime", 0), ("ApplicationServer/UpdateEmail", "admin@example.org"), ("CoreServices/AuthenticationPort", 0)))
+            using (var process = StartUpdateService())
+            {
+                // The update checks run at once; their failed call ends in the error mail to the tenant's mailing service.
+                var deadline = DateTime.Now.AddMinutes(1);
+                while (DateTime.Now < deadline && !process.HasExited && !calls.Any(c => c.StartsWith("/Api/TpMailing.svc")))
+                    Thread.Sleep(200);
+                Thread.Sleep(2000);
+                var ended = process.HasExited;
+                if (!ended)
+                    process.Kill();
+                process.WaitForExit();
+
+                Assert.False(ended, "The update service ended.");
+                Assert.Contains(calls, c => c.StartsWith("/Api/TpModules.svc") && c.Contains("<GetModuleUpdates"));
+                Assert.Contains(calls, c => c.StartsWith("/Api/TpMailing.svc") && c.Contains("<subject>Modul-Update-Fehler</subject><body>Bei der Aktualisierung ist ein Fehler aufgetreten: "));
+            }
+            listener.Stop();
+
+            // The tech log is written to the logs folder of the server settings.
+            var log = Path.Combine(new ServerSettings(new ServerSettings.AppServerSection()).LogsFolder, "TellaLin.Update.log");
+            Assert.Contains("ModuleUpdateCheckTimer", File.ReadAllText(log));
+        }
+    }
+}
