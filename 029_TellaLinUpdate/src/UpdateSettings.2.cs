@@ -68,6 +68,8 @@ namespace TellaLin.Update
 
         private static TimeSpan DueAt(TimeSpan timeOfDay)
         {
+            // An update time late in the day puts the module install past midnight.
+            timeOfDay = TimeSpan.FromTicks(timeOfDay.Ticks % TimeSpan.TicksPerDay);
             var now = DateTime.Now.TimeOfDay;
             return now <= timeOfDay ? timeOfDay - now : TimeSpan.FromDays(1) - now + timeOfDay;
         }

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
-using System.Transactions;
 using PrilaVia.Data;
 using PrilaVia.Data.SqlServer;
 using PrilaVia.Utils.IoC;
@@ -65,7 +64,6 @@ namespace TellaLin.AppServer.Services
         /// </summary>
         public TpFault BackupDatabase(TpAuthentication authentication, string customerToken = null)
         {
-            using var outside = OutsideAmbientTransaction();
             TpFault fault = null;
             var connectionString = customerToken != null
                 ? MandantenConfigHandler.GetDbConnectionStringByCustomerToken(customerToken)
@@ -142,7 +140,6 @@ namespace TellaLin.AppServer.Services
         /// </summary>
         public List<string> GetPermissionsForUser(out TpFault fault, string customerToken, string logonName)
         {
-            using var outside = OutsideAmbientTransaction();
             var connectionString = MandantenConfigHandler.GetDbConnectionStringByCustomerToken(customerToken);
             if (string.IsNullOrEmpty(connectionString))
             {
@@ -180,7 +177,6 @@ namespace TellaLin.AppServer.Services
 
         public bool IsDatabaseUpdateAvailable(out TpFault fault, TpAuthentication authentication)
         {
-            using var outside = OutsideAmbientTransaction();
             var connectionString = TenantConnectionString(authentication, out fault);
             return fault == null && GetUpdateServices(connectionString).Any();
         }
@@ -190,7 +186,6 @@ namespace TellaLin.AppServer.Services
         /// </summary>
         public TpFault UpdateDatabase(out bool didRunUpdates, TpAuthentication authentication)
         {
-            using var outside = OutsideAmbientTransaction();
             didRunUpdates = false;
             var connectionString = TenantConnectionString(authentication, out var fault);
             if (fault != null)
@@ -216,12 +211,6 @@ namespace TellaLin.AppServer.Services
             }
             return null;
         }
-
-        /// <summary>
-        /// Mono's WCF can leave an ambient transaction on a pool thread, which the tenant database's connections would
-        /// enlist in (and never commit); the operations work outside of it.
-        /// </summary>
-        private static TransactionScope OutsideAmbientTransaction() => new TransactionScope(TransactionScopeOption.Suppress);
 
         /// <summary>
         /// The configured connection of the caller's tenant, once the caller is let in.

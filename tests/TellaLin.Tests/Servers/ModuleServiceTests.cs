@@ -87,11 +87,8 @@ namespace TellaLin.Tests.Servers
         [Fact]
         public void Module_update_install_timer_backs_the_tenant_database_up_and_brings_it_to_the_latest_version()
         {
-            // The install timer runs a quarter of an hour after the update time; it cannot fall in the first quarter of a day.
-            var wait = TimeSpan.FromMinutes(15.5) - DateTime.Now.AddSeconds(10).TimeOfDay;
-            if (wait > TimeSpan.Zero)
-                Thread.Sleep(wait);
-            var updateTime = DateTime.Now.AddSeconds(10).TimeOfDay - TimeSpan.FromMinutes(15);
+            // The install timer runs a quarter of an hour after the update time (past midnight where that is late in the day).
+            var updateTime = DateTime.Now.AddSeconds(10).AddMinutes(-15).TimeOfDay;
             using (new MachineSettings(fixture.Token, fixture.Server.Url.TrimEnd('/'), fixture.Database.ConnectionString, ("UpdateCheck/UpdateTime", updateTime.ToString(@"hh\:mm\:ss"))))
             using (var process = UpdateServiceTests.StartUpdateService())
             {
