@@ -2,6 +2,8 @@
 // pushed with PushTimeEntries2 per connection uid and returns (and forgets) it on PullTimeEntries2;
 // what is pushed with PushTimeEntries/PushStaticData it keeps under a new access code (mailed, here:
 // MailedAccessCodes) and returns on a pull with that code and address until MarkAsProcessed.
+// Device connections registered with RegisterDeviceConnection and the clients bound to them are
+// kept too; GetBindingState answers per request with the client's binding, else the device's.
 // The address comes from the setting TPCLOUDSYNC_URL (environment), else a free loopback port.
 using System;
 using System.Collections.Generic;
@@ -9,6 +11,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using TellaLin.Enums.MobileSync;
 using TpCloudSync;
 
 namespace TpCloudSyncServer
@@ -36,6 +39,18 @@ namespace TpCloudSyncServer
 
         [OperationContract(Action = "http://tempuri.org/ITpSyncService/MarkAsProcessed", ReplyAction = "http://tempuri.org/ITpSyncService/MarkAsProcessedResponse")]
         TpSyncFault MarkAsProcessed(string accessCode);
+
+        [OperationContract(Action = "http://tempuri.org/ITpSyncService/RegisterDeviceConnection", ReplyAction = "http://tempuri.org/ITpSyncService/RegisterDeviceConnectionResponse")]
+        TpSyncFault RegisterDeviceConnection(Guid deviceConnectionUid, string deviceName, string culture, string emailAddress, string userName);
+
+        [OperationContract(Action = "http://tempuri.org/ITpSyncService/BindClientToDevice", ReplyAction = "http://tempuri.org/ITpSyncService/BindClientToDeviceResponse")]
+        TpSyncFault BindClientToDevice(Guid clientUid, string clientName, Guid deviceConnectionUid);
+
+        [OperationContract(Action = "http://tempuri.org/ITpSyncService/ReleaseClientFromDevice", ReplyAction = "http://tempuri.org/ITpSyncService/ReleaseClientFromDeviceResponse")]
+        TpSyncFault ReleaseClientFromDevice(Guid clientUid, Guid deviceConnectionUid);
+
+        [OperationContract(Action = "http://tempuri.org/ITpSyncService/GetBindingState", ReplyAction = "http://tempuri.org/ITpSyncService/GetBindingStateResponse")]
+        GetBindingStateResponse GetBindingState(GetBindingStateRequest request);
     }
 
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
@@ -44,6 +59,8 @@ namespace TpCloudSyncServer
         private readonly Dictionary<Guid, PushTimeEntries2Request> store = new Dictionary<Guid, PushTimeEntries2Request>();
         private readonly Dictionary<string, PushTimeEntriesRequest> pushedTimeEntries = new Dictionary<string, PushTimeEntriesRequest>();
         private readonly Dictionary<string, PushStaticDataRequest> pushedStaticData = new Dictionary<string, PushStaticDataRequest>();
+        private readonly Dictionary<Guid, BindingResponseDto> devices = new Dictionary<Guid, BindingResponseDto>();
+        private readonly Dictionary<Guid, Guid> boundClients = new Dictionary<Guid, Guid>();
         private readonly Random random = new Random();
         private readonly ServiceHost host;
 
@@ -144,6 +161,73 @@ namespace TpCloudSyncServer
             {
                 return pushedTimeEntries.Remove(accessCode ?? string.Empty) | pushedStaticData.Remove(accessCode ?? string.Empty) ? null : NoValidAccessCode();
             }
+        }
+
+        public TpSyncFault RegisterDeviceConnection(Guid deviceConnectionUid, string deviceName, string culture, string emailAddress, string userName)
+        {
+            lock (store)
+            {
+                devices[deviceConnectionUid] = new BindingResponseDto { DeviceConnectionUid = deviceConnectionUid, DeviceName = deviceName, Culture = culture, SyncedMail = emailAddress, UserName = userName, Created = DateTime.Now };
+            }
+            return null;
+        }
+
+        public TpSyncFault BindClientToDevice(Guid clientUid, string clientName, Guid deviceConnectionUid)
+        {
+            lock (store)
+            {
+                boundClients[clientUid] = deviceConnectionUid;
+            }
+            return null;
+        }
+
+        public TpSyncFault ReleaseClientFromDevice(Guid clientUid, Guid deviceConnectionUid)
+        {
+            lock (store)
+            {
+                if (boundClients.TryGetValue(clientUid, out var device) && device == deviceConnectionUid)
+                {
+                    boundClients.Remove(clientUid);
+                }
+            }
+            return null;
+        }
+
+        public GetBindingStateResponse GetBindingState(GetBindingStateRequest request)
+        {
+            var response = new List<BindingResponseDto>();
+            lock (store)
+            {
+                foreach (var r in request.request ?? new List<BindingRequestDto>())
+                {
+                    if (r.ClientConnectionUid.HasValue)
+                    {
+                        if (boundClients.TryGetValue(r.ClientConnectionUid.Value, out var device))
+                            response.Add(Binding(r.ClientConnectionUid, device));
+                    }
+                    else if (r.DeviceConnectionUid.HasValue && devices.ContainsKey(r.DeviceConnectionUid.Value))
+                    {
+                        response.Add(Binding(boundClients.Where(b => b.Value == r.DeviceConnectionUid.Value).Select(b => (Guid?)b.Key).FirstOrDefault(), r.DeviceConnectionUid.Value));
+                    }
+                }
+            }
+            return new GetBindingStateResponse(null, response);
+        }
+
+        /// <summary>The device's registration with the given client bound to it (null: none).</summary>
+        private BindingResponseDto Binding(Guid? clientUid, Guid deviceConnectionUid)
+        {
+            devices.TryGetValue(deviceConnectionUid, out var device);
+            return new BindingResponseDto
+            {
+                ClientConnectionUid = clientUid,
+                DeviceConnectionUid = deviceConnectionUid,
+                DeviceName = device?.DeviceName,
+                UserName = device?.UserName,
+                SyncedMail = device?.SyncedMail,
+                Culture = device?.Culture,
+                BindingState = clientUid.HasValue ? BindingState.BoundToDevice : BindingState.Registered
+            };
         }
 
         public void Dispose() => host.Close();

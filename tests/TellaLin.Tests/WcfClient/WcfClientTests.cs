@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.ServiceModel;
 using PrilaVia.Utils.IoC;
 using TellaLin.Cloud;
 using TellaLin.Core.Services;
@@ -13,7 +12,6 @@ using TellaLin.Core.Services.SyncService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Core.Wcf.Client.Sanity;
-using TellaLin.Core.Wcf.Client.WCF;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Tests.CoreServices;
@@ -75,10 +73,7 @@ namespace TellaLin.Tests.WcfClient
         {
             using (var server = new TpCloudSyncServer.CloudSyncServer())
             {
-                var service = new CloudSyncService();
-                var client = (TpCloudSync.TpSyncServiceClient)typeof(CloudSyncService).GetProperty("SyncService", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(service);
-                client.Endpoint.Address = new EndpointAddress(server.Url);
-                client.Endpoint.Binding = WcfServiceProvider<TpCloudSync.TpSyncServiceClient>.CreateBinding(new Uri(server.Url));
+                var service = TellaLin.Tests.Controls.MobileDeviceBindingTests.CloudSyncServiceAt(server.Url);
                 var device = new ConnectedDeviceDto { Id = Guid.NewGuid(), DeviceConnectionId = Guid.NewGuid() };
                 var entry = new TimeEntrySaveDto { Id = Guid.NewGuid(), Description = "pushed", LogonTime = new DateTime(2024, 5, 2, 8, 0, 0), LogoffTime = new DateTime(2024, 5, 2, 12, 0, 0) };
 

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+using PrilaVia.Utils.IoC;
+using TellaLin.Business;
+using TellaLin.Cloud;
+using TellaLin.Core.Services;
+using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Core.Services.SyncService.Dto;
+using TellaLin.Core.Wcf.Client;
+using TellaLin.Core.Wcf.Client.WCF;
+using TellaLin.Enums.MobileSync;
+using TellaLin.Module.Infrastructure.Configuration;
+using TellaLin.Module.Infrastructure.Core;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
+using TellaLin.Tests.CoreServices;
+using Xunit;
+
+namespace TellaLin.Tests.Controls
+{
+    /// <summary>
+    /// The calls of the main client's mobile-device binding (Mobile sync › Connect with mobile device and
+    /// BindClientToDeviceViewModel, whose WPF base Mono cannot load), through the client's sync delegate to
+    /// the hosted sync service and on to stubs/TpCloudSyncServer.
+    /// </summary>
+    [Collection("Kernel")]
+    public class MobileDeviceBindingTests
+    {
+        /// <summary>The cloud sync client of 025, sent to the stand-in instead of the cloud's own address.</summary>
+        internal static CloudSyncService CloudSyncServiceAt(string url)
+        {
+            var service = new CloudSyncService();
+            var client = (TpCloudSync.TpSyncServiceClient)typeof(CloudSyncService).GetProperty("SyncService", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(service);
+            client.Endpoint.Address = new EndpointAddress(url);
+            client.Endpoint.Binding = WcfServiceProvider<TpCloudSync.TpSyncServiceClient>.CreateBinding(new Uri(url));
+            return service;
+        }
+
+        [Fact]
+        public void ProfileIsBoundToTheRegisteredDeviceListedForConnectingAndReleasedAgain()
+        {
+            CoreServiceSetup.InitWithNewDatabase();
+            var host = CoreServiceSetup.Host<TpSyncServiceImpl, TellaLin.Core.Services.SyncService.ITpSyncService>("/Api/TpSync.svc", out var baseUrl);
+            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration { ApplicationBaseUrl = baseUrl });
+            if (!IoC.Kernel.IsRegistered<HolidayServiceDelegate>())
+            {
+                new ServiceLocator().InitServiceBindings(ClientSetting.Intranet);
+            }
+            using (var cloud = new TpCloudSyncServer.CloudSyncServer())
+            {
+                try
+                {
+                    IoC.Kernel.Rebind<ICloudSyncService>().ToConstant(CloudSyncServiceAt(cloud.Url));
+                    var sync = IoC.Kernel.Get<SyncServiceDelegate>();
+                    var anna = CoreServiceSetup.LogOn("anna");
+                    TpFault fault = null;
+                    // The mobile app registers its connection with the cloud.
+                    var mobile = Guid.NewGuid();
+                    cloud.RegisterDeviceConnection(mobile, "Pixel", "de-DE", "anna@example.org", "Anna");
+
+                    ConnectedDeviceDto Info(Guid deviceId)
+                    {
+                        ConnectedDeviceDto info = null;
+                        sync(s => info = s.GetDeviceInfo(out fault, anna, deviceId), throwException: true);
+                        Assert.True(fault == null, fault?.Message);
+                        return info;
+                    }
+
+                    List<ConnectedDeviceDto> Listed()
+                    {
+                        List<ConnectedDeviceDto> devices = null;
+                        sync(s => devices = s.GetUseableConnectedDevicesForSync(out fault, anna), throwException: true);
+                        Assert.True(fault == null, fault?.Message);
+                        return devices;
+                    }
+
+                    SyncUserProfileDto profile = null;
+                    sync(s => profile = s.GetUseableSyncUserProfiles(out fault, anna).Single(p => p.LogonName == "anna"), throwException: true);
+                    var device = Info(mobile);
+                    Assert.Equal(("Pixel", "Anna", "anna@example.org", BindingState.Registered), (device.DeviceName, device.DeviceUser, device.SyncMail, device.BindingState));
+                    device.Id = profile.Id;
+                    device.UserProfile = profile;
+
+                    // Connect: a profile without a mail address is refused.
+                    sync(s => fault = s.BindClientToDevice(anna, device), throwException: true);
+                    Assert.Equal(TellaLin.Core.Services.SyncService.SyncMessages.EmailIsMandatory, fault?.Message);
+                    SetMail("anna", "anna@example.org");
+                    sync(s => profile = s.GetUseableSyncUserProfiles(out fault, anna).Single(p => p.LogonName == "anna"), throwException: true);
+                    device.UserProfile = profile;
+                    sync(s => fault = s.BindClientToDevice(anna, device), throwException: true);
+                    Assert.True(fault == null, fault?.Message);
+
+                    // The menu offers the bound device; the window shows it under that device id.
+                    var listed = Assert.Single(Listed());
+                    Assert.Equal(mobile, listed.DeviceConnectionId);
+                    var bound = Info(listed.DeviceConnectionId.Value);
+                    Assert.Equal((profile.Id, BindingState.BoundToDevice), (bound.Id, bound.BindingState));
+
+                    // Disconnect.
+                    bound.UserProfile = profile;
+                    sync(s => fault = s.ReleaseClientFromDevice(anna, bound), throwException: true);
+                    Assert.True(fault == null, fault?.Message);
+                    var released = Info(mobile);
+                    Assert.Equal((Guid.Empty, BindingState.Registered), (released.Id, released.BindingState));
+                    Assert.Empty(Listed());
+                }
+                finally
+                {
+                    host.Close();
+                }
+            }
+        }
+
+        private static void SetMail(string logonName, string mail)
+        {
+            var connection = Factory.DatabaseProvider.CreateConnection();
+            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
+            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, logonName);
+            var user = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
+            user.Email = mail;
+            Factory.UserService.SaveUser(connection, user);
+        }
+    }
+}
