@@ -15,6 +15,7 @@ using TellaLin.Business.Client.Timesheet;
 using TellaLin.CommonDialogs;
 using TellaLin.CommonDialogs.Core;
 using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Core.Services.SyncService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Core.Wcf.Client.TimeEntryService;
@@ -584,7 +585,19 @@ namespace TellaLin.TelviLia {
 
     private void OnSyncMobileDevices(object sender, EventArgs e) => ShowSyncDevices();
 
-    private void OnConnectMobileDevices(object sender, EventArgs e) => ShowSyncDevices();
+    /// <summary>The mobile devices connected for sync, offered at the pointer; the chosen one is shown for binding.</summary>
+    private void OnConnectMobileDevices(object sender, EventArgs e) => Run(() => {
+      string error = null;
+      TpFault fault = null;
+      var success = false;
+      List<ConnectedDeviceDto> devices = null;
+      IoC.Kernel.Get<SyncServiceDelegate>()(s => success = StaticServiceCallHelper.SecuredWebCall(s as ICommunicationObject, out error, () => devices = s.GetUseableConnectedDevicesForSync(out fault, Authentication)));
+      if (!StaticServiceCallHelper.EvaluateFault(fault, success, ref error)) throw new FaultException(error);
+      var menu = new ContextMenuStrip();
+      menu.Items.AddRange(devices.Select(d => (ToolStripItem)new ToolStripMenuItem(d.DeviceName + " (" + d.UserProfile.SaveAsName + ")", null,
+        (s, a) => Publish(new NavigateToBindDeviceId(Authentication, d.DeviceConnectionId.Value)))).ToArray());
+      menu.Show(Cursor.Position);
+    });
 
     /// <summary>The mobile devices connected for sync, listed by their view model.</summary>
     private static void ShowSyncDevices()

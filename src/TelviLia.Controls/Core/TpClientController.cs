@@ -49,7 +49,7 @@ namespace TellaLin.TelviLia.Controls.Core
         IHandleMessage<NavigateToSaveReportFilter>, IHandleMessage<NavigateToOrganizeReportFilter>, IHandleMessage<NavigateToProjects>,
         IHandleMessage<NavigateToBranchesView>, IHandleMessage<NavigateToCheckInOutProtocol>, IHandleMessage<NavigateToCreateProject>,
         IHandleMessage<NavigateToEditCommonTasks>, IHandleMessage<NavigateToSelectCustomer>, IHandleMessage<NavigateToUpgradeOffer>,
-        IHandleMessage<NavigateToAdminSetCoreTimes>, IHandleMessage<NavigateToAddApplicationLicense>,
+        IHandleMessage<NavigateToAdminSetCoreTimes>, IHandleMessage<NavigateToAddApplicationLicense>, IHandleMessage<NavigateToBindDeviceId>,
         IHandleMessage<GoBackPageNavigationRequest>,
         IHandleMessage<NavigateToStartupUserProfile>, IHandleMessage<NavigateToMigrateDatabaseEvent>, IHandleMessage<NavigateToCreateUserProfile>, IHandleMessage<OpenWebsiteEvent>, IHandleMessage<MessageBoxEvent>
     {
@@ -207,6 +207,8 @@ namespace TellaLin.TelviLia.Controls.Core
         public void Handle(NavigateToAdminSetCoreTimes message) => message.DialogResult = ShowDialog(new AdminSetCoreTimesWindow(), locator.AdminSetCoreTimesViewModel, message);
 
         public void Handle(NavigateToAddApplicationLicense message) => message.DialogResult = ShowDialog(new AddApplicationLicenseWindow(), locator.AddApplicationLicenseViewModel, message);
+
+        public void Handle(NavigateToBindDeviceId message) => message.DialogResult = ShowDialog(new BindClientToDeviceWindow(), locator.BindClientToDeviceViewModel, message);
 
         public void Handle(GoBackPageNavigationRequest message) => Handle(new GoBackNavigationRequest());
 
