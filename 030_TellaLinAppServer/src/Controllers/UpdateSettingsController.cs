@@ -176,6 +176,11 @@ namespace TellaLin.AppServer.Controllers
 			{
 				TechLogService.LogWarning(GetType(), ex.Message);
 			}
+			catch (InvalidOperationException ex)
+			{
+				// Mono's WCF has no named-pipe client: the restart is only logged, as the settings are saved.
+				TechLogService.LogWarning(GetType(), ex.Message);
+			}
 
 			// Nothing assigns exception, so this always redirects; parse errors above are not
 			// caught here and propagate.
