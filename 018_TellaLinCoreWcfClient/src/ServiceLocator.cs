@@ -144,6 +144,8 @@ namespace TellaLin.Core.Wcf.Client
 			IoC.Kernel.Bind<ITpServiceConfiguration>().To<TpIntranetServiceConfiguration>()
 				.When((IRequest req) => req.Parameters.Contains(ClientParameter[ClientSetting.Intranet]) || req.Parameters.Contains(ClientParameter[ClientSetting.Ssl]))
 				.InSingletonScope();
+			// The same-named configuration interface of the core services (with ServiceBaseUrl) gives the configuration bound above.
+			IoC.Kernel.Bind<TellaLin.Core.Services.Config.ITpServiceConfiguration>().ToMethod(context => (TellaLin.Core.Services.Config.ITpServiceConfiguration)IoC.Kernel.Get<ITpServiceConfiguration>(context.Parameters.ToArray()));
 			// Each delegate is the generic call helper closed over one client/interface pair.
 			// Callers then run any operation through the delegate and get connection choice,
 			// opening and error logging with it.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading.Tasks;
@@ -40,7 +41,7 @@ namespace TellaLin.Tests.Programs
         {
             var clientTypes = typeof(ServiceLocator).Assembly.GetTypes().Where(t => t.Namespace != null && t.Namespace.StartsWith("TellaLin.Core.Wcf.Client")
                 && (t.Name.EndsWith("ServiceDelegate") || typeof(ICommunicationObject).IsAssignableFrom(t) && t.IsClass));
-            foreach (var type in clientTypes.Concat(new[] { typeof(ITpServiceConfiguration), typeof(TpAuthentication) }))
+            foreach (var type in clientTypes.Concat(new[] { typeof(ITpServiceConfiguration), typeof(TellaLin.Core.Services.Config.ITpServiceConfiguration), typeof(TpAuthentication) }))
             {
                 Ninjects.Kernel.Unbind(type);
             }
@@ -52,9 +53,21 @@ namespace TellaLin.Tests.Programs
         /// <summary>Runs a program's host start; an address it cannot resolve would leave it waiting for ever.</summary>
         private static void Started(System.Action start) => Assert.True(Task.Run(start).Wait(TimeSpan.FromSeconds(60)), "the start did not complete");
 
+        /// <summary>
+        /// The start binds the main client's own registry for the service configurations, in a domain of its own: here
+        /// it would meet the server's (ServerTests) and leave the configurations two to choose from.
+        /// </summary>
         [Fact]
         public void MainClientStartBindsItsServicesAndReachesAHostedOne()
         {
+            var tests = typeof(ServiceBindingStartTests).Assembly.Location;
+            AppDomain.CreateDomain("main client start", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(tests), ConfigurationFile = tests + ".config" })
+                .DoCallBack(MainClientStart);
+        }
+
+        private static void MainClientStart()
+        {
+            CoreServiceSetup.InitWithNewDatabase();
             var host = CoreServiceSetup.Host<HolidayServiceImpl, TellaLin.Core.Services.HolidayService.IHolidayService>("/Api/TpHolidays.svc", out var baseUrl);
             try
             {

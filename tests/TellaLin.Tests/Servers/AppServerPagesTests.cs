@@ -61,6 +61,38 @@ namespace TellaLin.Tests.Servers
         }
 
         [Fact]
+        public void Api_address_saved_is_read_back_on_a_new_request_and_checked()
+        {
+            var saved = server.Send("Api/Config", new NameValueCollection { { "ApiUrl", server.Url } });
+            var config = server.Send("Api/Config").Body;
+            // The check pings every core service at the server's own address.
+            var sanity = server.Send("Api/Sanity").Body;
+
+            Assert.EndsWith("/Api/Sanity", saved.Location);
+            Assert.Contains("value=\"" + server.Url.TrimEnd('/') + "\"", config);
+            Assert.Contains("<h3>IntranetTellaLinServiceHttp: " + server.Url.TrimEnd('/') + "</h3>", sanity);
+            Assert.Contains("<td>TellaLin Authentication Service</td>", sanity);
+        }
+
+        [Fact]
+        public void Update_settings_are_saved_though_the_update_service_cannot_be_restarted()
+        {
+            var settings = new NameValueCollection
+            {
+                { "SelectedUpdateBehaviour", "InformAboutAvailableUpdate" }, { "SelectedDayOfWeek", "-1" }, { "SelectedWeekOfMonth", "0" },
+                { "UpdateInstallationTime", "02:00" }, { "UpdateEmailAddress", "admin@example.org" }, { "SelectedClientDownloadUrl", "" }, { "UpdateBackupFolder", "" }
+            };
+            var saved = server.Send("UpdateSettings", settings);
+            // A save sets the backup before updates from the folder stored so far: saved again (now without one), the
+            // other tests update without a backup.
+            server.Send("UpdateSettings", settings);
+
+            // Redirected back to the page, not to the error page (which signs the administrator out).
+            Assert.EndsWith("/UpdateSettings", saved.Location);
+            Assert.Contains("value=\"admin@example.org\"", server.Send("UpdateSettings").Body);
+        }
+
+        [Fact]
         public void Config_page_actions_add_edit_and_delete_a_tenant()
         {
             var token = "c" + Guid.NewGuid().ToString("N").Substring(0, 8);

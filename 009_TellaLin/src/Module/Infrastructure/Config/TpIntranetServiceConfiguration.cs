@@ -1,19 +1,29 @@
 using System;
+using PrilaVia.Utils.Registry;
 using TellaLin.Module.Infrastructure.Configuration;
 
 namespace TellaLin.Module.Infrastructure.Config
 {
     public class TpIntranetServiceConfiguration : ITpServiceConfiguration, TellaLin.Core.Services.Config.ITpServiceConfiguration
     {
-        private string serviceBaseUrl;
+        /// <summary>
+        /// The registry the service locator binds for service configurations (section CoreServices of TellaLin.ini);
+        /// none where a program binds none.
+        /// </summary>
+        public TpIntranetServiceConfiguration(IRegistry registry = null)
+        {
+            Registry = registry;
+        }
+
+        public IRegistry Registry { get; }
 
         /// <summary>
         /// The address the services are published under; only an absolute URL is taken (else UriFormatException).
         /// </summary>
         public string ServiceBaseUrl
         {
-            get { return serviceBaseUrl; }
-            set { serviceBaseUrl = new Uri(value, UriKind.Absolute).AbsoluteUri.TrimEnd('/'); }
+            get { return Registry.GetValue("ServiceBaseUrl", string.Empty); }
+            set { Registry.SetValue("ServiceBaseUrl", new Uri(value, UriKind.Absolute).AbsoluteUri.TrimEnd('/')); }
         }
 
         public string GetAuthenticationServiceUrl(IMandantenConfiguration config)
@@ -130,7 +140,7 @@ namespace TellaLin.Module.Infrastructure.Config
         {
             if (mandantConfiguration == null)
             {
-                return null;
+                return ServiceBaseUrl;
             }
             return mandantConfiguration.ApplicationBaseUrl;
         }
