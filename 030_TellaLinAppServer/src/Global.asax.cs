@@ -49,6 +49,7 @@ namespace TellaLin.AppServer
 
                 if (!IoC.Kernel.IsRegistered<Interfaces.TimeEntryLoggingService.ITimeEntryLoggingService>()) Factory.Init();
                 ServiceSetup.Init();
+                MappingDefinitions.Init();
 
                 IoC.Kernel.Bind<SessionStore>().ToSelf();
                 IoC.Kernel.Bind<ModuleHelper>().ToSelf().InSingletonScope();

@@ -50,7 +50,6 @@ namespace TellaLin.Enums.Users
         ShowAll,
         ShowNotArchived,
         Single,
-        Undeleted,
         Unfiltered,
         UserIdentVacationFunction,
         UserIds,
@@ -61,7 +60,7 @@ namespace TellaLin.Enums.Users
         UsersWithoutPersonnelnumber,
         Id = FilteredUsers,
         CurrentUser = None, LogonUser = None, SelectedUser = None,
-        All = Unfiltered, AnyUser = Unfiltered, ListOfUsers = Unfiltered,
+        All = Unfiltered, AnyUser = Unfiltered, ListOfUsers = Unfiltered, Undeleted = Unfiltered,
         OnlyUsersIncluded = FilteredUsers, SelectedUsers = FilteredUsers, SubstituteOtherUsers = FilteredUsers, Filtered = FilteredUsers
     }
 }

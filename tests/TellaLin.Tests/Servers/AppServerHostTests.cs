@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.ServiceModel;
 using System.Text;
@@ -265,6 +266,18 @@ namespace TellaLin.Tests.Servers
 
             Assert.True(fault == null, fault?.Message);
             Assert.Equal("Umbau", projects.LoadProject(out fault, anna, project.Id).ProjectName);
+        }
+
+        [Fact]
+        public void User_search_without_paging_lists_every_user_of_the_tenant()
+        {
+            var anna = new TpAuthentication("de-DE", fixture.Token, "anna", Md5Crypt.ComputeHash("geheim"), "tests");
+
+            // The server maps the search as the core services define it (no paging: from the first row on).
+            var users = Channel<ITpAuthenticationService>("TpAuth.svc").SearchUserLogons(out var fault, anna, new UserSearchDto { UserFiltering = UserFiltering.AnyUser });
+
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(new[] { "anna", "tp_background" }, users.Select(u => u.LogonName).OrderBy(n => n));
         }
     }
 }

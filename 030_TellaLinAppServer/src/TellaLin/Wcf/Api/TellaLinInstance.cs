@@ -4,7 +4,8 @@ using System.ServiceModel;
 namespace TellaLin.Wcf.Api
 {
     /// <summary>
-    /// The SOAP API of one tenant: clients of its services under {base address}/Api/{service}.svc/soap.
+    /// The SOAP API of one tenant: clients of its services under {base address}/Api/{service}.svc, where the server's
+    /// CoreServiceHostFactory publishes each service with a basic HTTP (SOAP) binding.
     /// </summary>
     public class TellaLinInstance
     {
@@ -15,7 +16,7 @@ namespace TellaLin.Wcf.Api
 
         public Uri BaseUrl { get; }
 
-        private EndpointAddress Address(string service) => new EndpointAddress(BaseUrl.AbsoluteUri.TrimEnd('/') + "/Api/" + service + ".svc/soap");
+        private EndpointAddress Address(string service) => new EndpointAddress(BaseUrl.AbsoluteUri.TrimEnd('/') + "/Api/" + service + ".svc");
 
         private BasicHttpBinding Binding => BaseUrl.Scheme == Uri.UriSchemeHttps
             ? new BasicHttpBinding(BasicHttpSecurityMode.Transport) { MaxReceivedMessageSize = int.MaxValue }
