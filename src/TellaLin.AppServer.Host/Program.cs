@@ -53,7 +53,15 @@ namespace TellaLin.AppServer.Host
             catch (Exception e)
             {
                 Console.Error.WriteLine(e);
-                context.Response.StatusCode = 500;
+                try
+                {
+                    context.Response.StatusCode = 500;
+                }
+                catch (ObjectDisposedException)
+                {
+                    // The listener has answered the request itself (411 for a body without a length).
+                    return;
+                }
             }
             context.Response.Close();
         }
