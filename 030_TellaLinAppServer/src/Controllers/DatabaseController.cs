@@ -500,7 +500,7 @@ namespace TellaLin.AppServer.Controllers
                     // strings without regard to case. Tokens that share a database are updated
                     // once, under the first token's name, and only that token appears in
                     // currentUpdates and in the progress heading.
-                    var updates = GetUpdateServices(config.ConnectionString);
+                    var updates = GetUpdateServices(moduleHelper, config.ConnectionString);
                     if (updates.Any())
                     {
                         // -------------- Backup database -----------------
@@ -566,7 +566,7 @@ namespace TellaLin.AppServer.Controllers
         /// </summary>
         /// <param name="connectionString"></param>
         /// <returns></returns>
-        private List<IUpdateService> GetUpdateServices(string connectionString)
+        internal static List<IUpdateService> GetUpdateServices(ModuleHelper moduleHelper, string connectionString)
         {
             // reset version cache => db versions must be retrieved from database
             AuditTrailHelper.ResetVersionCache(connectionString);
@@ -707,7 +707,7 @@ namespace TellaLin.AppServer.Controllers
             {
                 // Versions are re-read from the database after every batch, even after an error.
                 // An error always ends the chain and removes the entry for this token.
-                var updates = GetUpdateServices(connectionString);
+                var updates = GetUpdateServices(moduleHelper, connectionString);
                 if (updates.Any() && !errorCaught)
                 {
                     // The comparison value is the enumerator just drained, so the swap happens

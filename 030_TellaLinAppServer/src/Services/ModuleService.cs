@@ -9,8 +9,8 @@ using PrilaVia.Data;
 using PrilaVia.Data.SqlServer;
 using PrilaVia.Utils.IoC;
 using TellaLin.AppServer.Configuration;
+using TellaLin.AppServer.Controllers;
 using TellaLin.AppServer.Core;
-using TellaLin.Common.DataAccess;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Wcf.Client.ModuleService;
 using TellaLin.Dao;
@@ -229,18 +229,9 @@ namespace TellaLin.AppServer.Services
         }
 
         /// <summary>
-        /// The pending update steps: the core module's alone while it has any, then those of the other modules.
+        /// The pending update steps, as the database page finds them.
         /// </summary>
-        private static List<IUpdateService> GetUpdateServices(string connectionString)
-        {
-            AuditTrailHelper.ResetVersionCache(connectionString);
-            var modules = IoC.Kernel.Get<ModuleHelper>().GetModules().Where(mod => mod.TechModuleInformation != null).OrderBy(mod => mod.ModuleKey).ToList();
-            List<IUpdateService> Pending(IEnumerable<ModuleHelper.ModuleInfo> of) => of.SelectMany(mod => mod.TechModuleInformation.GetUpdateServices())
-                                                                                       .Where(update => update != null && update.CheckUpdateVersion(connectionString))
-                                                                                       .ToList();
-            var updates = Pending(modules.Where(mod => mod.ModuleKey == "TpCoreDb"));
-            return updates.Any() ? updates : Pending(modules);
-        }
+        private static List<IUpdateService> GetUpdateServices(string connectionString) => DatabaseController.GetUpdateServices(IoC.Kernel.Get<ModuleHelper>(), connectionString);
 
         /// <summary>
         /// Each table as its CREATE statement and one INSERT per row.
