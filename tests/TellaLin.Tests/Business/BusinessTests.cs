@@ -243,14 +243,17 @@ namespace TellaLin.Tests.Business
     {
         private const string Database = "tl_business_tests";
 
-        protected override void Prepare(ITellaLinConnection connection)
+        protected override void Prepare(ITellaLinConnection connection) => NewDatabase(connection, Database);
+
+        /// <summary>The connection pointed at a new, empty MariaDB database of that name.</summary>
+        internal static void NewDatabase(ITellaLinConnection connection, string database)
         {
-            TellaLin.Tests.Data.MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database}; " +
+            TellaLin.Tests.Data.MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database}; " +
                                                              "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
-                                                             $"GRANT ALL ON {Database}.* TO 'tl_data'@'127.0.0.1';");
+                                                             $"GRANT ALL ON {database}.* TO 'tl_data'@'127.0.0.1';");
             connection.TpDatabaseType = TpDatabaseType.MariaDb;
             connection.ServerName = "127.0.0.1";
-            connection.DatabaseName = Database;
+            connection.DatabaseName = database;
             connection.UserName = "tl_data";
             connection.Password = "tl_data_pw";
         }

@@ -107,17 +107,10 @@ namespace TellaLin.Tests.Servers
 
         public TenantAppServer()
         {
-            TellaLin.Tests.Data.MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database}; " +
-                                                             "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
-                                                             $"GRANT ALL ON {Database}.* TO 'tl_data'@'127.0.0.1';");
             if (!IoC.Kernel.IsRegistered<ITimeEntryLoggingService>())
                 Factory.Init();
             var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.TpDatabaseType = TpDatabaseType.MariaDb;
-            connection.ServerName = "127.0.0.1";
-            connection.DatabaseName = Database;
-            connection.UserName = "tl_data";
-            connection.Password = "tl_data_pw";
+            TellaLin.Tests.Business.MariaDbBusinessTests.NewDatabase(connection, Database);
             IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(connection);
             CoreServiceSetup.CreateUser(connection, "anna", UserRights.Administrator);
             Token = "h" + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -10,7 +10,7 @@ using TellaLin.Business;
 using TellaLin.Business.Updates;
 using TellaLin.Core.Wcf.Client.Mandant;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Tests.Data;
+using TellaLin.Tests.Business;
 using Xunit;
 
 namespace TellaLin.Tests.Servers
@@ -117,20 +117,13 @@ namespace TellaLin.Tests.Servers
         public void Database_update_brings_a_MariaDb_tenant_one_step_behind_to_the_latest_version()
         {
             const string database = "tl_appserver_update_tests";
-            MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database}; " +
-                                          "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
-                                          $"GRANT ALL ON {database}.* TO 'tl_data'@'127.0.0.1';");
             if (!IoC.Kernel.IsRegistered<TellaLin.Interfaces.TimeEntryLoggingService.ITimeEntryLoggingService>())
                 Factory.Init();
             var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.TpDatabaseType = TpDatabaseType.MariaDb;
-            connection.ServerName = "127.0.0.1";
-            connection.DatabaseName = database;
-            connection.UserName = "tl_data";
-            connection.Password = "tl_data_pw";
+            MariaDbBusinessTests.NewDatabase(connection, database);
             // Created at the latest version, then set back to the one the last step (UpdateTo630) takes.
             IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(connection);
-            MariaDbObjectMapperTests.Root($"UPDATE {database}.GLOBAL SET VERSION = '6.20' WHERE APPKEY = 'Tp';");
+            new BusinessTests.StepBack().To(connection, "6.20");
             var token = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var tenants = new MandantenConfigHandler(new PrilaVia.Utils.JsonFileHandler(), null);
             tenants.AddMandantenConfigurationToJsonFile(new MandantenConfiguration(token, "http://127.0.0.1:8089/" + token, "", "", "", "") { ConnectionString = connection.ConnectionString });
