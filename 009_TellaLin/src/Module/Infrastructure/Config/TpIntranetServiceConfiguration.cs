@@ -22,7 +22,7 @@ namespace TellaLin.Module.Infrastructure.Config
         /// </summary>
         public string ServiceBaseUrl
         {
-            get { return Registry.GetValue("ServiceBaseUrl", string.Empty); }
+            get { return Registry?.GetValue("ServiceBaseUrl", string.Empty); }
             set { Registry.SetValue("ServiceBaseUrl", new Uri(value, UriKind.Absolute).AbsoluteUri.TrimEnd('/')); }
         }
 
