@@ -37,7 +37,8 @@ namespace TellaLin.Core.Wcf.Client.WCF
 		}
 
 		/// <summary>
-		/// Large message quotas and a send timeout below the 5 s the sanity checks wait for.
+		/// Large message quotas; the send timeout stays WCF's minute: under Mono a new client's first call
+		/// builds its serializers within the timed send, which alone took 2.5 to 5 s.
 		/// </summary>
 		public static Binding CreateBinding(Uri address)
 		{
@@ -48,7 +49,7 @@ namespace TellaLin.Core.Wcf.Client.WCF
 			var binding = new BasicHttpBinding(address.Scheme == Uri.UriSchemeHttps ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None)
 			{
 				MaxReceivedMessageSize = int.MaxValue,
-				SendTimeout = TimeSpan.FromSeconds(4)
+				SendTimeout = TimeSpan.FromSeconds(60)
 			};
 			binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
 			binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
