@@ -48,8 +48,9 @@ namespace TellaLin.Tests.Programs
             }
             finally
             {
+                // The domain stays: its hosts close after Stop returns, and Mono crashes when it unloads a domain
+                // whose threads still run.
                 start.Stop(program, hoster);
-                AppDomain.Unload(domain);
             }
         }
     }
