@@ -77,10 +77,21 @@ namespace TellaLin.Tests.Servers
                     try
                     {
                         var context = listener.GetContext();
-                        using (var reader = new StreamReader(context.Request.InputStream))
-                            calls.Enqueue(context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
-                        context.Response.StatusCode = 404;
-                        context.Response.Close();
+                        // Each call on its own thread: one whose body does not arrive holds up no other.
+                        ThreadPool.QueueUserWorkItem(_ =>
+                        {
+                            try
+                            {
+                                using (var reader = new StreamReader(context.Request.InputStream))
+                                    calls.Enqueue(context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
+                                context.Response.StatusCode = 404;
+                                context.Response.Close();
+                            }
+                            catch (Exception)
+                            {
+                                // A call the client has given up on.
+                            }
+                        });
                     }
                     catch (Exception) when (!listener.IsListening)
                     {
@@ -93,7 +104,8 @@ namespace TellaLin.Tests.Servers
             using (var process = StartUpdateService())
             {
                 // The update checks run at once; their failed call ends in the error mail to the tenant's mailing service.
-                var deadline = DateTime.Now.AddMinutes(1);
+                // On a loaded machine Mono can leave the two first calls hanging until the client's one-minute send timeout.
+                var deadline = DateTime.Now.AddMinutes(2);
                 while (DateTime.Now < deadline && !process.HasExited && !calls.Any(c => c.StartsWith("/Api/TpMailing.svc")))
                     Thread.Sleep(200);
                 Thread.Sleep(2000);
