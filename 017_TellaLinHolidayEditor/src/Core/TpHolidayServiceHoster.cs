@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using PrilaVia.Utils.IoC;
-using TellaLin.Module.Infrastructure.Config;
+using TellaLin.Core.Services.Config;
 using TellaLin.Module.Infrastructure.Configuration;
 using System.ServiceModel;
 using TellaLin.Core.Wcf.Client;

@@ -5,7 +5,7 @@ using System.Threading;
 using PrilaVia.Utils.IoC;
 using Ninject;
 using TellaLin.Core.Services;
-using TellaLin.Module.Infrastructure.Config;
+using TellaLin.Core.Services.Config;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Module.Infrastructure.Core;
