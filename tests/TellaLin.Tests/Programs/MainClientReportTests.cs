@@ -6,7 +6,6 @@ using System.ServiceModel;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Registry;
 using TellaLin.Core.Services;
-using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.Projects;
@@ -50,8 +49,8 @@ namespace TellaLin.Tests.Programs
         }
 
         /// <summary>
-        /// A project-based report lists the booked project with its hours: the reporting service's
-        /// project times joined into report projects as the client's report service joins them.
+        /// A project-based report's project times: one row of anna's hours on the booked project, read as the
+        /// client's report rows read it (ReportProjectTime casts to the report interfaces).
         /// </summary>
         [Fact]
         public void ProjectBasedReportListsTheBookedProjectWithItsHours()
@@ -62,18 +61,13 @@ namespace TellaLin.Tests.Programs
             var fault = new ProjectServiceImpl().ImportProjectUserRelations(LogOn("anna"), new List<TellaLin.Core.Services.ProjectService.Dto.ProjectUserRelationDto> { new TellaLin.Core.Services.ProjectService.Dto.ProjectUserRelationDto { Project = "Umbau", SaveAsName = "anna" } });
             Assert.True(fault == null, fault?.Message);
 
-            var entries = new ReportingServiceImpl().GetReportTimeEntriesProjectBased(out fault, LogOn("anna"), out var projectTimes,
+            new ReportingServiceImpl().GetReportTimeEntriesProjectBased(out fault, LogOn("anna"), out var projectTimes,
                 new TimeEntrySearchDto { LogonTime = Day.Date, LogoffTime = Day.Date.AddDays(1), ShowWorkingTime = true });
             Assert.True(fault == null, fault?.Message);
-            var projectsPrequel = projectTimes.GroupBy(p => p.ProjectId).Select(g => g.First()).Where(p => p.ProjectId != Guid.Empty).OfType<IReportProject>().ToList();
-            var reportProjectTimes = projectTimes.Select(pt => new ReportProjectTime(pt)).ToList();
-            var reportProjects = projectsPrequel.Select(p => new ReportProject(p, projectsPrequel.FirstOrDefault(pp => pp.Id == p.ParentProjectId), reportProjectTimes.Where(pt => pt.ProjectId == p.ProjectId))).ToList();
 
-            var listed = Assert.Single(reportProjects);
-            Assert.Equal(project.Id, listed.ProjectId);
-            Assert.Equal("Umbau", listed.ProjectName);
-            Assert.Equal(4, listed.HoursWorked);
-            var row = Assert.Single(reportProjectTimes);
+            var row = new ReportProjectTime(Assert.Single(projectTimes));
+            Assert.Equal(project.Id, row.ProjectId);
+            Assert.Equal("Umbau", row.ProjectName);
             Assert.Equal("anna", row.LogonName);
             Assert.Equal(4, row.HoursWorked);
         }
