@@ -99,6 +99,9 @@ namespace TellaLin.Tests.Servers
                 }
             }) { IsBackground = true }.Start();
 
+            // The tech log goes to the logs folder of the server settings; earlier runs' lines stay in it.
+            var log = Path.Combine(new ServerSettings(new ServerSettings.AppServerSection()).LogsFolder, "TellaLin.Update.log");
+            var earlier = File.Exists(log) ? File.ReadAllText(log).Length : 0;
             using (new MachineSettings("u" + Guid.NewGuid().ToString("N").Substring(0, 8), serverUrl, "SQLITE;FILE=" + Path.Combine(Path.GetTempPath(), "tl-update.db"),
                 ("UpdateCheck/DueTime", 0), ("ApplicationServer/UpdateEmail", "admin@example.org"), ("CoreServices/AuthenticationPort", 0)))
             using (var process = StartUpdateService())
@@ -119,10 +122,7 @@ namespace TellaLin.Tests.Servers
                 Assert.Contains(calls, c => c.StartsWith("/Api/TpMailing.svc") && c.Contains("<subject>Modul-Update-Fehler</subject><body>Bei der Aktualisierung ist ein Fehler aufgetreten: "));
             }
             listener.Stop();
-
-            // The tech log is written to the logs folder of the server settings.
-            var log = Path.Combine(new ServerSettings(new ServerSettings.AppServerSection()).LogsFolder, "TellaLin.Update.log");
-            Assert.Contains("ModuleUpdateCheckTimer", File.ReadAllText(log));
+            Assert.Contains("ModuleUpdateCheckTimer", File.ReadAllText(log).Substring(earlier));
         }
     }
 }
