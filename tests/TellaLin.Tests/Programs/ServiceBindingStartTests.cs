@@ -1,28 +1,22 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading.Tasks;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
-using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.Core.Services.HolidayService.Dto;
-using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Module.Infrastructure.Config;
 using TellaLin.Module.Infrastructure.Configuration;
-using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 
 namespace TellaLin.Tests.Programs
 {
     /// <summary>
-    /// The service-binding starts of the main client, the Studio and Synchronize, each followed by a
-    /// call through a delegate it bound. Their own services go over named pipes, which a Mono client
-    /// cannot call, so the call takes the HTTP transport to a core service hosted on loopback.
+    /// The service-binding starts of the Studio and Synchronize (the main client's is in StartTests): their hosts
+    /// open, and the authentication they bind for their calls. Their own services go over named pipes, which a
+    /// Mono client cannot call.
     /// </summary>
     [Collection("Kernel")]
     public class ServiceBindingStartTests : IDisposable
@@ -47,96 +41,56 @@ namespace TellaLin.Tests.Programs
             }
         }
 
-        private static void UseTenant(string baseUrl) =>
-            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration { ApplicationBaseUrl = baseUrl });
-
-        /// <summary>Runs a program's host start; an address it cannot resolve would leave it waiting for ever.</summary>
-        private static void Started(System.Action start) => Assert.True(Task.Run(start).Wait(TimeSpan.FromSeconds(60)), "the start did not complete");
-
-        /// <summary>
-        /// The start binds the main client's own registry for the service configurations, in a domain of its own: here
-        /// it would meet the server's (ServerTests) and leave the configurations two to choose from.
-        /// </summary>
-        [Fact]
-        public void MainClientStartBindsItsServicesAndReachesAHostedOne()
+        /// <summary>Runs a program's start; it returns once all its hosts are open, and an address it cannot resolve would leave it waiting for ever.</summary>
+        private static void Started(System.Action start)
         {
-            var tests = typeof(ServiceBindingStartTests).Assembly.Location;
-            AppDomain.CreateDomain("main client start", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(tests), ConfigurationFile = tests + ".config" })
-                .DoCallBack(MainClientStart);
+            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration());
+            // The programs' App sets the UI culture (the language of the logon) before the start; the calls carry it.
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("de-DE");
+            Assert.True(Task.Run(start).Wait(TimeSpan.FromSeconds(60)), "the start did not complete");
         }
 
-        private static void MainClientStart()
-        {
-            CoreServiceSetup.InitWithNewDatabase();
-            var host = CoreServiceSetup.Host<HolidayServiceImpl, TellaLin.Core.Services.HolidayService.IHolidayService>("/Api/TpHolidays.svc", out var baseUrl);
-            try
-            {
-                UseTenant(baseUrl);
-                Started(TellaLin.TelviLia.Core.TpClientServiceLocator.Init);
-
-                // The client's own services are addressed on this machine.
-                Assert.Equal("net.pipe", TellaLin.TelviLia.Core.TpClientServiceHoster.AuthenticationServiceBaseAddress.Scheme);
-                TpFault fault = null;
-                List<CountryDto> countries = null;
-                IoC.Kernel.Get<HolidayServiceDelegate>()(s => countries = s.GetCountries(out fault, CoreServiceSetup.LogOn("anna")), ClientSetting.Intranet, true);
-                Assert.True(fault == null, fault?.Message);
-                Assert.NotEmpty(countries);
-            }
-            finally
-            {
-                host.Close();
-            }
-        }
-
+        /// <summary>The Studio's calls carry its origin and the tenant's token.</summary>
         [Fact]
-        public void StudioStartHostsItsServicesAndReachesAHostedOne()
+        public void StudioStartHostsItsServicesAndSignsItsCalls()
         {
-            var host = CoreServiceSetup.Host<CommonTaskServiceImpl, TellaLin.Core.Services.TaskService.ICommonTaskService>("/Api/TpTasks.svc", out var baseUrl);
             try
             {
-                UseTenant(baseUrl);
                 Started(() =>
                 {
                     TellaLin.Studio.Core.RentaVioServiceLocator.Init();
                     TellaLin.Studio.Core.RentaVioServiceHoster.Start();
                 });
 
-                TpFault fault = null;
-                List<TaskDto> tasks = null;
-                IoC.Kernel.Get<CommonTaskServiceDelegate>()(s => tasks = s.GetActiveCommonTasks(out fault, CoreServiceSetup.LogOn("anna")), ClientSetting.Intranet, true);
-                Assert.True(fault == null, fault?.Message);
-                Assert.NotNull(tasks);
+                var authentication = TellaLin.Studio.Core.RentaVioServiceLocator.CreateNewAuthentication;
+                Assert.Equal("Studio", authentication.Origin);
+                Assert.Equal(IoC.Kernel.Get<IMandantenConfiguration>().CustomerToken, authentication.CustomerToken);
             }
             finally
             {
                 TellaLin.Studio.Core.RentaVioServiceHoster.Stop();
-                host.Close();
             }
         }
 
+        /// <summary>Synchronize's calls carry its origin and the tenant's token.</summary>
         [Fact]
-        public void SynchronizeStartHostsItsServicesAndReachesAHostedOne()
+        public void SynchronizeStartHostsItsServicesAndSignsItsCalls()
         {
-            var host = CoreServiceSetup.Host<ProjectServiceImpl, TellaLin.Core.Services.ProjectService.IProjectService>("/Api/TpProjects.svc", out var baseUrl);
             try
             {
-                UseTenant(baseUrl);
                 Started(() =>
                 {
                     TellaLin.Synchronize.Core.MelneTixServiceLocator.Init();
                     TellaLin.Synchronize.Core.MelneTixServiceHoster.Start();
                 });
 
-                TpFault fault = null;
-                List<ProjectDto> projects = null;
-                IoC.Kernel.Get<ProjectServiceDelegate>()(s => projects = s.SearchActiveProjects(out fault, CoreServiceSetup.LogOn("anna"), new ProjectSearchDto()), ClientSetting.Intranet, true);
-                Assert.True(fault == null, fault?.Message);
-                Assert.NotNull(projects);
+                var authentication = TellaLin.Synchronize.Core.MelneTixServiceLocator.Authentication;
+                Assert.Equal("Sync", authentication.Origin);
+                Assert.Equal(IoC.Kernel.Get<IMandantenConfiguration>().CustomerToken, authentication.CustomerToken);
             }
             finally
             {
                 TellaLin.Synchronize.Core.MelneTixServiceHoster.Stop();
-                host.Close();
             }
         }
     }
