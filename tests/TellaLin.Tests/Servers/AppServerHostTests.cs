@@ -160,7 +160,7 @@ namespace TellaLin.Tests.Servers
 
             // As for the core services: no tenant "tests" on the server, so the caller is refused.
             datafox.LoadDeviceOverview(out var fault, CoreServiceSetup.LogOn("anna"));
-            Assert.NotNull(fault);
+            Assert.Equal(AuthenticationFailure.MandantenNotFound, ((TpAuthenticationFault)fault).Failure);
             datafox.Close();
         }
 
@@ -216,13 +216,13 @@ namespace TellaLin.Tests.Servers
             Assert.Contains("\"Errors\":[]", added.Body);
             Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
             // The new tenant is served: no SQL Server listens here, so each call answers the SQL client's connection
-            // error, and the server lives on.
+            // error (40: no connection opened), and the server lives on.
             var address = new Uri(server.Url + "Api/TpHolidays.svc");
             var holidays = new ChannelFactory<IHolidayService>(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address)).CreateChannel();
             for (var i = 0; i < 2; i++)
             {
                 holidays.GetCountries(out var fault, new TpAuthentication("de-DE", token, "anna", Md5Crypt.ComputeHash("geheim"), "tests"));
-                Assert.Contains("provider", fault?.Message);
+                Assert.StartsWith("Snix_Connect (provider: SNI_PN7, error: 40 - SNI_ERROR_40)", fault?.Message);
             }
             Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
         }

@@ -126,7 +126,7 @@ namespace TellaLin.Tests.Servers
             new BusinessTests.StepBack().To(connection, "6.20");
             var token = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var tenants = new MandantenConfigHandler(new PrilaVia.Utils.JsonFileHandler(), null);
-            tenants.AddMandantenConfigurationToJsonFile(new MandantenConfiguration(token, "http://127.0.0.1:8089/" + token, "", "", "", "") { ConnectionString = connection.ConnectionString });
+            tenants.AddMandantenConfigurationToJsonFile(new MandantenConfiguration(token, server.Url + token, "", "", "", "") { ConnectionString = connection.ConnectionString });
             try
             {
                 // The server reads the tenant list again when the file changes.
