@@ -57,19 +57,19 @@ namespace TellaLin.TelviLia.Controls.Core
 
         private readonly TpClientViewModelLocator locator = new TpClientViewModelLocator();
 
-        public void Handle(NavigateToAssignCustomer message) => ShowDialog(new AssignCustomerWindow(), locator.AssignCustomerViewModel, message);
+        public void Handle(NavigateToAssignCustomer message) => message.DialogResult = ShowDialog(new AssignCustomerWindow(), locator.AssignCustomerViewModel, message);
 
-        public void Handle(NavigateToChangeMarker message) => ShowDialog(new ChangeMarkerWindow(), locator.ChangeMarkerViewModel, message);
+        public void Handle(NavigateToChangeMarker message) => message.DialogResult = ShowDialog(new ChangeMarkerWindow(), locator.ChangeMarkerViewModel, message);
 
-        public void Handle(NavigateToChooseProductLine message) => ShowDialog(new ProductLineWindow(), locator.ProductLineViewModel, message);
+        public void Handle(NavigateToChooseProductLine message) => message.DialogResult = ShowDialog(new ProductLineWindow(), locator.ProductLineViewModel, message);
 
-        public void Handle(NavigateToCreateWorkmodel message) => ShowDialog(new EditWorkmodelWindow(), locator.CreateWorkmodelViewModel, message);
+        public void Handle(NavigateToCreateWorkmodel message) => message.DialogResult = ShowDialog(new EditWorkmodelWindow(), locator.CreateWorkmodelViewModel, message);
 
-        public void Handle(NavigateToCustomFields message) => ShowDialog(new CustomFieldsWindow(), locator.CustomFieldsViewModel, message);
+        public void Handle(NavigateToCustomFields message) => message.DialogResult = ShowDialog(new CustomFieldsWindow(), locator.CustomFieldsViewModel, message);
 
-        public void Handle(NavigateToDSGVDataDeletion message) => ShowDialog(new DSGVODataDeletionWindow(), locator.DSGVODataDeletionViewModel, message);
+        public void Handle(NavigateToDSGVDataDeletion message) => message.DialogResult = ShowDialog(new DSGVODataDeletionWindow(), locator.DSGVODataDeletionViewModel, message);
 
-        public void Handle(NavigateToDSGVOSecurityQuestion message) => ShowDialog(new DSGVOSecurityWindow(), locator.DSGVOSecurityViewModel, message);
+        public void Handle(NavigateToDSGVOSecurityQuestion message) => message.DialogResult = ShowDialog(new DSGVOSecurityWindow(), locator.DSGVOSecurityViewModel, message);
 
         public void Handle(NavigateToDatevExportLODAS message) => message.DialogResult = ShowDialog(new DatevExportToLodasWindow(), locator.DatevExportToLodasViewModel, message);
 
@@ -77,39 +77,39 @@ namespace TellaLin.TelviLia.Controls.Core
 
         public void Handle(NavigateToDepartmentsView message) => ShowDialog(new DepartmentsWindow(), locator.DepartmentsViewModel, message);
 
-        public void Handle(NavigateToDiamantSoftwareExport message) => ShowDialog(new DiamantSoftwareExportWindow(), locator.DiamantSoftwareExportViewModel, message);
+        public void Handle(NavigateToDiamantSoftwareExport message) => message.DialogResult = ShowDialog(new DiamantSoftwareExportWindow(), locator.DiamantSoftwareExportViewModel, message);
 
-        public void Handle(NavigateToDocumentStore message) => ShowDialog(new DocumentStoreWindow(), locator.DocumentStoreViewModel, message);
+        public void Handle(NavigateToDocumentStore message) => message.DialogResult = ShowDialog(new DocumentStoreWindow(), locator.DocumentStoreViewModel, message);
 
-        public void Handle(NavigateToDownloadICSFile message) => ShowDialog(new DownloadICSFileWindow(), locator.DownloadICSFileViewModel, message);
+        public void Handle(NavigateToDownloadICSFile message) => message.DialogResult = ShowDialog(new DownloadICSFileWindow(), locator.DownloadICSFileViewModel, message);
 
-        public void Handle(NavigateToEditCountry message) => ShowDialog(new EditCountryWindow(), locator.EditCountryViewModel, message);
+        public void Handle(NavigateToEditCountry message) => message.DialogResult = ShowDialog(new EditCountryWindow(), locator.EditCountryViewModel, message);
 
-        public void Handle(NavigateToEditHolidays message) => ShowDialog(new EditHolidaysWindow(), locator.EditHolidaysViewModel, message);
+        public void Handle(NavigateToEditHolidays message) => message.DialogResult = ShowDialog(new EditHolidaysWindow(), locator.EditHolidaysViewModel, message);
 
-        public void Handle(NavigateToEditMonthlySummary message) => ShowDialog(new EditMonthlySummaryWindow(), locator.MonthlySummaryViewModel, message);
+        public void Handle(NavigateToEditMonthlySummary message) => message.DialogResult = ShowDialog(new EditMonthlySummaryWindow(), locator.MonthlySummaryViewModel, message);
 
-        public void Handle(NavigateToEditProjectMember message) => ShowDialog(new EditProjectMemberWindow(), locator.EditProjectMemberViewModel, message);
+        public void Handle(NavigateToEditProjectMember message) => message.DialogResult = ShowDialog(new EditProjectMemberWindow(), locator.EditProjectMemberViewModel, message);
 
-        public void Handle(NavigateToEditPublicHoliday message) => ShowDialog(new EditPublicHolidayWindow(), locator.EditPublicHolidayViewModel, message);
+        public void Handle(NavigateToEditPublicHoliday message) => message.DialogResult = ShowDialog(new EditPublicHolidayWindow(), locator.EditPublicHolidayViewModel, message);
 
-        public void Handle(NavigateToEditRegion message) => ShowDialog(new EditRegionWindow(), locator.EditRegionViewModel, message);
+        public void Handle(NavigateToEditRegion message) => message.DialogResult = ShowDialog(new EditRegionWindow(), locator.EditRegionViewModel, message);
 
         public void Handle(NavigateToEditTask message) => message.DialogResult = ShowDialog(new EditTaskWindow(), locator.EditTaskViewModel, message);
 
-        public void Handle(NavigateToEditUserProfile message) => ShowDialog(new EditUserProfileWindow(), locator.EditUserProfileViewModel, message);
+        public void Handle(NavigateToEditUserProfile message) => message.DialogResult = ShowDialog(new EditUserProfileWindow(), locator.EditUserProfileViewModel, message);
 
-        public void Handle(NavigateToEditYearlySummary message) => ShowDialog(new EditYearlySummaryWindow(), locator.YearlySummaryViewModel, message);
+        public void Handle(NavigateToEditYearlySummary message) => message.DialogResult = ShowDialog(new EditYearlySummaryWindow(), locator.YearlySummaryViewModel, message);
 
         public void Handle(NavigateToGfpImpulsExport message) => message.DialogResult = ShowDialog(new ExportToGfpImpulsLohnUndGehaltWindow(), locator.ExportToGfpImpulsLohnUndGehaltViewModel, message);
 
-        public void Handle(NavigateToInSoftwareExport message) => ShowDialog(new InSoftwareExportWindow(), locator.InSoftwareExportViewModel, message);
+        public void Handle(NavigateToInSoftwareExport message) => message.DialogResult = ShowDialog(new InSoftwareExportWindow(), locator.InSoftwareExportViewModel, message);
 
-        public void Handle(NavigateToInfoDialog message) => ShowDialog(new InfoDialogWindow(), locator.InfoDialogViewModel, message);
+        public void Handle(NavigateToInfoDialog message) => message.DialogResult = ShowDialog(new InfoDialogWindow(), locator.InfoDialogViewModel, message);
 
         public void Handle(NavigateToSBSLohnPlusExport message) => message.DialogResult = ShowDialog(new ExportToSBSLohnPlusWindow(), locator.ExportToSBSLohnPlusViewModel, message);
 
-        public void Handle(NavigateToEditCustomField message) => ShowDialog(new EditCustomFieldWindow(), locator.EditCustomFieldViewModel, message);
+        public void Handle(NavigateToEditCustomField message) => message.DialogResult = ShowDialog(new EditCustomFieldWindow(), locator.EditCustomFieldViewModel, message);
 
         public void Handle(NavigateToAddCustomer message) => message.DialogResult = ShowDialog(new EditCustomerWindow(), locator.EditCustomerViewModel, message);
 
