@@ -33,6 +33,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
         private readonly Func<SummaryServiceDelegate> summaryService;
         private readonly Func<CustomFieldServiceDelegate> customFieldService;
+        private NavigateToEditMonthlySummary navigationData;
         #endregion
 
         #region Properties
@@ -73,7 +74,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         {
             base.InitializePage(extraData);
 
-            var navigationData = extraData as NavigateToEditMonthlySummary;
+            navigationData = extraData as NavigateToEditMonthlySummary;
             if (navigationData == null) return;
 
             Authentication = navigationData.Authentication;
@@ -611,8 +612,9 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                         if (EvaluateFault(c, fault, new DynamicCommand(x => SaveSummary(okAction)), Authentication))
                         {
                             // The server's copy replaces the local one, which also refreshes
-                            // SummaryId.
+                            // SummaryId, and is handed back to the caller, who shows it.
                             Summary = savedSummary;
+                            navigationData.ResultSummary = savedSummary;
                             okAction();
                         }
                     },
