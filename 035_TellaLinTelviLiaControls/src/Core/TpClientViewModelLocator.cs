@@ -104,6 +104,8 @@ namespace TellaLin.TelviLia.Controls.Core
       private static AddAutomaticTerminalViewModel backingAddAutomaticTerminalViewModel;
       private static ChooseDeviceHelpViewModel backingChooseDeviceHelpViewModel;
       private static DeviceHelpViewModel backingDeviceHelpViewModel;
+      private static TerminalProtocolViewModel backingTerminalProtocolViewModel;
+      private static InformationalTextsViewModel backingInformationalTextsViewModel;
 
 
       /// <summary>
@@ -206,6 +208,8 @@ namespace TellaLin.TelviLia.Controls.Core
          IoC.Kernel.Bind<AddAutomaticTerminalViewModel>().ToProvider(typeof(ViewModelProvider<AddAutomaticTerminalViewModel>)).InTransientScope();
          IoC.Kernel.Bind<ChooseDeviceHelpViewModel>().ToProvider(typeof(ViewModelProvider<ChooseDeviceHelpViewModel>)).InTransientScope();
          IoC.Kernel.Bind<DeviceHelpViewModel>().ToProvider(typeof(ViewModelProvider<DeviceHelpViewModel>)).InTransientScope();
+         IoC.Kernel.Bind<TerminalProtocolViewModel>().ToProvider(typeof(ViewModelProvider<TerminalProtocolViewModel>)).InTransientScope();
+         IoC.Kernel.Bind<InformationalTextsViewModel>().ToProvider(typeof(ViewModelProvider<InformationalTextsViewModel>)).InTransientScope();
       }
 
       public TipOfTheDayViewModel TipOfTheDayViewModel
@@ -747,6 +751,26 @@ namespace TellaLin.TelviLia.Controls.Core
             // Disposes the previous device help instance.
             backingDeviceHelpViewModel?.Dispose();
             return backingDeviceHelpViewModel = IoC.Kernel.Get<DeviceHelpViewModel>();
+         }
+      }
+
+      public TerminalProtocolViewModel TerminalProtocolViewModel
+      {
+         get
+         {
+            // Disposes the previous terminal log instance.
+            backingTerminalProtocolViewModel?.Dispose();
+            return backingTerminalProtocolViewModel = IoC.Kernel.Get<TerminalProtocolViewModel>();
+         }
+      }
+
+      public InformationalTextsViewModel InformationalTextsViewModel
+      {
+         get
+         {
+            // Disposes the previous info texts instance.
+            backingInformationalTextsViewModel?.Dispose();
+            return backingInformationalTextsViewModel = IoC.Kernel.Get<InformationalTextsViewModel>();
          }
       }
 

@@ -181,9 +181,9 @@ namespace TellaLin.TelviLia.Controls.Core
 
         public void Handle(NavigateToUpdateTerminal message) => NavigateToPage(PagePath + "Windows/Terminals/UpdateTerminal.xaml", message);
 
-        public void Handle(NavigateToShowTerminalProtocol message) => ShowDialog(new TerminalProtocolWindow(), new TerminalProtocolViewModel(), message);
+        public void Handle(NavigateToShowTerminalProtocol message) => ShowDialog(new TerminalProtocolWindow(), locator.TerminalProtocolViewModel, message);
 
-        public void Handle(NavigateToInformationalTextsOverview message) => ShowDialog(new InformationalTextsWindow(), new InformationalTextsViewModel(), message);
+        public void Handle(NavigateToInformationalTextsOverview message) => ShowDialog(new InformationalTextsWindow(), locator.InformationalTextsViewModel, message);
 
         public void Handle(NavigateToBranchesView message) => ShowDialog(new BranchesWindow(), locator.BranchesViewModel, message);
 
