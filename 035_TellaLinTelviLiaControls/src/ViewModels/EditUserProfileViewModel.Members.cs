@@ -45,14 +45,21 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             FireUserProfileCommand = RegisterCommand(ExecuteFireUserProfileCommand, CanExecuteFireUserProfileCommand);
             ActivateUserProfileCommand = RegisterCommand(ExecuteActivateUserProfileCommand, CanExecuteActivateUserProfileCommand);
             DeleteUserProfileCommand = RegisterCommand(ExecuteDeleteUserProfileCommand, CanExecuteDeleteUserProfileCommand);
-            // The choices the loaders select from; each offers every value of its enum.
-            LeaveCalculationTypes = ResourcesOf<LeaveCalculation>();
-            PreviousLeaveCalculationTypes = ResourcesOf<LeaveCalculation>();
+            // The choices the loaders select from. The leave lists are those of the yearly summary,
+            // under their localized texts: days or hours; carry forward at the beginning of a month;
+            // expiry instantly, at the end of a month or never. The others offer every value of their enum.
+            LeaveCalculationTypes = LeaveCalculationResources();
+            PreviousLeaveCalculationTypes = LeaveCalculationResources();
             WorkContracts = ResourcesOf<WorkContract>();
             WagePayments = ResourcesOf<WagePayment>();
             OvertimeLimitations = ResourcesOf<OvertimeCutMode>();
-            LeaveCarryForwards = ResourcesOf<LeaveCarryForward>();
-            LeaveExpirations = ResourcesOf<LeaveExpiration>();
+            var monthNames = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat;
+            LeaveCarryForwards = new ObservableCollection<Resource<LeaveCarryForward>>(Enumerable.Range(1, 12).Select(month =>
+                new Resource<LeaveCarryForward>(string.Format(LeaveCarryForwardRes.Item, monthNames.GetMonthName(month)), (LeaveCarryForward)month)));
+            LeaveExpirations = new ObservableCollection<Resource<LeaveExpiration>>(Enumerable.Range(1, 12).Select(month =>
+                    new Resource<LeaveExpiration>(string.Format(LeaveExpirationRes.Item, monthNames.GetMonthName(month)), (LeaveExpiration)month))
+                .Prepend(new Resource<LeaveExpiration>(LeaveExpirationRes.Instantly, LeaveExpiration.Instantly))
+                .Append(new Resource<LeaveExpiration>(LeaveExpirationRes.Never, LeaveExpiration.Never)));
             UserRights = ResourcesOf<TellaLin.Enums.Users.UserRights>();
             TimeZones = new ObservableCollection<TimeZoneInfo>(TimeZoneInfo.GetSystemTimeZones());
         }
@@ -73,6 +80,12 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
         private static ObservableCollection<Resource<T>> ResourcesOf<T>() =>
             new ObservableCollection<Resource<T>>(Enum.GetValues(typeof(T)).Cast<T>().Select(v => new Resource<T>(v.ToString(), v)));
+
+        private static ObservableCollection<Resource<LeaveCalculation>> LeaveCalculationResources() => new ObservableCollection<Resource<LeaveCalculation>>
+        {
+            new Resource<LeaveCalculation>(LeaveCalculationRes.Days, LeaveCalculation.Days),
+            new Resource<LeaveCalculation>(LeaveCalculationRes.Hours, LeaveCalculation.Hours)
+        };
 
         /// <summary>Salary export fields of the edited user, created with the authentication at first use.</summary>
         public SalaryExportFieldsViewModel SalaryExportFields => salaryExportFields ??= new SalaryExportFieldsViewModel(Authentication);
