@@ -65,9 +65,10 @@ namespace TellaLin.TelviLia.Core
         {
             if (string.IsNullOrEmpty(ApplicationHelper.PrincipalLogon))
             {
-                // With no principal logon there is no authentication, and Authentication returns
-                // null.
-                return null;
+                // Until the principal is set, one authentication (the Windows logon's, as the other
+                // programs' locators start with) is handed out: the logon's view model fills it in, and
+                // the principal's authentications below carry its hash on.
+                return lastAuthentication ?? (lastAuthentication = new TpAuthentication { Culture = Thread.CurrentThread.CurrentUICulture.Name, TpUser = EnvironmentHelper.LogonName });
             }
             string identity = string.Empty;
             // Identity stays empty unless it differs from the principal, such as when running as
@@ -81,7 +82,8 @@ namespace TellaLin.TelviLia.Core
                 Culture = Thread.CurrentThread.CurrentUICulture.Name,
                 Identity = identity,
                 TpUser = ApplicationHelper.PrincipalLogon,
-                TpHashedPwd = lastAuthentication != null ? lastAuthentication.TpHashedPwd : string.Empty
+                TpHashedPwd = lastAuthentication != null ? lastAuthentication.TpHashedPwd : string.Empty,
+                Permissions = ApplicationHelper.PrincipalPermissions
             };
             lastAuthentication = authentication;
             return authentication;

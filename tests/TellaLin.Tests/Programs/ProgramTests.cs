@@ -118,7 +118,7 @@ namespace TellaLin.Tests.Programs
             Assert.Equal(new DateTime(2025, 5, 1), district.OfficialHolidays.Single().GetDate(2025));
         }
 
-        private class TestKernel : Kernel
+        internal class TestKernel : Kernel
         {
             private readonly IEventAggregator aggregator = new EventAggregator();
 

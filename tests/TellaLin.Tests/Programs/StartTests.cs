@@ -2,6 +2,13 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using PrilaVia.Utils.IoC;
+using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Dao.Security;
+using TellaLin.Dao.Users;
+using TellaLin.MVVM.Controller;
+using TellaLin.MVVM.EventAggregation;
+using TellaLin.Wpf.Common.UI.NavigationEvents;
 using Xunit;
 
 namespace TellaLin.Tests.Programs
@@ -12,7 +19,7 @@ namespace TellaLin.Tests.Programs
     /// </summary>
     public class StartTests
     {
-        private class Start : MarshalByRefObject
+        private class Start : MarshalByRefObject, IHandleMessage<NavigateToStartupUserProfile>
         {
             /// <summary>Null once the hosts are open, else what stopped the start (its exception does not cross domains).</summary>
             public string Failure(string program, string startUp, string hoster)
@@ -32,6 +39,33 @@ namespace TellaLin.Tests.Programs
             }
 
             public void Stop(string program, string hoster) => Assembly.Load(program).GetType(hoster).GetMethod("Stop").Invoke(null, null);
+
+            /// <summary>
+            /// The main client's Run up to the logon message, which this answers as the logon's view model does; then what the
+            /// authentication holds after it and once the principal is set (user, password hash, permissions).
+            /// </summary>
+            public string LogOn()
+            {
+                Kernel.Instance = new ProgramTests.TestKernel();
+                Kernel.Instance.EventAggregator.Subscribe(this);
+                Assembly.Load("TelviLia").GetType("TellaLin.TelviLia.StartUp").GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                var afterLogon = IoC.Kernel.Get<TpAuthentication>().TpUser;
+                var principal = Thread.CurrentPrincipal;
+                var anna = new User { LogonName = "anna" };
+                Thread.CurrentPrincipal = new TellaLinPrincipal(anna, new[] { "core@logon" }, new TellaLinIdentity(anna));
+                var later = IoC.Kernel.Get<TpAuthentication>();
+                Thread.CurrentPrincipal = principal;
+                return string.Join(" ", afterLogon, later.TpUser, later.TpHashedPwd, string.Join(",", later.Permissions));
+            }
+
+            /// <summary>As EnterPasswordViewModel: reads the user to offer, fills in the one who signs in; answered false, Run ends here.</summary>
+            public void Handle(NavigateToStartupUserProfile message)
+            {
+                Assert.NotNull(message.Authentication.TpUser);
+                message.Authentication.TpUser = "anna";
+                message.Authentication.TpHashedPwd = "5EBE2294ECD0E0F08EAB7690D2A6EE69";
+                message.Action(message.Authentication, false);
+            }
         }
 
         [Theory]
@@ -51,6 +85,23 @@ namespace TellaLin.Tests.Programs
                 // The domain stays: its hosts close after Stop returns, and Mono crashes when it unloads a domain
                 // whose threads still run.
                 start.Stop(program, hoster);
+            }
+        }
+
+        /// <summary>The logon gets an authentication it can read and fill in; the client's later calls carry that signed-in one.</summary>
+        [Fact]
+        public void MainClientStartReachesTheLogonAndItsCallsCarryTheSignedInUser()
+        {
+            var domain = AppDomain.CreateDomain("logon", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(StartTests).Assembly.Location) });
+            var start = (Start)domain.CreateInstanceAndUnwrap(typeof(Start).Assembly.FullName, typeof(Start).FullName);
+            try
+            {
+                Assert.Null(start.Failure("TelviLia", "TellaLin.TelviLia.StartUp", "TellaLin.TelviLia.Core.TpClientServiceHoster"));
+                Assert.Equal("anna anna 5EBE2294ECD0E0F08EAB7690D2A6EE69 core@logon", start.LogOn());
+            }
+            finally
+            {
+                start.Stop("TelviLia", "TellaLin.TelviLia.Core.TpClientServiceHoster");
             }
         }
     }
