@@ -19,9 +19,4 @@ namespace TellaLin.TelviLia.Controls.ViewModels
     public class UpdateCheckInOutProtocol
     {
     }
-
-    /// <summary>Asks the custom field lists to validate their values.</summary>
-    public class ValidateCustomFields
-    {
-    }
 }
