@@ -51,6 +51,7 @@ namespace TellaLin.TelviLia.Controls.Core
         IHandleMessage<NavigateToEditCommonTasks>, IHandleMessage<NavigateToSelectCustomer>, IHandleMessage<NavigateToUpgradeOffer>,
         IHandleMessage<NavigateToAdminSetCoreTimes>, IHandleMessage<NavigateToAddApplicationLicense>, IHandleMessage<NavigateToBindDeviceId>,
         IHandleMessage<GoBackPageNavigationRequest>,
+        IHandleMessage<TpForceBindingUpdateEvent>,
         IHandleMessage<NavigateToStartupUserProfile>, IHandleMessage<NavigateToMigrateDatabaseEvent>, IHandleMessage<NavigateToCreateUserProfile>, IHandleMessage<OpenWebsiteEvent>, IHandleMessage<MessageBoxEvent>
     {
         private const string PagePath = "/TelviLia.Controls;component/";
@@ -211,6 +212,9 @@ namespace TellaLin.TelviLia.Controls.Core
         public void Handle(NavigateToBindDeviceId message) => message.DialogResult = ShowDialog(new BindClientToDeviceWindow(), locator.BindClientToDeviceViewModel, message);
 
         public void Handle(GoBackPageNavigationRequest message) => Handle(new GoBackNavigationRequest());
+
+        /// <summary>Published by every OK: the focused text box's last edit goes into its binding first.</summary>
+        public void Handle(TpForceBindingUpdateEvent message) => Handle(new Metro.Wpf.Events.ForceBindingUpdateEvent());
 
         /// <summary>Shows the save dialog with the message's file name, extension and filter; hands back the choice.</summary>
         public void Handle(SaveFileDialogEvent message)
