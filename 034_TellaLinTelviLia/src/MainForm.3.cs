@@ -261,13 +261,24 @@ namespace TellaLin.TelviLia {
       toolStripContainer.ContentPanel.Controls.Add(control);
       content = newContent;
       // The time sheet's context menu and double-click, which the content raises as its events.
-      foreach (var (name, handler) in new (string, EventHandler)[] {
-        ("CreateNewEntry", OnEditCreateNewEntry), ("CreateNewEntrySeries", OnEditCreateNewEntrySeries), ("CreateNewEntryCopies", OnEditCreateNewEntryCopies),
-        ("EditEntry", OnEditEditEntry), ("CutEntries", OnEditCut), ("CopyEntries", OnEditCopy), ("PasteEntries", OnEditPaste), ("DeleteEntries", OnEditDelete),
-        ("SelectAll", OnEditSelectAll), ("AssignToCustomer", OnAssignToCustomer), ("MarkAsPaid", OnEditMarkAsPaid), ("MarkAsOpen", OnEditMarkAsOpen),
-        ("MarkAsImportant", OnEditMarkAsImportant), ("MarkAsUnimportant", OnEditMarkAsUnImportant), ("MarkAsOnsite", OnEditMarkAsOnsite),
-        ("MarkAsOffsite", OnEditMarkAsOffsite), ("MarkAsNotInvoiced", OnMarkAsNotInvoiced), ("MarkAsInvoiced", OnMarkAsInvoiced) })
-        control.GetType().GetEvent(name).AddEventHandler(control, handler);
+      content.CreateNewEntry += OnEditCreateNewEntry;
+      content.CreateNewEntrySeries += OnEditCreateNewEntrySeries;
+      content.CreateNewEntryCopies += OnEditCreateNewEntryCopies;
+      content.EditEntry += OnEditEditEntry;
+      content.CutEntries += OnEditCut;
+      content.CopyEntries += OnEditCopy;
+      content.PasteEntries += OnEditPaste;
+      content.DeleteEntries += OnEditDelete;
+      content.SelectAll += OnEditSelectAll;
+      content.AssignToCustomer += OnAssignToCustomer;
+      content.MarkAsPaid += OnEditMarkAsPaid;
+      content.MarkAsOpen += OnEditMarkAsOpen;
+      content.MarkAsImportant += OnEditMarkAsImportant;
+      content.MarkAsUnimportant += OnEditMarkAsUnImportant;
+      content.MarkAsOnsite += OnEditMarkAsOnsite;
+      content.MarkAsOffsite += OnEditMarkAsOffsite;
+      content.MarkAsNotInvoiced += OnMarkAsNotInvoiced;
+      content.MarkAsInvoiced += OnMarkAsInvoiced;
       if (content is FilteredListContent filtered) {
         filtered.Initialize(identityId, filter);
         LoadTimeEntries();

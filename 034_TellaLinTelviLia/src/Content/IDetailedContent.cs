@@ -35,5 +35,25 @@ namespace TellaLin.TelviLia.Content
 		void Paste();
 
 		void ForceUpdate();
+
+		// The time sheet's context menu and double-click.
+		event EventHandler CreateNewEntry;
+		event EventHandler CreateNewEntrySeries;
+		event EventHandler CreateNewEntryCopies;
+		event EventHandler EditEntry;
+		event EventHandler CutEntries;
+		event EventHandler CopyEntries;
+		event EventHandler PasteEntries;
+		event EventHandler DeleteEntries;
+		event EventHandler SelectAll;
+		event EventHandler AssignToCustomer;
+		event EventHandler MarkAsPaid;
+		event EventHandler MarkAsOpen;
+		event EventHandler MarkAsImportant;
+		event EventHandler MarkAsUnimportant;
+		event EventHandler MarkAsOnsite;
+		event EventHandler MarkAsOffsite;
+		event EventHandler MarkAsNotInvoiced;
+		event EventHandler MarkAsInvoiced;
 	}
 }
