@@ -625,7 +625,13 @@ namespace TellaLin.TelviLia {
 
     private void OnTerminalsCheckInOutClick(object sender, EventArgs e) => Publish(new NavigateToCheckInOutProtocol(Authentication));
 
-    private void OnTerminalSyncClick(object sender, EventArgs e) => Publish(new NavigateToTerminal(Authentication));
+    /// <summary>Reads the terminals' bookings into the time entries on the terminal sync's view model; the list reloads when it is done.</summary>
+    private void OnTerminalSyncClick(object sender, EventArgs e) {
+      var viewModel = IoC.Kernel.Get<TellaLin.TelviLia.Controls.ViewModels.TerminalSyncViewModel>();
+      var window = new TerminalSyncWindow { DataContext = viewModel };
+      viewModel.InitializePage(null);
+      window.ShowDialog();
+    }
 
     private void OnHelpAbout(object sender, EventArgs e) => Publish(new NavigateToInfoDialog());
 
