@@ -22,6 +22,7 @@ using TellaLin.Core.Wcf.Client.TimeEntryService;
 using TellaLin.Dao.Groups;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
+using TellaLin.Enums.Core;
 using TellaLin.Enums.Settings;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
@@ -406,9 +407,13 @@ namespace TellaLin.TelviLia {
 
     private void Export(string filter) => Run(() => {
       using (var dialog = new SaveFileDialog { Filter = filter }) {
-        if (dialog.ShowDialog(this) == DialogResult.OK) File.WriteAllLines(dialog.FileName, ExportLines());
+        if (dialog.ShowDialog(this) == DialogResult.OK) File.WriteAllBytes(dialog.FileName, ExportCsv(VisibleColumns, content.TimeEntries, content.ViewingSystem));
       }
     });
+
+    /// <summary>What the export service makes of the entries as CSV: the header line File › Import reads, then a line per entry.</summary>
+    private static byte[] ExportCsv(IEnumerable<TimeSheetColumn> columns, IEnumerable<ITimeEntry> entries, ViewingSystem viewingSystem) =>
+      ((MemoryStream)ClientFactory.TimeEntryExportService.CreateClipboardData(columns, entries, viewingSystem, ClipboardCommand.Copy).GetData(DataFormats.CommaSeparatedValue)).ToArray();
 
     private void OnFileExcelExport(object sender, EventArgs e) => Export("Excel (CSV)|*.csv");
 

@@ -1,12 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using TellaLin.Business.Client;
+using TellaLin.Business.Client.Timesheet;
 using TellaLin.ClientInterfaces.ImportService;
 using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Dao.TimeEntries;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.Settings;
@@ -25,6 +28,7 @@ namespace TellaLin.Tests.ClientServices
 		{
 			CustomerExportImportService.InitBinding();
 			TimeEntryDtoExportService.InitBinding();
+			TimeEntryExportService.InitBinding();
 		}
 
 		private static string[] Csv(IDataObject data)
@@ -80,6 +84,23 @@ namespace TellaLin.Tests.ClientServices
 			Assert.Equal(new[] { "Apollo", "Design", work.LogonTime.ToShortTimeString(), work.LogoffTime.ToShortTimeString(), "4:30" }, workCells);
 			Assert.Equal(" ", leaveCells[2]);
 			Assert.Equal(3, lines.Length);
+		}
+
+		/// <summary>File › Export (CSV and Excel) writes a file that File › Import reads back.</summary>
+		[Fact]
+		public void TimeEntriesExportedToAFileByTheMainClientAreImportedBack()
+		{
+			var columns = new[] { TimeSheetColumn.Date, TimeSheetColumn.Start, TimeSheetColumn.End, TimeSheetColumn.Description };
+			var entry = new TimeEntryDto { Usage = TimeEntryType.WorkTime, LogonTime = new DateTime(2024, 3, 4, 8, 0, 0), LogoffTime = new DateTime(2024, 3, 4, 12, 30, 0), Description = "Review" };
+			var file = Path.GetTempFileName();
+
+			File.WriteAllBytes(file, (byte[])typeof(TellaLin.TelviLia.MainForm).GetMethod("ExportCsv", BindingFlags.NonPublic | BindingFlags.Static)
+				.Invoke(null, new object[] { columns, new ITimeEntry[] { new TimeEntryDecorator(entry) }, ViewingSystem.Time }));
+			var imported = ClientFactory.TimeEntryExportDtoService.ImportData(File.ReadAllLines(file)).Single();
+
+			Assert.Equal(entry.LogonTime, imported.LogonTime);
+			Assert.Equal(entry.LogoffTime, imported.LogoffTime);
+			Assert.Equal("Review", imported.Description);
 		}
 	}
 }
