@@ -22,6 +22,7 @@ using TellaLin.Core.Wcf.Client.TimeEntryService;
 using TellaLin.Dao.Groups;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
+using TellaLin.Enums.Core;
 using TellaLin.Enums.Settings;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
@@ -261,13 +262,24 @@ namespace TellaLin.TelviLia {
       toolStripContainer.ContentPanel.Controls.Add(control);
       content = newContent;
       // The time sheet's context menu and double-click, which the content raises as its events.
-      foreach (var (name, handler) in new (string, EventHandler)[] {
-        ("CreateNewEntry", OnEditCreateNewEntry), ("CreateNewEntrySeries", OnEditCreateNewEntrySeries), ("CreateNewEntryCopies", OnEditCreateNewEntryCopies),
-        ("EditEntry", OnEditEditEntry), ("CutEntries", OnEditCut), ("CopyEntries", OnEditCopy), ("PasteEntries", OnEditPaste), ("DeleteEntries", OnEditDelete),
-        ("SelectAll", OnEditSelectAll), ("AssignToCustomer", OnAssignToCustomer), ("MarkAsPaid", OnEditMarkAsPaid), ("MarkAsOpen", OnEditMarkAsOpen),
-        ("MarkAsImportant", OnEditMarkAsImportant), ("MarkAsUnimportant", OnEditMarkAsUnImportant), ("MarkAsOnsite", OnEditMarkAsOnsite),
-        ("MarkAsOffsite", OnEditMarkAsOffsite), ("MarkAsNotInvoiced", OnMarkAsNotInvoiced), ("MarkAsInvoiced", OnMarkAsInvoiced) })
-        control.GetType().GetEvent(name).AddEventHandler(control, handler);
+      content.CreateNewEntry += OnEditCreateNewEntry;
+      content.CreateNewEntrySeries += OnEditCreateNewEntrySeries;
+      content.CreateNewEntryCopies += OnEditCreateNewEntryCopies;
+      content.EditEntry += OnEditEditEntry;
+      content.CutEntries += OnEditCut;
+      content.CopyEntries += OnEditCopy;
+      content.PasteEntries += OnEditPaste;
+      content.DeleteEntries += OnEditDelete;
+      content.SelectAll += OnEditSelectAll;
+      content.AssignToCustomer += OnAssignToCustomer;
+      content.MarkAsPaid += OnEditMarkAsPaid;
+      content.MarkAsOpen += OnEditMarkAsOpen;
+      content.MarkAsImportant += OnEditMarkAsImportant;
+      content.MarkAsUnimportant += OnEditMarkAsUnImportant;
+      content.MarkAsOnsite += OnEditMarkAsOnsite;
+      content.MarkAsOffsite += OnEditMarkAsOffsite;
+      content.MarkAsNotInvoiced += OnMarkAsNotInvoiced;
+      content.MarkAsInvoiced += OnMarkAsInvoiced;
       if (content is FilteredListContent filtered) {
         filtered.Initialize(identityId, filter);
         LoadTimeEntries();
@@ -395,9 +407,13 @@ namespace TellaLin.TelviLia {
 
     private void Export(string filter) => Run(() => {
       using (var dialog = new SaveFileDialog { Filter = filter }) {
-        if (dialog.ShowDialog(this) == DialogResult.OK) File.WriteAllLines(dialog.FileName, ExportLines());
+        if (dialog.ShowDialog(this) == DialogResult.OK) File.WriteAllBytes(dialog.FileName, ExportCsv(VisibleColumns, content.TimeEntries, content.ViewingSystem));
       }
     });
+
+    /// <summary>What the export service makes of the entries as CSV: the header line File › Import reads, then a line per entry.</summary>
+    private static byte[] ExportCsv(IEnumerable<TimeSheetColumn> columns, IEnumerable<ITimeEntry> entries, ViewingSystem viewingSystem) =>
+      ((MemoryStream)ClientFactory.TimeEntryExportService.CreateClipboardData(columns, entries, viewingSystem, ClipboardCommand.Copy).GetData(DataFormats.CommaSeparatedValue)).ToArray();
 
     private void OnFileExcelExport(object sender, EventArgs e) => Export("Excel (CSV)|*.csv");
 
@@ -614,7 +630,13 @@ namespace TellaLin.TelviLia {
 
     private void OnTerminalsCheckInOutClick(object sender, EventArgs e) => Publish(new NavigateToCheckInOutProtocol(Authentication));
 
-    private void OnTerminalSyncClick(object sender, EventArgs e) => Publish(new NavigateToTerminal(Authentication));
+    /// <summary>Reads the terminals' bookings into the time entries on the terminal sync's view model; the list reloads when it is done.</summary>
+    private void OnTerminalSyncClick(object sender, EventArgs e) {
+      var viewModel = IoC.Kernel.Get<TellaLin.TelviLia.Controls.ViewModels.TerminalSyncViewModel>();
+      var window = new TerminalSyncWindow { DataContext = viewModel };
+      viewModel.InitializePage(null);
+      window.ShowDialog();
+    }
 
     private void OnHelpAbout(object sender, EventArgs e) => Publish(new NavigateToInfoDialog());
 
