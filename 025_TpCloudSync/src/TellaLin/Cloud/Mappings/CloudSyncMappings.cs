@@ -8,7 +8,7 @@ namespace TellaLin.Cloud.Mappings
 {
     /// <summary>
     /// Converts between the core service DTOs and the cloud sync service's data contracts; members
-    /// of the same name are copied, enums by their numeric value.
+    /// of the same name are copied, enums by their numeric value; a project's task list is mapped task by task.
     /// </summary>
     public static class CloudSyncMappings
     {
@@ -20,9 +20,9 @@ namespace TellaLin.Cloud.Mappings
 
         public static CustomerDto ToCustomerDto(this TpCloudSync.CustomerDto dto) => Copy(dto, new CustomerDto());
 
-        public static TpCloudSync.ProjectDto ToProjectDto(this ProjectDto dto) => Copy(dto, new TpCloudSync.ProjectDto { CustomerId = dto.Customer?.Id ?? Guid.Empty });
+        public static TpCloudSync.ProjectDto ToProjectDto(this ProjectDto dto) => Copy(dto, new TpCloudSync.ProjectDto { CustomerId = dto.Customer?.Id ?? Guid.Empty, TaskList = dto.TaskList?.Select(t => t.ToTaskDto()).ToList() });
 
-        public static ProjectDto ToProjectDto(this TpCloudSync.ProjectDto dto) => Copy(dto, new ProjectDto { Customer = dto.CustomerId == Guid.Empty ? null : new CustomerDto { Id = dto.CustomerId } });
+        public static ProjectDto ToProjectDto(this TpCloudSync.ProjectDto dto) => Copy(dto, new ProjectDto { Customer = dto.CustomerId == Guid.Empty ? null : new CustomerDto { Id = dto.CustomerId }, TaskList = dto.TaskList?.Select(t => t.ToTaskDto()).ToList() });
 
         public static TpCloudSync.TaskDto ToTaskDto(this TaskDto dto) => Copy(dto, new TpCloudSync.TaskDto { TaskName = dto.TaskDescription });
 
