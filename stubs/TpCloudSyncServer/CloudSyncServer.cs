@@ -3,7 +3,8 @@
 // what is pushed with PushTimeEntries/PushStaticData it keeps under a new access code (mailed, here:
 // MailedAccessCodes) and returns on a pull with that code and address until MarkAsProcessed.
 // Device connections registered with RegisterDeviceConnection and the clients bound to them are
-// kept too; GetBindingState answers per request with the client's binding, else the device's.
+// kept too; GetBindingState answers per request with the bindings of its client and of its device (both
+// directions of a pairing), and for a device alone with the device's registration.
 // The address comes from the setting TPCLOUDSYNC_URL (environment), else a free loopback port.
 using System;
 using System.Collections.Generic;
@@ -202,8 +203,11 @@ namespace TpCloudSyncServer
                 {
                     if (r.ClientConnectionUid.HasValue)
                     {
-                        if (boundClients.TryGetValue(r.ClientConnectionUid.Value, out var device))
-                            response.Add(Binding(r.ClientConnectionUid, device));
+                        foreach (var uid in new[] { r.ClientConnectionUid, r.DeviceConnectionUid })
+                        {
+                            if (uid.HasValue && boundClients.TryGetValue(uid.Value, out var device))
+                                response.Add(Binding(uid, device));
+                        }
                     }
                     else if (r.DeviceConnectionUid.HasValue && devices.ContainsKey(r.DeviceConnectionUid.Value))
                     {
