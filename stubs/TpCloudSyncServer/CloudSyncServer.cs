@@ -5,13 +5,15 @@
 // Device connections registered with RegisterDeviceConnection and the clients bound to them are
 // kept too; GetBindingState answers per request with the bindings of its client and of its device (both
 // directions of a pairing), and for a device alone with the device's registration.
-// The address comes from the setting TPCLOUDSYNC_URL (environment), else a free loopback port.
+// The address comes from the setting CloudSyncUrl of [CoreServices] in TellaLin.ini, the one the
+// programs' cloud sync client (025 CloudSyncService) reads, else a free loopback port.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using PrilaVia.Utils.Registry;
 using TellaLin.Enums.MobileSync;
 using TpCloudSync;
 
@@ -67,7 +69,8 @@ namespace TpCloudSyncServer
 
         public CloudSyncServer()
         {
-            Url = Environment.GetEnvironmentVariable("TPCLOUDSYNC_URL") ?? $"http://127.0.0.1:{FreePort()}/TpSyncService.svc";
+            var url = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, @"TellaLin\TellaLin.ini", "CoreServices").GetValue("CloudSyncUrl", string.Empty);
+            Url = string.IsNullOrEmpty(url) ? $"http://127.0.0.1:{FreePort()}/TpSyncService.svc" : url;
             host = new ServiceHost(this);
             host.AddServiceEndpoint(typeof(ICloudSyncServer), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, Url);
             host.Open();

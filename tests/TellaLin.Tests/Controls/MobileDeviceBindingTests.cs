@@ -1,15 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.ServiceModel;
 using PrilaVia.Utils.IoC;
+using PrilaVia.Utils.Registry;
 using TellaLin.Business;
 using TellaLin.Cloud;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.SyncService.Dto;
 using TellaLin.Core.Wcf.Client;
-using TellaLin.Core.Wcf.Client.WCF;
 using TellaLin.Enums.MobileSync;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.Core;
@@ -27,14 +26,20 @@ namespace TellaLin.Tests.Controls
     [Collection("Kernel")]
     public class MobileDeviceBindingTests
     {
-        /// <summary>The cloud sync client of 025, sent to the stand-in instead of the cloud's own address.</summary>
+        /// <summary>The cloud sync client of 025, sent to the stand-in by the programs' setting CloudSyncUrl.</summary>
         internal static CloudSyncService CloudSyncServiceAt(string url)
         {
-            var service = new CloudSyncService();
-            var client = (TpCloudSync.TpSyncServiceClient)typeof(CloudSyncService).GetProperty("SyncService", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(service);
-            client.Endpoint.Address = new EndpointAddress(url);
-            client.Endpoint.Binding = WcfServiceProvider<TpCloudSync.TpSyncServiceClient>.CreateBinding(new Uri(url));
-            return service;
+            var section = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, @"TellaLin\TellaLin.ini", "CoreServices");
+            var previous = section.GetValue("CloudSyncUrl", string.Empty);
+            section.SetValue("CloudSyncUrl", url);
+            try
+            {
+                return new CloudSyncService();
+            }
+            finally
+            {
+                section.SetValue("CloudSyncUrl", previous);
+            }
         }
 
         [Fact]

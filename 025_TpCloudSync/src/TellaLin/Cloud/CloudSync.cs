@@ -5,6 +5,7 @@ using System.ServiceModel;
 using System.Threading;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Mapping;
+using PrilaVia.Utils.Registry;
 using TellaLin.Cloud.Exceptions;
 using TellaLin.Cloud.Mappings;
 using TellaLin.Core.Services.AuthenticationService.Dto;
@@ -12,6 +13,7 @@ using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.SyncService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Core.Wcf.Client.WCF;
 using TellaLin.Enums.MobileSync;
 using TpCloudSync;
 using CustomerDto = TellaLin.Core.Services.CustomerService.Dto.CustomerDto;
@@ -47,8 +49,10 @@ namespace TellaLin.Cloud
         public CloudSyncService()
         {
             // The client is created once here; with singleton scope every caller shares this one
-            // service client.
-            SyncService = new TpSyncServiceClient();
+            // service client. Its address is the setting CloudSyncUrl of [CoreServices] in
+            // TellaLin.ini, else the cloud's own.
+            var url = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, @"TellaLin\TellaLin.ini", "CoreServices").GetValue("CloudSyncUrl", string.Empty);
+            SyncService = string.IsNullOrEmpty(url) ? new TpSyncServiceClient() : new TpSyncServiceClient(WcfServiceProvider<TpSyncServiceClient>.CreateBinding(new Uri(url)), new EndpointAddress(url));
         }
 
         private ITpSyncService SyncService { get; }
