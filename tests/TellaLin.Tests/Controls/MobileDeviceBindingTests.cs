@@ -21,7 +21,7 @@ namespace TellaLin.Tests.Controls
     /// <summary>
     /// The calls of the main client's mobile-device binding (Mobile sync › Connect with mobile device and
     /// BindClientToDeviceViewModel, whose WPF base Mono cannot load), through the client's sync delegate to
-    /// the hosted sync service and on to stubs/TpCloudSyncServer.
+    /// the hosted sync service and on to stubs/TpCloudSyncServer; then the sync of a profile bound both ways.
     /// </summary>
     [Collection("Kernel")]
     public class MobileDeviceBindingTests
@@ -43,7 +43,7 @@ namespace TellaLin.Tests.Controls
         }
 
         [Fact]
-        public void ProfileIsBoundToTheRegisteredDeviceListedForConnectingAndReleasedAgain()
+        public void ProfileBoundBothWaysToTheRegisteredDeviceIsListedSyncedAndReleasedAgain()
         {
             CoreServiceSetup.InitWithNewDatabase();
             var host = CoreServiceSetup.Host<TpSyncServiceImpl, TellaLin.Core.Services.SyncService.ITpSyncService>("/Api/TpSync.svc", out var baseUrl);
@@ -95,10 +95,22 @@ namespace TellaLin.Tests.Controls
                     device.UserProfile = profile;
                     sync(s => fault = s.BindClientToDevice(anna, device), throwException: true);
                     Assert.True(fault == null, fault?.Message);
-
-                    // The menu offers the bound device; the window shows it under that device id.
+                    // The app binds itself to the profile: bound both ways, the device is listed as synced.
+                    cloud.BindClientToDevice(mobile, "Pixel", profile.Id);
                     var listed = Assert.Single(Listed());
-                    Assert.Equal(mobile, listed.DeviceConnectionId);
+                    Assert.Equal((mobile, SyncState.Both, BindingState.OK), (listed.DeviceConnectionId, listed.SyncState, listed.BindingState));
+
+                    // The app's entry (on its own project and task) is stored, and the user's entries go to the app.
+                    var task = new TpCloudSync.TaskDto { Id = Guid.NewGuid(), TaskName = "Design" };
+                    var project = new TpCloudSync.ProjectDto { Id = Guid.NewGuid(), ProjectName = "App", TaskList = new List<TpCloudSync.TaskDto> { task } };
+                    var entry = new TpCloudSync.TimeEntryDto { Id = Guid.NewGuid(), ProjectId = project.Id, TaskId = task.Id, Description = "mobile", LogonTime = DateTime.Today.AddHours(8), LogoffTime = DateTime.Today.AddHours(9) };
+                    cloud.PushTimeEntries2(new TpCloudSync.PushTimeEntries2Request(new List<Guid> { profile.Id }, null, new List<TpCloudSync.TimeEntryDto> { entry }, new List<TpCloudSync.ProjectDto> { project }, new List<TpCloudSync.TaskDto>(), new List<TpCloudSync.CustomerDto>()));
+                    sync(s => fault = s.PullAndSyncConnectedDevices(anna, profile.Id), throwException: true);
+                    Assert.True(fault == null, fault?.Message);
+                    Assert.Equal("mobile", Factory.TimeEntryService.LoadTimeEntry(Connection("anna"), entry.Id)?.Description);
+                    Assert.Equal(entry.Id, Assert.Single(cloud.PullTimeEntries2(new TpCloudSync.PullTimeEntries2Request(mobile, profile.Id)).timeEntries).Id);
+
+                    // The window shows the bound device under its device id.
                     var bound = Info(listed.DeviceConnectionId.Value);
                     Assert.Equal((profile.Id, BindingState.BoundToDevice), (bound.Id, bound.BindingState));
 
@@ -117,11 +129,17 @@ namespace TellaLin.Tests.Controls
             }
         }
 
-        private static void SetMail(string logonName, string mail)
+        private static ITellaLinConnection Connection(string logonName)
         {
             var connection = Factory.DatabaseProvider.CreateConnection();
             connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
             connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, logonName);
+            return connection;
+        }
+
+        private static void SetMail(string logonName, string mail)
+        {
+            var connection = Connection(logonName);
             var user = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
             user.Email = mail;
             Factory.UserService.SaveUser(connection, user);
