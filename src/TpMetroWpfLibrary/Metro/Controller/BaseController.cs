@@ -55,7 +55,23 @@ namespace TellaLin.Metro.Wpf.Controller
 
         protected void NavigateToPage(string uri, object extraData = null)
         {
-            contentFrame.Navigate(new Uri(uri, UriKind.RelativeOrAbsolute), extraData);
+            OnFrameThread(() => contentFrame.Navigate(new Uri(uri, UriKind.RelativeOrAbsolute), extraData));
+        }
+
+        /// <summary>
+        /// Runs the action on the frame's thread and waits for it: a service callback publishes its
+        /// navigation on a pool thread, and WPF changes a frame only on the thread that owns it.
+        /// </summary>
+        private void OnFrameThread(Action action)
+        {
+            if (contentFrame == null || contentFrame.Dispatcher.CheckAccess())
+            {
+                action();
+            }
+            else
+            {
+                contentFrame.Dispatcher.Invoke(action);
+            }
         }
 
         /// <summary>
@@ -77,10 +93,13 @@ namespace TellaLin.Metro.Wpf.Controller
 
         public void Handle(GoBackNavigationRequest message)
         {
-            if (contentFrame != null && contentFrame.CanGoBack)
+            OnFrameThread(() =>
             {
-                contentFrame.GoBack();
-            }
+                if (contentFrame != null && contentFrame.CanGoBack)
+                {
+                    contentFrame.GoBack();
+                }
+            });
         }
 
         public void Handle(ForceBindingUpdateEvent message)
