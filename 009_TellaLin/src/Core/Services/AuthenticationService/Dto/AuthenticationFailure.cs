@@ -88,7 +88,6 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         /// </summary>
         ServerNotInDomain,
         AccessDenied,
-        AuthPromiseMissing,
         CouldNotAuthenticate,
         CoverageDenied,
         CredentialsInvalid,
@@ -138,6 +137,11 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         UserWasNotFound,
         WebCallConnectionIsNull,
         WrongLogonName,
-        WrongPassword
+        WrongPassword,
+
+        /// <summary>
+        /// The answer the service gives a profile that needs a password (the Studio opens its password page on it).
+        /// </summary>
+        AuthPromiseMissing = PasswordRequired
     }
 }
