@@ -13,7 +13,7 @@ namespace TellaLin.Metro.Wpf.Metro
     /// <summary>
     /// Borderless main window that closes and changes its state on request messages and reports
     /// its closing through <see cref="ApplicationIsClosingEvent"/> and <see cref="ApplicationClosedEvent"/>;
-    /// on <see cref="HideMenuItemsRequest"/> it hides the menu items it shows.
+    /// on <see cref="HideMenuItemsRequest"/> it closes its open menus.
     /// </summary>
     public class TransparentWindow : Window, IHandleMessage<CloseApplicationCommand>, IHandleMessage<WindowStateApplicationCommand>, IHandleMessage<HideMenuItemsRequest>
     {
@@ -41,7 +41,7 @@ namespace TellaLin.Metro.Wpf.Metro
             WindowState = message.WindowState;
         }
 
-        /// <summary>Collapses every menu item in the window, those of the page in its frame included.</summary>
+        /// <summary>Closes every open menu in the window, those of the page in its frame included; the items stay.</summary>
         public void Handle(HideMenuItemsRequest message)
         {
             HideMenuItems(this);
@@ -54,7 +54,7 @@ namespace TellaLin.Metro.Wpf.Metro
                 var child = VisualTreeHelper.GetChild(element, i);
                 if (child is MenuItem item)
                 {
-                    item.Visibility = Visibility.Collapsed;
+                    item.IsSubmenuOpen = false;
                 }
                 else
                 {
