@@ -19,6 +19,9 @@ namespace TellaLin.Core.Wcf.Client.SyncService
     {
         [OperationContract]
         [return: MessageParameter(Name = "fault")]
+        TpFault ApplyTimeEntries(TpAuthentication authentication, IEnumerable<TimeEntrySaveDto> timeEntries, IEnumerable<ProjectDto> projects, IEnumerable<TaskDto> commonTasks, IEnumerable<CustomerDto> customers);
+        [OperationContract]
+        [return: MessageParameter(Name = "fault")]
         TpFault BindClientToDevice(TpAuthentication authentication, ConnectedDeviceDto connectedDevice);
         IAsyncResult BeginBindClientToDevice(TpAuthentication authentication, ConnectedDeviceDto connectedDevice, AsyncCallback callback, object asyncState = null);
         TpFault EndBindClientToDevice(IAsyncResult result);
@@ -52,6 +55,9 @@ namespace TellaLin.Core.Wcf.Client.SyncService
         DateTime Sanity(out TpFault fault);
         IAsyncResult BeginSanity(AsyncCallback callback, object asyncState = null);
         DateTime EndSanity(out TpFault fault, IAsyncResult result);
+        [OperationContract]
+        [return: MessageParameter(Name = "fault")]
+        TpFault SearchTimeEntriesForSynchronisation(TpAuthentication authentication, DateTime? lastSyncTime, out IEnumerable<TimeEntryDto> timeEntries, out IEnumerable<ProjectDto> projects, out IEnumerable<TaskDto> commonTasks, out IEnumerable<CustomerDto> customers);
     }
 
     public class TpSyncServiceClient : ClientBase<ITpSyncService>, ITpSyncService
@@ -60,6 +66,7 @@ namespace TellaLin.Core.Wcf.Client.SyncService
         {
         }
 
+        public TpFault ApplyTimeEntries(TpAuthentication authentication, IEnumerable<TimeEntrySaveDto> timeEntries, IEnumerable<ProjectDto> projects, IEnumerable<TaskDto> commonTasks, IEnumerable<CustomerDto> customers) => Channel.ApplyTimeEntries(authentication, timeEntries, projects, commonTasks, customers);
         public TpFault BindClientToDevice(TpAuthentication authentication, ConnectedDeviceDto connectedDevice) => Channel.BindClientToDevice(authentication, connectedDevice);
         private delegate TpFault BindClientToDeviceCall(TpAuthentication authentication, ConnectedDeviceDto connectedDevice);
         public IAsyncResult BeginBindClientToDevice(TpAuthentication authentication, ConnectedDeviceDto connectedDevice, AsyncCallback callback, object asyncState = null) => new BindClientToDeviceCall(Channel.BindClientToDevice).BeginInvoke(authentication, connectedDevice, callback, asyncState);
@@ -92,5 +99,6 @@ namespace TellaLin.Core.Wcf.Client.SyncService
         private delegate DateTime SanityCall(out TpFault fault);
         public IAsyncResult BeginSanity(AsyncCallback callback, object asyncState = null) => new SanityCall(Channel.Sanity).BeginInvoke(out _, callback, asyncState);
         public DateTime EndSanity(out TpFault fault, IAsyncResult result) => ((SanityCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public TpFault SearchTimeEntriesForSynchronisation(TpAuthentication authentication, DateTime? lastSyncTime, out IEnumerable<TimeEntryDto> timeEntries, out IEnumerable<ProjectDto> projects, out IEnumerable<TaskDto> commonTasks, out IEnumerable<CustomerDto> customers) => Channel.SearchTimeEntriesForSynchronisation(authentication, lastSyncTime, out timeEntries, out projects, out commonTasks, out customers);
     }
 }

@@ -289,28 +289,31 @@ namespace TellaLin.Synchronize.ViewModels
             var authentication = MelneTixServiceLocator.Authentication;
             var since = Since;
             IsLoading = true;
+            // The sync search of the hosted sync service gives the entries with the projects, tasks
+            // and customers they refer to (the program hosts no time entry service).
             ExecuteAsync(() =>
             {
                 TpFault fault = null;
-                List<TimeEntryDto> entries = null;
+                IEnumerable<TimeEntryDto> entries = null;
+                IEnumerable<ProjectDto> projects = null;
+                IEnumerable<TaskDto> tasks = null;
+                IEnumerable<TellaLin.Core.Services.CustomerService.Dto.CustomerDto> customers = null;
                 var success = false;
-                IoC.Kernel.Get<TimeEntryServiceDelegate>()(s => success = SecuredWebCall(s, () =>
-                    entries = s.SearchTimeEntries(out fault, authentication, new TimeEntrySearchDto { LogonTime = since, LogoffTime = DateTime.Now })));
+                IoC.Kernel.Get<SyncServiceDelegate>()(s => success = SecuredWebCall(s, () =>
+                    fault = s.SearchTimeEntriesForSynchronisation(authentication, since, out entries, out projects, out tasks, out customers)));
                 IsLoading = false;
                 if (!EvaluateFault(success, fault, null, authentication))
                 {
                     return;
                 }
 
-                if (entries == null || entries.Count == 0)
+                if (entries == null || !entries.Any())
                 {
                     Error = Resources.ChooseTimeEntriesToUploadStrings.NoTimeEntriesFound;
                     return;
                 }
 
-                var projects = entries.GroupBy(e => e.ProjectId).Select(g => new ProjectDto { Id = g.Key, ProjectName = g.First().ProjectName }).ToList();
-                Dispatch(() => EventAggregator.PublishMessage(new NavigateToEnterUploadDataPage(entries, projects, new List<TaskDto>(),
-                    new List<TellaLin.Core.Services.CustomerService.Dto.CustomerDto>(), EmailAddress)));
+                Dispatch(() => EventAggregator.PublishMessage(new NavigateToEnterUploadDataPage(entries, projects, tasks, customers, EmailAddress)));
             });
         }
     }
@@ -460,32 +463,25 @@ namespace TellaLin.Synchronize.ViewModels
                 return;
             }
 
-            var authentication = MelneTixServiceLocator.Authentication;
+            // The hosted sync service applies the entries for the chosen profile, with the pulled
+            // projects, tasks and customers they refer to (the program hosts no time entry service).
+            var authentication = new TpAuthentication(MelneTixServiceLocator.Authentication) { Identity = message.TargetIdentity };
             Saved = 0;
             IsFinished = false;
             IsLoading = true;
             ExecuteAsync(() =>
             {
-                foreach (var entry in message.TimeEntries)
+                TpFault fault = null;
+                var success = false;
+                IoC.Kernel.Get<SyncServiceDelegate>()(s => success = SecuredWebCall(s, () =>
+                    fault = s.ApplyTimeEntries(authentication, message.TimeEntries, message.ReferencedProjects, message.ReferencedCommonTasks, message.ReferencedCustomers)));
+                if (!EvaluateFault(success, fault, null, authentication))
                 {
-                    entry.LogonName = message.TargetIdentity;
-                    TpFault fault = null;
-                    var done = new System.Threading.ManualResetEvent(false);
-                    IoC.Kernel.Get<TimeEntryServiceDelegate>()(s => s.BeginValidateAndSaveTimeEntry(authentication, entry, async =>
-                    {
-                        SecuredWebCall(s, () => s.EndValidateAndSaveTimeEntry(out fault, async));
-                        done.Set();
-                    }, null));
-                    done.WaitOne();
-                    if (!EvaluateFault(true, fault, null, authentication))
-                    {
-                        IsLoading = false;
-                        return;
-                    }
-
-                    Saved++;
+                    IsLoading = false;
+                    return;
                 }
 
+                Saved = message.TimeEntries.Count;
                 Sync(svc => svc.MarkAsProcessed(message.AccessCode), () => IsFinished = true);
             });
         }

@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
 using PrilaVia.Utils.IoC;
+using TellaLin.Core.Services;
 using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Wcf.Client.WCF;
 using TellaLin.Synchronize.Core;
 using TellaLin.Synchronize.Mappings;
+using TellaLin.Tests.CoreServices;
 using Xunit;
 using Sync = TellaLin.Synchronize.TorroNor;
 
@@ -84,6 +88,38 @@ namespace TellaLin.Tests.Synchronize
                 Assert.Equal("Design", Assert.Single(pulledProject.TaskList).TaskDescription);
                 Assert.Equal("Design", Assert.Single(tasks).ToTaskDto().TaskDescription);
                 Assert.Equal("DE123", Assert.Single(customers).ToCustomerDto().VatRegNo);
+            }
+        }
+
+        /// <summary>
+        /// The time-entry pull saves through the sync service Synchronize hosts (SynchronizeTimeEntryViewModel), and its
+        /// upload search finds the entry again there (ChooseTimeEntriesToUploadViewModel).
+        /// </summary>
+        [Fact]
+        public void PulledTimeEntriesAreAppliedAndFoundThroughTheHostedSyncService()
+        {
+            CoreServiceSetup.InitWithNewDatabase();
+            using (CoreServiceSetup.Host<TpSyncServiceImpl, TellaLin.Core.Services.SyncService.ITpSyncService>("/Api/TpSync.svc", out var url))
+            using (var server = new TpCloudSyncServer.CloudSyncServer())
+            {
+                UseServer(server.Url);
+                var project = new ProjectDto { Id = Guid.NewGuid(), ProjectName = "Website", TaskList = new List<TaskDto>() };
+                var entry = new TimeEntrySaveDto { Id = Guid.NewGuid(), Description = "offline", ProjectId = project.Id, LogonTime = DateTime.Today.AddHours(8), LogoffTime = DateTime.Today.AddHours(12) };
+                MelneTixServiceLocator.TorroNor(svc => svc.PushTimeEntries(out _, "de-DE", Mail, "anna", MelneTixServiceLocator.APP_ID,
+                    new List<Sync.TimeEntryDto> { entry.ToTimeEntryDto() }, new List<Sync.ProjectDto> { project.ToProjectDto() }, new List<Sync.TaskDto>(), new List<Sync.CustomerDto>()));
+                List<Sync.TimeEntryDto> pulled = null;
+                List<Sync.ProjectDto> projects = null;
+                MelneTixServiceLocator.TorroNor(svc => svc.PullTimeEntries(out pulled, out projects, out _, out _, server.MailedAccessCodes[Mail], Mail));
+                var client = new TellaLin.Core.Wcf.Client.SyncService.TpSyncServiceClient(new BasicHttpBinding(), new EndpointAddress(url + "/Api/TpSync.svc"));
+                var anna = CoreServiceSetup.LogOn("anna");
+
+                var fault = client.ApplyTimeEntries(anna, pulled.Select(e => e.ToTimeEntrySaveDto()), projects.Select(p => p.ToProjectDto()), new List<TaskDto>(), new List<CustomerDto>());
+                var searchFault = client.SearchTimeEntriesForSynchronisation(anna, DateTime.Today.AddDays(-7), out var found, out var foundProjects, out _, out _);
+
+                Assert.True(fault == null, fault?.Message);
+                Assert.True(searchFault == null, searchFault?.Message);
+                Assert.Equal("offline", Assert.Single(found).Description);
+                Assert.Equal("Website", Assert.Single(foundProjects).ProjectName);
             }
         }
 
