@@ -8,6 +8,7 @@ using PrilaVia.Utils.IoC;
 using MoreLinq;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Wcf.Client;
+using TellaLin.Enums.Projects;
 using TellaLin.Metro.Wpf.Commands;
 using TellaLin.Metro.Wpf.EventAggregation;
 using TellaLin.Metro.Wpf.Events;
@@ -139,9 +140,11 @@ namespace TellaLin.Watcher.ViewModels
             var proxy = IoC.Kernel.Get<ProjectServiceDelegate>();
 
             //Load projects if administrator
+            // Every lifecycle is asked for (a search without one gives active projects only); the
+            // items hide the deleted ones until ShowDeletedProjects is checked.
             if (NorneRexServiceLocator.Authentication.Permissions.Contains("core@administrate"))
             {
-                proxy.Invoke(service => service.BeginSearchProjects(NorneRexServiceLocator.Authentication, new ProjectSearchDto(), async =>
+                proxy.Invoke(service => service.BeginSearchProjects(NorneRexServiceLocator.Authentication, new ProjectSearchDto { ProjectLifeCycle = ProjectLifeCycle.All }, async =>
                 {
                     List<ProjectDto> projects = null;
                     TellaLin.Core.Services.AuthenticationService.Dto.TpFault fault = null;
@@ -539,8 +542,9 @@ namespace TellaLin.Watcher.ViewModels
             //Project tabs ?
             if (SelectedTab == 0)
             {
-                // The command sender is expected to be the row item. Any other sender is ignored.
-                var project = sender as CheckableProjectItem;
+                // The command parameter is the row item (each row's button passes its own). Any other
+                // parameter is ignored.
+                var project = eventArgs.Parameter as CheckableProjectItem;
                 if (project != null)
                 {
                     ProjectContext = Guid.NewGuid();
@@ -551,7 +555,7 @@ namespace TellaLin.Watcher.ViewModels
             //Task tab ?
             if (SelectedTab == 1)
             {
-                var task = sender as CheckableTaskItem;
+                var task = eventArgs.Parameter as CheckableTaskItem;
                 if (task != null)
                 {
                     TaskContext = Guid.NewGuid();
