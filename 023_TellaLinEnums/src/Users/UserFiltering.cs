@@ -1,66 +1,24 @@
 namespace TellaLin.Enums.Users
 {
     /// <summary>
-    /// Members as the callers name them.
+    /// Members as the callers name them. A user search (039 UserSearch) is one of four: the logon user
+    /// (None), every user (Unfiltered), the ids in FilteredUserIds (FilteredUsers) or the active users
+    /// (OnlyActiveUsers); every other name a caller passes is one of these, as that caller uses it.
+    /// OwnUsers is read only by 037's UserSearchMapping, which sets the search's UserId for it.
     /// </summary>
     public enum UserFiltering
     {
         None,
-        Active,
-        ActiveOnly,
-        ActiveParticipants,
-        AllAndUnassigned,
-        BelongingToAuthorizedObjects,
-        Both,
-        ByUserIds,
-        CollectionOfUserIds,
-        CoveredUsers,
-        ExactLogonName,
-        Exclude,
-        ExcludeNone,
-        FilterByLogonName,
-        FilterByRights,
-        FilterUsers,
-        FilteredUserIds,
         FilteredUsers,
-        Ids,
-        IdsOnly,
-        IgnoreUsers,
-        IncludeFiltered,
-        IncludeServiceUser,
-        IncludeUsersById,
-        IncludingBlocked,
-        JustAssigned,
-        Leaders,
-        Name,
-        NoFiltering,
-        NotBlocked,
-        OnlyActive,
-        OnlyActiveUser,
         OnlyActiveUsers,
-        OnlyEmployees,
-        OnlyTimeStudioProfils,
-        OwnOnly,
         OwnUsers,
-        Principal,
-        ReturnUserFilterOnly,
-        SearchAll,
-        SelectedUsersAndUsersWithActiveTimeEntries,
-        Selection,
-        ShowAll,
-        ShowNotArchived,
-        Single,
         Unfiltered,
-        UserIdentVacationFunction,
-        UserIds,
-        UserOnly,
-        Users,
-        UsersActiveToday,
-        UsersWithPersonnelNumber,
-        UsersWithoutPersonnelnumber,
         Id = FilteredUsers,
-        CurrentUser = None, LogonUser = None, SelectedUser = None,
+        CurrentUser = None, LogonUser = None, SelectedUser = None, Principal = None, Single = None, UserIdentVacationFunction = None,
         All = Unfiltered, AnyUser = Unfiltered, ListOfUsers = Unfiltered, Undeleted = Unfiltered,
-        OnlyUsersIncluded = FilteredUsers, SelectedUsers = FilteredUsers, SubstituteOtherUsers = FilteredUsers, Filtered = FilteredUsers
+        AllAndUnassigned = Unfiltered, BelongingToAuthorizedObjects = Unfiltered, ExactLogonName = Unfiltered, Exclude = Unfiltered, ExcludeNone = Unfiltered, FilterByLogonName = Unfiltered, FilterByRights = Unfiltered, IgnoreUsers = Unfiltered, IncludeServiceUser = Unfiltered, IncludingBlocked = Unfiltered, Name = Unfiltered, NoFiltering = Unfiltered, OwnOnly = Unfiltered, SearchAll = Unfiltered, ShowAll = Unfiltered, UserOnly = Unfiltered, UsersWithoutPersonnelnumber = Unfiltered,
+        OnlyUsersIncluded = FilteredUsers, SelectedUsers = FilteredUsers, SubstituteOtherUsers = FilteredUsers, Filtered = FilteredUsers,
+        Both = FilteredUsers, ByUserIds = FilteredUsers, CollectionOfUserIds = FilteredUsers, CoveredUsers = FilteredUsers, FilterUsers = FilteredUsers, FilteredUserIds = FilteredUsers, Ids = FilteredUsers, IdsOnly = FilteredUsers, IncludeFiltered = FilteredUsers, IncludeUsersById = FilteredUsers, JustAssigned = FilteredUsers, Leaders = FilteredUsers, OnlyEmployees = FilteredUsers, ReturnUserFilterOnly = FilteredUsers, SelectedUsersAndUsersWithActiveTimeEntries = FilteredUsers, Selection = FilteredUsers, UserIds = FilteredUsers, Users = FilteredUsers, UsersWithPersonnelNumber = FilteredUsers,
+        Active = OnlyActiveUsers, ActiveOnly = OnlyActiveUsers, ActiveParticipants = OnlyActiveUsers, NotBlocked = OnlyActiveUsers, OnlyActive = OnlyActiveUsers, OnlyActiveUser = OnlyActiveUsers, OnlyTimeStudioProfils = OnlyActiveUsers, ShowNotArchived = OnlyActiveUsers, UsersActiveToday = OnlyActiveUsers
     }
 }

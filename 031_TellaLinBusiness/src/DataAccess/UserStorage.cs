@@ -312,8 +312,6 @@ namespace TellaLin.Business.DataAccess
                         case UserFiltering.AnyUser:
                             // any user        
                             break;
-                        case UserFiltering.ByUserIds:
-                        case UserFiltering.FilterUsers:
                         case UserFiltering.FilteredUsers:
                             // only users from the list
                             if (userSearch.FilteredUserIds.Length == 0)

@@ -13,6 +13,8 @@ using TellaLin.Core.Services.TimeEntryService;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Projects;
+using TellaLin.Enums.Users;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Enums.TimeEntries;
 using Xunit;
 using static TellaLin.Tests.CoreServices.CoreServiceSetup;
@@ -78,6 +80,25 @@ namespace TellaLin.Tests.CoreServices
             // A right the user's group lacks is refused by the authentication itself
             // (InternalAuthentication.Evaluate: principal not in the needed role).
             Assert.Equal(AuthenticationFailure.TellaLinLicenseFault, Assert.IsType<TpAuthenticationFault>(fault).Failure);
+        }
+
+        /// <summary>One name the callers pass per search UserSearch makes: the logon user, all, the given ids, the active ones among them.</summary>
+        [Theory]
+        [InlineData(UserFiltering.Principal, "anna")]
+        [InlineData(UserFiltering.ExcludeNone, "anna gast otto")]
+        [InlineData(UserFiltering.UserIds, "gast otto")]
+        [InlineData(UserFiltering.UsersActiveToday, "gast")]
+        public void EachUserFilteringIsOneOfTheSearches(UserFiltering filtering, string expected)
+        {
+            var connection = Factory.DatabaseProvider.CreateConnection();
+            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
+            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, "anna");
+            CreateUser(connection, "otto", UserRights.Inactive);
+            var ids = new[] { "gast", "otto" }.Select(n => Factory.UserService.EvaluateUserId(connection, n)).ToArray();
+
+            var users = new TpAuthenticationService().SearchAuthorizedUsers(out var fault, LogOn("anna"), new UserSearchDto { UserFiltering = filtering, UserIds = ids });
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(expected, string.Join(" ", users.Select(u => u.LogonName).OrderBy(n => n)));
         }
 
         [Fact]

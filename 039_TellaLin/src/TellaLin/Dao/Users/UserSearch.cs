@@ -166,8 +166,6 @@ namespace TellaLin.Dao.Users
           switch (UserFiltering)
           {
             case UserFiltering.Unfiltered:
-            case UserFiltering.ShowAll:
-            case UserFiltering.BelongingToAuthorizedObjects:
               break;
 
             case UserFiltering.LogonUser:
@@ -180,8 +178,6 @@ namespace TellaLin.Dao.Users
 
               break;
 
-            case UserFiltering.CoveredUsers:
-            case UserFiltering.FilterUsers:
             case UserFiltering.SubstituteOtherUsers:
               // A custom FilterUserCondition takes precedence over FilteredUserIds. When both are
               // null or empty, nothing is added and every user remains.
@@ -200,7 +196,6 @@ namespace TellaLin.Dao.Users
               break;
 
             case UserFiltering.OnlyActiveUsers:
-            case UserFiltering.OnlyTimeStudioProfils:
               where.Add(new AndCondition(typeof(User), "Rights", QueryOperator.GreaterOrEqual, UserRights.View));
               if (this.FilteredUserIds != null && this.FilteredUserIds.Any())
               {
