@@ -326,6 +326,8 @@ namespace TellaLin.Business
 
 				case UserRights.Admin:
 				case UserRights.SystemAdmin:
+				// the background account (baseline tp_background) works for the administrator
+				case UserRights.TellaLinAppUser:
 					return Permissions.ImportantAdminRights;
 
 				case UserRights.PrivacyOffice:

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
@@ -9,11 +10,13 @@ using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;
+using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Services.TimeEntryService;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.Users;
+using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Enums.TimeEntries;
 using Xunit;
@@ -80,6 +83,19 @@ namespace TellaLin.Tests.CoreServices
             // A right the user's group lacks is refused by the authentication itself
             // (InternalAuthentication.Evaluate: principal not in the needed role).
             Assert.Equal(AuthenticationFailure.TellaLinLicenseFault, Assert.IsType<TpAuthenticationFault>(fault).Failure);
+        }
+
+        /// <summary>The recalculation timer's search (029 RecalcSummaryTimer), signed on as the update service's timers sign on (029 ServiceTimerBase).</summary>
+        [Fact]
+        public void TheBackgroundAccountFindsTheSummariesToRecalculate()
+        {
+            var day = TimeHelper.Today.ToString(CultureInfo.InvariantCulture.DateTimeFormat.ShortDatePattern, CultureInfo.InvariantCulture);
+            var background = LogOn("tp_background");
+            background.TpHashedPwd = (day + IoC.Kernel.Get<ITechnicalAccounts>().GetModulePasswordKey("TpCoreDb") + day).GetSha1Hash();
+
+            var summaries = new SummaryServiceImpl().SearchMonthlySummaries(out var fault, background,
+                new MonthlySummarySearchDto { UserFiltering = UserFiltering.UsersActiveToday, LastCalculationTime = TimeHelper.Today, TimeFrameFiltering = TimeFrameFiltering.MonthActive });
+            Assert.True(fault == null && summaries != null, fault?.Message);
         }
 
         /// <summary>One name the callers pass per search UserSearch makes: the logon user, all, the given ids, the active ones among them.</summary>

@@ -26,7 +26,7 @@ namespace TellaLin.Tests.Data
             {
                 new SqlFile(Script("TellaLin." + DbType + ".ddl")).ExecuteScript(persister, null);
                 new SqlFile(Script("baseline." + DbType + ".sql")).ExecuteScript(persister, null);
-                Assert.Equal(1, persister.FillTable("SELECT * FROM TP_ANWENDER WHERE LOGON = 'tp_background'").Rows.Count);
+                Assert.Equal(1, persister.FillTable("SELECT * FROM TP_ANWENDER WHERE LOGON = 'tp_background' AND RIGHTS = 7 AND ACCOUNTTYPE = 7").Rows.Count);
             }
             var country = new Country { Name = "Österreich", Culture = "de-AT" };
             var district = new District { Name = "Tirol" };
