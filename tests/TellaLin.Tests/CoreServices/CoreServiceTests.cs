@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
@@ -9,10 +10,14 @@ using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;
+using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Services.TimeEntryService;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Projects;
+using TellaLin.Enums.Users;
+using TellaLin.Module.Infrastructure.Configuration;
+using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Enums.TimeEntries;
 using Xunit;
 using static TellaLin.Tests.CoreServices.CoreServiceSetup;
@@ -78,6 +83,38 @@ namespace TellaLin.Tests.CoreServices
             // A right the user's group lacks is refused by the authentication itself
             // (InternalAuthentication.Evaluate: principal not in the needed role).
             Assert.Equal(AuthenticationFailure.TellaLinLicenseFault, Assert.IsType<TpAuthenticationFault>(fault).Failure);
+        }
+
+        /// <summary>The recalculation timer's search (029 RecalcSummaryTimer), signed on as the update service's timers sign on (029 ServiceTimerBase).</summary>
+        [Fact]
+        public void TheBackgroundAccountFindsTheSummariesToRecalculate()
+        {
+            var day = TimeHelper.Today.ToString(CultureInfo.InvariantCulture.DateTimeFormat.ShortDatePattern, CultureInfo.InvariantCulture);
+            var background = LogOn("tp_background");
+            background.TpHashedPwd = (day + IoC.Kernel.Get<ITechnicalAccounts>().GetModulePasswordKey("TpCoreDb") + day).GetSha1Hash();
+
+            var summaries = new SummaryServiceImpl().SearchMonthlySummaries(out var fault, background,
+                new MonthlySummarySearchDto { UserFiltering = UserFiltering.UsersActiveToday, LastCalculationTime = TimeHelper.Today, TimeFrameFiltering = TimeFrameFiltering.MonthActive });
+            Assert.True(fault == null && summaries != null, fault?.Message);
+        }
+
+        /// <summary>One name the callers pass per search UserSearch makes: the logon user, all, the given ids, the active ones among them.</summary>
+        [Theory]
+        [InlineData(UserFiltering.Principal, "anna")]
+        [InlineData(UserFiltering.ExcludeNone, "anna gast otto")]
+        [InlineData(UserFiltering.UserIds, "gast otto")]
+        [InlineData(UserFiltering.UsersActiveToday, "gast")]
+        public void EachUserFilteringIsOneOfTheSearches(UserFiltering filtering, string expected)
+        {
+            var connection = Factory.DatabaseProvider.CreateConnection();
+            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
+            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, "anna");
+            CreateUser(connection, "otto", UserRights.Inactive);
+            var ids = new[] { "gast", "otto" }.Select(n => Factory.UserService.EvaluateUserId(connection, n)).ToArray();
+
+            var users = new TpAuthenticationService().SearchAuthorizedUsers(out var fault, LogOn("anna"), new UserSearchDto { UserFiltering = filtering, UserIds = ids });
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(expected, string.Join(" ", users.Select(u => u.LogonName).OrderBy(n => n)));
         }
 
         [Fact]
