@@ -1,3 +1,6 @@
 -- TellaLin baseline for MariaDb: the background user the initial setup and the services log on as.
 INSERT INTO `TP_ANWENDER` (`Id`, `LOGON`, `CREATED_BY`, `CREATED`, `LASTUPDATE_BY`, `LASTUPDATE`)
-VALUES ('6f1c2b7e-0b1d-4c3a-9a52-3d7e8b0c1a01', 'tp_background', '6f1c2b7e-0b1d-4c3a-9a52-3d7e8b0c1a01', NOW(3), '6f1c2b7e-0b1d-4c3a-9a52-3d7e8b0c1a01', NOW(3));
+VALUES ('a7be4e74-71b2-4c09-9bed-6a84e4631ede', 'tp_background', 'a7be4e74-71b2-4c09-9bed-6a84e4631ede', NOW(3), 'a7be4e74-71b2-4c09-9bed-6a84e4631ede', NOW(3));
+-- The support account (AdminService's IT_SUPPORT_ID): no login allowed until support access is opened.
+INSERT INTO `TP_ANWENDER` (`Id`, `LOGON`, `RIGHTS`, `CREATED_BY`, `CREATED`, `LASTUPDATE_BY`, `LASTUPDATE`)
+VALUES ('277b45d9-5df0-4c21-a57c-a29fa5fc7bb2', 'tp_support', -7, 'a7be4e74-71b2-4c09-9bed-6a84e4631ede', NOW(3), 'a7be4e74-71b2-4c09-9bed-6a84e4631ede', NOW(3));
