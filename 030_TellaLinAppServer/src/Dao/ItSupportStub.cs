@@ -3,11 +3,11 @@ using System;
 namespace TellaLin.Dao.Admin
 {
     /// <summary>
-    /// A support access as the admin pages create it.
+    /// A support access as the admin pages create it, each under an id of its own.
     /// </summary>
     public class ItSupportStub : IItSupport
     {
-        public Guid Id { get; set; }
+        public Guid Id { get; set; } = Guid.NewGuid();
 
         public DateTime StartTime { get; set; }
 
