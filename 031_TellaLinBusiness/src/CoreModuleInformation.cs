@@ -326,6 +326,8 @@ namespace TellaLin.Business
 
 				case UserRights.Admin:
 				case UserRights.SystemAdmin:
+				// The administrator level that AdminService.StartItSupport gives the support account.
+				case UserRights.UserAdministrator:
 					return Permissions.ImportantAdminRights;
 
 				case UserRights.PrivacyOffice:
