@@ -102,6 +102,9 @@ namespace TellaLin.Business
                 return mapper;
             }
 
+            // As in DataAccessBase.CreateMapper: a transaction committed on this thread publishes its audit events under
+            // this connection's key (without one, the audit trail's lookup threw after the commit).
+            TellaLin.Common.DataAccess.Transaction.AuditCacheKey = TellaLin.Dao.AuditTrail.AuditObjectModificationEvent.GetCacheKey(connection);
             IObjectFactory factory = new UniversalFactory();
             var pm = GetPersister(connection);
             // Access, Jet and undefined database types yield no persister, so callers get a null
