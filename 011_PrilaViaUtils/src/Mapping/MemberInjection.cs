@@ -46,14 +46,18 @@ namespace PrilaVia.Utils.Mapping
 			return this;
 		}
 
+		/// <summary>
+		/// Writes the destination members onto target; a member that the destination type only reads (an
+		/// interface's get-only property) is written through target's own setter of that name.
+		/// </summary>
 		public object Map(object source, object target)
 		{
-			foreach (var property in Properties(typeof(TDestination)).Where(p => p.CanWrite))
+			foreach (var property in Properties(typeof(TDestination)).Select(p => p.CanWrite ? p : Properties(target.GetType()).FirstOrDefault(t => t.Name == p.Name && t.CanWrite)).Where(p => p != null))
 			{
 				if (members.TryGetValue(property.Name, out var member))
 				{
 					if (member.Item2 != null)
-						member.Item1.SetValue(target, member.Item2(source));
+						property.SetValue(target, member.Item2(source));
 					continue;
 				}
 				if (ignoreUnmapped)
