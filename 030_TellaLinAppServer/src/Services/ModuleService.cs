@@ -234,7 +234,7 @@ namespace TellaLin.AppServer.Services
         private static List<IUpdateService> GetUpdateServices(string connectionString) => DatabaseController.GetUpdateServices(IoC.Kernel.Get<ModuleHelper>(), connectionString);
 
         /// <summary>
-        /// Each table as its CREATE statement and one INSERT per row.
+        /// Each table as its CREATE statement and one INSERT per row, then each view as its CREATE statement.
         /// </summary>
         private static void WriteTablesAndRows(ITellaLinConnection connection, string file)
         {
@@ -251,6 +251,10 @@ namespace TellaLin.AppServer.Services
                     {
                         writer.WriteLine("INSERT INTO " + name + " VALUES (" + string.Join(", ", row.ItemArray.Select(SqlLiteral)) + ");");
                     }
+                }
+                foreach (DataRow view in database.FillTable("SHOW FULL TABLES WHERE Table_type = 'VIEW'").Rows)
+                {
+                    writer.WriteLine(database.FillTable("SHOW CREATE VIEW " + database.Quote((string)view[0])).Rows[0][1] + ";");
                 }
             }
         }
