@@ -84,6 +84,9 @@ namespace TellaLin.AppServer.Host
         public Answer Process(string verb, string path, string query, Dictionary<string, string> headers, byte[] body, string remoteAddress, int port)
         {
             var request = new Request(verb, path, query, headers, body, remoteAddress, port);
+            // As on a new thread of the web server: no principal of an earlier request (the core services compare the
+            // caller with the thread's principal, and the pool hands threads on).
+            Thread.CurrentPrincipal = null;
             HttpRuntime.ProcessRequest(request);
             request.Done.WaitOne();
             // Mono opens a .svc's help page on the request thread under a transaction scope that it never ends (the
@@ -105,6 +108,8 @@ namespace TellaLin.AppServer.Host
         private readonly string filePath;
         private readonly string pathInfo;
 
+        private readonly bool service;
+
         public Request(string verb, string path, string query, Dictionary<string, string> headers, byte[] body, string remoteAddress, int port) : base(path, query, TextWriter.Null)
         {
             this.verb = verb;
@@ -116,6 +121,7 @@ namespace TellaLin.AppServer.Host
             var slash = extension < 0 ? -1 : path.IndexOf('/', extension);
             filePath = "/" + (slash < 0 ? path : path.Substring(0, slash));
             pathInfo = slash < 0 ? string.Empty : path.Substring(slash);
+            service = filePath.EndsWith(".svc", StringComparison.OrdinalIgnoreCase);
         }
 
         public ManualResetEvent Done { get; } = new ManualResetEvent(false);
@@ -143,7 +149,16 @@ namespace TellaLin.AppServer.Host
 
         public override string[][] GetUnknownRequestHeaders() => headers.Where(h => GetKnownRequestHeaderIndex(h.Key) < 0).Select(h => new[] { h.Key, h.Value }).ToArray();
 
-        public override byte[] GetPreloadedEntityBody() => body;
+        public override byte[] GetPreloadedEntityBody()
+        {
+            if (service)
+            {
+                // The service takes the body up on the pool thread that then runs the operation: it starts, as the
+                // request did, with no principal of an earlier one.
+                Thread.CurrentPrincipal = null;
+            }
+            return body;
+        }
 
         public override bool IsEntireEntityBodyIsPreloaded() => true;
 
