@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -87,8 +88,16 @@ namespace TellaLin.AppServer.Host
             // As on a new thread of the web server: no principal of an earlier request (the core services compare the
             // caller with the thread's principal, and the pool hands threads on).
             Thread.CurrentPrincipal = null;
-            HttpRuntime.ProcessRequest(request);
-            request.Done.WaitOne();
+            request.HandOver();
+            try
+            {
+                HttpRuntime.ProcessRequest(request);
+                request.Done.WaitOne();
+            }
+            finally
+            {
+                request.TakenUp();
+            }
             // Mono opens a .svc's help page on the request thread under a transaction scope that it never ends (the
             // transaction flow of the metadata binding); the thread goes back to the pool without it, so connections
             // opened on it later do not enlist.
@@ -108,7 +117,12 @@ namespace TellaLin.AppServer.Host
         private readonly string filePath;
         private readonly string pathInfo;
 
+        // Mono's WCF queues a .svc request on its service's listener without a lock (HttpListenerManager.ProcessNewContext):
+        // of two handed over at the same moment, one could be lost and wait for ASP.NET's timeout. A service's requests are
+        // handed over one at a time, the next once the service has taken this one's body up (or it has ended).
+        private static readonly ConcurrentDictionary<string, SemaphoreSlim> Gates = new ConcurrentDictionary<string, SemaphoreSlim>();
         private readonly bool service;
+        private SemaphoreSlim gate;
 
         public Request(string verb, string path, string query, Dictionary<string, string> headers, byte[] body, string remoteAddress, int port) : base(path, query, TextWriter.Null)
         {
@@ -123,6 +137,15 @@ namespace TellaLin.AppServer.Host
             pathInfo = slash < 0 ? string.Empty : path.Substring(slash);
             service = filePath.EndsWith(".svc", StringComparison.OrdinalIgnoreCase);
         }
+
+        public void HandOver()
+        {
+            if (!service) return;
+            gate = Gates.GetOrAdd(filePath.ToLowerInvariant(), _ => new SemaphoreSlim(1));
+            gate.Wait();
+        }
+
+        public void TakenUp() => Interlocked.Exchange(ref gate, null)?.Release();
 
         public ManualResetEvent Done { get; } = new ManualResetEvent(false);
 
@@ -156,6 +179,7 @@ namespace TellaLin.AppServer.Host
                 // The service takes the body up on the pool thread that then runs the operation: it starts, as the
                 // request did, with no principal of an earlier one.
                 Thread.CurrentPrincipal = null;
+                TakenUp();
             }
             return body;
         }
