@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.ServiceModel;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using IxriTra;
 using PrilaVia.Utils;
@@ -18,6 +19,7 @@ using TellaLin.Core.Services.HolidayService;
 using TellaLin.Core.Services.ProjectService;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Core.Wcf.Client.Mandant;
+using TellaLin.Core.Wcf.Client.ModuleService;
 using TellaLin.Core.Wcf.Client.WCF;
 using TellaLin.Enums.Users;
 using TellaLin.Interfaces.TimeEntryLoggingService;
@@ -100,7 +102,8 @@ namespace TellaLin.Tests.Servers
         }
     }
 
-    /// <summary>The server started after a MariaDB tenant (user anna, password "geheim") was written to the tenant list.</summary>
+    /// <summary>The server started after a MariaDB tenant (users anna and bert, password "geheim") at its own address was
+    /// written to the tenant list, with a backup folder of its own.</summary>
     public sealed class TenantAppServer : IDisposable
     {
         private const string Database = "tl_apphost_tests";
@@ -113,11 +116,20 @@ namespace TellaLin.Tests.Servers
             TellaLin.Tests.Business.MariaDbBusinessTests.NewDatabase(connection, Database);
             IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(connection);
             CoreServiceSetup.CreateUser(connection, "anna", UserRights.Administrator);
+            CoreServiceSetup.CreateUser(connection, "bert", UserRights.Administrator);
             Token = "h" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            new MandantenConfigHandler(new JsonFileHandler(), null).AddMandantenConfigurationToJsonFile(
-                new MandantenConfiguration { CustomerToken = Token, ApplicationBaseUrl = "http://localhost/" + Token, ConnectionString = connection.ConnectionString });
-            Server = new RunningAppServer();
+            BackupFolder = Path.Combine(Path.GetTempPath(), "tl-backups-" + Token);
+            Server = new RunningAppServer(url =>
+            {
+                new MandantenConfigHandler(new JsonFileHandler(), null).AddMandantenConfigurationToJsonFile(
+                    new MandantenConfiguration { CustomerToken = Token, ApplicationBaseUrl = url, ConnectionString = connection.ConnectionString });
+                new PrilaVia.Utils.Registry.RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", "ApplicationServer").SetValue("BackupFolder", BackupFolder);
+            });
         }
+
+        public string BackupFolder { get; }
+
+        public TpAuthentication LogOn(string user, string password = "geheim") => new TpAuthentication("de-DE", Token, user, Md5Crypt.ComputeHash(password), "tests");
 
         public string Token { get; }
 
@@ -270,7 +282,63 @@ namespace TellaLin.Tests.Servers
             var users = Channel<ITpAuthenticationService>("TpAuth.svc").SearchUserLogons(out var fault, anna, new UserSearchDto { UserFiltering = UserFiltering.AnyUser });
 
             Assert.True(fault == null, fault?.Message);
-            Assert.Equal(new[] { "anna", "tp_background" }, users.Select(u => u.LogonName).OrderBy(n => n));
+            Assert.Equal(new[] { "anna", "bert", "tp_background", "tp_support" }, users.Select(u => u.LogonName).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void Support_access_lets_the_support_account_log_on_with_its_key_until_it_is_ended()
+        {
+            var auth = Channel<ITpAuthenticationService>("TpAuth.svc");
+            fixture.Server.Send("Account/Register", AppServerHostTests.Password("geheim1"));
+            fixture.Server.Send("Account/LogOn", AppServerHostTests.Password("geheim1"));
+            NameValueCollection Request(string reason) => new NameValueCollection { { "SelectedTimeSpan", "30" }, { "SelectedUser", Guid.NewGuid() + "|anna" }, { "RequestText", reason }, { "Signature", "Tests" } };
+
+            fixture.Server.Send("Support", Request("first"));
+            var key = Regex.Match(fixture.Server.Send("Support", Request("second")).Location ?? "", "NewPassword=(\\w+)").Groups[1].Value;
+            auth.ValidateAuthentication(out var open, fixture.LogOn("tp_support", key), Factory.ClientApplicationKeys);
+            fixture.Server.Send("Support/Deactivate");
+            auth.ValidateAuthentication(out var ended, fixture.LogOn("tp_support", key), Factory.ClientApplicationKeys);
+
+            Assert.True(open == null, open?.Message);
+            Assert.NotNull(ended);
+            // Each access is kept in the protocol with its own start and end.
+            Assert.Equal(2, Regex.Matches(fixture.Server.Send("Support/GetSupportProtocol").Body, "\"EndTime\":\"\\d").Count);
+        }
+
+        [Fact]
+        public void Call_as_one_user_after_a_call_as_another_answers_for_the_second()
+        {
+            var auth = Channel<ITpAuthenticationService>("TpAuth.svc");
+            // The host's pool threads take both callers' calls in turn.
+            for (var i = 0; i < 10; i++)
+            {
+                foreach (var user in new[] { "anna", "bert" })
+                {
+                    auth.ValidateAuthentication(out var fault, fixture.LogOn(user), Factory.ClientApplicationKeys);
+                    Assert.True(fault == null, user + ": " + fault?.Message);
+                }
+            }
+        }
+
+        [Fact]
+        public void Backup_of_the_MariaDB_tenant_holds_its_views()
+        {
+            Assert.Null(Channel<IModuleService>("TpModules.svc").BackupDatabase(fixture.LogOn("anna")));
+
+            Assert.Contains("VIEW `VW_USERLOGON` AS", File.ReadAllText(Directory.GetFiles(fixture.BackupFolder).Single()));
+        }
+
+        [Fact]
+        public void Concurrent_first_calls_to_a_service_are_all_answered()
+        {
+            // Mono's service host opens on the first call; the others wait for it and are then queued at once.
+            var calls = Enumerable.Range(0, 8).Select(_ => Channel<IHolidayService>("TpHolidays.svc")).ToList().Select(holidays => System.Threading.Tasks.Task.Run(() =>
+            {
+                holidays.GetCountries(out var fault, fixture.LogOn("anna"));
+                return fault;
+            })).ToArray();
+
+            Assert.All(calls, call => Assert.Null(call.Result));
         }
     }
 }

@@ -68,9 +68,16 @@ namespace TellaLin.Tests.Servers
             sqlite.TpDatabaseType = TellaLin.Module.Infrastructure.DatabaseProvider.TpDatabaseType.Sqlite;
             sqlite.DatabaseFile = db;
             handler.GetConfigurationByCustomerToken(token).ConnectionString = sqlite.ConnectionString;
+            TellaLin.Business.Factory.DatabaseProvider.CreateDatabase(sqlite);
+            using (var persister = new PrilaVia.Data.SqlitePersister())
+            {
+                persister.Connect(db);
+                persister.Execute("ALTER TABLE TP_CUSTOMERS RENAME TO TP_CUSTOMERS_OLD");
+            }
             var integrity = (DatabaseIntegrityModel)((PartialViewResult)controller.EvalIntegrity(token)).Model;
             Assert.Null(integrity.Exception);
-            Assert.Contains(integrity.ModuleIntegrity, m => m.ModuleKey == "TpCoreDb");
+            var core = integrity.ModuleIntegrity.Single(m => m.ModuleKey == "TpCoreDb").IntegrityInfos;
+            Assert.Equal(new[] { "TP_CUSTOMERS" }, core.Where(i => i.State == TellaLin.Module.Infrastructure.DatabaseProvider.IntegrityState.MissingTable).Select(i => i.TableName));
         }
 
         [Fact]
