@@ -328,6 +328,8 @@ namespace TellaLin.Business
 				case UserRights.SystemAdmin:
 				// the background account (baseline tp_background) works for the administrator
 				case UserRights.TellaLinAppUser:
+				// The administrator level that AdminService.StartItSupport gives the support account.
+				case UserRights.UserAdministrator:
 					return Permissions.ImportantAdminRights;
 
 				case UserRights.PrivacyOffice:
