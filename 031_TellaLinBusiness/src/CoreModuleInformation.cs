@@ -326,7 +326,7 @@ namespace TellaLin.Business
 
 				case UserRights.Admin:
 				case UserRights.SystemAdmin:
-				// the background account (baseline tp_background) works for the administrator
+				// The background account (baseline tp_background) works as the administrator.
 				case UserRights.TellaLinAppUser:
 				// The administrator level that AdminService.StartItSupport gives the support account.
 				case UserRights.UserAdministrator:

@@ -78,7 +78,7 @@ namespace TellaLin.Core.Services {
                 var usersWithCoverage = Authentication.ApplyCoverage (connection, out var fault, userIds).OfType<IUser> ().ToDictionary (u => u.Id, u => u);
 
                 var result = new List<ReportAttendanceDto> ();
-                var authentication = Authentication as TpAuthentication;
+                var authentication = System.Threading.Thread.CurrentPrincipal as TellaLin.Dao.Security.TellaLinPrincipal;
                 // The lock is per customer token. When it cannot be taken, the call returns an
                 // empty list rather than failing.
                 var readLock = AcquireReadLock (authentication.CustomerToken);

@@ -101,7 +101,7 @@ namespace TellaLin.Tests.CoreServices
         /// <summary>One name the callers pass per search UserSearch makes: the logon user, all, the given ids, the active ones among them.</summary>
         [Theory]
         [InlineData(UserFiltering.Principal, "anna")]
-        [InlineData(UserFiltering.ExcludeNone, "anna gast otto")]
+        [InlineData(UserFiltering.ExcludeNone, "anna gast otto tp_support")]
         [InlineData(UserFiltering.UserIds, "gast otto")]
         [InlineData(UserFiltering.UsersActiveToday, "gast")]
         public void EachUserFilteringIsOneOfTheSearches(UserFiltering filtering, string expected)

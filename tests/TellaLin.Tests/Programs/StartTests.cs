@@ -48,9 +48,11 @@ namespace TellaLin.Tests.Programs
             {
                 Kernel.Instance = new ProgramTests.TestKernel();
                 Kernel.Instance.EventAggregator.Subscribe(this);
+                // A program starts with no principal; an earlier test's crosses into this domain with the call.
+                var principal = Thread.CurrentPrincipal;
+                Thread.CurrentPrincipal = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(""), null);
                 Assembly.Load("TelviLia").GetType("TellaLin.TelviLia.StartUp").GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                 var afterLogon = IoC.Kernel.Get<TpAuthentication>().TpUser;
-                var principal = Thread.CurrentPrincipal;
                 var anna = new User { LogonName = "anna" };
                 Thread.CurrentPrincipal = new TellaLinPrincipal(anna, new[] { "core@logon" }, new TellaLinIdentity(anna));
                 var later = IoC.Kernel.Get<TpAuthentication>();
