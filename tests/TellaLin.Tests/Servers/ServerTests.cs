@@ -77,7 +77,7 @@ namespace TellaLin.Tests.Servers
             var integrity = (DatabaseIntegrityModel)((PartialViewResult)controller.EvalIntegrity(token)).Model;
             Assert.Null(integrity.Exception);
             var core = integrity.ModuleIntegrity.Single(m => m.ModuleKey == "TpCoreDb").IntegrityInfos;
-            Assert.Equal(new[] { "TP_CUSTOMERS" }, core.Where(i => i.State == TellaLin.Module.Infrastructure.DatabaseProvider.IntegrityState.MissingTable).Select(i => i.TableName));
+            Assert.Equal(new[] { ("TP_CUSTOMERS", TellaLin.Module.Infrastructure.DatabaseProvider.IntegrityState.MissingTable) }, core.Where(i => i.State != TellaLin.Module.Infrastructure.DatabaseProvider.IntegrityState.Optimal).Select(i => (i.TableName, i.State)));
         }
 
         [Fact]
