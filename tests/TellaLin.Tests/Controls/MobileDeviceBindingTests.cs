@@ -27,7 +27,7 @@ namespace TellaLin.Tests.Controls
     public class MobileDeviceBindingTests
     {
         /// <summary>The cloud sync client of 025, sent to the stand-in by the programs' setting CloudSyncUrl.</summary>
-        internal static CloudSyncService CloudSyncServiceAt(string url)
+        private static CloudSyncService CloudSyncServiceAt(string url)
         {
             var section = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, @"TellaLin\TellaLin.ini", "CoreServices");
             var previous = section.GetValue("CloudSyncUrl", string.Empty);
@@ -46,103 +46,78 @@ namespace TellaLin.Tests.Controls
         public void ProfileBoundBothWaysToTheRegisteredDeviceIsListedSyncedAndReleasedAgain()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var host = CoreServiceSetup.Host<TpSyncServiceImpl, TellaLin.Core.Services.SyncService.ITpSyncService>("/Api/TpSync.svc", out var baseUrl);
-            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration { ApplicationBaseUrl = baseUrl });
-            if (!IoC.Kernel.IsRegistered<HolidayServiceDelegate>())
-            {
-                new ServiceLocator().InitServiceBindings(ClientSetting.Intranet);
-            }
+            using (CoreServiceSetup.ClientHost<TpSyncServiceImpl, TellaLin.Core.Services.SyncService.ITpSyncService>("/Api/TpSync.svc"))
             using (var cloud = new TpCloudSyncServer.CloudSyncServer())
             {
-                try
+                IoC.Kernel.Rebind<ICloudSyncService>().ToConstant(CloudSyncServiceAt(cloud.Url));
+                var sync = IoC.Kernel.Get<SyncServiceDelegate>();
+                var anna = CoreServiceSetup.LogOn("anna");
+                TpFault fault = null;
+                // The mobile app registers its connection with the cloud.
+                var mobile = Guid.NewGuid();
+                cloud.RegisterDeviceConnection(mobile, "Pixel", "de-DE", "anna@example.org", "Anna");
+
+                ConnectedDeviceDto Info(Guid deviceId)
                 {
-                    IoC.Kernel.Rebind<ICloudSyncService>().ToConstant(CloudSyncServiceAt(cloud.Url));
-                    var sync = IoC.Kernel.Get<SyncServiceDelegate>();
-                    var anna = CoreServiceSetup.LogOn("anna");
-                    TpFault fault = null;
-                    // The mobile app registers its connection with the cloud.
-                    var mobile = Guid.NewGuid();
-                    cloud.RegisterDeviceConnection(mobile, "Pixel", "de-DE", "anna@example.org", "Anna");
-
-                    ConnectedDeviceDto Info(Guid deviceId)
-                    {
-                        ConnectedDeviceDto info = null;
-                        sync(s => info = s.GetDeviceInfo(out fault, anna, deviceId), throwException: true);
-                        Assert.True(fault == null, fault?.Message);
-                        return info;
-                    }
-
-                    List<ConnectedDeviceDto> Listed()
-                    {
-                        List<ConnectedDeviceDto> devices = null;
-                        sync(s => devices = s.GetUseableConnectedDevicesForSync(out fault, anna), throwException: true);
-                        Assert.True(fault == null, fault?.Message);
-                        return devices;
-                    }
-
-                    SyncUserProfileDto profile = null;
-                    sync(s => profile = s.GetUseableSyncUserProfiles(out fault, anna).Single(p => p.LogonName == "anna"), throwException: true);
-                    var device = Info(mobile);
-                    Assert.Equal(("Pixel", "Anna", "anna@example.org", BindingState.Registered), (device.DeviceName, device.DeviceUser, device.SyncMail, device.BindingState));
-                    device.Id = profile.Id;
-                    device.UserProfile = profile;
-
-                    // Connect: a profile without a mail address is refused.
-                    sync(s => fault = s.BindClientToDevice(anna, device), throwException: true);
-                    Assert.Equal(TellaLin.Core.Services.SyncService.SyncMessages.EmailIsMandatory, fault?.Message);
-                    SetMail("anna", "anna@example.org");
-                    sync(s => profile = s.GetUseableSyncUserProfiles(out fault, anna).Single(p => p.LogonName == "anna"), throwException: true);
-                    device.UserProfile = profile;
-                    sync(s => fault = s.BindClientToDevice(anna, device), throwException: true);
+                    ConnectedDeviceDto info = null;
+                    sync(s => info = s.GetDeviceInfo(out fault, anna, deviceId), throwException: true);
                     Assert.True(fault == null, fault?.Message);
-                    // The app binds itself to the profile: bound both ways, the device is listed as synced.
-                    cloud.BindClientToDevice(mobile, "Pixel", profile.Id);
-                    var listed = Assert.Single(Listed());
-                    Assert.Equal((mobile, SyncState.Both, BindingState.OK), (listed.DeviceConnectionId, listed.SyncState, listed.BindingState));
-
-                    // The app's entry (on its own project and task) is stored, and the user's entries go to the app.
-                    var task = new TpCloudSync.TaskDto { Id = Guid.NewGuid(), TaskName = "Design" };
-                    var project = new TpCloudSync.ProjectDto { Id = Guid.NewGuid(), ProjectName = "App", TaskList = new List<TpCloudSync.TaskDto> { task } };
-                    var entry = new TpCloudSync.TimeEntryDto { Id = Guid.NewGuid(), ProjectId = project.Id, TaskId = task.Id, Description = "mobile", LogonTime = DateTime.Today.AddHours(8), LogoffTime = DateTime.Today.AddHours(9) };
-                    cloud.PushTimeEntries2(new TpCloudSync.PushTimeEntries2Request(new List<Guid> { profile.Id }, null, new List<TpCloudSync.TimeEntryDto> { entry }, new List<TpCloudSync.ProjectDto> { project }, new List<TpCloudSync.TaskDto>(), new List<TpCloudSync.CustomerDto>()));
-                    sync(s => fault = s.PullAndSyncConnectedDevices(anna, profile.Id), throwException: true);
-                    Assert.True(fault == null, fault?.Message);
-                    Assert.Equal("mobile", Factory.TimeEntryService.LoadTimeEntry(Connection("anna"), entry.Id)?.Description);
-                    Assert.Equal(entry.Id, Assert.Single(cloud.PullTimeEntries2(new TpCloudSync.PullTimeEntries2Request(mobile, profile.Id)).timeEntries).Id);
-
-                    // The window shows the bound device under its device id.
-                    var bound = Info(listed.DeviceConnectionId.Value);
-                    Assert.Equal((profile.Id, BindingState.BoundToDevice), (bound.Id, bound.BindingState));
-
-                    // Disconnect.
-                    bound.UserProfile = profile;
-                    sync(s => fault = s.ReleaseClientFromDevice(anna, bound), throwException: true);
-                    Assert.True(fault == null, fault?.Message);
-                    var released = Info(mobile);
-                    Assert.Equal((Guid.Empty, BindingState.Registered), (released.Id, released.BindingState));
-                    Assert.Empty(Listed());
+                    return info;
                 }
-                finally
+
+                List<ConnectedDeviceDto> Listed()
                 {
-                    host.Close();
+                    List<ConnectedDeviceDto> devices = null;
+                    sync(s => devices = s.GetUseableConnectedDevicesForSync(out fault, anna), throwException: true);
+                    Assert.True(fault == null, fault?.Message);
+                    return devices;
                 }
+
+                SyncUserProfileDto profile = null;
+                sync(s => profile = s.GetUseableSyncUserProfiles(out fault, anna).Single(p => p.LogonName == "anna"), throwException: true);
+                var device = Info(mobile);
+                Assert.Equal(("Pixel", "Anna", "anna@example.org", BindingState.Registered), (device.DeviceName, device.DeviceUser, device.SyncMail, device.BindingState));
+                device.Id = profile.Id;
+                device.UserProfile = profile;
+
+                // Connect: a profile without a mail address is refused.
+                sync(s => fault = s.BindClientToDevice(anna, device), throwException: true);
+                Assert.Equal(TellaLin.Core.Services.SyncService.SyncMessages.EmailIsMandatory, fault?.Message);
+                var connection = CoreServiceSetup.Connection("anna");
+                var user = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
+                user.Email = "anna@example.org";
+                Factory.UserService.SaveUser(connection, user);
+                sync(s => profile = s.GetUseableSyncUserProfiles(out fault, anna).Single(p => p.LogonName == "anna"), throwException: true);
+                device.UserProfile = profile;
+                sync(s => fault = s.BindClientToDevice(anna, device), throwException: true);
+                Assert.True(fault == null, fault?.Message);
+                // The app binds itself to the profile: bound both ways, the device is listed as synced.
+                cloud.BindClientToDevice(mobile, "Pixel", profile.Id);
+                var listed = Assert.Single(Listed());
+                Assert.Equal((mobile, SyncState.Both, BindingState.OK), (listed.DeviceConnectionId, listed.SyncState, listed.BindingState));
+
+                // The app's entry (on its own project and task) is stored, and the user's entries go to the app.
+                var task = new TpCloudSync.TaskDto { Id = Guid.NewGuid(), TaskName = "Design" };
+                var project = new TpCloudSync.ProjectDto { Id = Guid.NewGuid(), ProjectName = "App", TaskList = new List<TpCloudSync.TaskDto> { task } };
+                var entry = new TpCloudSync.TimeEntryDto { Id = Guid.NewGuid(), ProjectId = project.Id, TaskId = task.Id, Description = "mobile", LogonTime = DateTime.Today.AddHours(8), LogoffTime = DateTime.Today.AddHours(9) };
+                cloud.PushTimeEntries2(new TpCloudSync.PushTimeEntries2Request(new List<Guid> { profile.Id }, null, new List<TpCloudSync.TimeEntryDto> { entry }, new List<TpCloudSync.ProjectDto> { project }, new List<TpCloudSync.TaskDto>(), new List<TpCloudSync.CustomerDto>()));
+                sync(s => fault = s.PullAndSyncConnectedDevices(anna, profile.Id), throwException: true);
+                Assert.True(fault == null, fault?.Message);
+                Assert.Equal("mobile", Factory.TimeEntryService.LoadTimeEntry(connection, entry.Id)?.Description);
+                Assert.Equal(entry.Id, Assert.Single(cloud.PullTimeEntries2(new TpCloudSync.PullTimeEntries2Request(mobile, profile.Id)).timeEntries).Id);
+
+                // The window shows the bound device under its device id.
+                var bound = Info(listed.DeviceConnectionId.Value);
+                Assert.Equal((profile.Id, BindingState.BoundToDevice), (bound.Id, bound.BindingState));
+
+                // Disconnect.
+                bound.UserProfile = profile;
+                sync(s => fault = s.ReleaseClientFromDevice(anna, bound), throwException: true);
+                Assert.True(fault == null, fault?.Message);
+                var released = Info(mobile);
+                Assert.Equal((Guid.Empty, BindingState.Registered), (released.Id, released.BindingState));
+                Assert.Empty(Listed());
             }
-        }
-
-        private static ITellaLinConnection Connection(string logonName)
-        {
-            var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
-            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, logonName);
-            return connection;
-        }
-
-        private static void SetMail(string logonName, string mail)
-        {
-            var connection = Connection(logonName);
-            var user = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
-            user.Email = mail;
-            Factory.UserService.SaveUser(connection, user);
         }
     }
 }

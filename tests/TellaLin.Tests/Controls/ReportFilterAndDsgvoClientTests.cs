@@ -21,24 +21,12 @@ namespace TellaLin.Tests.Controls
     [Collection("Kernel")]
     public class ReportFilterAndDsgvoClientTests
     {
-        /// <summary>Hosts the service on a free loopback port at the address the client derives from the base url.</summary>
-        private static ServiceHost Host<TImpl, TContract>(string path, out string baseUrl)
-        {
-            var host = CoreServiceSetup.Host<TImpl, TContract>(path, out baseUrl);
-            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration { ApplicationBaseUrl = baseUrl });
-            if (!IoC.Kernel.IsRegistered<HolidayServiceDelegate>())
-            {
-                new ServiceLocator().InitServiceBindings(ClientSetting.Intranet);
-            }
-            return host;
-        }
-
         /// <summary>The save-report-filter dialog's call: the filter comes back stored, under its title.</summary>
         [Fact]
         public void SavedReportFilterComesBackThroughTheClient()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var host = Host<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc", out _);
+            var host = CoreServiceSetup.ClientHost<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc");
             try
             {
                 TpFault fault = null;
@@ -69,7 +57,7 @@ namespace TellaLin.Tests.Controls
         public void DeletionListIsOpenToTheAdministratorOnly()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var host = Host<UserProfileServiceImpl, TellaLin.Core.Services.ProfileService.IUserProfileService>("/Api/TpUserProfiles.svc", out _);
+            var host = CoreServiceSetup.ClientHost<UserProfileServiceImpl, TellaLin.Core.Services.ProfileService.IUserProfileService>("/Api/TpUserProfiles.svc");
             try
             {
                 List<UserDSGVOInfoDto> Search(string user, out TpFault fault)

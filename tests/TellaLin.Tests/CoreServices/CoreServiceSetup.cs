@@ -18,9 +18,16 @@ using TellaLin.Business.Updates;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core;
+using TellaLin.Core.Services.ProjectService.Dto;
+using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Wcf.Client;
+using TellaLin.Enums.Projects;
+using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Users;
+using TellaLin.Module.Infrastructure.Configuration;
+using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
+using Xunit;
 
 namespace TellaLin.Tests.CoreServices
 {
@@ -53,7 +60,7 @@ namespace TellaLin.Tests.CoreServices
                     // The hosts compose the module catalogue at start-up; the core module grants
                     // the rights (core@logon, timeEntries@manage, ...) per user group.
                     Factory.TechModuleProvider.UpdateModuleCatalogue(new string[0]);
-                    IoC.Kernel.Unbind<TellaLin.Module.Infrastructure.Configuration.IMandantenConfiguration>();
+                    IoC.Kernel.Unbind<IMandantenConfiguration>();
                     FatClientMandantenConfigHandler.Init();
                     IoC.Kernel.Rebind<IConnectionProvider>().ToConstant(new ServerConnectionProvider(
                         new RegistryBase(Environment.SpecialFolder.LocalApplicationData, "TellaLin\\core-tests.ini", "CoreServices")));
@@ -63,7 +70,7 @@ namespace TellaLin.Tests.CoreServices
             }
 
             // Other test classes point the tenant at their own hosts; the core services here use the local one.
-            IoC.Kernel.Rebind<TellaLin.Module.Infrastructure.Configuration.IMandantenConfiguration>().To<FatClientMandantenConfiguration>().InSingletonScope();
+            IoC.Kernel.Rebind<IMandantenConfiguration>().To<FatClientMandantenConfiguration>().InSingletonScope();
             var connection = Factory.DatabaseProvider.CreateConnection();
             connection.TpDatabaseType = TpDatabaseType.Sqlite;
             connection.DatabaseFile = Path.Combine(Path.GetTempPath(), "tl-core-" + Guid.NewGuid() + ".db");
@@ -130,5 +137,52 @@ namespace TellaLin.Tests.CoreServices
 
         public static TpAuthentication LogOn(string logonName, string password = "geheim") =>
             new TpAuthentication("de-DE", Token, logonName, Md5Crypt.ComputeHash(password), "tests");
+
+        /// <summary>A connection to the services' database, signed on as the given user.</summary>
+        public static ITellaLinConnection Connection(string logonName)
+        {
+            var connection = Factory.DatabaseProvider.CreateConnection();
+            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
+            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, logonName);
+            return connection;
+        }
+
+        /// <summary>Binds the client services against one tenant whose base address is baseUrl.</summary>
+        public static void BindClient(string baseUrl)
+        {
+            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration { ApplicationBaseUrl = baseUrl });
+            if (!IoC.Kernel.IsRegistered<HolidayServiceDelegate>())
+                new ServiceLocator().InitServiceBindings(ClientSetting.Intranet);
+        }
+
+        /// <summary>A core service hosted on a free loopback port, the client services bound to it.</summary>
+        public static ServiceHost ClientHost<TImpl, TContract>(string path)
+        {
+            var host = Host<TImpl, TContract>(path, out var baseUrl);
+            BindClient(baseUrl);
+            return host;
+        }
+
+        /// <summary>A public project (open to every user, so no member is needed) that anna saves under that name and code.</summary>
+        public static ProjectDto PublicProject(string name)
+        {
+            var projects = new ProjectServiceImpl();
+            var project = projects.CreateProject(out var fault, LogOn("anna"), name, name, name, null);
+            project.ProjectAvailability = ProjectAvailability.Public;
+            project = projects.SaveProject(out fault, LogOn("anna"), project);
+            Assert.True(fault == null, fault?.Message);
+            return project;
+        }
+
+        /// <summary>Books anna four hours of "Planung" from day on a new public project "Umbau".</summary>
+        public static ProjectDto BookPlanning(DateTime day)
+        {
+            var project = PublicProject("Umbau");
+            var saved = new TimeEntryServiceImpl().ValidateAndSaveTimeEntryCopies(out var fault, LogOn("anna"), new TimeEntryCopiesDto { IsNew = true, LogonTime = day, LogoffTime = day.AddHours(4), Duration = 4, Weekdays = Weekdays.All,
+                Usage = TimeEntryType.Project, Description = "Planung", ProjectId = project.Id, TaskId = project.TaskList?.FirstOrDefault()?.Id ?? Guid.Empty });
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(TimeEntrySaveResult.Success, saved.Result);
+            return project;
+        }
     }
 }

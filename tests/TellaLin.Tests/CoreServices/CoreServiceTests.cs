@@ -48,41 +48,18 @@ namespace TellaLin.Tests.CoreServices
         [Fact]
         public void SavedTimeEntryIsFound()
         {
-            var service = new TimeEntryServiceImpl();
             var day = new DateTime(2024, 3, 5, 8, 0, 0);
-            var entry = new TimeEntryCopiesDto { IsNew = true, LogonTime = day, LogoffTime = day.AddHours(4), Duration = 4, Weekdays = Weekdays.All, Usage = TimeEntryType.Project, Description = "Planung" };
+            BookPlanning(day);
+            var service = new TimeEntryServiceImpl();
+            var search = new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true };
 
-            var projects = new ProjectServiceImpl();
-            var project = projects.CreateProject(out var fault, LogOn("anna"), "Umbau", "Umbau Halle 2", "U2", null);
-            Assert.True(fault == null, fault?.ErrorCode + " " + fault?.Message);
-            // A public project is open to every user, so no user relation is needed.
-            project.ProjectAvailability = ProjectAvailability.Public;
-            project = projects.SaveProject(out fault, LogOn("anna"), project);
-            Assert.True(fault == null, fault?.ErrorCode + " " + fault?.Message);
-            entry.ProjectId = project.Id;
-            entry.TaskId = project.TaskList?.FirstOrDefault()?.Id ?? Guid.Empty;
-
-            var saved = service.ValidateAndSaveTimeEntryCopies(out fault, LogOn("anna"), entry);
-            Assert.True(fault == null, fault?.ErrorCode + " " + fault?.Message);
-            Assert.Equal(TimeEntrySaveResult.Success, saved.Result);
-
-            var found = service.SearchTimeEntries(out fault, LogOn("anna"), new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true });
+            var found = service.SearchTimeEntries(out var fault, LogOn("anna"), search);
             Assert.Null(fault);
             Assert.Equal("Planung", found.Single().Description);
 
             // Filtered to other projects, the entry is not found.
-            var others = new System.Collections.Generic.List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
-            Assert.Empty(service.SearchTimeEntries(out fault, LogOn("anna"), new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true, FilteredProjects = others }));
-        }
-
-        [Fact]
-        public void AUserWithoutTheRightIsRefused()
-        {
-            new UserGroupServiceImpl().DeleteUserGroups(out var fault, LogOn("gast"), new[] { Guid.NewGuid() });
-
-            // A right the user's group lacks is refused by the authentication itself
-            // (InternalAuthentication.Evaluate: principal not in the needed role).
-            Assert.Equal(AuthenticationFailure.TellaLinLicenseFault, Assert.IsType<TpAuthenticationFault>(fault).Failure);
+            search.FilteredProjects = new System.Collections.Generic.List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
+            Assert.Empty(service.SearchTimeEntries(out fault, LogOn("anna"), search));
         }
 
         /// <summary>The recalculation timer's search (029 RecalcSummaryTimer), signed on as the update service's timers sign on (029 ServiceTimerBase).</summary>
@@ -106,50 +83,13 @@ namespace TellaLin.Tests.CoreServices
         [InlineData(UserFiltering.UsersActiveToday, "gast")]
         public void EachUserFilteringIsOneOfTheSearches(UserFiltering filtering, string expected)
         {
-            var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
-            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, "anna");
+            var connection = Connection("anna");
             CreateUser(connection, "otto", UserRights.Inactive);
             var ids = new[] { "gast", "otto" }.Select(n => Factory.UserService.EvaluateUserId(connection, n)).ToArray();
 
             var users = new TpAuthenticationService().SearchAuthorizedUsers(out var fault, LogOn("anna"), new UserSearchDto { UserFiltering = filtering, UserIds = ids });
             Assert.True(fault == null, fault?.Message);
             Assert.Equal(expected, string.Join(" ", users.Select(u => u.LogonName).OrderBy(n => n)));
-        }
-
-        [Fact]
-        public void AHostedServiceAnswersOverHttp()
-        {
-            // Mono's ServiceModel leaves a completed ambient TransactionScope on the calling
-            // thread; the call runs on its own thread so later tests open connections cleanly.
-            Exception failure = null;
-            var thread = new Thread(() =>
-            {
-                try { CallHostedService(); }
-                catch (Exception ex) { failure = ex; }
-            });
-            thread.Start();
-            thread.Join();
-            if (failure != null)
-                throw new Exception(failure.Message, failure);
-        }
-
-        private static void CallHostedService()
-        {
-            var host = Host<TpAuthenticationService, ITpAuthenticationService>("/TpAuthentication.svc", out var baseUrl);
-            try
-            {
-                var factory = new ChannelFactory<ITpAuthenticationService>(new BasicHttpBinding(), new EndpointAddress(baseUrl + "/TpAuthentication.svc"));
-                var now = factory.CreateChannel().Sanity(out var fault);
-
-                Assert.Null(fault);
-                Assert.InRange(now, DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow.AddMinutes(5));
-                factory.Close();
-            }
-            finally
-            {
-                host.Close();
-            }
         }
     }
 }

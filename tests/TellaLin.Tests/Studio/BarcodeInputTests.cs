@@ -60,10 +60,7 @@ namespace TellaLin.Tests.Studio
         public void SkipStartFindsTheActiveProfilesButNoDeletedOne()
         {
             var paul = CreateUserWithCode("paul", "4711");
-            var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
-            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, "anna");
-            Factory.UserService.DeleteUser(connection, paul, TellaLin.Dao.Users.DeleteMode.Logical);
+            Factory.UserService.DeleteUser(CoreServiceSetup.Connection("anna"), paul, TellaLin.Dao.Users.DeleteMode.Logical);
 
             var users = new TpAuthenticationService().SearchAuthorizedUsers(out var fault, anna, new UserSearchDto { UserFiltering = UserFiltering.OnlyTimeStudioProfils });
             Assert.True(fault == null, fault?.Message);
@@ -107,9 +104,7 @@ namespace TellaLin.Tests.Studio
 
         private static Guid CreateUserWithCode(string logonName, string code)
         {
-            var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
-            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, "anna");
+            var connection = CoreServiceSetup.Connection("anna");
             var user = Factory.UserService.CreateUser(connection, logonName, Factory.ClientApplicationKeys, UserRights.View);
             user.UserCode = code;
             user.Rights = UserRights.View;

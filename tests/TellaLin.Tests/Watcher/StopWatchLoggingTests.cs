@@ -41,7 +41,7 @@ namespace TellaLin.Tests.Watcher
         public void StopwatchStartsAndStopsAnActiveTimeEntry()
         {
             var anna = CoreServiceSetup.LogOn("anna");
-            var project = CreatePublicProject(anna);
+            var project = CoreServiceSetup.PublicProject("Wartung").Id;
             TpFault fault = null;
 
             var started = Logging((s, done) => s.BeginStartWorkTimeLogging(anna, project, null, null, "Wartung", null, null, done),
@@ -64,8 +64,8 @@ namespace TellaLin.Tests.Watcher
         public void StartingAnotherProjectReplacesTheRunningEntry()
         {
             var anna = CoreServiceSetup.LogOn("anna");
-            var first = CreatePublicProject(anna);
-            var second = CreatePublicProject(anna, "Umbau");
+            var first = CoreServiceSetup.PublicProject("Wartung").Id;
+            var second = CoreServiceSetup.PublicProject("Umbau").Id;
             TpFault fault = null;
 
             Logging((s, done) => s.BeginStartWorkTimeLogging(anna, first, null, null, null, null, null, done), (s, r) => s.EndStartWorkTimeLogging(out fault, out _, r));
@@ -74,14 +74,6 @@ namespace TellaLin.Tests.Watcher
             Assert.True(fault == null, fault?.Message);
             Assert.Equal(second, started.ProjectId);
             Assert.Equal(second, Context(anna).ActiveTimeEntry.ProjectId);
-        }
-
-        private static Guid CreatePublicProject(TpAuthentication authentication, string name = "Wartung")
-        {
-            var projects = new ProjectServiceImpl();
-            var project = projects.CreateProject(out var fault, authentication, name, name + " Anlage 3", name, null);
-            project.ProjectAvailability = ProjectAvailability.Public;
-            return projects.SaveProject(out fault, authentication, project).Id;
         }
 
         private static LoggingContextDto Context(TpAuthentication authentication)

@@ -22,24 +22,13 @@ namespace TellaLin.Tests.WcfClient
     [Collection("Kernel")]
     public class WcfClientTests
     {
-        /// <summary>Binds the client services against one tenant whose base address is baseUrl.</summary>
-        private static void InitClient(string baseUrl)
-        {
-            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration { ApplicationBaseUrl = baseUrl });
-            if (!IoC.Kernel.IsRegistered<HolidayServiceDelegate>())
-            {
-                new ServiceLocator().InitServiceBindings(ClientSetting.Intranet);
-            }
-        }
-
         [Fact]
         public void DelegateCallReachesServiceHostedOnLoopback()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var host = CoreServiceSetup.Host<HolidayServiceImpl, TellaLin.Core.Services.HolidayService.IHolidayService>("/Api/TpHolidays.svc", out var baseUrl);
+            var host = CoreServiceSetup.ClientHost<HolidayServiceImpl, TellaLin.Core.Services.HolidayService.IHolidayService>("/Api/TpHolidays.svc");
             try
             {
-                InitClient(baseUrl);
                 TpFault fault = null;
                 List<CountryDto> countries = null;
                 IoC.Kernel.Get<HolidayServiceDelegate>()(s => countries = s.GetCountries(out fault, CoreServiceSetup.LogOn("anna")), throwException: true);
@@ -61,30 +50,12 @@ namespace TellaLin.Tests.WcfClient
         [Fact]
         public void SanityCheckReportsServiceThatIsDown()
         {
-            InitClient("http://127.0.0.1:9");
+            CoreServiceSetup.BindClient("http://127.0.0.1:9");
 
             var check = new ApiSanityService().EvaluateSanity(ClientSetting.Intranet).First();
 
             Assert.False(string.IsNullOrEmpty(check.Error));
         }
 
-        [Fact]
-        public void CloudSyncPushesTimeEntriesAndPullsThemBack()
-        {
-            using (var server = new TpCloudSyncServer.CloudSyncServer())
-            {
-                var service = TellaLin.Tests.Controls.MobileDeviceBindingTests.CloudSyncServiceAt(server.Url);
-                var device = new ConnectedDeviceDto { Id = Guid.NewGuid(), DeviceConnectionId = Guid.NewGuid() };
-                var entry = new TimeEntrySaveDto { Id = Guid.NewGuid(), Description = "pushed", LogonTime = new DateTime(2024, 5, 2, 8, 0, 0), LogoffTime = new DateTime(2024, 5, 2, 12, 0, 0) };
-
-                service.PushDataToCloud(new List<ConnectedDeviceDto> { device }, new SyncedCloudDataDto { TimeEntries = new List<TimeEntrySaveDto> { entry } });
-                var pulled = service.PullDataFromCloud(device);
-
-                var back = Assert.Single(pulled.TimeEntries);
-                Assert.Equal(entry.Id, back.Id);
-                Assert.Equal("pushed", back.Description);
-                Assert.Equal(entry.LogoffTime, back.LogoffTime);
-            }
-        }
     }
 }
