@@ -14,8 +14,8 @@ namespace TellaLin.Tests.Desktop
 	[Collection("Kernel")]
 	public class ReportsFactoryTests
 	{
-		[Fact]
-		public void GetReport_TranslatesTheTokensOfAReportInTheReportsFolder()
+		/// <summary>Hours.rdlc in a new folder that the client settings name as the reports folder.</summary>
+		internal static void HoursReportInTheReportsFolder()
 		{
 			var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
@@ -24,6 +24,12 @@ namespace TellaLin.Tests.Desktop
 			var client = new InMemoryRegistry();
 			client.SetValue("ReportsFolder", folder);
 			IoC.Kernel.Rebind<IClientRegistry>().ToConstant(new ClientRegistry(client, new InMemoryRegistry(), new InMemoryRegistry(), new InMemoryRegistry(), new InMemoryRegistry()));
+		}
+
+		[Fact]
+		public void GetReport_TranslatesTheTokensOfAReportInTheReportsFolder()
+		{
+			HoursReportInTheReportsFolder();
 			var culture = Thread.CurrentThread.CurrentUICulture;
 			Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-DE");
 			try
