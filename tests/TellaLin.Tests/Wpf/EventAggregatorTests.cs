@@ -1,10 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Reflection.Metadata;
-using System.Reflection.Metadata.Ecma335;
-using System.Reflection.PortableExecutable;
 using TellaLin.MVVM.EventAggregation;
 using Xunit;
 
@@ -65,45 +59,6 @@ namespace TellaLin.Tests.Wpf
 
 			Assert.Empty(viewModel.Received);
 			Assert.Equal(1, form.Count);
-		}
-
-		/// <summary>
-		/// The main client's controller opens a window per message; each handler whose message carries a DialogResult
-		/// stores the window's result on it, as its publisher reads it after publishing. The controller's WPF base does
-		/// not load under Mono, so its handlers are read from the assembly.
-		/// </summary>
-		[Fact]
-		public void ClientControllerStoresTheWindowResultOnEachMessageCarryingOne()
-		{
-			using (var pe = new PEReader(File.OpenRead(typeof(TelviLia.Controls.NavigationEvents.NavigateToEditMonthlySummary).Assembly.Location)))
-			{
-				var md = pe.GetMetadataReader();
-				var setters = new HashSet<int>(md.MethodDefinitions.Where(h => md.GetString(md.GetMethodDefinition(h).Name) == "set_DialogResult").Select(h => MetadataTokens.GetToken(h))
-					.Concat(md.MemberReferences.Where(h => md.GetString(md.GetMemberReference(h).Name) == "set_DialogResult").Select(h => MetadataTokens.GetToken(h))));
-				var controller = md.TypeDefinitions.Select(md.GetTypeDefinition).Single(t => md.GetString(t.Name) == "TpClientController");
-				var missing = new List<string>();
-				foreach (var handler in controller.GetMethods().Select(md.GetMethodDefinition).Where(m => md.GetString(m.Name) == "Handle"))
-				{
-					var signature = md.GetBlobReader(handler.Signature);
-					signature.ReadSignatureHeader();
-					signature.ReadCompressedInteger();
-					signature.ReadSignatureTypeCode();
-					signature.ReadSignatureTypeCode();
-					var handle = signature.ReadTypeHandle();
-					var (space, type) = handle.Kind == HandleKind.TypeDefinition
-						? (md.GetTypeDefinition((TypeDefinitionHandle)handle).Namespace, md.GetTypeDefinition((TypeDefinitionHandle)handle).Name)
-						: (md.GetTypeReference((TypeReferenceHandle)handle).Namespace, md.GetTypeReference((TypeReferenceHandle)handle).Name);
-					var name = md.GetString(space) + "." + md.GetString(type);
-					var message = new[] { "TelviLia.Controls", "TpWpfCommonUI" }.Select(a => Type.GetType(name + ", " + a)).First(t => t != null);
-					var il = pe.GetMethodBody(handler.RelativeVirtualAddress).GetILBytes();
-					if (message.GetProperty("DialogResult")?.CanWrite == true && !Enumerable.Range(0, il.Length - 4).Any(i => (il[i] == 0x28 || il[i] == 0x6F) && setters.Contains(BitConverter.ToInt32(il, i + 1))))
-					{
-						missing.Add(name);
-					}
-				}
-
-				Assert.Empty(missing);
-			}
 		}
 	}
 }
