@@ -50,47 +50,29 @@ namespace TellaLin.Tests.Programs
             Assert.True(Task.Run(start).Wait(TimeSpan.FromSeconds(60)), "the start did not complete");
         }
 
-        /// <summary>The Studio's calls carry its origin and the tenant's token.</summary>
-        [Fact]
-        public void StudioStartHostsItsServicesAndSignsItsCalls()
+        /// <summary>Their calls carry the program's origin and the tenant's token.</summary>
+        [Theory]
+        [InlineData("TellaLin.Studio", "TellaLin.Studio.Core.RentaVio", "CreateNewAuthentication", "Studio")]
+        [InlineData("TellaLin.Synchronize", "TellaLin.Synchronize.Core.MelneTix", "Authentication", "Sync")]
+        public void StartHostsItsServicesAndSignsItsCalls(string program, string core, string authentication, string origin)
         {
+            var locator = Type.GetType(core + "ServiceLocator, " + program);
+            var hoster = Type.GetType(core + "ServiceHoster, " + program);
             try
             {
                 Started(() =>
                 {
-                    TellaLin.Studio.Core.RentaVioServiceLocator.Init();
-                    TellaLin.Studio.Core.RentaVioServiceHoster.Start();
+                    locator.GetMethod("Init").Invoke(null, null);
+                    hoster.GetMethod("Start").Invoke(null, null);
                 });
 
-                var authentication = TellaLin.Studio.Core.RentaVioServiceLocator.CreateNewAuthentication;
-                Assert.Equal("Studio", authentication.Origin);
-                Assert.Equal(IoC.Kernel.Get<IMandantenConfiguration>().CustomerToken, authentication.CustomerToken);
+                var signed = (TpAuthentication)locator.GetProperty(authentication).GetValue(null);
+                Assert.Equal(origin, signed.Origin);
+                Assert.Equal(IoC.Kernel.Get<IMandantenConfiguration>().CustomerToken, signed.CustomerToken);
             }
             finally
             {
-                TellaLin.Studio.Core.RentaVioServiceHoster.Stop();
-            }
-        }
-
-        /// <summary>Synchronize's calls carry its origin and the tenant's token.</summary>
-        [Fact]
-        public void SynchronizeStartHostsItsServicesAndSignsItsCalls()
-        {
-            try
-            {
-                Started(() =>
-                {
-                    TellaLin.Synchronize.Core.MelneTixServiceLocator.Init();
-                    TellaLin.Synchronize.Core.MelneTixServiceHoster.Start();
-                });
-
-                var authentication = TellaLin.Synchronize.Core.MelneTixServiceLocator.Authentication;
-                Assert.Equal("Sync", authentication.Origin);
-                Assert.Equal(IoC.Kernel.Get<IMandantenConfiguration>().CustomerToken, authentication.CustomerToken);
-            }
-            finally
-            {
-                TellaLin.Synchronize.Core.MelneTixServiceHoster.Stop();
+                hoster.GetMethod("Stop").Invoke(null, null);
             }
         }
     }
