@@ -70,14 +70,17 @@ namespace TellaLin.Tests.Programs
             }
         }
 
+        /// <summary>A start in a domain of its own.</summary>
+        private static Start InDomain(string name) => (Start)AppDomain.CreateDomain(name, null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(StartTests).Assembly.Location) })
+            .CreateInstanceAndUnwrap(typeof(Start).Assembly.FullName, typeof(Start).FullName);
+
+        /// <summary>The holiday editor's and the profile manager's (the main client's is below, up to its logon).</summary>
         [Theory]
-        [InlineData("TelviLia", "TellaLin.TelviLia.StartUp", "TellaLin.TelviLia.Core.TpClientServiceHoster")]
         [InlineData("TellaLin.HolidayEditor", "TellaLin.HolidayEditor.StartUp", "TellaLin.HolidayEditor.Core.TpHolidayServiceHoster")]
         [InlineData("TellaLin.Profiles", "TellaLin.TelviLia.StartUp", "TellaLin.Profiles.Core.TelnoRoServiceHoster")]
         public void StartBindsItsServicesAndOpensItsLocalHosts(string program, string startUp, string hoster)
         {
-            var domain = AppDomain.CreateDomain(program, null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(StartTests).Assembly.Location) });
-            var start = (Start)domain.CreateInstanceAndUnwrap(typeof(Start).Assembly.FullName, typeof(Start).FullName);
+            var start = InDomain(program);
             try
             {
                 Assert.Null(start.Failure(program, startUp, hoster));
@@ -94,8 +97,7 @@ namespace TellaLin.Tests.Programs
         [Fact]
         public void MainClientStartReachesTheLogonAndItsCallsCarryTheSignedInUser()
         {
-            var domain = AppDomain.CreateDomain("logon", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(StartTests).Assembly.Location) });
-            var start = (Start)domain.CreateInstanceAndUnwrap(typeof(Start).Assembly.FullName, typeof(Start).FullName);
+            var start = InDomain("logon");
             try
             {
                 Assert.Null(start.Failure("TelviLia", "TellaLin.TelviLia.StartUp", "TellaLin.TelviLia.Core.TpClientServiceHoster"));
