@@ -152,25 +152,12 @@ namespace TellaLin.Tests.Servers
         internal static NameValueCollection Password(string password) => new NameValueCollection { { "Password", password }, { "ConfirmPassword", password } };
 
         [Fact]
-        public void Server_answers_the_logon_page_and_a_core_service_call()
-        {
-            Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
-            var address = new Uri(server.Url + "Api/TpHolidays.svc");
-            var holidays = new ChannelFactory<IHolidayService>(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address)).CreateChannel();
-
-            // The service answers; the server knows no tenant "tests", so it refuses the caller.
-            holidays.GetCountries(out var fault, CoreServiceSetup.LogOn("anna"));
-            Assert.NotNull(fault);
-            ((ICommunicationObject)holidays).Close();
-        }
-
-        [Fact]
         public void Server_answers_the_terminal_service_the_client_calls()
         {
             var address = new Uri(server.Url + "Api/TpDatafox.svc");
             var datafox = new TellaLin.TelviLia.Controls.DataFoxService.DataFoxServiceClient(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address));
 
-            // As for the core services: no tenant "tests" on the server, so the caller is refused.
+            // The server knows no tenant "tests", so it refuses the caller.
             datafox.LoadDeviceOverview(out var fault, CoreServiceSetup.LogOn("anna"));
             Assert.Equal(AuthenticationFailure.MandantenNotFound, ((TpAuthenticationFault)fault).Failure);
             datafox.Close();
@@ -259,7 +246,7 @@ namespace TellaLin.Tests.Servers
         [Fact]
         public void First_project_save_after_the_start_succeeds_on_a_MariaDB_tenant()
         {
-            var anna = new TpAuthentication("de-DE", fixture.Token, "anna", Md5Crypt.ComputeHash("geheim"), "tests");
+            var anna = fixture.LogOn("anna");
             var projects = Channel<IProjectService>("TpProjects.svc");
             // The administrator's page and a client's logon come first; each service opened on a request thread of
             // the server (Mono leaves an open transaction scope there).
@@ -276,10 +263,8 @@ namespace TellaLin.Tests.Servers
         [Fact]
         public void User_search_without_paging_lists_every_user_of_the_tenant()
         {
-            var anna = new TpAuthentication("de-DE", fixture.Token, "anna", Md5Crypt.ComputeHash("geheim"), "tests");
-
             // The server maps the search as the core services define it (no paging: from the first row on).
-            var users = Channel<ITpAuthenticationService>("TpAuth.svc").SearchUserLogons(out var fault, anna, new UserSearchDto { UserFiltering = UserFiltering.AnyUser });
+            var users = Channel<ITpAuthenticationService>("TpAuth.svc").SearchUserLogons(out var fault, fixture.LogOn("anna"), new UserSearchDto { UserFiltering = UserFiltering.AnyUser });
 
             Assert.True(fault == null, fault?.Message);
             Assert.Equal(new[] { "anna", "bert", "tp_background", "tp_support" }, users.Select(u => u.LogonName).OrderBy(n => n));

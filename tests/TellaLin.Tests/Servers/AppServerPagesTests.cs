@@ -27,10 +27,9 @@ namespace TellaLin.Tests.Servers
         public AppServerPagesTests(RunningAppServer server)
         {
             this.server = server;
-            var password = new NameValueCollection { { "Password", "geheim1" }, { "ConfirmPassword", "geheim1" } };
             // The first test registers the administrator; the logon's cookie goes with the later requests.
-            server.Send("Account/Register", password);
-            server.Send("Account/LogOn", password);
+            server.Send("Account/Register", AppServerHostTests.Password("geheim1"));
+            server.Send("Account/LogOn", AppServerHostTests.Password("geheim1"));
         }
 
         /// <summary>A tenant as the Config page posts it: the data[key].Field dictionary the actions read.</summary>
