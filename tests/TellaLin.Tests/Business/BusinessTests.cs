@@ -52,15 +52,18 @@ namespace TellaLin.Tests.Business
             IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(Connection);
         }
 
-        private IUser LogOn(string logonName, UserRights rights = UserRights.User)
+        private IUser LogOn(string logonName, UserRights rights = UserRights.User) => LogOn(Connection, logonName, rights);
+
+        /// <summary>A new user with an eight-hour work model, signed on to the connection and the thread.</summary>
+        internal static IUser LogOn(ITellaLinConnection connection, string logonName, UserRights rights = UserRights.User)
         {
-            var created = Factory.UserService.CreateUser(Connection, logonName, Factory.ClientApplicationKeys, rights);
+            var created = Factory.UserService.CreateUser(connection, logonName, Factory.ClientApplicationKeys, rights);
             created.Rights = rights;
             created.WorkModels.Add(Factory.WorkModelService.CreateWorkModel(new DateTime(2020, 1, 1), TimeSpan.FromHours(8)));
-            var user = Factory.UserService.SaveUser(Connection, created);
-            var logon = (User)Factory.UserService.GetCurrentUser(Connection, logonName);
+            var user = Factory.UserService.SaveUser(connection, created);
+            var logon = (User)Factory.UserService.GetCurrentUser(connection, logonName);
             Thread.CurrentPrincipal = new TellaLinPrincipal(logon, new TellaLinIdentity(logon));
-            Connection.CurrentUserId = user.Id;
+            connection.CurrentUserId = user.Id;
             return logon;
         }
 
@@ -167,15 +170,15 @@ namespace TellaLin.Tests.Business
         }
 
         /// <summary>A project with the given pools, the user its only member, and 4 hours the user booked on it.</summary>
-        private IProject BookedProject(IUser user, double projectPool, double? personalPool)
+        internal static IProject BookedProject(ITellaLinConnection connection, IUser user, double projectPool, double? personalPool)
         {
-            var project = Factory.ProjectService.SaveProject(Connection, new ProjectStub { ProjectName = "Budget", MaxWorkingTime = projectPool },
+            var project = Factory.ProjectService.SaveProject(connection, new ProjectStub { ProjectName = "Budget", MaxWorkingTime = projectPool },
                 new List<ITask> { new TaskStub { Description = "Arbeit", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
                 new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true, MaxWorkingTime = personalPool } });
             var logon = new DateTime(2024, 3, 5, 8, 0, 0);
-            Factory.TimeEntryService.SaveTimeEntry(Connection, new TimeEntryStub
+            Factory.TimeEntryService.SaveTimeEntry(connection, new TimeEntryStub
             {
-                UserId = user.Id, ProjectId = project.Id, TaskId = Factory.ProjectService.LoadProject(Connection, project.Id, default).TaskList.Single().Id,
+                UserId = user.Id, ProjectId = project.Id, TaskId = Factory.ProjectService.LoadProject(connection, project.Id, default).TaskList.Single().Id,
                 LogonDate = logon.Date, LogonTime = logon, LogoffTime = logon.AddHours(4), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1
             }, out _);
             return project;
@@ -206,7 +209,7 @@ namespace TellaLin.Tests.Business
         public void ProjectOverviewAddsThePoolsAndTheBookedHours()
         {
             var user = LogOn("paul");
-            var project = BookedProject(user, 40, 10);
+            var project = BookedProject(Connection, user, 40, 10);
 
             var overview = Factory.ProjectService.GetProjectTimeOverview(Connection, new[] { project.Id }).Single();
 
@@ -218,7 +221,7 @@ namespace TellaLin.Tests.Business
         public void MemberOfTheSharedPoolCannotBookBeyondWhatIsLeft()
         {
             var user = LogOn("pia");
-            var project = BookedProject(user, 5, null);
+            var project = BookedProject(Connection, user, 5, null);
 
             var time = Factory.ProjectService.GetProjectTimes(Connection, new[] { project.Id }, new[] { user.Id }).Single();
 

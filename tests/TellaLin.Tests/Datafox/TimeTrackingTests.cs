@@ -41,21 +41,9 @@ namespace TellaLin.Tests.Datafox
         [Fact]
         public void CheckInAndCheckOutOfABadgeBecomeATimeEntryOfItsOwnerAtTheRoundedTimes()
         {
-            lock (typeof(Factory))
-            {
-                if (!Ninjects.Kernel.GetBindings(typeof(ITimeEntryLoggingService)).Any())
-                    Factory.Init();
-            }
+            var connection = TellaLin.Tests.Programs.ProgramTests.Database();
             DataFoxService.InitBindings();
-            var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.TpDatabaseType = TpDatabaseType.Sqlite;
-            connection.DatabaseFile = Path.Combine(Path.GetTempPath(), "tl-datafox-" + Guid.NewGuid() + ".db");
-            IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(connection);
-
-            var user = Factory.UserService.SaveUser(connection, Factory.UserService.CreateUser(connection, "paul", Factory.ClientApplicationKeys, UserRights.User));
-            var logon = (User)Factory.UserService.GetCurrentUser(connection, "paul");
-            Thread.CurrentPrincipal = new TellaLinPrincipal(logon, new TellaLinIdentity(logon));
-            connection.CurrentUserId = user.Id;
+            var user = TellaLin.Tests.Business.BusinessTests.LogOn(connection, "paul");
             var customer = Factory.CustomerService.SaveCustomers(connection, new[] { new CustomerStub { CustomerName = "Brauerei", CustomerRefNr = "K-1" } }).Single();
             var saved = Factory.ProjectService.SaveProject(connection, new ProjectStub { ProjectName = "Umbau" }, new List<ITask> { new TaskStub { Description = "Bau" } },
                 new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true } });
