@@ -15,7 +15,6 @@ using TellaLin.Dao.Users;
 using TellaLin.Enums.CustomFields;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Users;
-using TellaLin.Interfaces.SummaryService;
 using TellaLin.Interfaces.TimeEntryLoggingService;
 using TellaLin.Interfaces.TimeEntryService;
 using TellaLin.Module.Infrastructure.DatabaseProvider;

@@ -10,9 +10,6 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.SyncService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.MobileSync;
-using TellaLin.Module.Infrastructure.Configuration;
-using TellaLin.Module.Infrastructure.Core;
-using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 

@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.ServiceModel;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using TellaLin.Core.Services;
@@ -11,8 +7,6 @@ using TellaLin.Core.Services.ProfileService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.Core;
-using TellaLin.Module.Infrastructure.Configuration;
-using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 

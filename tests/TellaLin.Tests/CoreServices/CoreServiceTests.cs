@@ -1,24 +1,15 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.ServiceModel;
-using System.Threading;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using TellaLin.Business;
 using TellaLin.Core.Services;
-using TellaLin.Core.Services.AuthenticationService;
 using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.Core.Services.Core;
 using TellaLin.Core.Services.SummaryService.Dto;
-using TellaLin.Core.Services.TimeEntryService;
 using TellaLin.Core.Services.TimeEntryService.Dto;
-using TellaLin.Dao.Users;
-using TellaLin.Enums.Projects;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.Configuration;
-using TellaLin.Module.Infrastructure.DatabaseProvider;
-using TellaLin.Enums.TimeEntries;
 using Xunit;
 using static TellaLin.Tests.CoreServices.CoreServiceSetup;
 

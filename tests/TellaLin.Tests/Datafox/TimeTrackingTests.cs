@@ -1,26 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Threading;
-using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
 using TellaLin.Business;
-using TellaLin.Business.Updates;
 using TellaLin.Dao.Customers;
 using TellaLin.Dao.Projects;
-using TellaLin.Dao.Security;
-using TellaLin.Dao.Users;
 using TellaLin.Datafox;
 using TellaLin.Datafox.BusinessLayer.Interfaces;
 using TellaLin.Datafox.BusinessLayer.ServiceImplementation;
 using TellaLin.Datafox.DataAccessLayer.Database;
 using TellaLin.Datafox.DataAccessLayer.Device;
 using TellaLin.Datafox.Enums;
-using TellaLin.Enums.Users;
-using TellaLin.Interfaces.TimeEntryLoggingService;
-using TellaLin.Module.Infrastructure.DatabaseProvider;
 using Xunit;
 
 namespace TellaLin.Tests.Datafox

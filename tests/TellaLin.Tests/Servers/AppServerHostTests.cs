@@ -23,7 +23,6 @@ using TellaLin.Core.Wcf.Client.ModuleService;
 using TellaLin.Core.Wcf.Client.WCF;
 using TellaLin.Enums.Users;
 using TellaLin.Interfaces.TimeEntryLoggingService;
-using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 

@@ -9,7 +9,6 @@ using PrilaVia.Utils.IoC;
 using TellaLin.Business;
 using TellaLin.Business.Updates;
 using TellaLin.Core.Wcf.Client.Mandant;
-using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Tests.Business;
 using Xunit;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrilaVia.Utils.IoC;
 using TellaLin.Business;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
@@ -9,7 +8,6 @@ using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.Users;
-using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 

@@ -1,17 +1,10 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
-using System.Security.Principal;
 using System.ServiceModel;
-using System.ServiceModel.Channels;
-using System.ServiceModel.Description;
-using System.ServiceModel.Dispatcher;
 using System.Threading;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.TimeEntryLoggingService.Dto;
 using TellaLin.Core.Wcf.Client.TimeEntryLoggingService;
-using TellaLin.Enums.Projects;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 
