@@ -250,9 +250,7 @@ namespace TellaLin.Tests.Business
         /// <summary>The connection pointed at a new, empty MariaDB database of that name.</summary>
         internal static void NewDatabase(ITellaLinConnection connection, string database)
         {
-            TellaLin.Tests.Data.MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database}; " +
-                                                             "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
-                                                             $"GRANT ALL ON {database}.* TO 'tl_data'@'127.0.0.1';");
+            TellaLin.Tests.Data.MariaDbObjectMapperTests.CreateDatabase(database);
             connection.TpDatabaseType = TpDatabaseType.MariaDb;
             connection.ServerName = "127.0.0.1";
             connection.DatabaseName = database;

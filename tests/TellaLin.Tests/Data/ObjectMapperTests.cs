@@ -116,20 +116,21 @@ CREATE TABLE DT_ITEM (Id TEXT PRIMARY KEY, OWNER_ID TEXT NOT NULL REFERENCES DT_
 
         public MariaDbObjectMapperTests()
         {
-            Root($"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database}; " +
-                 "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
-                 $"GRANT ALL ON {Database}.* TO 'tl_data'@'127.0.0.1';");
+            CreateDatabase(Database);
             var persister = new MariaDbPersister();
             persister.Connect(Database, "127.0.0.1", "tl_data", "tl_data_pw");
             Mapper = new ObjectMapper(new UniversalFactory(), persister);
             CreateSchema();
         }
 
-        internal static void Root(string sql)
+        /// <summary>A new, empty database of that name, open to the user tl_data (password tl_data_pw) on 127.0.0.1.</summary>
+        internal static void CreateDatabase(string database)
         {
             using (var p = Process.Start(new ProcessStartInfo("mysql", "-uroot") { RedirectStandardInput = true, UseShellExecute = false }))
             {
-                p.StandardInput.Write(sql);
+                p.StandardInput.Write($"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database}; " +
+                                      "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
+                                      $"GRANT ALL ON {database}.* TO 'tl_data'@'127.0.0.1';");
                 p.StandardInput.Close();
                 p.WaitForExit();
             }

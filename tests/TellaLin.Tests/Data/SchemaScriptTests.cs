@@ -68,9 +68,7 @@ namespace TellaLin.Tests.Data
 
         public MariaDbSchemaScriptTests()
         {
-            MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {Database}; CREATE DATABASE {Database}; " +
-                                          "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
-                                          $"GRANT ALL ON {Database}.* TO 'tl_data'@'127.0.0.1';");
+            MariaDbObjectMapperTests.CreateDatabase(Database);
         }
 
         protected override INativePersister Open()
