@@ -58,6 +58,13 @@ namespace TellaLin.Tests.Servers
 
         public string Url { get; }
 
+        /// <summary>A channel to the service at Api/service.</summary>
+        public T Channel<T>(string service)
+        {
+            var address = new Uri(Url + "Api/" + service);
+            return new ChannelFactory<T>(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address)).CreateChannel();
+        }
+
         /// <summary>The cookies of the answers so far (the administrator's logon); sent with each request.</summary>
         public CookieContainer Cookies { get; } = new CookieContainer();
 
@@ -153,13 +160,9 @@ namespace TellaLin.Tests.Servers
         [Fact]
         public void Server_answers_the_terminal_service_the_client_calls()
         {
-            var address = new Uri(server.Url + "Api/TpDatafox.svc");
-            var datafox = new TellaLin.TelviLia.Controls.DataFoxService.DataFoxServiceClient(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address));
-
             // The server knows no tenant "tests", so it refuses the caller.
-            datafox.LoadDeviceOverview(out var fault, CoreServiceSetup.LogOn("anna"));
+            server.Channel<TellaLin.TelviLia.Controls.DataFoxService.IDataFoxService>("TpDatafox.svc").LoadDeviceOverview(out var fault, CoreServiceSetup.LogOn("anna"));
             Assert.Equal(AuthenticationFailure.MandantenNotFound, ((TpAuthenticationFault)fault).Failure);
-            datafox.Close();
         }
 
         [Fact]
@@ -215,8 +218,7 @@ namespace TellaLin.Tests.Servers
             Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
             // The new tenant is served: no SQL Server listens here, so each call answers the SQL client's connection
             // error (40: no connection opened), and the server lives on.
-            var address = new Uri(server.Url + "Api/TpHolidays.svc");
-            var holidays = new ChannelFactory<IHolidayService>(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address)).CreateChannel();
+            var holidays = server.Channel<IHolidayService>("TpHolidays.svc");
             for (var i = 0; i < 2; i++)
             {
                 holidays.GetCountries(out var fault, new TpAuthentication("de-DE", token, "anna", Md5Crypt.ComputeHash("geheim"), "tests"));
@@ -236,21 +238,15 @@ namespace TellaLin.Tests.Servers
             this.fixture = fixture;
         }
 
-        private T Channel<T>(string service)
-        {
-            var address = new Uri(fixture.Server.Url + "Api/" + service);
-            return new ChannelFactory<T>(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address)).CreateChannel();
-        }
-
         [Fact]
         public void First_project_save_after_the_start_succeeds_on_a_MariaDB_tenant()
         {
             var anna = fixture.LogOn("anna");
-            var projects = Channel<IProjectService>("TpProjects.svc");
+            var projects = fixture.Server.Channel<IProjectService>("TpProjects.svc");
             // The administrator's page and a client's logon come first; each service opened on a request thread of
             // the server (Mono leaves an open transaction scope there).
             fixture.Server.Send("Account/LogOn");
-            Channel<ITpAuthenticationService>("TpAuth.svc").ValidateAuthentication(out var fault, anna, Factory.ClientApplicationKeys);
+            fixture.Server.Channel<ITpAuthenticationService>("TpAuth.svc").ValidateAuthentication(out var fault, anna, Factory.ClientApplicationKeys);
             Assert.True(fault == null, fault?.Message);
 
             var project = projects.SaveProject(out fault, anna, new ProjectDto { ProjectName = "Umbau" });
@@ -263,7 +259,7 @@ namespace TellaLin.Tests.Servers
         public void User_search_without_paging_lists_every_user_of_the_tenant()
         {
             // The server maps the search as the core services define it (no paging: from the first row on).
-            var users = Channel<ITpAuthenticationService>("TpAuth.svc").SearchUserLogons(out var fault, fixture.LogOn("anna"), new UserSearchDto { UserFiltering = UserFiltering.AnyUser });
+            var users = fixture.Server.Channel<ITpAuthenticationService>("TpAuth.svc").SearchUserLogons(out var fault, fixture.LogOn("anna"), new UserSearchDto { UserFiltering = UserFiltering.AnyUser });
 
             Assert.True(fault == null, fault?.Message);
             Assert.Equal(new[] { "anna", "bert", "tp_background", "tp_support" }, users.Select(u => u.LogonName).OrderBy(n => n));
@@ -272,7 +268,7 @@ namespace TellaLin.Tests.Servers
         [Fact]
         public void Support_access_lets_the_support_account_log_on_with_its_key_until_it_is_ended()
         {
-            var auth = Channel<ITpAuthenticationService>("TpAuth.svc");
+            var auth = fixture.Server.Channel<ITpAuthenticationService>("TpAuth.svc");
             fixture.Server.Send("Account/Register", AppServerHostTests.Password("geheim1"));
             fixture.Server.Send("Account/LogOn", AppServerHostTests.Password("geheim1"));
             NameValueCollection Request(string reason) => new NameValueCollection { { "SelectedTimeSpan", "30" }, { "SelectedUser", Guid.NewGuid() + "|anna" }, { "RequestText", reason }, { "Signature", "Tests" } };
@@ -292,7 +288,7 @@ namespace TellaLin.Tests.Servers
         [Fact]
         public void Call_as_one_user_after_a_call_as_another_answers_for_the_second()
         {
-            var auth = Channel<ITpAuthenticationService>("TpAuth.svc");
+            var auth = fixture.Server.Channel<ITpAuthenticationService>("TpAuth.svc");
             // The host's pool threads take both callers' calls in turn.
             for (var i = 0; i < 10; i++)
             {
@@ -307,7 +303,7 @@ namespace TellaLin.Tests.Servers
         [Fact]
         public void Backup_of_the_MariaDB_tenant_holds_its_views()
         {
-            Assert.Null(Channel<IModuleService>("TpModules.svc").BackupDatabase(fixture.LogOn("anna")));
+            Assert.Null(fixture.Server.Channel<IModuleService>("TpModules.svc").BackupDatabase(fixture.LogOn("anna")));
 
             Assert.Contains("VIEW `VW_USERLOGON` AS", File.ReadAllText(Directory.GetFiles(fixture.BackupFolder).Single()));
         }
@@ -316,7 +312,7 @@ namespace TellaLin.Tests.Servers
         public void Concurrent_first_calls_to_a_service_are_all_answered()
         {
             // Mono's service host opens on the first call; the others wait for it and are then queued at once.
-            var calls = Enumerable.Range(0, 8).Select(_ => Channel<IHolidayService>("TpHolidays.svc")).ToList().Select(holidays => System.Threading.Tasks.Task.Run(() =>
+            var calls = Enumerable.Range(0, 8).Select(_ => fixture.Server.Channel<IHolidayService>("TpHolidays.svc")).ToList().Select(holidays => System.Threading.Tasks.Task.Run(() =>
             {
                 holidays.GetCountries(out var fault, fixture.LogOn("anna"));
                 return fault;

@@ -109,12 +109,10 @@ namespace TellaLin.Tests.Servers
         [Fact]
         public void GetPermissionsForUser_gives_the_administrators_functions_and_refuses_an_unknown_tenant()
         {
-            var address = new Uri(fixture.Server.Url + "Api/TpModules.svc");
-            var modules = new ModuleServiceClient(WcfServiceProvider<ICommunicationObject>.CreateBinding(address), new EndpointAddress(address));
+            var modules = fixture.Server.Channel<IModuleService>("TpModules.svc");
 
             var permissions = modules.GetPermissionsForUser(out var fault, fixture.Token, "anna");
             var unknown = modules.GetPermissionsForUser(out var unknownFault, "unknown", "anna");
-            modules.Close();
 
             Assert.Null(fault);
             Assert.Contains("core@administrate", permissions);
