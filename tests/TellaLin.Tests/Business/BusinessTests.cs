@@ -66,10 +66,11 @@ namespace TellaLin.Tests.Business
             return logon;
         }
 
-        private ITimeEntry Entry(IUser user, DateTime logon, double hours)
+        private static ITimeEntry Entry(ITellaLinConnection connection, IUser user, IProject project, DateTime logon, double hours) => new TimeEntryStub
         {
-            return new TimeEntryStub { UserId = user.Id, LogonDate = logon.Date, LogonTime = logon, LogoffTime = logon.AddHours(hours), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1 };
-        }
+            UserId = user.Id, ProjectId = project.Id, TaskId = Factory.ProjectService.LoadProject(connection, project.Id, default).TaskList.Single().Id,
+            LogonDate = logon.Date, LogonTime = logon, LogoffTime = logon.AddHours(hours), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1
+        };
 
         [Fact]
         public void CreatedUserLogsOnAndANewDatabaseRunsOnTrial()
@@ -86,27 +87,14 @@ namespace TellaLin.Tests.Business
         public void SavedEntryIsInTheMonthlySummaryAndALockedMonthRefusesChanges()
         {
             var user = LogOn("bert");
-            var day = new DateTime(2024, 3, 5, 8, 0, 0);
 
-            var project = Factory.ProjectService.SaveProject(Connection, new ProjectStub { ProjectName = "Intern" },
-                new List<ITask> { new TaskStub { Description = "Verwaltung", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
-                new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true } });
-            var task = Factory.ProjectService.LoadProject(Connection, project.Id, default).TaskList.Single();
-            ITimeEntry Booked(DateTime logon, double hours)
-            {
-                var entry = Entry(user, logon, hours);
-                entry.ProjectId = project.Id;
-                entry.TaskId = task.Id;
-                return entry;
-            }
-
-            Factory.TimeEntryService.SaveTimeEntry(Connection, Booked(day, 4), out _);
+            var project = BookedProject(Connection, user, 40, null);
             Assert.Single(Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = new DateTime(2024, 3, 1), LogoffTime = new DateTime(2024, 3, 31), UserId = user.Id }), e => e.WorkTime100 > 0);
             var summary = Factory.SummaryService.CalculateMonthlySummary(Connection, user.Id, 3, 2024);
             Assert.Equal(4, summary.Worktime, 2);
 
             Factory.SummaryService.SetSummaryLocking(Connection, user.Id, new DateTime(2024, 3, 31));
-            Assert.Throws<SummaryIsLockedException>(() => Factory.TimeEntryService.SaveTimeEntry(Connection, Booked(day.AddDays(1), 2), out _));
+            Assert.Throws<SummaryIsLockedException>(() => Factory.TimeEntryService.SaveTimeEntry(Connection, Entry(Connection, user, project, new DateTime(2024, 3, 6, 8, 0, 0), 2), out _));
         }
 
         [Fact]
@@ -174,12 +162,7 @@ namespace TellaLin.Tests.Business
             var project = Factory.ProjectService.SaveProject(connection, new ProjectStub { ProjectName = "Budget", MaxWorkingTime = projectPool },
                 new List<ITask> { new TaskStub { Description = "Arbeit", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
                 new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true, MaxWorkingTime = personalPool } });
-            var logon = new DateTime(2024, 3, 5, 8, 0, 0);
-            Factory.TimeEntryService.SaveTimeEntry(connection, new TimeEntryStub
-            {
-                UserId = user.Id, ProjectId = project.Id, TaskId = Factory.ProjectService.LoadProject(connection, project.Id, default).TaskList.Single().Id,
-                LogonDate = logon.Date, LogonTime = logon, LogoffTime = logon.AddHours(4), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1
-            }, out _);
+            Factory.TimeEntryService.SaveTimeEntry(connection, Entry(connection, user, project, new DateTime(2024, 3, 5, 8, 0, 0), 4), out _);
             return project;
         }
 
