@@ -163,7 +163,7 @@ namespace TellaLin.Tests.CoreServices
             return host;
         }
 
-        /// <summary>A public project (open to every user, so no member is needed) that anna saves under that name and code.</summary>
+        /// <summary>A public project (open to every user, no member needed) that anna saves.</summary>
         public static ProjectDto PublicProject(string name)
         {
             var projects = new ProjectServiceImpl();

@@ -123,7 +123,7 @@ CREATE TABLE DT_ITEM (Id TEXT PRIMARY KEY, OWNER_ID TEXT NOT NULL REFERENCES DT_
             CreateSchema();
         }
 
-        /// <summary>A new, empty database of that name, open to the user tl_data (password tl_data_pw) on 127.0.0.1.</summary>
+        /// <summary>A new, empty database of that name for the user tl_data.</summary>
         internal static void CreateDatabase(string database)
         {
             using (var p = Process.Start(new ProcessStartInfo("mysql", "-uroot") { RedirectStandardInput = true, UseShellExecute = false }))

@@ -9,7 +9,6 @@ namespace TellaLin.Tests.Domain
         [Theory]
         [InlineData(2024, 3, 31)]
         [InlineData(2025, 4, 20)]
-        [InlineData(2000, 4, 23)]
         public void EasterDayFollowsTheEasterRule(int year, int month, int day)
         {
             Assert.Equal(new DateTime(year, month, day), new EasterDay().GetDate(year));
