@@ -20,8 +20,7 @@ namespace TellaLin.Tests.Controls
         public void SavedReportFilterComesBackThroughTheClient()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var host = CoreServiceSetup.ClientHost<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc");
-            try
+            using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc"))
             {
                 TpFault fault = null;
                 TimeEntrySearchDto saved = null;
@@ -31,10 +30,6 @@ namespace TellaLin.Tests.Controls
                 Assert.True(fault == null, fault?.Message);
                 Assert.Equal("Monat", saved.ReportTitle);
                 Assert.NotEqual(System.Guid.Empty, saved.Id);
-            }
-            finally
-            {
-                host.Close();
             }
         }
 
@@ -51,8 +46,7 @@ namespace TellaLin.Tests.Controls
         public void DeletionListIsOpenToTheAdministratorOnly()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var host = CoreServiceSetup.ClientHost<UserProfileServiceImpl, TellaLin.Core.Services.ProfileService.IUserProfileService>("/Api/TpUserProfiles.svc");
-            try
+            using (CoreServiceSetup.ClientHost<UserProfileServiceImpl, TellaLin.Core.Services.ProfileService.IUserProfileService>("/Api/TpUserProfiles.svc"))
             {
                 List<UserDSGVOInfoDto> Search(string user, out TpFault fault)
                 {
@@ -68,10 +62,6 @@ namespace TellaLin.Tests.Controls
                 Assert.True(fault == null, fault?.Message);
                 Assert.Null(Search("gast", out fault));
                 Assert.Equal(AuthenticationFailure.TellaLinLicenseFault, Assert.IsType<TpAuthenticationFault>(fault).Failure);
-            }
-            finally
-            {
-                host.Close();
             }
         }
 

@@ -19,8 +19,7 @@ namespace TellaLin.Tests.WcfClient
         public void DelegateCallReachesServiceHostedOnLoopback()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var host = CoreServiceSetup.ClientHost<HolidayServiceImpl, TellaLin.Core.Services.HolidayService.IHolidayService>("/Api/TpHolidays.svc");
-            try
+            using (CoreServiceSetup.ClientHost<HolidayServiceImpl, TellaLin.Core.Services.HolidayService.IHolidayService>("/Api/TpHolidays.svc"))
             {
                 TpFault fault = null;
                 List<CountryDto> countries = null;
@@ -33,10 +32,6 @@ namespace TellaLin.Tests.WcfClient
                 countries = null;
                 IoC.Kernel.Get<HolidayServiceDelegate>()(s => countries = s.GetCountries(out fault, CoreServiceSetup.LogOn("anna")), ClientSetting.AbsoluteTimeoutIn15Minutes, true);
                 Assert.NotEmpty(countries);
-            }
-            finally
-            {
-                host.Close();
             }
         }
 
