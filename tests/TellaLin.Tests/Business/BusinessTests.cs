@@ -15,7 +15,6 @@ using TellaLin.Dao.Users;
 using TellaLin.Enums.CustomFields;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Users;
-using TellaLin.Interfaces.SummaryService;
 using TellaLin.Interfaces.TimeEntryLoggingService;
 using TellaLin.Interfaces.TimeEntryService;
 using TellaLin.Module.Infrastructure.DatabaseProvider;
@@ -52,22 +51,26 @@ namespace TellaLin.Tests.Business
             IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(Connection);
         }
 
-        private IUser LogOn(string logonName, UserRights rights = UserRights.User)
+        private IUser LogOn(string logonName, UserRights rights = UserRights.User) => LogOn(Connection, logonName, rights);
+
+        /// <summary>A new user with an eight-hour work model, signed on to the connection and the thread.</summary>
+        internal static IUser LogOn(ITellaLinConnection connection, string logonName, UserRights rights = UserRights.User)
         {
-            var created = Factory.UserService.CreateUser(Connection, logonName, Factory.ClientApplicationKeys, rights);
+            var created = Factory.UserService.CreateUser(connection, logonName, Factory.ClientApplicationKeys, rights);
             created.Rights = rights;
             created.WorkModels.Add(Factory.WorkModelService.CreateWorkModel(new DateTime(2020, 1, 1), TimeSpan.FromHours(8)));
-            var user = Factory.UserService.SaveUser(Connection, created);
-            var logon = (User)Factory.UserService.GetCurrentUser(Connection, logonName);
+            var user = Factory.UserService.SaveUser(connection, created);
+            var logon = (User)Factory.UserService.GetCurrentUser(connection, logonName);
             Thread.CurrentPrincipal = new TellaLinPrincipal(logon, new TellaLinIdentity(logon));
-            Connection.CurrentUserId = user.Id;
+            connection.CurrentUserId = user.Id;
             return logon;
         }
 
-        private ITimeEntry Entry(IUser user, DateTime logon, double hours)
+        private static ITimeEntry Entry(ITellaLinConnection connection, IUser user, IProject project, DateTime logon, double hours) => new TimeEntryStub
         {
-            return new TimeEntryStub { UserId = user.Id, LogonDate = logon.Date, LogonTime = logon, LogoffTime = logon.AddHours(hours), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1 };
-        }
+            UserId = user.Id, ProjectId = project.Id, TaskId = Factory.ProjectService.LoadProject(connection, project.Id, default).TaskList.Single().Id,
+            LogonDate = logon.Date, LogonTime = logon, LogoffTime = logon.AddHours(hours), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1
+        };
 
         [Fact]
         public void CreatedUserLogsOnAndANewDatabaseRunsOnTrial()
@@ -84,27 +87,14 @@ namespace TellaLin.Tests.Business
         public void SavedEntryIsInTheMonthlySummaryAndALockedMonthRefusesChanges()
         {
             var user = LogOn("bert");
-            var day = new DateTime(2024, 3, 5, 8, 0, 0);
 
-            var project = Factory.ProjectService.SaveProject(Connection, new ProjectStub { ProjectName = "Intern" },
-                new List<ITask> { new TaskStub { Description = "Verwaltung", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
-                new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true } });
-            var task = Factory.ProjectService.LoadProject(Connection, project.Id, default).TaskList.Single();
-            ITimeEntry Booked(DateTime logon, double hours)
-            {
-                var entry = Entry(user, logon, hours);
-                entry.ProjectId = project.Id;
-                entry.TaskId = task.Id;
-                return entry;
-            }
-
-            Factory.TimeEntryService.SaveTimeEntry(Connection, Booked(day, 4), out _);
+            var project = BookedProject(Connection, user, 40, null);
             Assert.Single(Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = new DateTime(2024, 3, 1), LogoffTime = new DateTime(2024, 3, 31), UserId = user.Id }), e => e.WorkTime100 > 0);
             var summary = Factory.SummaryService.CalculateMonthlySummary(Connection, user.Id, 3, 2024);
             Assert.Equal(4, summary.Worktime, 2);
 
             Factory.SummaryService.SetSummaryLocking(Connection, user.Id, new DateTime(2024, 3, 31));
-            Assert.Throws<SummaryIsLockedException>(() => Factory.TimeEntryService.SaveTimeEntry(Connection, Booked(day.AddDays(1), 2), out _));
+            Assert.Throws<SummaryIsLockedException>(() => Factory.TimeEntryService.SaveTimeEntry(Connection, Entry(Connection, user, project, new DateTime(2024, 3, 6, 8, 0, 0), 2), out _));
         }
 
         [Fact]
@@ -167,17 +157,12 @@ namespace TellaLin.Tests.Business
         }
 
         /// <summary>A project with the given pools, the user its only member, and 4 hours the user booked on it.</summary>
-        private IProject BookedProject(IUser user, double projectPool, double? personalPool)
+        internal static IProject BookedProject(ITellaLinConnection connection, IUser user, double projectPool, double? personalPool)
         {
-            var project = Factory.ProjectService.SaveProject(Connection, new ProjectStub { ProjectName = "Budget", MaxWorkingTime = projectPool },
+            var project = Factory.ProjectService.SaveProject(connection, new ProjectStub { ProjectName = "Budget", MaxWorkingTime = projectPool },
                 new List<ITask> { new TaskStub { Description = "Arbeit", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
                 new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true, MaxWorkingTime = personalPool } });
-            var logon = new DateTime(2024, 3, 5, 8, 0, 0);
-            Factory.TimeEntryService.SaveTimeEntry(Connection, new TimeEntryStub
-            {
-                UserId = user.Id, ProjectId = project.Id, TaskId = Factory.ProjectService.LoadProject(Connection, project.Id, default).TaskList.Single().Id,
-                LogonDate = logon.Date, LogonTime = logon, LogoffTime = logon.AddHours(4), IsNew = true, Usage = TimeEntryType.Project, WorktimeFactor = 1, BudgetFactor = 1
-            }, out _);
+            Factory.TimeEntryService.SaveTimeEntry(connection, Entry(connection, user, project, new DateTime(2024, 3, 5, 8, 0, 0), 4), out _);
             return project;
         }
 
@@ -206,7 +191,7 @@ namespace TellaLin.Tests.Business
         public void ProjectOverviewAddsThePoolsAndTheBookedHours()
         {
             var user = LogOn("paul");
-            var project = BookedProject(user, 40, 10);
+            var project = BookedProject(Connection, user, 40, 10);
 
             var overview = Factory.ProjectService.GetProjectTimeOverview(Connection, new[] { project.Id }).Single();
 
@@ -218,7 +203,7 @@ namespace TellaLin.Tests.Business
         public void MemberOfTheSharedPoolCannotBookBeyondWhatIsLeft()
         {
             var user = LogOn("pia");
-            var project = BookedProject(user, 5, null);
+            var project = BookedProject(Connection, user, 5, null);
 
             var time = Factory.ProjectService.GetProjectTimes(Connection, new[] { project.Id }, new[] { user.Id }).Single();
 
@@ -248,9 +233,7 @@ namespace TellaLin.Tests.Business
         /// <summary>The connection pointed at a new, empty MariaDB database of that name.</summary>
         internal static void NewDatabase(ITellaLinConnection connection, string database)
         {
-            TellaLin.Tests.Data.MariaDbObjectMapperTests.Root($"DROP DATABASE IF EXISTS {database}; CREATE DATABASE {database}; " +
-                                                             "CREATE USER IF NOT EXISTS 'tl_data'@'127.0.0.1' IDENTIFIED BY 'tl_data_pw'; " +
-                                                             $"GRANT ALL ON {database}.* TO 'tl_data'@'127.0.0.1';");
+            TellaLin.Tests.Data.MariaDbObjectMapperTests.CreateDatabase(database);
             connection.TpDatabaseType = TpDatabaseType.MariaDb;
             connection.ServerName = "127.0.0.1";
             connection.DatabaseName = database;

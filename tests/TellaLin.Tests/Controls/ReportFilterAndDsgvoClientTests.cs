@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.ServiceModel;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using TellaLin.Core.Services;
@@ -11,8 +7,6 @@ using TellaLin.Core.Services.ProfileService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.Core;
-using TellaLin.Module.Infrastructure.Configuration;
-using TellaLin.Module.Infrastructure.Core;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 
@@ -21,25 +15,12 @@ namespace TellaLin.Tests.Controls
     [Collection("Kernel")]
     public class ReportFilterAndDsgvoClientTests
     {
-        /// <summary>Hosts the service on a free loopback port at the address the client derives from the base url.</summary>
-        private static ServiceHost Host<TImpl, TContract>(string path, out string baseUrl)
-        {
-            var host = CoreServiceSetup.Host<TImpl, TContract>(path, out baseUrl);
-            IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(new FatClientMandantenConfiguration { ApplicationBaseUrl = baseUrl });
-            if (!IoC.Kernel.IsRegistered<HolidayServiceDelegate>())
-            {
-                new ServiceLocator().InitServiceBindings(ClientSetting.Intranet);
-            }
-            return host;
-        }
-
         /// <summary>The save-report-filter dialog's call: the filter comes back stored, under its title.</summary>
         [Fact]
         public void SavedReportFilterComesBackThroughTheClient()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var host = Host<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc", out _);
-            try
+            using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc"))
             {
                 TpFault fault = null;
                 TimeEntrySearchDto saved = null;
@@ -49,10 +30,6 @@ namespace TellaLin.Tests.Controls
                 Assert.True(fault == null, fault?.Message);
                 Assert.Equal("Monat", saved.ReportTitle);
                 Assert.NotEqual(System.Guid.Empty, saved.Id);
-            }
-            finally
-            {
-                host.Close();
             }
         }
 
@@ -69,8 +46,7 @@ namespace TellaLin.Tests.Controls
         public void DeletionListIsOpenToTheAdministratorOnly()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var host = Host<UserProfileServiceImpl, TellaLin.Core.Services.ProfileService.IUserProfileService>("/Api/TpUserProfiles.svc", out _);
-            try
+            using (CoreServiceSetup.ClientHost<UserProfileServiceImpl, TellaLin.Core.Services.ProfileService.IUserProfileService>("/Api/TpUserProfiles.svc"))
             {
                 List<UserDSGVOInfoDto> Search(string user, out TpFault fault)
                 {
@@ -86,10 +62,6 @@ namespace TellaLin.Tests.Controls
                 Assert.True(fault == null, fault?.Message);
                 Assert.Null(Search("gast", out fault));
                 Assert.Equal(AuthenticationFailure.TellaLinLicenseFault, Assert.IsType<TpAuthenticationFault>(fault).Failure);
-            }
-            finally
-            {
-                host.Close();
             }
         }
 

@@ -1,26 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Threading;
-using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
 using TellaLin.Business;
-using TellaLin.Business.Updates;
 using TellaLin.Dao.Customers;
 using TellaLin.Dao.Projects;
-using TellaLin.Dao.Security;
-using TellaLin.Dao.Users;
 using TellaLin.Datafox;
 using TellaLin.Datafox.BusinessLayer.Interfaces;
 using TellaLin.Datafox.BusinessLayer.ServiceImplementation;
 using TellaLin.Datafox.DataAccessLayer.Database;
 using TellaLin.Datafox.DataAccessLayer.Device;
 using TellaLin.Datafox.Enums;
-using TellaLin.Enums.Users;
-using TellaLin.Interfaces.TimeEntryLoggingService;
-using TellaLin.Module.Infrastructure.DatabaseProvider;
 using Xunit;
 
 namespace TellaLin.Tests.Datafox
@@ -41,21 +32,9 @@ namespace TellaLin.Tests.Datafox
         [Fact]
         public void CheckInAndCheckOutOfABadgeBecomeATimeEntryOfItsOwnerAtTheRoundedTimes()
         {
-            lock (typeof(Factory))
-            {
-                if (!Ninjects.Kernel.GetBindings(typeof(ITimeEntryLoggingService)).Any())
-                    Factory.Init();
-            }
+            var connection = TellaLin.Tests.Programs.ProgramTests.Database();
             DataFoxService.InitBindings();
-            var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.TpDatabaseType = TpDatabaseType.Sqlite;
-            connection.DatabaseFile = Path.Combine(Path.GetTempPath(), "tl-datafox-" + Guid.NewGuid() + ".db");
-            IoC.Kernel.Get<InitialDatabaseSetup>().DoUpdate(connection);
-
-            var user = Factory.UserService.SaveUser(connection, Factory.UserService.CreateUser(connection, "paul", Factory.ClientApplicationKeys, UserRights.User));
-            var logon = (User)Factory.UserService.GetCurrentUser(connection, "paul");
-            Thread.CurrentPrincipal = new TellaLinPrincipal(logon, new TellaLinIdentity(logon));
-            connection.CurrentUserId = user.Id;
+            var user = TellaLin.Tests.Business.BusinessTests.LogOn(connection, "paul");
             var customer = Factory.CustomerService.SaveCustomers(connection, new[] { new CustomerStub { CustomerName = "Brauerei", CustomerRefNr = "K-1" } }).Single();
             var saved = Factory.ProjectService.SaveProject(connection, new ProjectStub { ProjectName = "Umbau" }, new List<ITask> { new TaskStub { Description = "Bau" } },
                 new List<IProjectUserRelation> { new ProjectUserRelationStub { UserId = user.Id, IsAllowedToUseProject = true } });

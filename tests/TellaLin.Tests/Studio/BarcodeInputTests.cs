@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrilaVia.Utils.IoC;
 using TellaLin.Business;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
@@ -9,7 +8,6 @@ using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Enums.Projects;
 using TellaLin.Enums.Users;
-using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 
@@ -60,10 +58,7 @@ namespace TellaLin.Tests.Studio
         public void SkipStartFindsTheActiveProfilesButNoDeletedOne()
         {
             var paul = CreateUserWithCode("paul", "4711");
-            var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
-            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, "anna");
-            Factory.UserService.DeleteUser(connection, paul, TellaLin.Dao.Users.DeleteMode.Logical);
+            Factory.UserService.DeleteUser(CoreServiceSetup.Connection("anna"), paul, TellaLin.Dao.Users.DeleteMode.Logical);
 
             var users = new TpAuthenticationService().SearchAuthorizedUsers(out var fault, anna, new UserSearchDto { UserFiltering = UserFiltering.OnlyTimeStudioProfils });
             Assert.True(fault == null, fault?.Message);
@@ -107,9 +102,7 @@ namespace TellaLin.Tests.Studio
 
         private static Guid CreateUserWithCode(string logonName, string code)
         {
-            var connection = Factory.DatabaseProvider.CreateConnection();
-            connection.ConnectionString = IoC.Kernel.Get<IConnectionProvider>().GetDefaultConnection();
-            connection.CurrentUserId = Factory.UserService.EvaluateUserId(connection, "anna");
+            var connection = CoreServiceSetup.Connection("anna");
             var user = Factory.UserService.CreateUser(connection, logonName, Factory.ClientApplicationKeys, UserRights.View);
             user.UserCode = code;
             user.Rights = UserRights.View;
