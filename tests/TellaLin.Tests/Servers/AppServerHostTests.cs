@@ -280,7 +280,7 @@ namespace TellaLin.Tests.Servers
             auth.ValidateAuthentication(out var ended, fixture.LogOn("tp_support", key), Factory.ClientApplicationKeys);
 
             Assert.True(open == null, open?.Message);
-            Assert.NotNull(ended);
+            Assert.Equal(AuthenticationFailure.TellaLinLicenseFault, Assert.IsType<TpAuthenticationFault>(ended).Failure);
             // Each access is kept in the protocol with its own start and end.
             Assert.Equal(2, Regex.Matches(fixture.Server.Send("Support/GetSupportProtocol").Body, "\"EndTime\":\"\\d").Count);
         }
