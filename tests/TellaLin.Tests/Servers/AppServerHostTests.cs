@@ -104,6 +104,9 @@ namespace TellaLin.Tests.Servers
         public void Dispose()
         {
             process.Kill();
+            // Until its output has ended: Mono's reader of that output reads on after Dispose has closed the descriptor,
+            // from whatever took its number next (a MariaDB session's reply, a file being read).
+            process.WaitForExit();
             process.Dispose();
         }
     }

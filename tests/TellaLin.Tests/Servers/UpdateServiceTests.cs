@@ -27,7 +27,7 @@ namespace TellaLin.Tests.Servers
         {
             Directory.CreateDirectory(Path.GetDirectoryName(TenantFile));
             previousTenants = File.Exists(TenantFile) ? File.ReadAllText(TenantFile) : null;
-            File.WriteAllText(TenantFile, "{\"Configurations\":[{\"CustomerToken\":\"" + token + "\",\"ApplicationBaseUrl\":\"" + serverUrl + "\",\"ConnectionString\":\"" + connectionString + "\"}]}");
+            WriteTenants("{\"Configurations\":[{\"CustomerToken\":\"" + token + "\",\"ApplicationBaseUrl\":\"" + serverUrl + "\",\"ConnectionString\":\"" + connectionString + "\"}]}");
             previousSettings = settings.Select(s =>
             {
                 var section = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", s.Key.Split('/')[0]);
@@ -42,10 +42,25 @@ namespace TellaLin.Tests.Servers
         {
             foreach (var setting in previousSettings)
                 setting.Section.SetValue(setting.Key, setting.Value);
-            if (previousTenants == null)
-                File.Delete(TenantFile);
-            else
-                File.WriteAllText(TenantFile, previousTenants);
+            WriteTenants(previousTenants);
+        }
+
+        // A server in this process rereads the file on each change; a write that meets such a read is tried again.
+        private static void WriteTenants(string text)
+        {
+            for (var attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    if (text == null) File.Delete(TenantFile);
+                    else File.WriteAllText(TenantFile, text);
+                    return;
+                }
+                catch (IOException) when (attempt < 50)
+                {
+                    Thread.Sleep(100);
+                }
+            }
         }
     }
 
