@@ -133,7 +133,10 @@ namespace TellaLin.Tests.Servers
                 process.WaitForExit();
 
                 Assert.False(ended, "The update service ended.");
-                Assert.Contains(calls, c => c.StartsWith("/Api/TpModules.svc") && c.Contains("<GetModuleUpdates"));
+                // Without any call, the service's log tells why (seen twice in late full runs, cause unknown).
+                var logged = File.Exists(log) ? File.ReadAllText(log).Substring(earlier) : "";
+                Assert.True(calls.Any(c => c.StartsWith("/Api/TpModules.svc") && c.Contains("<GetModuleUpdates")),
+                    "No module check reached the server. The end of the update service's log:\n" + logged.Substring(Math.Max(0, logged.Length - 3000)));
                 Assert.Contains(calls, c => c.StartsWith("/Api/TpMailing.svc") && c.Contains("<subject>Modul-Update-Fehler</subject><body>Bei der Aktualisierung ist ein Fehler aufgetreten: "));
             }
             listener.Stop();
