@@ -111,6 +111,13 @@ namespace TellaLin.Synchronize
             // MelneTixServiceLocator.Authentication.
             App.InitializeParameters(e);
 
+            // Handlers for /? and /principal can set earlyExit while parsing.
+            if (App.earlyExit)
+            {
+                System.Windows.Application.Current.Shutdown();
+                return;
+            }
+
             base.OnStartup(e);
         }
 

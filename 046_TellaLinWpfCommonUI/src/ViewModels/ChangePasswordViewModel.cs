@@ -9,6 +9,7 @@ using System.Windows.Input;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Core.Wcf.Client.AuthenticationService;
+using TellaLin.MVVM.Events;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 using TellaLin.Wpf.Common.UI.Resources;
@@ -109,10 +110,11 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
             AuthenticationService(service =>
             {
                 IsLoading = true;
+                var hashedPassword = IxriTra.Md5Crypt.ComputeHash(Password);
 
                 service.BeginSetPassword(
                     Authentication,
-                    IxriTra.Md5Crypt.ComputeHash(Password),
+                    hashedPassword,
                     async =>
                     {
                         TpFault fault = null;
@@ -123,6 +125,10 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                         if (EvaluateFault(res, fault, OkDialogCommand, Authentication))
                         {
                             base.ExecuteOkDialogCommand(sender, eventArgs);
+                            // The program's later calls sign in with the new password.
+                            Authentication.TpHashedPwd = hashedPassword;
+                            // Back to the page the change was opened from; the delayed action follows that navigation.
+                            EventAggregator.PublishMessage(new GoBackNavigationRequest());
                             DispatchDelayed(() =>
                             {
                                 if (NavigateToEnterPassword != null)
@@ -136,6 +142,11 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                     },
                     null);
             });
+        }
+
+        public override void ExecuteCancelDialogCommand(object sender, ExecutedRoutedEventArgs eventArgs)
+        {
+            EventAggregator.PublishMessage(new GoBackNavigationRequest());
         }
 
         #endregion ICommands

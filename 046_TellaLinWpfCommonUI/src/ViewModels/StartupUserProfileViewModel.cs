@@ -189,14 +189,18 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                 else if (RememberUser)
                 {
                     // If auto logon is forced so activate it for later splash calls
-                    if (OkDialogCommand.CanExecute(this))
+                    // The routed command asks the keyboard focus, which WPF gives on the UI thread only.
+                    Dispatch(() =>
                     {
-                        OkDialogCommand.Execute(this);
-                    }
-                    else
-                    {
-                        OkDialogCommand.CanExecuteChanged += AutomaticLogon;
-                    }
+                        if (OkDialogCommand.CanExecute(this))
+                        {
+                            OkDialogCommand.Execute(this);
+                        }
+                        else
+                        {
+                            OkDialogCommand.CanExecuteChanged += AutomaticLogon;
+                        }
+                    });
                 }
                 else
                 {

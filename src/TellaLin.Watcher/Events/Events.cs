@@ -33,7 +33,7 @@ namespace TellaLin.Watcher.Events
         public ProjectDto Project { get; }
     }
 
-    /// <summary>A common task was saved in the editor opened with <see cref="Context"/>.</summary>
+    /// <summary>A common task was edited in the editor opened with <see cref="Context"/>; the list saves it.</summary>
     public class ApplyTaskEvent
     {
         public ApplyTaskEvent(Guid context, TaskDto task)

@@ -22,7 +22,7 @@ namespace TellaLin.Watcher.NavigationEvents
             Task = task;
         }
 
-        /// <summary>Given back with the <see cref="Events.ApplyTaskEvent"/> of the saved task.</summary>
+        /// <summary>Given back with the <see cref="Events.ApplyTaskEvent"/> of the edited task.</summary>
         public Guid Context { get; }
 
         public TaskDto Task { get; }

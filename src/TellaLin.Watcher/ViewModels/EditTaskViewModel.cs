@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Input;
-using PrilaVia.Utils.IoC;
-using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.ProjectService.Dto;
-using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.MVVM.Events;
 using TellaLin.Watcher.Core;
@@ -16,8 +13,8 @@ using CoreStrings = TellaLin.Wpf.Common.UI.Resources.CoreStrings;
 namespace TellaLin.Watcher.ViewModels
 {
     /// <summary>
-    /// Edits a common task (<see cref="NavigateToEditTaskView"/>); saving stores it with the common
-    /// tasks, sends it back with an <see cref="ApplyTaskEvent"/> and goes back.
+    /// Edits a common task (<see cref="NavigateToEditTaskView"/>); OK sends it back to the list with an
+    /// <see cref="ApplyTaskEvent"/> and goes back, and the list saves the common tasks on its own OK.
     /// </summary>
     public class EditTaskViewModel : TpViewModelBase
     {
@@ -84,22 +81,10 @@ namespace TellaLin.Watcher.ViewModels
             task.TaskDescription = TaskName;
             task.Usage = Usage;
             task.CostFactor = CostFactor;
-            var context = request.Context;
-            IsLoading = true;
-            IoC.Kernel.Get<CommonTaskServiceDelegate>()(s => s.BeginSaveCommonTasks(Authentication, new[] { task }, async =>
-            {
-                TpFault fault = null;
-                var success = SecuredWebCall(s, () => fault = s.EndSaveCommonTasks(async));
-                IsLoading = false;
-                if (EvaluateFault(success, fault, null, Authentication))
-                {
-                    Dispatch(() =>
-                    {
-                        EventAggregator.PublishMessage(new ApplyTaskEvent(context, task));
-                        EventAggregator.PublishMessage(new GoBackNavigationRequest());
-                    });
-                }
-            }, null));
+
+            // Saving one task would replace all common tasks; the list saves them together on its OK.
+            EventAggregator.PublishMessage(new ApplyTaskEvent(request.Context, task));
+            EventAggregator.PublishMessage(new GoBackNavigationRequest());
         }
 
         public override void ExecuteCancelDialogCommand(object sender, ExecutedRoutedEventArgs eventArgs)

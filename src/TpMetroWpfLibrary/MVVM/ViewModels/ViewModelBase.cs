@@ -134,10 +134,13 @@ namespace TellaLin.MVVM.ViewModels
             }
         }
 
-        /// <summary>Queues the action on the UI thread without waiting.</summary>
+        /// <summary>
+        /// Queues the action on the UI thread without waiting, behind the background work queued there:
+        /// a frame posts its navigations (GoBack too) as such work.
+        /// </summary>
         public void DispatchDelayed(Action action)
         {
-            (Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher).BeginInvoke(action);
+            (Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher).BeginInvoke(DispatcherPriority.ContextIdle, action);
         }
 
         public virtual void Dispose()
