@@ -146,9 +146,8 @@ namespace TellaLin.Core.Services {
                 using (new ProfileRegion("PullAndSyncConnectedDevice")) {
                     var isDifferent = Authentication.PrincipalId != userProfileId;
                     using (new AuditRegion(connection, authentication.Origin, AuditType.Workflow, () => AuditResource.SS_PullAndSyncConnectedDevices, () => (deviceCount == 1 ? AuditResource.SS_PullAndSyncConnectedDevices_Hint1 : AuditResource.SS_PullAndSyncConnectedDevices_Hint2) + " " + (isDifferent ? AuditResource.ForUser : string.Empty), Authentication.PrincipalId, userProfileId)) {
-                        // Only devices that the cloud reports as bound both ways (BindingState.OK,
-                        // SyncState.SyncRequested: the LOGGED_IN and SYNCED that 025 sets) are
-                        // pulled and then pushed to.
+                        // Only devices that the cloud reports as bound (BindingState.OK) with a
+                        // pending request (SyncState.SyncRequested) are pulled and then pushed to.
                         // deviceCount is recounted so that the second audit hint reflects the
                         // devices actually synced.
                         connectedDevices = CloudSyncServiceBl.UpdateConnectedDeviceState(connectedDevices).Where(cd => cd.SyncState == SyncState.SyncRequested && cd.BindingState == BindingState.OK).ToList();

@@ -1,5 +1,5 @@
 -- TellaLin baseline for Sqlite: the background user the initial setup and the services log on as.
--- It is the technical account: RIGHTS 7 (TellaLinAppUser) keeps it out of user lists, ACCOUNTTYPE 7 (TechnicalUser) out of licences.
+-- It is the technical account: RIGHTS 7 (TellaLinAppUser) keeps it out of the user search (UserSearch), not out of the logon list, ACCOUNTTYPE 7 (TechnicalUser) out of licences.
 INSERT INTO "TP_ANWENDER" ("Id", "LOGON", "CREATED_BY", "CREATED", "LASTUPDATE_BY", "LASTUPDATE", "RIGHTS", "ACCOUNTTYPE")
 VALUES ('a7be4e74-71b2-4c09-9bed-6a84e4631ede', 'tp_background', 'a7be4e74-71b2-4c09-9bed-6a84e4631ede', datetime('now'), 'a7be4e74-71b2-4c09-9bed-6a84e4631ede', datetime('now'), 7, 7);
 -- The support account (AdminService's IT_SUPPORT_ID): no login allowed until support access is opened.

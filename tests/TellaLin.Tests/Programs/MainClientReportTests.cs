@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using TellaLin.Core.Services;
+using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Module.Infrastructure.Core;
 using TellaLin.TelviLia.ReportService;
 using TellaLin.Tests.Desktop;
 using TellaLin.UIDataModel.Reports;
@@ -54,8 +56,10 @@ namespace TellaLin.Tests.Programs
             {
                 IReportService service = new ReportService();
 
-                Assert.Throws<FaultException>(() => service.InitializeReport(LogOn("anna", "falsch"), new ReportElement { Key = "Hours", File = "Hours.rdlc", Type = ReportType.UserBased },
+                var refused = Assert.Throws<FaultException>(() => service.InitializeReport(LogOn("anna", "falsch"), new ReportElement { Key = "Hours", File = "Hours.rdlc", Type = ReportType.UserBased },
                     service.CreateReport(), new TimeEntrySearchDto()));
+                // The service refuses the wrong password as InvalidLogon; the report's fault carries that failure's message.
+                Assert.Equal(TpAuthenticationFaultFactory.CreateAuthenticationFault(AuthenticationFailure.InvalidLogon).Message, refused.Message);
             }
         }
     }

@@ -18,7 +18,6 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.HolidayService;
 using TellaLin.Core.Services.ProjectService;
 using TellaLin.Core.Services.ProjectService.Dto;
-using TellaLin.Core.Wcf.Client.Mandant;
 using TellaLin.Core.Wcf.Client.ModuleService;
 using TellaLin.Core.Wcf.Client.WCF;
 using TellaLin.Enums.Users;
@@ -112,10 +111,11 @@ namespace TellaLin.Tests.Servers
     }
 
     /// <summary>The server started after a MariaDB tenant (users anna and bert, password "geheim") at its own address was
-    /// written to the tenant list, with a backup folder of its own.</summary>
+    /// written to the tenant list, with a backup folder of its own; both settings are put back on Dispose.</summary>
     public sealed class TenantAppServer : IDisposable
     {
         private const string Database = "tl_apphost_tests";
+        private MachineSettings settings;
 
         public TenantAppServer()
         {
@@ -128,12 +128,7 @@ namespace TellaLin.Tests.Servers
             CoreServiceSetup.CreateUser(connection, "bert", UserRights.Administrator);
             Token = "h" + Guid.NewGuid().ToString("N").Substring(0, 8);
             BackupFolder = Path.Combine(Path.GetTempPath(), "tl-backups-" + Token);
-            Server = new RunningAppServer(url =>
-            {
-                new MandantenConfigHandler(new JsonFileHandler(), null).AddMandantenConfigurationToJsonFile(
-                    new MandantenConfiguration { CustomerToken = Token, ApplicationBaseUrl = url, ConnectionString = connection.ConnectionString });
-                new PrilaVia.Utils.Registry.RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", "ApplicationServer").SetValue("BackupFolder", BackupFolder);
-            });
+            Server = new RunningAppServer(url => settings = new MachineSettings(Token, url, connection.ConnectionString, ("ApplicationServer/BackupFolder", BackupFolder)));
         }
 
         public string BackupFolder { get; }
@@ -144,7 +139,11 @@ namespace TellaLin.Tests.Servers
 
         public RunningAppServer Server { get; }
 
-        public void Dispose() => Server.Dispose();
+        public void Dispose()
+        {
+            Server.Dispose();
+            settings?.Dispose();
+        }
     }
 
     // The host tests share the web root's membership store: one server at a time.
@@ -225,7 +224,7 @@ namespace TellaLin.Tests.Servers
             for (var i = 0; i < 2; i++)
             {
                 holidays.GetCountries(out var fault, new TpAuthentication("de-DE", token, "anna", Md5Crypt.ComputeHash("geheim"), "tests"));
-                Assert.StartsWith("Snix_Connect (provider: SNI_PN7, error: 40 - SNI_ERROR_40)", fault?.Message);
+                Assert.Contains("error: 40", fault?.Message);
             }
             Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
         }

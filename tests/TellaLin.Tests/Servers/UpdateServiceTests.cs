@@ -133,7 +133,7 @@ namespace TellaLin.Tests.Servers
                 process.WaitForExit();
 
                 Assert.False(ended, "The update service ended.");
-                // Without any call, the service's log tells why (seen twice in late full runs, cause unknown).
+                // Without a module check at the server, the failure shows the end of what the service logged in this run.
                 var logged = File.Exists(log) ? File.ReadAllText(log).Substring(earlier) : "";
                 Assert.True(calls.Any(c => c.StartsWith("/Api/TpModules.svc") && c.Contains("<GetModuleUpdates")),
                     "No module check reached the server. The end of the update service's log:\n" + logged.Substring(Math.Max(0, logged.Length - 3000)));

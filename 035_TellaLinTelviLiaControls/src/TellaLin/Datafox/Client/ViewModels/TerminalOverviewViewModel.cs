@@ -376,15 +376,15 @@ namespace TellaLin.Datafox.Client.ViewModels
         public void CanExecuteUpdateSingleDeviceCommand(object sender, CanExecuteRoutedEventArgs eventArgs)
         {
             // Unlike edit and remove, this does not depend on the selection; the terminal to
-            // update arrives as the command sender.
+            // update arrives as the command parameter.
             eventArgs.CanExecute = Authentication != null && Authentication.Permissions.Contains("device@update");
         }
 
         public async void ExecuteUpdateSingleDeviceCommand(object sender, ExecutedRoutedEventArgs eventArgs)
         {
-            // A sender that is not a DeviceDto, for example a bound control, makes the command do
-            // nothing.
-            var device = sender as DeviceDto;
+            // The command parameter is the row's device (each row's button passes its own). Any
+            // other parameter makes the command do nothing.
+            var device = eventArgs.Parameter as DeviceDto;
             if (device == null)
             {
                 return;
