@@ -130,6 +130,12 @@ namespace TellaLin.Core.Services {
                 return;
             }
 
+            // The pulled entries are saved as the profile's user, as DeleteTimeEntries switches to the
+            // entries' owner: the background account's timer pulls for every user.
+            if (!Authentication.ValidateIdentitySwitch(connection, userProfileId, out fault)) {
+                return;
+            }
+
             var u = UserServiceBl.LoadUser(connection, userProfileId);
             var lastSyncTime = u.LastSyncTime;
 
@@ -208,8 +214,8 @@ namespace TellaLin.Core.Services {
 
                 var tasks = syncedCloudData.Tasks.Select(t => t.ToTaskStub()).ToList();
                 var projects = syncedCloudData.Projects.Select(p => p.ToProjectStub()).ToList();
-                // Uploaded entries are assigned to Authentication.IdentityId, even though
-                // ApplyTimeEntries receives userProfile.Id as the target user.
+                // Uploaded entries are assigned to Authentication.IdentityId, the profile's user
+                // since PullAndSyncConnectedDevices switched the identity.
                 var timeEntries = syncedCloudData.TimeEntries.Select(te => te.ToTimeEntry(Authentication.IdentityId)).ToList();
                 var customers = syncedCloudData.Customers.Select(te => te.ToCustomer()).ToList();
 

@@ -10,6 +10,7 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.SyncService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.MobileSync;
+using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Tests.CoreServices;
 using Xunit;
 
@@ -18,7 +19,8 @@ namespace TellaLin.Tests.Controls
     /// <summary>
     /// The calls of the main client's mobile-device binding (Mobile sync › Connect with mobile device and
     /// BindClientToDeviceViewModel, whose WPF base Mono cannot load), through the client's sync delegate to
-    /// the hosted sync service and on to stubs/TpCloudSyncServer; then the sync of a profile bound both ways.
+    /// the hosted sync service and on to stubs/TpCloudSyncServer; then the sync of a profile bound both ways,
+    /// from the window and from the update service's timer.
     /// </summary>
     [Collection("Kernel")]
     public class MobileDeviceBindingTests
@@ -37,6 +39,13 @@ namespace TellaLin.Tests.Controls
             {
                 section.SetValue("CloudSyncUrl", previous);
             }
+        }
+
+        /// <summary>The update service's mobile-sync timer (029), for the tenant the client services are bound to.</summary>
+        private class MobileSyncTimer : TellaLin.Update.Services.MobileDeviceSyncTimer
+        {
+            public MobileSyncTimer() : base(new TellaLin.Update.AppSettings(new ServerSettings.AppServerSection()), () => true, new FatClientMandantenConfigHandler()) { }
+            public void Run() => DoWork(null);
         }
 
         [Fact]
@@ -96,12 +105,25 @@ namespace TellaLin.Tests.Controls
                 // The app's entry (on its own project and task) is stored, and the user's entries go to the app.
                 var task = new TpCloudSync.TaskDto { Id = Guid.NewGuid(), TaskName = "Design" };
                 var project = new TpCloudSync.ProjectDto { Id = Guid.NewGuid(), ProjectName = "App", TaskList = new List<TpCloudSync.TaskDto> { task } };
-                var entry = new TpCloudSync.TimeEntryDto { Id = Guid.NewGuid(), ProjectId = project.Id, TaskId = task.Id, Description = "mobile", LogonTime = DateTime.Today.AddHours(8), LogoffTime = DateTime.Today.AddHours(9) };
-                cloud.PushTimeEntries2(new TpCloudSync.PushTimeEntries2Request(new List<Guid> { profile.Id }, null, new List<TpCloudSync.TimeEntryDto> { entry }, new List<TpCloudSync.ProjectDto> { project }, new List<TpCloudSync.TaskDto>(), new List<TpCloudSync.CustomerDto>()));
+                TpCloudSync.TimeEntryDto AppPushes(int hour)
+                {
+                    var pushed = new TpCloudSync.TimeEntryDto { Id = Guid.NewGuid(), ProjectId = project.Id, TaskId = task.Id, Description = "mobile", LogonTime = DateTime.Today.AddHours(hour), LogoffTime = DateTime.Today.AddHours(hour + 1) };
+                    cloud.PushTimeEntries2(new TpCloudSync.PushTimeEntries2Request(new List<Guid> { profile.Id }, null, new List<TpCloudSync.TimeEntryDto> { pushed }, new List<TpCloudSync.ProjectDto> { project }, new List<TpCloudSync.TaskDto>(), new List<TpCloudSync.CustomerDto>()));
+                    return pushed;
+                }
+                var entry = AppPushes(8);
                 sync(s => fault = s.PullAndSyncConnectedDevices(anna, profile.Id), throwException: true);
                 Assert.True(fault == null, fault?.Message);
                 Assert.Equal("mobile", Factory.TimeEntryService.LoadTimeEntry(connection, entry.Id)?.Description);
                 Assert.Equal(entry.Id, Assert.Single(cloud.PullTimeEntries2(new TpCloudSync.PullTimeEntries2Request(mobile, profile.Id)).timeEntries).Id);
+
+                // The update service's timer pulls the next one as the background account, for anna.
+                entry = AppPushes(10);
+                var tenant = IoC.Kernel.Get<IMandantenConfiguration>();
+                using (var timer = new MobileSyncTimer())
+                    timer.Run();
+                IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(tenant);
+                Assert.Equal(profile.Id, Factory.TimeEntryService.LoadTimeEntry(connection, entry.Id)?.UserId);
 
                 // The window shows the bound device under its device id.
                 var bound = Info(listed.DeviceConnectionId.Value);

@@ -109,8 +109,9 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
         [DataMember]
         public bool ShowWeekends { get; set; }
 
+        // The filter's default (TimeEntryFilterHelper.SetDefault); the sender's value travels, as the server runs no initializer.
         [DataMember]
-        public bool ShowWorkingTime { get; set; }
+        public bool ShowWorkingTime { get; set; } = true;
 
         [DataMember]
         public TimeFrameFiltering TimeFrame { get; set; }
