@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
+using PrilaVia.Utils.Logging;
 using TellaLin.Core.Services;
-using TellaLin.Core.Services.AuthenticationService.Dto;
-using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Core.Services.ConfigurationService.Dto;
 using TellaLin.Core.Wcf.Client;
-using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.Configuration;
 using Xunit;
 
@@ -15,33 +14,52 @@ namespace TellaLin.Tests.CoreServices
     [Collection("Kernel")]
     public class ProjectAssignmentSearchTests
     {
-        /// <summary>The update service's project-assignment timer (029), only for its sign-on as the background account.</summary>
+        /// <summary>The update service's project-assignment timer (029), for the tenant the client services are bound to.</summary>
         private class Timer : TellaLin.Update.Services.ProjectAssignmentTimer
         {
-            public Timer() : base(new TellaLin.Update.AppSettings(new ServerSettings.AppServerSection()), () => true, null) { }
-            public TpAuthentication Background => CreateTechnicalUser("tests");
+            public Timer() : base(new TellaLin.Update.AppSettings(new ServerSettings.AppServerSection()), () => true, new FatClientMandantenConfigHandler()) { }
+            public void Run() => DoWork(null);
         }
 
-        /// <summary>The timer's search (ProjectAssignmentTimer.cs:360) over the client, as the background account: it names no
-        /// flag, and the working-time entry on the project it searches (the tenant's placeholder) is found.</summary>
+        /// <summary>The technical log, its warnings kept.</summary>
+        private class Warnings : TechLogService, ITechLogService
+        {
+            public readonly List<string> Seen = new List<string>();
+            public new void LogWarning(Type callingClass, params object[] value) => Seen.Add(string.Join(" ", value));
+        }
+
+        /// <summary>The timer searches the placeholder project's entries as the background account (its search names no
+        /// flag): anna's entry, older than the reminder's days, is found, and as she has no mail address the timer logs her.</summary>
         [Fact]
-        public void TheProjectAssignmentSearchFindsTheEntryOnThePlaceholderProject()
+        public void TheTimerFindsTheEntryOnThePlaceholderProjectAndLogsTheUserWithoutMailAddress()
         {
             CoreServiceSetup.InitWithNewDatabase();
-            var day = TimeHelper.Today.AddDays(-1).AddHours(8);
-            var placeholder = CoreServiceSetup.BookPlanning(day);
-            using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc"))
-            using (var timer = new Timer())
+            var placeholder = CoreServiceSetup.BookPlanning(TimeHelper.Today.AddDays(-2).AddHours(8));
+            new ConfigurationServiceImpl().SaveRetroactiveProjectAssignment(out var fault, CoreServiceSetup.LogOn("anna"),
+                new RetroactiveProjectAssignmentDto { DefaultAccountingProjectId = placeholder.Id, DaysForRetroactiveAssignment = 7, RemindUserAfterDays = 1 });
+            Assert.True(fault == null, fault?.Message);
+            var baseUrl = CoreServiceSetup.FreeLoopbackAddress();
+            var log = new Warnings();
+            var previousLog = IoC.TechLogService;
+            using (CoreServiceSetup.Host<TpAuthenticationService, TellaLin.Core.Services.AuthenticationService.ITpAuthenticationService>(baseUrl, "/Api/TpAuth.svc"))
+            using (CoreServiceSetup.Host<ConfigurationServiceImpl, TellaLin.Core.Services.ConfigurationService.IConfigurationService>(baseUrl, "/Api/TpConfiguration.svc"))
+            using (CoreServiceSetup.Host<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>(baseUrl, "/Api/TpTimeEntries.svc"))
             {
-                TpFault fault = null;
-                List<TimeEntryDto> found = null;
-                var search = new TimeEntrySearchDto { UsePaging = false, FilteredUsers = new List<Guid> { CoreServiceSetup.Connection("anna").CurrentUserId },
-                    FilteredProjects = new List<Guid> { placeholder.Id }, TimeFrame = TimeFrameFiltering.Free, LogonTime = day.Date, LogoffTime = TimeHelper.Now() };
-                IoC.Kernel.Get<TimeEntryServiceDelegate>()(s => found = s.SearchTimeEntries(out fault, timer.Background, search), throwException: true);
-
-                Assert.True(fault == null, fault?.Message);
-                Assert.Equal("Planung", Assert.Single(found).Description);
+                CoreServiceSetup.BindClient(baseUrl);
+                var tenant = IoC.Kernel.Get<IMandantenConfiguration>();
+                IoC.Kernel.Rebind<ITechLogService>().ToConstant(log);
+                try
+                {
+                    using (var timer = new Timer())
+                        timer.Run();
+                }
+                finally
+                {
+                    IoC.Kernel.Rebind<ITechLogService>().ToConstant(previousLog);
+                    IoC.Kernel.Rebind<IMandantenConfiguration>().ToConstant(tenant);
+                }
             }
+            Assert.Contains("User anna has no email assigned.", log.Seen);
         }
     }
 }
