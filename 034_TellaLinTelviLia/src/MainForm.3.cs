@@ -422,11 +422,14 @@ namespace TellaLin.TelviLia {
     private void OnImportFromFile(object sender, EventArgs e) => Run(() => {
       using (var dialog = new OpenFileDialog { Filter = "CSV|*.csv" }) {
         if (dialog.ShowDialog(this) != DialogResult.OK) return;
-        var entries = ClientFactory.TimeEntryExportDtoService.ImportData(File.ReadAllLines(dialog.FileName));
-        foreach (var entry in entries) TimeEntryCall(ts => { ts.ValidateAndSaveTimeEntry(out var fault, Authentication, (TimeEntrySaveDto)entry); return fault; });
+        ImportCsv(File.ReadAllLines(dialog.FileName));
         LoadTimeEntries();
       }
     });
+
+    /// <summary>The rows the export service reads from the CSV, handed to the time entry service's import, which finds their projects and tasks by name.</summary>
+    private static void ImportCsv(IEnumerable<string> lines) =>
+      TimeEntryCall(ts => ts.ImportTimeEntries(Authentication, ClientFactory.TimeEntryExportDtoService.ImportData(lines)));
 
     private void OnSalaryExport(object sender, EventArgs e) => Publish(new NavigateToDatevExportLODAS(Authentication, DateTime.Today));
 

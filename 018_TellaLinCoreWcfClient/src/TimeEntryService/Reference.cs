@@ -33,6 +33,9 @@ namespace TellaLin.Core.Wcf.Client.TimeEntryService
         TpFault DeleteTimeEntries(TpAuthentication authentication, List<Guid> timeEntryIds);
         [OperationContract]
         [return: MessageParameter(Name = "fault")]
+        TpFault ImportTimeEntries(TpAuthentication authentication, List<TimeEntryDto> rows);
+        [OperationContract]
+        [return: MessageParameter(Name = "fault")]
         TpFault MarkTimeEntries(TpAuthentication authentication, List<Guid> selectedIds, TimeEntryMarkAs markAs);
         IAsyncResult BeginMarkTimeEntries(TpAuthentication authentication, List<Guid> selectedIds, TimeEntryMarkAs markAs, AsyncCallback callback, object asyncState = null);
         TpFault EndMarkTimeEntries(IAsyncResult result);
@@ -79,6 +82,7 @@ namespace TellaLin.Core.Wcf.Client.TimeEntryService
         public TpFault EndBatchFilterUpdate(IAsyncResult result) => ((BatchFilterUpdateCall)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
         public TpFault CopyTimeEntries(TpAuthentication authentication, List<TimeEntrySaveDto> entriesToCopy, DateTime insertAt) => Channel.CopyTimeEntries(authentication, entriesToCopy, insertAt);
         public TpFault DeleteTimeEntries(TpAuthentication authentication, List<Guid> timeEntryIds) => Channel.DeleteTimeEntries(authentication, timeEntryIds);
+        public TpFault ImportTimeEntries(TpAuthentication authentication, List<TimeEntryDto> rows) => Channel.ImportTimeEntries(authentication, rows);
         public TpFault MarkTimeEntries(TpAuthentication authentication, List<Guid> selectedIds, TimeEntryMarkAs markAs) => Channel.MarkTimeEntries(authentication, selectedIds, markAs);
         private delegate TpFault MarkTimeEntriesCall(TpAuthentication authentication, List<Guid> selectedIds, TimeEntryMarkAs markAs);
         public IAsyncResult BeginMarkTimeEntries(TpAuthentication authentication, List<Guid> selectedIds, TimeEntryMarkAs markAs, AsyncCallback callback, object asyncState = null) => new MarkTimeEntriesCall(Channel.MarkTimeEntries).BeginInvoke(authentication, selectedIds, markAs, callback, asyncState);

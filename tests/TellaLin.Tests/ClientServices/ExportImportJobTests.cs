@@ -4,20 +4,26 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using PrilaVia.Utils.IoC;
 using TellaLin.Business.Client;
 using TellaLin.Business.Client.Timesheet;
 using TellaLin.ClientInterfaces.ImportService;
+using TellaLin.Core.Services;
+using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.CustomerService.Dto;
+using TellaLin.Core.Services.TimeEntryService;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.Settings;
+using TellaLin.Tests.CoreServices;
 using TellaLin.UIDataModel.Grids;
 using Xunit;
 
 namespace TellaLin.Tests.ClientServices
 {
+	[Collection("Kernel")]
 	public class ExportImportJobTests
 	{
 		/// <summary>
@@ -86,21 +92,32 @@ namespace TellaLin.Tests.ClientServices
 			Assert.Equal(3, lines.Length);
 		}
 
-		/// <summary>File › Export (CSV and Excel) writes a file that File › Import reads back.</summary>
+		/// <summary>
+		/// File › Export (CSV and Excel) writes a file that File › Import stores back, each entry on the project its row names;
+		/// a task the tenant lacks is made on it for the administrator.
+		/// </summary>
 		[Fact]
-		public void TimeEntriesExportedToAFileByTheMainClientAreImportedBack()
+		public void TimeEntriesExportedToAFileByTheMainClientAreStoredBackOnTheirProject()
 		{
-			var columns = new[] { TimeSheetColumn.Date, TimeSheetColumn.Start, TimeSheetColumn.End, TimeSheetColumn.Description };
-			var entry = new TimeEntryDto { Usage = TimeEntryType.WorkTime, LogonTime = new DateTime(2024, 3, 4, 8, 0, 0), LogoffTime = new DateTime(2024, 3, 4, 12, 30, 0), Description = "Review" };
+			CoreServiceSetup.InitWithNewDatabase();
+			var project = CoreServiceSetup.PublicProject("Bau");
+			var columns = new[] { TimeSheetColumn.Date, TimeSheetColumn.Start, TimeSheetColumn.End, TimeSheetColumn.Project, TimeSheetColumn.Task, TimeSheetColumn.Description };
+			var entry = new TimeEntryDto { Usage = TimeEntryType.Project, ProjectName = "Bau", TaskDescription = "Abnahme", LogonTime = new DateTime(2024, 3, 4, 8, 0, 0), LogoffTime = new DateTime(2024, 3, 4, 12, 30, 0), Description = "Bau; Abnahme" };
 			var file = Path.GetTempFileName();
+			IoC.Kernel.Rebind<TpAuthentication>().ToConstant(CoreServiceSetup.LogOn("anna"));
 
-			File.WriteAllBytes(file, (byte[])typeof(TellaLin.TelviLia.MainForm).GetMethod("ExportCsv", BindingFlags.NonPublic | BindingFlags.Static)
-				.Invoke(null, new object[] { columns, new ITimeEntry[] { new TimeEntryDecorator(entry) }, ViewingSystem.Time }));
-			var imported = ClientFactory.TimeEntryExportDtoService.ImportData(File.ReadAllLines(file)).Single();
+			File.WriteAllBytes(file, (byte[])MainForm("ExportCsv", columns, new ITimeEntry[] { new TimeEntryDecorator(entry) }, ViewingSystem.Time));
+			using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, ITimeEntryService>("/Api/TpTimeEntries.svc"))
+				MainForm("ImportCsv", (object)File.ReadAllLines(file));
 
-			Assert.Equal(entry.LogonTime, imported.LogonTime);
-			Assert.Equal(entry.LogoffTime, imported.LogoffTime);
-			Assert.Equal("Review", imported.Description);
+			var stored = new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), new TimeEntrySearchDto { LogonTime = entry.LogonTime.Date, LogoffTime = entry.LogonTime.Date.AddDays(1), ShowWorkingTime = true }).Single();
+			Assert.Equal(project.Id, stored.ProjectId);
+			Assert.Equal("Abnahme", stored.TaskName);
+			Assert.Equal(entry.LogoffTime, stored.LogoffTime);
+			Assert.Equal(entry.Description, stored.Description);
 		}
+
+		private static object MainForm(string method, params object[] arguments) =>
+			typeof(TellaLin.TelviLia.MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, arguments);
 	}
 }
