@@ -1,7 +1,8 @@
 namespace TellaLin.Enums.Users
 {
     /// <summary>
-    /// Members as the callers name them.
+    /// Members as the callers name them; leave in hours is Hours to the yearly summary and the analysis (034, 035),
+    /// PerHour to the user profile editor (035), one member (Hours, 3, the LEAVE_CALCULATION columns' default).
     /// </summary>
     public enum LeaveCalculation
     {
@@ -10,7 +11,7 @@ namespace TellaLin.Enums.Users
         Days,
         Hours,
         Inactive,
-        PerHour,
-        Worktime
+        Worktime,
+        PerHour = Hours
     }
 }
