@@ -29,7 +29,7 @@ namespace TellaLin.Business.Client
 	public class UserProfileExportImportService : BaseExportImportService<UserProfileColumn, UserProfileDataDto>, IUserProfileExportImportService
 	{
 		/// <summary>
-		/// Binds the service as a singleton, so the label lists below are built once per kernel.
+		/// Binds the service as a singleton.
 		/// </summary>
 		public static void InitBinding()
 		{
@@ -405,7 +405,7 @@ namespace TellaLin.Business.Client
 		/// Import uses FirstOrDefault, so a label must be unique within its list to map back to one
 		/// value.
 		/// </summary>
-		private readonly List<Tuple<UserRights, string>> userRightsList = new List<Tuple<UserRights, string>>
+		public static readonly List<Tuple<UserRights, string>> userRightsList = new List<Tuple<UserRights, string>>
 		{
 			new Tuple<UserRights, string>(UserRights.None, UserRightsRes.None),
 			new Tuple<UserRights, string>(UserRights.Fired, UserRightsRes.Fired),
@@ -418,7 +418,7 @@ namespace TellaLin.Business.Client
 			new Tuple<UserRights, string>(UserRights.Admin, UserRightsRes.Admin)
 		};
 
-		private readonly List<Tuple<WorkContract, string>> workContractList = new List<Tuple<WorkContract, string>>
+		public static readonly List<Tuple<WorkContract, string>> workContractList = new List<Tuple<WorkContract, string>>
 		{
 			new Tuple<WorkContract, string>(WorkContract.Employee,UserResource.Employee),
 			new Tuple<WorkContract, string>(WorkContract.Freelancer,UserResource.Freelancer),
@@ -426,7 +426,7 @@ namespace TellaLin.Business.Client
 			new Tuple<WorkContract, string>(WorkContract.Wageworker,UserResource.Wageworker)
 		};
 
-		private readonly List<Tuple<OvertimeCutMode, string>> overtimeCutModeList = new List<Tuple<OvertimeCutMode, string>>
+		public static readonly List<Tuple<OvertimeCutMode, string>> overtimeCutModeList = new List<Tuple<OvertimeCutMode, string>>
 		{
 			new Tuple<OvertimeCutMode, string>(OvertimeCutMode.Cumulative,UserResource.Cumulative),
 			new Tuple<OvertimeCutMode, string>(OvertimeCutMode.Monthly,UserResource.Monthly),

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Media.Imaging;
 using Ninject;
 using PrilaVia.Utils.IoC;
+using TellaLin.Business.Client;
 using TellaLin.Core.Services.CustomFieldService.Dto;
 using TellaLin.Core.Services.ProfileService.Dto;
 using TellaLin.Core.Services.UserGroupService.Dto;
@@ -45,14 +46,24 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             FireUserProfileCommand = RegisterCommand(ExecuteFireUserProfileCommand, CanExecuteFireUserProfileCommand);
             ActivateUserProfileCommand = RegisterCommand(ExecuteActivateUserProfileCommand, CanExecuteActivateUserProfileCommand);
             DeleteUserProfileCommand = RegisterCommand(ExecuteDeleteUserProfileCommand, CanExecuteDeleteUserProfileCommand);
-            // The choices the loaders select from. The leave lists are those of the yearly summary,
-            // under their localized texts: days or hours; carry forward at the beginning of a month;
-            // expiry instantly, at the end of a month or never. The others offer every value of their enum.
+            // The choices the loaders select from, under their localized texts. The leave lists are those of
+            // the yearly summary: days or hours; carry forward at the beginning of a month; expiry instantly,
+            // at the end of a month or never. Contracts, overtime limitations and rights are the profile
+            // export's lists (the rights with Deleted, which the delete command selects), the wage payments
+            // those of the monthly analysis (034 AnalyseFrame).
             LeaveCalculationTypes = LeaveCalculationResources();
+            AddPropertyChangedNotification(() => SelectedLeaveCalculation, () => IsLeaveCalculationPerHour);
             PreviousLeaveCalculationTypes = LeaveCalculationResources();
-            WorkContracts = ResourcesOf<WorkContract>();
-            WagePayments = ResourcesOf<WagePayment>();
-            OvertimeLimitations = ResourcesOf<OvertimeCutMode>();
+            AddPropertyChangedNotification(() => SelectedPreviousLeaveCalculation, () => IsPreviousLeaveCalculationPerHour);
+            WorkContracts = ResourcesOf(UserProfileExportImportService.workContractList);
+            WagePayments = new ObservableCollection<Resource<WagePayment>>
+            {
+                new Resource<WagePayment>(WagePaymentRes.BasedOnWorkingTimeModel, WagePayment.BasedOnWorkingTimeModel),
+                new Resource<WagePayment>(WagePaymentRes.BasedOnFixedQuotaOfHours, WagePayment.BasedOnFixedQuotaOfHours),
+                new Resource<WagePayment>(WagePaymentRes.BasedOnFixedQuotaOfHoursUntilLimit, WagePayment.BasedOnChangingQuotaOfHoursUntilLimit),
+                new Resource<WagePayment>(WagePaymentRes.BasedOnMaxQuotaOfHours, WagePayment.BasedOnMaxQuotaOfHours)
+            };
+            OvertimeLimitations = ResourcesOf(UserProfileExportImportService.overtimeCutModeList);
             var monthNames = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat;
             LeaveCarryForwards = new ObservableCollection<Resource<LeaveCarryForward>>(Enumerable.Range(1, 12).Select(month =>
                 new Resource<LeaveCarryForward>(string.Format(LeaveCarryForwardRes.Item, monthNames.GetMonthName(month)), (LeaveCarryForward)month)));
@@ -60,7 +71,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                     new Resource<LeaveExpiration>(string.Format(LeaveExpirationRes.Item, monthNames.GetMonthName(month)), (LeaveExpiration)month))
                 .Prepend(new Resource<LeaveExpiration>(LeaveExpirationRes.Instantly, LeaveExpiration.Instantly))
                 .Append(new Resource<LeaveExpiration>(LeaveExpirationRes.Never, LeaveExpiration.Never)));
-            UserRights = ResourcesOf<TellaLin.Enums.Users.UserRights>();
+            UserRights = ResourcesOf(UserProfileExportImportService.userRightsList.Append(Tuple.Create(TellaLin.Enums.Users.UserRights.Deleted, UserRightsRes.Deleted)));
             TimeZones = new ObservableCollection<TimeZoneInfo>(TimeZoneInfo.GetSystemTimeZones());
         }
 
@@ -78,8 +89,8 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             }
         }
 
-        private static ObservableCollection<Resource<T>> ResourcesOf<T>() =>
-            new ObservableCollection<Resource<T>>(Enum.GetValues(typeof(T)).Cast<T>().Select(v => new Resource<T>(v.ToString(), v)));
+        private static ObservableCollection<Resource<T>> ResourcesOf<T>(IEnumerable<Tuple<T, string>> texts) =>
+            new ObservableCollection<Resource<T>>(texts.Select(t => new Resource<T>(t.Item2, t.Item1)));
 
         private static ObservableCollection<Resource<LeaveCalculation>> LeaveCalculationResources() => new ObservableCollection<Resource<LeaveCalculation>>
         {
