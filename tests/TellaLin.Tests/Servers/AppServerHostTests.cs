@@ -207,26 +207,35 @@ namespace TellaLin.Tests.Servers
             server.Send("Account/Register", AppServerHostTests.Password("geheim1"));
             server.Send("Account/LogOn", AppServerHostTests.Password("geheim1"), cookies);
             var token = "s" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var tenants = File.Exists(MachineSettings.TenantFile) ? File.ReadAllText(MachineSettings.TenantFile) : null;
 
-            var added = server.Send("Database/AddDatabaseConfiguration", new NameValueCollection
+            try
             {
-                { "data[0].Key", token }, { "data[0].Value.Token", token }, { "data[0].Value.ApplicationUrl", "http://localhost/" + token },
-                { "data[0].Value.SqlServer", "127.0.0.1" }, { "data[0].Value.Database", token }, { "data[0].Value.UserName", "sa" }, { "data[0].Value.Password", "geheim" }
-            }, cookies);
-            // The page resets the web server two seconds after its answer.
-            Thread.Sleep(TimeSpan.FromSeconds(3));
+                var added = server.Send("Database/AddDatabaseConfiguration", new NameValueCollection
+                {
+                    { "data[0].Key", token }, { "data[0].Value.Token", token }, { "data[0].Value.ApplicationUrl", "http://localhost/" + token },
+                    { "data[0].Value.SqlServer", "127.0.0.1" }, { "data[0].Value.Database", token }, { "data[0].Value.UserName", "sa" }, { "data[0].Value.Password", "geheim" }
+                }, cookies);
+                // The page resets the web server two seconds after its answer.
+                Thread.Sleep(TimeSpan.FromSeconds(3));
 
-            Assert.Contains("\"Errors\":[]", added.Body);
-            Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
-            // The new tenant is served: no SQL Server listens here, so each call answers the SQL client's connection
-            // error (40: no connection opened), and the server lives on.
-            var holidays = server.Channel<IHolidayService>("TpHolidays.svc");
-            for (var i = 0; i < 2; i++)
-            {
-                holidays.GetCountries(out var fault, new TpAuthentication("de-DE", token, "anna", Md5Crypt.ComputeHash("geheim"), "tests"));
-                Assert.Contains("error: 40", fault?.Message);
+                Assert.Contains("\"Errors\":[]", added.Body);
+                Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
+                // The new tenant is served: no SQL Server listens here, so each call answers the SQL client's connection
+                // error (40: no connection opened), and the server lives on.
+                var holidays = server.Channel<IHolidayService>("TpHolidays.svc");
+                for (var i = 0; i < 2; i++)
+                {
+                    holidays.GetCountries(out var fault, new TpAuthentication("de-DE", token, "anna", Md5Crypt.ComputeHash("geheim"), "tests"));
+                    Assert.Contains("error: 40", fault?.Message);
+                }
+                Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
             }
-            Assert.Contains("Log on as Administrator", server.Send("Account/LogOn").Body);
+            finally
+            {
+                // The machine's tenant list is put back.
+                MachineSettings.WriteTenants(tenants);
+            }
         }
     }
 

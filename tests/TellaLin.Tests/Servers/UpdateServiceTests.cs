@@ -19,7 +19,7 @@ namespace TellaLin.Tests.Servers
     public sealed class MachineSettings : IDisposable
     {
         // Named as the tenant handler names it, so it is the same file with and without MONO_IOMAP.
-        private static readonly string TenantFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"TellaLin\dbConnections.json");
+        internal static readonly string TenantFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"TellaLin\dbConnections.json");
         private readonly string previousTenants;
         private readonly (RegistryBase Section, string Key, string Value)[] previousSettings;
 
@@ -46,7 +46,7 @@ namespace TellaLin.Tests.Servers
         }
 
         // A server in this process rereads the file on each change; a write that meets such a read is tried again.
-        private static void WriteTenants(string text)
+        internal static void WriteTenants(string text)
         {
             for (var attempt = 1; ; attempt++)
             {
