@@ -90,15 +90,16 @@ namespace TellaLin.Business
 
                         var summaryResult = SummaryServiceCache.SaveSummary(connection, summary);
 
-                        // The check runs only for a summary loaded from storage. If saving reports
-                        // a change, the stored row is discarded and the month is rebuilt from
-                        // scratch using the same carried overtime.
+                        // A saved summary is no longer new (the cache's save clears IsNew) and no
+                        // save reports SummaryUnchanged: the stored row is discarded and the month
+                        // is rebuilt from scratch using the same carried overtime, then saved.
                         if (summaryResult != SummaryResult.SummaryUnchanged && !summary.IsNew)
                         {
                             SummaryServiceCache.DeleteSummary(connection, userId, calculationDate.Month, calculationDate.Year);
                             summary = CreateSummary(connection, userId, calculationDate.Month, calculationDate.Year);
                             summary.PreviousMonthOvertime = totalOvertime;
                             EnrichWithMonthlyBasedInformations(connection, summary, totalOvertime, leaveCalculation);
+                            SummaryServiceCache.SaveSummary(connection, summary);
                         }
 
                         // This month's total overtime becomes the starting overtime for the next

@@ -16,7 +16,8 @@ namespace TellaLin.Enums.Core
         public static readonly string[] ImportantEditRights =
         {
             "core@logon", "sync@access", "logging@access", "logging@manage", "logging@settings", "projects@access", "projects@upload",
-            "commonTasks@access", "timeEntries@manage", "timeEntries@access", "timeEntries@upload", "timeAccounts@access"
+            "commonTasks@access", "timeEntries@manage", "timeEntries@access", "timeEntries@restrictedEdit", "timeEntries@upload",
+            "timeAccounts@access"
         };
 
         public static readonly string[] ImportantFullRights = ImportantEditRights.Concat(new[]

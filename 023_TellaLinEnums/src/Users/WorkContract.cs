@@ -1,7 +1,12 @@
 namespace TellaLin.Enums.Users
 {
     /// <summary>
-    /// Members as the callers name them.
+    /// Members as the callers name them. The numbers are stored (users' and summaries' WORKCONTRACT): each member
+    /// keeps its own, a name tied to a member takes that member's. Names that stand for one contract are one member:
+    /// the main client's analysis and the profile import (Employee, WageWorker, Shiftworker, Freelancer) are the
+    /// reporting factory's FixedWorkingTime, HourlyWage, DailyWage and Memorial, in that order and by their formulas;
+    /// a new user is an employee of the company (Corporation) or, in the one-person line, self-employed, who counts
+    /// work time only, as a freelancer.
     /// </summary>
     public enum WorkContract
     {
@@ -9,26 +14,20 @@ namespace TellaLin.Enums.Users
         CompanyCar,
         ContractFree,
         Corporation,
-        DailyWage,
-        DemandOriented,
-        Employee,
-        Fixed,
+        DemandOriented = 5,
+        Fixed = 7,
         FixedSalary,
         FixedWorkingDaysPerWeek,
-        FixedWorkingTime,
-        Flextime,
+        Flextime = 11,
         Floating,
         Free,
         FreeWorker,
-        Freelancer,
-        FullTimeEmployee,
+        FullTimeEmployee = 16,
         Hourly,
-        HourlyWage,
-        Intern,
+        Intern = 19,
         Internal,
         MarginalEmployed,
-        Memorial,
-        MinijobApprenticeStudentCommercial,
+        MinijobApprenticeStudentCommercial = 23,
         MinijobApprenticeStudentIndustrial,
         Model,
         Occasional,
@@ -41,8 +40,7 @@ namespace TellaLin.Enums.Users
         Seasonal,
         Self,
         SelfEmployed,
-        ShiftWorker,
-        Shiftworker,
+        Shiftworker = 37,
         Student,
         Substitute,
         TariffPayment,
@@ -51,7 +49,9 @@ namespace TellaLin.Enums.Users
         TrustBasedWorktime,
         Wage,
         WageWorker,
-        Wageworker,
-        Worker
+        Employee = Corporation, FixedWorkingTime = Corporation,
+        Freelancer = SelfEmployed, Memorial = SelfEmployed,
+        HourlyWage = WageWorker, Wageworker = WageWorker, Worker = WageWorker,
+        DailyWage = Shiftworker, ShiftWorker = Shiftworker
     }
 }

@@ -1,6 +1,8 @@
 using System;
-using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Security.Principal;
+using System.Threading;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using TellaLin.Business;
@@ -9,7 +11,8 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Enums.Users;
-using TellaLin.Module.Infrastructure.Configuration;
+using TellaLin.Update;
+using TellaLin.Update.Services;
 using Xunit;
 using static TellaLin.Tests.CoreServices.CoreServiceSetup;
 
@@ -27,8 +30,10 @@ namespace TellaLin.Tests.CoreServices
         public void LogOnSucceedsAndAWrongPasswordIsAFault()
         {
             var service = new TpAuthenticationService();
+            // With the rights the fire and hire timer (029) gives a hired user.
+            CreateUser(Connection("anna"), "hans", UserRights.Default);
 
-            var validated = service.ValidateAuthentication(out var fault, LogOn("anna"), Factory.ClientApplicationKeys);
+            var validated = service.ValidateAuthentication(out var fault, LogOn("hans"), Factory.ClientApplicationKeys);
             Assert.Null(fault);
             Assert.NotEmpty(validated.ValidatedPermissions);
 
@@ -37,7 +42,7 @@ namespace TellaLin.Tests.CoreServices
         }
 
         [Fact]
-        public void SavedTimeEntryIsFound()
+        public void SavedTimeEntryIsFoundAndAnAdministratorAssignsItToAnotherProject()
         {
             var day = new DateTime(2024, 3, 5, 8, 0, 0);
             BookPlanning(day);
@@ -51,22 +56,47 @@ namespace TellaLin.Tests.CoreServices
             // Filtered to other projects, the entry is not found.
             search.FilteredProjects = new System.Collections.Generic.List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
             Assert.Empty(service.SearchTimeEntries(out fault, LogOn("anna"), search));
+
+            // The time sheet's context menu (timeEntries@restrictedEdit).
+            var building = PublicProject("Neubau");
+            service.AssignTimeEntriesToProjects(out fault, LogOn("anna"), new[] { found.Single().Id }, building.Id, building.TaskList?.FirstOrDefault()?.Id ?? Guid.Empty);
+            Assert.True(fault == null, fault?.Message);
+            search.FilteredProjects = null;
+            Assert.Equal(building.Id, service.SearchTimeEntries(out fault, LogOn("anna"), search).Single().ProjectId);
         }
 
-        /// <summary>The recalculation timer's search (029 RecalcSummaryTimer), signed on as the update service's timers sign on (029 ServiceTimerBase).</summary>
+        /// <summary>
+        /// The update service's timers (029) on a user CreateUser made, signed on by their own ServiceTimerBase.CreateTechnicalUser:
+        /// the core-time check's daily summaries, the recalculation's search and the summary it writes back.
+        /// </summary>
         [Fact]
-        public void TheBackgroundAccountFindsTheSummariesToRecalculate()
+        public void TheBackgroundAccountReadsAndRecalculatesTheSummariesOfACreatedUser()
         {
-            var day = TimeHelper.Today.ToString(CultureInfo.InvariantCulture.DateTimeFormat.ShortDatePattern, CultureInfo.InvariantCulture);
-            var background = LogOn("tp_background");
-            background.TpHashedPwd = (day + IoC.Kernel.Get<ITechnicalAccounts>().GetModulePasswordKey("TpCoreDb") + day).GetSha1Hash();
+            BookPlanning(TimeHelper.FirstDateInMonth(TimeHelper.Today).AddHours(8));
+            var anna = Connection("anna");
+            AppSettings.Register();
+            BindClient(FreeLoopbackAddress());
+            TpAuthentication background;
+            using (var timer = new RecalcSummaryTimer(IoC.Kernel.Get<AppSettings>(), () => false, null))
+                background = (TpAuthentication)typeof(ServiceTimerBase).GetMethod("CreateTechnicalUser", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(timer, new object[] { "tests" });
+            var users = new UserSearchDto { UserFiltering = UserFiltering.SelectedUsers, UserIds = new[] { anna.CurrentUserId } };
+            // Each call to the server starts without the principal anna's calls left.
+            Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity(string.Empty), new string[0]);
 
-            var summaries = new SummaryServiceImpl().SearchMonthlySummaries(out var fault, background,
+            var days = new ReportingServiceImpl().GetDailySummaries(out var fault, background, TimeHelper.Today, TimeHelper.Today, users);
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(TimeHelper.Today, days.Single().Date);
+
+            var service = new SummaryServiceImpl();
+            var stale = service.SearchMonthlySummaries(out fault, background,
                 new MonthlySummarySearchDto { UserFiltering = UserFiltering.UsersActiveToday, LastCalculationTime = TimeHelper.Today, TimeFrameFiltering = TimeFrameFiltering.MonthActive });
-            Assert.True(fault == null && summaries != null, fault?.Message);
+            Assert.Equal(anna.CurrentUserId, stale.Single().User.Id);
+            service.ReCalculateAllSummaries(out fault, background, users, TimeHelper.Today);
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(4, Factory.SummaryService.LoadSummary(anna, anna.CurrentUserId, TimeHelper.Today.Month, TimeHelper.Today.Year).Worktime, 2);
         }
 
-        /// <summary>One name the callers pass per search UserSearch makes: the logon user, all, the given ids, the active ones among them.</summary>
+        /// <summary>One name the callers pass per search UserSearch makes: the logon user, all, the given ids, the active ones among them (otto fired as 029 FireAndHireTimer fires).</summary>
         [Theory]
         [InlineData(UserFiltering.Principal, "anna")]
         [InlineData(UserFiltering.ExcludeNone, "anna gast otto tp_support")]
@@ -75,7 +105,7 @@ namespace TellaLin.Tests.CoreServices
         public void EachUserFilteringIsOneOfTheSearches(UserFiltering filtering, string expected)
         {
             var connection = Connection("anna");
-            CreateUser(connection, "otto", UserRights.Inactive);
+            CreateUser(connection, "otto", UserRights.Blocked);
             var ids = new[] { "gast", "otto" }.Select(n => Factory.UserService.EvaluateUserId(connection, n)).ToArray();
 
             var users = new TpAuthenticationService().SearchAuthorizedUsers(out var fault, LogOn("anna"), new UserSearchDto { UserFiltering = filtering, UserIds = ids });

@@ -47,8 +47,6 @@ namespace TellaLin.Enums.Users {
 		Leader = 30,
 		LeaderColleague = 31,
 		LeaderColleagueDismissed = 32,
-		Blocked = 33,
-		Default = 34,
 		Employer = 35,
 		NFC_Tag_Terminal = 36,
 		Archived = 37,
@@ -67,6 +65,8 @@ namespace TellaLin.Enums.Users {
 		PersonnelAndProjectManager = HumanResourceAndProjectManager, HumanResourceAndProjectManagement = HumanResourceAndProjectManager,
 		PrivacyOffice = PrivacyOfficer,
 		Nothing = None, DataAdministrator = Edit, SystemAdministrator = Full, Supervisor = Admin, Everything = HumanResourceAndProjectManager,
-		All = View, EqualTo = View, Normal = Edit, Unknown = Undefined
+		All = View, EqualTo = View, Normal = Edit, Unknown = Undefined,
+		// The fire and hire timer (029) sets these: a leaving user is fired, a joining one gets a new user's rights.
+		Blocked = Fired, Default = ReadOnly
 	}
 }
