@@ -17,6 +17,7 @@ using TellaLin.CommonDialogs.Core;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.SyncService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Core.Services.TimeEntryService.Mappings;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Core.Wcf.Client.TimeEntryService;
 using TellaLin.Dao.Groups;
@@ -437,8 +438,17 @@ namespace TellaLin.TelviLia {
 
     private void OnExportToDiamantSoftware(object sender, EventArgs e) => Publish(new NavigateToDiamantSoftwareExport(Authentication, DateTime.Today));
 
-    private void EditEntry(ITimeEntry entry, TimeEntryContextEnumeration context) =>
-      Run(() => ShowDialog(new TimeEntryDialog(Connection, identityId, entry, context, false)));
+    /// <summary>The entry dialog; a single entry it accepts is stored through the time entry service's save with validation.</summary>
+    private void EditEntry(ITimeEntry entry, TimeEntryContextEnumeration context) => Run(() => {
+      using (var dialog = new TimeEntryDialog(Connection, identityId, entry, context, false)) {
+        if (dialog.ShowDialog(this) != DialogResult.OK) return;
+        if (context != TimeEntryContextEnumeration.NewEntrySeries) SaveEntry(dialog.TimeEntry);
+        LoadTimeEntries();
+      }
+    });
+
+    private static void SaveEntry(ITimeEntry entry) =>
+      TimeEntryCall(ts => { ts.ValidateAndSaveTimeEntry(out var fault, Authentication, entry.ToTimeEntrySaveDto()); return fault; });
 
     private void OnEditCreateNewEntry(object sender, EventArgs e) => EditEntry(null, TimeEntryContextEnumeration.NewTimeEntry);
 

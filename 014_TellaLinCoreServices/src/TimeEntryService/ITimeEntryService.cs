@@ -48,6 +48,9 @@ namespace TellaLin.Core.Services.TimeEntryService
         bool CheckTimeEntryOverlapping(out TpFault fault, TpAuthentication authentication, TimeEntryDto entryToCheckOverlapping);
 
         [OperationContract]
+        TimeEntrySaveResult ValidateAndSaveTimeEntry(out TpFault fault, TpAuthentication authentication, TimeEntrySaveDto timeEntry);
+
+        [OperationContract]
         void CopyTimeEntries(out TpFault fault, TpAuthentication authentication, List<TimeEntrySaveDto> entriesToCopy, DateTime insertAt);
 
         [OperationContract]

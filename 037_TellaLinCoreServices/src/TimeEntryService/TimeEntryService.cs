@@ -118,53 +118,6 @@ namespace TellaLin.Core.Services.TimeEntryService
                 });
         }
 
-        public TimeEntrySaveResult ValidateAndSaveTimeEntry(out TpFault fault, TpAuthentication authentication, TimeEntrySaveDto timeEntry)
-        {
-            // -1 is a sentinel outside the named results; it is returned unchanged when
-            // authentication fails, the entry is null, or the call faults before SaveTimeEntry
-            // sets it.
-            var saveResult = (TimeEntrySaveResult)(-1);
-            var connection = Authentication.Evaluate(authentication, out fault, "timeEntries@manage");
-            if (fault != null)
-            {
-                return saveResult;
-            }
-            // A null entry returns the -1 sentinel with a null fault, so callers must check the
-            // result and not only the fault.
-            if (timeEntry == null)
-            {
-                return saveResult;
-            }
-
-            fault = ServiceHelper.ExecuteSafeCall((exc) => TechLogService.LogException(typeof(TimeEntryService), exc),
-                () =>
-                {
-                    ITimeEntry timeEntryForSave;
-                    if (timeEntry.IsNew)
-                    {
-                        // New entries are owned by the acting identity, not the principal.
-                        timeEntryForSave = timeEntry.ToTimeEntry(Authentication.IdentityId);
-                    }
-                    else
-                    {
-                        timeEntryForSave = TimeEntryServiceBl.LoadTimeEntry(connection, timeEntry.Id);
-                        // An existing entry may be saved by the signed-in principal or by the
-                        // identity it currently acts as; any other owner aborts the save, and
-                        // ExecuteSafeCall turns the exception into the returned fault.
-                        if (timeEntryForSave.UserId != Authentication.PrincipalId && timeEntryForSave.UserId != Authentication.IdentityId)
-                        {
-                            throw new DataBelongsToDifferentProfileException();
-                        }
-                        timeEntryForSave.EnrichTimeEntry(timeEntry);
-                    }
-                    // Validation runs before saving so an invalid entry throws and is never
-                    // written.
-                    TimeEntryServiceBl.ValidateTimeEntry(connection, timeEntryForSave, false);
-                    TimeEntryServiceBl.SaveTimeEntry(connection, timeEntryForSave, true, out saveResult);
-                });
-            return saveResult;
-        }
-
         public TimeEntrySaveResult ValidateAndSaveRestrictedTimeEntry(out TpFault fault, TpAuthentication authentication, TimeEntryRestrictedSaveDto timeEntry)
         {
             var saveResult = (TimeEntrySaveResult)(-1);

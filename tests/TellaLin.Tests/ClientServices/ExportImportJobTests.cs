@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using TellaLin.Business.Client;
 using TellaLin.Business.Client.Timesheet;
@@ -115,6 +116,24 @@ namespace TellaLin.Tests.ClientServices
 			Assert.Equal("Abnahme", stored.TaskName);
 			Assert.Equal(entry.LogoffTime, stored.LogoffTime);
 			Assert.Equal(entry.Description, stored.Description);
+		}
+
+		/// <summary>Edit › Edit entry: the changed copy of the row that the time sheet's entry dialog hands back is stored.</summary>
+		[Fact]
+		public void EntryTheMainClientsEntryDialogHandsBackIsStored()
+		{
+			CoreServiceSetup.InitWithNewDatabase();
+			var day = new DateTime(2024, 3, 5, 8, 0, 0);
+			CoreServiceSetup.BookPlanning(day);
+			var search = new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true };
+			var edited = new TimeEntryDecorator(new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), search).Single()).LazyClone<TimeEntryStub, ITimeEntry>();
+			edited.Description = "Entwurf";
+			IoC.Kernel.Rebind<TpAuthentication>().ToConstant(CoreServiceSetup.LogOn("anna"));
+
+			using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, ITimeEntryService>("/Api/TpTimeEntries.svc"))
+				MainForm("SaveEntry", edited);
+
+			Assert.Equal("Entwurf", new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), search).Single().Description);
 		}
 
 		private static object MainForm(string method, params object[] arguments) =>

@@ -8,6 +8,7 @@ using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.Users;
 using TellaLin.Module.Infrastructure.Configuration;
 using Xunit;
@@ -51,6 +52,35 @@ namespace TellaLin.Tests.CoreServices
             // Filtered to other projects, the entry is not found.
             search.FilteredProjects = new System.Collections.Generic.List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
             Assert.Empty(service.SearchTimeEntries(out fault, LogOn("anna"), search));
+        }
+
+        /// <summary>The entry editors' OK (035 ClientEditTimeEntryViewModel, the WPF programs' EditTimeEntryViewModel): the changed entry, sent through the client as they build it, is stored; a refused save comes back as the service's fault.</summary>
+        [Fact]
+        public void EditedTimeEntrySavedThroughTheClientIsStored()
+        {
+            var day = new DateTime(2024, 3, 5, 8, 0, 0);
+            BookPlanning(day);
+            var search = new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true };
+            var entry = new TimeEntryServiceImpl().SearchTimeEntries(out _, LogOn("anna"), search).Single();
+            var edited = new TimeEntrySaveDto { Id = entry.Id, LogonName = entry.LogonName, LogonTime = entry.LogonTime, LogoffTime = entry.LogoffTime.AddHours(1), ProjectId = entry.ProjectId, TaskId = entry.TaskId,
+                CustomerId = entry.CustomerId, Description = "Entwurf", Usage = entry.Usage, BreakTime = entry.BreakTime, IsImportant = entry.IsImportant, IsOnSite = entry.IsOnSite, IsNotInvoiced = entry.IsNotInvoiced, HasBeenPaid = entry.HasBeenPaid };
+
+            TpFault Save(string user)
+            {
+                TpFault fault = null;
+                IoC.Kernel.Get<TimeEntryServiceDelegate>()(s => s.EndValidateAndSaveTimeEntry(out fault, s.BeginValidateAndSaveTimeEntry(LogOn(user), edited, null)), throwException: true);
+                return fault;
+            }
+
+            using (ClientHost<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc"))
+            {
+                // gast (View) lacks timeEntries@manage: the editors show the service's refusal.
+                Assert.IsType<TpAuthenticationFault>(Save("gast"));
+                var fault = Save("anna");
+                Assert.True(fault == null, fault?.Message);
+            }
+            var stored = new TimeEntryServiceImpl().SearchTimeEntries(out _, LogOn("anna"), search).Single();
+            Assert.Equal(("Entwurf", 5.0), (stored.Description, stored.Duration));
         }
 
         /// <summary>The recalculation timer's search (029 RecalcSummaryTimer), signed on as the update service's timers sign on (029 ServiceTimerBase).</summary>
