@@ -10,6 +10,7 @@ using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.Users;
 using TellaLin.Update;
 using TellaLin.Update.Services;
@@ -63,6 +64,22 @@ namespace TellaLin.Tests.CoreServices
             Assert.True(fault == null, fault?.Message);
             search.FilteredProjects = null;
             Assert.Equal(building.Id, service.SearchTimeEntries(out fault, LogOn("anna"), search).Single().ProjectId);
+        }
+
+        /// <summary>The entry editors' OK (035 ClientEditTimeEntryViewModel, the WPF programs' EditTimeEntryViewModel) through the client:
+        /// a refused save comes back as the service's fault, which they show (the stored save is MainForm's test).</summary>
+        [Fact]
+        public void RefusedTimeEntrySaveThroughTheClientIsTheServicesFault()
+        {
+            var day = new DateTime(2024, 3, 5, 8, 0, 0);
+            BookPlanning(day);
+            var entry = new TimeEntryServiceImpl().SearchTimeEntries(out _, LogOn("anna"), new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true }).Single();
+            TpFault fault = null;
+            using (ClientHost<TimeEntryServiceImpl, TellaLin.Core.Services.TimeEntryService.ITimeEntryService>("/Api/TpTimeEntries.svc"))
+                IoC.Kernel.Get<TimeEntryServiceDelegate>()(s => s.EndValidateAndSaveTimeEntry(out fault, s.BeginValidateAndSaveTimeEntry(LogOn("gast"), new TimeEntrySaveDto { Id = entry.Id, Description = "Entwurf" }, null)), throwException: true);
+
+            // gast (View) lacks timeEntries@manage.
+            Assert.IsType<TpAuthenticationFault>(fault);
         }
 
         /// <summary>
