@@ -450,7 +450,8 @@ namespace TellaLin.TelviLia {
     private static void SaveEntry(ITimeEntry entry) =>
       TimeEntryCall(ts => { ts.ValidateAndSaveTimeEntry(out var fault, Authentication, entry.ToTimeEntrySaveDto()); return fault; });
 
-    private void OnEditCreateNewEntry(object sender, EventArgs e) => EditEntry(null, TimeEntryContextEnumeration.NewTimeEntry);
+    private void OnEditCreateNewEntry(object sender, EventArgs e) =>
+      Run(() => EditEntry(Factory.TimeEntryService.CreateNewTimeEntry(Connection, identityId, DateTime.Today), TimeEntryContextEnumeration.NewTimeEntry));
 
     private void OnEditCreateNewEntrySeries(object sender, EventArgs e) => EditEntry(null, TimeEntryContextEnumeration.NewEntrySeries);
 
