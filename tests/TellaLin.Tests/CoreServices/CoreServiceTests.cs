@@ -28,7 +28,7 @@ namespace TellaLin.Tests.CoreServices
         }
 
         [Fact]
-        public void LogOnSucceedsAndAWrongPasswordIsAFault()
+        public void LogOnSucceedsAndWrongPasswordsAreRefusedThenLocked()
         {
             var service = new TpAuthenticationService();
             // With the rights the fire and hire timer (029) gives a hired user.
@@ -38,8 +38,14 @@ namespace TellaLin.Tests.CoreServices
             Assert.Null(fault);
             Assert.NotEmpty(validated.ValidatedPermissions);
 
-            Assert.Null(service.ValidateAuthentication(out fault, LogOn("anna", "falsch"), Factory.ClientApplicationKeys));
-            Assert.IsType<TpAuthenticationFault>(fault);
+            // A wrong password is refused as such; the fifth in a row locks the account, even for the right one.
+            for (var i = 0; i < 5; i++)
+            {
+                Assert.Null(service.ValidateAuthentication(out fault, LogOn("hans", "falsch"), Factory.ClientApplicationKeys));
+                Assert.Equal(TellaLin.Module.Infrastructure.ModuleResources.IncorrectPassword, fault.Message);
+            }
+            service.ValidateAuthentication(out fault, LogOn("hans"), Factory.ClientApplicationKeys);
+            Assert.Equal(AuthenticationFailure.UserIsLockedOut, ((TpAuthenticationFault)fault).Failure);
         }
 
         [Fact]

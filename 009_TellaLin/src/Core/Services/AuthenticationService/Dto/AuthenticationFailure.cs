@@ -95,7 +95,6 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         DatabaseCheckFailed,
         DatabaseOutdated,
         EmptyPassword,
-        FalseUser,
         ForeignAuthenticationFailed,
         ForeignAuthenticationMultipleUsers,
         ForeignAuthenticationNoMapping,
@@ -103,7 +102,6 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         IdentityFailure,
         InsufficientRightsToSwitchIdentity,
         InternalError,
-        InvalidLogon,
         MandantenNotFound,
         NoAdmin,
         NoIdentifiersExist,
@@ -112,9 +110,7 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         NoPasswordSpecified,
         NoTellaLinDatabase,
         OpenIdAuthenticationRequired,
-        PasswordInvalid,
         PasswordLogonDenied,
-        PasswordMissmatch,
         PasswordNotChange,
         PermissionCheckFailed,
         ProfileMissmatch,
@@ -133,15 +129,18 @@ namespace TellaLin.Core.Services.AuthenticationService.Dto
         UserIsMissing,
         UserNameAndPasswordInValid,
         UserNameIsEmpty,
-        UserProfileNotExisting,
-        UserWasNotFound,
         WebCallConnectionIsNull,
-        WrongLogonName,
-        WrongPassword,
 
         /// <summary>
         /// The answer the service gives a profile that needs a password (the Studio opens its password page on it).
         /// </summary>
-        AuthPromiseMissing = PasswordRequired
+        AuthPromiseMissing = PasswordRequired,
+
+        /// <summary>
+        /// The names the services and the fault factory give a wrong password (the factory's message is IncorrectPassword's,
+        /// the log-on lock counts PasswordInvalid) and an unknown logon name (the lock counts UserWasNotFound).
+        /// </summary>
+        InvalidLogon = IncorrectPassword, PasswordMissmatch = IncorrectPassword, PasswordInvalid = IncorrectPassword, WrongPassword = IncorrectPassword,
+        FalseUser = UserProfileNotFound, UserWasNotFound = UserProfileNotFound, UserProfileNotExisting = UserProfileNotFound, WrongLogonName = UserProfileNotFound
     }
 }
