@@ -60,7 +60,7 @@ namespace TellaLin.Tests.ClientServices
 			new ReportTimeEntryDto { User = new ReportUserDto { UserId = userId, PersonnelNumber = "P" + userId.ToString().Substring(0, 4) }, Project = new ReportProjectDto { CostCenter = "KST-7" }, LogonTime = logon, Worktime100 = hours };
 
 		private static ReportSummaryDto Summary(Guid userId, WorkContract contract) =>
-			new ReportSummaryDto { UserId = userId, PersonnelNumber = "P" + userId.ToString().Substring(0, 4), WorkContract = contract, Month = 3, Year = 2024 };
+			new ReportSummaryDto { YearlySummary = new ReportYearlySummaryDto { User = Entry(userId, default, 0).User }, WorkContract = contract, Month = 3, Year = 2024 };
 
 		[Fact]
 		public void DatevWorkLinesBookHoursPerContractToTheWageTypes()

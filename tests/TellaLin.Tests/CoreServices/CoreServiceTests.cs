@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.Reflection;
+using System.Collections.Generic;
 using System.Security.Principal;
 using System.Threading;
 using PrilaVia.Utils;
@@ -8,8 +8,11 @@ using PrilaVia.Utils.IoC;
 using TellaLin.Business;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Core.Services.ReportingService;
+using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Core.Wcf.Client;
 using TellaLin.Enums.Users;
 using TellaLin.Update;
 using TellaLin.Update.Services;
@@ -65,9 +68,16 @@ namespace TellaLin.Tests.CoreServices
             Assert.Equal(building.Id, service.SearchTimeEntries(out fault, LogOn("anna"), search).Single().ProjectId);
         }
 
+        /// <summary>The update service's core-time check (029), its sign-on exposed.</summary>
+        private class Timer : CoreTimeViolationCheckTimer
+        {
+            public Timer() : base(IoC.Kernel.Get<AppSettings>(), () => false, null) { }
+            public TpAuthentication TechnicalUser() => CreateTechnicalUser("tests");
+        }
+
         /// <summary>
         /// The update service's timers (029) on a user CreateUser made, signed on by their own ServiceTimerBase.CreateTechnicalUser:
-        /// the core-time check's daily summaries, the recalculation's search and the summary it writes back.
+        /// the core-time check's daily summaries over WCF, the recalculation's search and the summary it writes back.
         /// </summary>
         [Fact]
         public void TheBackgroundAccountReadsAndRecalculatesTheSummariesOfACreatedUser()
@@ -75,17 +85,22 @@ namespace TellaLin.Tests.CoreServices
             BookPlanning(TimeHelper.FirstDateInMonth(TimeHelper.Today).AddHours(8));
             var anna = Connection("anna");
             AppSettings.Register();
-            BindClient(FreeLoopbackAddress());
-            TpAuthentication background;
-            using (var timer = new RecalcSummaryTimer(IoC.Kernel.Get<AppSettings>(), () => false, null))
-                background = (TpAuthentication)typeof(ServiceTimerBase).GetMethod("CreateTechnicalUser", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(timer, new object[] { "tests" });
             var users = new UserSearchDto { UserFiltering = UserFiltering.SelectedUsers, UserIds = new[] { anna.CurrentUserId } };
+            List<ReportDailySummaryDto> days = null;
+            TpFault fault = null;
+            TpAuthentication background;
+            // As the timer calls it: through the client's delegate, the reply serialized.
+            using (ClientHost<ReportingServiceImpl, IReportingService>("/Api/TpReporting.svc"))
+            {
+                using (var timer = new Timer())
+                    background = timer.TechnicalUser();
+                IoC.Kernel.Get<ReportingServiceDelegate>()(s => days = s.GetDailySummaries(out fault, background, TimeHelper.Today, TimeHelper.Today, users), throwException: true);
+            }
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(anna.CurrentUserId, days.Single().UserId);
+            Assert.Equal(TimeHelper.Today, days.Single().Date);
             // Each call to the server starts without the principal anna's calls left.
             Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity(string.Empty), new string[0]);
-
-            var days = new ReportingServiceImpl().GetDailySummaries(out var fault, background, TimeHelper.Today, TimeHelper.Today, users);
-            Assert.True(fault == null, fault?.Message);
-            Assert.Equal(TimeHelper.Today, days.Single().Date);
 
             var service = new SummaryServiceImpl();
             var stale = service.SearchMonthlySummaries(out fault, background,

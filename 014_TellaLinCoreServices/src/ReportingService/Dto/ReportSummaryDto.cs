@@ -8,17 +8,17 @@ namespace TellaLin.Core.Services.ReportingService.Dto
     [DataContract]
     public class ReportSummaryDto : ReportAuditEntityDto, IReportSummary
     {
-        [DataMember]
-        public double? AdditionalLeave { get; set; }
+        [IgnoreDataMember]
+        public double? AdditionalLeave { get { return YearlySummary.AdditionalLeave; } }
 
-        [DataMember]
-        public double AdditionalLeaveAsDays { get; set; }
+        [IgnoreDataMember]
+        public double AdditionalLeaveAsDays { get { return YearlySummary.AdditionalLeaveAsDays; } }
 
-        [DataMember]
-        public double? AnnualLeave { get; set; }
+        [IgnoreDataMember]
+        public double? AnnualLeave { get { return YearlySummary.AnnualLeave; } }
 
-        [DataMember]
-        public double AnnualLeaveAsDays { get; set; }
+        [IgnoreDataMember]
+        public double AnnualLeaveAsDays { get { return YearlySummary.AnnualLeaveAsDays; } }
 
         [DataMember]
         public double BankHoliday { get; set; }
@@ -26,23 +26,23 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double BankHolidayAsDays { get; set; }
 
-        [DataMember]
-        public string BankIdentifierCode { get; set; }
+        [IgnoreDataMember]
+        public string BankIdentifierCode { get { return User.BankIdentifierCode; } }
 
-        [DataMember]
-        public string BankingInstitut { get; set; }
+        [IgnoreDataMember]
+        public string BankingInstitut { get { return User.BankingInstitut; } }
 
-        [DataMember]
-        public string BirthName { get; set; }
+        [IgnoreDataMember]
+        public string BirthName { get { return User.BirthName; } }
 
-        [DataMember]
-        public DateTime? Birthday { get; set; }
+        [IgnoreDataMember]
+        public DateTime? Birthday { get { return User.Birthday; } }
 
-        [DataMember]
-        public string Birthplace { get; set; }
+        [IgnoreDataMember]
+        public string Birthplace { get { return User.Birthplace; } }
 
-        [DataMember]
-        public Guid BranchId { get; set; }
+        [IgnoreDataMember]
+        public Guid BranchId { get { return User.BranchId; } }
 
         [DataMember]
         public double Breaktime { get; set; }
@@ -68,71 +68,71 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public DateTime Date { get; set; }
 
-        [DataMember]
-        public DateTime? DateOfJoining { get; set; }
+        [IgnoreDataMember]
+        public DateTime? DateOfJoining { get { return User.DateOfJoining; } }
 
         [DataMember]
         public double DecreasePaidTime { get; set; }
 
-        [DataMember]
-        public double DefaultAdditionalLeaveAsDays { get; set; }
+        [IgnoreDataMember]
+        public double DefaultAdditionalLeaveAsDays { get { return User.DefaultAdditionalLeaveAsDays; } }
 
-        [DataMember]
-        public double? DefaultAnnualLeave { get; set; }
+        [IgnoreDataMember]
+        public double? DefaultAnnualLeave { get { return User.DefaultAnnualLeave; } }
 
-        [DataMember]
-        public double DefaultAnnualLeaveAsDays { get; set; }
+        [IgnoreDataMember]
+        public double DefaultAnnualLeaveAsDays { get { return User.DefaultAnnualLeaveAsDays; } }
 
-        [DataMember]
-        public DateTime DefaultBeginOfWork { get; set; }
+        [IgnoreDataMember]
+        public DateTime DefaultBeginOfWork { get { return User.DefaultBeginOfWork; } }
 
-        [DataMember]
-        public double DefaultChargingJourneyTime { get; set; }
+        [IgnoreDataMember]
+        public double DefaultChargingJourneyTime { get { return User.DefaultChargingJourneyTime; } }
 
-        [DataMember]
-        public bool DefaultIsPaidOvertimeCalculated { get; set; }
+        [IgnoreDataMember]
+        public bool DefaultIsPaidOvertimeCalculated { get { return User.DefaultIsPaidOvertimeCalculated; } }
 
-        [DataMember]
-        public LeaveCalculation DefaultLeaveCalculation { get; set; }
+        [IgnoreDataMember]
+        public LeaveCalculation DefaultLeaveCalculation { get { return User.DefaultLeaveCalculation; } }
 
-        [DataMember]
-        public LeaveCarryForward DefaultLeaveCarryForward { get; set; }
+        [IgnoreDataMember]
+        public LeaveCarryForward DefaultLeaveCarryForward { get { return User.DefaultLeaveCarryForward; } }
 
-        [DataMember]
-        public LeaveExpiration DefaultLeaveExpiration { get; set; }
+        [IgnoreDataMember]
+        public LeaveExpiration DefaultLeaveExpiration { get { return User.DefaultLeaveExpiration; } }
 
-        [DataMember]
-        public double DefaultLeavePerDay { get; set; }
+        [IgnoreDataMember]
+        public double DefaultLeavePerDay { get { return User.DefaultLeavePerDay; } }
 
-        [DataMember]
-        public double DefaultMaximumOvertime { get; set; }
+        [IgnoreDataMember]
+        public double DefaultMaximumOvertime { get { return User.DefaultMaximumOvertime; } }
 
-        [DataMember]
-        public OvertimeCutMode DefaultOvertimeCutMode { get; set; }
+        [IgnoreDataMember]
+        public OvertimeCutMode DefaultOvertimeCutMode { get { return User.DefaultOvertimeCutMode; } }
 
-        [DataMember]
-        public double DefaultOvertimeStartsAt { get; set; }
+        [IgnoreDataMember]
+        public double DefaultOvertimeStartsAt { get { return User.DefaultOvertimeStartsAt; } }
 
-        [DataMember]
-        public double DefaultRemainingLeaveAsDays { get; set; }
+        [IgnoreDataMember]
+        public double DefaultRemainingLeaveAsDays { get { return User.DefaultRemainingLeaveAsDays; } }
 
-        [DataMember]
-        public Guid DepartmentId { get; set; }
+        [IgnoreDataMember]
+        public Guid DepartmentId { get { return User.DepartmentId; } }
 
-        [DataMember]
-        public string DisplayName { get; set; }
+        [IgnoreDataMember]
+        public string DisplayName { get { return WorkModel.DisplayName; } }
 
         [DataMember]
         public double Drivetime { get; set; }
 
-        [DataMember]
-        public string Email { get; set; }
+        [IgnoreDataMember]
+        public string Email { get { return User.Email; } }
 
         [DataMember]
         public double? EndCalcPaidOvertime { get; set; }
 
-        [DataMember]
-        public DateTime EndOfYearlySummary { get; set; }
+        [IgnoreDataMember]
+        public DateTime EndOfYearlySummary { get { return YearlySummary.EndOfYearlySummary; } }
 
         [DataMember]
         public double EstimatedPaidtimePerMonth { get; set; }
@@ -155,38 +155,38 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public bool ExceptionForMinusWorkingTimeAccount { get; set; }
 
-        [DataMember]
-        public string FixedSalaryTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string FixedSalaryTypeNo { get { return User.FixedSalaryTypeNo; } }
 
-        [DataMember]
-        public double FridayEstimatedWorkTime { get; set; }
+        [IgnoreDataMember]
+        public double FridayEstimatedWorkTime { get { return WorkModel.FridayEstimatedWorkTime; } }
 
-        [DataMember]
-        public bool FridayHasToWork { get; set; }
+        [IgnoreDataMember]
+        public bool FridayHasToWork { get { return WorkModel.FridayHasToWork; } }
 
         [DataMember]
         public bool HasInMonthOvertimeLimit { get; set; }
 
-        [DataMember]
-        public bool HasOtherJobs { get; set; }
+        [IgnoreDataMember]
+        public bool HasOtherJobs { get { return User.HasOtherJobs; } }
 
-        [DataMember]
-        public double HourlyWage { get; set; }
+        [IgnoreDataMember]
+        public double HourlyWage { get { return User.HourlyWage; } }
 
-        [DataMember]
-        public string HourlyWageTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string HourlyWageTypeNo { get { return User.HourlyWageTypeNo; } }
 
-        [DataMember]
-        public double HoursPerWeek { get; set; }
+        [IgnoreDataMember]
+        public double HoursPerWeek { get { return WorkModel.HoursPerWeek; } }
 
-        [DataMember]
-        public double HoursPerWeekRegular { get; set; }
+        [IgnoreDataMember]
+        public double HoursPerWeekRegular { get { return WorkModel.HoursPerWeekRegular; } }
 
-        [DataMember]
-        public string InsurancePolicyNumber { get; set; }
+        [IgnoreDataMember]
+        public string InsurancePolicyNumber { get { return User.InsurancePolicyNumber; } }
 
-        [DataMember]
-        public string InternationalBankAccountNumber { get; set; }
+        [IgnoreDataMember]
+        public string InternationalBankAccountNumber { get { return User.InternationalBankAccountNumber; } }
 
         [DataMember]
         public bool IsEmployee { get; set; }
@@ -194,8 +194,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public bool IsFreelancer { get; set; }
 
-        [DataMember]
-        public bool IsMainJob { get; set; }
+        [IgnoreDataMember]
+        public bool IsMainJob { get { return User.IsMainJob; } }
 
         [DataMember]
         public bool IsPaidOvertimeCalculated { get; set; }
@@ -206,14 +206,14 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public bool IsShiftworker { get; set; }
 
-        [DataMember]
-        public bool IsShiftworkerByDefault { get; set; }
+        [IgnoreDataMember]
+        public bool IsShiftworkerByDefault { get { return User.IsShiftworkerByDefault; } }
 
-        [DataMember]
-        public bool IsShortTimeWork { get; set; }
+        [IgnoreDataMember]
+        public bool IsShortTimeWork { get { return WorkModel.IsShortTimeWork; } }
 
-        [DataMember]
-        public bool IsUserInCoverage { get; set; }
+        [IgnoreDataMember]
+        public bool IsUserInCoverage { get { return User.IsUserInCoverage; } }
 
         [DataMember]
         public bool IsWagePaymentBasedOnFixedQuotaOfHours { get; set; }
@@ -227,14 +227,14 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public bool IsWageworker { get; set; }
 
-        [DataMember]
-        public bool IsWageworkerByDefault { get; set; }
+        [IgnoreDataMember]
+        public bool IsWageworkerByDefault { get { return User.IsWageworkerByDefault; } }
 
-        [DataMember]
-        public string JobDescription { get; set; }
+        [IgnoreDataMember]
+        public string JobDescription { get { return User.JobDescription; } }
 
-        [DataMember]
-        public DateTime? LastSyncTime { get; set; }
+        [IgnoreDataMember]
+        public DateTime? LastSyncTime { get { return User.LastSyncTime; } }
 
         [DataMember]
         public double Leave { get; set; }
@@ -242,50 +242,50 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double LeaveAsDays { get; set; }
 
-        [DataMember]
-        public double LeaveAsDaysInYear { get; set; }
+        [IgnoreDataMember]
+        public double LeaveAsDaysInYear { get { return YearlySummary.LeaveAsDaysInYear; } }
 
-        [DataMember]
-        public double LeaveAsDaysInYearNewPeriod { get; set; }
+        [IgnoreDataMember]
+        public double LeaveAsDaysInYearNewPeriod { get { return YearlySummary.LeaveAsDaysInYearNewPeriod; } }
 
-        [DataMember]
-        public double LeaveAsDaysInYearUntilExpiration { get; set; }
+        [IgnoreDataMember]
+        public double LeaveAsDaysInYearUntilExpiration { get { return YearlySummary.LeaveAsDaysInYearUntilExpiration; } }
 
-        [DataMember]
-        public LeaveCalculation LeaveCalculation { get; set; }
+        [IgnoreDataMember]
+        public LeaveCalculation LeaveCalculation { get { return YearlySummary.LeaveCalculation; } }
 
-        [DataMember]
-        public LeaveCarryForward LeaveCarryForward { get; set; }
+        [IgnoreDataMember]
+        public LeaveCarryForward LeaveCarryForward { get { return YearlySummary.LeaveCarryForward; } }
 
-        [DataMember]
-        public LeaveExpiration LeaveExpiration { get; set; }
+        [IgnoreDataMember]
+        public LeaveExpiration LeaveExpiration { get { return YearlySummary.LeaveExpiration; } }
 
-        [DataMember]
-        public DateTime LeaveExpirationDate { get; set; }
+        [IgnoreDataMember]
+        public DateTime LeaveExpirationDate { get { return YearlySummary.LeaveExpirationDate; } }
 
-        [DataMember]
-        public double LeaveInYear { get; set; }
+        [IgnoreDataMember]
+        public double LeaveInYear { get { return YearlySummary.LeaveInYear; } }
 
-        [DataMember]
-        public double LeaveInYearNewPeriod { get; set; }
+        [IgnoreDataMember]
+        public double LeaveInYearNewPeriod { get { return YearlySummary.LeaveInYearNewPeriod; } }
 
-        [DataMember]
-        public double LeaveInYearUntilExpiration { get; set; }
+        [IgnoreDataMember]
+        public double LeaveInYearUntilExpiration { get { return YearlySummary.LeaveInYearUntilExpiration; } }
 
-        [DataMember]
-        public double LeavePerDay { get; set; }
+        [IgnoreDataMember]
+        public double LeavePerDay { get { return YearlySummary.LeavePerDay; } }
 
-        [DataMember]
-        public LeaveSettting LeaveSettting { get; set; }
+        [IgnoreDataMember]
+        public LeaveSettting LeaveSettting { get { return User.LeaveSettting; } }
 
-        [DataMember]
-        public string LeaveTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string LeaveTypeNo { get { return User.LeaveTypeNo; } }
 
         [DataMember]
         public bool Locked { get; set; }
 
-        [DataMember]
-        public string LogonName { get; set; }
+        [IgnoreDataMember]
+        public string LogonName { get { return User.LogonName; } }
 
         [DataMember]
         public double LowerOvertimeLimit { get; set; }
@@ -299,11 +299,11 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double MissingHourCompensation { get; set; }
 
-        [DataMember]
-        public double MondayEstimatedWorkTime { get; set; }
+        [IgnoreDataMember]
+        public double MondayEstimatedWorkTime { get { return WorkModel.MondayEstimatedWorkTime; } }
 
-        [DataMember]
-        public bool MondayHasToWork { get; set; }
+        [IgnoreDataMember]
+        public bool MondayHasToWork { get { return WorkModel.MondayHasToWork; } }
 
         [DataMember]
         public int Month { get; set; }
@@ -311,8 +311,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double MorningSurchargeTime { get; set; }
 
-        [DataMember]
-        public string Nationality { get; set; }
+        [IgnoreDataMember]
+        public string Nationality { get { return User.Nationality; } }
 
         [DataMember]
         public double NightSurchargeCoreTime { get; set; }
@@ -332,8 +332,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double OvertimeStartsAt { get; set; }
 
-        [DataMember]
-        public string OvertimeTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string OvertimeTypeNo { get { return User.OvertimeTypeNo; } }
 
         [DataMember]
         public double PaidBankHoliday { get; set; }
@@ -341,14 +341,14 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double PaidLeave { get; set; }
 
-        [DataMember]
-        public string PaidOfficialBankHolidayTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string PaidOfficialBankHolidayTypeNo { get { return User.PaidOfficialBankHolidayTypeNo; } }
 
         [DataMember]
         public double PaidOvertime { get; set; }
 
-        [DataMember]
-        public string PaidOvertimeTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string PaidOvertimeTypeNo { get { return User.PaidOvertimeTypeNo; } }
 
         [DataMember]
         public double PaidSick { get; set; }
@@ -356,8 +356,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double? PaidTime { get; set; }
 
-        [DataMember]
-        public string PersonnelNumber { get; set; }
+        [IgnoreDataMember]
+        public string PersonnelNumber { get { return User.PersonnelNumber; } }
 
         [DataMember]
         public double PreviousAggregatedSick { get; set; }
@@ -374,8 +374,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double PreviousMonthOvertime { get; set; }
 
-        [DataMember]
-        public double PreviousOvertime { get; set; }
+        [IgnoreDataMember]
+        public double PreviousOvertime { get { return User.PreviousOvertime; } }
 
         [DataMember]
         public double? PreviousRemainingLeave { get; set; }
@@ -383,11 +383,11 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double PreviousRemainingLeaveAsDays { get; set; }
 
-        [DataMember]
-        public double PreviousSickdays { get; set; }
+        [IgnoreDataMember]
+        public double PreviousSickdays { get { return User.PreviousSickdays; } }
 
-        [DataMember]
-        public string PrivatePostalAddress { get; set; }
+        [IgnoreDataMember]
+        public string PrivatePostalAddress { get { return User.PrivatePostalAddress; } }
 
         [DataMember]
         public double PublicHolidayWorkTime { get; set; }
@@ -398,17 +398,17 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public string RegionName { get; set; }
 
-        [DataMember]
-        public double RemainingLeaveAsDaysNewPeriod { get; set; }
+        [IgnoreDataMember]
+        public double RemainingLeaveAsDaysNewPeriod { get { return YearlySummary.RemainingLeaveAsDaysNewPeriod; } }
 
-        [DataMember]
-        public double RemainingLeaveAsDaysUntilExpiration { get; set; }
+        [IgnoreDataMember]
+        public double RemainingLeaveAsDaysUntilExpiration { get { return YearlySummary.RemainingLeaveAsDaysUntilExpiration; } }
 
-        [DataMember]
-        public double? RemainingLeaveNewPeriod { get; set; }
+        [IgnoreDataMember]
+        public double? RemainingLeaveNewPeriod { get { return YearlySummary.RemainingLeaveNewPeriod; } }
 
-        [DataMember]
-        public double? RemainingLeaveUntilExpiration { get; set; }
+        [IgnoreDataMember]
+        public double? RemainingLeaveUntilExpiration { get { return YearlySummary.RemainingLeaveUntilExpiration; } }
 
         [DataMember]
         public double RemoteWork { get; set; }
@@ -416,17 +416,17 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double RemoteWorkAsDays { get; set; }
 
-        [DataMember]
-        public UserRights Rights { get; set; }
+        [IgnoreDataMember]
+        public UserRights Rights { get { return User.Rights; } }
 
-        [DataMember]
-        public double Salary { get; set; }
+        [IgnoreDataMember]
+        public double Salary { get { return User.Salary; } }
 
-        [DataMember]
-        public double SaturdayEstimatedWorkTime { get; set; }
+        [IgnoreDataMember]
+        public double SaturdayEstimatedWorkTime { get { return WorkModel.SaturdayEstimatedWorkTime; } }
 
-        [DataMember]
-        public bool SaturdayHasToWork { get; set; }
+        [IgnoreDataMember]
+        public bool SaturdayHasToWork { get { return WorkModel.SaturdayHasToWork; } }
 
         [DataMember]
         public double SaturdayWorkTime { get; set; }
@@ -437,14 +437,14 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double SaturdayWorkTimePm { get; set; }
 
-        [DataMember]
-        public string SaveAsName { get; set; }
+        [IgnoreDataMember]
+        public string SaveAsName { get { return User.SaveAsName; } }
 
         [DataMember]
         public double ShortTimeWork { get; set; }
 
-        [DataMember]
-        public string ShortTimeWorkTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string ShortTimeWorkTypeNo { get { return User.ShortTimeWorkTypeNo; } }
 
         [DataMember]
         public double Sick { get; set; }
@@ -452,8 +452,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double SickAsDays { get; set; }
 
-        [DataMember]
-        public double SickAsDaysInYear { get; set; }
+        [IgnoreDataMember]
+        public double SickAsDaysInYear { get { return YearlySummary.SickAsDaysInYear; } }
 
         [DataMember]
         public double SickComplete { get; set; }
@@ -461,8 +461,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double SickCompleteAsDays { get; set; }
 
-        [DataMember]
-        public double SickCompleteAsDaysInYear { get; set; }
+        [IgnoreDataMember]
+        public double SickCompleteAsDaysInYear { get { return YearlySummary.SickCompleteAsDaysInYear; } }
 
         [DataMember]
         public double SickNotPaid { get; set; }
@@ -470,11 +470,11 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double SickNotPaidAsDays { get; set; }
 
-        [DataMember]
-        public double SickNotPaidAsDaysInYear { get; set; }
+        [IgnoreDataMember]
+        public double SickNotPaidAsDaysInYear { get { return YearlySummary.SickNotPaidAsDaysInYear; } }
 
-        [DataMember]
-        public string SicknessTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string SicknessTypeNo { get { return User.SicknessTypeNo; } }
 
         [DataMember]
         public double Sparetime { get; set; }
@@ -485,32 +485,32 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double SpecialLeaveAsDays { get; set; }
 
-        [DataMember]
-        public string SpecialLeaveTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string SpecialLeaveTypeNo { get { return User.SpecialLeaveTypeNo; } }
 
-        [DataMember]
-        public DateTime StartOfYearlySummary { get; set; }
+        [IgnoreDataMember]
+        public DateTime StartOfYearlySummary { get { return YearlySummary.StartOfYearlySummary; } }
 
-        [DataMember]
-        public string StatisticLeaveAsDaysTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string StatisticLeaveAsDaysTypeNo { get { return User.StatisticLeaveAsDaysTypeNo; } }
 
-        [DataMember]
-        public string StatisticRemainingLeaveAsDaysTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string StatisticRemainingLeaveAsDaysTypeNo { get { return User.StatisticRemainingLeaveAsDaysTypeNo; } }
 
-        [DataMember]
-        public string StatisticSickAsDaysTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string StatisticSickAsDaysTypeNo { get { return User.StatisticSickAsDaysTypeNo; } }
 
-        [DataMember]
-        public string StatisticWorkAccountTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string StatisticWorkAccountTypeNo { get { return User.StatisticWorkAccountTypeNo; } }
 
         [DataMember]
         public Guid SummaryId { get; set; }
 
-        [DataMember]
-        public double SundayEstimatedWorkTime { get; set; }
+        [IgnoreDataMember]
+        public double SundayEstimatedWorkTime { get { return WorkModel.SundayEstimatedWorkTime; } }
 
-        [DataMember]
-        public bool SundayHasToWork { get; set; }
+        [IgnoreDataMember]
+        public bool SundayHasToWork { get { return WorkModel.SundayHasToWork; } }
 
         [DataMember]
         public double SundayWorkTime { get; set; }
@@ -524,20 +524,20 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double TakenOvertime { get; set; }
 
-        [DataMember]
-        public Guid TeamId { get; set; }
+        [IgnoreDataMember]
+        public Guid TeamId { get { return User.TeamId; } }
 
-        [DataMember]
-        public string TemporaryHourlyWageTypeNo { get; set; }
+        [IgnoreDataMember]
+        public string TemporaryHourlyWageTypeNo { get { return User.TemporaryHourlyWageTypeNo; } }
 
-        [DataMember]
-        public double ThursdayEstimatedWorkTime { get; set; }
+        [IgnoreDataMember]
+        public double ThursdayEstimatedWorkTime { get { return WorkModel.ThursdayEstimatedWorkTime; } }
 
-        [DataMember]
-        public bool ThursdayHasToWork { get; set; }
+        [IgnoreDataMember]
+        public bool ThursdayHasToWork { get { return WorkModel.ThursdayHasToWork; } }
 
-        [DataMember]
-        public string TimeZone { get; set; }
+        [IgnoreDataMember]
+        public string TimeZone { get { return User.TimeZone; } }
 
         [DataMember]
         public double TotalOvertime { get; set; }
@@ -545,41 +545,41 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public double TotalTime { get; set; }
 
-        [DataMember]
-        public double TuesdayEstimatedWorkTime { get; set; }
+        [IgnoreDataMember]
+        public double TuesdayEstimatedWorkTime { get { return WorkModel.TuesdayEstimatedWorkTime; } }
 
-        [DataMember]
-        public bool TuesdayHasToWork { get; set; }
+        [IgnoreDataMember]
+        public bool TuesdayHasToWork { get { return WorkModel.TuesdayHasToWork; } }
 
         [DataMember]
         public double UnpaidTime { get; set; }
 
-        [DataMember]
-        public ReportUserDto User { get; set; }
+        [IgnoreDataMember]
+        public ReportUserDto User { get { return YearlySummary.User; } }
 
-        [DataMember]
-        public UserAccountType UserAccountType { get; set; }
+        [IgnoreDataMember]
+        public UserAccountType UserAccountType { get { return User.UserAccountType; } }
 
-        [DataMember]
-        public string UserCode { get; set; }
+        [IgnoreDataMember]
+        public string UserCode { get { return User.UserCode; } }
 
-        [DataMember]
-        public Guid UserId { get; set; }
+        [IgnoreDataMember]
+        public Guid UserId { get { return User.UserId; } }
 
-        [DataMember]
-        public string UserName { get; set; }
+        [IgnoreDataMember]
+        public string UserName { get { return User.UserName; } }
 
-        [DataMember]
-        public DateTime ValidSince { get; set; }
+        [IgnoreDataMember]
+        public DateTime ValidSince { get { return WorkModel.ValidSince; } }
 
         [DataMember]
         public WagePayment WagePayment { get; set; }
 
-        [DataMember]
-        public double WednesdayEstimatedWorkTime { get; set; }
+        [IgnoreDataMember]
+        public double WednesdayEstimatedWorkTime { get { return WorkModel.WednesdayEstimatedWorkTime; } }
 
-        [DataMember]
-        public bool WednesdayHasToWork { get; set; }
+        [IgnoreDataMember]
+        public bool WednesdayHasToWork { get { return WorkModel.WednesdayHasToWork; } }
 
         [DataMember]
         public double? WithinCalcPaidOvertime { get; set; }
@@ -590,11 +590,11 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public ReportWorkModelDto WorkModel { get; set; }
 
-        [DataMember]
-        public double WorkdaysPerWeek { get; set; }
+        [IgnoreDataMember]
+        public double WorkdaysPerWeek { get { return WorkModel.WorkdaysPerWeek; } }
 
-        [DataMember]
-        public double WorkdaysPerWeekRegular { get; set; }
+        [IgnoreDataMember]
+        public double WorkdaysPerWeekRegular { get { return WorkModel.WorkdaysPerWeekRegular; } }
 
         [DataMember]
         public double Worktime { get; set; }
