@@ -180,6 +180,21 @@ namespace TellaLin.Core.Services
             }
         }
 
+        /// <summary>The memberships the user profile editor sets (its primary team, department and branch), saved as fixed members.</summary>
+        public void SaveMembers(out TpFault fault, TpAuthentication authentication, List<UserGroupSaveMemberDto> members)
+        {
+            var connection = Authentication.Evaluate(authentication, out fault, "userGroups@manage");
+            if (fault != null)
+                return;
+
+            fault = ServiceHelper.ExecuteSafeCall(LogException, () =>
+            {
+                foreach (var group in members.GroupBy(m => m.GroupType))
+                    UserGroupServiceBl.SaveUserGroupMembers(connection, group.Key, group.Select(m => new UserGroupMemberStub
+                        { UserId = m.UserId, UserGroupId = m.GroupId, GroupType = m.GroupType, IsPrimaryGroup = m.IsPrimaryGroup, MemberType = GroupMemberType.Fix }));
+            });
+        }
+
         public virtual DateTime Sanity(out TpFault fault)
         {
             fault = null;

@@ -32,6 +32,9 @@ namespace TellaLin.Core.Services.UserGroupService
         void DeleteUserGroups(out TpFault fault, TpAuthentication authentication, Guid[] userGroupIds);
 
         [OperationContract]
+        void SaveMembers(out TpFault fault, TpAuthentication authentication, List<UserGroupSaveMemberDto> members);
+
+        [OperationContract]
         DateTime Sanity(out TpFault fault);
     }
 }

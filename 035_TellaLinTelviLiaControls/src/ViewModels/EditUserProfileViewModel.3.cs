@@ -7,6 +7,7 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.ProfileService.Dto;
 using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Enums.CustomFields;
+using TellaLin.Enums.Groups;
 using TellaLin.Enums.Users;
 using TellaLin.Wpf.Common.UI.Core;
 using TellaLin.Wpf.Common.UI.Entities;
@@ -530,8 +531,19 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 			}
 			var toUpdate = new List<UserGroupSaveMemberDto>();
 
+			// A primary team, department or branch chosen in place of the loaded one becomes the primary
+			// membership; the loaded one stays a membership.
 			Dispatch(() =>
 			{
+				foreach (var (selected, groupType) in new[] { (SelectedTeam, GroupType.Team), (SelectedDepartment, GroupType.Department), (SelectedBranch, GroupType.Branch) })
+				{
+					var primary = OriginalUserGroupAssignments?.FirstOrDefault(a => a.GroupType == groupType && a.IsPrimaryGroup);
+					if (selected == null || selected.Value.Id == primary?.GroupId)
+						continue;
+					if (primary != null)
+						toUpdate.Add(new UserGroupSaveMemberDto { UserId = UserId, GroupId = primary.GroupId, GroupType = groupType });
+					toUpdate.Add(new UserGroupSaveMemberDto { UserId = UserId, GroupId = selected.Value.Id, GroupType = groupType, IsPrimaryGroup = true });
+				}
 			});
 
 			// An empty member list makes no service call and continues the chain.

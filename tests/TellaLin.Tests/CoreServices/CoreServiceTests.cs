@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
@@ -10,7 +11,10 @@ using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.SummaryService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Core.Wcf.Client;
+using TellaLin.Dao.Groups;
+using TellaLin.Enums.Groups;
 using TellaLin.Enums.Users;
 using TellaLin.Update;
 using TellaLin.Update.Services;
@@ -80,6 +84,22 @@ namespace TellaLin.Tests.CoreServices
 
             // gast (View) lacks timeEntries@manage.
             Assert.IsType<TpAuthenticationFault>(fault);
+        }
+
+        /// <summary>The user profile editor's OK (035 SaveUserGroupAssignment) stores gast's chosen team through the client.</summary>
+        [Fact]
+        public void TheProfileEditorsTeamIsStoredThroughTheClient()
+        {
+            var anna = Connection("anna");
+            var team = Factory.UserGroupService.SaveUserGroup(anna, new UserGroup { GroupName = "Team A", GroupType = GroupType.Team, GroupLeaderId = anna.CurrentUserId });
+            var gast = Factory.UserService.EvaluateUserId(anna, "gast");
+            TpFault fault = null;
+            using (ClientHost<UserGroupServiceImpl, TellaLin.Core.Services.UserGroupService.IUserGroupService>("/Api/TpUserGroups.svc"))
+                IoC.Kernel.Get<UserGroupServiceDelegate>()(s => fault = s.EndSaveMembers(s.BeginSaveMembers(LogOn("anna"),
+                    new List<UserGroupSaveMemberDto> { new UserGroupSaveMemberDto { UserId = gast, GroupId = team.Id, GroupType = GroupType.Team, IsPrimaryGroup = true } }, null)), throwException: true);
+
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(team.Id, Factory.UserGroupService.LoadUserGroupMembers(anna, GroupType.Team, new[] { new UserGroupUserTuple(Guid.Empty, gast) }).Single().UserGroupId);
         }
 
         /// <summary>
