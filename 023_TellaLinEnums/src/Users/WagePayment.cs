@@ -1,7 +1,11 @@
 namespace TellaLin.Enums.Users
 {
     /// <summary>
-    /// Members as the callers name them.
+    /// Members as the callers name them. The numbers are stored (users' and summaries' WAGE_PAYMENT): each member
+    /// keeps its own, a name tied to a member takes that member's. The user profile editor's names are the monthly
+    /// analysis' four (034 AnalyseFrame, whose list the editor offers): its fixed and maximum hour quotas and the
+    /// quota until the limit, the one that keeps a lower overtime limit (the editor's surplus, PartialPaid); the
+    /// overtime above a fixed quota is unpaid, paid in full up to a maximum; the working-time model has no paid time.
     /// </summary>
     public enum WagePayment
     {
@@ -12,24 +16,21 @@ namespace TellaLin.Enums.Users
         BasedOnMaxQuotaOfHours,
         BasedOnWorkingTimeModel,
         EstimatedOvertimeIncluded,
-        FixedHourQuota,
-        FixedSalary,
-        FullyPaid,
-        GuaranteedPaidTimeAndOvertimeBonus,
+        FixedSalary = 8,
+        GuaranteedPaidTimeAndOvertimeBonus = 10,
         HourlyWage,
-        MaxQuotaOfHours,
-        MaxQuotaOfHoursUntilLimit,
-        Monthly,
+        Monthly = 14,
         MonthlyFlatRate,
         OvertimeIncluded,
-        PartialPaid,
-        Salary,
+        Salary = 18,
         Standard,
-        Undefined,
-        Unlimited,
-        Unpaid,
-        Wages,
+        Unlimited = 21,
+        Wages = 23,
         WorktimeAndOvertimeBonusWithGuaranteedOvertimeBonus,
-        WorktimePlusOvertimeBonus
+        WorktimePlusOvertimeBonus,
+        FixedHourQuota = BasedOnFixedQuotaOfHours, Unpaid = BasedOnFixedQuotaOfHours,
+        MaxQuotaOfHours = BasedOnMaxQuotaOfHours, FullyPaid = BasedOnMaxQuotaOfHours,
+        MaxQuotaOfHoursUntilLimit = BasedOnChangingQuotaOfHoursUntilLimit, PartialPaid = BasedOnChangingQuotaOfHoursUntilLimit,
+        Undefined = BasedOnWorkingTimeModel
     }
 }

@@ -413,6 +413,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 				(SelectedWorkContract == null || SelectedWorkContract.Value == data.WorkContract) && ChargingJourneyTime == data.ChargingJourneyTime &&
 				(SelectedOvertimeLimitation == null || SelectedOvertimeLimitation.Value == data.OvertimeCutMode) && OvertimeLimitStartsAt == data.OvertimeStartsAt &&
 				ExceptionForMinusWorkingTimeAccount == data.ExceptionForMinusWorkingTimeAccount && OvertimeLimitThrough == data.MaximumOvertime &&
+				(SelectedWagePayment == null || SelectedWagePayment.Value == data.WagePayment) &&
 				(SelectedWagePayment?.Value != WagePayment.PartialPaid || (PaidTime == data.PaidTime && LowerOvertimeLimit == data.LowerOvertimeLimit)) &&
 				(SelectedWagePayment?.Value != WagePayment.FullyPaid || PaidTime == data.PaidTime) &&
 				(SelectedWagePayment?.Value != WagePayment.Unpaid || PaidTime == data.PaidTime) &&
@@ -444,6 +445,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 					OvertimeStartsAt = OvertimeLimitStartsAt,
 					ExceptionForMinusWorkingTimeAccount = ExceptionForMinusWorkingTimeAccount,
 					MaximumOvertime = OvertimeLimitThrough,
+					WagePayment = SelectedWagePayment?.Value ?? default,
 					PaidTime = HourlyWage == 0 ? null : (double?)PaidTime,
 					LowerOvertimeLimit = CanCalculateSurplusTime ? LowerOvertimeLimit : 0,
 					IsOvertimeAboveLimitPaid = AdditionalOvertimeGetsPaid,

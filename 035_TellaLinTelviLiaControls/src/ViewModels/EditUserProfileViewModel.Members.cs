@@ -63,6 +63,8 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 new Resource<WagePayment>(WagePaymentRes.BasedOnFixedQuotaOfHoursUntilLimit, WagePayment.BasedOnChangingQuotaOfHoursUntilLimit),
                 new Resource<WagePayment>(WagePaymentRes.BasedOnMaxQuotaOfHours, WagePayment.BasedOnMaxQuotaOfHours)
             };
+            AddPropertyChangedNotification(() => SelectedWagePayment, () => IsWageBasedOnFixedHourQuota, () => IsWageBasedOnMaxQuotaOfHours,
+                () => IsWageBasedOnMaxQuotaOfHoursUntilLimit, () => IsWageBasedOnFixedOrMaxHourQuota, () => CanCalculateSurplusTime);
             OvertimeLimitations = ResourcesOf(UserProfileExportImportService.overtimeCutModeList);
             var monthNames = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat;
             LeaveCarryForwards = new ObservableCollection<Resource<LeaveCarryForward>>(Enumerable.Range(1, 12).Select(month =>
