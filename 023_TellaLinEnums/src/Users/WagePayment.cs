@@ -5,7 +5,8 @@ namespace TellaLin.Enums.Users
     /// keeps its own, a name tied to a member takes that member's. The user profile editor's names are the monthly
     /// analysis' four (034 AnalyseFrame, whose list the editor offers): its fixed and maximum hour quotas and the
     /// quota until the limit, the one that keeps a lower overtime limit (the editor's surplus, PartialPaid); the
-    /// overtime above a fixed quota is unpaid, paid in full up to a maximum; the working-time model has no paid time.
+    /// overtime above a fixed quota is unpaid, paid in full up to a maximum; the working-time model has no paid time, as
+    /// None, the wage model of a new user and month, has none (031's summary calculation, 037's summary mapping).
     /// </summary>
     public enum WagePayment
     {
@@ -14,8 +15,7 @@ namespace TellaLin.Enums.Users
         BasedOnChangingQuotaOfHoursUntilLimit,
         BasedOnFixedQuotaOfHours,
         BasedOnMaxQuotaOfHours,
-        BasedOnWorkingTimeModel,
-        EstimatedOvertimeIncluded,
+        EstimatedOvertimeIncluded = 6,
         FixedSalary = 8,
         GuaranteedPaidTimeAndOvertimeBonus = 10,
         HourlyWage,
@@ -31,6 +31,6 @@ namespace TellaLin.Enums.Users
         FixedHourQuota = BasedOnFixedQuotaOfHours, Unpaid = BasedOnFixedQuotaOfHours,
         MaxQuotaOfHours = BasedOnMaxQuotaOfHours, FullyPaid = BasedOnMaxQuotaOfHours,
         MaxQuotaOfHoursUntilLimit = BasedOnChangingQuotaOfHoursUntilLimit, PartialPaid = BasedOnChangingQuotaOfHoursUntilLimit,
-        Undefined = BasedOnWorkingTimeModel
+        Undefined = None, BasedOnWorkingTimeModel = None
     }
 }
