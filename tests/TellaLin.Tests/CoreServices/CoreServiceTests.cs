@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Collections.Generic;
 using System.Security.Principal;
 using System.Threading;
 using PrilaVia.Utils;
