@@ -6,7 +6,8 @@ namespace TellaLin.Enums.Users
     /// analysis' four (034 AnalyseFrame, whose list the editor offers): its fixed and maximum hour quotas and the
     /// quota until the limit, the one that keeps a lower overtime limit (the editor's surplus, PartialPaid); the
     /// overtime above a fixed quota is unpaid, paid in full up to a maximum; the working-time model has no paid time, as
-    /// None, the wage model of a new user and month, has none (031's summary calculation, 037's summary mapping).
+    /// None has none (031's summary calculation, 037's summary mapping). None is what 031's CreateUser leaves in memory
+    /// (a month's summary takes its user's); the stored column's declared default is AccordingToFactor (039's User).
     /// </summary>
     public enum WagePayment
     {

@@ -135,8 +135,8 @@ namespace TellaLin.MVVM.ViewModels
         }
 
         /// <summary>
-        /// Queues the action on the UI thread without waiting, behind the background work queued there:
-        /// a frame posts its navigations (GoBack too) as such work.
+        /// Queues the action on the UI thread without waiting, at ContextIdle: it runs behind all work queued there at
+        /// a higher priority (Background and above), the navigations a frame queues at Normal priority (GoBack too) among them.
         /// </summary>
         public void DispatchDelayed(Action action)
         {
