@@ -78,10 +78,10 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         public double DefaultAdditionalLeaveAsDays { get { return User.DefaultAdditionalLeaveAsDays; } }
 
         [IgnoreDataMember]
-        public double? DefaultAnnualLeave { get { return User.DefaultAnnualLeave; } }
+        public double? DefaultAnnualLeave { get { return YearlySummary.DefaultAnnualLeave; } }
 
         [IgnoreDataMember]
-        public double DefaultAnnualLeaveAsDays { get { return User.DefaultAnnualLeaveAsDays; } }
+        public double DefaultAnnualLeaveAsDays { get { return YearlySummary.DefaultAnnualLeaveAsDays; } }
 
         [IgnoreDataMember]
         public DateTime DefaultBeginOfWork { get { return User.DefaultBeginOfWork; } }
