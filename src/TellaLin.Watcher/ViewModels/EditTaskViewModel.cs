@@ -3,7 +3,6 @@ using System.Windows.Input;
 using TellaLin.Core.Services.ProjectService.Dto;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.MVVM.Events;
-using TellaLin.Watcher.Core;
 using TellaLin.Watcher.Events;
 using TellaLin.Watcher.NavigationEvents;
 using TellaLin.Wpf.Common.UI.Configuration;
@@ -52,7 +51,6 @@ namespace TellaLin.Watcher.ViewModels
             }
 
             request = message;
-            Authentication = NorneRexServiceLocator.Authentication;
             Error = null;
             task = message.Task ?? new TaskDto { Usage = TimeEntryType.WorkTime, CostFactor = 1 };
             TaskName = task.TaskDescription;

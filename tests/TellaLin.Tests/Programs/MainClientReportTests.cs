@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using TellaLin.Core.Services;
-using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.TimeEntryService.Dto;
-using TellaLin.Module.Infrastructure.Core;
 using TellaLin.TelviLia.ReportService;
 using TellaLin.Tests.Desktop;
 using TellaLin.UIDataModel.Reports;
@@ -58,8 +56,8 @@ namespace TellaLin.Tests.Programs
 
                 var refused = Assert.Throws<FaultException>(() => service.InitializeReport(LogOn("anna", "falsch"), new ReportElement { Key = "Hours", File = "Hours.rdlc", Type = ReportType.UserBased },
                     service.CreateReport(), new TimeEntrySearchDto()));
-                // The service refuses the wrong password as InvalidLogon; the report's fault carries that failure's message.
-                Assert.Equal(TpAuthenticationFaultFactory.CreateAuthenticationFault(AuthenticationFailure.InvalidLogon).Message, refused.Message);
+                // The report's fault carries the service's refusal of the wrong password.
+                Assert.Equal(TellaLin.Module.Infrastructure.ModuleResources.IncorrectPassword, refused.Message);
             }
         }
     }
