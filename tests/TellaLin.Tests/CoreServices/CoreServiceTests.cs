@@ -93,9 +93,13 @@ namespace TellaLin.Tests.CoreServices
             Assert.IsType<TpAuthenticationFault>(fault);
         }
 
-        /// <summary>The user profile editor's OK (035 SaveUserGroupAssignment) stores gast's chosen team through the client.</summary>
+        /// <summary>
+        /// The hosted user group contract's SaveMembers, which the user profile editor's OK calls (035 SaveUserGroupAssignment),
+        /// stores a primary team membership for gast through the client. The member list is built here: the editor's view
+        /// model does not load under Mono (VTable setup fails), so its own list is not run.
+        /// </summary>
         [Fact]
-        public void TheProfileEditorsTeamIsStoredThroughTheClient()
+        public void APrimaryTeamMembershipSentToSaveMembersIsStoredThroughTheClient()
         {
             var anna = Connection("anna");
             var team = Factory.UserGroupService.SaveUserGroup(anna, new UserGroup { GroupName = "Team A", GroupType = GroupType.Team, GroupLeaderId = anna.CurrentUserId });
