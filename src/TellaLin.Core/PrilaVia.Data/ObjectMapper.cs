@@ -452,7 +452,17 @@ namespace PrilaVia.Data
             ObjectHash.Add(po, obj);
         }
 
-        public int Delete(Type type, object id) => id is ICondition c ? Delete(type, c) : Delete(type, KeyCondition(type, id));
+        /// <summary>Deletes by condition, or by key as a plain delete of that row (no derived table, whose locks deadlock side-by-side deletes on MariaDB).</summary>
+        public int Delete(Type type, object id)
+        {
+            if (id is ICondition c) return Delete(type, c);
+            var meta = TableMetaInfo.Get(type);
+            using (var command = Persister.CreateCommand())
+            {
+                command.CommandText = "DELETE FROM " + Persister.Quote(meta.TableName) + " WHERE " + Persister.Quote(meta.Key.ColumnName) + " = " + new QueryContext(Persister, command).Parameter(id);
+                return Persister.ExecuteNonQuery(command);
+            }
+        }
 
         public int Delete(Type type, ICondition condition)
         {
