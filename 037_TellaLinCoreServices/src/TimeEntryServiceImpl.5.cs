@@ -395,15 +395,7 @@ namespace TellaLin.Core.Services
                     }
                     else
                     {
-                        timeEntryForSave = TimeEntryServiceBl.LoadTimeEntry(connection, timeEntry.Id);
-                        // An existing entry may be saved by the signed-in principal or by the
-                        // identity it currently acts as; any other owner aborts the save, and
-                        // ExecuteSafeCall turns the exception into the returned fault.
-                        if (timeEntryForSave.UserId != Authentication.PrincipalId && timeEntryForSave.UserId != Authentication.IdentityId)
-                        {
-                            throw new DataBelongsToDifferentProfileException();
-                        }
-                        timeEntryForSave.EnrichTimeEntry(timeEntry);
+                        timeEntryForSave = StoredTimeEntryForSave(connection, timeEntry);
                     }
                     // Validation runs before saving so an invalid entry throws and is never
                     // written.
@@ -411,6 +403,20 @@ namespace TellaLin.Core.Services
                     TimeEntryServiceBl.SaveTimeEntry(connection, timeEntryForSave, true, out saveResult);
                 });
             return saveResult;
+        }
+
+        /// <summary>The stored entry the DTO names, enriched with it.</summary>
+        private ITimeEntry StoredTimeEntryForSave(ITellaLinConnection connection, TimeEntrySaveDto timeEntry)
+        {
+            var timeEntryForSave = TimeEntryServiceBl.LoadTimeEntry(connection, timeEntry.Id);
+            // An existing entry may be saved by the signed-in principal or by the
+            // identity it currently acts as; any other owner aborts the save, and
+            // ExecuteSafeCall turns the exception into the returned fault.
+            if (timeEntryForSave.UserId != Authentication.PrincipalId && timeEntryForSave.UserId != Authentication.IdentityId)
+            {
+                throw new DataBelongsToDifferentProfileException();
+            }
+            return timeEntryForSave.EnrichTimeEntry(timeEntry);
         }
     }
 }

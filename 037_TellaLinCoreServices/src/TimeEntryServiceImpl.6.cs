@@ -194,14 +194,15 @@ namespace TellaLin.Core.Services
 				{
 					using (new ProfileRegion("SplitTimeEntry"))
 					{
-						var timeEntries = timeEntriesDto.Select(te => te.ToTimeEntry(Authentication.IdentityId)).ToList();
+						// A part that names the stored entry updates it, as the entry save does.
+						var timeEntries = timeEntriesDto.Select(te => !isActiveEntry && te.Id == timeEntryId ? StoredTimeEntryForSave(connection, te) : te.ToTimeEntry(Authentication.IdentityId)).ToList();
 
 						// active TE can overlap with itself because it stretches to the future
 						DateTime startDate = timeEntries.Min(te => te.LogonTime);
 						DateTime fromWhen = timeEntries.Max(te => te.LogoffTime);
 
 						var unionedCrop = new Tuple<DateTime, DateTime>(startDate, fromWhen);
-						var unionedRange = new Tuple<DateTime, DateTime>(timeEntry.LogonTime, timeEntry.LogonTime);
+						var unionedRange = new Tuple<DateTime, DateTime>(timeEntry.LogonTime, timeEntry.LogoffTime);
 
 						if (!unionedRange.Union(unionedCrop).Equals(unionedRange))
 							throw new TimeEntryNotInRangeException(unionedRange.Item1, unionedRange.Item2);

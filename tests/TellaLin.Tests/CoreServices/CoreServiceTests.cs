@@ -93,6 +93,27 @@ namespace TellaLin.Tests.CoreServices
             Assert.IsType<TpAuthenticationFault>(fault);
         }
 
+        /// <summary>SplitTimeEntry on anna's stored 08:00-12:00 entry: parts reaching past it are refused with its own times;
+        /// a split whose first part keeps the entry's id (and creator) stores both parts.</summary>
+        [Fact]
+        public void ASplitKeepingTheEntrysIdStoresBothPartsAndAPartOutsideItIsRefused()
+        {
+            var day = new DateTime(2024, 3, 5, 8, 0, 0);
+            BookPlanning(day);
+            var service = new TimeEntryServiceImpl();
+            var search = new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true };
+            var entry = service.SearchTimeEntries(out var fault, LogOn("anna"), search).Single();
+            List<TimeEntrySaveDto> Parts(int from) => new[] { entry.Id, Guid.NewGuid() }.Select((id, i) => new TimeEntrySaveDto { Id = id, IsNew = i > 0, LogonTime = day.AddHours(from + 2 * i),
+                LogoffTime = day.AddHours(from + 2 * i + 2), Duration = 2, Usage = entry.Usage, Description = "Planung", ProjectId = entry.ProjectId, TaskId = entry.TaskId }).ToList();
+
+            service.SplitTimeEntry(out fault, LogOn("anna"), entry.Id, Parts(1), true);
+            Assert.Equal(new TellaLin.Interfaces.TimeEntryService.TimeEntryNotInRangeException(day, day.AddHours(4)).Message, fault?.Message);
+
+            service.SplitTimeEntry(out fault, LogOn("anna"), entry.Id, Parts(0), true);
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(new[] { day, day.AddHours(2) }, service.SearchTimeEntries(out fault, LogOn("anna"), search).Select(t => t.LogonTime).OrderBy(t => t));
+        }
+
         /// <summary>The user profile editor's OK (035 SaveUserGroupAssignment) stores gast's chosen team through the client.</summary>
         [Fact]
         public void TheProfileEditorsTeamIsStoredThroughTheClient()
