@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using PrilaVia.Utils.Registry;
 using TellaLin.Module.Infrastructure.Configuration;
@@ -76,41 +78,64 @@ namespace TellaLin.Tests.Servers
             return process;
         }
 
+        /// <summary>Records the call's path and body, then answers 404 and closes the connection.</summary>
+        private static void Record(TcpClient client, ConcurrentQueue<string> calls)
+        {
+            try
+            {
+                using (client)
+                {
+                    var stream = client.GetStream();
+                    string Line()
+                    {
+                        var line = new StringBuilder();
+                        for (var b = stream.ReadByte(); b >= 0 && b != '\n'; b = stream.ReadByte())
+                            line.Append((char)b);
+                        return line.ToString().TrimEnd('\r');
+                    }
+                    var path = Line().Split(' ')[1];
+                    var body = new byte[0];
+                    for (var header = Line(); header != ""; header = Line())
+                        if (header.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
+                            body = new byte[int.Parse(header.Substring(15))];
+                    for (int read = 0, n; read < body.Length; read += n)
+                        if ((n = stream.Read(body, read, body.Length - read)) == 0)
+                            return;
+                    calls.Enqueue(path + " " + Encoding.UTF8.GetString(body));
+                    var answer = Encoding.ASCII.GetBytes("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                    stream.Write(answer, 0, answer.Length);
+                }
+            }
+            catch (Exception)
+            {
+                // A call the client has given up on.
+            }
+        }
+
         [Fact]
         public void Update_check_against_a_server_that_does_not_answer_mails_the_error_and_the_service_keeps_running()
         {
-            // The tenant's server: every call is recorded and answered with 404.
-            var serverUrl = CoreServiceSetup.FreeLoopbackAddress();
+            // The tenant's server: every call is recorded and answered with 404, on threads of its own. Mono's HttpListener
+            // accepts and reads on the thread pool, which the other hosts of the test process can hold up for minutes.
             var calls = new ConcurrentQueue<string>();
-            var listener = new HttpListener();
-            listener.Prefixes.Add(serverUrl + "/");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
+            var serverUrl = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
             new Thread(() =>
             {
-                while (listener.IsListening)
+                while (true)
                 {
+                    TcpClient client;
                     try
                     {
-                        var context = listener.GetContext();
-                        // Each call on its own thread: one whose body does not arrive holds up no other.
-                        ThreadPool.QueueUserWorkItem(_ =>
-                        {
-                            try
-                            {
-                                using (var reader = new StreamReader(context.Request.InputStream))
-                                    calls.Enqueue(context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
-                                context.Response.StatusCode = 404;
-                                context.Response.Close();
-                            }
-                            catch (Exception)
-                            {
-                                // A call the client has given up on.
-                            }
-                        });
+                        client = listener.AcceptTcpClient();
                     }
-                    catch (Exception) when (!listener.IsListening)
+                    catch (Exception)
                     {
+                        return; // stopped
                     }
+                    // Each call on its own thread: one whose body does not arrive holds up no other.
+                    new Thread(() => Record(client, calls)) { IsBackground = true }.Start();
                 }
             }) { IsBackground = true }.Start();
 
