@@ -29,10 +29,11 @@ namespace TellaLin.Tests.Servers
 {
     /// <summary>
     /// The application server started as its own process (TellaLin.AppServer.Host) on a free loopback port, with a
-    /// new membership store.
+    /// new membership store; the machine's tenant list and TellaLin.ini come back as found once it has ended.
     /// </summary>
     public sealed class RunningAppServer : IDisposable
     {
+        private readonly MachineSettings found = new MachineSettings();
         private readonly Process process;
 
         public RunningAppServer() : this(null)
@@ -107,6 +108,7 @@ namespace TellaLin.Tests.Servers
             // from whatever took its number next (a MariaDB session's reply, a file being read).
             process.WaitForExit();
             process.Dispose();
+            found.Dispose();
         }
     }
 

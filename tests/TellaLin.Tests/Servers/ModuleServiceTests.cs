@@ -37,11 +37,14 @@ namespace TellaLin.Tests.Servers
             File.WriteAllText(description, "<XML_DIZ_INFO><Program_Info><Program_Name>TellaLin</Program_Name><Program_Version>0.0</Program_Version></Program_Info>" +
                                            "<Web_Info><Application_URLs><Application_Info_URL>http://127.0.0.1/info</Application_Info_URL></Application_URLs>" +
                                            "<Download_URLs><Primary_Download_URL>http://127.0.0.1/setup.msi</Primary_Download_URL></Download_URLs></Web_Info></XML_DIZ_INFO>");
-            // The server and the update service sign the technical user on with the key they find in TellaLin.ini.
-            new TechnicalAccounts(new TechnicalAccounts.AccountsServerSection()).GetModulePasswordKey("TpCoreDb");
-            Server = new RunningAppServer(url => settings = new MachineSettings(Token, url.TrimEnd('/'), Database.ConnectionString,
-                ("ApplicationServer/ServerConfigUrl", new Uri(description).AbsoluteUri), ("ApplicationServer/BackupFolder", BackupFolder),
-                ("UpdateCheck/ForceDatabaseBackup", true), ("CoreServices/AuthenticationPort", 0)));
+            Server = new RunningAppServer(url =>
+            {
+                settings = new MachineSettings(Token, url.TrimEnd('/'), Database.ConnectionString,
+                    ("ApplicationServer/ServerConfigUrl", new Uri(description).AbsoluteUri), ("ApplicationServer/BackupFolder", BackupFolder),
+                    ("UpdateCheck/ForceDatabaseBackup", true), ("CoreServices/AuthenticationPort", 0));
+                // The server and the update service sign the technical user on with the key they find in TellaLin.ini.
+                new TechnicalAccounts(new TechnicalAccounts.AccountsServerSection()).GetModulePasswordKey("TpCoreDb");
+            });
         }
 
         public ITellaLinConnection Database { get; }

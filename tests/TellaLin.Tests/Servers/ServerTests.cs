@@ -26,6 +26,8 @@ namespace TellaLin.Tests.Servers
     {
         // The tenants of the other test classes' hosts come back after each test here.
         private readonly IMandantenConfigHandler previousHandler = IoC.Kernel.IsRegistered<IMandantenConfigHandler>() ? IoC.Kernel.Get<IMandantenConfigHandler>() : null;
+        // The machine's tenant list (each test adds a tenant) and TellaLin.ini come back as found after each test.
+        private readonly MachineSettings found = new MachineSettings();
 
         public void Dispose()
         {
@@ -38,6 +40,7 @@ namespace TellaLin.Tests.Servers
                 IoC.Kernel.Unbind<IMandantenConfigHandler>();
             else
                 IoC.Kernel.Rebind<IMandantenConfigHandler>().ToConstant(previousHandler);
+            found.Dispose();
         }
 
         private static IMandantenConfigHandler TenantHandler()

@@ -15,36 +15,34 @@ using Xunit;
 namespace TellaLin.Tests.Servers
 {
     /// <summary>
-    /// The machine's tenant list (one tenant) and TellaLin.ini settings ("section/key") as the server programs read
-    /// them at start; the previous ones come back on Dispose.
+    /// The machine's tenant list and TellaLin.ini as found, put back byte for byte on Dispose (a file that was not there is
+    /// deleted); with a tenant and settings ("section/key"), these are written as the server programs read them at start.
     /// </summary>
     public sealed class MachineSettings : IDisposable
     {
         // Named as the tenant handler names it, so it is the same file with and without MONO_IOMAP.
         internal static readonly string TenantFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"TellaLin\dbConnections.json");
-        private readonly string previousTenants;
-        private readonly (RegistryBase Section, string Key, string Value)[] previousSettings;
+        private static readonly RegistryBase Ini = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", null);
+        private readonly byte[] previousTenants = File.Exists(TenantFile) ? File.ReadAllBytes(TenantFile) : null;
+        private readonly byte[] previousSettings = File.Exists(Ini.FileName) ? File.ReadAllBytes(Ini.FileName) : null;
+
+        public MachineSettings()
+        {
+        }
 
         public MachineSettings(string token, string serverUrl, string connectionString, params (string Key, object Value)[] settings)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(TenantFile));
-            previousTenants = File.Exists(TenantFile) ? File.ReadAllText(TenantFile) : null;
             WriteTenants("{\"Configurations\":[{\"CustomerToken\":\"" + token + "\",\"ApplicationBaseUrl\":\"" + serverUrl + "\",\"ConnectionString\":\"" + connectionString + "\"}]}");
-            previousSettings = settings.Select(s =>
-            {
-                var section = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", s.Key.Split('/')[0]);
-                var key = s.Key.Split('/')[1];
-                var previous = section.GetValue<string>(key, string.Empty);
-                section.SetValue(key, s.Value);
-                return (section, key, previous);
-            }).ToArray();
+            foreach (var s in settings)
+                new RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", s.Key.Split('/')[0]).SetValue(s.Key.Split('/')[1], s.Value);
         }
 
         public void Dispose()
         {
-            foreach (var setting in previousSettings)
-                setting.Section.SetValue(setting.Key, setting.Value);
-            WriteTenants(previousTenants);
+            Restore(Ini.FileName, previousSettings);
+            Ini.ClearCache();
+            Restore(TenantFile, previousTenants);
         }
 
         // A server in this process rereads the file on each change; a write that meets such a read is tried again.
@@ -63,6 +61,21 @@ namespace TellaLin.Tests.Servers
                     Thread.Sleep(100);
                 }
             }
+        }
+
+        // Put back by replacing the file, which the tenant handlers of this process do not reread (they watch for Changed
+        // and Created): a reread deadlocks with a service being built here, as it asks the kernel for the log inside its lock.
+        private static void Restore(string file, byte[] content)
+        {
+            if (content == null)
+                File.Delete(file);
+            else if (File.Exists(file))
+            {
+                File.WriteAllBytes(file + ".found", content);
+                File.Replace(file + ".found", file, null);
+            }
+            else
+                File.WriteAllBytes(file, content);
         }
     }
 
