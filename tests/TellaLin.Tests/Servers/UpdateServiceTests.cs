@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using PrilaVia.Utils.Registry;
 using TellaLin.Module.Infrastructure.Configuration;
@@ -13,36 +15,34 @@ using Xunit;
 namespace TellaLin.Tests.Servers
 {
     /// <summary>
-    /// The machine's tenant list (one tenant) and TellaLin.ini settings ("section/key") as the server programs read
-    /// them at start; the previous ones come back on Dispose.
+    /// The machine's tenant list and TellaLin.ini as found, put back byte for byte on Dispose (a file that was not there is
+    /// deleted); with a tenant and settings ("section/key"), these are written as the server programs read them at start.
     /// </summary>
     public sealed class MachineSettings : IDisposable
     {
         // Named as the tenant handler names it, so it is the same file with and without MONO_IOMAP.
         internal static readonly string TenantFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"TellaLin\dbConnections.json");
-        private readonly string previousTenants;
-        private readonly (RegistryBase Section, string Key, string Value)[] previousSettings;
+        private static readonly RegistryBase Ini = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", null);
+        private readonly byte[] previousTenants = File.Exists(TenantFile) ? File.ReadAllBytes(TenantFile) : null;
+        private readonly byte[] previousSettings = File.Exists(Ini.FileName) ? File.ReadAllBytes(Ini.FileName) : null;
+
+        public MachineSettings()
+        {
+        }
 
         public MachineSettings(string token, string serverUrl, string connectionString, params (string Key, object Value)[] settings)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(TenantFile));
-            previousTenants = File.Exists(TenantFile) ? File.ReadAllText(TenantFile) : null;
             WriteTenants("{\"Configurations\":[{\"CustomerToken\":\"" + token + "\",\"ApplicationBaseUrl\":\"" + serverUrl + "\",\"ConnectionString\":\"" + connectionString + "\"}]}");
-            previousSettings = settings.Select(s =>
-            {
-                var section = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", s.Key.Split('/')[0]);
-                var key = s.Key.Split('/')[1];
-                var previous = section.GetValue<string>(key, string.Empty);
-                section.SetValue(key, s.Value);
-                return (section, key, previous);
-            }).ToArray();
+            foreach (var s in settings)
+                new RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", s.Key.Split('/')[0]).SetValue(s.Key.Split('/')[1], s.Value);
         }
 
         public void Dispose()
         {
-            foreach (var setting in previousSettings)
-                setting.Section.SetValue(setting.Key, setting.Value);
-            WriteTenants(previousTenants);
+            Restore(Ini.FileName, previousSettings);
+            Ini.ClearCache();
+            Restore(TenantFile, previousTenants);
         }
 
         // A server in this process rereads the file on each change; a write that meets such a read is tried again.
@@ -62,6 +62,21 @@ namespace TellaLin.Tests.Servers
                 }
             }
         }
+
+        // Put back by replacing the file, which the tenant handlers of this process do not reread (they watch for Changed
+        // and Created): a reread deadlocks with a service being built here, as it asks the kernel for the log inside its lock.
+        private static void Restore(string file, byte[] content)
+        {
+            if (content == null)
+                File.Delete(file);
+            else if (File.Exists(file))
+            {
+                File.WriteAllBytes(file + ".found", content);
+                File.Replace(file + ".found", file, null);
+            }
+            else
+                File.WriteAllBytes(file, content);
+        }
     }
 
     public class UpdateServiceTests
@@ -76,41 +91,64 @@ namespace TellaLin.Tests.Servers
             return process;
         }
 
+        /// <summary>Records the call's path and body, then answers 404 and closes the connection.</summary>
+        private static void Record(TcpClient client, ConcurrentQueue<string> calls)
+        {
+            try
+            {
+                using (client)
+                {
+                    var stream = client.GetStream();
+                    string Line()
+                    {
+                        var line = new StringBuilder();
+                        for (var b = stream.ReadByte(); b >= 0 && b != '\n'; b = stream.ReadByte())
+                            line.Append((char)b);
+                        return line.ToString().TrimEnd('\r');
+                    }
+                    var path = Line().Split(' ')[1];
+                    var body = new byte[0];
+                    for (var header = Line(); header != ""; header = Line())
+                        if (header.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
+                            body = new byte[int.Parse(header.Substring(15))];
+                    for (int read = 0, n; read < body.Length; read += n)
+                        if ((n = stream.Read(body, read, body.Length - read)) == 0)
+                            return;
+                    calls.Enqueue(path + " " + Encoding.UTF8.GetString(body));
+                    var answer = Encoding.ASCII.GetBytes("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                    stream.Write(answer, 0, answer.Length);
+                }
+            }
+            catch (Exception)
+            {
+                // A call the client has given up on.
+            }
+        }
+
         [Fact]
         public void Update_check_against_a_server_that_does_not_answer_mails_the_error_and_the_service_keeps_running()
         {
-            // The tenant's server: every call is recorded and answered with 404.
-            var serverUrl = CoreServiceSetup.FreeLoopbackAddress();
+            // The tenant's server: every call is recorded and answered with 404, on threads of its own. Mono's HttpListener
+            // accepts and reads on the thread pool, which the other hosts of the test process can hold up for minutes.
             var calls = new ConcurrentQueue<string>();
-            var listener = new HttpListener();
-            listener.Prefixes.Add(serverUrl + "/");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
+            var serverUrl = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
             new Thread(() =>
             {
-                while (listener.IsListening)
+                while (true)
                 {
+                    TcpClient client;
                     try
                     {
-                        var context = listener.GetContext();
-                        // Each call on its own thread: one whose body does not arrive holds up no other.
-                        ThreadPool.QueueUserWorkItem(_ =>
-                        {
-                            try
-                            {
-                                using (var reader = new StreamReader(context.Request.InputStream))
-                                    calls.Enqueue(context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
-                                context.Response.StatusCode = 404;
-                                context.Response.Close();
-                            }
-                            catch (Exception)
-                            {
-                                // A call the client has given up on.
-                            }
-                        });
+                        client = listener.AcceptTcpClient();
                     }
-                    catch (Exception) when (!listener.IsListening)
+                    catch (Exception)
                     {
+                        return; // stopped
                     }
+                    // Each call on its own thread: one whose body does not arrive holds up no other.
+                    new Thread(() => Record(client, calls)) { IsBackground = true }.Start();
                 }
             }) { IsBackground = true }.Start();
 
