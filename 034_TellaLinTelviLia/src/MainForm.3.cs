@@ -439,13 +439,13 @@ namespace TellaLin.TelviLia {
     private void OnExportToDiamantSoftware(object sender, EventArgs e) => Publish(new NavigateToDiamantSoftwareExport(Authentication, DateTime.Today));
 
     /// <summary>The entry dialog; a single entry it accepts is stored through the time entry service's save with validation.</summary>
-    private void EditEntry(ITimeEntry entry, TimeEntryContextEnumeration context) => Run(() => {
+    private void EditEntry(ITimeEntry entry, TimeEntryContextEnumeration context) {
       using (var dialog = new TimeEntryDialog(Connection, identityId, entry, context, false)) {
         if (dialog.ShowDialog(this) != DialogResult.OK) return;
         if (context != TimeEntryContextEnumeration.NewEntrySeries) SaveEntry(dialog.TimeEntry);
         LoadTimeEntries();
       }
-    });
+    }
 
     private static void SaveEntry(ITimeEntry entry) =>
       TimeEntryCall(ts => { ts.ValidateAndSaveTimeEntry(out var fault, Authentication, entry.ToTimeEntrySaveDto()); return fault; });
@@ -453,11 +453,11 @@ namespace TellaLin.TelviLia {
     private void OnEditCreateNewEntry(object sender, EventArgs e) =>
       Run(() => EditEntry(Factory.TimeEntryService.CreateNewTimeEntry(Connection, identityId, DateTime.Today), TimeEntryContextEnumeration.NewTimeEntry));
 
-    private void OnEditCreateNewEntrySeries(object sender, EventArgs e) => EditEntry(null, TimeEntryContextEnumeration.NewEntrySeries);
+    private void OnEditCreateNewEntrySeries(object sender, EventArgs e) => Run(() => EditEntry(null, TimeEntryContextEnumeration.NewEntrySeries));
 
-    private void OnEditCreateNewEntryCopies(object sender, EventArgs e) => EditEntry(content.SelectedTimeEntry, TimeEntryContextEnumeration.NewEntrySeries);
+    private void OnEditCreateNewEntryCopies(object sender, EventArgs e) => Run(() => EditEntry(content.SelectedTimeEntry, TimeEntryContextEnumeration.NewEntrySeries));
 
-    private void OnEditEditEntry(object sender, EventArgs e) => EditEntry(content.SelectedTimeEntry, TimeEntryContextEnumeration.EditTimeEntry);
+    private void OnEditEditEntry(object sender, EventArgs e) => Run(() => EditEntry(content.SelectedTimeEntry, TimeEntryContextEnumeration.EditTimeEntry));
 
     private void OnEditCut(object sender, EventArgs e) => Run(content.Cut);
 

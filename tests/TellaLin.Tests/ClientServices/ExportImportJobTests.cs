@@ -3,22 +3,29 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
+using TellaLin.Business;
 using TellaLin.Business.Client;
 using TellaLin.Business.Client.Timesheet;
 using TellaLin.ClientInterfaces.ImportService;
+using TellaLin.CommonDialogs;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Core.Services.TimeEntryService;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Dao.Security;
 using TellaLin.Dao.TimeEntries;
+using TellaLin.Dao.Users;
 using TellaLin.Enums.TimeEntries;
 using TellaLin.Enums.Core;
 using TellaLin.Enums.Settings;
 using TellaLin.Tests.CoreServices;
+using TellaLin.Tests.Desktop;
+using TellaLin.Tests.Programs;
 using TellaLin.UIDataModel.Grids;
 using Xunit;
 
@@ -118,7 +125,11 @@ namespace TellaLin.Tests.ClientServices
 			Assert.Equal(entry.Description, stored.Description);
 		}
 
-		/// <summary>Edit › Edit entry: the changed copy of the row that the time sheet's entry dialog hands back is stored.</summary>
+		/// <summary>
+		/// Edit › Edit entry as far as it runs here: the entry dialog's own Load and OK on a booked row with a changed description, then
+		/// the main client's entry save of what OK hands back. EditEntry's ShowDialog is not run: the dialog's base form restores its
+		/// position on Load through ITelviLiaProvider, whose WPF members Mono cannot load.
+		/// </summary>
 		[Fact]
 		public void EntryTheMainClientsEntryDialogHandsBackIsStored()
 		{
@@ -130,10 +141,25 @@ namespace TellaLin.Tests.ClientServices
 			edited.Description = "Entwurf";
 			IoC.Kernel.Rebind<TpAuthentication>().ToConstant(CoreServiceSetup.LogOn("anna"));
 
+			using (var dialog = Accepted(edited, TimeEntryContextEnumeration.EditTimeEntry))
 			using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, ITimeEntryService>("/Api/TpTimeEntries.svc"))
-				MainForm("SaveEntry", edited);
+				MainForm("SaveEntry", dialog.TimeEntry);
 
 			Assert.Equal("Entwurf", new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), search).Single().Description);
+		}
+
+		/// <summary>The main client's entry dialog on the entry after its own Load handlers (the dialog's and its project list's) and OK, signed on as anna.</summary>
+		private static TimeEntryDialog Accepted(ITimeEntry entry, TimeEntryContextEnumeration context)
+		{
+			var connection = CoreServiceSetup.Connection("anna");
+			var anna = (User)Factory.UserService.GetCurrentUser(connection, "anna");
+			Thread.CurrentPrincipal = new TellaLinPrincipal(anna, new TellaLinIdentity(anna));
+			var dialog = new TimeEntryDialog(connection, anna.Id, entry, context, false) { BindingContext = new BindingContext() };
+			SummaryLockingDialogTests.Invoke(ProgramTests.Field(dialog, "projectSelection"), "OnLoad", null, EventArgs.Empty);
+			SummaryLockingDialogTests.Invoke(dialog, "TimeEntry_Load", null, EventArgs.Empty);
+			SummaryLockingDialogTests.Invoke(dialog, "OnOk", null, EventArgs.Empty);
+			Assert.Equal(DialogResult.OK, dialog.DialogResult);
+			return dialog;
 		}
 
 		private static object MainForm(string method, params object[] arguments) =>

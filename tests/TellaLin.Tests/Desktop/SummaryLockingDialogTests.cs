@@ -39,7 +39,7 @@ namespace TellaLin.Tests.Desktop
 			Assert.Equal(new DateTime(2024, 3, 31), lockedUpTo);
 		}
 
-		private static void Invoke(object owner, string name, params object[] args) =>
+		internal static void Invoke(object owner, string name, params object[] args) =>
 			owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(EventArgs) }, null).Invoke(owner, args);
 	}
 }
