@@ -9,9 +9,11 @@ using System.Windows.Forms;
 using CtrlState;
 using PrilaVia.IO;
 using PrilaVia.Utils.IoC;
+using PrilaVia.Utils.Mapping;
 using TellaLin.Business;
 using TellaLin.Business.Client;
 using TellaLin.Business.Client.Timesheet;
+using TellaLin.Business.Mappings;
 using TellaLin.CommonDialogs;
 using TellaLin.CommonDialogs.Core;
 using TellaLin.Core.Services.AuthenticationService.Dto;
@@ -438,26 +440,41 @@ namespace TellaLin.TelviLia {
 
     private void OnExportToDiamantSoftware(object sender, EventArgs e) => Publish(new NavigateToDiamantSoftwareExport(Authentication, DateTime.Today));
 
-    /// <summary>The entry dialog; a single entry it accepts is stored through the time entry service's save with validation.</summary>
-    private void EditEntry(ITimeEntry entry, TimeEntryContextEnumeration context) {
+    /// <summary>The entry dialog; what it accepts is stored by the given save through the time entry service.</summary>
+    private void EditEntry(ITimeEntry entry, TimeEntryContextEnumeration context, Action<TimeEntryDialog> save) {
       using (var dialog = new TimeEntryDialog(Connection, identityId, entry, context, false)) {
         if (dialog.ShowDialog(this) != DialogResult.OK) return;
-        if (context != TimeEntryContextEnumeration.NewEntrySeries) SaveEntry(dialog.TimeEntry);
+        save(dialog);
         LoadTimeEntries();
       }
     }
 
-    private static void SaveEntry(ITimeEntry entry) =>
-      TimeEntryCall(ts => { ts.ValidateAndSaveTimeEntry(out var fault, Authentication, entry.ToTimeEntrySaveDto()); return fault; });
+    private static void SaveEntry(TimeEntryDialog dialog) =>
+      TimeEntryCall(ts => { ts.ValidateAndSaveTimeEntry(out var fault, Authentication, dialog.TimeEntry.ToTimeEntrySaveDto()); return fault; });
 
-    private void OnEditCreateNewEntry(object sender, EventArgs e) =>
-      Run(() => EditEntry(Factory.TimeEntryService.CreateNewTimeEntry(Connection, identityId, DateTime.Today), TimeEntryContextEnumeration.NewTimeEntry));
+    /// <summary>The entry as a series on every weekday with the dialog's day parts; the series save books the days the work model makes working days.</summary>
+    private static void SaveSeries(TimeEntryDialog dialog) {
+      var series = Mapper.Map<ITimeEntrySeries, TimeEntrySeriesDto>(dialog.TimeEntry.ToTimeEntrySeries());
+      (series.LogonDate, series.LogoffDate, series.LogonTimeOfDay, series.LogoffTimeOfDay) = (dialog.TimeEntry.LogonDate, dialog.TimeEntry.LogoffDate, dialog.LogonTimeOfDay, dialog.LogoffTimeOfDay);
+      TimeEntryCall(ts => { ts.ValidateAndSaveTimeEntrySeriesMultipleUsers(out var fault, Authentication, series, new[] { dialog.TimeEntry.UserId }); return fault; });
+    }
 
-    private void OnEditCreateNewEntrySeries(object sender, EventArgs e) => Run(() => EditEntry(null, TimeEntryContextEnumeration.NewEntrySeries));
+    /// <summary>The chosen entry, as the dialog hands it back, copied on every weekday from its logon to its logoff date; the copies save leaves out the days the work model frees for entries other than work time, on-call service and absence.</summary>
+    private static void SaveCopies(TimeEntryDialog dialog) {
+      var copies = dialog.TimeEntry.ToTimeEntrySaveDto().ToTimeEntryCopiesDto();
+      copies.Weekdays = Weekdays.All;
+      TimeEntryCall(ts => { ts.ValidateAndSaveTimeEntryCopies(out var fault, Authentication, copies); return fault; });
+    }
 
-    private void OnEditCreateNewEntryCopies(object sender, EventArgs e) => Run(() => EditEntry(content.SelectedTimeEntry, TimeEntryContextEnumeration.NewEntrySeries));
+    private ITimeEntry NewEntry() => Factory.TimeEntryService.CreateNewTimeEntry(Connection, identityId, DateTime.Today);
 
-    private void OnEditEditEntry(object sender, EventArgs e) => Run(() => EditEntry(content.SelectedTimeEntry, TimeEntryContextEnumeration.EditTimeEntry));
+    private void OnEditCreateNewEntry(object sender, EventArgs e) => Run(() => EditEntry(NewEntry(), TimeEntryContextEnumeration.NewTimeEntry, SaveEntry));
+
+    private void OnEditCreateNewEntrySeries(object sender, EventArgs e) => Run(() => EditEntry(NewEntry(), TimeEntryContextEnumeration.NewEntrySeries, SaveSeries));
+
+    private void OnEditCreateNewEntryCopies(object sender, EventArgs e) => Run(() => EditEntry(content.SelectedTimeEntry, TimeEntryContextEnumeration.NewEntrySeries, SaveCopies));
+
+    private void OnEditEditEntry(object sender, EventArgs e) => Run(() => EditEntry(content.SelectedTimeEntry, TimeEntryContextEnumeration.EditTimeEntry, SaveEntry));
 
     private void OnEditCut(object sender, EventArgs e) => Run(content.Cut);
 

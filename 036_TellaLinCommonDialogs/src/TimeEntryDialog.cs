@@ -141,6 +141,10 @@ namespace TellaLin.CommonDialogs
       private set { timeEntry = value; }
     }
 
+    /// <summary>The start and end chosen for each day of an entry series (morning or midday, midday or evening).</summary>
+    public TimeOfDay LogonTimeOfDay => cboStartTime.SelectedIndex == 0 ? TimeOfDay.Morning : TimeOfDay.Midday;
+    public TimeOfDay LogoffTimeOfDay => cboEndTime.SelectedIndex == 0 ? TimeOfDay.Midday : TimeOfDay.Evening;
+
     private void TimeEntry_Load(object sender, EventArgs e) {
 
       try {
@@ -215,7 +219,7 @@ namespace TellaLin.CommonDialogs
         // 0 of the start list is morning and index 0 of the end list is midday, matching the order
         // the constructor adds the items.
         if(context == TimeEntryContextEnumeration.NewEntrySeries) {
-          TimeEntry = TimeEntryService.AdjustLogonLogoffWithDayTimeInformation(Connection, TimeEntry, cboStartTime.SelectedIndex == 0 ? TimeOfDay.Morning : TimeOfDay.Midday, cboEndTime.SelectedIndex == 0 ? TimeOfDay.Midday : TimeOfDay.Evening);
+          TimeEntry = TimeEntryService.AdjustLogonLogoffWithDayTimeInformation(Connection, TimeEntry, LogonTimeOfDay, LogoffTimeOfDay);
         }
 
         // Logon, logoff and break are rounded before the date fix-up and validation, so those

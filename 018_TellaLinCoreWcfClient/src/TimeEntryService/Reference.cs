@@ -64,6 +64,10 @@ namespace TellaLin.Core.Wcf.Client.TimeEntryService
         TimeEntrySaveResult ValidateAndSaveTimeEntry(out TpFault fault, TpAuthentication authentication, TimeEntrySaveDto timeEntry);
         IAsyncResult BeginValidateAndSaveTimeEntry(TpAuthentication authentication, TimeEntrySaveDto timeEntry, AsyncCallback callback, object asyncState = null);
         TimeEntrySaveResult EndValidateAndSaveTimeEntry(out TpFault fault, IAsyncResult result);
+        [OperationContract]
+        TimeEntrySaveResultDto ValidateAndSaveTimeEntrySeriesMultipleUsers(out TpFault fault, TpAuthentication authentication, TimeEntrySeriesDto timeEntrySeries, Guid[] userIds);
+        [OperationContract]
+        TimeEntrySaveResultDto ValidateAndSaveTimeEntryCopies(out TpFault fault, TpAuthentication authentication, TimeEntryCopiesDto timeEntry);
     }
 
     public class TimeEntryServiceClient : ClientBase<ITimeEntryService>, ITimeEntryService
@@ -111,5 +115,7 @@ namespace TellaLin.Core.Wcf.Client.TimeEntryService
         private delegate TimeEntrySaveResult ValidateAndSaveTimeEntryCall(out TpFault fault, TpAuthentication authentication, TimeEntrySaveDto timeEntry);
         public IAsyncResult BeginValidateAndSaveTimeEntry(TpAuthentication authentication, TimeEntrySaveDto timeEntry, AsyncCallback callback, object asyncState = null) => new ValidateAndSaveTimeEntryCall(Channel.ValidateAndSaveTimeEntry).BeginInvoke(out _, authentication, timeEntry, callback, asyncState);
         public TimeEntrySaveResult EndValidateAndSaveTimeEntry(out TpFault fault, IAsyncResult result) => ((ValidateAndSaveTimeEntryCall)((AsyncResult)result).AsyncDelegate).EndInvoke(out fault, result);
+        public TimeEntrySaveResultDto ValidateAndSaveTimeEntrySeriesMultipleUsers(out TpFault fault, TpAuthentication authentication, TimeEntrySeriesDto timeEntrySeries, Guid[] userIds) => Channel.ValidateAndSaveTimeEntrySeriesMultipleUsers(out fault, authentication, timeEntrySeries, userIds);
+        public TimeEntrySaveResultDto ValidateAndSaveTimeEntryCopies(out TpFault fault, TpAuthentication authentication, TimeEntryCopiesDto timeEntry) => Channel.ValidateAndSaveTimeEntryCopies(out fault, authentication, timeEntry);
     }
 }

@@ -143,9 +143,32 @@ namespace TellaLin.Tests.ClientServices
 
 			using (var dialog = Accepted(edited, TimeEntryContextEnumeration.EditTimeEntry))
 			using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, ITimeEntryService>("/Api/TpTimeEntries.svc"))
-				MainForm("SaveEntry", dialog.TimeEntry);
+				MainForm("SaveEntry", dialog);
 
 			Assert.Equal("Entwurf", new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), search).Single().Description);
+		}
+
+		/// <summary>
+		/// Edit › Create new Entry Series as far as it runs here (as above): the dialog's Load and OK on the business layer's new entry
+		/// from a Friday morning to the Sunday evening, then the main client's series save; the work model books the Friday alone.
+		/// </summary>
+		[Fact]
+		public void EntrySeriesTheMainClientsEntryDialogHandsBackIsStoredOnWorkingDays()
+		{
+			CoreServiceSetup.InitWithNewDatabase();
+			var friday = new DateTime(2024, 3, 8);
+			var connection = CoreServiceSetup.Connection("anna");
+			var entry = Factory.TimeEntryService.CreateNewTimeEntry(connection, connection.CurrentUserId, friday);
+			entry.SetLogoffDate(friday.AddDays(2));
+			entry.Description = "Messe";
+			IoC.Kernel.Rebind<TpAuthentication>().ToConstant(CoreServiceSetup.LogOn("anna"));
+
+			using (var dialog = Accepted(entry, TimeEntryContextEnumeration.NewEntrySeries))
+			using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, ITimeEntryService>("/Api/TpTimeEntries.svc"))
+				MainForm("SaveSeries", dialog);
+
+			var stored = Assert.Single(new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), new TimeEntrySearchDto { LogonTime = friday, LogoffTime = friday.AddDays(3), ShowWorkingTime = true }));
+			Assert.Equal((friday, entry.ProjectId, "Messe", 8.0), (stored.LogonTime, stored.ProjectId, stored.Description, stored.Duration));
 		}
 
 		/// <summary>The main client's entry dialog on the entry after its own Load handlers (the dialog's and its project list's) and OK, signed on as anna.</summary>
