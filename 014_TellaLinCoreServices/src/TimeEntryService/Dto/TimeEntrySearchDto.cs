@@ -113,8 +113,9 @@ namespace TellaLin.Core.Services.TimeEntryService.Dto
         [DataMember]
         public bool ShowWorkingTime { get; set; } = true;
 
+        // The filter's default too: with none (0) the filter drops LogonTime and LogoffTime.
         [DataMember]
-        public TimeFrameFiltering TimeFrame { get; set; }
+        public TimeFrameFiltering TimeFrame { get; set; } = TimeFrameFiltering.All;
 
         [DataMember]
         public TimesApprovalFilter TimesApprovalFilter { get; set; }
