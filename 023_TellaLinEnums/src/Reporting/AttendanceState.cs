@@ -31,7 +31,11 @@ namespace TellaLin.Enums.Reporting {
         [UIDescription(typeof(AttendanceStateRes), "Red", UIAttributeUsage.Both)]
         Red,
 
-        NotSet, Working, Mobile, OnBreak, Break, AfterWorkday, Absent, AbsentWithInputs, DuringAbsence, Holiday, HomeOffice, NoDevice, NoAccountAssigned, NoAttendance, ClockedIn, ClockedOut, ClockedOutWithInputs, CoreTimeViolation, Ill, InOffice, BusinessTrip
+        NotSet, Working, Mobile, OnBreak, Break, AfterWorkday, Absent, AbsentWithInputs, DuringAbsence, Holiday, HomeOffice, NoDevice, NoAccountAssigned, NoAttendance, ClockedIn, ClockedOut, ClockedOutWithInputs,
+
+        // The core-time check's (029) names for the attendance's states (037 GetUserAttendance): not come (at the core
+        // time's start) is Absent, ill the absence an absence entry covers, in office logged on, on a business trip mobile.
+        CoreTimeViolation = Absent, Ill = DuringAbsence, InOffice = Working, BusinessTrip = Mobile
 
     }
 

@@ -271,7 +271,7 @@ namespace TellaLin.Update.Services
                     .Where(u => u.BeginOfCoreTime != null && (u.DateOfJoining == null || TimeHelper.Today >= u.DateOfJoining)
                              && (u.AttendanceState == AttendanceState.CoreTimeViolation
                              || (u.LogonTime > u.BeginOfCoreTime && (u.AttendanceState == AttendanceState.Absent || u.AttendanceState == AttendanceState.Ill || u.AttendanceState == AttendanceState.InOffice))))
-                    .Cast<IReportDailySummary>()
+                    .Select(u => (IReportDailySummary)u.DailySummary)
                     .ToList();
 
                 if (!violations.Any())

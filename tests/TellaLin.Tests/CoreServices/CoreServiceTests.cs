@@ -8,6 +8,8 @@ using PrilaVia.Utils.IoC;
 using TellaLin.Business;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
+using TellaLin.Core.Services.ConfigurationService.Dto;
+using TellaLin.Core.Services.MailingService.Dto;
 using TellaLin.Core.Services.ReportingService;
 using TellaLin.Core.Services.ReportingService.Dto;
 using TellaLin.Core.Services.SummaryService.Dto;
@@ -15,7 +17,9 @@ using TellaLin.Core.Services.TimeEntryService.Dto;
 using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Dao.Groups;
+using TellaLin.Dao.Users;
 using TellaLin.Enums.Groups;
+using TellaLin.Enums.Mails;
 using TellaLin.Enums.Users;
 using TellaLin.Update;
 using TellaLin.Update.Services;
@@ -112,8 +116,52 @@ namespace TellaLin.Tests.CoreServices
         /// <summary>The update service's core-time check (029), its sign-on exposed.</summary>
         private class Timer : CoreTimeViolationCheckTimer
         {
-            public Timer() : base(IoC.Kernel.Get<AppSettings>(), () => false, null) { }
+            public Timer() : base(IoC.Kernel.Get<AppSettings>(), () => false, new FatClientMandantenConfigHandler()) { }
             public TpAuthentication TechnicalUser() => CreateTechnicalUser("tests");
+            public void CheckStart(Guid userId, DateTime coreTime) => CheckStartCoreTimeViolations(new CoreTimeCheck { CustomerToken = "tests", CheckTime = CheckTime.Start, CoreTime = coreTime,
+                UserIds = new List<Guid> { userId }, Settings = new AutomatedMailsDto { MailCoreTimeViolation = MailReceiver.User } });
+        }
+
+        /// <summary>The mailing service the timers call, keeping each mail's receiving users and text.</summary>
+        public class MailSink : TellaLin.Core.Services.MailingService.IMailingService
+        {
+            public static readonly List<(Guid User, string Body)> Sent = new List<(Guid, string)>();
+            public void SendMail(out TpFault fault, TpAuthentication authentication, string subject, string body, IEnumerable<UserMailAddressDto> userMailAddresses, IEnumerable<PlainMailAddressDto> plainMailAddresses)
+            {
+                fault = null;
+                Sent.AddRange(userMailAddresses.Select(u => (u.UserId, body)));
+            }
+            public void SendMailWithAttachements(out TpFault fault, TpAuthentication authentication, string subject, string body, IEnumerable<UserMailAddressDto> userMailAddresses, IEnumerable<PlainMailAddressDto> plainMailAddresses, IEnumerable<MailAttachementDto> mailAttachements) => throw new NotSupportedException();
+            public List<LeadingUserDto> GetManagersForMailing(out TpFault fault, TpAuthentication authentication, List<Guid> userIds, bool onlyDirectManagers) => throw new NotSupportedException();
+            public List<Guid> GetProjectManagersForMailing(out TpFault fault, TpAuthentication authentication, bool onlyDirectManagers, Guid projectId) => throw new NotSupportedException();
+            public DateTime Sanity(out TpFault fault) => throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// The core-time check at the core time's start (029 CheckStartCoreTimeViolations) against the hosted reporting service:
+        /// anna, who booked yesterday, works every day with core time from midnight and has not logged on today, is mailed that she has not come.
+        /// </summary>
+        [Fact]
+        public void TheStartCheckMailsAUserWhoHasNotLoggedOnByTheCoreTimesStart()
+        {
+            var connection = Connection("anna");
+            var anna = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
+            foreach (DayOfWeek day in Enum.GetValues(typeof(DayOfWeek)))
+                WorkModelStub.GetWorkday(anna.DefaultWorkModel, day).HasToWork = true;
+            WorkModelStub.InternalSetCoreTime(anna.DefaultWorkModel, TimeHelper.Today, TimeHelper.Today.AddHours(23));
+            anna.Email = "anna@example.org";
+            Factory.UserService.SaveUser(connection, anna);
+            BookPlanning(TimeHelper.Today.AddDays(-1).AddHours(8));
+            AppSettings.Register();
+            var baseUrl = FreeLoopbackAddress();
+            using (Host<ReportingServiceImpl, IReportingService>(baseUrl, "/Api/TpReporting.svc"))
+            using (Host<MailSink, TellaLin.Core.Services.MailingService.IMailingService>(baseUrl, "/Api/TpMailing.svc"))
+            {
+                BindClient(baseUrl);
+                using (var timer = new Timer())
+                    timer.CheckStart(anna.Id, TimeHelper.Today);
+            }
+            Assert.Contains(MailSink.Sent, m => m.User == anna.Id && m.Body.Contains(TellaLin.Update.Resources.CoreTimes.NotShownUp));
         }
 
         /// <summary>

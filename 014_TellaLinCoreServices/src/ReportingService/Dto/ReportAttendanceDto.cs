@@ -11,8 +11,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public AttendanceState AttendanceState { get; set; }
 
-        [DataMember]
-        public DateTime? BeginOfCoreTime { get; set; }
+        [IgnoreDataMember]
+        public DateTime? BeginOfCoreTime => DailySummary?.BeginOfCoreTime;
 
         [DataMember]
         public ReportDailySummaryDto DailySummary { get; set; }
@@ -20,8 +20,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public DateTime Date { get; set; }
 
-        [DataMember]
-        public DateTime? DateOfJoining { get; set; }
+        [IgnoreDataMember]
+        public DateTime? DateOfJoining => User?.DateOfJoining;
 
         [DataMember]
         public bool IsUserInCoverage { get; set; }
@@ -38,8 +38,8 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [DataMember]
         public DateTime? LogonOfNextEntry { get; set; }
 
-        [DataMember]
-        public DateTime? LogonTime { get; set; }
+        [IgnoreDataMember]
+        public DateTime? LogonTime => DailySummary?.LogonTime;
 
         [DataMember]
         public DateTime ReferenceDate { get; set; }
