@@ -164,7 +164,8 @@ namespace TellaLin.Tests.CoreServices
 
         /// <summary>
         /// The core-time check at the core time's start (029 CheckStartCoreTimeViolations) against the hosted reporting service:
-        /// anna, who booked yesterday, works every day with core time from midnight and has not logged on today, is mailed that she has not come.
+        /// anna, who booked yesterday, works every day with core time from midnight and has not logged on today, is mailed that she has not come;
+        /// once an entry of hers from midnight is stored, she is not named.
         /// </summary>
         [Fact]
         public void TheStartCheckMailsAUserWhoHasNotLoggedOnByTheCoreTimesStart()
@@ -176,7 +177,7 @@ namespace TellaLin.Tests.CoreServices
             WorkModelStub.InternalSetCoreTime(anna.DefaultWorkModel, TimeHelper.Today, TimeHelper.Today.AddHours(23));
             anna.Email = "anna@example.org";
             Factory.UserService.SaveUser(connection, anna);
-            BookPlanning(TimeHelper.Today.AddDays(-1).AddHours(8));
+            var project = BookPlanning(TimeHelper.Today.AddDays(-1).AddHours(8));
             AppSettings.Register();
             var baseUrl = FreeLoopbackAddress();
             using (Host<ReportingServiceImpl, IReportingService>(baseUrl, "/Api/TpReporting.svc"))
@@ -185,8 +186,18 @@ namespace TellaLin.Tests.CoreServices
                 BindClient(baseUrl);
                 using (var timer = new Timer())
                     timer.CheckStart(anna.Id, TimeHelper.Today);
+                Assert.Contains(MailSink.Sent, m => m.User == anna.Id && m.Body.Contains(TellaLin.Update.Resources.CoreTimes.NotShownUp));
+
+                // Her entry from the core time's start, stored but not running, is no violation.
+                BindClient(baseUrl);
+                new TimeEntryServiceImpl().ValidateAndSaveTimeEntry(out var fault, LogOn("anna"), new TimeEntrySaveDto { Id = Guid.NewGuid(), IsNew = true, LogonTime = TimeHelper.Today,
+                    LogoffTime = TimeHelper.Today.AddHours(4), Duration = 4, Usage = TellaLin.Enums.TimeEntries.TimeEntryType.Project, Description = "Planung", ProjectId = project.Id });
+                Assert.True(fault == null, fault?.Message);
+                MailSink.Sent.Clear();
+                using (var timer = new Timer())
+                    timer.CheckStart(anna.Id, TimeHelper.Today);
             }
-            Assert.Contains(MailSink.Sent, m => m.User == anna.Id && m.Body.Contains(TellaLin.Update.Resources.CoreTimes.NotShownUp));
+            Assert.DoesNotContain(MailSink.Sent, m => m.User == anna.Id);
         }
 
         /// <summary>

@@ -15,8 +15,7 @@ namespace TellaLin.Enums.TimeEntries
 		InactiveWithUnsavedTimeEntry,
 		LoggedMobile,
 
-		NotSet = Undefined,
-		EntryNotExist = NoActiveEntry, InactiveWithoutUnsavedTimeEntry = NoActiveEntry,
+		EntryNotExist = NoActiveEntry, NotSet = NoActiveEntry, InactiveWithoutUnsavedTimeEntry = NoActiveEntry,
 		InAction = WorkTimeLogging, ActiveWorkTimeLogging = WorkTimeLogging, LoggedOn = WorkTimeLogging,
 		Paused = BreakTimeLogging, ActiveBreakTimeLogging = BreakTimeLogging, Onbreak = BreakTimeLogging
 	}
