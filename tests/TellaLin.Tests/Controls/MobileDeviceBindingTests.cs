@@ -28,16 +28,11 @@ namespace TellaLin.Tests.Controls
         /// <summary>The cloud sync client of 025, sent to the stand-in by the programs' setting CloudSyncUrl.</summary>
         private static CloudSyncService CloudSyncServiceAt(string url)
         {
-            var section = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, @"TellaLin\TellaLin.ini", "CoreServices");
-            var previous = section.GetValue("CloudSyncUrl", string.Empty);
-            section.SetValue("CloudSyncUrl", url);
-            try
+            // TellaLin.ini is put back as found (an absent key absent).
+            using (new TellaLin.Tests.Servers.MachineSettings())
             {
+                new RegistryBase(Environment.SpecialFolder.CommonApplicationData, @"TellaLin\TellaLin.ini", "CoreServices").SetValue("CloudSyncUrl", url);
                 return new CloudSyncService();
-            }
-            finally
-            {
-                section.SetValue("CloudSyncUrl", previous);
             }
         }
 
