@@ -127,17 +127,19 @@ namespace TellaLin.Business
         }
 
         /// <summary>
-        /// The last month to calculate: the month of the user's last time entry; null without entries.
+        /// The last month to calculate: the later of the month of the user's last time entry and the
+        /// given month; null without entries.
         /// </summary>
         private DateTime? GetSummaryCalculationRange(ITellaLinConnection connection, Guid userId, DateTime calculationDate)
         {
             SummaryStorage.GetTimeEntryRange(connection, userId, out _, out var lastEntry);
-            return lastEntry.HasValue ? TimeHelper.FirstDateInMonth(lastEntry.Value) : (DateTime?)null;
+            return lastEntry.HasValue ? TimeHelper.FirstDateInMonth(lastEntry.Value > calculationDate ? lastEntry.Value : calculationDate) : (DateTime?)null;
         }
 
         /// <summary>
         /// The first month to calculate: from the month of the first time entry (after a locked
-        /// month) up to the given month, the first one without a stored summary; null without entries.
+        /// month) up to the given month, the first one without a stored summary; null without entries
+        /// or when that start lies after the given month.
         /// </summary>
         private DateTime? EvaluateEarliestCalculationStartDate(ITellaLinConnection connection, Guid userId, DateTime calculationDate)
         {
@@ -153,7 +155,7 @@ namespace TellaLin.Business
             var month = TimeHelper.FirstDateInMonth(calculationDate);
             while (start < month && SummaryServiceCache.LoadSummary(connection, userId, start.Month, start.Year) != null)
                 start = start.AddMonths(1);
-            return start;
+            return start > month ? (DateTime?)null : start;
         }
 
         private CalculatedSummaryData CalculateMonth(ITellaLinConnection connection, ISummary summary, double preTotalOvertime, DateTime end, out Dictionary<DateTime, CalculatedSummaryData> daily)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Principal;
 using System.Threading;
+using System.Threading.Tasks;
 using PrilaVia.Utils;
 using PrilaVia.Utils.IoC;
 using TellaLin.Business;
@@ -170,22 +171,13 @@ namespace TellaLin.Tests.CoreServices
         [Fact]
         public void TheStartCheckMailsAUserWhoHasNotLoggedOnByTheCoreTimesStart()
         {
-            var connection = Connection("anna");
-            var anna = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
-            foreach (DayOfWeek day in Enum.GetValues(typeof(DayOfWeek)))
-                WorkModelStub.GetWorkday(anna.DefaultWorkModel, day).HasToWork = true;
-            WorkModelStub.InternalSetCoreTime(anna.DefaultWorkModel, TimeHelper.Today, TimeHelper.Today.AddHours(23));
-            anna.Email = "anna@example.org";
-            Factory.UserService.SaveUser(connection, anna);
+            var anna = AnnaWithCoreTimeFromMidnight();
             var project = BookPlanning(TimeHelper.Today.AddDays(-1).AddHours(8));
-            AppSettings.Register();
             var baseUrl = FreeLoopbackAddress();
             using (Host<ReportingServiceImpl, IReportingService>(baseUrl, "/Api/TpReporting.svc"))
             using (Host<MailSink, TellaLin.Core.Services.MailingService.IMailingService>(baseUrl, "/Api/TpMailing.svc"))
             {
-                BindClient(baseUrl);
-                using (var timer = new Timer())
-                    timer.CheckStart(anna.Id, TimeHelper.Today);
+                CheckStart(baseUrl, anna.Id);
                 Assert.Contains(MailSink.Sent, m => m.User == anna.Id && m.Body.Contains(TellaLin.Update.Resources.CoreTimes.NotShownUp));
 
                 // Her entry from the core time's start, stored but not running, is no violation.
@@ -194,10 +186,49 @@ namespace TellaLin.Tests.CoreServices
                     LogoffTime = TimeHelper.Today.AddHours(4), Duration = 4, Usage = TellaLin.Enums.TimeEntries.TimeEntryType.Project, Description = "Planung", ProjectId = project.Id });
                 Assert.True(fault == null, fault?.Message);
                 MailSink.Sent.Clear();
-                using (var timer = new Timer())
-                    timer.CheckStart(anna.Id, TimeHelper.Today);
+                CheckStart(baseUrl, anna.Id);
             }
             Assert.DoesNotContain(MailSink.Sent, m => m.User == anna.Id);
+        }
+
+        /// <summary>
+        /// The start check as above for anna, whose only entry lies in last month and whose last month's summary is stored:
+        /// her summary for this month is a forecast, and she is mailed that she has not come.
+        /// </summary>
+        [Fact]
+        public void TheStartCheckMailsAUserWhoseOnlyEntryLiesInLastMonth()
+        {
+            var anna = AnnaWithCoreTimeFromMidnight();
+            var lastMonth = TimeHelper.FirstDateInMonth(TimeHelper.Today).AddMonths(-1);
+            BookPlanning(lastMonth.AddDays(2).AddHours(8));
+            Assert.NotNull(Factory.SummaryService.CalculateMonthlySummary(Connection("anna"), anna.Id, lastMonth.Month, lastMonth.Year));
+            var baseUrl = FreeLoopbackAddress();
+            using (Host<ReportingServiceImpl, IReportingService>(baseUrl, "/Api/TpReporting.svc"))
+            using (Host<MailSink, TellaLin.Core.Services.MailingService.IMailingService>(baseUrl, "/Api/TpMailing.svc"))
+                CheckStart(baseUrl, anna.Id);
+            Assert.Contains(MailSink.Sent, m => m.User == anna.Id && m.Body.Contains(TellaLin.Update.Resources.CoreTimes.NotShownUp));
+        }
+
+        /// <summary>anna as the start check reads her: she works every day, with core time from midnight, and has a mail address.</summary>
+        private static IUser AnnaWithCoreTimeFromMidnight()
+        {
+            var connection = Connection("anna");
+            var anna = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
+            foreach (DayOfWeek day in Enum.GetValues(typeof(DayOfWeek)))
+                WorkModelStub.GetWorkday(anna.DefaultWorkModel, day).HasToWork = true;
+            WorkModelStub.InternalSetCoreTime(anna.DefaultWorkModel, TimeHelper.Today, TimeHelper.Today.AddHours(23));
+            anna.Email = "anna@example.org";
+            Factory.UserService.SaveUser(connection, anna);
+            AppSettings.Register();
+            return anna;
+        }
+
+        /// <summary>The start check for the user at today's midnight against the services hosted under baseUrl; it fails when it has not answered within a minute.</summary>
+        private static void CheckStart(string baseUrl, Guid userId)
+        {
+            BindClient(baseUrl);
+            var check = Task.Run(() => { using (var timer = new Timer()) timer.CheckStart(userId, TimeHelper.Today); });
+            Assert.True(check.Wait(TimeSpan.FromSeconds(60)), "The start check has not answered within 60 s.");
         }
 
         /// <summary>
