@@ -49,7 +49,8 @@ namespace TellaLin.Common.DataAccess
             }
 
             var identityId = (Thread.CurrentPrincipal?.Identity as TellaLinIdentity)?.UserId ?? Guid.Empty;
-            var events = modifications.Select(m => new AuditObjectModificationEvent { CacheKey = AuditCacheKey, Object = m, IdentityId = identityId }).ToList();
+            var customerToken = (Thread.CurrentPrincipal as TellaLinPrincipal)?.CustomerToken;
+            var events = modifications.Select(m => new AuditObjectModificationEvent { CacheKey = AuditCacheKey, Object = m, IdentityId = identityId, CustomerToken = customerToken }).ToList();
             modifications = new List<IObjectModification>();
             Aggregator.PublishMessage(events);
             return committed;

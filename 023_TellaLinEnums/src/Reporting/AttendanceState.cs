@@ -34,8 +34,8 @@ namespace TellaLin.Enums.Reporting {
         NotSet, Working, Mobile, OnBreak, Break, AfterWorkday, Absent, AbsentWithInputs, DuringAbsence, Holiday, HomeOffice, NoDevice, NoAccountAssigned, NoAttendance, ClockedIn, ClockedOut, ClockedOutWithInputs,
 
         // The core-time check's (029) names for the attendance's states (037 GetUserAttendance): not come by the core
-        // time's start is HomeOffice (has to work, nothing worked, core time begun, no running entry), ill the absence an
-        // absence entry covers, in office logged on, on a business trip mobile.
+        // time's start is HomeOffice (no running entry, none stored now, nothing worked today, the day's usage Normal or
+        // Mobile), ill the absence an absence entry covers, in office logged on, on a business trip mobile.
         CoreTimeViolation = HomeOffice, Ill = DuringAbsence, InOffice = Working, BusinessTrip = Mobile
 
     }

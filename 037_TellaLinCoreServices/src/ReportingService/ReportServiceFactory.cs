@@ -248,6 +248,7 @@ namespace TellaLin.Core.Services.ReportingService
             dto.User = user;
             dto.Date = attendance.Date;
             dto.AttendanceState = attendance.AttendanceState;
+            dto.IsUserInCoverage = attendance.IsUserInCoverage;
             dto.LastLogOn = attendance.LastLogOn;
             dto.LastLogOff = attendance.LastLogOff;
             dto.SpecialInformation = attendance.SpecialInformation;

@@ -17,6 +17,7 @@ using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.CustomerService.Dto;
 using TellaLin.Core.Services.TimeEntryService;
 using TellaLin.Core.Services.TimeEntryService.Dto;
+using TellaLin.Core.Services.TimeEntryService.Mappings;
 using TellaLin.Dao.Security;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Dao.Users;
@@ -139,11 +140,8 @@ namespace TellaLin.Tests.ClientServices
 			var search = new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true };
 			var edited = new TimeEntryDecorator(new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), search).Single()).LazyClone<TimeEntryStub, ITimeEntry>();
 			edited.Description = "Entwurf";
-			IoC.Kernel.Rebind<TpAuthentication>().ToConstant(CoreServiceSetup.LogOn("anna"));
 
-			using (var dialog = Accepted(edited, TimeEntryContextEnumeration.EditTimeEntry))
-			using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, ITimeEntryService>("/Api/TpTimeEntries.svc"))
-				MainForm("SaveEntry", dialog);
+			Save("SaveEntry", edited, TimeEntryContextEnumeration.EditTimeEntry);
 
 			Assert.Equal("Entwurf", new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), search).Single().Description);
 		}
@@ -161,15 +159,39 @@ namespace TellaLin.Tests.ClientServices
 			var entry = Factory.TimeEntryService.CreateNewTimeEntry(connection, connection.CurrentUserId, friday);
 			entry.SetLogoffDate(friday.AddDays(2));
 			entry.Description = "Messe";
-			IoC.Kernel.Rebind<TpAuthentication>().ToConstant(CoreServiceSetup.LogOn("anna"));
 
-			using (var dialog = Accepted(entry, TimeEntryContextEnumeration.NewEntrySeries))
-			using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, ITimeEntryService>("/Api/TpTimeEntries.svc"))
-				MainForm("SaveSeries", dialog);
+			Save("SaveSeries", entry, TimeEntryContextEnumeration.NewEntrySeries);
 
 			var stored = Assert.Single(new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), new TimeEntrySearchDto { LogonTime = friday, LogoffTime = friday.AddDays(3), ShowWorkingTime = true }));
 			Assert.Equal((friday, entry.ProjectId, "Messe", 8.0), (stored.LogonTime, stored.ProjectId, stored.Description, stored.Duration));
 		}
+
+		/// <summary>
+		/// Edit › Create new Entry Copies as far as it runs here (as above): the dialog's Load and OK on a Monday's stored entry with
+		/// Wednesday to Thursday chosen, then the main client's copies save; the copies keep its times and the Monday's entry stays.
+		/// </summary>
+		[Fact]
+		public void EntryCopiesTheMainClientsEntryDialogHandsBackAreStoredOnTheChosenDays()
+		{
+			CoreServiceSetup.InitWithNewDatabase();
+			var monday = new DateTime(2024, 3, 4);
+			var connection = CoreServiceSetup.Connection("anna");
+			new TimeEntryServiceImpl().ValidateAndSaveTimeEntry(out _, CoreServiceSetup.LogOn("anna"), Factory.TimeEntryService.CreateNewTimeEntry(connection, connection.CurrentUserId, monday).ToTimeEntrySaveDto());
+			var chosen = Stored(monday, monday.AddDays(1)).Single();
+			var entry = new TimeEntryDecorator(chosen).LazyClone<TimeEntryStub, ITimeEntry>();
+			entry.LogonDate = monday.AddDays(2);
+			entry.SetLogoffDate(monday.AddDays(3));
+
+			Save("SaveCopies", entry, TimeEntryContextEnumeration.NewEntrySeries);
+
+			var week = Stored(monday, monday.AddDays(7));
+			Assert.Equal(new[] { monday, monday.AddDays(2), monday.AddDays(3) }, week.Select(e => e.LogonTime.Date));
+			Assert.All(week, e => Assert.Equal((chosen.ProjectId, chosen.LogonTime.TimeOfDay, chosen.LogoffTime.TimeOfDay), (e.ProjectId, e.LogonTime.TimeOfDay, e.LogoffTime.TimeOfDay)));
+			Assert.Equal((chosen.Id, chosen.LogonTime, chosen.LogoffTime), (week[0].Id, week[0].LogonTime, week[0].LogoffTime));
+		}
+
+		private static TimeEntryDto[] Stored(DateTime from, DateTime to) =>
+			new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), new TimeEntrySearchDto { LogonTime = from, LogoffTime = to, ShowWorkingTime = true }).ToArray();
 
 		/// <summary>The main client's entry dialog on the entry after its own Load handlers (the dialog's and its project list's) and OK, signed on as anna.</summary>
 		private static TimeEntryDialog Accepted(ITimeEntry entry, TimeEntryContextEnumeration context)
@@ -183,6 +205,15 @@ namespace TellaLin.Tests.ClientServices
 			SummaryLockingDialogTests.Invoke(dialog, "OnOk", null, EventArgs.Empty);
 			Assert.Equal(DialogResult.OK, dialog.DialogResult);
 			return dialog;
+		}
+
+		/// <summary>The entry through the main client's entry dialog (<see cref="Accepted"/>) and the given save of the main client.</summary>
+		private static void Save(string save, ITimeEntry entry, TimeEntryContextEnumeration context)
+		{
+			IoC.Kernel.Rebind<TpAuthentication>().ToConstant(CoreServiceSetup.LogOn("anna"));
+			using (var dialog = Accepted(entry, context))
+			using (CoreServiceSetup.ClientHost<TimeEntryServiceImpl, ITimeEntryService>("/Api/TpTimeEntries.svc"))
+				MainForm(save, dialog);
 		}
 
 		private static object MainForm(string method, params object[] arguments) =>

@@ -160,7 +160,6 @@ namespace TellaLin.Tests.Servers
             using (var process = StartUpdateService())
             {
                 // The update checks run at once; their failed call ends in the error mail to the tenant's mailing service.
-                // On a loaded machine Mono can leave the two first calls hanging until the client's one-minute send timeout.
                 var deadline = DateTime.Now.AddMinutes(2);
                 while (DateTime.Now < deadline && !process.HasExited && !calls.Any(c => c.StartsWith("/Api/TpMailing.svc")))
                     Thread.Sleep(200);

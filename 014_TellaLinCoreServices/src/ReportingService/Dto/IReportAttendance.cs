@@ -7,6 +7,7 @@ namespace TellaLin.Core.Services.ReportingService.Dto
     {
         AttendanceState AttendanceState { get; }
         DateTime Date { get; }
+        bool IsUserInCoverage { get; }
         DateTime? LastLogOff { get; }
         DateTime? LastLogOn { get; }
         DateTime? LogoffOfCurrentEntry { get; }
