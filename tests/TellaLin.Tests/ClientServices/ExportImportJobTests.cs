@@ -137,13 +137,12 @@ namespace TellaLin.Tests.ClientServices
 			CoreServiceSetup.InitWithNewDatabase();
 			var day = new DateTime(2024, 3, 5, 8, 0, 0);
 			CoreServiceSetup.BookPlanning(day);
-			var search = new TimeEntrySearchDto { LogonTime = day.Date, LogoffTime = day.Date.AddDays(1), ShowWorkingTime = true };
-			var edited = new TimeEntryDecorator(new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), search).Single()).LazyClone<TimeEntryStub, ITimeEntry>();
+			var edited = new TimeEntryDecorator(Stored(day.Date, day.Date.AddDays(1)).Single()).LazyClone<TimeEntryStub, ITimeEntry>();
 			edited.Description = "Entwurf";
 
 			Save("SaveEntry", edited, TimeEntryContextEnumeration.EditTimeEntry);
 
-			Assert.Equal("Entwurf", new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), search).Single().Description);
+			Assert.Equal("Entwurf", Stored(day.Date, day.Date.AddDays(1)).Single().Description);
 		}
 
 		/// <summary>
@@ -162,7 +161,7 @@ namespace TellaLin.Tests.ClientServices
 
 			Save("SaveSeries", entry, TimeEntryContextEnumeration.NewEntrySeries);
 
-			var stored = Assert.Single(new TimeEntryServiceImpl().SearchTimeEntries(out _, CoreServiceSetup.LogOn("anna"), new TimeEntrySearchDto { LogonTime = friday, LogoffTime = friday.AddDays(3), ShowWorkingTime = true }));
+			var stored = Assert.Single(Stored(friday, friday.AddDays(3)));
 			Assert.Equal((friday, entry.ProjectId, "Messe", 8.0), (stored.LogonTime, stored.ProjectId, stored.Description, stored.Duration));
 		}
 
