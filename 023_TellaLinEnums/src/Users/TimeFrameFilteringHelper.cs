@@ -14,7 +14,6 @@ namespace TellaLin.Enums.Users
             switch (timeFrame)
             {
                 case TimeFrameFiltering.MonthActive:
-                case TimeFrameFiltering.TimeFrameAsMonth:
                     start = new DateTime(today.Year, today.Month, 1);
                     end = start.Value.AddMonths(1).AddDays(-1);
                     break;

@@ -267,6 +267,27 @@ namespace TellaLin.Tests.CoreServices
             Assert.Equal(4, Factory.SummaryService.LoadSummary(anna, anna.CurrentUserId, TimeHelper.Today.Month, TimeHelper.Today.Year).Worktime, 2);
         }
 
+        /// <summary>
+        /// LoadTimeAccounts as the log-on context loads it, for anna, whose last month's summary is stored and locked:
+        /// her balance is that month's stored total overtime plus this month's, and the stored row keeps its Id.
+        /// </summary>
+        [Fact]
+        public void TheTimeAccountCarriesTheStoredTotalOfALockedLastMonth()
+        {
+            var anna = Connection("anna");
+            var lastMonth = TimeHelper.FirstDateInMonth(TimeHelper.Today).AddMonths(-1);
+            BookPlanning(lastMonth.AddDays(2).AddHours(8));
+            var stored = Factory.SummaryService.CalculateMonthlySummary(anna, anna.CurrentUserId, lastMonth.Month, lastMonth.Year);
+            Factory.SummaryService.SetSummaryLocking(anna, anna.CurrentUserId, lastMonth.AddMonths(1).AddDays(-1));
+
+            var account = new SummaryServiceImpl().LoadTimeAccounts(out var fault, LogOn("anna"), new UserSearchDto { UserFiltering = UserFiltering.SelectedUser }, TimeHelper.Today).Single();
+            Assert.True(fault == null, fault?.Message);
+            var current = Factory.SummaryService.LoadSummary(anna, anna.CurrentUserId, TimeHelper.Today.Month, TimeHelper.Today.Year);
+            var thisMonth = Factory.SummaryService.LoadSummarizedDailySummary(anna, current, stored.TotalOvertime, TimeHelper.Today).CalculatedOvertime;
+            Assert.Equal(stored.TotalOvertime + thisMonth, account.TotalOvertimeUntilToday.Value, 2);
+            Assert.Equal(stored.Id, Factory.SummaryService.LoadSummary(anna, anna.CurrentUserId, lastMonth.Month, lastMonth.Year).Id);
+        }
+
         /// <summary>One name the callers pass per search UserSearch makes: the logon user, all, the given ids, the active ones among them (otto fired as 029 FireAndHireTimer fires).</summary>
         [Theory]
         [InlineData(UserFiltering.Principal, "anna")]
