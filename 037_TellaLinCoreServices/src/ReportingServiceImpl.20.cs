@@ -135,7 +135,7 @@ namespace TellaLin.Core.Services {
                                         // Unlike the other checks, this one has no "later than
                                         // now" test. It only requires the gap to be below the
                                         // current lifetime. A next log-on in the past therefore
-                                        // gives a negative or zero lifetime.
+                                        // gives a negative or zero lifetime, and the entry is not kept.
                                         if (item.LogonOfNextEntry.HasValue && item.LogonOfNextEntry - date < dependencyDuration) {
                                             timespan = (item.LogonOfNextEntry.Value - date).Add (TimeSpan.FromMinutes (1));
                                             dependencyDuration = dependencyDuration < timespan ? dependencyDuration : timespan;
@@ -148,9 +148,17 @@ namespace TellaLin.Core.Services {
                                             dependencyDuration = dependencyDuration < timespan ? dependencyDuration : timespan;
                                         }
 
-                                        // Entries never expire at a fixed time. The computed
-                                        // duration is passed as the second expiry argument.
-                                        UserAttendanceCache.Insert (key, item, PrilaVia.Utils.Cache.NoAbsoluteExpiration, dependencyDuration);
+                                        var beginOfCoreTime = item.BeginOfCoreTime ?? item.DailySummary?.Workday?.BeginOfWork;
+                                        if (beginOfCoreTime.HasValue && beginOfCoreTime > date) {
+                                            timespan = (beginOfCoreTime.Value - date).Add (TimeSpan.FromMinutes (1));
+                                            dependencyDuration = dependencyDuration < timespan ? dependencyDuration : timespan;
+                                        }
+
+                                        // The entry expires at a fixed time, the computed duration
+                                        // from now, whatever reads come between. A duration of zero
+                                        // or less is not kept.
+                                        if (dependencyDuration > TimeSpan.Zero)
+                                            UserAttendanceCache.Insert (key, item, DateTime.Now.Add (dependencyDuration), PrilaVia.Utils.Cache.NoSlidingExpiration);
                                     }
 
                                     result.AddRange (userAttendance);

@@ -21,6 +21,7 @@ using TellaLin.Dao.Groups;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Groups;
 using TellaLin.Enums.Mails;
+using TellaLin.Enums.Reporting;
 using TellaLin.Enums.Users;
 using TellaLin.Update;
 using TellaLin.Update.Services;
@@ -191,6 +192,34 @@ namespace TellaLin.Tests.CoreServices
             Assert.DoesNotContain(MailSink.Sent, m => m.User == anna.Id);
         }
 
+        /// <summary>The start check as above, anna's core time beginning a few seconds ahead: her attendance, read twice before it (Absent),
+        /// is not kept past its start, and the check after it and its minute mails her that she has not come.</summary>
+        [Fact]
+        public void TheStartCheckMailsAUserWhoseAttendanceWasReadBeforeTheCoreTimesStart()
+        {
+            // The attendance rounds the clock to the nearest minute, so the core time begins in a minute's first half.
+            var begin = DateTime.Now.AddSeconds(8);
+            begin = begin.Second < 25 ? begin : begin.AddSeconds(61 - begin.Second);
+            var anna = AnnaWithCoreTimeFromMidnight(begin);
+            BookPlanning(TimeHelper.Today.AddDays(-1).AddHours(8));
+            var baseUrl = FreeLoopbackAddress();
+            using (Host<ReportingServiceImpl, IReportingService>(baseUrl, "/Api/TpReporting.svc"))
+            using (Host<MailSink, TellaLin.Core.Services.MailingService.IMailingService>(baseUrl, "/Api/TpMailing.svc"))
+            {
+                BindClient(baseUrl);
+                foreach (var pause in new[] { 3, 0 })
+                {
+                    List<ReportAttendanceDto> attendance = null;
+                    IoC.Kernel.Get<ReportingServiceDelegate>()(s => attendance = s.GetUserAttendance(out _, LogOn("anna"), new UserSearchDto { UserFiltering = UserFiltering.Both, UserIds = new[] { anna.Id } }), throwException: true);
+                    Assert.Equal(AttendanceState.Absent, attendance.Single(a => a.UserId == anna.Id).AttendanceState);
+                    Thread.Sleep(TimeSpan.FromSeconds(pause));
+                }
+                Thread.Sleep(begin.AddMinutes(1).AddSeconds(1) - DateTime.Now);
+                CheckStart(baseUrl, anna.Id);
+            }
+            Assert.Contains(MailSink.Sent, m => m.User == anna.Id && m.Body.Contains(TellaLin.Update.Resources.CoreTimes.NotShownUp));
+        }
+
         /// <summary>
         /// The start check as above for anna, whose only entry lies in last month and whose last month's summary is stored:
         /// her summary for this month is a forecast, and she is mailed that she has not come.
@@ -209,14 +238,14 @@ namespace TellaLin.Tests.CoreServices
             Assert.Contains(MailSink.Sent, m => m.User == anna.Id && m.Body.Contains(TellaLin.Update.Resources.CoreTimes.NotShownUp));
         }
 
-        /// <summary>anna as the start check reads her: she works every day, with core time from midnight, and has a mail address.</summary>
-        private static IUser AnnaWithCoreTimeFromMidnight()
+        /// <summary>anna as the start check reads her: she works every day, with core time from midnight (or the given time), and has a mail address.</summary>
+        private static IUser AnnaWithCoreTimeFromMidnight(DateTime? beginOfCoreTime = null)
         {
             var connection = Connection("anna");
             var anna = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
             foreach (DayOfWeek day in Enum.GetValues(typeof(DayOfWeek)))
                 WorkModelStub.GetWorkday(anna.DefaultWorkModel, day).HasToWork = true;
-            WorkModelStub.InternalSetCoreTime(anna.DefaultWorkModel, TimeHelper.Today, TimeHelper.Today.AddHours(23));
+            WorkModelStub.InternalSetCoreTime(anna.DefaultWorkModel, beginOfCoreTime ?? TimeHelper.Today, TimeHelper.Today.AddHours(23));
             anna.Email = "anna@example.org";
             Factory.UserService.SaveUser(connection, anna);
             AppSettings.Register();
