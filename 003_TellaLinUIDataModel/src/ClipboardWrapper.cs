@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text;
 using TellaLin.Enums.Core;
 
 namespace TellaLin.UIDataModel.Clipboard
@@ -145,6 +146,7 @@ namespace TellaLin.UIDataModel.Clipboard
                             + "<!--EndFragment-->\r\n"
                             + "</body>\r\n"
                             + "</html>";
+            string plain = pattern;
             pattern = pattern.ToUpper();
             string bPattern = "Version:0.9\r\nStartHTML:\r\nEndHTML:\r\nStartFragment:\r\nEndFragment:\r\n"
                             + "<html><body>\r\n"
@@ -159,16 +161,20 @@ namespace TellaLin.UIDataModel.Clipboard
             int index = pattern.IndexOf("<HTML>");
             // "{0,-8:D}" pads to eight characters, e.g. 105 becomes "105" followed by five spaces,
             // matching the placeholder width.
-            bPattern = bPattern.Insert(start, String.Format("{0,-8:D}", index));
+            bPattern = bPattern.Insert(start, String.Format("{0,-8:D}", Utf8Offset(plain, index)));
             start = bPattern.IndexOf("EndHTML") + 8;
-            bPattern = bPattern.Insert(start, String.Format("{0,-8:D}", pattern.Length));
+            bPattern = bPattern.Insert(start, String.Format("{0,-8:D}", Encoding.UTF8.GetByteCount(plain)));
             start = bPattern.IndexOf("StartFragment") + 14;
             index = pattern.IndexOf("<!--STARTFRAG");
-            bPattern = bPattern.Insert(start, String.Format("{0,-8:D}", index));
+            bPattern = bPattern.Insert(start, String.Format("{0,-8:D}", Utf8Offset(plain, index)));
             start = bPattern.IndexOf("EndFragment") + 12;
             index = pattern.IndexOf("<!--ENDFRAG");
-            bPattern = bPattern.Insert(start, String.Format("{0,-8:D}", index));
+            bPattern = bPattern.Insert(start, String.Format("{0,-8:D}", Utf8Offset(plain, index)));
             return bPattern;
+        }
+        private static int Utf8Offset(string s, int charIndex)
+        {
+            return Encoding.UTF8.GetByteCount(s.Substring(0, charIndex));
         }
         public object GetData(string format)
         {
