@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 using TellaLin.Module.Infrastructure.Core;
 
@@ -21,6 +22,14 @@ namespace TellaLin.Interfaces.Core
         /// </summary>
         public WrongClientException(string currentVersion)
             : base(string.Format(ExceptionResources.WrongClientException, currentVersion))
+        {
+        }
+
+        /// <summary>
+        /// Restores the exception with its message on deserialization.
+        /// </summary>
+        protected WrongClientException(SerializationInfo info, StreamingContext context)
+            : base(info.GetString("Message"))
         {
         }
     }
