@@ -10,7 +10,7 @@ namespace TellaLin.Utils
 		public static string ToKnownColor(int color)
 		{
 			string colorName = Color.FromArgb(color).Name;
-			string prefix = colorName.Length == 8 ? colorName.Substring(2) : colorName;
+			string prefix = colorName.Length == 8 ? colorName.Substring(2) : (color & 0xFFFFFF).ToString("x6");
 			return "#" + prefix;
 		}
 
