@@ -74,9 +74,9 @@ namespace TellaLin.Business.Client
 				if (i > 0)
 					sb.Append(asCSV ? ";" : "\t");
 
-                // Carriage returns become spaces so an entry stays on one line; values are quoted
+                // Line breaks become spaces so an entry stays on one line; values are quoted
                 // but inner quotes are not doubled.
-                string text = texts[i] != null ? texts[i].Replace('\r', ' ') : string.Empty;
+                string text = texts[i] != null ? texts[i].Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ') : string.Empty;
 
                 if (asCSV)
                 {
