@@ -88,7 +88,7 @@ namespace TellaLin.Business.Client
         public void LogUndefinedState(Type callingClass, string method, params object[] state)
         {
 			if (!Log.IsErrorEnabled)
-				return;
+				throw new ArgumentOutOfRangeException(method, state != null ? state.ToString() : "-");
 
 			if (state != null)
 				Log.Error(callingClass.Name + "\t: Undefined state in method " + method + " = " + ParamsToString(state));
