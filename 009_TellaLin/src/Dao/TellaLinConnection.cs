@@ -293,6 +293,7 @@ namespace TellaLin.Dao
                 // contains ".mdb", for example in a password, is parsed as an Access file.
                 if (value.Trim().ToLower().Contains(".mdb"))
                 {
+                    bool dataSourceFound = false;
                     foreach (var token in value.Split(';'))
                     {
                         string entry = token.ToUpper().Trim();
@@ -302,8 +303,9 @@ namespace TellaLin.Dao
                             // Everything after the first '=' is kept untrimmed, so " Data Source =
                             // x.mdb" gives " x.mdb".
                             this.DatabaseFile = token.Substring(token.IndexOf("=", StringComparison.Ordinal) + 1);
+                            dataSourceFound = true;
                         }
-                        else if (entry.EndsWith(".MDB") && string.IsNullOrEmpty(this.DatabaseFile))
+                        else if (entry.EndsWith(".MDB") && !dataSourceFound)
                         {
                             this.DatabaseFile = token.Trim();
                         }
