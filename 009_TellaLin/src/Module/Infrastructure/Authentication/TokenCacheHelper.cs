@@ -16,7 +16,7 @@ namespace TellaLin.Module.Infrastructure.Authentication
 
         static TokenCacheHelper()
         {
-            CacheFileDirectory = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), "TellaLin");
+            CacheFileDirectory = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "TellaLin");
             CacheFilePath = Path.Combine(CacheFileDirectory, "msalcache.bin");
         }
 
