@@ -166,7 +166,7 @@ namespace TellaLin.Module.Infrastructure.Configuration
             return new WebProxy(ProxyServer, ProxyPort)
                     {
                         UseDefaultCredentials = !UseProxyAuthentication,
-                        Credentials = UseProxyAuthentication ? new NetworkCredential(ProxyUser, ProxyPassword) : null,
+                        Credentials = UseProxyAuthentication ? new NetworkCredential(ProxyUser, ProxyPassword) : CredentialCache.DefaultCredentials,
                         BypassProxyOnLocal = BypassProxyOnLocal
                     };
         }
