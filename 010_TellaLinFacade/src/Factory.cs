@@ -249,7 +249,10 @@ namespace TellaLin.Facade
                     // Lookup failures are logged through the facade's own TechLogService property,
                     // which itself goes through Get; if that service cannot be resolved either,
                     // the logging call throws and replaces the original exception.
-                    TechLogService.LogException(GetType(), exc);
+                    if (name != "TechLogService")
+                    {
+                        TechLogService.LogException(GetType(), exc);
+                    }
                     // The failure is rethrown so the property caller still sees it; nothing is
                     // swallowed and no null is ever returned from here.
                     throw;
