@@ -90,7 +90,7 @@ namespace TellaLin.Core.Services.AuthenticationService
         public List<UserProfileDto> GetEntitledUserProfiles(out TpFault fault, TpAuthentication authentication)
         {
             TpFault evaluationFault;
-            ITellaLinConnection connection = MapTellaLinConnection(authentication, out evaluationFault);
+            ITellaLinConnection connection = Evaluate(authentication, out evaluationFault, Permissions.CAN_LOGON);
             if (evaluationFault != null)
             {
                 fault = evaluationFault;
