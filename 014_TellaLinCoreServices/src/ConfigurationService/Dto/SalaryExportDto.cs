@@ -128,9 +128,10 @@ namespace TellaLin.Core.Services.ConfigurationService.Dto
     }
 
     /// <summary>
-    /// Per-user override of the salary export codes. It carries no DataContract attribute, so
-    /// unlike the base it is not opted into the data contract.
+    /// Per-user override of the salary export codes. Like the base it is opted into the
+    /// data contract.
     /// </summary>
+    [DataContract]
     public class UserSalaryExportDto : SalaryExportDto
     {
         /// <summary>
