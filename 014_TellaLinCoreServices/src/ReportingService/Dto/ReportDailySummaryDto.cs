@@ -524,11 +524,11 @@ namespace TellaLin.Core.Services.ReportingService.Dto
         [IgnoreDataMember]
         public double WorkmodelDefinedWorkTimeRegular { get { return Workday.WorkmodelDefinedWorkTimeRegular; } }
         /// <summary>
-        /// This getter returns Workday.WorkmodelDefinedWorkTimeRegular, so its result always equals
+        /// This getter returns Workday.WorkmodelDefinedPaidTimeRegular, which can differ from
         /// WorkmodelDefinedWorkTimeRegular.
         /// </summary>
         [IgnoreDataMember]
-        public double WorkmodelDefinedPaidTimeRegular { get { return Workday.WorkmodelDefinedWorkTimeRegular; } }
+        public double WorkmodelDefinedPaidTimeRegular { get { return Workday.WorkmodelDefinedPaidTimeRegular; } }
         [IgnoreDataMember]
         public double WorkmodelDefinedBreakTimeRegular { get { return Workday.WorkmodelDefinedBreakTimeRegular; } }
         [IgnoreDataMember]
