@@ -6,7 +6,7 @@ namespace TellaLin.Core.Services.TimeEntryLoggingService.Mappings
     using Dto;
     using PrilaVia.Utils.Mapping;
 
-    public static class ActiveTimeEntryMapping
+    public static partial class ActiveTimeEntryMapping
     {
         public static ActiveTimeEntryDto ToActiveTimeEntryDto( this IActiveTimeEntry timeEntry )
         {
