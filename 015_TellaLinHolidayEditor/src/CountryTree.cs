@@ -216,6 +216,7 @@ namespace TellaLin.HolidayEditor {
                 data.MarkedAsCut = !((drgevent.KeyState & 8) == 8);
                 District district = (District)node.Tag;
                 InsertObject(district, data);
+                hasChanged = true;
                 OnAfterSelect(new TreeViewEventArgs(SelectedNode, TreeViewAction.Unknown));
             }
         }
