@@ -261,6 +261,11 @@ namespace TellaLin.HolidayEditor
         /// </summary>
         private void InsertObject(HolidayClipboardData data)
         {
+            if (this.district == null)
+            {
+                return;
+            }
+
             foreach (OfficialHoliday holiday in data.Holidays)
             {
                 if (data.MarkedAsCut)
@@ -278,6 +283,7 @@ namespace TellaLin.HolidayEditor
 
             // The list is rebuilt from the model rather than patched, so it shows the result for
             // the selected year with inherited rows included.
+            this.HasChanged = true;
             this.SetHolidayList(this.district, this.country, this.currentYear);
         }
 
