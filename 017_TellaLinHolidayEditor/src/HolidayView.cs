@@ -348,6 +348,8 @@ namespace TellaLin.HolidayEditor
 
 			}
 
+			this.HasChanged = true;
+
 			// The list is rebuilt from the model instead of inserting items, so sorting, greying
 			// of inherited entries and the year filter stay consistent.
 			this.SetHolidayList( this.district, this.country, this.currentYear );
@@ -619,13 +621,13 @@ namespace TellaLin.HolidayEditor
 			{
 				IOfficialHoliday holiday = dlg.ResultHoliday;
 				ListViewItem item = new ListViewItem(new string[] {
-					holiday.GetDate(TimeHelper.Now().Year).ToShortDateString(),
+					holiday.GetDate(this.currentYear).ToShortDateString(),
 					holiday.Name,
 					HolidayReader.GetRegisteredString("Holidays", this.FixName(holiday.GetType().Name)),
 					holiday.ValidationInformation,
 					} );
 				item.Tag = holiday;
-				this.Items.Add( item );
+				if( holiday.IsValidFor( this.currentYear ) ) this.Items.Add( item );
 				this.HasChanged = true;
 			}
 		}
@@ -650,7 +652,7 @@ namespace TellaLin.HolidayEditor
 			{
 				IOfficialHoliday holiday = dlg.ResultHoliday;
 				ListViewItem item = this.SelectedItems[ 0 ];
-				item.Text = holiday.GetDate(TimeHelper.Now().Year).ToShortDateString();
+				item.Text = holiday.GetDate(this.currentYear).ToShortDateString();
 				item.SubItems[ 1 ].Text = holiday.Name;
 				item.SubItems[ 2 ].Text = HolidayReader.GetRegisteredString( "Holidays", this.FixName( holiday.GetType().Name ) );
 				item.SubItems[ 3 ].Text = holiday.ValidationInformation;
