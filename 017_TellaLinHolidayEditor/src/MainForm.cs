@@ -315,8 +315,9 @@ namespace TellaLin.HolidayEditor
 				MessageBoxButtons.YesNoCancel,
 				MessageBoxIcon.Question);
 			// On Yes the database save runs here. Save errors are shown inside privateSaveDb and
-			// do not change the returned result.
+			// turn the returned result into Cancel, so the unsaved changes are kept.
 			if (result == DialogResult.Yes) privateSaveDb(this, EventArgs.Empty);
+			if (result == DialogResult.Yes && (holidayView.HasChanged || countryTree.HasChanged)) result = DialogResult.Cancel;
 			return result;
 		}
 
@@ -595,7 +596,7 @@ namespace TellaLin.HolidayEditor
 		private void RefreshContent()
 		{
 			// Without a selected node there is nothing to show for the new year.
-			if (countryTree.SelectedNode == null)
+			if (countryTree.SelectedNode == null || countryTree.SelectedNode.Tag == null)
 				return;
 
 			var selecteditem = (IDistrict)countryTree.SelectedNode.Tag;
