@@ -35,7 +35,11 @@ namespace TellaLin.Core.Wcf.Client
 
         public object Clone()
         {
-            return new ClickOnceClientMandantenConfiguration();
+            return new ClickOnceClientMandantenConfiguration
+            {
+                ApplicationBaseUrl = ApplicationBaseUrl,
+                ModuleUrls = ModuleUrls == null ? null : new List<ModuleUrl>(ModuleUrls)
+            };
         }
     }
 }
