@@ -530,7 +530,7 @@ namespace TellaLin.Core.Wcf.Client.Mandant
 			// and the cache is then cleared before writing.
 			foreach(var mandantenConfiguration in this.MandantenConfigurations)
 			{
-				mandantenConfiguration.ConnectionString = mandantenConfiguration.CachedConnectionString;
+				mandantenConfiguration.ConnectionString = mandantenConfiguration.ConnectionString;
 				mandantenConfiguration.CachedConnectionString = null;
 			}
 
