@@ -87,8 +87,12 @@ namespace TellaLin.Core.Wcf.Client.Mandant
 		public string CustomerToken { get; set; }
 
 		// entschlüsselter Connectionstring
-		[JsonProperty("ConnectionString")]
+		[JsonIgnore]
 		public string CachedConnectionString { get; set; }
+
+		// entschlüsselter Connectionstring, wird nur gelesen und nie geschrieben
+		[JsonProperty("ConnectionString")]
+		private string ReadOnlyJsonConnectionString { set => CachedConnectionString = value; }
 
 		// entschlüsselter Connectionstring
 		[JsonIgnore]
