@@ -58,6 +58,11 @@ namespace TellaLin.Core.Wcf.Client.Mandant
 			catch (Exception ex)
 			{
 				IoC.TechLogService.LogError(GetType(), "Can't lock " + customerToken + ": " + ex.Message);
+				base.Dispose();
+				if (lockWasTaken)
+					globalMutex.ReleaseMutex();
+				globalMutex?.Dispose();
+				globalMutex = null;
 				throw;
 			}
 		}
