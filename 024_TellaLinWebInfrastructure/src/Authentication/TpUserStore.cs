@@ -58,9 +58,8 @@ namespace TellaLin.Web.Infrastructure.Authentication
 
         public Task<TpLoginUser> FindByIdAsync(string userId)
         {
-            // The task is created but not started, so a caller that awaits it without calling
-            // Start will wait indefinitely.
-            return new Task<TpLoginUser>(
+            // The task is run synchronously on the calling thread, so it is complete when returned.
+            var task = new Task<TpLoginUser>(
                 () =>
                 {
                     // Everything after the last "@" is dropped, e.g. "anna@tenant@host" becomes
@@ -127,6 +126,8 @@ namespace TellaLin.Web.Infrastructure.Authentication
                     TechLogService.LogError(typeof(TpUserStore), errorMsg);
                     return null;
                 });
+            task.RunSynchronously();
+            return task;
         }
 
         public Task<TpLoginUser> FindByNameAsync(string userName)
