@@ -221,7 +221,7 @@ public abstract class AccountControllerBase<TSessionStore, TAppSettings> : Modul
             permissions = GetPermissions(out TpFault iFault, userInfo.TpAuthentication.CustomerToken, userInfo.TpAuthentication.TpUser);
 
             // Prüfen ob in der Dienstabfrage ein Fehler aufgetreten ist
-            if (!StaticServiceCallHelper.EvaluateFault(iFault, iFault == null, ref errorMsg)) {
+            if (!StaticServiceCallHelper.EvaluateFault(iFault, permissions != null, ref errorMsg)) {
                 ViewData.ModelState.AddModelError(@"common", errorMsg);
 
                 return RedirectToAction("LogOn", new { returnUrl });
