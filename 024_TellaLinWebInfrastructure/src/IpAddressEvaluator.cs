@@ -200,6 +200,11 @@ namespace TellaLin.Web.Infrastructure
             {
                 if (!string.IsNullOrEmpty(ipAddress))
                 {
+                    if (ipAddress.Contains(","))
+                    {
+                        ipAddress = ipAddress.Split(',').First().Trim();
+                    }
+
                     var result = IPAddress.Parse(ipAddress);
                     return result;
                 }
