@@ -39,6 +39,7 @@ namespace TellaLin.Web.Infrastructure
             if (filterContext.HttpContext.Response.StatusCode == 200)
             {
                 filterContext.HttpContext.Response.Clear();
+                filterContext.HttpContext.Response.StatusCode = 500;
                 filterContext.HttpContext.Response.TrySkipIisCustomErrors = true;
             }
 
