@@ -163,6 +163,8 @@ namespace TellaLin.Profiles.Content
         {
             // The direction flips on every header click, even when a different column is clicked.
             // So a new column may start out descending.
+            if(users == null)
+                return;
             sortDirection *= -1;
             if(e.Column == 0)
                 users.Sort(delegate(UserWithLicenseInfo uc1, UserWithLicenseInfo uc2) { return uc1.LogonName.CompareTo(uc2.LogonName) * sortDirection; });
