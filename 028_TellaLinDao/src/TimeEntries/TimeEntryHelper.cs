@@ -109,13 +109,15 @@ namespace TellaLin.Dao.TimeEntries
                 switch (viewingSystem)
                 {
                     case ViewingSystem.Time:
-                        var part = time.Split(new[] { ':' });
+                        var part = time.TrimStart('-').Split(new[] { ':' });
                         // "h:mm" and "h" are accepted. Any other number of colon parts gives 0.
                         result = (part.Length == 2 ? new TimeSpan(int.Parse(part[0]), int.Parse(part[1]), 0) : part.Length == 1 ? new TimeSpan(int.Parse(part[0]), 0, 0) : TimeSpan.Zero).TotalHours;
+                        if (time.StartsWith("-"))
+                            result = -result;
                         break;
                     case ViewingSystem.Decimal:
-                        // Decimal input is parsed with the current UI culture.
-                        result = double.Parse(time, System.Threading.Thread.CurrentThread.CurrentUICulture);
+                        // Decimal input is parsed with the current culture.
+                        result = double.Parse(time, System.Threading.Thread.CurrentThread.CurrentCulture);
                         break;
                 }
             }

@@ -25,10 +25,18 @@ namespace TellaLin.Tests.Domain
         [Fact]
         public void ToValueReadsTimeOrDecimalAndDropsTheAppendix()
         {
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-DE");
-            Assert.Equal(7.5, TimeEntryHelper.ToValue("7:30 h", ViewingSystem.System60));
-            Assert.Equal(8, TimeEntryHelper.ToValue("8", ViewingSystem.System60));
-            Assert.Equal(7.5, TimeEntryHelper.ToValue("7,5", ViewingSystem.System100));
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(7.5, TimeEntryHelper.ToValue("7:30 h", ViewingSystem.System60));
+                Assert.Equal(8, TimeEntryHelper.ToValue("8", ViewingSystem.System60));
+                Assert.Equal(7.5, TimeEntryHelper.ToValue("7,5", ViewingSystem.System100));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
