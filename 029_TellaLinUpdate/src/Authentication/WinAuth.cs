@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using PrilaVia.Utils;
@@ -99,10 +100,34 @@ namespace TellaLin.Update.Authentication
                 };
             }
             u = encrypter.Encrypt(JsonConvert.SerializeObject(data));
-            var redirectUri = (usage == "1" ? string.Empty : ServiceSettings.ServerUrl) + context.Request.Query.Get("redirectUri");
+            var redirectTarget = context.Request.Query.Get("redirectUri");
+            if (usage == "1" && !IsLocalOrSameHost(redirectTarget, context, ServiceSettings.ServerUrl))
+            {
+                context.Response.StatusCode = 400;
+                return;
+            }
+            var redirectUri = (usage == "1" ? string.Empty : ServiceSettings.ServerUrl) + redirectTarget;
             IoC.TechLogService.LogFieldContent(typeof(WinAuth), "redirectUri", redirectUri);
             var newUri = redirectUri + "&u=" + u;
             context.Response.Redirect(newUri);
+        }
+
+        /// <summary>
+        /// Checks that a redirect target is relative or points to the request host or the server host.
+        /// </summary>
+        private static bool IsLocalOrSameHost(string target, IOwinContext context, string serverUrl)
+        {
+            if (string.IsNullOrEmpty(target)) return true;
+            if (target.Any(char.IsControl) || target.Trim() != target) return false;
+            if (target.StartsWith("//") || target.StartsWith("/\\") || target.StartsWith("\\")) return false;
+            if (target.StartsWith("/")) return true;
+            Uri absolute;
+            if (!Uri.TryCreate(target, UriKind.Absolute, out absolute)) return true;
+            if (absolute.Scheme != Uri.UriSchemeHttp && absolute.Scheme != Uri.UriSchemeHttps) return false;
+            if (string.Equals(absolute.Host, context.Request.Uri.Host, StringComparison.OrdinalIgnoreCase)) return true;
+            Uri server;
+            return Uri.TryCreate(serverUrl, UriKind.Absolute, out server)
+                && string.Equals(absolute.Host, server.Host, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
