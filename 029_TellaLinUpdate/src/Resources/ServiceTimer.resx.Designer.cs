@@ -91,13 +91,16 @@ namespace TellaLin.Update.Resources {
                     if (results[0].Substring(results[0].LastIndexOf('/') + 1) != System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name)
                         continue;
 
+                    if (results.Count < 2)
+                        continue;
+
                     if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "de")
                     {
-                        resDic.Add(results[1], results[3]);
+                        resDic[results[1]] = results.Count > 3 ? results[3] : string.Empty;
                     }
                     else
                     {
-                        resDic.Add(results[1], results[2]);
+                        resDic[results[1]] = results.Count > 2 ? results[2] : string.Empty;
                     }
                 }
             }
