@@ -93,12 +93,18 @@ namespace TellaLin.Update.Resources {
 
                     if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "de")
                     {
-                        resourceDictionary.Add(parsedLine[1], parsedLine[3]);
+                        if (parsedLine.Count > 3)
+                        {
+                            resourceDictionary[parsedLine[1]] = parsedLine[3];
+                        }
                     }
                     else
                     {
 
-                        resourceDictionary.Add(parsedLine[1], parsedLine[2]);
+                        if (parsedLine.Count > 2)
+                        {
+                            resourceDictionary[parsedLine[1]] = parsedLine[2];
+                        }
                     }
                 }
                 return resourceDictionary;
