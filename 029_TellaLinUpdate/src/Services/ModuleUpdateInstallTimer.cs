@@ -63,9 +63,10 @@ namespace TellaLin.Update.Services
 
                                             IoC.TechLogService.LogInformation(GetType(), "Install Module " + module.Key + " : " + module.Version + " -> " + module.OnlineVersion);
                                             success = DownloadModuleUpdate(module, out errorMsg);
-                                            success &= UninstallModule(module, out errorMsg);
-                                            success &= InstallModule(module, out errorMsg);
+                                            if (success) success = UninstallModule(module, out errorMsg);
+                                            if (success) success = InstallModule(module, out errorMsg);
                                             if (!success) goto case UpdateBehaviour.InformOnly;
+                                            UpdateSettings.SetLastCheckedVersion(module.Key, module.OnlineVersion);
                                             success = SendModuleInstallUpdate(module, out errorMsg);
                                             goto case UpdateBehaviour.InformOnly;
                                         }
