@@ -202,12 +202,11 @@ namespace TellaLin.Update.Services
             foreach (var grouping in groupedTeamLeaders)
             {
                 // Unlike the user mail, only entries older than InformProjectLeadAfterDays are
-                // kept here. The join restricts them to the users covered by this group's leads. A
-                // user covered by more than one lead in the same group matches once per lead, so
-                // that user's entries appear more than once and their daily sums grow by the same
-                // factor.
+                // kept here. The join restricts them to the users covered by this group's leads.
+                // Covered user ids are de-duplicated, so a user covered by more than one lead in
+                // the same group matches only once.
                 var teamOpenAssignments = openProjectAssignments.OpenAssignments.SelectMany(oa => oa.Where(te =>
-                    te.LogonTime < TimeHelper.Today.AddDays(-openProjectAssignments.Settings.InformProjectLeadAfterDays.Value))).Join(grouping.Select(m => m.CoveredUserId),
+                    te.LogonTime < TimeHelper.Today.AddDays(-openProjectAssignments.Settings.InformProjectLeadAfterDays.Value))).Join(grouping.Select(m => m.CoveredUserId).Distinct(),
                         openAssignments => openAssignments.UserId,
                         coveredUserId => coveredUserId,
                         (openAssignments, _) => openAssignments).ToList();
