@@ -56,7 +56,6 @@ namespace TellaLin.Update.Services
                             {
                                 case UpdateBehaviour.InformAboutAvailableUpdate:
                                 case UpdateBehaviour.DownloadUpdate:
-                                    UpdateSettings.SetLastCheckedVersion("ApplicationServer", serverUpdate.OnlineVersion);
                                     break;
                                 case UpdateBehaviour.AutomaticSilent:
                                     if (GetMajorVersion(serverUpdate.Version) != GetMajorVersion(serverUpdate.OnlineVersion))
@@ -70,9 +69,15 @@ namespace TellaLin.Update.Services
                                     }
                                     IoC.TechLogService.LogInformation(GetType(), $"Install Server Update: {serverUpdate.Version} -> {serverUpdate.OnlineVersion}");
                                     success = DownloadServerUpdate(serverUpdate, out errorMsg);
-                                    success &= InstallServer(serverUpdate, out errorMsg);
+                                    if (!success)
+                                        throw new Exception(errorMsg);
+                                    success = InstallServer(serverUpdate, out errorMsg);
+                                    if (!success)
+                                        throw new Exception(errorMsg);
                                     UpdateSettings.Action = "InstallServer";
-                                    success &= SendServerInstallUpdate(serverUpdate, out errorMsg);
+                                    success = SendServerInstallUpdate(serverUpdate, out errorMsg);
+                                    if (!success)
+                                        throw new Exception(errorMsg);
                                     break;
                                 default:
                                     throw new ArgumentOutOfRangeException();
@@ -142,7 +147,7 @@ namespace TellaLin.Update.Services
                 var msiPath = Path.Combine(AppSettings.DownloadFolder, fileName);
                 var process = new Process
                 {
-                    StartInfo = new ProcessStartInfo(msiPath, @"/quiet /qn")
+                    StartInfo = new ProcessStartInfo("msiexec", $"/i \"{msiPath}\" /quiet /qn")
                     {
                         UseShellExecute = false,
                         CreateNoWindow = true
