@@ -255,7 +255,7 @@ namespace TellaLin.AppServer.Controllers
                 }
                 catch (Exception)
                 {
-                    return false;
+                    return true;
                 }
             }
         }
