@@ -366,7 +366,8 @@ namespace TellaLin.AppServer.Controllers
                                                                                                     .GetModuleName(System.Threading.Thread.CurrentThread.CurrentUICulture) : "Unknown",
                                                             IntegrityInfos = t.TechModuleInformation.GetDatabaseProvider()
                                                                                .CheckDatabaseIntegrity(connectionString)
-                                                        });
+                                                        })
+                                                        .ToList();
                 }
             }
             catch (Exception ex)
@@ -609,7 +610,7 @@ namespace TellaLin.AppServer.Controllers
 
             // MoreInformationToCome stays true while a run is active or when an entry was taken
             // from the queue. False means no run is active and the queue was empty.
-            if (currentUpdates != null || updateInfos.TryDequeue(out newInfo))
+            if (updateInfos.TryDequeue(out newInfo) || currentUpdates != null)
             {
                 info.MoreInformationToCome = true;
             }
