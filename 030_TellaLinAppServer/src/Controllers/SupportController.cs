@@ -170,9 +170,10 @@ namespace TellaLin.AppServer.Controllers
 				var thread = new Thread(() => { ActivateSupport(connection, pwd, supportTime: int.Parse(supportModel.SelectedTimeSpan)); });
 				thread.Start();
 
+				// The password goes through TempData so it stays out of the redirect URL.
+				TempData["SupportNewPassword"] = pwd;
 				var supportResultModel = new SupportResultModel
 				{
-					NewPassword = pwd,
 					TimeSpanText = timeSpanText
 				};
 				return RedirectToAction(nameof(Enabled), supportResultModel);
@@ -250,6 +251,10 @@ namespace TellaLin.AppServer.Controllers
 		[Authorize]
 		public ActionResult Enabled(SupportResultModel supportModel)
 		{
+			if (TempData["SupportNewPassword"] is string newPassword)
+			{
+				supportModel.NewPassword = newPassword;
+			}
 			return View(supportModel);
 		}
 

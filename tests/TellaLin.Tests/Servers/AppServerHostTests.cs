@@ -287,7 +287,9 @@ namespace TellaLin.Tests.Servers
             NameValueCollection Request(string reason) => new NameValueCollection { { "SelectedTimeSpan", "30" }, { "SelectedUser", Guid.NewGuid() + "|anna" }, { "RequestText", reason }, { "Signature", "Tests" } };
 
             fixture.Server.Send("Support", Request("first"));
-            var key = Regex.Match(fixture.Server.Send("Support", Request("second")).Location ?? "", "NewPassword=(\\w+)").Groups[1].Value;
+            fixture.Server.Send("Support", Request("second"));
+            // The key is shown on the page the start redirects to.
+            var key = Regex.Match(fixture.Server.Send("Support/Enabled").Body, "<b>(\\w+)</b>").Groups[1].Value;
             auth.ValidateAuthentication(out var open, fixture.LogOn("tp_support", key), Factory.ClientApplicationKeys);
             fixture.Server.Send("Support/Deactivate");
             auth.ValidateAuthentication(out var ended, fixture.LogOn("tp_support", key), Factory.ClientApplicationKeys);
