@@ -34,11 +34,7 @@ namespace TellaLin.AppServer.Models
         [Display(ResourceType = typeof(Settings), Name = "ProxyUser")]
         public string ProxyUser { get; set; }
 
-        /// <summary>
-        /// ProxyUser is optional.
-        /// </summary>
         [Display(ResourceType = typeof(Settings), Name = "ProxyPassword")]
-        [Required]
         public string ProxyPassword { get; set; }
     }
 }
