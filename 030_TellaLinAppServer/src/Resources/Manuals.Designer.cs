@@ -58,9 +58,9 @@ namespace TellaLin.AppServer.Resources {
                     var fileName = lparts[0].Substring(ilastpart + 1);
                     if (fileName != "Manuals") continue;
                     if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "de")
-                        retval.Add(lparts[1], lparts[3]);
+                        retval[lparts[1]] = lparts.Count > 3 ? lparts[3] : "";
                     else
-                        retval.Add(lparts[1], lparts[2]);
+                        retval[lparts[1]] = lparts[2];
                 }
             }
             return retval;
