@@ -64,15 +64,15 @@ namespace TellaLin.AppServer.Services
             sanityChecks.Add(this.SanityCheck_CustomerService);
             sanityChecks.Add(this.SanityCheck_WorkModelService);
 
-            // One signalling delegate is created on first use and shared by all checks. Each Set
-            // releases exactly one WaitOne of the auto-reset event.
+            // A signalling delegate and its own auto-reset event are created for each check, so a
+            // late Set can only release the wait of the check that made it.
             Action afterAction = null;
-            var reset = new AutoResetEvent(false);
             foreach (var check in sanityChecks)
             {
+                var reset = new AutoResetEvent(false);
                 // Declared inside the loop so each check's callback writes to its own variable.
                 SanityCheck localResult = null;
-                check.Invoke(client, (result) => localResult = result, afterAction ?? (afterAction = () => reset.Set()));
+                check.Invoke(client, (result) => localResult = result, afterAction = () => reset.Set());
                 // A check that has not reported when the 5000 ms wait ends yields no entry, and
                 // the loop moves on to the next service.
                 reset.WaitOne(5000);
