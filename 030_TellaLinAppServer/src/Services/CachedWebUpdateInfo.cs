@@ -36,7 +36,7 @@ namespace TellaLin.AppServer.Services
             // On a miss the inner service decides, and its description is stored under the same
             // key for an hour.
             var result = Service.IsUpdateAvailable(out updateInfo);
-            UpdateInfoCache.Insert("WebUpdateInfo", updateInfo, Cache.NoAbsoluteExpiration, TimeSpan.FromHours(1));
+            UpdateInfoCache.Insert("WebUpdateInfo", updateInfo, DateTime.Now.AddHours(1), Cache.NoSlidingExpiration);
 
             return result;
         }
