@@ -73,7 +73,7 @@ namespace TellaLin.AppServer.Services
                     var proxy = new WebProxy(appSettings.ProxyServer, appSettings.ProxyPort)
                     {
                         UseDefaultCredentials = !appSettings.UseProxyAuthentication,
-                        Credentials = appSettings.UseProxyAuthentication ? new NetworkCredential(appSettings.ProxyUser, appSettings.ProxyPassword) : null,
+                        Credentials = appSettings.UseProxyAuthentication ? new NetworkCredential(appSettings.ProxyUser, appSettings.ProxyPassword) : CredentialCache.DefaultCredentials,
                         BypassProxyOnLocal = appSettings.BypassProxyOnLocal
                     };
                     client.Proxy = proxy;
