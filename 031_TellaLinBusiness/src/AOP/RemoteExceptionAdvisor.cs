@@ -20,10 +20,14 @@ namespace TellaLin.Business.AOP
         private AutoResetEvent WaitToConnect(string connectionString)
         {
             string key = connectionString;
-            if(!connectionStates.TryGetValue(key, out AutoResetEvent autoResetEvent))
+            AutoResetEvent autoResetEvent;
+            lock (connectionStates)
             {
-                autoResetEvent = new AutoResetEvent(true);
-                connectionStates.Add(key, autoResetEvent);
+                if(!connectionStates.TryGetValue(key, out autoResetEvent))
+                {
+                    autoResetEvent = new AutoResetEvent(true);
+                    connectionStates.Add(key, autoResetEvent);
+                }
             }
             // Blocks until the previous call on this connection sets the event. An AutoResetEvent
             // lets one waiter through per Set.
