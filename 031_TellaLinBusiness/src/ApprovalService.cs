@@ -193,7 +193,7 @@ namespace TellaLin.Business
                 FilteredUserIds = userIds.ToArray(),
                 UserFiltering = UserFiltering.Active,
             });
-            var unassignedUsers = users.ExceptBy(approvers, u => u.Id).Select(u => u.UserId).ToList();
+            var unassignedUsers = users.Where(u => !manuelApprovers.Any(m => m.UserId == u.UserId && approvers.Any(a => a.UserId == m.ApproverId))).Select(u => u.UserId).ToList();
             var groupApprovers = unassignedUsers.Any()
                 ? UserService.GetLeadingUsers(connection, unassignedUsers, Array.Empty<GroupType>())
                     .Where(l => l.LeadingUser.Rights == UserRights.UserAdministrator || l.LeadingUser.Rights == UserRights.Designer || l.LeadingUser.Rights == UserRights.GroupAdministrator)
