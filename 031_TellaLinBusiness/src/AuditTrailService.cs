@@ -54,10 +54,10 @@ namespace TellaLin.Business
         IHandleBackendMessage<List<AuditObjectModificationEvent>>
     {
         /// <summary>
-        /// Matches a two- or three-character prefix, a colon, and up to 36 characters, which is the
+        /// Matches a known two- or three-character prefix at the start of a word, a colon, and up to 36 characters, which is the
         /// length of a hyphenated GUID. Group 1 is the prefix and group 2 is the candidate id.
         /// </summary>
-        private static readonly Regex DEFAULT_ENTITY_REPLACEMENT = new Regex(@"(\w\w\w?):([\w|-]{0,36})", RegexOptions.Compiled);
+        private static readonly Regex DEFAULT_ENTITY_REPLACEMENT = new Regex(@"\b(usr|ug|prj|tsk|cus|fil|te|ate|fol|doc|cf):([\w|-]{0,36})", RegexOptions.Compiled);
 
         /// <summary>
         /// Sliding window for grouping region ends that share a GlobalKey; see the insert into
@@ -634,8 +634,7 @@ namespace TellaLin.Business
                 string type = match.Groups[1].Value;
 
                 // A token whose id is not a GUID, or is the empty GUID, is removed from the text
-                // together with its prefix and colon. A valid GUID with an unknown prefix is left
-                // unchanged.
+                // together with its prefix and colon. Only the known prefixes are matched.
                 if((!Guid.TryParse(match.Groups[2].Value, out Guid hex)) || hex == Guid.Empty)
                 {
                     result = result.Replace(type + ":" + match.Groups[2].Value, string.Empty);
