@@ -502,7 +502,7 @@ namespace TellaLin.Business
             }
             using (var mapper = CreateMapper(connection))
             {
-                user = mapper.FlatLoad(typeof(TellaLin.Dao.Users.User), userId) as TellaLin.Dao.Users.User;
+                user = mapper?.FlatLoad(typeof(TellaLin.Dao.Users.User), userId) as TellaLin.Dao.Users.User;
             }
             // A null result is also inserted, so a missing user is looked up again only after
             // expiry.
