@@ -13,7 +13,8 @@ namespace TellaLin.Business.CachedServices
 {
     /// <summary>
     /// Decorator over IProjectService that adds caching in front of the underlying service. Only
-    /// GetDefaultProjectId reads or writes the cache. Every other member passes its arguments
+    /// GetDefaultProjectId reads or fills the cache; SaveProject, DeleteProject and
+    /// SetProjectLifeCycle remove its entry. Every other member passes its arguments
     /// through unchanged and returns what the wrapped service returns, so those results always
     /// reflect the current state.
     /// </summary>
@@ -191,9 +192,11 @@ namespace TellaLin.Business.CachedServices
         /// </returns>
         public IProject SaveProject(ITellaLinConnection connection, IProject project, List<ITask> tasks, List<IProjectUserRelation> projectUserRelations)
         {
-            // The write goes straight to the service. The cached default project id is left as it
-            // is.
-            return this.Service.SaveProject(connection, project, tasks, projectUserRelations);
+            // The write goes straight to the service. The cached default project id is then
+            // removed.
+            var saved = this.Service.SaveProject(connection, project, tasks, projectUserRelations);
+            Cache.Remove("DefProjectId:" + connection.HardenedDisplayName);
+            return saved;
         }
 
         ///<summary>
@@ -260,9 +263,10 @@ namespace TellaLin.Business.CachedServices
         ///	</param>
         public void DeleteProject(ITellaLinConnection connection, Guid projectId)
         {
-            // The delete is forwarded without touching the cache. A deleted project that was the
-            // cached default is still returned by GetDefaultProjectId.
+            // The delete is forwarded, then the cached default project id is removed so it is
+            // read again by GetDefaultProjectId.
             this.Service.DeleteProject(connection, projectId);
+            Cache.Remove("DefProjectId:" + connection.HardenedDisplayName);
         }
 
         ///<summary>
@@ -387,10 +391,9 @@ namespace TellaLin.Business.CachedServices
             // Guid.Empty, is cached and handed back on later calls for the same key. Exceptions
             // from the service propagate, and nothing is inserted.
             var result = this.Service.GetDefaultProjectId(connection);
-            // The entry has neither an absolute nor a sliding expiry. No method in this class
-            // removes it, and SaveProject, DeleteProject and SetProjectLifeCycle do not touch it.
-            // A change to the default project is therefore not seen through this key while the
-            // entry is held. Two threads that miss together may both call the service, and the
+            // The entry has neither an absolute nor a sliding expiry. SaveProject, DeleteProject
+            // and SetProjectLifeCycle remove it, so the next call reads the current default
+            // project. Two threads that miss together may both call the service, and the
             // later insert replaces the earlier one.
             Cache.Insert(cacheKey, result, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration);
             return result;
@@ -475,9 +478,10 @@ namespace TellaLin.Business.CachedServices
         public void SetProjectLifeCycle(ITellaLinConnection connection, IEnumerable<Guid> projectIds,
             ProjectLifeCycle projectLifeCycle)
         {
-            // The life cycle change is forwarded as a whole set of ids. The default project cache
-            // is not involved.
+            // The life cycle change is forwarded as a whole set of ids. The cached default project
+            // id is then removed.
             this.Service.SetProjectLifeCycle(connection, projectIds, projectLifeCycle);
+            Cache.Remove("DefProjectId:" + connection.HardenedDisplayName);
         }
 
         /// <summary>
