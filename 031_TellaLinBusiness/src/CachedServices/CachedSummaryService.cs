@@ -213,7 +213,7 @@ namespace TellaLin.Business.CachedServices
 
             if (Cache.Contains(key))
             {
-                return Cache.Get(key) as ISummary;
+                return (Cache.Get(key) as ISummary)?.ForceClone<Summary, ISummary>();
             }
 
             var summary = Service.LoadSummary(connection, userId, month, year);
