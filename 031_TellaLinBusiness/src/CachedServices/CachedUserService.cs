@@ -174,7 +174,12 @@ namespace TellaLin.Business.CachedServices
 
 				if (Cache.Contains(cacheKey))
 				{
-					users.Add(Cache.Get(cacheKey) as IUser);
+					IUser cachedUser = Cache.Get(cacheKey) as IUser;
+
+					if (cachedUser != null)
+					{
+						users.Add(cachedUser);
+					}
 				}
 				else
 				{
@@ -574,6 +579,7 @@ namespace TellaLin.Business.CachedServices
 		public void AnonymizeUser(ITellaLinConnection connection, Guid userId)
 		{
 			Service.AnonymizeUser(connection, userId);
+			DeleteFromCache(connection, userId);
 		}
 
 		/// <inheritdoc />
