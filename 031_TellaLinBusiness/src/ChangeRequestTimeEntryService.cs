@@ -231,17 +231,19 @@ namespace TellaLin.Business
             // the fields in place.
             TimeEntryService.ValidateTimeEntry(connection, timeEntryUpdated, false, false);
 
+            // convert interface from 'updating dao' to back to 'saveable dao'.
+            var saveTimeEntry = (ITimeEntry)timeEntryUpdated;
+            // Custom fields are moved and the request is applied only when the save succeeds.
+            TimeEntryService.SaveTimeEntry(connection, saveTimeEntry, true, out TimeEntrySaveResult saveResult);
+            if (saveResult != TimeEntrySaveResult.Saved)
+                return null;
+
             // copy CrTimeEntry CustomFields to TimeEntry CustomFields
             CustomFieldService.LoadCustomFields(connection, SourceData.ChangeRequestTimeEntry, crTimeEntry.TimeEntryId, out List<ICustomFieldContent> customFieldContents, out List<ICustomField> customFields);
             CustomFieldService.SaveCustomFields(connection, SourceData.TimeEntry, crTimeEntry.TimeEntryId, customFieldContents);
 
             // delete CrTimeEntry CustomFields
             CustomFieldService.DeleteCustomFields(connection, SourceData.ChangeRequestTimeEntry, new List<Guid> { crTimeEntry.TimeEntryId });
-
-            // convert interface from 'updating dao' to back to 'saveable dao'.
-            var saveTimeEntry = (ITimeEntry)timeEntryUpdated;
-            // The save result is not checked here; the request is applied in storage regardless.
-            TimeEntryService.SaveTimeEntry(connection, saveTimeEntry, true, out TimeEntrySaveResult saveResult);
 
             return ChangeRequestTimeEntryStorage.ApplyChangeRequestTimeEntry(connection, saveTimeEntry);
         }
