@@ -280,7 +280,13 @@ namespace TellaLin.Business
 			// enriched one by one.
 			if (listOfIds.Count() == 1)
 			{
-				customers = new List<ICustomer> { CustomerStorage.LoadCustomer(connection, listOfIds[0]) };
+				customers = new List<ICustomer>();
+				var customer = CustomerStorage.LoadCustomer(connection, listOfIds[0]);
+				if (customer != null)
+				{
+					EnrichEntity(connection, customer);
+					customers.Add(customer);
+				}
 			}
 			else
 			{
