@@ -49,9 +49,7 @@ namespace TellaLin.Business.DataAccess
 					try
 					{
 						// Material orders match approvers of any origin: the join and the query
-						// match on user id, while other origins also require a matching origin. In
-						// the branch without a join group, the material-order query still filters
-						// by origin.
+						// match on user id, while other origins also require a matching origin.
 						if (origin == ApprovalOrigin.MaterialOrder)
 						{
 							if (joinGroup != Guid.Empty)
@@ -64,7 +62,7 @@ namespace TellaLin.Business.DataAccess
 							else
 							{
 								result = (from a in linq.Approvers
-										  where a.Origin == origin && userIds.Contains(a.UserId)
+										  where userIds.Contains(a.UserId)
 										  select a).ToList();
 							}
 						}
