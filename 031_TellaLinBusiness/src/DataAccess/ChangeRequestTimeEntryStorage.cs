@@ -72,7 +72,7 @@ namespace TellaLin.Business.DataAccess
 					{
 						query = query.Join(provider.JoinIds.Where(j => j.GroupId == joinGroup), te => te.UserId, ji => ji.Id, (te, ji) => te);
 					}
-					else
+					else if (selectedUserIds != null)
 					{
 						query = query.Where(e => filter.UserIds.Contains(e.UserId));
 					}
@@ -130,11 +130,11 @@ namespace TellaLin.Business.DataAccess
 			List<IChangeRequestTimeEntry> result = null;
 			using (var tx = new Transaction(this, connection))
 			{
+				// Selects all requested ids once before deleting, so the list returned holds the
+				// entries as they were read inside the transaction.
+				result = tx.Mapper.Select(typeof(ChangeRequestTimeEntry), new InCondition(typeof(ChangeRequestTimeEntry), nameof(IChangeRequestTimeEntry.Id), entryIds)).OfType<IChangeRequestTimeEntry>().ToList();
 				foreach (var entryId in entryIds)
 				{
-					// Selects all requested ids on each pass, so the list returned holds the
-					// entries as they were read inside the transaction.
-					result = tx.Mapper.Select(typeof(ChangeRequestTimeEntry), new InCondition(typeof(ChangeRequestTimeEntry), nameof(IChangeRequestTimeEntry.Id), entryIds)).OfType<IChangeRequestTimeEntry>().ToList();
 					tx.Mapper.Delete(typeof(ChangeRequestTimeEntry), entryId);
 
 				}
