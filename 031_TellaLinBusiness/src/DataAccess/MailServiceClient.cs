@@ -85,9 +85,11 @@ namespace TellaLin.Business.DataAccess
 
 			using (SmtpClient client = new SmtpClient())
 			{
-				// SecureSocketOptions.Auto lets MailKit choose TLS or STARTTLS from the port;
-				// otherwise the connection stays plain.
-				client.Connect(service.SmtpServer, service.SmtpPort, service.SmtpIsSSLRequired ? SecureSocketOptions.Auto : SecureSocketOptions.None);
+				// When SSL is required, the SMTPS port uses TLS on connect and any other port must
+				// offer STARTTLS; otherwise the connection stays plain.
+				client.Connect(service.SmtpServer, service.SmtpPort, service.SmtpIsSSLRequired
+					? (service.SmtpPort == 465 ? SecureSocketOptions.SslOnConnect : SecureSocketOptions.StartTls)
+					: SecureSocketOptions.None);
 
 				if (service.SmtpAuthenticationRequired)
 				{
