@@ -723,10 +723,12 @@ namespace TellaLin.Business.DataAccess
                     ILookup<Guid, ITask> taskGroups = mapper.FlatSelect(typeof (Task), condition).Cast<ITask>().ToLookup(t => t.ProjectId, t => t);
                     foreach (IGrouping<Guid, ITask> taskGroup in taskGroups)
                     {
-                        // Each task is looked up by ProjectId in the dictionary. A task's project
-                        // is always among the loaded projects, because the condition filters on
-                        // those ids.
-                        projectsById[taskGroup.Key].TaskList = taskGroup.OrderBy(t => t.Description).ToList();
+                        // Each task is looked up by ProjectId in the dictionary. Tasks of projects
+                        // that are not among the loaded projects are skipped.
+                        if (projectsById.TryGetValue(taskGroup.Key, out IProject taskProject))
+                        {
+                            taskProject.TaskList = taskGroup.OrderBy(t => t.Description).ToList();
+                        }
                     }
                 }
 
@@ -744,7 +746,10 @@ namespace TellaLin.Business.DataAccess
 
                     foreach (IGrouping<Guid, IProjectUserRelation> relationGroup in relations.ToLookup(ur => ur.ProjectId))
                     {
-                        projectsById[relationGroup.Key].UserRelations = relationGroup.ToList();
+                        if (projectsById.TryGetValue(relationGroup.Key, out IProject relationProject))
+                        {
+                            relationProject.UserRelations = relationGroup.ToList();
+                        }
                     }
 
                     // make sure all projects have a list of user relations
