@@ -257,6 +257,8 @@ namespace TellaLin.Business.DataAccess
                         }
                     }
 
+                    query = query.Distinct();
+
                     if (userGroupSearch.FirstRow > 0)
                     {
                         query = query.Skip(userGroupSearch.FirstRow);
@@ -266,8 +268,8 @@ namespace TellaLin.Business.DataAccess
                     {
                         // Take receives LastRow minus FirstRow, so LastRow is an exclusive end
                         // row: FirstRow 20 and LastRow 30 skip 20 rows and return the next 10.
-                        // Skip and Take run before Distinct, so the member joins can repeat a
-                        // group and make a page hold fewer distinct groups than asked for.
+                        // Distinct runs before Skip and Take, so a group repeated by the member
+                        // joins counts only once towards the page.
                         query = query.Take(userGroupSearch.LastRow - userGroupSearch.FirstRow);
                     }
 
