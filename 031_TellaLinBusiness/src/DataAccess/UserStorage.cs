@@ -342,8 +342,8 @@ namespace TellaLin.Business.DataAccess
 
                     if (userSearch.IsNotInGroupIds != null && userSearch.IsNotInGroupIds.Any())
                     {
-                        users = users.Join(db.UserGroupMembers.Where(ugm => !userSearch.IsNotInGroupIds.Contains(ugm.UserGroupId)),
-                                           u => u.Id, ugm => ugm.UserId, (u, ugm) => u);
+                        var excludedUserIds = db.UserGroupMembers.Where(ugm => userSearch.IsNotInGroupIds.Contains(ugm.UserGroupId)).Select(ugm => ugm.UserId).ToList();
+                        users = users.Where(u => !excludedUserIds.Contains(u.Id));
                     }
 
                     if (userSearch.FirstRow > 0)
