@@ -60,7 +60,7 @@ namespace TellaLin.Business.DatabaseHelper
 			{
 				// Every "@name" becomes "?", so parameters must be added in the order they appear
 				// in the text. Example: "a=@x and b=@y" gives "a=? and b=?".
-				sql = sql.Replace(m.Groups["placeholder"].Value, "?");
+				sql = Regex.Replace(sql, Regex.Escape(m.Groups["placeholder"].Value) + @"\b", "?");
 			}
 			
 			return sql;
