@@ -154,8 +154,10 @@ namespace TellaLin.Business.DatabaseHelper
                 } catch(Exception ex) {
                     // Loops while the callback returns true, passing the shared event to it.
                     // Without a registered event or callback, the first failure is rethrown.
-                    if(connectionState == null || OnConnectionFailed == null || !OnConnectionFailed(server + " / " + database, ex, connectionState))
+                    if(connectionState == null || OnConnectionFailed == null || !OnConnectionFailed(server + " / " + database, ex, connectionState)) {
+                        connectionState?.Set();
                         throw;
+                    }
                 }
             }
         }
@@ -174,8 +176,10 @@ namespace TellaLin.Business.DatabaseHelper
                     connectionState?.Set();
                     return;
                 } catch(Exception ex) {
-                    if(connectionState == null || OnConnectionFailed == null || !OnConnectionFailed(server + " / " + database, ex, connectionState))
+                    if(connectionState == null || OnConnectionFailed == null || !OnConnectionFailed(server + " / " + database, ex, connectionState)) {
+                        connectionState?.Set();
                         throw;
+                    }
                 }
             }
         }
@@ -187,12 +191,14 @@ namespace TellaLin.Business.DatabaseHelper
             }
             string key = GetKey(database, server, user, password, additionalConnectionParameters);
             AutoResetEvent connectionState;
-            if(!connectionStates.TryGetValue(key, out connectionState)) {
-                connectionState = new AutoResetEvent(true);
-                connectionStates.Add(key, connectionState);
+            lock(connectionStates) {
+                if(!connectionStates.TryGetValue(key, out connectionState)) {
+                    connectionState = new AutoResetEvent(true);
+                    connectionStates.Add(key, connectionState);
+                }
             }
-            // Blocks while a connection with the same key is marked as failed, until a successful
-            // connect or ReConnect sets the event again. Returns null without waiting when no
+            // Blocks while a connection with the same key is marked as failed, until a finished
+            // connect attempt or ReConnect sets the event again. Returns null without waiting when no
             // failure callback is registered, so the whole wait-and-retry path is skipped.
             connectionState.WaitOne();
             return connectionState;
@@ -222,6 +228,7 @@ namespace TellaLin.Business.DatabaseHelper
                     return;
                 } catch(Exception ex) {
                     if(OnConnectionFailed == null || !OnConnectionFailed(server + " / " + database, ex, connectinonState)) {
+                        connectinonState.Set();
                         throw;
                     }
                 }
@@ -263,12 +270,14 @@ namespace TellaLin.Business.DatabaseHelper
                     string key = GetKey(tpDatabase, tpServer, tpUser, tpPassword, tpAdditional);
                     AutoResetEvent connectionState = connectionStates[key];
                     // Resetting the shared event makes other connects with the same settings block
-                    // in WaitToConnect until ReConnect succeeds and sets it again.
+                    // in WaitToConnect until ReConnect succeeds, or the callback declines, and it is set again.
                     connectionState.Reset();
                     // The callback decides whether to retry. Returning false propagates the
                     // original exception; returning true goes on to ReConnect.
-                    if (!OnConnectionFailed(tpServer + " / " + tpDatabase, ex, connectionState))
+                    if (!OnConnectionFailed(tpServer + " / " + tpDatabase, ex, connectionState)) {
+                        connectionState.Set();
                         throw;
+                    }
                 }
                 // Reached only after the callback chose to retry. The command is rebound
                 // afterwards because reconnecting may replace the Connection object.
