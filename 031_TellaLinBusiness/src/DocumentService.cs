@@ -176,10 +176,10 @@ namespace TellaLin.Business
 
             foreach (IFolder folder in folderToUpdate)
             {
-                // String.Replace rewrites every occurrence of oldPath in the path, not only a
-                // leading prefix. With oldPath "A" and newPath "B", the path "A/A2" becomes
-                // "B/B2".
-                folder.Path = folder.Path.Replace(oldPath, newPath);
+                // Only a leading oldPath prefix is rewritten. With oldPath "A" and newPath "B",
+                // the path "A/A2" becomes "B/A2".
+                if (folder.Path != null && folder.Path.StartsWith(oldPath, StringComparison.Ordinal))
+                    folder.Path = newPath + folder.Path.Substring(oldPath.Length);
             }
 
             DocumentStorage.SaveFolder(connection, folderToUpdate);
