@@ -155,7 +155,7 @@ namespace TellaLin.Business {
 
             // The placeholders are replaced one after another on the whole text, so a replacement
             // value that itself contains a later placeholder name is replaced again.
-            template = template.Replace("@SUBJECT", subject).Replace("@RECEIVER", receiver).Replace("@RECEIVERS", receivers).Replace("@CONTENT", body).Replace("@SENDER", sender);
+            template = template.Replace("@SUBJECT", subject).Replace("@RECEIVERS", receivers).Replace("@RECEIVER", receiver).Replace("@CONTENT", body).Replace("@SENDER", sender);
             mail.Content = template;
 
             if (mailAttachements != null) {
