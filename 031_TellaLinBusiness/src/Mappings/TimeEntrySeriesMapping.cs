@@ -29,7 +29,7 @@ namespace TellaLin.Business.Mappings
                 .ForMember(dto => dto.LogonTime, (opt) => opt.MapFrom(src => src.LogonDate))
                 .ForMember(dto => dto.LogoffTime, (opt) => opt.MapFrom(src => src.LogoffDate))
                 .ForMember(dto => dto.LogonTimeOfDay, (opt) => opt.UseValue(TellaLin.Enums.TimeEntries.TimeOfDay.Any))
-                .ForMember(dto => dto.LogoffTimeOfDay, (opt) => opt.UseValue(TellaLin.Enums.TimeEntries.TimeOfDay.Midnight))
+                .ForMember(dto => dto.LogoffTimeOfDay, (opt) => opt.UseValue(TellaLin.Enums.TimeEntries.TimeOfDay.Any))
                 .ForMember(dto => dto.UserId, (opt) => opt.MapFrom(src => src.UserId))
                 .ForMember(dto => dto.IsPaid, (opt) => opt.MapFrom(src => src.IsPaid))
                 .ForMember(dto => dto.Weekdays, (opt) => opt.UseValue(TellaLin.Enums.TimeEntries.Weekdays.All))
