@@ -894,7 +894,7 @@ namespace TellaLin.Business
 			var defaultProjectId = projectService.GetDefaultProjectId(connection);
 			// The default project is exempt from the authorization check. This mutates the
 			// caller's list.
-			projectIds.Remove(defaultProjectId);
+			projectIds.RemoveAll(id => id == defaultProjectId);
 
 			if (!projectIds.Any())
 				return;
