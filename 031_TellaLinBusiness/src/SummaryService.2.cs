@@ -66,7 +66,7 @@ namespace TellaLin.Business
             // months, if the value is positive. Negative pre-expiration conversions are summed
             // separately below.
             double convertedLeaveAsDays = summaryList.Where(s => new DateTime(s.Year, s.Month, 1) >= endOfExpirationPeriod || (s.ConvertedAnnualLeaveAsDays ?? 0) > 0).Sum(s => (s.ConvertedAnnualLeaveAsDays ?? 0));
-            double convertedLeave = summaryList.Sum(s => s.ConvertedAnnualLeave ?? 0);
+            double convertedLeave = summaryList.Where(s => new DateTime(s.Year, s.Month, 1) >= endOfExpirationPeriod || (s.ConvertedAnnualLeave ?? 0) > 0).Sum(s => s.ConvertedAnnualLeave ?? 0);
 
             // Only negative conversions before expiration reduce the old entitlement. They are
             // added on top of the converted totals and also reduce the additional leave below.
