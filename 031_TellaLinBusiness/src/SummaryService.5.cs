@@ -518,7 +518,7 @@ namespace TellaLin.Business
                     {
                         // This must run before the day's overtime is overwritten, because it still
                         // reads the uncapped daily value.
-                        reducedOvertimeThroughLimit += Math.Abs(otWithinCap) + dailyCalcData.overtime;
+                        reducedOvertimeThroughLimit += dailyCalcData.overtime - otWithinCap;
 
                         dailyCalcData.overtime = otWithinCap;
                         if (calculationInternals.DailyOvertimeSurcharge != OvertimeSurcharge.Disabled)
