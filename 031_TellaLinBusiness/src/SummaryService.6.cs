@@ -226,8 +226,8 @@ namespace TellaLin.Business
 				double? estimatedWorkDaysPerMonth = monthlySummaries[i]?.EstimatedWorkdays;
 
 				// Example: 160 eligible hours over 20 estimated workdays gives 8 per day; zero
-				// workdays yields infinity or NaN, not null, and is still counted.
-				averageDayValues[i] = eligibleTimeForMonth / estimatedWorkDaysPerMonth;
+				// workdays gives null, so that month is dropped from the average.
+				averageDayValues[i] = estimatedWorkDaysPerMonth == 0 ? (double?)null : eligibleTimeForMonth / estimatedWorkDaysPerMonth;
 			}
 
 			// Returns null instead of dividing 0 by 0 when no month had usable values.
