@@ -197,7 +197,7 @@ namespace TellaLin.Business
             // the device can locate the entry it must remove; records without a LogonTime field
             // change are skipped because they are not time entries.
             var timeEntriesToDelete = remainingDataRanges.Where(ag => ag.Max(x => x.Modification == Modification.Delete))// get all with a Delete modification
-                            .SelectMany(ag => ag)
+                            .SelectMany(ag => ag.Where(x => x.Modification == Modification.Delete))
                             .Where(d => d.FieldModifications.Any(fm => fm.PropertyName == "LogonTime")) // implicit check if it is a TimeEntry (or inherited)
                             .Select(d => new TimeEntryStub
                             {
@@ -864,6 +864,7 @@ namespace TellaLin.Business
                     foreach (var timeEntry in timeEntries)
                     {
                         Guid akinId;
+                        var originalTaskId = timeEntry.TaskId;
                         if (projectIdLookup.TryGetValue(timeEntry.ProjectId, out akinId))
                         {
                             timeEntry.ProjectId = akinId;
@@ -881,7 +882,7 @@ namespace TellaLin.Business
                         var task = timeEntry.TaskId == Guid.Empty
                             ? null
                             : project?.TaskList.FirstOrDefault(t => t.Id == timeEntry.TaskId)
-                              ?? referencedCommonTasks.FirstOrDefault(t => t.Id == timeEntry.TaskId);
+                              ?? referencedCommonTasks.FirstOrDefault(t => t.Id == timeEntry.TaskId || t.Id == originalTaskId);
                         timeEntry.Usage = task?.Usage ?? TimeEntryType.ProjectTime;
 
                         // if there is no customer assigned in the TimeEntrySet assign the project owner one
@@ -1052,7 +1053,7 @@ namespace TellaLin.Business
                 throw new MissingProjectOrTaskDefinitionException();
             }
 
-            if (!CheckCustomerkDefintions(timeEntryList, referencedProjects, referencedCustomers))
+            if (referencedCustomers != null && !CheckCustomerkDefintions(timeEntryList, referencedProjects, referencedCustomers))
             {
                 throw new MissingCustomerDefinitionException();
             }
