@@ -31,7 +31,7 @@ namespace TellaLin.Business {
 			List<ITask> tasks = ProjectService.GetAllCommonTasks(connection);
 
 			// store enhanced project information
-			foreach (var import in rows.Join(projects, row => row.ProjectName.ToLower(), p => p.ProjectName.ToLower(), (row, p) => new {row, project = p})) {
+			foreach (var import in rows.Where(r => r.ProjectName != null).Join(projects, row => row.ProjectName.ToLower(), p => p.ProjectName.ToLower(), (row, p) => new {row, project = p})) {
 				import.row.ProjectDetails = import.project;
 
 				if (!string.IsNullOrEmpty(import.row.TaskNameId) || !string.IsNullOrEmpty(import.row.TaskDescription)) {
@@ -97,7 +97,7 @@ namespace TellaLin.Business {
 							throw new MissingProjectException(row.ProjectName);
 						}
 
-						if (!string.IsNullOrEmpty(row.TaskName) && row.TaskDetails == null) {
+						if (!string.IsNullOrEmpty(row.TaskDescription) && row.TaskDetails == null) {
 							row.TaskDetails = new TaskStub { ProjectId = row.ProjectDetails.Id, Description = row.TaskDescription, TaskNameId = row.TaskNameId, Id = Guid.NewGuid() };
 							row.ProjectDetails.TaskList.Add(row.TaskDetails);
 						}
