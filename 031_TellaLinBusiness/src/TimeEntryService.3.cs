@@ -71,8 +71,8 @@ namespace TellaLin.Business
                 {
                     IWorkday workday = WorkModelService.GetWorkDayModel(connection, timeEntry.UserId, currentDate);
 
-                    // Monitoring time is booked even on days the work model does not require work,
-                    // or has no model at all.
+                    // Monitoring time is considered even on days the work model does not require work,
+                    // or has no model at all; a day still without a model below is not booked.
                     if (((workday != null) && workday.HasToWork) ||
                         (timeEntry.Usage == TimeEntryType.MonitoringTime))
                     {
@@ -110,6 +110,10 @@ namespace TellaLin.Business
 
                             // Berücksichtige effektive Wochenarbeitszeit beim Workday
                             workday = AdjustWorkdayInShortTimeWork(entry, workday);
+                            if (workday == null)
+                            {
+                                continue;
+                            }
 
                             // Berücksichtige Feiertage
                             bool isHoliday;
