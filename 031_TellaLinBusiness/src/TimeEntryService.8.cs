@@ -95,14 +95,24 @@ namespace TellaLin.Business
                 var user = UserService.LoadUser(connection, timeEntry.UserId);
 
                 // The identity of the current principal is switched to the target user, so that
-                // SaveTimeEntry reads that user's settings. The identity is not put back
-                // afterwards.
-                if (Thread.CurrentPrincipal is TellaLinPrincipal principal)
+                // SaveTimeEntry reads that user's settings. The identity is put back after each
+                // save.
+                var principal = Thread.CurrentPrincipal as TellaLinPrincipal;
+                var originalIdentity = principal?.Identity;
+                if (principal != null)
                     principal.Identity = new TellaLinIdentity(user);
 
                 TimeEntrySaveResult result;
                 // The save result is ignored; each entry is saved on its own, one after another.
-                SaveTimeEntry(connection, timeEntry, out result);
+                try
+                {
+                    SaveTimeEntry(connection, timeEntry, out result);
+                }
+                finally
+                {
+                    if (principal != null)
+                        principal.Identity = originalIdentity;
+                }
             }    
         }
 
@@ -374,15 +384,15 @@ namespace TellaLin.Business
             switch (logonTime)
             {
                 case TimeOfDay.Morning:
-                    // The start of work comes from the model of the logoff day, while the
-                    // estimated hours in the Midday case come from the model of the logon day.
-                    entry.LogonTime = entry.LogonDate.MergeDateTime(logoffModel.BeginOfWork);
+                    // The start of work comes from the model of the logon day, as do the
+                    // estimated hours in the Midday case.
+                    entry.LogonTime = entry.LogonDate.MergeDateTime(logonModel.BeginOfWork);
                     break;
                 case TimeOfDay.Midday:
                     var awayShiftBreak = TimeEntryStorage.GetCutterDefaultBreak(connection, entry.UserId, entry.LogonDate, logonModel.WorkTime);
                     // A start at midday falls after half of the estimated work time plus the
                     // default break; with a start at 8, 8 hours and a 0.5 break, that is 12:30.
-                    entry.LogonTime = entry.LogonDate.MergeDateTime(logoffModel.BeginOfWork.AddHours(logonModel.EstimatedWorkTime/2 + awayShiftBreak));
+                    entry.LogonTime = entry.LogonDate.MergeDateTime(logonModel.BeginOfWork.AddHours(logonModel.EstimatedWorkTime/2 + awayShiftBreak));
                     break;
             }
 
