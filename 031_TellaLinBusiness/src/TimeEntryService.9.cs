@@ -126,6 +126,7 @@ namespace TellaLin.Business
             // one project carrying the details of the first row.
             var groupedProjects =
                     from r in rows
+                    where r.ProjectDetails != null
                     select new { ProjectDetails = r.ProjectDetails, TaskDetails = r.TaskDetails } into p
                     group p by p.ProjectDetails.ProjectName.ToLower();
 
@@ -155,8 +156,8 @@ namespace TellaLin.Business
             var localProjects = projects;
             var localCustomers = customers;
 
-            // Lookups here compare project names and task descriptions case-sensitively, while
-            // grouping above ignored case.
+            // Lookups here compare project names and task descriptions ignoring case, as the
+            // grouping above does.
             return (from row in rows
                        select new TimeEntryStub
                        {
@@ -164,11 +165,11 @@ namespace TellaLin.Business
 
                            Description = row.Description,
 
-                           ProjectId = row.ProjectDetails == null ? Guid.Empty : localProjects.First(p => p.ProjectName == row.ProjectDetails.ProjectName).Id,
+                           ProjectId = row.ProjectDetails == null ? Guid.Empty : localProjects.First(p => p.ProjectName.ToLower() == row.ProjectDetails.ProjectName.ToLower()).Id,
 
                            TaskId = row.TaskDetails == null
                                        ? Guid.Empty
-                                       : localProjects.First(p => p.ProjectName == row.ProjectDetails.ProjectName).TaskList.FirstOrDefault(t => t.Description == row.TaskDetails.Description)?.Id
+                                       : localProjects.FirstOrDefault(p => p.ProjectName.ToLower() == row.ProjectDetails?.ProjectName.ToLower())?.TaskList.FirstOrDefault(t => t.Description.ToLower() == row.TaskDetails.Description.ToLower())?.Id
                                          ?? commonTasks.FirstOrDefault(t => t.Description == row.TaskDetails.Description)?.Id
                                          ?? Guid.Empty,
 
@@ -189,13 +190,13 @@ namespace TellaLin.Business
 
                            WorktimeFactor = row.TaskDetails == null
                                                 ? 1
-                                                : (localProjects.First(p => p.ProjectName == row.ProjectDetails.ProjectName).TaskList.FirstOrDefault(t => t.Description == row.TaskDetails.Description)?.WorktimeFactor
+                                                : (localProjects.FirstOrDefault(p => p.ProjectName.ToLower() == row.ProjectDetails?.ProjectName.ToLower())?.TaskList.FirstOrDefault(t => t.Description.ToLower() == row.TaskDetails.Description.ToLower())?.WorktimeFactor
                                                   ?? commonTasks.FirstOrDefault(t => t.Description == row.TaskDetails.Description)?.WorktimeFactor
                                                   ?? 1),
 
                            BudgetFactor = row.TaskDetails == null
                                               ? 1
-                                              : (localProjects.First(p => p.ProjectName == row.ProjectDetails.ProjectName).TaskList.FirstOrDefault(t => t.Description == row.TaskDetails.Description)?.BudgetFactor
+                                              : (localProjects.FirstOrDefault(p => p.ProjectName.ToLower() == row.ProjectDetails?.ProjectName.ToLower())?.TaskList.FirstOrDefault(t => t.Description.ToLower() == row.TaskDetails.Description.ToLower())?.BudgetFactor
                                                 ?? commonTasks.FirstOrDefault(t => t.Description == row.TaskDetails.Description)?.BudgetFactor
                                                 ?? 1),
 
@@ -205,7 +206,7 @@ namespace TellaLin.Business
 
                            Usage = row.TaskDetails == null
                                        ? 0
-                                       : (localProjects.First(p => p.ProjectName == row.ProjectDetails.ProjectName).TaskList.FirstOrDefault(t => t.Description == row.TaskDetails.Description)?.Usage
+                                       : (localProjects.FirstOrDefault(p => p.ProjectName.ToLower() == row.ProjectDetails?.ProjectName.ToLower())?.TaskList.FirstOrDefault(t => t.Description.ToLower() == row.TaskDetails.Description.ToLower())?.Usage
                                          ?? commonTasks.FirstOrDefault(t => t.Description == row.TaskDetails.Description)?.Usage
                                          ?? 0)
 
