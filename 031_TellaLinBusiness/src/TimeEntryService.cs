@@ -159,7 +159,7 @@ namespace TellaLin.Business
                         // A duration consumed entirely by cut time is turned into a break entry,
                         // since only break entries may carry CutTime100; its break time is cleared
                         // and the default branch keeps its cut time on the next recalculation.
-                        if (Math.Abs(timeEntry.Duration100 - timeEntry.CutTime100) < .01)
+                        if (timeEntry.CutTime100 > 0 && Math.Abs(timeEntry.Duration100 - timeEntry.CutTime100) < .01)
                         {
                             timeEntry.Usage = TimeEntryType.BreakEntry; // Nur BreakEntries können die CutTime enthalten.
                             timeEntry.BreakTime100 = 0.0;
