@@ -330,7 +330,7 @@ namespace TellaLin.Business
 			if (!CheckProjectTaskDefintions(timeEntryList, referencedProjects, referencedCommonTasks))
 				throw new MissingProjectOrTaskDefinitionException();
 
-			if (!CheckCustomerkDefintions(timeEntryList, referencedProjects, referencedCustomers))
+			if (referencedCustomers != null && !CheckCustomerkDefintions(timeEntryList, referencedProjects, referencedCustomers))
 				throw new MissingCustomerDefinitionException();
 
 			// Only entries without a LogonName are accepted.
