@@ -277,15 +277,22 @@ namespace TellaLin.Business
             // primary-flag handling below.
             var deleteGroupMembers = toDelete.Select(gm => new UserGroupUserTuple(gm.UserGroupId, gm.UserId)).ToList();
 
+            // Guid.Empty as group id loads every membership of each listed user for this group type.
+            var allUserMemberships = UserGroupStorage.LoadUserGroupMembers(connection, groupType,
+                userGroupMemberList.Select(ug => new UserGroupUserTuple(Guid.Empty, ug.UserId)).Distinct());
+
             // Per usergroup-type and user, the first added group will be primary, or the existing primary group
             var grouped = updateGroupMember.Concat(addGroupMembers).GroupBy(g => new Tuple<GroupType, Guid>(g.GroupType, g.UserId));
             foreach (var ms in grouped)
             {
-                // A user with one membership in this batch always becomes primary, whatever the
-                // input said.
+                // A user with one membership in this batch becomes primary unless a kept
+                // membership in another group of the same type is already primary.
                 if (ms.Count() == 1)
                 {
-                    ms.First().IsPrimaryGroup = true;
+                    var single = ms.First();
+                    single.IsPrimaryGroup = !allUserMemberships.Any(e => e.UserId == single.UserId && e.IsPrimaryGroup
+                        && e.UserGroupId != single.UserGroupId
+                        && !toDelete.Any(d => d.UserGroupId == e.UserGroupId && d.UserId == e.UserId));
                     continue;
                 }
                 // With several memberships, the first flagged one stays primary and the rest are
