@@ -826,6 +826,25 @@ namespace TellaLin.Business
                             // The navigation reference is cleared so the new user is saved by its
                             // country id only.
                             iuser.Country = null;
+                            // Personal and banking fields are imported only when the principal has
+                            // "userSensitive@import".
+                            if (!Thread.CurrentPrincipal.IsInRole("userSensitive@import"))
+                            {
+                                iuser.BirthName = string.Empty;
+                                iuser.PrivatePostalAddress = string.Empty;
+                                iuser.Birthday = null;
+                                iuser.Birthplace = string.Empty;
+                                iuser.Nationality = string.Empty;
+                                iuser.DateOfJoining = null;
+                                iuser.DateOfLeaving = null;
+                                iuser.InsurancePolicyNumber = string.Empty;
+                                iuser.JobDescription = string.Empty;
+                                iuser.BankingInstitut = string.Empty;
+                                iuser.InternationalBankAccountNumber = string.Empty;
+                                iuser.BankIdentifierCode = string.Empty;
+                                iuser.HourlyWage = 0;
+                                iuser.Salary = 0;
+                            }
                             users.Add(this.PrivateSaveUser(connection, iuser, false));
                             transaction.Flush();
                         }
