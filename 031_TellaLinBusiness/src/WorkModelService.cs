@@ -74,9 +74,8 @@ namespace TellaLin.Business
             {
                 return null;
             }
-            // The loop stops at i > 0, so index 0 is never examined here; the fallback below
-            // covers that first entry.
-            for (var i = workmodels.IndexOf(shortTimeModel); i > 0; i--)
+            // The loop walks back through every earlier entry, index 0 included.
+            for (var i = workmodels.IndexOf(shortTimeModel); i >= 0; i--)
             {
                 var model = workmodels[i];
                 if (!model.IsShortTimeWork && model.UserId == shortTimeModel.UserId)
