@@ -36,6 +36,7 @@ namespace TellaLin.BusinessThreads {
         public Thread Start() {
             // Each call creates a new thread and replaces the handle kept from any earlier call.
             ThreadHandle = new Thread(DoWork);
+            ThreadHandle.IsBackground = true;
             ThreadHandle.Start();
             return ThreadHandle;
         }
