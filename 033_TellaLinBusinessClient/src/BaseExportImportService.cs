@@ -26,19 +26,19 @@ namespace TellaLin.Business.Client
 		#region members
 
 		/// <summary>
-		/// Splits one semicolon-separated line into fields: an empty field between delimiters, an
+		/// Splits one semicolon- or tab-separated line into fields: an empty field between delimiters, an
 		/// unquoted run, or a quoted text where a doubled quote stands for one quote. Each match
-		/// still carries its trailing semicolon and quotes, which callers strip with the delimiters
+		/// still carries its trailing separator and quotes, which callers strip with the delimiters
 		/// array.
 		/// </summary>
 		private readonly Regex csvImport =
-			new Regex("((?<=^|;)(?<field>)(?=;|$)|(?<field>[^\";\\r\\n]+)|\"(?<field>([^\"]|\"\")*)\")(;|(?<rowbreak>\\r\\n|\\n|$))", RegexOptions.Compiled);
+			new Regex("((?<=^|[;\\t])(?<field>)(?=[;\\t]|$)|(?<field>[^\";\\t\\r\\n]+)|\"(?<field>([^\"]|\"\")*)\")([;\\t]|(?<rowbreak>\\r\\n|\\n|$))", RegexOptions.Compiled);
 
 		/// <summary>
 		/// Trimming these from both ends of a match removes the separator and enclosing quotes, but
 		/// also any quote or semicolon that truly starts or ends the value.
 		/// </summary>
-		private readonly char[] delimiters = new char[] { ';', '"' };
+		private readonly char[] delimiters = new char[] { ';', '"', '\t' };
 
 		/// <summary>
 		/// Strings which indicate the value "True" when parsing booleans.
@@ -215,9 +215,9 @@ namespace TellaLin.Business.Client
 					sb.Append(asCSV ? ";" : "\t");
 				}
 
-				// Carriage returns become spaces so a value cannot break the row; null becomes an
+				// Carriage returns and line feeds become spaces so a value cannot break the row; null becomes an
 				// empty cell so column positions stay aligned.
-				var value = strings[index] != null ? strings[index].Replace('\r', ' ') : string.Empty;
+				var value = strings[index] != null ? strings[index].Replace('\r', ' ').Replace('\n', ' ') : string.Empty;
 
 				if (asCSV)
 				{
