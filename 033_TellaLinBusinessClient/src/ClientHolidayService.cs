@@ -62,21 +62,25 @@ namespace TellaLin.Business.Client {
       // The query window runs from 1 January 00:00 to 31 December 23:59 of the given year.
       var lastDayOfYearEnd = new DateTime(year, 12, 31).AddHours(23).AddMinutes(59);
 
-      // A recurring event yields one occurrence per repetition, and Distinct keeps each event only
-      // once.
-      var holidaysInYear = calendar.GetOccurrences(firstDayOfYear, lastDayOfYearEnd).Select(o => o.Source).OfType<Ical.Net.CalendarComponents.CalendarEvent>().Distinct().ToList();
+      // A recurring event yields one occurrence per repetition, each with its own dates in the
+      // given year.
+      var holidaysInYear = calendar.GetOccurrences(firstDayOfYear, lastDayOfYearEnd).Where(o => o.Source is Ical.Net.CalendarComponents.CalendarEvent).ToList();
 
       var result = new List<PublicHolidayDto>();
 
-      foreach (var ce in holidaysInYear) {
+      foreach (var occurrence in holidaysInYear) {
+        var ce = (Ical.Net.CalendarComponents.CalendarEvent)occurrence.Source;
 
         // Feiertage können durchaus komplexe Zeitpunkte haben, z.B. den 37. Tag nach einem bestimmten anderen Tag. Daher
         // können wir den Tag einfach hier so ermitteln.
-        var day = ce.DtStart.Date;
+        var day = occurrence.Period.StartTime.Date;
 
         // alle Tage des Feiertags hinzufügen (der zweite Ostertag zählt üsbrigens auch), wenn diese Tage in das eingestelle Jahr fallen
-        for (DateTime currentDay = day.Date; currentDay < ce.DtEnd.Date; currentDay = currentDay.AddDays(1)) {
-          // DtEnd is exclusive, so an event from 1 April to 3 April adds 1 and 2 April. Each day
+        for (DateTime currentDay = day.Date; currentDay < occurrence.Period.EndTime.Date; currentDay = currentDay.AddDays(1)) {
+          if (currentDay.Year != year) {
+            continue;
+          }
+          // The end is exclusive, so an event from 1 April to 3 April adds 1 and 2 April. Each day
           // gets its own entry with a fresh Id. An event that isn't all-day is marked as a half
           // day, and validity is limited to the imported year.
           result.Add(new PublicHolidayDto {
