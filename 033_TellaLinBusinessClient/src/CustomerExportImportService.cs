@@ -150,7 +150,7 @@ namespace TellaLin.Business.Client {
           resultCustomer.CustomerCode = enumeratedValueColumns[i];
           break;
         case CustomerColumn.Notes:
-          resultCustomer.Notes = enumeratedValueColumns[i].Replace(", ", "\n");
+          resultCustomer.Notes = enumeratedValueColumns[i];
           break;
         case CustomerColumn.IsCustomerDeleted:
           // The value is upper-cased with invariant culture before the lookup, so "yes" and "YES"
