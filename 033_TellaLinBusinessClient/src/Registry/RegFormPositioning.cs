@@ -36,9 +36,10 @@ namespace TellaLin.Business.Client.Registry
             try
             {
                 registeredForm.FormBorderStyle = (System.Windows.Forms.FormBorderStyle)GetInteger(FormBorderStyle, (int)registeredForm.FormBorderStyle);
-                // Position and size apply only to a normal window; for maximized or minimized the
-                // stored bounds are ignored.
-                registeredForm.WindowState = (FormWindowState) GetInteger(WindowState, (int) registeredForm.WindowState);
+                // Position and size apply only to a normal window; a saved minimized state is
+                // restored as normal, and for maximized the stored bounds are ignored.
+                var state = (FormWindowState) GetInteger(WindowState, (int) registeredForm.WindowState);
+                registeredForm.WindowState = state == FormWindowState.Minimized ? FormWindowState.Normal : state;
                 if (registeredForm.WindowState == FormWindowState.Normal)
                 {
                     var left = GetInteger(Left, registeredForm.Left);
