@@ -36,7 +36,8 @@ namespace TellaLin.Business.Client.Registry
 			// Resize mode and state are restored first because the branches below depend on them;
 			// a missing value falls back to the window's current setting.
 			registeredWindow.ResizeMode = (ResizeMode)GetInteger(RESIZE_MODE, (int)registeredWindow.ResizeMode, null);
-			registeredWindow.WindowState = (WindowState)GetInteger(WINDOW_STATE, (int)registeredWindow.WindowState, null);
+			var storedState = (WindowState)GetInteger(WINDOW_STATE, (int)registeredWindow.WindowState, null);
+			registeredWindow.WindowState = storedState == WindowState.Minimized ? WindowState.Normal : storedState;
 			if (registeredWindow.WindowState == WindowState.Normal)
 			{
 				var left = GetInteger(LEFT, (int)registeredWindow.Left, null);
