@@ -40,7 +40,7 @@ namespace TellaLin.Business.Client
                 return;
 
             Log.Debug(callingClass.Name + "\t: method result " + 
-                method + " = (" + ParamsToString(result)+")");
+                method + " = (" + (result != null ? ParamsToString(result) : "null")+")");
         }
 
         // log method invocation
