@@ -174,8 +174,8 @@ namespace TellaLin.Business.Client
                 ConnectionString = new RegDatabaseEntries(null).Connection,
                 DatabaseVersion = 4.9
             };
-            // The full connection string is written to the log.
-            LogService.LogFieldContent(GetType(), "ConnectionString", connection.ConnectionString);
+            // Only whether a connection string is present is written to the log.
+            LogService.LogFieldContent(GetType(), "ConnectionString", String.IsNullOrEmpty(connection.ConnectionString) ? "<empty>" : "<set>");
             return connection;
         }
 
