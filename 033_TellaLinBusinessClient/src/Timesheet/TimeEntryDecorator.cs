@@ -114,7 +114,7 @@ namespace TellaLin.Business.Client.Timesheet
             // CreatedByUser comes only from TimeEntry, so a running entry always reports
             // Guid.Empty here.
             get => CreatedByUser?.UserId ?? Guid.Empty;
-            set => CreatedByUser.UserId = value;
+            set { if (CreatedByUser != null) CreatedByUser.UserId = value; }
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace TellaLin.Business.Client.Timesheet
             // Writes through LastUpdateByUser, which is built only from TimeEntry.LastUpdatedBy.
             // The getter returns Guid.Empty within the 5 second window regardless of what was
             // written.
-            set => LastUpdateByUser.UserId = value;
+            set { if (LastUpdateByUser != null) LastUpdateByUser.UserId = value; }
         }
 
         /// <summary>
