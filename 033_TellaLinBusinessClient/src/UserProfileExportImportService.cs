@@ -234,7 +234,7 @@ namespace TellaLin.Business.Client
 						rtn.Profile.UserName = values[i];
 						continue;
 					case UserProfileColumn.Email:
-						rtn.Profile.Email = values[i];
+						rtn.Details.Email = values[i];
 						continue;
 					case UserProfileColumn.Rights:
 						// Labels are compared case-insensitively in the current culture. An
