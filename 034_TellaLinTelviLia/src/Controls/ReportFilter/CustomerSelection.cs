@@ -88,6 +88,10 @@ namespace TellaLin.TelviLia.Controls.ReportFilter
         public void BindData()
         {
             lstCustomers.ClearSelected();
+            for (var i = 0; i < lstCustomers.Items.Count; i++)
+            {
+                lstCustomers.SetItemChecked(i, false);
+            }
             // Ids no longer among the loaded active customers are skipped silently.
             foreach (var selected in filterFilter.FilteredCustomers)
             {
