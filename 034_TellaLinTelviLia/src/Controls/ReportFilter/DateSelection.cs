@@ -153,7 +153,7 @@ namespace TellaLin.TelviLia.Controls.ReportFilter {
                 case TimeBase.Day:
                 case TimeBase.Week:
                     foreach (TimeEntrySearchTimeFrame timeFrame in Enum.GetValues(typeof(TimeEntrySearchTimeFrame))) {
-                        cboTimeFrame.Items.Add(Reader.GetRegisteredString(typeof(ITimeEntryFilter), timeFrame));
+                        cboTimeFrame.Items.Add(Reader.GetRegisteredString(typeof(TimeEntrySearchTimeFrame), timeFrame));
                     }
                     break;
                 case TimeBase.Month:
