@@ -119,6 +119,9 @@ namespace TellaLin.TelviLia.Controls.ReportFilter
                     }));
                 }
 
+                if (fault != null)
+                    throw new FaultException(fault.Message);
+
                 this.projectBinding.DataSource = this.projects;
             }
             catch (Exception x)
