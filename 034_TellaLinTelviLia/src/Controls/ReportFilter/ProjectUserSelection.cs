@@ -149,7 +149,8 @@ namespace TellaLin.TelviLia.Controls.ReportFilter
                 // IsUserDeleted = null requests all users. The second call repeats the search with
                 // false to get only undeleted users.
                 allUsers = service.SearchUserLogons(out TpFault fault, authentication, search)
-                    .OfType<UserProfileDto>().ToList();
+                    ?.OfType<UserProfileDto>().ToList() ?? new List<UserProfileDto>();
+                if (fault != null) { MessageBox.Show(fault.ToString()); }
 
             });
 
@@ -157,7 +158,8 @@ namespace TellaLin.TelviLia.Controls.ReportFilter
             client.Invoke(service =>
             {
                 this.undeletedUsers = service.SearchUserLogons(out TpFault fault, authentication, search)
-                    .OfType<UserProfileDto>().ToList();
+                    ?.OfType<UserProfileDto>().ToList() ?? new List<UserProfileDto>();
+                if (fault != null) { MessageBox.Show(fault.ToString()); }
             });
         }
 
