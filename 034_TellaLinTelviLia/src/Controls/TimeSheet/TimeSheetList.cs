@@ -441,6 +441,7 @@ namespace TellaLin.TelviLia.Controls.TimeSheet
                         }
                         catch (Exception e)
                         {
+                            sheet.EndUpdate();
                             ApplicationHelper.ShowException(this, "Update Time Entries", e);
                         }
                     }
