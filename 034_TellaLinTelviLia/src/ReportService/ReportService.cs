@@ -89,12 +89,13 @@ namespace TellaLin.TelviLia.ReportService
 
                 CalculationInternalsDto internals = null;
 
-                ConfigurationService(service => StaticServiceCallHelper.SecuredWebCall
+                var configurationCall = false;
+                ConfigurationService(service => configurationCall = StaticServiceCallHelper.SecuredWebCall
                     (service as ICommunicationObject, out error, () => internals = service.LoadCalculationInternals(out fault, authentication)));
 
-                if (fault != null)
+                if (!StaticServiceCallHelper.EvaluateFault(fault, configurationCall, ref error))
                 {
-                    throw new FaultException(fault.Message);
+                    throw new FaultException(error);
                 }
 
                 var clientSettings = ClientFactory.TelviLiaProvider.LoadRegTpClientSettings();
@@ -456,7 +457,7 @@ namespace TellaLin.TelviLia.ReportService
                     {
                         projectSearchDto = new ProjectSearchDto
                         {
-                            ProjectLifeCycle = Enums.Projects.ProjectLifeCycle.Archived,
+                            ProjectLifeCycle = Enums.Projects.ProjectLifeCycle.Archived | Enums.Projects.ProjectLifeCycle.Active,
                             ProjectIds = parentProjectIds,
                             UsePaging = false
                         };
