@@ -283,15 +283,14 @@ namespace TellaLin.TelviLia.Controls.Controls.Documents
 
                         if (EvaluateFault(success, fault, UpdateFolderCommand, authentication))
                         {
-                            // SelectedFileStructure is read here after the async call returns, so
-                            // it is the selection at completion time and may differ from the
-                            // captured folder.
-                            var segments = PathHelper.SplitPath(SelectedFileStructure.Path);
+                            // The folder captured before the call is used here, so a selection
+                            // change during the call does not affect the reload decision.
+                            var segments = PathHelper.SplitPath(folder.Path);
                             // A reload is needed when children were changed recursively, or when
-                            // the last path segment no longer equals the selected Name, which
+                            // the last path segment no longer equals the folder's Name, which
                             // means the folder was renamed and every descendant path is stale.
                             // Otherwise the in-memory tree already matches the server.
-                            if ((RecursiveChanges || (segments.Length > 0 && !segments.Last().Equals(SelectedFileStructure.Name))))
+                            if ((RecursiveChanges || (segments.Length > 0 && !segments.Last().Equals(folder.Name))))
                             {
                                 // Clearing the selection before reloading stops commands and
                                 // IsEditable from being evaluated against a view model that the
@@ -393,14 +392,14 @@ namespace TellaLin.TelviLia.Controls.Controls.Documents
                     MessageBoxImage.Question)).MessageBoxResult != MessageBoxResult.Yes)
                 return;
 
+            var folder = SelectedFileStructure;
             IsLoading = true;
             DocumentService(service =>
             {
                 var authentication = Authentication;
-                // SelectedFileStructure is read again in the completion callback below. If the
-                // selection changes while the delete is in flight, a different node than the
-                // deleted one is removed from the tree.
-                service.BeginDeleteFolder(authentication, RelatedTo, SelectedFileStructure.Path, @async =>
+                // The folder is captured before the call, so the completion callback below
+                // removes the deleted node even if the selection changes in the meantime.
+                service.BeginDeleteFolder(authentication, RelatedTo, folder.Path, @async =>
                 {
                     TpFault fault = null;
                     var success = SecuredWebCall(service, () =>
@@ -411,7 +410,7 @@ namespace TellaLin.TelviLia.Controls.Controls.Documents
                     IsLoading = false;
 
                     if (EvaluateFault(success, fault, DeleteFolderCommand, authentication))
-                        FileStructure?.FirstOrDefault()?.RemoveFileStructure(SelectedFileStructure.Entry);
+                        FileStructure?.FirstOrDefault()?.RemoveFileStructure(folder.Entry);
                     
                 }, null);
 
