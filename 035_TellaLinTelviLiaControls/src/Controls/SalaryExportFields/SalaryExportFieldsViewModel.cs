@@ -103,9 +103,9 @@ namespace TellaLin.TelviLia.Controls.Controls.SalaryExportFields
                     if (EvaluateFault(ok, fault, null, Authentication) && salaryExportResult != null)
                     {
                         // Only the first result is used because exactly one user id was requested.
-                        // If the service returns no row, the fields keep their previous values and
+                        // If the service returns no row, the fields are cleared to empty values and
                         // success is still reported.
-                        Backing = salaryExportResult.FirstOrDefault();
+                        Backing = salaryExportResult.FirstOrDefault() ?? new UserSalaryExportDto();
 
                         if (Backing != null)
                         {
