@@ -527,7 +527,7 @@ namespace TellaLin.TelviLia.Controls.CustomFieldsEditor
                     EditMessage.CustomField.ListValues = SelectionValues.Where(v => !string.IsNullOrEmpty(v.Value)).ToDictionary(v => v.Value, v => v.Text);
                     break;
                 case CustomFieldType.Date:
-                    EditMessage.CustomField.DefaultValue = DefaultDateTime?.ToShortDateString() ?? string.Empty;
+                    EditMessage.CustomField.DefaultValue = DefaultDateTime?.ToString("d", CultureInfo.InvariantCulture) ?? string.Empty;
                     break;
                 case CustomFieldType.Time:
                     EditMessage.CustomField.DefaultValue = DefaultDateTime?.ToShortTimeString() ?? string.Empty;
