@@ -57,9 +57,9 @@ namespace TellaLin.TelviLia.Controls.CustomFieldsEditor
                 return UserProfileView.Management_Admin;
             }
 
-            // Any key in none of the sets shows as the view level, so display never fails on an
+            // Any key in none of the sets shows as an empty label, so display never fails on an
             // unknown key.
-            return UserProfileView.Management_View;
+            return string.Empty;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
