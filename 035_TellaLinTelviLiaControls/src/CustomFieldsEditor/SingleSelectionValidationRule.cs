@@ -46,7 +46,7 @@ namespace TellaLin.TelviLia.Controls.CustomFieldsEditor
                 if (firstError?.Key != null)
                 {
                     // Returns the first violation
-                    return new ValidationResult(false, firstError.Value);
+                    return new ValidationResult(false, firstError.Value.Value);
                 }
             }
 
