@@ -61,7 +61,7 @@ public class NavigateToCreateWorkmodel {
             for (int i = 0; i < 7; i++) {
                 DateTime dateTime = workModelDto.ValidSince.AddDays(i);
                 WorkdayDto workdayDto = new WorkdayDto {
-                    HasToWork = (int)dateTime.DayOfWeek >= 1 && (int)dateTime.DayOfWeek < 1 + num,
+                    HasToWork = ((int)dateTime.DayOfWeek + 6) % 7 < num,
                     Date = dateTime,
                     WorkingTime = WeeklyWorkhours / (double)WeeklyWorkdays,
                     BeginOfWork = dateTime.Add(BeginOfWork),
