@@ -130,8 +130,8 @@ namespace TellaLin.Datafox
             {
                 Description = deviceToAdd.Description,
                 SerialNr = deviceToAdd.SerialNr,
-                IpAddress = deviceToAdd.Connection,
-                Port = Settings.DevicePort,
+                IpAddress = deviceToAdd.Connection?.Split(':')[0],
+                Port = int.TryParse(deviceToAdd.Connection?.Split(':').Last(), out var port) ? port : Settings.DevicePort,
                 DeviceType = deviceToAdd.DeviceType,
                 IpConnectionType = deviceToAdd.IpConnectionType
             })));
@@ -264,7 +264,7 @@ namespace TellaLin.Datafox
             Id = device.Id,
             Description = device.Description,
             SerialNr = device.SerialNr,
-            Connection = device.IpAddress,
+            Connection = device.IpAddress + ":" + device.Port,
             DeviceType = device.DeviceType,
             IpConnectionType = device.IpConnectionType,
             LastAlivePing = device.LastAlivePing,

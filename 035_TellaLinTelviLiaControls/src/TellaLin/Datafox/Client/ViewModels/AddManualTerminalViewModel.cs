@@ -166,7 +166,7 @@ namespace TellaLin.Datafox.Client.ViewModels
                 {
                     Description = Location,
                     IpConnectionType = SelectedIpConnectionType.Value,
-                    Connection = IpAddress,
+                    Connection = IpAddress + ":" + Port,
                     SerialNr = SerialNr,
                     DeviceType = SelectedDeviceType.Value
                 };
@@ -352,7 +352,7 @@ namespace TellaLin.Datafox.Client.ViewModels
             {
                 Description = Location,
                 IpConnectionType = SelectedIpConnectionType.Value,
-                Connection = IpAddress,
+                Connection = IpAddress + ":" + Port,
                 SerialNr = SerialNr,
                 DeviceType = SelectedDeviceType.Value
             };
