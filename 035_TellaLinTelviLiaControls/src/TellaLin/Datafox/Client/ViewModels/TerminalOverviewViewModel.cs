@@ -462,7 +462,7 @@ namespace TellaLin.Datafox.Client.ViewModels
             // Every loaded terminal is passed to the update page, regardless of selection; the
             // navigation is dispatched after a delay rather than published directly from within
             // the command handler.
-            this.DispatchDelayed(() => EventAggregator.PublishMessage(new NavigateToUpdateTerminal(Authentication, Devices.ToList(), true)));
+            this.DispatchDelayed(() => { if (Devices != null) EventAggregator.PublishMessage(new NavigateToUpdateTerminal(Authentication, Devices.ToList(), true)); });
         }
     }
 }
