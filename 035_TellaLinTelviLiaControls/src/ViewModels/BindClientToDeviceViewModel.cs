@@ -119,6 +119,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                     // Setting SelectedUserProfile here also starts LoadClientInfo for the matching
                     // profile, or resets the client state when no profile matches.
                     BindingState = connectionInfo.BindingState;
+                    SelectedUserProfile = null;
                     SelectedUserProfile = UserProfiles.FirstOrDefault(up => up.Id == connectionInfo.Id);
                 }
                 // Assigned even when the call failed, so a failed reload clears the device and
