@@ -42,7 +42,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 DailyOvertimeSurchargeStart = SelectedOvertimeGetsDailySurchargedAfter.Value == OvertimeSurcharge.StartAfter ? OvertimeGetsDailySurchargedAfter : (double?) null,
                 MonthlyOvertimeSurcharge = SelectedOvertimeGetsMonthlySurchargedAfter.Value,
                 MonthlyOvertimeSurchargeStart = SelectedOvertimeGetsMonthlySurchargedAfter.Value == OvertimeSurcharge.StartAfter ? OvertimeGetsMonthlySurchargedAfter : (double?)null,
-                IsDataPreview = internalsBacking.IsDataPreview,
+                IsDataPreview = internalsBacking?.IsDataPreview ?? false,
                 NightShiftEndTime1 = NightShiftEndTime1,
                 NightShiftEndTime2 = NightShiftEndTime2,
                 NightShiftStartTime = NightShiftStartTime,
