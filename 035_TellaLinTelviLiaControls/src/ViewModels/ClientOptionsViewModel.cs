@@ -248,7 +248,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 new Resource<double>(LoggingConfigurationStrings.List_LockWait10Minutes, TimeSpan.FromMinutes(10).TotalHours),
                 new Resource<double>(LoggingConfigurationStrings.List_LockWait15Minutes, TimeSpan.FromMinutes(15).TotalHours),
                 new Resource<double>(LoggingConfigurationStrings.List_LockWait30Minutes, TimeSpan.FromMinutes(30).TotalHours),
-                new Resource<double>(LoggingConfigurationStrings.List_LockWait6Hours, TimeHelper.ToTimeSpan(10d).TotalHours)
+                new Resource<double>(LoggingConfigurationStrings.List_LockWait6Hours, TimeSpan.FromHours(6).TotalHours)
             };
 
             // List order decides the display order of the recording modes; it does not come from
