@@ -613,7 +613,10 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         {
             var _waitEvent = new ManualResetEvent(false);
             IsLoading = true;
-            foreach (var task in Tasks)
+            var tasksToSave = Tasks.ToList();
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+            foreach (var task in tasksToSave)
             {
                 // The event is reset before each task's call, so a signal left over from the
                 // previous task cannot release this wait early.
@@ -635,20 +638,18 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                         // ends.
                         IsLoading = false;
                         //Evaluate fault
-                        if (EvaluateFault(res, fault, OkDialogCommand, Authentication))
-                        {
-                            _waitEvent.Set();
-                        }
+                        EvaluateFault(res, fault, OkDialogCommand, Authentication);
+                        _waitEvent.Set();
                     }, null);
                 }, ClientSetting.NoneCultureSpecific);
-                // Waits at most five seconds per task for the save callback. The event is set only
-                // when EvaluateFault accepts the result, so a failed or slow save lets the loop go
-                // on to the next task after the timeout. The calling thread is blocked while it
-                // waits.
+                // Waits at most five seconds per task for the save callback. The event is set
+                // whenever the callback completes, so only a slow save lets the loop go on to the
+                // next task after the timeout. The wait runs on a pool thread, not the UI thread.
                 _waitEvent.WaitOne(5000);
             }
             IsLoading = false;
-            onOkAction();
+            this.Dispatch(() => onOkAction());
+            });
         }
 
         // Load custom field data for existing tasks
