@@ -84,10 +84,10 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
                 // The stored customer is set only after the first search result arrives. Setting
                 // it earlier would let the result replace Customers and drop the added entry. A
-                // relation without a customer gets Guid.Empty as Id.
+                // relation without a customer leaves no customer selected.
                 UpdateCustomerList(string.Empty, () =>
                 {
-                    CurrentCustomer = new CustomerItem(null)
+                    CurrentCustomer = msg.ProjectUserRelation.CustomerId == null ? null : new CustomerItem(null)
                     {
                         Id = msg.ProjectUserRelation.CustomerId ?? Guid.Empty,
                         CustomerName = msg.ProjectUserRelation.CustomerName,
