@@ -426,8 +426,8 @@ namespace TellaLin.TelviLia.Controls.ViewModels
     private DateTime GetWeekdayAfterDate(int year)
     {
       // The search starts on the month and day of Date in the given year and may return that day
-      // itself. A Date of 29 February throws here for a non-leap year.
-      var date = new DateTime(year, this.Date.Month, this.Date.Day);
+      // itself. A Date of 29 February starts from 28 February in a non-leap year.
+      var date = new DateTime(year, this.Date.Month, Math.Min(this.Date.Day, DateTime.DaysInMonth(year, this.Date.Month)));
       while (date.DayOfWeek != SelectedWeekday.Value)
       {
         date = date.AddDays(1);
