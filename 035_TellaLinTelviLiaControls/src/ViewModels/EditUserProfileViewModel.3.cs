@@ -446,7 +446,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 					ExceptionForMinusWorkingTimeAccount = ExceptionForMinusWorkingTimeAccount,
 					MaximumOvertime = OvertimeLimitThrough,
 					WagePayment = SelectedWagePayment?.Value ?? default,
-					PaidTime = HourlyWage == 0 ? null : (double?)PaidTime,
+					PaidTime = SelectedWagePayment?.Value == WagePayment.Undefined ? null : (double?)PaidTime,
 					LowerOvertimeLimit = CanCalculateSurplusTime ? LowerOvertimeLimit : 0,
 					IsOvertimeAboveLimitPaid = AdditionalOvertimeGetsPaid,
 					LeaveCarryForward = SelectedLeaveCarryForward?.Value ?? default,
