@@ -244,7 +244,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
                 service.BeginUploadProfileImage(
                     authentication,
-                    authentication.TpUser,
+                    LogonName,
                     _imageFile,
                     @async =>
                     {
