@@ -44,12 +44,11 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                 {
                     DispatchDelayed(() =>
                     {
-                        // Only items whose id equals the primary assignment of each kind are
-                        // marked here; FirstOrDefault yields null when a kind has no primary, and
-                        // then no item matches.
-                        Teams.Where(d => d.Value.Id == OriginalUserGroupAssignments.FirstOrDefault(a => a.GroupType == GroupType.Teams && a.IsPrimaryGroup)?.GroupId).ForEach(d => d.IsSelected = true);
-                        Departments.Where(d => d.Value.Id == OriginalUserGroupAssignments.FirstOrDefault(a => a.GroupType == GroupType.Departments && a.IsPrimaryGroup)?.GroupId).ForEach(d => d.IsSelected = true);
-                        Branches.Where(d => d.Value.Id == OriginalUserGroupAssignments.FirstOrDefault(a => a.GroupType == GroupType.Branches && a.IsPrimaryGroup)?.GroupId).ForEach(d => d.IsSelected = true);
+                        // Every item assigned to the user in each kind is marked here, whether it
+                        // is the primary assignment or not.
+                        Teams.Where(d => OriginalUserGroupAssignments.Any(a => a.GroupType == GroupType.Teams && a.GroupId == d.Value.Id)).ForEach(d => d.IsSelected = true);
+                        Departments.Where(d => OriginalUserGroupAssignments.Any(a => a.GroupType == GroupType.Departments && a.GroupId == d.Value.Id)).ForEach(d => d.IsSelected = true);
+                        Branches.Where(d => OriginalUserGroupAssignments.Any(a => a.GroupType == GroupType.Branches && a.GroupId == d.Value.Id)).ForEach(d => d.IsSelected = true);
 
                         // The selected primary is looked up the same way, so it stays null when
                         // there is no primary assignment of that kind.
