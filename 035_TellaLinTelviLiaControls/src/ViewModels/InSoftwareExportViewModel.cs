@@ -91,7 +91,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             ExportTimesCommand = RegisterCommand(ExecuteExportTimesCommand, CanExecuteExportTimesCommand, true);
 
             // These notifications make the export command re-query its availability when its
-            // inputs change, although CanExecute currently always returns true.
+            // inputs change.
             this.AddPropertyChangedNotification(() => Authentication, ExportTimesCommand);
             this.AddPropertyChangedNotification(() => StaffMembers, ExportTimesCommand);
             this.AddPropertyChangedNotification(() => Projects, ExportTimesCommand);
@@ -185,7 +185,7 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 
         public void CanExecuteExportTimesCommand(object sender, CanExecuteRoutedEventArgs eventArgs)
         {
-            eventArgs.CanExecute = true;
+            eventArgs.CanExecute = Projects != null && StaffMembers != null;
         }
 
 
