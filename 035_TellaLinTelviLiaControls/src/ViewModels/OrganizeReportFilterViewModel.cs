@@ -240,6 +240,10 @@ namespace TellaLin.TelviLia.Controls.ViewModels
 		/// </summary>
 		public override void ExecuteOkDialogCommand(object sender, ExecutedRoutedEventArgs eventArgs)
 		{
+			if (PrivateFilters.IsNull() || PublicFilters.IsNull())
+			{
+				return;
+			}
 			base.IsLoading = true;
 			// The lists are copied with ToList before the asynchronous call, so later changes in
 			// the UI do not reach the request being sent.
