@@ -45,6 +45,7 @@ namespace Updates
     public class DownloadUpdateViewModel : TpAssistantViewModel
     {
         private string installationPath = string.Empty;
+        private bool downloadSucceeded;
         #region Initialize
         public override void Initialize()
         {
@@ -86,6 +87,11 @@ namespace Updates
             if (!e.Cancelled && e.Error == null)
             {
                 DownloadFinishFeedback = UpdateWindowResources.DownloadComplete;
+                downloadSucceeded = true;
+            }
+            else
+            {
+                Error = e.Error != null ? e.Error.Message : new OperationCanceledException().Message;
             }
             IsLoading = false;
         }
@@ -121,7 +127,7 @@ namespace Updates
         #region Overrides
         public override bool IsNextStepEnabled
         {
-            get { return !IsLoading; }
+            get { return !IsLoading && downloadSucceeded; }
         }
         public override bool IsPreviousStepEnabled
         {
