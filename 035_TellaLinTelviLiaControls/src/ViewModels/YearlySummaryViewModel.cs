@@ -161,6 +161,9 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             Summary.LeavePerDay = LeavePerDay;
             Summary.AnnualLeave = AnnualLeave;
             Summary.AnnualLeaveAsDays = AnnualLeaveAsDays;
+            Summary.PreviousLeaveCalculation = SelectedPreviousLeaveCalculation?.Value ?? Summary.PreviousLeaveCalculation;
+            Summary.AdditionalLeaveAsDays = AdditionalLeaveAsDays;
+            Summary.AdditionalLeave = AdditionalLeave;
 
             // The dialog closes only after the save succeeds. On failure EvaluateFault is given a
             // command that calls SaveSummary again with the same close action.
