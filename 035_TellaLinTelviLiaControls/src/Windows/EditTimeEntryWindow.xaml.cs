@@ -53,6 +53,7 @@ namespace TellaLin.TelviLia.Controls.Windows
         {
             // Unsubscribe first so this closing window handles no more messages.
             Kernel.Instance.EventAggregator.Unsubscribe(this);
+            ResetShortDatePattern();
 
             // The entry list is refreshed only when the view model asks for it and is not
             // defective.
