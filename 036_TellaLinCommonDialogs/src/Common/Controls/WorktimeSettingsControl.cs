@@ -127,10 +127,9 @@ namespace TellaLin.CommonDialogs.Common.Controls
             txtWorkingDays.Text = workModel.WorkdaysPerWeek.ToString(CultureInfo.InvariantCulture);
             txtWeeklyHours.Text = workModel.HoursPerWeek.ToString(CultureInfo.InvariantCulture);
 
-            // The combo box index is the numeric value of the cut mode, so the two items added
-            // above must stay in the enum's order starting at value zero. Adding an item or
-            // reordering the enum changes which mode gets stored.
-            cboCutMode.SelectedIndex = (int)User.DefaultOvertimeCutMode;
+            // The second item stands for AGreaterThenXprercentOfB and the first for any other cut
+            // mode, as TakeData reads them back.
+            cboCutMode.SelectedIndex = User.DefaultOvertimeCutMode == OvertimeCutMode.AGreaterThenXprercentOfB ? 1 : 0;
             // This goes through the setter so that controlState refreshes once all fields are
             // filled in.
             EmployeedContract = user.Employed;
@@ -160,7 +159,7 @@ namespace TellaLin.CommonDialogs.Common.Controls
             // The maximum overtime is stored even when the restriction checkbox is cleared. Only
             // the cut mode records whether a restriction applies.
             user.DefaultMaximumOvertime = double.Parse(txtMaximumOvertime.Text, CultureInfo.InvariantCulture);
-            user.DefaultOvertimeCutMode = (OvertimeCutMode)cboCutMode.SelectedIndex;
+            user.DefaultOvertimeCutMode = !chkRestrictMaxOvertime.Checked ? OvertimeCutMode.None : (cboCutMode.SelectedIndex == 1 ? OvertimeCutMode.AGreaterThenXprercentOfB : OvertimeCutMode.UntilZero);
             // Paid overtime is stored only when a cut mode other than None is selected. With None,
             // the checkbox state is dropped and false is saved.
             user.DefaultIsPaidOvertimeCalculated = user.DefaultOvertimeCutMode != OvertimeCutMode.None && chkOvertimePaid.Checked;
