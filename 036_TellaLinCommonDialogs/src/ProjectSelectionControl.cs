@@ -169,7 +169,8 @@ namespace TellaLin.CommonDialogs
 
                     ITask preSelectedTaskEntity = ProjectService.LoadTask(connection, PreSelectedTask);
 
-                    selectedProject.TaskList.Add(preSelectedTaskEntity);                    
+                    if (preSelectedTaskEntity != null)
+                        selectedProject.TaskList.Add(preSelectedTaskEntity);                    
                 }
                     
                 bool hasManageRight = System.Threading.Thread.CurrentPrincipal.IsInRole("projects@manage");
