@@ -334,6 +334,10 @@ namespace TellaLin.Core.Services
             if (selectedOrgaUnitId != Guid.Empty)
             {
                 selectedOrgaUnit = UserGroupServiceBl.LoadUserGroup(connection, selectedOrgaUnitId);
+                if (selectedOrgaUnit is null)
+                {
+                    return new List<WorkTimeApprovalItemDto>();
+                }
                 var groupMemberIds = Authentication.ApplyCoverage(connection, out fault, GetSourceDataFromGroupType(selectedOrgaUnit.GroupType), new[] { selectedOrgaUnitId }.AsEnumerable()).Select(u => u.Id).ToList();
                 // A unit with no covered members yields an empty list instead of a fault or null.
                 if (fault is not null || groupMemberIds.IsNullOrEmpty())
