@@ -683,6 +683,11 @@ namespace TellaLin.Core.Services
 							throw new ApplicationException(coverageFault.Message);
 						}
 
+						if (validatedIds == null)
+						{
+							return;
+						}
+
 						// The join drops documents whose parent failed coverage, after the
 						// per-document access filter; a document appears at most once per matching
 						// parent id.
@@ -889,7 +894,7 @@ namespace TellaLin.Core.Services
 						// permission is required on all of them before any is deleted, so one
 						// refused folder stops the whole delete.
 						var folders = DocumentServiceBl.ListFolder(connection, source, false)
-							.Where(f => f.Path.StartsWith(path))
+							.Where(f => IsPathOrBelow(f.Path, path))
 							.ToList();
 
 						foreach (var folder in folders)
@@ -952,7 +957,7 @@ namespace TellaLin.Core.Services
 								{
 									// Recursive applies to the folder and all paths starting with
 									// it; otherwise only the exact path is changed.
-									return recursive && f.Path.StartsWith(path)
+									return recursive && IsPathOrBelow(f.Path, path)
 										|| !recursive && f.Path == path;
 								})
 								.ToList();
@@ -1039,7 +1044,7 @@ namespace TellaLin.Core.Services
 			newPath = PathHelper.CombinePath(PathHelper.SplitPath(newPath));
 
 			var folders = DocumentServiceBl.ListFolder(connection, source, false)
-				.Where(f => f.Path.StartsWith(oldPath))
+				.Where(f => IsPathOrBelow(f.Path, oldPath))
 				.ToList();
 
 			foreach (var folder in folders)
@@ -1051,6 +1056,18 @@ namespace TellaLin.Core.Services
 			}
 
 			DocumentServiceBl.RenameFolder(connection, source, folders, oldPath, newPath);
+		}
+
+		/// <summary>
+		/// True when the folder path equals the given path or lies below it, compared by path
+		/// elements.
+		/// </summary>
+		private static bool IsPathOrBelow(string folderPath, string path)
+		{
+			var folderElements = PathHelper.SplitPath(folderPath);
+			var pathElements = PathHelper.SplitPath(path);
+			return folderElements.Length >= pathElements.Length
+				&& folderElements.Take(pathElements.Length).SequenceEqual(pathElements);
 		}
 		#endregion
 	}
