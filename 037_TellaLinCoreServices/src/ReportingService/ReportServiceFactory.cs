@@ -471,13 +471,16 @@ namespace TellaLin.Core.Services.ReportingService
             // Remaining leave counts down from the month's carried-in balance, while the sick
             // totals below count up from it. For example, 10 days previous remaining leave minus 3
             // aggregated days gives 7.
-            dto.DailyRemainingLeave = summary.PreviousRemainingLeave - dailySummary.AggregatedLeave;
-            dto.DailyRemainingLeaveAsDays = summary.PreviousRemainingLeaveAsDays - dailySummary.AggregatedLeaveAsDays;
-            dto.DailyAggregatedSick = summary.PreviousAggregatedSick + dailySummary.AggregatedSick;
-            dto.DailyAggregatedSickAsDays = summary.PreviousAggregatedSickAsDays + dailySummary.AggregatedSickAsDays;
-            dto.DailyAggregatedSickNotPaid = summary.PreviousAggregatedSickNotPaid + dailySummary.AggregatedSickNotPaid;
-            dto.DailyAggregatedSickNotPaidAsDays =
-                summary.PreviousAggregatedSickNotPaidAsDays + dailySummary.AggregatedSickNotPaidAsDays;
+            if (summary != null)
+            {
+                dto.DailyRemainingLeave = summary.PreviousRemainingLeave - dailySummary.AggregatedLeave;
+                dto.DailyRemainingLeaveAsDays = summary.PreviousRemainingLeaveAsDays - dailySummary.AggregatedLeaveAsDays;
+                dto.DailyAggregatedSick = summary.PreviousAggregatedSick + dailySummary.AggregatedSick;
+                dto.DailyAggregatedSickAsDays = summary.PreviousAggregatedSickAsDays + dailySummary.AggregatedSickAsDays;
+                dto.DailyAggregatedSickNotPaid = summary.PreviousAggregatedSickNotPaid + dailySummary.AggregatedSickNotPaid;
+                dto.DailyAggregatedSickNotPaidAsDays =
+                    summary.PreviousAggregatedSickNotPaidAsDays + dailySummary.AggregatedSickNotPaidAsDays;
+            }
             dto.DailyProjectName = dailySummary.ProjectName;
             dto.DailyTaskName = dailySummary.TaskName;
             dto.DailyWorktimeAsDays = dailySummary.WorktimeAsDays;
@@ -696,8 +699,8 @@ namespace TellaLin.Core.Services.ReportingService
             dto.DefaultTask = dto.TaskList.FirstOrDefault(t => t.TaskId == project.DefaultTaskId);
             // The project's own setting wins; the visual-settings default applies only when the
             // project leaves it null.
-            dto.IsDescriptionMandatory = project.IsDescriptionMandatory ?? visualSettings.DefaultIsDescriptionMandatory;
-            dto.ShowAccountingDetails = project.ShowAccountingDetails ?? visualSettings.DefaultShowAccountingDetails;
+            dto.IsDescriptionMandatory = project.IsDescriptionMandatory ?? visualSettings?.DefaultIsDescriptionMandatory ?? dto.IsDescriptionMandatory;
+            dto.ShowAccountingDetails = project.ShowAccountingDetails ?? visualSettings?.DefaultShowAccountingDetails ?? dto.ShowAccountingDetails;
             FillAuditData(dto, project);
             dto.HasProjectTimesApproval = project.HasProjectTimesApproval.GetValueOrDefault();
         }
@@ -1082,12 +1085,15 @@ namespace TellaLin.Core.Services.ReportingService
 
             FillAuditData(dto, timeEntry);
 
-            dto.CreatedBy = timeEntry.CreatedBy;
-            dto.Created = timeEntry.Created;
-            dto.LastUpdateBy = timeEntry.LastUpdateBy;
-            dto.LastUpdate = timeEntry.LastUpdate;
-            dto.CreatedByUser = timeEntry.CreatedByUser?.UserName ?? timeEntry.CreatedByUser?.LogonName ?? string.Empty;
-            dto.LastUpdateByUser = timeEntry.LastUpdateByUser?.UserName ?? timeEntry.LastUpdateByUser?.LogonName ?? string.Empty;
+            if (Thread.CurrentPrincipal.IsInRole("lastUpdate@access"))
+            {
+                dto.CreatedBy = timeEntry.CreatedBy;
+                dto.Created = timeEntry.Created;
+                dto.LastUpdateBy = timeEntry.LastUpdateBy;
+                dto.LastUpdate = timeEntry.LastUpdate;
+                dto.CreatedByUser = timeEntry.CreatedByUser?.UserName ?? timeEntry.CreatedByUser?.LogonName ?? string.Empty;
+                dto.LastUpdateByUser = timeEntry.LastUpdateByUser?.UserName ?? timeEntry.LastUpdateByUser?.LogonName ?? string.Empty;
+            }
 
             dto.ProjectId = timeEntry.ProjectId;
             dto.TaskId = timeEntry.TaskId;
@@ -1273,14 +1279,14 @@ namespace TellaLin.Core.Services.ReportingService
         public static void FillReportUser(this ReportUserDto dto, IUser user, bool isUserInCoverage, IEnumerable<IUserGroupMemberProjection> userGroups, IGlobalSalaryExport globalSalaryExport,
             IMergedSalaryExport userSalary, IUserLogonView logonView, DateTime? lockedUpTo)
         {
+            // From here on, a null user reads its fields from a UserStub.
+            user = user ?? new UserStub();
+
             dto.Id = user.Id;
             dto.IsNew = user.IsNew;
             FillAuditData(dto, user);
             FillReportSalaryExport(dto, userSalary);
             FillReportSalaryExport(dto, globalSalaryExport);
-
-            // From here on, a null user reads its fields from a UserStub.
-            user = user ?? new UserStub();
 
             // Group texts list every group of a type, while the ids take only the primary one, or
             // Guid.Empty when there is none. Without the role or the TellaLinPrincipal type, all
@@ -1318,8 +1324,8 @@ namespace TellaLin.Core.Services.ReportingService
                 dto.DefaultLeaveCalculation = user.DefaultLeaveCalculation;
                 dto.DefaultPreviousLeaveCalculation = user.DefaultPreviousLeaveCalculation;
                 dto.DefaultPreviousLeavePerDay = user.DefaultPreviousLeavePerDay;
-                dto.DefaultRemainingLeave = user.DefaultPreviousLeavePerDay;
-                dto.DefaultAdditionalLeave = user.DefaultPreviousLeavePerDay;
+                dto.DefaultRemainingLeave = user.DefaultRemainingLeave;
+                dto.DefaultAdditionalLeave = user.DefaultAdditionalLeave;
                 dto.DefaultLeavePerDay = user.DefaultLeavePerDay;
                 dto.DefaultAnnualLeave = user.DefaultAnnualLeave;
                 dto.DefaultAnnualLeaveAsDays = user.DefaultAnnualLeaveAsDays;
