@@ -53,22 +53,22 @@ namespace TellaLin.Core.Services
                 {
                     try
                     {
-                        // if no date values are specified we select only the last week
+                        // if a date value is not specified we fill it in so that only one week is selected
                         // otherwise the audit summary tables will be filled with data until
                         // the next hourly truncate job runs
-                        if (!searchDto.DateRange.From.HasValue && !searchDto.DateRange.To.HasValue)
+                        if (!searchDto.DateRange.From.HasValue || !searchDto.DateRange.To.HasValue)
                         {
                             // Adding three hours to UTC moves "today" forward late in the UTC day.
                             // At 22:30 UTC, now is 01:30 the next day, so To is that next day's
                             // midnight and From is seven days before it.
                             var now = TimeHelper.UtcNow.AddHours(3);
                             var to = new DateTime(now.Year, now.Month, now.Day);
-                            var from = to.AddDays(-7);
+                            var from = searchDto.DateRange.To?.AddDays(-7) ?? to.AddDays(-7);
 
                             // This writes the default range back into the caller's searchDto, so
                             // later code and the caller see the filled-in dates.
-                            searchDto.DateRange.To = to;
-                            searchDto.DateRange.From = from;
+                            searchDto.DateRange.To = searchDto.DateRange.To ?? to;
+                            searchDto.DateRange.From = searchDto.DateRange.From ?? from;
                         }
 
                         var usersDict = new Dictionary<Guid, ReportUserDto>();
