@@ -167,24 +167,25 @@ namespace TellaLin.Core.Services
             {
                 IActiveTimeEntry activeTimeEntry = null;
                 DateTime? endOfAbsence = null;
+                var userEntries = timeEntryComplete.Where(e => e.UserId == user.UserId).ToList();
 
-                if (timeEntryComplete[0].Usage == TimeEntryType.VirtualLogoff)
+                if (userEntries.Count < 1 || userEntries[0].Usage == TimeEntryType.VirtualLogoff)
                 {
                     logoff = null;
                 }
                 else
                 {
-                    logoff = timeEntryComplete[0].LogoffTime;
+                    logoff = userEntries[0].LogoffTime;
                 }
 
 
-                if (timeEntryComplete[1].Usage == TimeEntryType.VirtualLogoff)
+                if (userEntries.Count < 2 || userEntries[1].Usage == TimeEntryType.VirtualLogoff)
                 {
                     logon = null;
                 }
                 else
                 {
-                    logon = timeEntryComplete[1].LogonTime;
+                    logon = userEntries[1].LogonTime;
                 }
 
 
