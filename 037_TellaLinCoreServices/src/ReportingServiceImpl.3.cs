@@ -169,6 +169,10 @@ namespace TellaLin.Core.Services
 			foreach( var user in users )
 			{
 				var userWorkModels = workModels.Where( w => w.UserId == user ).OrderBy( w => w.ValidSince ).ToList();
+				if( userWorkModels.Count == 0 )
+				{
+					continue;
+				}
 
 				// currentDate is always a first-of-month and endDate a last-of-month, so `<` still
 				// includes the final month.
