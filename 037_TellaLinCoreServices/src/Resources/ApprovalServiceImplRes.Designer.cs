@@ -86,13 +86,16 @@ namespace TellaLin.Core.Services.Resources {
                     switch (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName)
                     {
                         case "de":
-                            data.Add(rows[1], rows[3]);
+                            if (rows.Count > 3)
+                                data[rows[1]] = rows[3];
                             break;
                         case "fr":
-                            data.Add(rows[1], rows[4]);
+                            if (rows.Count > 4)
+                                data[rows[1]] = rows[4];
                             break;
                         default:
-                            data.Add(rows[1], rows[2]);
+                            if (rows.Count > 2)
+                                data[rows[1]] = rows[2];
                             break;
                     }
                 }
