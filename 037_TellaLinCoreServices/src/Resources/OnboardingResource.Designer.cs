@@ -82,13 +82,13 @@ namespace TellaLin.Core.Services.Resources {
                             if (list[0].Substring(list[0].LastIndexOf('/') + 1) == "OnboardingResource") {
                                 switch (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName) {
                                     case "de":
-                                        resourceDictionary.Add(list[1], list[3]);
+                                        resourceDictionary[list[1]] = list.Count > 3 ? list[3] : String.Empty;
                                         break;
                                     case "fr":
-                                        resourceDictionary.Add(list[1], list[4]);
+                                        resourceDictionary[list[1]] = list.Count > 4 ? list[4] : String.Empty;
                                         break;
                                     default:
-                                        resourceDictionary.Add(list[1], list[2]);
+                                        resourceDictionary[list[1]] = list[2];
                                         break;
                                 }
                             }
