@@ -82,13 +82,13 @@ namespace TellaLin.Core.Services.Resources {
                             if (list[0].Substring(list[0].LastIndexOf('/') + 1) == "ReportingResource") {
                                 switch (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName) {
                                     case "de":
-                                        resourceDictionary.Add(list[1], list[3]);
+                                        if (list.Count > 3) resourceDictionary[list[1]] = list[3];
                                         break;
                                     case "fr":
-                                        resourceDictionary.Add(list[1], list[4]);
+                                        if (list.Count > 4) resourceDictionary[list[1]] = list[4];
                                         break;
                                     default:
-                                        resourceDictionary.Add(list[1], list[2]);
+                                        if (list.Count > 2) resourceDictionary[list[1]] = list[2];
                                         break;
                                 }
                             }
