@@ -79,16 +79,16 @@ namespace TellaLin.Core.Services.Resources {
                             
                             List<string> list = new List<string>(CSVParser.Matches(line).Cast<Match>().Select(m => m.Value.Trim(delimiters)).ToList());
 
-                            if (list[0].Substring(list[0].LastIndexOf('/') + 1) == "TimeEntryServiceImplRes") {
+                            if (list.Count > 2 && list[0].Substring(list[0].LastIndexOf('/') + 1) == "TimeEntryServiceImplRes") {
                                 switch (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName) {
                                     case "de":
-                                        resourceDictionary.Add(list[1], list[3]);
+                                        if (list.Count > 3) resourceDictionary[list[1]] = list[3];
                                         break;
                                     case "fr":
-                                        resourceDictionary.Add(list[1], list[4]);
+                                        if (list.Count > 4) resourceDictionary[list[1]] = list[4];
                                         break;
                                     default:
-                                        resourceDictionary.Add(list[1], list[2]);
+                                        resourceDictionary[list[1]] = list[2];
                                         break;
                                 }
                             }
