@@ -979,9 +979,14 @@ namespace TellaLin.Core.Services
 
 							var subordinateSearchDto = searchDto.ToSummarySearch();
 							subordinateSearchDto.FilterUsers = coveredUsers.Select(u => u.Id).ToList();
-							// An empty covered set switches to no filtering instead of filtering
-							// by an empty list.
-							subordinateSearchDto.UserFiltering = subordinateSearchDto.FilterUsers.Count > 0 ? UserFiltering.Filtered : UserFiltering.NoFiltering;
+							// An empty covered set returns no summaries.
+							if (subordinateSearchDto.FilterUsers.Count == 0)
+							{
+								result = new List<MonthlySummaryDto>();
+								return;
+							}
+
+							subordinateSearchDto.UserFiltering = UserFiltering.Filtered;
 
 							var existingMonthlySummaries = this.SummaryServiceBl.SearchSummaries(connection, subordinateSearchDto);
 
@@ -1561,11 +1566,15 @@ namespace TellaLin.Core.Services
 			ISummary previousSummary = null;
 			foreach (var monthlySummary in monthlySummaries)
 			{
-				// Each summary is mapped with the one before it in list order as its predecessor,
-				// so the input is expected to be ordered by user and month. Only the first entry
-				// falls back to loading the previous month from storage; a list mixing users would
-				// hand one user's total overtime to the next.
-				result.Add(this.EnhanceMonthlySummary(connection, monthlySummary, previousSummary));
+				// The summary before it in list order is used as predecessor only when it belongs
+				// to the same user and the directly preceding month; otherwise the previous month
+				// is loaded from storage.
+				var predecessor = previousSummary != null && monthlySummary != null &&
+					previousSummary.UserId == monthlySummary.UserId &&
+					new DateTime(previousSummary.Year, previousSummary.Month, 1).AddMonths(1) == new DateTime(monthlySummary.Year, monthlySummary.Month, 1)
+						? previousSummary
+						: null;
+				result.Add(this.EnhanceMonthlySummary(connection, monthlySummary, predecessor));
 				previousSummary = monthlySummary;
 			}
 
