@@ -78,12 +78,27 @@ namespace TellaLin.Core.Services.SyncService
                 });
                 // Exactly one final callback is sent, either SyncFailed or SyncSucceeded, after
                 // the progress updates.
-                if (fault != null)
+                try
                 {
-                    callback.SyncFailed(fault);
-                    return;
+                    if (fault != null)
+                    {
+                        callback.SyncFailed(fault);
+                        return;
+                    }
+                    callback.SyncSucceeded();
                 }
-                callback.SyncSucceeded();
+                catch (CommunicationException)
+                {
+                    // The client is no longer reachable, so there is nobody left to notify.
+                }
+                catch (TimeoutException)
+                {
+                    // The client is no longer reachable, so there is nobody left to notify.
+                }
+                catch (ObjectDisposedException)
+                {
+                    // The client is no longer reachable, so there is nobody left to notify.
+                }
             });
         }
 
@@ -140,12 +155,27 @@ namespace TellaLin.Core.Services.SyncService
                 });
                 // The fault from the background work is reported through the callback, because no
                 // caller is waiting for a return value.
-                if (fault != null)
+                try
                 {
-                    callback.SyncFailed(fault);
-                    return;
+                    if (fault != null)
+                    {
+                        callback.SyncFailed(fault);
+                        return;
+                    }
+                    callback.SyncSucceeded();
                 }
-                callback.SyncSucceeded();
+                catch (CommunicationException)
+                {
+                    // The client is no longer reachable, so there is nobody left to notify.
+                }
+                catch (TimeoutException)
+                {
+                    // The client is no longer reachable, so there is nobody left to notify.
+                }
+                catch (ObjectDisposedException)
+                {
+                    // The client is no longer reachable, so there is nobody left to notify.
+                }
             });
         }
     }
