@@ -231,6 +231,7 @@ namespace TellaLin.Core.Services.TimeEntryLoggingService.Mappings
                   .ForMember((IActiveTimeEntry dto) => dto.LogonName, opt => opt.Ignore())
                   .ForMember((IActiveTimeEntry dto) => dto.LogoffTime, opt => opt.Ignore())
                   .ForMember((IActiveTimeEntry dto) => dto.IsPaid, opt => opt.Ignore())
+                  .ForMember((IActiveTimeEntry dto) => dto.CurrentWorktime100, opt => opt.Ignore())
                   .ForMember((IActiveTimeEntry dto) => dto.TimeEntryId, opt => opt.Ignore())
                   .ForMember((IActiveTimeEntry dto) => dto.UserId, opt => opt.Ignore())
                   .ForMember((IActiveTimeEntry dto) => dto.LogonTime100, opt => opt.Ignore())
