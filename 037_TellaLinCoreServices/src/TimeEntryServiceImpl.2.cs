@@ -71,7 +71,8 @@ namespace TellaLin.Core.Services
 					// Because of ??=, once a user returns a fault the later users are still saved,
 					// but their faults are dropped. Entries saved for any user still end up in the
 					// result, so Success can come back together with a non-null fault.
-					fault ??= PrivateValidateAndSaveTimeEntrySeries(connection, authentication, timeEntrySeries, result);
+					var saveFault = PrivateValidateAndSaveTimeEntrySeries(connection, authentication, timeEntrySeries, result);
+					fault ??= saveFault;
 				}
 			}
 
@@ -204,7 +205,8 @@ namespace TellaLin.Core.Services
 					(Thread.CurrentPrincipal as TellaLinPrincipal).IfNotNull(x => x.Identity = new TellaLinIdentity(user));
 					// Same rule as the series variant: only the first fault is kept, and every
 					// user who passes the identity switch is still processed.
-					fault ??= PrivateValidateAndSaveTimeEntryCopies(connection, authentication, timeEntry, result);
+					var copyFault = PrivateValidateAndSaveTimeEntryCopies(connection, authentication, timeEntry, result);
+					fault ??= copyFault;
 				}
 			}
 
@@ -342,9 +344,9 @@ namespace TellaLin.Core.Services
 
 				bool isDifferent = Authentication.PrincipalId != Authentication.IdentityId;
 
-				using (new AuditRegion(connection, authentication.Origin, AuditType.Saving, () => AuditResource.TES_AssignTimeEntriesToCustomer, () => isDifferent ? AuditResource.TES_AssignTimeEntriesToCustomer_Hint1 : AuditResource.TES_AssignTimeEntriesToCustomer_Hint2, Authentication.PrincipalId, customerId, Authentication.IdentityId)
+				using (var auditRegion = new AuditRegion(connection, authentication.Origin, AuditType.Saving, () => AuditResource.TES_AssignTimeEntriesToCustomer, () => isDifferent ? AuditResource.TES_AssignTimeEntriesToCustomer_Hint1 : AuditResource.TES_AssignTimeEntriesToCustomer_Hint2, Authentication.PrincipalId, customerId, Authentication.IdentityId)
 					{
-						Fault = fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () =>
+						Fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () =>
 						{
 							using (new ProfileRegion(nameof(AssignTimeEntriesToCustomer)))
 							{
@@ -353,6 +355,7 @@ namespace TellaLin.Core.Services
 						})
 					})
 				{
+					fault = auditRegion.Fault ?? fault;
 				}
 			}
 		}
