@@ -352,9 +352,9 @@ namespace TellaLin.Core.Services
                     () => isDifferentUser ? AuditResource.TES_CopyTimeEntries_Hint1 : AuditResource.TES_CopyTimeEntries_Hint2,
                     Authentication.PrincipalId, entriesToCopy.Count, identityUserName, holidayLogonTime, Authentication.IdentityId, insertAt))
             {
-                // Copy errors are stored only on the audit region. The out fault stays as set by
-                // authentication, so the caller sees success.
-                regionBl.Fault = ServiceHelper.ExecuteSafeCall(
+                // Copy errors are stored on the audit region and also returned through the out
+                // fault.
+                regionBl.Fault = fault = ServiceHelper.ExecuteSafeCall(
                     exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc),
                     () =>
                     {
