@@ -68,9 +68,8 @@ namespace TellaLin.Core.Services
 
       if (fault != null)
       {
-        // When authentication fails, null is returned instead of the fault, so the caller sees no
-        // error.
-        return null;
+        // When authentication fails, the fault is returned to the caller.
+        return fault;
       }
 
       fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc),
@@ -184,9 +183,9 @@ namespace TellaLin.Core.Services
                                               overtimeLimitDto.Duration,
                                               overtimeLimitDto.Date))
           {
-            // The audit region takes the outcome of the save, and the method's fault is
-            // overwritten for each user. A failure for one user is hidden if a later user
-            // succeeds.
+            // The audit region takes the outcome of the save, and the method's fault keeps the
+            // first failure among the users processed.
+            var earlierFault = fault;
             region.Fault = fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc),
                                                                 () =>
                                                                 {
@@ -224,6 +223,7 @@ namespace TellaLin.Core.Services
                                                                     }
                                                                   }
                                                                 });
+            fault = earlierFault ?? fault;
           }
         }
       }
@@ -292,7 +292,8 @@ namespace TellaLin.Core.Services
         }
 
         // Each user runs in its own safe call, so one failure does not stop the others. The fault
-        // only reflects the last user processed, because each pass overwrites it.
+        // keeps the first failure among the users processed.
+        var earlierFault = fault;
         fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc),
                                               () =>
                                               {
@@ -328,6 +329,7 @@ namespace TellaLin.Core.Services
                                                   }
                                                 }
                                               });
+        fault = earlierFault ?? fault;
       }
     }
 
