@@ -655,11 +655,15 @@ namespace TellaLin.Core.Services
                                 result = new List<UserProfileRightsDto>();
                                 return;
                             }
-                            if (UserServiceBl.LoadUser(connection, Authentication.PrincipalId).Rights != UserRights.Administrator) // only administrators can assign administrator rights to other users
+                            var principalRights = UserServiceBl.LoadUser(connection, Authentication.PrincipalId).Rights;
+                            if (principalRights != UserRights.Administrator && principalRights != UserRights.SuperAdministrator) // only administrators can assign administrator rights to other users
                             {
                                 rights.RemoveAll(r => r.UserRights == UserRights.Administrator || r.UserRights == UserRights.SuperAdministrator);
                                 if (rights.Count == 0)
+                                {
+                                    result = new List<UserProfileRightsDto>();
                                     return;
+                                }
                             }
 
                             var users = UserServiceBl.SearchCoveredUsers(connection, userFilter.ToUserSearch(Authentication.IdentityId));
@@ -1062,7 +1066,7 @@ namespace TellaLin.Core.Services
                                 importUser.UpdateWithUserProfileDefaults(dataDto.Defaults);
                                 importUser.UpdateWithUserProfileRights(dataDto.Rights);
 
-                                if (dataDto.IsPasswordSet) // this guarantees that we have no empty md5 hash in the database
+                                if (dataDto.IsPasswordSet && !string.IsNullOrEmpty(dataDto.PasswordWriteOnly)) // this guarantees that we have no empty md5 hash in the database
                                     importUser.Md5PassHash = Crypt.ComputeMd5Hash(dataDto.PasswordWriteOnly);
                                 if (Thread.CurrentPrincipal.IsInRole("userSensitive@import"))
                                     importUser.UpdateWithUserProfileSensitive(dataDto.Sensitive);
