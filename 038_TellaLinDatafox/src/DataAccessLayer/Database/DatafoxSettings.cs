@@ -83,13 +83,15 @@ namespace TellaLin.Datafox.DataAccessLayer.Database
         /// <returns>The default DatafoxSettings.</returns>
         public static DatafoxSettings DefaultSettings()
         {
-            // Only rounding (1 minute) and transponder id length (4) are set. DefaultProjectId
-            // stays Guid.Empty, DefaultTaskId null and all booking rules false. The DefaultValue
-            // attributes do not assign property values.
+            // Rounding (1 minute), transponder id length (4) and the booking rules declared with
+            // DefaultValue(true) are set. DefaultProjectId stays Guid.Empty, DefaultTaskId null and
+            // the remaining booking rules false. The DefaultValue attributes do not assign property values.
             return new DatafoxSettings
             {
                 RoundPrecisionInMinutes = 1,
                 TransponderLengthOfId = 4,
+                UserCanOnlyBookInBetweenJoiningAndLeaving = true,
+                UserCanNotBookOnPlannedAbsence = true,
             };
         }
     }
