@@ -233,6 +233,8 @@ namespace TellaLin.Profiles.Content
     /// <param name="e">The <see cref="T:System.Windows.Forms.ColumnClickEventArgs"/> instance containing the event data.</param>
     private void OnSort(object sender, ColumnClickEventArgs e)
     {
+      if (users == null)
+        return;
       // Every click flips the direction, even a click on a different column than before.
       sortDirection *= -1;
       if (e.Column == 0)
