@@ -88,16 +88,19 @@ namespace TellaLin.Update.Resources {
                         .Select(m => m.Value.Trim(delimiters)) // outputs a IEnumerable<string> with 4 values
                         .ToList()); // creates a List<string> from the search matches results
 
+                    if (results.Count < (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "de" ? 4 : 3))
+                        continue;
+
                     if (results[0].Substring(results[0].LastIndexOf('/') + 1) != System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name)
                         continue;
 
                     if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "de")
                     {
-                        resDic.Add(results[1], results[3]);
+                        resDic[results[1]] = results[3];
                     }
                     else
                     {
-                        resDic.Add(results[1], results[2]);
+                        resDic[results[1]] = results[2];
                     }
                 }
             }
