@@ -75,13 +75,11 @@ namespace TellaLin.Core.Wcf.Client.Sanity
                 SanityCheck_DocumentService
             };
 
-            // It starts unsignalled, so each wait blocks until a check calls afterAction.
-            // AutoResetEvent resets itself after releasing the wait, so one event serves every
-            // check in turn.
-            var reset = new AutoResetEvent(false);
-
             foreach (var sanityCheckDelegate in checks)
             {
+                // Each check gets its own unsignalled event, so a check that reports after its
+                // wait has expired cannot release the wait of the next one.
+                var reset = new AutoResetEvent(false);
                 // Declared inside the loop, so each lambda captures its own variable. A callback
                 // that finishes after its wait has expired writes to its own iteration's variable,
                 // not the one read for the next check.
