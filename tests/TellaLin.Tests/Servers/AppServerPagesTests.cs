@@ -112,6 +112,24 @@ namespace TellaLin.Tests.Servers
         }
 
         [Fact]
+        public void Integrity_check_of_a_tenant_whose_database_cannot_be_read_shows_the_error_on_its_page()
+        {
+            var token = "i" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            server.Send("Database/AddDatabaseConfiguration", Tenant("0", token, server.Url + token, "tl_missing_" + token));
+            try
+            {
+                var integrity = server.Send("Database/EvalIntegrity", new NameValueCollection { { "customerToken", token } });
+
+                Assert.Equal(HttpStatusCode.OK, integrity.Status);
+                Assert.Contains("<p class=\"error\">", integrity.Body);
+            }
+            finally
+            {
+                server.Send("Database/DeleteDatabaseConfiguration", new NameValueCollection { { $"data[{token}].Token", token } });
+            }
+        }
+
+        [Fact]
         public void Database_update_brings_a_MariaDb_tenant_one_step_behind_to_the_latest_version()
         {
             const string database = "tl_appserver_update_tests";
