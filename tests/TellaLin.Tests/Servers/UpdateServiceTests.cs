@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -10,6 +12,7 @@ using System.Threading;
 using PrilaVia.Utils.Registry;
 using TellaLin.Module.Infrastructure.Configuration;
 using TellaLin.Tests.CoreServices;
+using TellaLin.Update.Resources;
 using Xunit;
 
 namespace TellaLin.Tests.Servers
@@ -178,6 +181,47 @@ namespace TellaLin.Tests.Servers
             }
             listener.Stop();
             Assert.Contains("ModuleUpdateCheckTimer", File.ReadAllText(log).Substring(earlier));
+        }
+
+        [Fact]
+        public void Translation_file_with_a_repeated_key_or_a_row_without_German_text_is_read_for_the_update_mails()
+        {
+            var file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "TellaLin", "Translations", "TellaLin.Update.csv");
+            var found = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            var folderFound = Directory.Exists(Path.GetDirectoryName(file));
+            var culture = Thread.CurrentThread.CurrentCulture;
+            var resources = new (string Name, Func<Dictionary<string, string>> Read)[]
+            {
+                ("UpdateCheck", UpdateCheck.loadCsvData), ("ServiceTimer", ServiceTimer.loadCsvData), ("FireHire", FireHire.loadCsvData),
+                ("OpenProjectAssignmentTimer", OpenProjectAssignmentTimer.loadCsvData), ("CoreTimes", CoreTimes.loadCsvData)
+            };
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            // Keys no string of the service has, so the strings the service's classes hold stay as they are.
+            File.WriteAllLines(file, resources.SelectMany(r => new[] { $"Resources/{r.Name};TestText;first;erste", $"Resources/{r.Name};TestText;second;zweite", $"Resources/{r.Name};TestShort;english" }));
+            try
+            {
+                foreach (var language in new[] { "en-US", "de-DE" })
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(language);
+                    foreach (var resource in resources)
+                    {
+                        var read = resource.Read();
+                        Assert.Equal(language == "en-US" ? "second" : "zweite", read["TestText"]);
+                        if (language == "en-US")
+                            Assert.Equal("english", read["TestShort"]);
+                    }
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                if (found == null)
+                    File.Delete(file);
+                else
+                    File.WriteAllBytes(file, found);
+                if (!folderFound)
+                    Directory.Delete(Path.GetDirectoryName(file));
+            }
         }
     }
 }
