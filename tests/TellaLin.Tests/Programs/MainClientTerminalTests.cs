@@ -51,10 +51,16 @@ namespace TellaLin.Tests.Programs
                 List<DeviceDto> overview = null;
                 datafox(s => added = s.AddDeviceManually(out fault, LogOn("anna"), new DeviceDto { Description = "Eingang", SerialNr = "4711", Connection = "127.0.0.1", DeviceType = DeviceType.Evo, IpConnectionType = IpConnectionType.Active }), ClientSetting.Intranet, true);
                 Assert.True(fault == null, fault?.Message);
+                // The add dialog sends address and port as "address:port"; a terminal on its own port is stored and shown with it.
+                DeviceDto onOwnPort = null;
+                datafox(s => onOwnPort = s.AddDeviceManually(out fault, LogOn("anna"), new DeviceDto { Description = "Lager", SerialNr = "4712", Connection = "127.0.0.1:9001", DeviceType = DeviceType.Evo, IpConnectionType = IpConnectionType.LegacyPolling }), ClientSetting.Intranet, true);
+                Assert.True(fault == null, fault?.Message);
                 datafox(s => overview = s.LoadDeviceOverview(out fault, LogOn("anna")), ClientSetting.Intranet, true);
 
                 Assert.True(fault == null, fault?.Message);
                 Assert.Contains(overview, d => d.Id == added.Id && d.SerialNr == "4711" && d.Description == "Eingang");
+                Assert.Contains(overview, d => d.Id == added.Id && d.Connection == "127.0.0.1:8000");
+                Assert.Contains(overview, d => d.Id == onOwnPort.Id && d.Connection == "127.0.0.1:9001");
             }
             finally
             {
