@@ -361,6 +361,10 @@ namespace TellaLin.Business
                         !(dailySummaries[i].Overtime >= 0))
                     {
                         IWorkday workday = WorkModelService.GetWorkDayModel(connection, timeEntry.UserId, currentDate);
+                        if (workday == null)
+                        {
+                            continue;
+                        }
 
                         // The regular-workday rule applies only when restrictions are ignored and
                         // the setting is on.
