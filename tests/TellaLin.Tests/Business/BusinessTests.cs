@@ -188,6 +188,20 @@ namespace TellaLin.Tests.Business
         }
 
         [Fact]
+        public void AMemberAddedToASecondTeamKeepsOnePrimaryTeam()
+        {
+            var user = LogOn("tina");
+            var teams = new[] { "Team A", "Team B" }.Select(name => Factory.UserGroupService.SaveUserGroup(Connection, new UserGroup { GroupName = name, GroupType = GroupType.Team, GroupLeaderId = user.Id })).ToList();
+
+            foreach (var team in teams)
+                Factory.UserGroupService.SaveUserGroupMembers(Connection, GroupType.Team, new[] { new UserGroupMemberStub { UserGroupId = team.Id, UserId = user.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix } });
+
+            var memberships = Factory.UserGroupService.LoadUserGroupMembers(Connection, GroupType.Team, new[] { new UserGroupUserTuple(Guid.Empty, user.Id) });
+            Assert.Equal(2, memberships.Count);
+            Assert.Equal(new[] { teams[0].Id }, memberships.Where(m => m.IsPrimaryGroup).Select(m => m.UserGroupId));
+        }
+
+        [Fact]
         public void ProjectOverviewAddsThePoolsAndTheBookedHours()
         {
             var user = LogOn("paul");
