@@ -202,6 +202,23 @@ namespace TellaLin.Tests.Business
         }
 
         [Fact]
+        public void EntriesCopiedToAnotherUserAreStoredAndTheCallerStaysSignedOn()
+        {
+            var lisa = LogOn("lisa");
+            var karl = LogOn("karl");
+            Thread.CurrentPrincipal = new TellaLinPrincipal(karl, new[] { "projects@seeall" }, new TellaLinIdentity(karl));
+            var project = Factory.ProjectService.SaveProject(Connection, new ProjectStub { ProjectName = "Umzug" }, new List<ITask> { new TaskStub { Description = "Arbeit", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
+                new[] { karl, lisa }.Select(u => (IProjectUserRelation)new ProjectUserRelationStub { UserId = u.Id, IsAllowedToUseProject = true }).ToList());
+            Factory.TimeEntryService.SaveTimeEntry(Connection, Entry(Connection, karl, project, new DateTime(2024, 3, 5, 8, 0, 0), 4), out _);
+            var entries = Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = new DateTime(2024, 3, 1), LogoffTime = new DateTime(2024, 3, 31), UserId = karl.Id });
+
+            Factory.TimeEntryService.CopyEntries(Connection, lisa.Id, entries.Where(e => e.WorkTime100 > 0).ToList(), new DateTime(2024, 3, 12));
+
+            Assert.Equal(karl.Id, ((TellaLinIdentity)Thread.CurrentPrincipal.Identity).UserId);
+            Assert.Single(Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = new DateTime(2024, 3, 12), LogoffTime = new DateTime(2024, 3, 12), UserId = lisa.Id }), e => e.WorkTime100 > 0);
+        }
+
+        [Fact]
         public void ProjectOverviewAddsThePoolsAndTheBookedHours()
         {
             var user = LogOn("paul");
