@@ -219,6 +219,22 @@ namespace TellaLin.Tests.Business
         }
 
         [Fact]
+        public void ImportedRowsNamingANewProjectInOtherLetterCaseAreStoredOnOneProject()
+        {
+            var user = LogOn("ida");
+            Thread.CurrentPrincipal = new TellaLinPrincipal(user, new[] { "projects@manage" }, new TellaLinIdentity(user));
+            var rows = new[] { "Neubau", "neubau" }.Select((name, i) => new ImportRow(new TimeEntryStub { ProjectName = name, LogonTime = new DateTime(2024, 3, 4 + i, 8, 0, 0), LogoffTime = new DateTime(2024, 3, 4 + i, 12, 0, 0) })).ToList();
+
+            Factory.TimeEntryService.EnhanceImportWithProjectsAndTasks(Connection, user.Id, ImportMode.All, rows);
+            var entries = Factory.TimeEntryService.ConvertToTimeEntries(Connection, user.Id, rows, out var projects, out var customers);
+            IoC.Kernel.Get<TellaLin.Interfaces.SyncService.ISyncService>().ApplyTimeEntries(Connection, user.Id, entries, projects, Factory.ProjectService.GetAllCommonTasks(Connection), customers, (step, max) => { });
+
+            var stored = Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = new DateTime(2024, 3, 4), LogoffTime = new DateTime(2024, 3, 5), UserId = user.Id }).Where(e => e.WorkTime100 > 0).ToList();
+            Assert.Equal(2, stored.Count);
+            Assert.Equal("Neubau", Factory.ProjectService.LoadProject(Connection, stored.Select(e => e.ProjectId).Distinct().Single(), default).ProjectName);
+        }
+
+        [Fact]
         public void ProjectOverviewAddsThePoolsAndTheBookedHours()
         {
             var user = LogOn("paul");
