@@ -31,7 +31,8 @@ namespace TellaLin.Registry{
 
             try{
                 registeredForm.FormBorderStyle = (System.Windows.Forms.FormBorderStyle)GetInteger(FormBorderStyle, (int)registeredForm.FormBorderStyle);
-                registeredForm.WindowState = (FormWindowState)GetInteger(WindowState, (int)registeredForm.WindowState);
+                var state = (FormWindowState)GetInteger(WindowState, (int)registeredForm.WindowState);
+                registeredForm.WindowState = state == FormWindowState.Minimized ? FormWindowState.Normal : state;
                 if (registeredForm.WindowState == FormWindowState.Normal){
                     if (registeredForm.FormBorderStyle == System.Windows.Forms.FormBorderStyle.Sizable
                         || registeredForm.FormBorderStyle == System.Windows.Forms.FormBorderStyle.SizableToolWindow){
