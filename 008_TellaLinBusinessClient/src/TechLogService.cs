@@ -50,7 +50,7 @@ namespace TellaLin.Business.Client
             if (!Log.IsDebugEnabled)
                 return;
 
-            Log.Debug(callingClass.Name + "\t: result of method " + method + " = (" + ParamsToString(result) + ")");
+            Log.Debug(callingClass.Name + "\t: result of method " + method + " = (" + (result != null ? ParamsToString(result) : "null") + ")");
         }
 
 	    public void LogMethodInvocation(Type callingClass, string method, params object[] parameter)
