@@ -174,13 +174,15 @@ namespace TellaLin.TelviLia.Controls.ReportFilter
                 var times = new List<ProjectTimeDto>();
                 List<ProjectUserDto> users = new List<ProjectUserDto>();
 
-                client.Invoke(service => { users = service.GetProjectUsers(out TpFault fault, this.authentication, this.ProjectIds); });
+                client.Invoke(service => { users = service.GetProjectUsers(out TpFault fault, this.authentication, this.ProjectIds) ?? new List<ProjectUserDto>(); if (fault != null) { MessageBox.Show(fault.ToString()); } });
 
                 //get the users hours worked:
                 client.Invoke(service =>
                 {
                     // Hours are requested only for the users assigned to the project.
-                    times = service.GetTotalProjectTimes(out TpFault fault, this.authentication, this.ProjectIds, users.Select(u => u.Id).ToList());
+                    times = service.GetTotalProjectTimes(out TpFault fault, this.authentication, this.ProjectIds, users.Select(u => u.Id).ToList())
+                        ?? new List<ProjectTimeDto>();
+                    if (fault != null) { MessageBox.Show(fault.ToString()); }
                 });
 
                 // Keeps users with more than zero hours. DistinctBy removes repeats when one user
