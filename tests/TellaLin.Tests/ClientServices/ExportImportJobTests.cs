@@ -74,6 +74,25 @@ namespace TellaLin.Tests.ClientServices
 			Assert.Equal("K-2", imported[1].CustomerRefNr);
 		}
 
+		/// <summary>
+		/// Copy as plain text (tab-separated) and paste back: a note with a line feed and a comma stays on its row and is read
+		/// back as it was written.
+		/// </summary>
+		[Fact]
+		public void CustomersCopiedAsTextAreImportedBack()
+		{
+			var columns = new[] { CustomerColumn.CustomerName, CustomerColumn.Notes };
+			var customer = new CustomerDto { CustomerName = "Acme", Notes = "Call back, Monday\nurgent" };
+			var service = ClientFactory.CustomerExportImportService;
+
+			var data = service.CreateClipboardData(columns, new[] { customer }, ViewingSystem.Decimal, ClipboardCommand.Copy);
+			var lines = Encoding.UTF8.GetString(((MemoryStream)data.GetData(DataFormats.Text)).ToArray()).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+			var imported = Assert.Single(service.ImportData(lines));
+
+			Assert.Equal(2, lines.Length);
+			Assert.Equal(("Acme", "Call back, Monday urgent"), (imported.CustomerName, imported.Notes));
+		}
+
 		[Fact]
 		public void ImportRejectsUnknownHeaderAndMissingRows()
 		{
