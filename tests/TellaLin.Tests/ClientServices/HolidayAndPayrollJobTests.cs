@@ -56,6 +56,25 @@ namespace TellaLin.Tests.ClientServices
 			Assert.All(holidays, h => Assert.Null(h.RegionId));
 		}
 
+		/// <summary>
+		/// A holiday that recurs every year since an earlier year gets its date in the imported year; of an event across the
+		/// new year only the days in the imported year are taken.
+		/// </summary>
+		[Fact]
+		public void RecurringIcsHolidaysGetTheirDatesInTheImportedYear()
+		{
+			const string ics = "BEGIN:VCALENDAR\r\nVERSION:2.0\r\n" +
+				"BEGIN:VEVENT\r\nDTSTART;VALUE=DATE:20241231\r\nDTEND;VALUE=DATE:20250102\r\nSUMMARY:Jahreswechsel\r\nEND:VEVENT\r\n" +
+				"BEGIN:VEVENT\r\nDTSTART;VALUE=DATE:20201003\r\nDTEND;VALUE=DATE:20201004\r\nRRULE:FREQ=YEARLY\r\nSUMMARY:Tag der Deutschen Einheit\r\nEND:VEVENT\r\n" +
+				"END:VCALENDAR\r\n";
+
+			var holidays = ClientFactory.ClientHolidayService.LoadHolidaysFromIcal(new MemoryStream(Encoding.UTF8.GetBytes(ics)), 2025,
+				new CountryDto { Id = Guid.NewGuid(), Name = "Deutschland" }, new RegionDto { Id = Guid.Empty, Name = "alle" }).ToList();
+
+			Assert.Equal(new[] { new DateTime(2025, 1, 1), new DateTime(2025, 10, 3) }, holidays.Select(h => h.Date));
+			Assert.Equal("Tag der Deutschen Einheit", holidays[1].Name);
+		}
+
 		private static ReportTimeEntryDto Entry(Guid userId, DateTime logon, double hours) =>
 			new ReportTimeEntryDto { User = new ReportUserDto { UserId = userId, PersonnelNumber = "P" + userId.ToString().Substring(0, 4) }, Project = new ReportProjectDto { CostCenter = "KST-7" }, LogonTime = logon, Worktime100 = hours };
 
