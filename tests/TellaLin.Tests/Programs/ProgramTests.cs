@@ -10,6 +10,7 @@ using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Localization;
 using TellaLin.Business;
 using TellaLin.Business.Updates;
+using TellaLin.CommonDialogs.Common.Controls;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Dao.Security;
 using TellaLin.Dao.Users;
@@ -20,6 +21,7 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.MVVM.Controller;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.Profiles.Content;
+using TellaLin.Tests.Business;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 using Xunit;
 using HolidayService = TellaLin.HolidayEditor.ClientHolidayService;
@@ -135,6 +137,32 @@ namespace TellaLin.Tests.Programs
             {
                 Factory.UserService.SaveUser(Connection, Factory.UserService.CreateUser(Connection, "bert", Factory.ClientApplicationKeys, UserRights.User));
                 message.DialogResult = true;
+            }
+        }
+
+        /// <summary>
+        /// A profile's worktime page: the overtime restriction with the first mode is stored as UntilZero and shown again
+        /// when the profile is reopened; a cleared restriction is stored as None.
+        /// </summary>
+        [Fact]
+        public void ProfileWorktimeSettingsStoreTheChosenOvertimeRestriction()
+        {
+            var user = BusinessTests.LogOn(Database(), "lena");
+            using (var control = new WorktimeSettingsControl())
+            {
+                var restrict = (CheckBox)Field(control, "chkRestrictMaxOvertime");
+                var cutMode = (ComboBox)Field(control, "cboCutMode");
+                control.Initialize(user);
+                restrict.Checked = true;
+                cutMode.SelectedIndex = 0;
+                control.TakeData();
+                Assert.Equal(OvertimeCutMode.UntilZero, user.DefaultOvertimeCutMode);
+
+                control.Initialize(user);
+                Assert.Equal((true, 0), (restrict.Checked, cutMode.SelectedIndex));
+                restrict.Checked = false;
+                control.TakeData();
+                Assert.Equal(OvertimeCutMode.None, user.DefaultOvertimeCutMode);
             }
         }
 
