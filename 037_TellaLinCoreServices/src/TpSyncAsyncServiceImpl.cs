@@ -76,10 +76,17 @@ namespace TellaLin.Core.Services
                         lastPercent = nextPercent;
                     }
                 }));
-                if (fault != null)
-                    callback.SyncFailed(fault);
-                else
-                    callback.SyncSucceeded();
+                try
+                {
+                    if (fault != null)
+                        callback.SyncFailed(fault);
+                    else
+                        callback.SyncSucceeded();
+                }
+                catch (Exception exc) when (exc is CommunicationException || exc is TimeoutException || exc is ObjectDisposedException)
+                {
+                    // The client is no longer reachable, so there is nobody left to notify.
+                }
             });
         }
     }
