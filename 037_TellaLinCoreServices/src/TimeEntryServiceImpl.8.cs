@@ -116,9 +116,10 @@ namespace TellaLin.Core.Services
                             Authentication.IdentityId, overtimeAndLeaveDto.Duration, overtimeAndLeaveDto.DurationAsDay))
                 {
                     // Each user's save runs in its own safe call, so one user's failure does not
-                    // stop the others; fault and the audit region's fault both hold the outcome,
-                    // and a later user overwrites fault, so only the last user's result survives
-                    // unless short-time work replaces it at the end.
+                    // stop the others; the audit region's fault holds this user's outcome, and
+                    // fault keeps the first failure among the users processed, unless short-time
+                    // work replaces it at the end.
+                    var earlierFault = fault;
                     region.Fault = fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () =>
                     {
                         using (new ProfileRegion("ConvertOvertimeAndLeave"))
@@ -158,10 +159,11 @@ namespace TellaLin.Core.Services
                             SummaryServiceCacheBl.ClearYearlySummaryCacheData(connection, userId);
                         }
                     });
+                    fault = earlierFault ?? fault;
                 }
             }
 
-            // Set after the loop, so this message replaces any fault left by the last user's save.
+            // Set after the loop, so this message replaces any fault left by the users' saves.
             if (shortTimeWorkUsers.Any())
                 fault = new TpFault(string.Format(TimeEntryServiceImplRes.ConvertOvertimeAndLeaveDuringShortTimeWorkException, string.Join(", ", shortTimeWorkUsers)));
         }
@@ -226,6 +228,7 @@ namespace TellaLin.Core.Services
                 if (principal.IsNotNull())
                     principal.Identity = new TellaLinIdentity(user);
 
+                var earlierFault = fault;
                 fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () =>
                 {
                     using (new ProfileRegion("DeleteConvertOvertimeAndLeaveEntry"))
@@ -265,6 +268,7 @@ namespace TellaLin.Core.Services
                         }
                     }
                 });
+                fault = earlierFault ?? fault;
             }
         }
     }
