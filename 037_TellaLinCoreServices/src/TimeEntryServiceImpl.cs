@@ -235,14 +235,14 @@ namespace TellaLin.Core.Services {
                     te?.ProjectId, te?.TaskId == null || te.TaskId == Guid.Empty ? string.Empty : "/",
                     te?.TaskId, te?.CustomerId == null || te.CustomerId == Guid.Empty ? string.Empty : AuditResource.ForCustomer, te?.CustomerId);
 
-                // Because of ??=, the delete runs only while no fault has been recorded. After an
-                // earlier fault, later groups still open an audit region, but it carries that
-                // earlier fault and nothing is deleted.
-                auditRegion.Fault = fault ??= ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () => {
+                // Each group's delete runs and its audit region takes its own outcome; only the
+                // first fault among the groups is kept.
+                auditRegion.Fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () => {
                     using (new ProfileRegion("DeleteTimeEntries")) {
                         TimeEntryServiceBl.DeleteTimeEntries(connection, entriesPerUser.Select(t => t.Id).ToList());
                     }
                 });
+                fault ??= auditRegion.Fault;
             }
         }
 
@@ -302,13 +302,14 @@ namespace TellaLin.Core.Services {
                         startDate,
                         endDate);
 
-                    // As in DeleteTimeEntries, a fault from an earlier user suppresses deletion
-                    // for all following users.
-                    auditRegion.Fault = fault ??= ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () => {
+                    // As in DeleteTimeEntries, a fault from an earlier user does not stop the
+                    // deletion for the following users; the first fault is kept.
+                    auditRegion.Fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () => {
                         using (new ProfileRegion("DeleteTimeEntries")) {
                             TimeEntryServiceBl.DeleteTimeEntries(connection, timeEntryIds.Select(t => t.Id).ToList());
                         }
                     });
+                    fault ??= auditRegion.Fault;
                 }
             }
         }
