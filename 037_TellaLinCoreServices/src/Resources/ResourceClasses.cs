@@ -135,20 +135,18 @@ namespace TellaLin.Core.Services.Resources {
                         {
                             case "de":
                             // Columns are fixed: 1 is the key, 2 the default text, 3 German, 4
-                            // French. A row with too few fields for the chosen column throws
-                            // ArgumentOutOfRangeException. Dictionary.Add throws on a key that
-                            // appears twice for this class. Either exception escapes the static
-                            // constructor.
-                            result.Add(csvValues[1], csvValues[3]);
+                            // French. A row with too few fields for the chosen column is skipped,
+                            // and a key that appears twice for this class takes its last text.
+                            if (csvValues.Count > 3) result[csvValues[1]] = csvValues[3];
                             break;
 
                             case "fr":
-                            result.Add(csvValues[1], csvValues[4]);
+                            if (csvValues.Count > 4) result[csvValues[1]] = csvValues[4];
                             break;
 
                             default:
                             // Every language other than "de" and "fr" uses column 2.
-                            result.Add(csvValues[1], csvValues[2]);
+                            if (csvValues.Count > 2) result[csvValues[1]] = csvValues[2];
                             break;
                         }
                     }
@@ -213,8 +211,7 @@ namespace TellaLin.Core.Services.Resources {
 
         static ChangeRequestRes()
         {
-            // This is loaded once per process, like the other classes. A bad row for this class
-            // makes every property here throw TypeInitializationException.
+            // This is loaded once per process, like the other classes.
             resourceDictionary = loadCsvData();
         }
         
@@ -292,17 +289,17 @@ namespace TellaLin.Core.Services.Resources {
                         switch(System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName)
                         {
                             case "de":
-                            // A duplicate key for this class, or a row too short for the chosen
-                            // column, throws and aborts type initialisation.
-                            result.Add(csvValues[1], csvValues[3]);
+                            // A duplicate key for this class takes its last text; a row too
+                            // short for the chosen column is skipped.
+                            if (csvValues.Count > 3) result[csvValues[1]] = csvValues[3];
                             break;
 
                             case "fr":
-                            result.Add(csvValues[1], csvValues[4]);
+                            if (csvValues.Count > 4) result[csvValues[1]] = csvValues[4];
                             break;
 
                             default:
-                            result.Add(csvValues[1], csvValues[2]);
+                            if (csvValues.Count > 2) result[csvValues[1]] = csvValues[2];
                             break;
                         }
                     }
@@ -998,17 +995,16 @@ namespace TellaLin.Core.Services.Resources {
                         switch(System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName)
                         {
                             case "de":
-                            // A duplicate key or a short row throws and aborts type
-                            // initialisation.
-                            result.Add(csvValues[1], csvValues[3]);
+                            // A duplicate key takes its last text; a short row is skipped.
+                            if (csvValues.Count > 3) result[csvValues[1]] = csvValues[3];
                             break;
 
                             case "fr":
-                            result.Add(csvValues[1], csvValues[4]);
+                            if (csvValues.Count > 4) result[csvValues[1]] = csvValues[4];
                             break;
 
                             default:
-                            result.Add(csvValues[1], csvValues[2]);
+                            if (csvValues.Count > 2) result[csvValues[1]] = csvValues[2];
                             break;
                         }
                     }
@@ -1223,17 +1219,16 @@ namespace TellaLin.Core.Services.Resources {
                         switch(System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName)
                         {
                             case "de":
-                            // A duplicate key or a short row throws and aborts type
-                            // initialisation.
-                            result.Add(csvValues[1], csvValues[3]);
+                            // A duplicate key takes its last text; a short row is skipped.
+                            if (csvValues.Count > 3) result[csvValues[1]] = csvValues[3];
                             break;
 
                             case "fr":
-                            result.Add(csvValues[1], csvValues[4]);
+                            if (csvValues.Count > 4) result[csvValues[1]] = csvValues[4];
                             break;
 
                             default:
-                            result.Add(csvValues[1], csvValues[2]);
+                            if (csvValues.Count > 2) result[csvValues[1]] = csvValues[2];
                             break;
                         }
                     }
