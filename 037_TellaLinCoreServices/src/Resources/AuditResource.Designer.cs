@@ -97,15 +97,15 @@ namespace TellaLin.Core.Services.Resources {
                         {
                             // Deutsch
                             case "de":
-                                fields.Add(fieldList[1], fieldList[3]);
+                                if (fieldList.Count > 3) fields[fieldList[1]] = fieldList[3];
                                 break;
                             // Francais
                             case "fr":
-                                fields.Add(fieldList[1], fieldList[4]);
+                                if (fieldList.Count > 4) fields[fieldList[1]] = fieldList[4];
                                 break;
                             // EN is the fallback language
                             default:
-                                fields.Add(fieldList[1], fieldList[2]);
+                                if (fieldList.Count > 2) fields[fieldList[1]] = fieldList[2];
                                 break;
                         }
                     }
