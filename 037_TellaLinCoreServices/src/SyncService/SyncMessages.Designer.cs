@@ -79,13 +79,13 @@ namespace TellaLin.Core.Services.SyncService {
 
                         switch (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName) {
                             case "de":
-                                result.Add(Values[1], Values[3]);
+                                if (Values.Count > 3) result[Values[1]] = Values[3];
                                 break;
                             case "fr":
-                                result.Add(Values[1], Values[4]);
+                                if (Values.Count > 4) result[Values[1]] = Values[4];
                                 break;
                             default:
-                                result.Add(Values[1], Values[2]);
+                                if (Values.Count > 2) result[Values[1]] = Values[2];
                                 break;
                         }
                     }
