@@ -333,5 +333,24 @@ namespace TellaLin.Tests.CoreServices
             Assert.True(fault == null, fault?.Message);
             Assert.Equal(expected, string.Join(" ", users.Select(u => u.LogonName).OrderBy(n => n)));
         }
+
+        /// <summary>The user report (GetReportUsers) shows anna's own remaining and additional leave, not her previous leave per day.</summary>
+        [Fact]
+        public void TheUserReportShowsTheUsersOwnRemainingAndAdditionalLeave()
+        {
+            var connection = Connection("anna");
+            var anna = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
+            anna.DefaultPreviousLeavePerDay = 8;
+            anna.DefaultRemainingLeave = 24;
+            anna.DefaultAdditionalLeave = 12;
+            Factory.UserService.SaveUser(connection, anna);
+            anna = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
+
+            var user = new ReportingServiceImpl().GetReportUsers(out var fault, LogOn("anna"), new UserSearchDto { UserFiltering = UserFiltering.Principal }).Single();
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(new double?[] { anna.DefaultRemainingLeave, anna.DefaultAdditionalLeave }, new[] { user.DefaultRemainingLeave, user.DefaultAdditionalLeave });
+            Assert.NotEqual(anna.DefaultPreviousLeavePerDay, user.DefaultRemainingLeave);
+        }
+
     }
 }
