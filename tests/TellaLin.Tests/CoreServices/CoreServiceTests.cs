@@ -19,6 +19,7 @@ using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Dao.Groups;
 using TellaLin.Dao.Users;
+using TellaLin.Enums.CustomFields;
 using TellaLin.Enums.Groups;
 using TellaLin.Enums.Mails;
 using TellaLin.Enums.Reporting;
@@ -352,5 +353,27 @@ namespace TellaLin.Tests.CoreServices
             Assert.NotEqual(anna.DefaultPreviousLeavePerDay, user.DefaultRemainingLeave);
         }
 
+        /// <summary>The document store's folder rename and recursive settings (035 DocumentStoreEditorViewModel) on "/Plan" and "/Akten":
+        /// their subfolders change with them, the siblings "/Plan2" and "/Akten2", whose paths they prefix, stay as they are.</summary>
+        [Fact]
+        public void RenamingOrSettingAFolderLeavesASiblingWhosePathItPrefixes()
+        {
+            IoC.Kernel.Get<TellaLin.Interfaces.DocumentService.IDocumentService>().CreateFolder(Connection("anna"), SourceData.Project, "/", "documentStore@access", "documentStore@manage", Guid.Empty);
+            var service = new DocumentServiceImpl();
+            TpFault fault = null;
+            foreach (var path in new[] { "/Akten", "/Akten/2024", "/Akten2", "/Plan", "/Plan/2024", "/Plan2" })
+            {
+                service.CreateFolder(out fault, LogOn("anna"), SourceData.Project, path, "documentStore@access", "documentStore@manage", Guid.Empty);
+                Assert.True(fault == null, fault?.Message);
+            }
+
+            service.UpdateFolderSettings(out fault, LogOn("anna"), SourceData.Project, "/Akten", "Akten", "document@access", "documentStore@manage", null, true, false);
+            Assert.True(fault == null, fault?.Message);
+            service.RenameFolder(out fault, LogOn("anna"), SourceData.Project, "/Plan", "/Entwurf");
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(new[] { "/ documentStore@access", "/Akten document@access", "/Akten/2024 document@access", "/Akten2 documentStore@access", "/Entwurf documentStore@access",
+                "/Entwurf/2024 documentStore@access", "/Plan2 documentStore@access" },
+                service.ListFolder(out fault, LogOn("anna"), SourceData.Project).Select(f => f.Path + " " + f.AccessPermission).OrderBy(p => p, StringComparer.Ordinal));
+        }
     }
 }
