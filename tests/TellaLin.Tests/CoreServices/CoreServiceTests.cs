@@ -375,5 +375,28 @@ namespace TellaLin.Tests.CoreServices
                 "/Entwurf/2024 documentStore@access", "/Plan2 documentStore@access" },
                 service.ListFolder(out fault, LogOn("anna"), SourceData.Project).Select(f => f.Path + " " + f.AccessPermission).OrderBy(p => p, StringComparer.Ordinal));
         }
+
+        /// <summary>SearchMonthlySummaries for anna and gast, who both booked last month and whose summaries of it are stored:
+        /// each summary starts from the user's own previous overtime, as searched alone, not from the other's summary before it in the list.</summary>
+        [Fact]
+        public void EachUsersMonthlySummaryStartsFromTheirOwnPreviousOvertime()
+        {
+            var anna = Connection("anna");
+            var lastMonth = TimeHelper.FirstDateInMonth(TimeHelper.Today).AddMonths(-1);
+            var project = BookPlanning(lastMonth.AddDays(2).AddHours(8));
+            var gast = Factory.UserService.EvaluateUserId(anna, "gast");
+            var day = lastMonth.AddDays(3).AddHours(8);
+            new TimeEntryServiceImpl().ValidateAndSaveTimeEntryCopiesMultipleUsers(out var fault, LogOn("anna"), new TimeEntryCopiesDto { IsNew = true, LogonTime = day, LogoffTime = day.AddHours(1), Duration = 1,
+                Weekdays = TellaLin.Enums.TimeEntries.Weekdays.All, Usage = TellaLin.Enums.TimeEntries.TimeEntryType.Project, Description = "Planung", ProjectId = project.Id, TaskId = project.TaskList?.FirstOrDefault()?.Id ?? Guid.Empty }, new[] { gast });
+            Assert.True(fault == null, fault?.Message);
+            foreach (var user in new[] { anna.CurrentUserId, gast })
+                Assert.NotNull(Factory.SummaryService.CalculateMonthlySummary(anna, user, lastMonth.Month, lastMonth.Year));
+            List<MonthlySummaryDto> Search(params Guid[] users) => new SummaryServiceImpl().SearchMonthlySummaries(out _, LogOn("anna"), new MonthlySummarySearchDto
+                { UserFiltering = UserFiltering.Filtered, UserIds = users, TimeFrameFiltering = TimeFrameFiltering.TimeFrameAsMonth, StartReporting = lastMonth, EndReporting = lastMonth });
+
+            var both = Search(anna.CurrentUserId, gast);
+            Assert.Equal(2, both.Count);
+            Assert.All(both, s => Assert.Equal(Search(s.User.Id).Single().PreviousOvertime, s.PreviousOvertime));
+        }
     }
 }
