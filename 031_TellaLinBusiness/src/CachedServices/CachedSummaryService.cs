@@ -688,7 +688,7 @@ namespace TellaLin.Business.CachedServices
             {
                 // The first yearly lookup for a month caches every month of that yearly period, so
                 // the other months in it hit the cache.
-                return Cache.Get(key) as IYearlySummary;
+                return (Cache.Get(key) as IYearlySummary)?.ForceClone<YearlySummary, IYearlySummary>();
             }
             var summary = Service.LoadYearlySummary(connection, userId, month, year);
 
