@@ -142,6 +142,7 @@ namespace TellaLin.Business.DatabaseHelper
 					// another attempt with the event still held.
 					if (!OnConnectionFailed(tpDatabase, e, state))
 					{
+						state.Set();
 						throw;
 					}
 				}
@@ -165,12 +166,15 @@ namespace TellaLin.Business.DatabaseHelper
 
 			AutoResetEvent state;
 			// test state
-			if (!connectionStates.TryGetValue(key, out state))
+			lock (connectionStates)
 			{
-				// Created signalled so the first caller passes WaitOne at once; later callers with
-				// the same key wait until Set.
-				state = new AutoResetEvent(true);
-				connectionStates.Add(key, state);
+				if (!connectionStates.TryGetValue(key, out state))
+				{
+					// Created signalled so the first caller passes WaitOne at once; later callers with
+					// the same key wait until Set.
+					state = new AutoResetEvent(true);
+					connectionStates.Add(key, state);
+				}
 			}
 
 			state.WaitOne();
@@ -203,6 +207,7 @@ namespace TellaLin.Business.DatabaseHelper
 				{
 					if (!OnConnectionFailed(database, e, state))
 					{
+						state.Set();
 						throw;
 					}
 				}
@@ -251,10 +256,11 @@ namespace TellaLin.Business.DatabaseHelper
 						string key = GetKey(tpDatabase, tpPassword, tpAdditional);
 						AutoResetEvent state = connectionStates[key];
 						// Resetting the shared event makes other Connect calls for the same key
-						// block until ReConnect sets it again.
+						// block until ReConnect, or a declined retry, sets it again.
 						state.Reset();
 						if (!OnConnectionFailed(tpDatabase, exception, state))
 						{
+							state.Set();
 							throw;
 						}
 					}
