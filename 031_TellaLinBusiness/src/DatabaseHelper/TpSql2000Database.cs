@@ -142,7 +142,10 @@ namespace TellaLin.Business.DatabaseHelper
                     // The handler decides whether to retry: returning true loops and connects
                     // again, returning false rethrows.
                     if (!OnConnectionFailed(server + " / " + database, exc, resetEvent))
+                    {
+                        resetEvent.Set();
                         throw;
+                    }
                 }
 	    }
 
@@ -168,7 +171,10 @@ namespace TellaLin.Business.DatabaseHelper
                     if (resetEvent == null)
                         throw;
                     if (!OnConnectionFailed(server + " / " + database, exc, resetEvent))
+                    {
+                        resetEvent.Set();
                         throw;
+                    }
                 }
         }
 
@@ -176,7 +182,7 @@ namespace TellaLin.Business.DatabaseHelper
         /// Returns null when no OnConnectionFailed handler is set, so Connect then neither waits
         /// nor retries. Otherwise callers sharing the same connection key are serialized: the event
         /// starts signaled, so the first caller passes and later ones wait until Set is called
-        /// after a successful connect.
+        /// after a connect succeeds or is given up.
         /// </summary>
         AutoResetEvent WaitToConnect(String database, String server, String user, String password, String additionalConnectionParameters)
         {
@@ -185,12 +191,14 @@ namespace TellaLin.Business.DatabaseHelper
             String key = GetKey(database, server, user, password, additionalConnectionParameters);
 
             AutoResetEvent resetEvent;
-            // The dictionary is static and shared across instances without locking, so concurrent
-            // first use of a new key can race here.
-            if (!connectionStates.TryGetValue(key, out resetEvent))
+            // The dictionary is static and shared across instances, so it is locked.
+            lock (connectionStates)
             {
-                resetEvent = new AutoResetEvent(true);
-                connectionStates.Add(key, resetEvent);
+                if (!connectionStates.TryGetValue(key, out resetEvent))
+                {
+                    resetEvent = new AutoResetEvent(true);
+                    connectionStates.Add(key, resetEvent);
+                }
             }
 
             resetEvent.WaitOne();
@@ -228,7 +236,10 @@ namespace TellaLin.Business.DatabaseHelper
                 catch (Exception exc)
                 {
                     if (!OnConnectionFailed(server + " / " + database, exc, resetEvent))
+                    {
+                        resetEvent.Set();
                         throw;
+                    }
                 }
         }
 
@@ -272,11 +283,15 @@ namespace TellaLin.Business.DatabaseHelper
 						AutoResetEvent resetEvent = connectionStates[key];
 
 						// Resetting the shared event makes other Connect callers with the same key
-						// block in WaitToConnect until ReConnect succeeds and sets it again.
+						// block in WaitToConnect until ReConnect succeeds, or the handler declines,
+						// and it is set again.
 						resetEvent.Reset();
 
 						if( !OnConnectionFailed(tpServer + " / " + tpDatabase, ex, resetEvent) )
+						{
+							resetEvent.Set();
 							throw;
+						}
 					}
 					else
 						throw;
