@@ -235,6 +235,24 @@ namespace TellaLin.Tests.Business
         }
 
         [Fact]
+        public void AnApproverWithoutAManualApproverIsApprovedByTheLeaderOfHisTeam()
+        {
+            var lena = LogOn("lena", UserRights.GroupAdministrator);
+            var mia = LogOn("mia");
+            var tom = LogOn("tom");
+            var team = new UserGroup { GroupName = "Team A", GroupType = GroupType.Team, GroupLeaderId = lena.Id };
+            team.GroupMembers = new List<UserGroupMember> { new UserGroupMember { UserGroupId = team.Id, UserId = mia.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix } };
+            Factory.UserGroupService.SaveUserGroup(Connection, team);
+            var approvals = IoC.Kernel.Get<TellaLin.Interfaces.ApprovalService.IApprovalService>();
+            approvals.SaveApprover(Connection, new ApproverStub { UserId = tom.Id, ApproverId = mia.Id, Origin = TellaLin.Enums.Approval.ApprovalOrigin.ChangeRequests, IsNew = true });
+
+            var approvers = approvals.GetApprovers(Connection, new List<Guid> { mia.Id, tom.Id }, TellaLin.Enums.Approval.ApprovalOrigin.ChangeRequests);
+
+            Assert.Equal(lena.Id, approvers.Single(a => a.UserId == mia.Id).ApproverId);
+            Assert.Equal(mia.Id, approvers.Single(a => a.UserId == tom.Id).ApproverId);
+        }
+
+        [Fact]
         public void ProjectOverviewAddsThePoolsAndTheBookedHours()
         {
             var user = LogOn("paul");
