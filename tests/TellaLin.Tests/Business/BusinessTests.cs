@@ -253,6 +253,18 @@ namespace TellaLin.Tests.Business
         }
 
         [Fact]
+        public void AnEntryOverlapsTheEntriesItMeetsButNotTheOnesItOnlyTouches()
+        {
+            var user = LogOn("olga");
+            var project = BookedProject(Connection, user, 40, null);
+            var day = new DateTime(2024, 3, 5);
+
+            Assert.All(new[] { (10, 4), (6, 4), (6, 8), (9, 2) }, span =>
+                Assert.True(Factory.TimeEntryService.CheckTimeEntryOverlapping(Connection, Entry(Connection, user, project, day.AddHours(span.Item1), span.Item2), out _), span.ToString()));
+            Assert.False(Factory.TimeEntryService.CheckTimeEntryOverlapping(Connection, Entry(Connection, user, project, day.AddHours(12), 2), out _));
+        }
+
+        [Fact]
         public void ProjectOverviewAddsThePoolsAndTheBookedHours()
         {
             var user = LogOn("paul");
