@@ -265,6 +265,28 @@ namespace TellaLin.Tests.Business
         }
 
         [Fact]
+        public void SearchWithAnExcludedGroupLeavesOutItsMembersOnly()
+        {
+            var anna = LogOn("x-anna");
+            var ben = LogOn("x-ben");
+            var cleo = LogOn("x-cleo");
+            var teamA = new UserGroup { GroupName = "A", GroupType = GroupType.Team, GroupLeaderId = cleo.Id };
+            var teamB = new UserGroup { GroupName = "B", GroupType = GroupType.Team, GroupLeaderId = cleo.Id };
+            teamA.GroupMembers = new List<UserGroupMember> { new UserGroupMember { UserGroupId = teamA.Id, UserId = anna.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix } };
+            teamB.GroupMembers = new List<UserGroupMember>
+            {
+                new UserGroupMember { UserGroupId = teamB.Id, UserId = anna.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix },
+                new UserGroupMember { UserGroupId = teamB.Id, UserId = ben.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix }
+            };
+            Factory.UserGroupService.SaveUserGroup(Connection, teamA);
+            Factory.UserGroupService.SaveUserGroup(Connection, teamB);
+
+            var found = Factory.UserService.SearchUserLogonViews(Connection, new UserSearchStub { LogonName = "x-", UserFiltering = UserFiltering.AnyUser, IsNotInGroupIds = new[] { teamA.Id } });
+
+            Assert.Equal(new[] { "x-ben", "x-cleo" }, found.Select(u => u.LogonName));
+        }
+
+        [Fact]
         public void ProjectOverviewAddsThePoolsAndTheBookedHours()
         {
             var user = LogOn("paul");
