@@ -10,7 +10,7 @@ namespace TellaLin.Enums.TimeEntries
         Error,
         NoneSaved,
         Saved,
-        Success,
+        Success = Saved,
         Valid
     }
 }
