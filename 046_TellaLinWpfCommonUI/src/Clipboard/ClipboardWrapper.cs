@@ -4,6 +4,7 @@ namespace TellaLin.Wpf.Common.UI.Clipboard
     using System.Collections.Generic;
     using System.IO;
     using System.Runtime.InteropServices;
+    using System.Text;
     using System.Windows;
 
     using TellaLin.Enums.Core;
@@ -139,8 +140,6 @@ namespace TellaLin.Wpf.Common.UI.Clipboard
         /// </summary>
         private string EnrichHTML(string text)
         {
-            //An HTML fragment with no non-ascii character should fit all clipboard clients.
-
             string template =
                 "Version:0.9\r\n" +
                 "StartHTML:00000000\r\n" +
@@ -154,7 +153,8 @@ namespace TellaLin.Wpf.Common.UI.Clipboard
                 "</body>\r\n" +
                 "</html>";
             // Upper-casing only normalizes the marker search and does not change the length.
-            // Offsets are character counts, which equal UTF-8 byte offsets only for ASCII text.
+            // Offsets are UTF-8 byte counts of the unchanged text, as the stream holds UTF-8.
+            string plain = template;
             template = template.ToUpper();
             string clip = "Version:0.9\r\n" +
             "StartHTML:\r\n" +
@@ -173,18 +173,23 @@ namespace TellaLin.Wpf.Common.UI.Clipboard
             // colon.
             var pos = clip.IndexOf("StartHTML") + 10;
             var pos2 = template.IndexOf("<HTML>");
-            var clip1 = clip.Insert(pos, string.Format("{0,-8:D}", pos2));
+            var clip1 = clip.Insert(pos, string.Format("{0,-8:D}", Utf8Offset(plain, pos2)));
 
             pos = clip1.IndexOf("EndHTML") + 8;
-            var clip2 = clip1.Insert(pos, string.Format("{0,-8:D}", template.Length));
+            var clip2 = clip1.Insert(pos, string.Format("{0,-8:D}", Encoding.UTF8.GetByteCount(plain)));
 
             pos = clip2.IndexOf("StartFragment") + 14;
             pos2 = template.IndexOf("<!--STARTFRAG");
-            var clip3 = clip2.Insert(pos, string.Format("{0,-8:D}", pos2));
+            var clip3 = clip2.Insert(pos, string.Format("{0,-8:D}", Utf8Offset(plain, pos2)));
 
             pos = clip3.IndexOf("EndFragment") + 12;
             pos2 = template.IndexOf("<!--ENDFRAG");
-            return clip3.Insert(pos, string.Format("{0,-8:D}", pos2));
+            return clip3.Insert(pos, string.Format("{0,-8:D}", Utf8Offset(plain, pos2)));
+        }
+
+        private static int Utf8Offset(string text, int charIndex)
+        {
+            return Encoding.UTF8.GetByteCount(text.Substring(0, charIndex));
         }
 
         public object GetData(string format)
