@@ -81,12 +81,12 @@ namespace TellaLin.Business.Client
 
         /// <summary>
         /// Logs and then throws ArgumentOutOfRangeException with the method name as parameter name.
-        /// If Error logging is off it returns before reaching the throw.
+        /// If Error logging is off it throws without logging.
         /// </summary>
         public void LogUndefinedState(Type callingClass, string method, params object[] state)
         {
             if (!Log.IsErrorEnabled)
-                return; 
+                throw new ArgumentOutOfRangeException(method, state != null ? state.ToString() : "-");
     
             if (state != null)
             {
