@@ -261,6 +261,7 @@ namespace TellaLin.HolidayEditor
                 data.MarkedAsCut = !((drgevent.KeyState & 8) == 8);
 
                 InsertObject((IDistrict) selectNode.Tag, data);
+                HasChanged = true;
 
                 // Raised by hand so that listeners refresh the holiday view of the drop target.
                 OnAfterSelect(new TreeViewEventArgs(SelectedNode));
