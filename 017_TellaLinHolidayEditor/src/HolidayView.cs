@@ -327,6 +327,11 @@ namespace TellaLin.HolidayEditor
 		/// </summary>
 		private void InsertObject( HolidayClipboardData data )
 		{
+			if( this.district == null )
+			{
+				return;
+			}
+
 			foreach( IOfficialHoliday holiday in data.Holidays )
 			{
 				// A cut removes each holiday from its source district before the duplicate-name
