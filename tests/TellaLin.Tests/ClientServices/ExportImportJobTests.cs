@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using PrilaVia.Utils;
@@ -91,6 +92,27 @@ namespace TellaLin.Tests.ClientServices
 
 			Assert.Equal(2, lines.Length);
 			Assert.Equal(("Acme", "Call back, Monday urgent"), (imported.CustomerName, imported.Notes));
+		}
+
+		/// <summary>
+		/// Copied rows also go to the clipboard as CF_HTML, whose header gives UTF-8 byte offsets: with umlauts in a name
+		/// the fragment the offsets mark is still the whole table.
+		/// </summary>
+		[Fact]
+		public void CustomersCopiedAsHtmlAreFoundByTheHeadersByteOffsets()
+		{
+			var customers = new[] { new CustomerDto { CustomerName = "Müller Söhne" } };
+
+			var data = ClientFactory.CustomerExportImportService.CreateClipboardData(new[] { CustomerColumn.CustomerName }, customers, ViewingSystem.Decimal, ClipboardCommand.Copy);
+			var html = ((MemoryStream)data.GetData(DataFormats.Html)).ToArray();
+			var header = Encoding.ASCII.GetString(html, 0, 105);
+			int Offset(string key) => int.Parse(Regex.Match(header, key + @":(\d+)").Groups[1].Value);
+			var fragment = Encoding.UTF8.GetString(html, Offset("StartFragment"), Offset("EndFragment") - Offset("StartFragment"));
+
+			Assert.Equal(html.Length, Offset("EndHTML"));
+			Assert.StartsWith("<!--StartFragment -->", fragment);
+			Assert.Contains("Müller Söhne", fragment);
+			Assert.EndsWith("</TABLE>", fragment);
 		}
 
 		[Fact]
