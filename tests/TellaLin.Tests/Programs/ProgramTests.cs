@@ -120,6 +120,47 @@ namespace TellaLin.Tests.Programs
             Assert.Equal(new DateTime(2025, 5, 1), district.OfficialHolidays.Single().GetDate(2025));
         }
 
+        /// <summary>
+        /// The editor's holiday list: a holiday pasted into another district is an unsaved change, which closing asks to
+        /// save; one dropped while no district is shown stays in its own district.
+        /// </summary>
+        [Fact]
+        public void HolidayEditorKeepsPastedAndDroppedHolidays()
+        {
+            var file = Path.GetTempFileName();
+            var bavaria = new District { Name = "Bayern", OfficialHolidays = new List<IOfficialHoliday> { new FixHoliday { Name = "Heilige Drei Könige", Day = 6, Month = 1 } } };
+            var berlin = new District { Name = "Berlin", OfficialHolidays = new List<IOfficialHoliday>() };
+            HolidayService.InitBinding();
+            IoC.Kernel.Get<IClientHolidayService>().SetHolidayDefinitionsToXml(file, new List<ICountry> { new Country { Name = "Deutschland", Culture = "de-DE", Districts = new List<IDistrict> { bavaria, berlin } } });
+
+            Localization.BaseDirectoryReader = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "locale");
+            using (var form = new MainForm { LocalizationSource = "TellaLin.HolidayEditor" })
+            {
+                RunWithFile(form, "openDialog", file, "privateOpenXML");
+                var view = (HolidayView)Field(form, "holidayView");
+                var country = ((CountryTree)Field(form, "countryTree")).GetCountries().Single();
+                var source = country.Districts.Single(d => d.Name == "Bayern");
+                var target = country.Districts.Single(d => d.Name == "Berlin");
+
+                // Mono keeps the list's selection in its window.
+                Assert.NotEqual(IntPtr.Zero, view.Handle);
+                view.SetHolidayList(source, country, 2025);
+                view.Items[0].Selected = true;
+                view.CopyHoliday(form, EventArgs.Empty);
+                view.SetHolidayList(target, country, 2025);
+                view.PasteHoliday(form, EventArgs.Empty);
+
+                Assert.Equal("Heilige Drei Könige", target.OfficialHolidays.Single().Name);
+                Assert.True(view.HasChanged);
+
+                view.SetHolidayList(null, null, 2025);
+                var drop = new DragEventArgs(new DataObject(new HolidayClipboardData(source.OfficialHolidays.ToList(), source)), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move);
+                typeof(HolidayView).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { drop });
+
+                Assert.Equal("Heilige Drei Könige", source.OfficialHolidays.Single().Name);
+            }
+        }
+
         internal class TestKernel : Kernel
         {
             private readonly IEventAggregator aggregator = new EventAggregator();
