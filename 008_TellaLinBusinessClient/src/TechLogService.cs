@@ -50,7 +50,7 @@ namespace TellaLin.Business.Client
             if (!Log.IsDebugEnabled)
                 return;
 
-            Log.Debug(callingClass.Name + "\t: result of method " + method + " = (" + ParamsToString(result) + ")");
+            Log.Debug(callingClass.Name + "\t: result of method " + method + " = (" + (result != null ? ParamsToString(result) : "null") + ")");
         }
 
 	    public void LogMethodInvocation(Type callingClass, string method, params object[] parameter)
@@ -88,7 +88,7 @@ namespace TellaLin.Business.Client
         public void LogUndefinedState(Type callingClass, string method, params object[] state)
         {
 			if (!Log.IsErrorEnabled)
-				return;
+				throw new ArgumentOutOfRangeException(method, state != null ? state.ToString() : "-");
 
 			if (state != null)
 				Log.Error(callingClass.Name + "\t: Undefined state in method " + method + " = " + ParamsToString(state));

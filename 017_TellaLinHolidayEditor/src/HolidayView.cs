@@ -327,6 +327,11 @@ namespace TellaLin.HolidayEditor
 		/// </summary>
 		private void InsertObject( HolidayClipboardData data )
 		{
+			if( this.district == null )
+			{
+				return;
+			}
+
 			foreach( IOfficialHoliday holiday in data.Holidays )
 			{
 				// A cut removes each holiday from its source district before the duplicate-name
@@ -347,6 +352,8 @@ namespace TellaLin.HolidayEditor
 				}
 
 			}
+
+			this.HasChanged = true;
 
 			// The list is rebuilt from the model instead of inserting items, so sorting, greying
 			// of inherited entries and the year filter stay consistent.
@@ -619,13 +626,13 @@ namespace TellaLin.HolidayEditor
 			{
 				IOfficialHoliday holiday = dlg.ResultHoliday;
 				ListViewItem item = new ListViewItem(new string[] {
-					holiday.GetDate(TimeHelper.Now().Year).ToShortDateString(),
+					holiday.GetDate(this.currentYear).ToShortDateString(),
 					holiday.Name,
 					HolidayReader.GetRegisteredString("Holidays", this.FixName(holiday.GetType().Name)),
 					holiday.ValidationInformation,
 					} );
 				item.Tag = holiday;
-				this.Items.Add( item );
+				if( holiday.IsValidFor( this.currentYear ) ) this.Items.Add( item );
 				this.HasChanged = true;
 			}
 		}
@@ -650,7 +657,7 @@ namespace TellaLin.HolidayEditor
 			{
 				IOfficialHoliday holiday = dlg.ResultHoliday;
 				ListViewItem item = this.SelectedItems[ 0 ];
-				item.Text = holiday.GetDate(TimeHelper.Now().Year).ToShortDateString();
+				item.Text = holiday.GetDate(this.currentYear).ToShortDateString();
 				item.SubItems[ 1 ].Text = holiday.Name;
 				item.SubItems[ 2 ].Text = HolidayReader.GetRegisteredString( "Holidays", this.FixName( holiday.GetType().Name ) );
 				item.SubItems[ 3 ].Text = holiday.ValidationInformation;

@@ -40,7 +40,7 @@ namespace TellaLin.Business.Client
                 return;
 
             Log.Debug(callingClass.Name + "\t: method result " + 
-                method + " = (" + ParamsToString(result)+")");
+                method + " = (" + (result != null ? ParamsToString(result) : "null")+")");
         }
 
         // log method invocation
@@ -81,12 +81,12 @@ namespace TellaLin.Business.Client
 
         /// <summary>
         /// Logs and then throws ArgumentOutOfRangeException with the method name as parameter name.
-        /// If Error logging is off it returns before reaching the throw.
+        /// If Error logging is off it throws without logging.
         /// </summary>
         public void LogUndefinedState(Type callingClass, string method, params object[] state)
         {
             if (!Log.IsErrorEnabled)
-                return; 
+                throw new ArgumentOutOfRangeException(method, state != null ? state.ToString() : "-");
     
             if (state != null)
             {

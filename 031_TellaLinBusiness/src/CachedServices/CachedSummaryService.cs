@@ -213,7 +213,7 @@ namespace TellaLin.Business.CachedServices
 
             if (Cache.Contains(key))
             {
-                return Cache.Get(key) as ISummary;
+                return (Cache.Get(key) as ISummary)?.ForceClone<Summary, ISummary>();
             }
 
             var summary = Service.LoadSummary(connection, userId, month, year);
@@ -688,7 +688,7 @@ namespace TellaLin.Business.CachedServices
             {
                 // The first yearly lookup for a month caches every month of that yearly period, so
                 // the other months in it hit the cache.
-                return Cache.Get(key) as IYearlySummary;
+                return (Cache.Get(key) as IYearlySummary)?.ForceClone<YearlySummary, IYearlySummary>();
             }
             var summary = Service.LoadYearlySummary(connection, userId, month, year);
 

@@ -188,6 +188,105 @@ namespace TellaLin.Tests.Business
         }
 
         [Fact]
+        public void AMemberAddedToASecondTeamKeepsOnePrimaryTeam()
+        {
+            var user = LogOn("tina");
+            var teams = new[] { "Team A", "Team B" }.Select(name => Factory.UserGroupService.SaveUserGroup(Connection, new UserGroup { GroupName = name, GroupType = GroupType.Team, GroupLeaderId = user.Id })).ToList();
+
+            foreach (var team in teams)
+                Factory.UserGroupService.SaveUserGroupMembers(Connection, GroupType.Team, new[] { new UserGroupMemberStub { UserGroupId = team.Id, UserId = user.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix } });
+
+            var memberships = Factory.UserGroupService.LoadUserGroupMembers(Connection, GroupType.Team, new[] { new UserGroupUserTuple(Guid.Empty, user.Id) });
+            Assert.Equal(2, memberships.Count);
+            Assert.Equal(new[] { teams[0].Id }, memberships.Where(m => m.IsPrimaryGroup).Select(m => m.UserGroupId));
+        }
+
+        [Fact]
+        public void EntriesCopiedToAnotherUserAreStoredAndTheCallerStaysSignedOn()
+        {
+            var lisa = LogOn("lisa");
+            var karl = LogOn("karl");
+            Thread.CurrentPrincipal = new TellaLinPrincipal(karl, new[] { "projects@seeall" }, new TellaLinIdentity(karl));
+            var project = Factory.ProjectService.SaveProject(Connection, new ProjectStub { ProjectName = "Umzug" }, new List<ITask> { new TaskStub { Description = "Arbeit", WorktimeFactor = 1, CostFactor = 1, BudgetFactor = 1 } },
+                new[] { karl, lisa }.Select(u => (IProjectUserRelation)new ProjectUserRelationStub { UserId = u.Id, IsAllowedToUseProject = true }).ToList());
+            Factory.TimeEntryService.SaveTimeEntry(Connection, Entry(Connection, karl, project, new DateTime(2024, 3, 5, 8, 0, 0), 4), out _);
+            var entries = Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = new DateTime(2024, 3, 1), LogoffTime = new DateTime(2024, 3, 31), UserId = karl.Id });
+
+            Factory.TimeEntryService.CopyEntries(Connection, lisa.Id, entries.Where(e => e.WorkTime100 > 0).ToList(), new DateTime(2024, 3, 12));
+
+            Assert.Equal(karl.Id, ((TellaLinIdentity)Thread.CurrentPrincipal.Identity).UserId);
+            Assert.Single(Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = new DateTime(2024, 3, 12), LogoffTime = new DateTime(2024, 3, 12), UserId = lisa.Id }), e => e.WorkTime100 > 0);
+        }
+
+        [Fact]
+        public void ImportedRowsNamingANewProjectInOtherLetterCaseAreStoredOnOneProject()
+        {
+            var user = LogOn("ida");
+            Thread.CurrentPrincipal = new TellaLinPrincipal(user, new[] { "projects@manage" }, new TellaLinIdentity(user));
+            var rows = new[] { "Neubau", "neubau" }.Select((name, i) => new ImportRow(new TimeEntryStub { ProjectName = name, LogonTime = new DateTime(2024, 3, 4 + i, 8, 0, 0), LogoffTime = new DateTime(2024, 3, 4 + i, 12, 0, 0) })).ToList();
+
+            Factory.TimeEntryService.EnhanceImportWithProjectsAndTasks(Connection, user.Id, ImportMode.All, rows);
+            var entries = Factory.TimeEntryService.ConvertToTimeEntries(Connection, user.Id, rows, out var projects, out var customers);
+            IoC.Kernel.Get<TellaLin.Interfaces.SyncService.ISyncService>().ApplyTimeEntries(Connection, user.Id, entries, projects, Factory.ProjectService.GetAllCommonTasks(Connection), customers, (step, max) => { });
+
+            var stored = Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = new DateTime(2024, 3, 4), LogoffTime = new DateTime(2024, 3, 5), UserId = user.Id }).Where(e => e.WorkTime100 > 0).ToList();
+            Assert.Equal(2, stored.Count);
+            Assert.Equal("Neubau", Factory.ProjectService.LoadProject(Connection, stored.Select(e => e.ProjectId).Distinct().Single(), default).ProjectName);
+        }
+
+        [Fact]
+        public void AnApproverWithoutAManualApproverIsApprovedByTheLeaderOfHisTeam()
+        {
+            var lena = LogOn("lena", UserRights.GroupAdministrator);
+            var mia = LogOn("mia");
+            var tom = LogOn("tom");
+            var team = new UserGroup { GroupName = "Team A", GroupType = GroupType.Team, GroupLeaderId = lena.Id };
+            team.GroupMembers = new List<UserGroupMember> { new UserGroupMember { UserGroupId = team.Id, UserId = mia.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix } };
+            Factory.UserGroupService.SaveUserGroup(Connection, team);
+            var approvals = IoC.Kernel.Get<TellaLin.Interfaces.ApprovalService.IApprovalService>();
+            approvals.SaveApprover(Connection, new ApproverStub { UserId = tom.Id, ApproverId = mia.Id, Origin = TellaLin.Enums.Approval.ApprovalOrigin.ChangeRequests, IsNew = true });
+
+            var approvers = approvals.GetApprovers(Connection, new List<Guid> { mia.Id, tom.Id }, TellaLin.Enums.Approval.ApprovalOrigin.ChangeRequests);
+
+            Assert.Equal(lena.Id, approvers.Single(a => a.UserId == mia.Id).ApproverId);
+            Assert.Equal(mia.Id, approvers.Single(a => a.UserId == tom.Id).ApproverId);
+        }
+
+        [Fact]
+        public void AnEntryOverlapsTheEntriesItMeetsButNotTheOnesItOnlyTouches()
+        {
+            var user = LogOn("olga");
+            var project = BookedProject(Connection, user, 40, null);
+            var day = new DateTime(2024, 3, 5);
+
+            Assert.All(new[] { (10, 4), (6, 4), (6, 8), (9, 2) }, span =>
+                Assert.True(Factory.TimeEntryService.CheckTimeEntryOverlapping(Connection, Entry(Connection, user, project, day.AddHours(span.Item1), span.Item2), out _), span.ToString()));
+            Assert.False(Factory.TimeEntryService.CheckTimeEntryOverlapping(Connection, Entry(Connection, user, project, day.AddHours(12), 2), out _));
+        }
+
+        [Fact]
+        public void SearchWithAnExcludedGroupLeavesOutItsMembersOnly()
+        {
+            var anna = LogOn("x-anna");
+            var ben = LogOn("x-ben");
+            var cleo = LogOn("x-cleo");
+            var teamA = new UserGroup { GroupName = "A", GroupType = GroupType.Team, GroupLeaderId = cleo.Id };
+            var teamB = new UserGroup { GroupName = "B", GroupType = GroupType.Team, GroupLeaderId = cleo.Id };
+            teamA.GroupMembers = new List<UserGroupMember> { new UserGroupMember { UserGroupId = teamA.Id, UserId = anna.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix } };
+            teamB.GroupMembers = new List<UserGroupMember>
+            {
+                new UserGroupMember { UserGroupId = teamB.Id, UserId = anna.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix },
+                new UserGroupMember { UserGroupId = teamB.Id, UserId = ben.Id, GroupType = GroupType.Team, MemberType = GroupMemberType.Fix }
+            };
+            Factory.UserGroupService.SaveUserGroup(Connection, teamA);
+            Factory.UserGroupService.SaveUserGroup(Connection, teamB);
+
+            var found = Factory.UserService.SearchUserLogonViews(Connection, new UserSearchStub { LogonName = "x-", UserFiltering = UserFiltering.AnyUser, IsNotInGroupIds = new[] { teamA.Id } });
+
+            Assert.Equal(new[] { "x-ben", "x-cleo" }, found.Select(u => u.LogonName));
+        }
+
+        [Fact]
         public void ProjectOverviewAddsThePoolsAndTheBookedHours()
         {
             var user = LogOn("paul");

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using PrilaVia.Utils;
@@ -72,6 +73,46 @@ namespace TellaLin.Tests.ClientServices
 			Assert.True(imported[0].IsCustomerDeleted);
 			Assert.False(imported[1].IsCustomerDeleted);
 			Assert.Equal("K-2", imported[1].CustomerRefNr);
+		}
+
+		/// <summary>
+		/// Copy as plain text (tab-separated) and paste back: a note with a line feed and a comma stays on its row and is read
+		/// back as it was written.
+		/// </summary>
+		[Fact]
+		public void CustomersCopiedAsTextAreImportedBack()
+		{
+			var columns = new[] { CustomerColumn.CustomerName, CustomerColumn.Notes };
+			var customer = new CustomerDto { CustomerName = "Acme", Notes = "Call back, Monday\nurgent" };
+			var service = ClientFactory.CustomerExportImportService;
+
+			var data = service.CreateClipboardData(columns, new[] { customer }, ViewingSystem.Decimal, ClipboardCommand.Copy);
+			var lines = Encoding.UTF8.GetString(((MemoryStream)data.GetData(DataFormats.Text)).ToArray()).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+			var imported = Assert.Single(service.ImportData(lines));
+
+			Assert.Equal(2, lines.Length);
+			Assert.Equal(("Acme", "Call back, Monday urgent"), (imported.CustomerName, imported.Notes));
+		}
+
+		/// <summary>
+		/// Copied rows also go to the clipboard as CF_HTML, whose header gives UTF-8 byte offsets: with umlauts in a name
+		/// the fragment the offsets mark is still the whole table.
+		/// </summary>
+		[Fact]
+		public void CustomersCopiedAsHtmlAreFoundByTheHeadersByteOffsets()
+		{
+			var customers = new[] { new CustomerDto { CustomerName = "Müller Söhne" } };
+
+			var data = ClientFactory.CustomerExportImportService.CreateClipboardData(new[] { CustomerColumn.CustomerName }, customers, ViewingSystem.Decimal, ClipboardCommand.Copy);
+			var html = ((MemoryStream)data.GetData(DataFormats.Html)).ToArray();
+			var header = Encoding.ASCII.GetString(html, 0, 105);
+			int Offset(string key) => int.Parse(Regex.Match(header, key + @":(\d+)").Groups[1].Value);
+			var fragment = Encoding.UTF8.GetString(html, Offset("StartFragment"), Offset("EndFragment") - Offset("StartFragment"));
+
+			Assert.Equal(html.Length, Offset("EndHTML"));
+			Assert.StartsWith("<!--StartFragment -->", fragment);
+			Assert.Contains("Müller Söhne", fragment);
+			Assert.EndsWith("</TABLE>", fragment);
 		}
 
 		[Fact]

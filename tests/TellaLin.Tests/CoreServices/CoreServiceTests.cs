@@ -19,6 +19,7 @@ using TellaLin.Core.Services.UserGroupService.Dto;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Dao.Groups;
 using TellaLin.Dao.Users;
+using TellaLin.Enums.CustomFields;
 using TellaLin.Enums.Groups;
 using TellaLin.Enums.Mails;
 using TellaLin.Enums.Reporting;
@@ -332,6 +333,70 @@ namespace TellaLin.Tests.CoreServices
             var users = new TpAuthenticationService().SearchAuthorizedUsers(out var fault, LogOn("anna"), new UserSearchDto { UserFiltering = filtering, UserIds = ids });
             Assert.True(fault == null, fault?.Message);
             Assert.Equal(expected, string.Join(" ", users.Select(u => u.LogonName).OrderBy(n => n)));
+        }
+
+        /// <summary>The user report (GetReportUsers) shows anna's own remaining and additional leave, not her previous leave per day.</summary>
+        [Fact]
+        public void TheUserReportShowsTheUsersOwnRemainingAndAdditionalLeave()
+        {
+            var connection = Connection("anna");
+            var anna = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
+            anna.DefaultPreviousLeavePerDay = 8;
+            anna.DefaultRemainingLeave = 24;
+            anna.DefaultAdditionalLeave = 12;
+            Factory.UserService.SaveUser(connection, anna);
+            anna = Factory.UserService.LoadUser(connection, connection.CurrentUserId);
+
+            var user = new ReportingServiceImpl().GetReportUsers(out var fault, LogOn("anna"), new UserSearchDto { UserFiltering = UserFiltering.Principal }).Single();
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(new double?[] { anna.DefaultRemainingLeave, anna.DefaultAdditionalLeave }, new[] { user.DefaultRemainingLeave, user.DefaultAdditionalLeave });
+            Assert.NotEqual(anna.DefaultPreviousLeavePerDay, user.DefaultRemainingLeave);
+        }
+
+        /// <summary>The document store's folder rename and recursive settings (035 DocumentStoreEditorViewModel) on "/Plan" and "/Akten":
+        /// their subfolders change with them, the siblings "/Plan2" and "/Akten2", whose paths they prefix, stay as they are.</summary>
+        [Fact]
+        public void RenamingOrSettingAFolderLeavesASiblingWhosePathItPrefixes()
+        {
+            IoC.Kernel.Get<TellaLin.Interfaces.DocumentService.IDocumentService>().CreateFolder(Connection("anna"), SourceData.Project, "/", "documentStore@access", "documentStore@manage", Guid.Empty);
+            var service = new DocumentServiceImpl();
+            TpFault fault = null;
+            foreach (var path in new[] { "/Akten", "/Akten/2024", "/Akten2", "/Plan", "/Plan/2024", "/Plan2" })
+            {
+                service.CreateFolder(out fault, LogOn("anna"), SourceData.Project, path, "documentStore@access", "documentStore@manage", Guid.Empty);
+                Assert.True(fault == null, fault?.Message);
+            }
+
+            service.UpdateFolderSettings(out fault, LogOn("anna"), SourceData.Project, "/Akten", "Akten", "document@access", "documentStore@manage", null, true, false);
+            Assert.True(fault == null, fault?.Message);
+            service.RenameFolder(out fault, LogOn("anna"), SourceData.Project, "/Plan", "/Entwurf");
+            Assert.True(fault == null, fault?.Message);
+            Assert.Equal(new[] { "/ documentStore@access", "/Akten document@access", "/Akten/2024 document@access", "/Akten2 documentStore@access", "/Entwurf documentStore@access",
+                "/Entwurf/2024 documentStore@access", "/Plan2 documentStore@access" },
+                service.ListFolder(out fault, LogOn("anna"), SourceData.Project).Select(f => f.Path + " " + f.AccessPermission).OrderBy(p => p, StringComparer.Ordinal));
+        }
+
+        /// <summary>SearchMonthlySummaries for anna and gast, who both booked last month and whose summaries of it are stored:
+        /// each summary starts from the user's own previous overtime, as searched alone, not from the other's summary before it in the list.</summary>
+        [Fact]
+        public void EachUsersMonthlySummaryStartsFromTheirOwnPreviousOvertime()
+        {
+            var anna = Connection("anna");
+            var lastMonth = TimeHelper.FirstDateInMonth(TimeHelper.Today).AddMonths(-1);
+            var project = BookPlanning(lastMonth.AddDays(2).AddHours(8));
+            var gast = Factory.UserService.EvaluateUserId(anna, "gast");
+            var day = lastMonth.AddDays(3).AddHours(8);
+            new TimeEntryServiceImpl().ValidateAndSaveTimeEntryCopiesMultipleUsers(out var fault, LogOn("anna"), new TimeEntryCopiesDto { IsNew = true, LogonTime = day, LogoffTime = day.AddHours(1), Duration = 1,
+                Weekdays = TellaLin.Enums.TimeEntries.Weekdays.All, Usage = TellaLin.Enums.TimeEntries.TimeEntryType.Project, Description = "Planung", ProjectId = project.Id, TaskId = project.TaskList?.FirstOrDefault()?.Id ?? Guid.Empty }, new[] { gast });
+            Assert.True(fault == null, fault?.Message);
+            foreach (var user in new[] { anna.CurrentUserId, gast })
+                Assert.NotNull(Factory.SummaryService.CalculateMonthlySummary(anna, user, lastMonth.Month, lastMonth.Year));
+            List<MonthlySummaryDto> Search(params Guid[] users) => new SummaryServiceImpl().SearchMonthlySummaries(out _, LogOn("anna"), new MonthlySummarySearchDto
+                { UserFiltering = UserFiltering.Filtered, UserIds = users, TimeFrameFiltering = TimeFrameFiltering.TimeFrameAsMonth, StartReporting = lastMonth, EndReporting = lastMonth });
+
+            var both = Search(anna.CurrentUserId, gast);
+            Assert.Equal(2, both.Count);
+            Assert.All(both, s => Assert.Equal(Search(s.User.Id).Single().PreviousOvertime, s.PreviousOvertime));
         }
     }
 }

@@ -10,6 +10,7 @@ using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Localization;
 using TellaLin.Business;
 using TellaLin.Business.Updates;
+using TellaLin.CommonDialogs.Common.Controls;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Dao.Security;
 using TellaLin.Dao.Users;
@@ -20,6 +21,7 @@ using TellaLin.Module.Infrastructure.DatabaseProvider;
 using TellaLin.MVVM.Controller;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.Profiles.Content;
+using TellaLin.Tests.Business;
 using TellaLin.Wpf.Common.UI.NavigationEvents;
 using Xunit;
 using HolidayService = TellaLin.HolidayEditor.ClientHolidayService;
@@ -118,6 +120,47 @@ namespace TellaLin.Tests.Programs
             Assert.Equal(new DateTime(2025, 5, 1), district.OfficialHolidays.Single().GetDate(2025));
         }
 
+        /// <summary>
+        /// The editor's holiday list: a holiday pasted into another district is an unsaved change, which closing asks to
+        /// save; one dropped while no district is shown stays in its own district.
+        /// </summary>
+        [Fact]
+        public void HolidayEditorKeepsPastedAndDroppedHolidays()
+        {
+            var file = Path.GetTempFileName();
+            var bavaria = new District { Name = "Bayern", OfficialHolidays = new List<IOfficialHoliday> { new FixHoliday { Name = "Heilige Drei Könige", Day = 6, Month = 1 } } };
+            var berlin = new District { Name = "Berlin", OfficialHolidays = new List<IOfficialHoliday>() };
+            HolidayService.InitBinding();
+            IoC.Kernel.Get<IClientHolidayService>().SetHolidayDefinitionsToXml(file, new List<ICountry> { new Country { Name = "Deutschland", Culture = "de-DE", Districts = new List<IDistrict> { bavaria, berlin } } });
+
+            Localization.BaseDirectoryReader = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "locale");
+            using (var form = new MainForm { LocalizationSource = "TellaLin.HolidayEditor" })
+            {
+                RunWithFile(form, "openDialog", file, "privateOpenXML");
+                var view = (HolidayView)Field(form, "holidayView");
+                var country = ((CountryTree)Field(form, "countryTree")).GetCountries().Single();
+                var source = country.Districts.Single(d => d.Name == "Bayern");
+                var target = country.Districts.Single(d => d.Name == "Berlin");
+
+                // Mono keeps the list's selection in its window.
+                Assert.NotEqual(IntPtr.Zero, view.Handle);
+                view.SetHolidayList(source, country, 2025);
+                view.Items[0].Selected = true;
+                view.CopyHoliday(form, EventArgs.Empty);
+                view.SetHolidayList(target, country, 2025);
+                view.PasteHoliday(form, EventArgs.Empty);
+
+                Assert.Equal("Heilige Drei Könige", target.OfficialHolidays.Single().Name);
+                Assert.True(view.HasChanged);
+
+                view.SetHolidayList(null, null, 2025);
+                var drop = new DragEventArgs(new DataObject(new HolidayClipboardData(source.OfficialHolidays.ToList(), source)), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move);
+                typeof(HolidayView).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { drop });
+
+                Assert.Equal("Heilige Drei Könige", source.OfficialHolidays.Single().Name);
+            }
+        }
+
         internal class TestKernel : Kernel
         {
             private readonly IEventAggregator aggregator = new EventAggregator();
@@ -135,6 +178,32 @@ namespace TellaLin.Tests.Programs
             {
                 Factory.UserService.SaveUser(Connection, Factory.UserService.CreateUser(Connection, "bert", Factory.ClientApplicationKeys, UserRights.User));
                 message.DialogResult = true;
+            }
+        }
+
+        /// <summary>
+        /// A profile's worktime page: the overtime restriction with the first mode is stored as UntilZero and shown again
+        /// when the profile is reopened; a cleared restriction is stored as None.
+        /// </summary>
+        [Fact]
+        public void ProfileWorktimeSettingsStoreTheChosenOvertimeRestriction()
+        {
+            var user = BusinessTests.LogOn(Database(), "lena");
+            using (var control = new WorktimeSettingsControl())
+            {
+                var restrict = (CheckBox)Field(control, "chkRestrictMaxOvertime");
+                var cutMode = (ComboBox)Field(control, "cboCutMode");
+                control.Initialize(user);
+                restrict.Checked = true;
+                cutMode.SelectedIndex = 0;
+                control.TakeData();
+                Assert.Equal(OvertimeCutMode.UntilZero, user.DefaultOvertimeCutMode);
+
+                control.Initialize(user);
+                Assert.Equal((true, 0), (restrict.Checked, cutMode.SelectedIndex));
+                restrict.Checked = false;
+                control.TakeData();
+                Assert.Equal(OvertimeCutMode.None, user.DefaultOvertimeCutMode);
             }
         }
 
