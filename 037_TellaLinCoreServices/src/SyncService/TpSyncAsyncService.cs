@@ -78,27 +78,7 @@ namespace TellaLin.Core.Services.SyncService
                 });
                 // Exactly one final callback is sent, either SyncFailed or SyncSucceeded, after
                 // the progress updates.
-                try
-                {
-                    if (fault != null)
-                    {
-                        callback.SyncFailed(fault);
-                        return;
-                    }
-                    callback.SyncSucceeded();
-                }
-                catch (CommunicationException)
-                {
-                    // The client is no longer reachable, so there is nobody left to notify.
-                }
-                catch (TimeoutException)
-                {
-                    // The client is no longer reachable, so there is nobody left to notify.
-                }
-                catch (ObjectDisposedException)
-                {
-                    // The client is no longer reachable, so there is nobody left to notify.
-                }
+                SendFinalCallback(callback, fault);
             });
         }
 
@@ -155,28 +135,26 @@ namespace TellaLin.Core.Services.SyncService
                 });
                 // The fault from the background work is reported through the callback, because no
                 // caller is waiting for a return value.
-                try
-                {
-                    if (fault != null)
-                    {
-                        callback.SyncFailed(fault);
-                        return;
-                    }
-                    callback.SyncSucceeded();
-                }
-                catch (CommunicationException)
-                {
-                    // The client is no longer reachable, so there is nobody left to notify.
-                }
-                catch (TimeoutException)
-                {
-                    // The client is no longer reachable, so there is nobody left to notify.
-                }
-                catch (ObjectDisposedException)
-                {
-                    // The client is no longer reachable, so there is nobody left to notify.
-                }
+                SendFinalCallback(callback, fault);
             });
+        }
+
+        /// <summary>
+        /// Sends the final callback, SyncFailed or SyncSucceeded; a client that is no longer
+        /// reachable has nobody left to notify.
+        /// </summary>
+        private static void SendFinalCallback(ITpSyncCallbackService callback, TpFault fault)
+        {
+            try
+            {
+                if (fault != null)
+                    callback.SyncFailed(fault);
+                else
+                    callback.SyncSucceeded();
+            }
+            catch (Exception exc) when (exc is CommunicationException || exc is TimeoutException || exc is ObjectDisposedException)
+            {
+            }
         }
     }
 }
