@@ -829,22 +829,7 @@ namespace TellaLin.Business
                             // Personal and banking fields are imported only when the principal has
                             // "userSensitive@import".
                             if (!Thread.CurrentPrincipal.IsInRole("userSensitive@import"))
-                            {
-                                iuser.BirthName = string.Empty;
-                                iuser.PrivatePostalAddress = string.Empty;
-                                iuser.Birthday = null;
-                                iuser.Birthplace = string.Empty;
-                                iuser.Nationality = string.Empty;
-                                iuser.DateOfJoining = null;
-                                iuser.DateOfLeaving = null;
-                                iuser.InsurancePolicyNumber = string.Empty;
-                                iuser.JobDescription = string.Empty;
-                                iuser.BankingInstitut = string.Empty;
-                                iuser.InternationalBankAccountNumber = string.Empty;
-                                iuser.BankIdentifierCode = string.Empty;
-                                iuser.HourlyWage = 0;
-                                iuser.Salary = 0;
-                            }
+                                ClearPersonalAndBankingFields(iuser);
                             users.Add(this.PrivateSaveUser(connection, iuser, false));
                             transaction.Flush();
                         }
@@ -984,20 +969,7 @@ namespace TellaLin.Business
             user.DefaultOvertimeStartsAt = 0;
             user.DefaultAnnualLeaveAsDays = 0;
 
-            user.BirthName = string.Empty;
-            user.PrivatePostalAddress = string.Empty;
-            user.Birthday = null;
-            user.Birthplace = string.Empty;
-            user.Nationality = string.Empty;
-            user.DateOfJoining = null;
-            user.DateOfLeaving = null;
-            user.InsurancePolicyNumber = string.Empty;
-            user.JobDescription = string.Empty;
-            user.BankingInstitut = string.Empty;
-            user.InternationalBankAccountNumber = string.Empty;
-            user.BankIdentifierCode = string.Empty;
-            user.HourlyWage = 0;
-            user.Salary = 0;
+            ClearPersonalAndBankingFields(user);
 
             user.PasswordSalt = null;
             user.Md5PassHash = null;
@@ -1021,6 +993,24 @@ namespace TellaLin.Business
             {
                 LogService.LogException(GetType(), ex);
             }
+        }
+
+        private static void ClearPersonalAndBankingFields(IUser user)
+        {
+            user.BirthName = string.Empty;
+            user.PrivatePostalAddress = string.Empty;
+            user.Birthday = null;
+            user.Birthplace = string.Empty;
+            user.Nationality = string.Empty;
+            user.DateOfJoining = null;
+            user.DateOfLeaving = null;
+            user.InsurancePolicyNumber = string.Empty;
+            user.JobDescription = string.Empty;
+            user.BankingInstitut = string.Empty;
+            user.InternationalBankAccountNumber = string.Empty;
+            user.BankIdentifierCode = string.Empty;
+            user.HourlyWage = 0;
+            user.Salary = 0;
         }
 
         public void UpdateUserProfileDefaults(ITellaLinConnection connection, Guid userId, DateTime? firstEntry, ISummary summary, IYearlySummary yearlySummary)
