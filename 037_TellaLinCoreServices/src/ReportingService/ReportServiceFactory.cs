@@ -1085,16 +1085,6 @@ namespace TellaLin.Core.Services.ReportingService
 
             FillAuditData(dto, timeEntry);
 
-            if (Thread.CurrentPrincipal.IsInRole("lastUpdate@access"))
-            {
-                dto.CreatedBy = timeEntry.CreatedBy;
-                dto.Created = timeEntry.Created;
-                dto.LastUpdateBy = timeEntry.LastUpdateBy;
-                dto.LastUpdate = timeEntry.LastUpdate;
-                dto.CreatedByUser = timeEntry.CreatedByUser?.UserName ?? timeEntry.CreatedByUser?.LogonName ?? string.Empty;
-                dto.LastUpdateByUser = timeEntry.LastUpdateByUser?.UserName ?? timeEntry.LastUpdateByUser?.LogonName ?? string.Empty;
-            }
-
             dto.ProjectId = timeEntry.ProjectId;
             dto.TaskId = timeEntry.TaskId;
             dto.ProjectUserId = timeEntry.UserId;
