@@ -119,8 +119,7 @@ namespace TellaLin.Core.Services
                     // stop the others; the audit region's fault holds this user's outcome, and
                     // fault keeps the first failure among the users processed, unless short-time
                     // work replaces it at the end.
-                    var earlierFault = fault;
-                    region.Fault = fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () =>
+                    region.Fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () =>
                     {
                         using (new ProfileRegion("ConvertOvertimeAndLeave"))
                         {
@@ -159,7 +158,7 @@ namespace TellaLin.Core.Services
                             SummaryServiceCacheBl.ClearYearlySummaryCacheData(connection, userId);
                         }
                     });
-                    fault = earlierFault ?? fault;
+                    fault ??= region.Fault;
                 }
             }
 
@@ -228,8 +227,7 @@ namespace TellaLin.Core.Services
                 if (principal.IsNotNull())
                     principal.Identity = new TellaLinIdentity(user);
 
-                var earlierFault = fault;
-                fault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () =>
+                var deleteFault = ServiceHelper.ExecuteSafeCall(exc => TechLogService.LogException(typeof(TimeEntryServiceImpl), exc), () =>
                 {
                     using (new ProfileRegion("DeleteConvertOvertimeAndLeaveEntry"))
                     {
@@ -268,7 +266,7 @@ namespace TellaLin.Core.Services
                         }
                     }
                 });
-                fault = earlierFault ?? fault;
+                fault ??= deleteFault;
             }
         }
     }
