@@ -89,7 +89,7 @@ namespace TellaLin.Datafox.DataAccessLayer.Database
         /// Gets or sets the device's baud rate.
         /// </summary>
         [PropertyName("BAUD")]
-        [System.ComponentModel.DefaultValue(34800)]
+        [System.ComponentModel.DefaultValue(38400)]
         public int BaudRate { get; set; }
 
         /// <summary>
