@@ -167,6 +167,9 @@ namespace TellaLin.Datafox.DataAccessLayer.Database
                     allQuery = allQuery.Where(t => t.SaveAsName.ToLower().Contains(search.SearchValue.ToLower()) || t.Error.ToLower().Contains(search.SearchValue.ToLower()) || t.ProjectName.ToLower().Contains(search.SearchValue.ToLower()) || t.TaskName.ToLower().Contains(search.SearchValue.ToLower()) || t.TransponderId.Contains(search.SearchValue));
                 }
 
+                // Newest first, ordered before paging so pages follow that order.
+                allQuery = allQuery.OrderByDescending(t => t.LoggedTime);
+
                 // FirstRow rows are skipped and LastRow - FirstRow taken, so LastRow is exclusive.
                 // For example, FirstRow 20 and LastRow 40 yield up to 20 rows. A LastRow of
                 // int.MaxValue means no limit.
@@ -180,8 +183,8 @@ namespace TellaLin.Datafox.DataAccessLayer.Database
                     allQuery = allQuery.Take(search.LastRow - search.FirstRow);
                 }
 
-                // Newest first. ToList runs the query before the LinqProvider is disposed.
-                return allQuery.OrderByDescending(t => t.LoggedTime).ToList();
+                // ToList runs the query before the LinqProvider is disposed.
+                return allQuery.ToList();
             }
         }
 
