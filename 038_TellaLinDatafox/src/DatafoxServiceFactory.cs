@@ -85,7 +85,7 @@ namespace TellaLin.Datafox
         metadataBehavior = new ServiceMetadataBehavior()
         {
           HttpGetEnabled = true,
-          HttpsGetEnabled = true
+          HttpsGetEnabled = baseAddresses.Any(uri => uri.Scheme == Uri.UriSchemeHttps)
         };
         serviceHost.Description.Behaviors.Add((IServiceBehavior) metadataBehavior);
       }
