@@ -96,7 +96,11 @@ namespace TellaLin.Dao.AuditTrail
         /// </summary>
         [OneToMany(typeof(AuditObject), "ParentDataId", OrmType.Select)]
         [BindPropertyTo(typeof(AuditObject))]
-        public List<IAuditObjectModification> ObjectModifications { get; set; }
+        public List<IAuditObjectModification> ObjectModifications
+        {
+            get { return this.objectModifications; }
+            set { this.objectModifications = value; }
+        }
 
         private List<IAuditObjectModification> objectModifications = new List<IAuditObjectModification>();
     }
