@@ -27,6 +27,7 @@ namespace TellaLin.Dao.Projects
             this.Usage = TimeEntryType.WorkTime;
             this.CostFactor = 1;
             this.WorktimeFactor = 1;
+            this.BudgetFactor = 1;
         }
 
         [PropertyName("TASK")]
