@@ -21,15 +21,25 @@ namespace TellaLin.Dao.SearchCriterias
 				
 				// Undefined requests both groups: public filters plus the current user's private
 				// ones.
-				if (this.Confidentiality == Confidentiality.Undefined
-					|| this.Confidentiality == Confidentiality.Public)
+				if (this.Confidentiality == Confidentiality.Undefined)
+				{
+					con.Add(new Parenthesize(ConditionOperator.And,
+						new AndCondition(typeof(TimeEntryFilter), "Confidentiality",
+							Confidentiality.Public),
+						new Parenthesize(ConditionOperator.Or,
+							new AndCondition(typeof (TimeEntryFilter), "Confidentiality",
+								Confidentiality.Private),
+							new AndCondition(typeof (TimeEntryFilter), "CreatedBy",
+								UserId))));
+				}
+
+				if (this.Confidentiality == Confidentiality.Public)
 				{
 					con.Add(new AndCondition(typeof(TimeEntryFilter), "Confidentiality",
 						Confidentiality.Public));
 				}
 
-				if (this.Confidentiality == Confidentiality.Undefined
-					|| this.Confidentiality == Confidentiality.Private)
+				if (this.Confidentiality == Confidentiality.Private)
 				{
 					// Private filters must also be created by UserId, so no user sees another
 					// user's private filters; an unset UserId is Guid.Empty.
