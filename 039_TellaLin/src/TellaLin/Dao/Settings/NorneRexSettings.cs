@@ -53,9 +53,9 @@ namespace TellaLin.Dao.Settings
         {
             get
             {
-                // Only values below 6 are returned as stored; 6 or more, and NaN, read back as 10.
-                // For example, stored 5 gives 5, stored 8 gives 10.
-                if (!(acceptedTimeOfInactivity < 6))
+                // Hours, as the options store them (0 to 6); values above 6, and NaN, read back as
+                // 10. For example, stored 0.25 gives 0.25, stored 6 gives 6, stored 8 gives 10.
+                if (!(acceptedTimeOfInactivity <= 6))
                     return 10;
                 else
                     return acceptedTimeOfInactivity;
