@@ -149,17 +149,17 @@ namespace TellaLin.Dao.Users
             {
                 yearRange =
                     new Parenthesize(
-                        // limit by end year
+                        // any month of a year between start and end year
                         new Parenthesize(
                             new Parenthesize(
                                 new AndCondition(typeof(Summary), "Year",
-                                    QueryOperator.Smaller, StartReporting.Year),
+                                    QueryOperator.Greater, StartReporting.Year),
                                 new AndCondition(typeof(Summary), "Year",
-                                    QueryOperator.Greater, EndReporting.Year)
+                                    QueryOperator.Smaller, EndReporting.Year)
                             )
                         ),
 
-                        // must be a month greater or equal the start month or
+                        // or a month greater or equal the start month or
                         // smaller or equal end month
                         new Parenthesize(ConditionOperator.Or,
                             // if year equal start year, check for month
