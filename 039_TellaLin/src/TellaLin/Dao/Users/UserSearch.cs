@@ -228,7 +228,7 @@ namespace TellaLin.Dao.Users
       var subselectUserId = new ConditionList(new Join(typeof(UserGroup), "Id", typeof(UserGroupMember), "UserGroupId"), new AndCondition(typeof(UserGroup), "GroupLeaderId", coverageId));
 
       // Check for exposed Users or Administrator ID (User.Id?)
-      var userSelect = new AndCondition(typeof(User), "Id", this.CoverageUserId);
+      var userSelect = new AndCondition(typeof(User), "Id", coverageId);
 
       // Union All
       var unionAll = new UnionAll(new SubSelect(typeof(UserGroupMember), "UserId", subselectUserId), new SubSelect(typeof(UserGroupMember), "UserId", groupMemberSub), new SubSelect(typeof(User), "Id", userSelect));
