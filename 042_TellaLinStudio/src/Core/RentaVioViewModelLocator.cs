@@ -49,38 +49,41 @@ namespace TellaLin.Studio.Core
         private static MainWindowViewModel backingMainWindowViewModel;
 
         /// <summary>
-        /// Every read disposes the previous instance and then fetches a new one from the kernel.
-        /// Binding to this property more than once therefore ends the earlier consumer's instance.
+        /// Every read fetches an instance from the kernel, then disposes the previous instance
+        /// unless the kernel returned that same instance again.
+        /// Binding to this property more than once therefore shares the single instance.
         /// </summary>
         public static MainWindowViewModel MainWindowViewModel
         {
             get
             {
+                var instance = IoC.Kernel.Get<MainWindowViewModel>();
                 // The IsDisposed check avoids disposing the same instance twice when something
                 // else has already disposed it.
-                if (backingMainWindowViewModel != null && !backingMainWindowViewModel.IsDisposed)
+                if (backingMainWindowViewModel != null && !ReferenceEquals(backingMainWindowViewModel, instance) && !backingMainWindowViewModel.IsDisposed)
                 {
                     backingMainWindowViewModel.Dispose();
                 }
                 // The field is set before the value is returned, so the next read can find and
                 // dispose this instance.
-                backingMainWindowViewModel = IoC.Kernel.Get<MainWindowViewModel>();
+                backingMainWindowViewModel = instance;
                 return backingMainWindowViewModel;
             }
         }
         /// <summary>
-        /// Follows the same rule: the previous instance is disposed first, then a new one is
-        /// fetched.
+        /// Follows the same rule: an instance is fetched first, then the previous one is
+        /// disposed if it differs.
         /// </summary>
         public static StartViewModel StartViewModel
         {
             get
             {
-                if (backingStartViewModel != null && !backingStartViewModel.IsDisposed)
+                var instance = IoC.Kernel.Get<StartViewModel>();
+                if (backingStartViewModel != null && !ReferenceEquals(backingStartViewModel, instance) && !backingStartViewModel.IsDisposed)
                 {
                     backingStartViewModel.Dispose();
                 }
-                backingStartViewModel = IoC.Kernel.Get<StartViewModel>();
+                backingStartViewModel = instance;
                 return backingStartViewModel;
             }
         }
@@ -145,35 +148,37 @@ namespace TellaLin.Studio.Core
         }
 
         /// <summary>
-        /// Disposes the previous instance first, then resolves through the binding registered for
-        /// this type in the static constructor.
+        /// Resolves through the binding registered for this type in the static constructor, then
+        /// disposes the previous instance if it differs.
         /// </summary>
         public static EnterPasswordViewModel EnterPasswordViewModel
         {
             get
             {
-                if (backingEnterPasswordViewModel != null && !backingEnterPasswordViewModel.IsDisposed)
+                var instance = IoC.Kernel.Get<EnterPasswordViewModel>();
+                if (backingEnterPasswordViewModel != null && !ReferenceEquals(backingEnterPasswordViewModel, instance) && !backingEnterPasswordViewModel.IsDisposed)
                 {
                     backingEnterPasswordViewModel.Dispose();
                 }
-                backingEnterPasswordViewModel = IoC.Kernel.Get<EnterPasswordViewModel>();
+                backingEnterPasswordViewModel = instance;
                 return backingEnterPasswordViewModel;
             }
         }
 
         /// <summary>
-        /// Follows the same rule: the previous instance is disposed first, then a new one is
-        /// fetched.
+        /// Follows the same rule: an instance is fetched first, then the previous one is
+        /// disposed if it differs.
         /// </summary>
         public static StudioClosingViewModel StudioClosingViewModel
         {
             get
             {
-                if (backingStudioClosingViewModel != null && !backingStudioClosingViewModel.IsDisposed)
+                var instance = IoC.Kernel.Get<StudioClosingViewModel>();
+                if (backingStudioClosingViewModel != null && !ReferenceEquals(backingStudioClosingViewModel, instance) && !backingStudioClosingViewModel.IsDisposed)
                 {
                     backingStudioClosingViewModel.Dispose();
                 }
-                backingStudioClosingViewModel = IoC.Kernel.Get<StudioClosingViewModel>();
+                backingStudioClosingViewModel = instance;
                 return backingStudioClosingViewModel;
             }
         }
