@@ -169,7 +169,9 @@ namespace TellaLin.Studio.ViewModels
                             fault = null;
                         }
 
-                        if (EvaluateFault(
+                        // The result counts only while the parameter is still the current
+                        // authentication, i.e. the profile was not reset or changed meanwhile.
+                        if (ReferenceEquals(authentication, Authentication) && EvaluateFault(
                             serviceRequestSuccess,
                             fault,
                             new DynamicCommand(sender => EvaluatePasswordProtection(authentication))))
@@ -186,9 +188,8 @@ namespace TellaLin.Studio.ViewModels
                                 Authentication.Permissions = validated?.ValidatedPermissions != null
                                     ? new HashSet<string>(validated.ValidatedPermissions)
                                     : new HashSet<string>();
-                                // These write to the Authentication property, not the parameter.
-                                // They assume the profile has not changed while the call was
-                                // pending.
+                                // These write to the Authentication property, which is the
+                                // parameter here.
                                 Authentication.CustomerToken = validated?.CustomerToken;
                                 LastWorktime = null;
                                 Connected = true;
@@ -207,6 +208,7 @@ namespace TellaLin.Studio.ViewModels
                     {
                         if (authenticated == true)
                         {
+                            Authentication = auth2;
                             Error = null;
                             LastWorktime = null;
                             Connected = true;
