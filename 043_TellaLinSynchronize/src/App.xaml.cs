@@ -193,16 +193,16 @@ namespace TellaLin.Synchronize
                 {
                     TellaLin.Core.Services.AuthenticationService.Dto.TpFault fault = null;
 
-                    SecuredWebCall(service, () =>
+                    bool validated = SecuredWebCall(service, () =>
                     {
                         service.EndValidateAuthentication(out fault, async);
                     });
                     var tpAuthenticationFault = fault as TellaLin.Core.Services.AuthenticationService.Dto.TpAuthenticationFault;
 
 
-                    // A failed call leaves fault null, so with no password hash it is also treated
-                    // as an unsecured account.
-                    if (String.IsNullOrEmpty(auth.TpHashedPwd) &&
+                    // A failed call leaves fault null; it is treated as an unsecured account,
+                    // with or without a password hash.
+                    if (!validated || String.IsNullOrEmpty(auth.TpHashedPwd) &&
                         (fault == null || tpAuthenticationFault == null))
                     {
                         System.Windows.MessageBox.Show(TellaLin.Synchronize.Resources.Resource.AccountNotSecured, ApplicationHelper.GetProductLabel(ProductLine.Monitoring));
