@@ -53,7 +53,7 @@ namespace TellaLin.Synchronize.Core
 
 		/// <summary>
 		/// Runs on a background thread. It opens all hosts, signals Start, then blocks until Stop.
-		/// An exception from Open escapes before StartEvent is set, so Start would wait forever.
+		/// An exception from Open escapes before StartEvent is set, and Start rethrows it.
 		/// </summary>
 		private static void RunServiceHost()
 		{
@@ -106,8 +106,12 @@ namespace TellaLin.Synchronize.Core
 		{
 			// Uses delegate BeginInvoke, which the .NET Framework supports, to run the hosts on a
 			// pool thread while this caller waits.
-			new Action(RunServiceHost).BeginInvoke(null, null);
-			StartEvent.WaitOne();
+			var run = new Action(RunServiceHost);
+			var result = run.BeginInvoke(null, null);
+			if (WaitHandle.WaitAny(new WaitHandle[] { StartEvent, result.AsyncWaitHandle }) == 1)
+			{
+				run.EndInvoke(result);
+			}
 		}
 
 		public static void Stop()
