@@ -92,13 +92,13 @@ namespace TellaLin.Synchronize.ViewModels
                                     // (case-insensitive), then logon name, then a save-as name
                                     // containing the user, then the authenticated identity, then
                                     // the authenticated user, and last the first profile. An empty
-                                    // profile list makes the final First() throw.
+                                    // profile list leaves no profile selected.
                                     SelectedUserProfile = ValidUserProfiles.FirstOrDefault(up => up.Email != null && up.Email.Equals(InitializationData.EmailAdress, StringComparison.InvariantCultureIgnoreCase))??
                                                           ValidUserProfiles.FirstOrDefault(up => up.LogonName.Equals(ReferencedUser, StringComparison.InvariantCultureIgnoreCase)) ??
                                                           ValidUserProfiles.FirstOrDefault(up => up.SaveAsName.Contains(ReferencedUser)) ??
                                                           ValidUserProfiles.FirstOrDefault(up => up.LogonName == MelneTixServiceLocator.Authentication.Identity) ??
                                                           ValidUserProfiles.FirstOrDefault(up => up.LogonName == MelneTixServiceLocator.Authentication.TpUser) ??
-                                                          ValidUserProfiles.First();
+                                                          ValidUserProfiles.FirstOrDefault();
                                 }
                             }
 
