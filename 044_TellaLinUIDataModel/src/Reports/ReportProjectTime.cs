@@ -64,7 +64,7 @@ namespace TellaLin.UIDataModel.Reports
         /// </summary>
         public string PoolType { get { return times.PoolType; } }
         public Guid ParentProjectId { get { return ((IReportProject)times).ParentProjectId; } }
-        public Guid ProjectOwnerId { get { return ((IReportProject)times).ParentProjectId; } }
+        public Guid ProjectOwnerId { get { return ((IReportProject)times).ProjectOwnerId; } }
         public string ProjectOwner { get { return ((IReportProject)times).ProjectOwner; } }
         public string Currency { get { return ((IReportProject)times).Currency; } }
         public double PricePerHour { get { return times.PricePerHour; } }
