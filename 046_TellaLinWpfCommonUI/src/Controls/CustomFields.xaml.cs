@@ -474,11 +474,8 @@ namespace TellaLin.Wpf.Common.UI.Controls
                                 Mode = BindingMode.TwoWay
                             });
 
-                            // The unit is already shown as the check box text, so it is cleared to
-                            // keep the unit column empty for this row. This changes the template
-                            // object itself, so a later rebuild shows the check box without that
-                            // text.
-                            fieldTemplate.Unit = null;
+                            // The unit is already shown as the check box text, so the unit column
+                            // stays empty for this row.
 
                             break;
                         }
@@ -501,7 +498,7 @@ namespace TellaLin.Wpf.Common.UI.Controls
 
                 // The unit column is filled only for non-empty units; Auto width lets it collapse
                 // to zero when no row has one.
-                if (!string.IsNullOrEmpty(fieldTemplate.Unit))
+                if (!string.IsNullOrEmpty(fieldTemplate.Unit) && fieldTemplate.FieldType != CustomFieldType.Bool)
                 {
                     var unit = new TextBlock
                     {
