@@ -87,7 +87,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                             if (EvaluateFault(res, fault, null, Authentication) ||
                                 foundUserProfiles != null && foundUserProfiles.Any())
                             {
-                                UserProfiles = foundUserProfiles.
+                                UserProfiles = (foundUserProfiles ?? new List<UserProfileDto>()).
                                                 Where(up =>
                                                     up.LogonName.StartsWith(searchValue, StringComparison.CurrentCultureIgnoreCase) ||
                                                     up.SaveAsName.StartsWith(searchValue, StringComparison.CurrentCultureIgnoreCase)).
