@@ -5,6 +5,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
     using System.Drawing;
     using System.IO;
     using System.Linq;
+    using System.Runtime.InteropServices;
     using System.Windows;
     using System.Windows.Interop;
     using System.Windows.Media.Imaging;
@@ -27,6 +28,10 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
     {
         private Func<AuthenticationServiceDelegate> authenticationServiceFunc;
         private Func<UserProfileServiceDelegate> userProfileServiceFunc;
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         public UserProfileControlViewModel(
             Func<AuthenticationServiceDelegate> authenticationService = null,
@@ -175,7 +180,15 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                                 using (var image = Image.FromStream(new MemoryStream(data.ImageData)))
                                 using (var bmp = image.ToBitmap())
                                 {
-                                    this.ProfileImage = Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(bmp.Width, bmp.Height));
+                                    var hBitmap = bmp.GetHbitmap();
+                                    try
+                                    {
+                                        this.ProfileImage = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(bmp.Width, bmp.Height));
+                                    }
+                                    finally
+                                    {
+                                        DeleteObject(hBitmap);
+                                    }
                                 }
 
                                 okAction.Invoke();
