@@ -33,11 +33,14 @@ namespace TellaLin.Wpf.Extensions.Converter
         }
 
         /// <summary>
-        /// Returns the parameter's enum value whatever the incoming bool is, so the parameter
-        /// should name exactly one member.
+        /// Returns the parameter's enum value when the incoming bool is true (nothing when it is
+        /// false), so the parameter should name exactly one member.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            if (value is bool && !(bool)value)
+                return Binding.DoNothing;
+
             var assignValue = parameter as string;
             if (assignValue == null)
                 return DependencyProperty.UnsetValue;
