@@ -175,6 +175,11 @@ namespace TellaLin.Xtras.ReportService
                 if (summaries != null)
                 {
                     reportSummaries = GetReportSummaries(connection, userDatas, summaries, workModels, holidays);
+                    if (reportElement.Type == ReportType.SummaryTimeFlowAnonymized)
+                    {
+                        // The anonymized running total starts without the stored carry-over.
+                        reportSummaries.ForEach(rs => rs.PreviousMonthOvertime = 0);
+                    }
                 }
                 // UpdateGroupAssignments fills team, department and branch on these objects in
                 // place. The same list is later given to the "Users" data source.
@@ -583,6 +588,7 @@ namespace TellaLin.Xtras.ReportService
                 }
             }
             summaries.AddRange(addSummaries);
+            summaries = summaries.OrderBy(s => s.UserId).ThenBy(s => s.Year).ThenBy(s => s.Month).ToList();
 
             // userIds is the caller's list and grows here. This is how users who only have
             // summaries reach later steps.
