@@ -71,5 +71,25 @@ namespace TellaLin.Tests.Datafox
                 Assert.Empty(archive.SearchArchivePzeTableSets(db.Connection, new ArchiveTableSetSearchStub()));
             }
         }
+
+        [Fact]
+        public void ArchiveSearchWithARowLimitReturnsTheNewestBookings()
+        {
+            using (var db = new DatafoxDatabase())
+            {
+                var archive = new PzeTableSetArchiveStorage(new TechLogService());
+                foreach (var hour in new[] { 7, 8, 9 })
+                {
+                    var booking = Booking(TimeEntryUsage.ChkIn, hour, 0);
+                    booking.UserId = new Guid("a7be4e74-71b2-4c09-9bed-6a84e4631ede"); // the baseline's background user
+                    archive.UpdateUserData(db.Connection, booking);
+                    archive.ArchivePzeTableSet(db.Connection, booking);
+                }
+
+                var found = archive.SearchArchivePzeTableSets(db.Connection, new ArchiveTableSetSearchStub { LastRow = 2 });
+
+                Assert.Equal(new[] { Day.AddHours(9), Day.AddHours(8) }, found.Select(t => t.LoggedTime));
+            }
+        }
     }
 }
