@@ -97,6 +97,24 @@ namespace TellaLin.Tests.Business
             Assert.Throws<SummaryIsLockedException>(() => Factory.TimeEntryService.SaveTimeEntry(Connection, Entry(Connection, user, project, new DateTime(2024, 3, 6, 8, 0, 0), 2), out _));
         }
 
+        /// <summary>SearchSummaries from June 2022 to March 2024: the months in the range are found, the year between included; May 2022 and April 2024 are not.</summary>
+        [Fact]
+        public void SummarySearchOverThreeYearsFindsTheMonthsOfTheRangeOnly()
+        {
+            var user = LogOn("sina");
+            var project = BookedProject(Connection, user, 100, null);
+            foreach (var day in new[] { new DateTime(2022, 5, 3), new DateTime(2022, 6, 7), new DateTime(2023, 1, 10), new DateTime(2024, 4, 2) })
+                Factory.TimeEntryService.SaveTimeEntry(Connection, Entry(Connection, user, project, day.AddHours(8), 1), out _);
+            foreach (var (month, year) in new[] { (5, 2022), (6, 2022), (1, 2023), (3, 2024), (4, 2024) })
+                Factory.SummaryService.CalculateMonthlySummary(Connection, user.Id, month, year);
+
+            var found = Factory.SummaryService.SearchSummaries(Connection, new SummarySearchStub { TimeFrameFiltering = TimeFrameFiltering.Custom,
+                StartReporting = new DateTime(2022, 6, 1), EndReporting = new DateTime(2024, 3, 31) }).Select(s => new DateTime(s.Year, s.Month, 1)).ToList();
+
+            Assert.Contains(new DateTime(2023, 1, 1), found);
+            Assert.Equal(new[] { new DateTime(2022, 6, 1), new DateTime(2024, 3, 1) }, new[] { found.Min(), found.Max() });
+        }
+
         [Fact]
         public void ProjectKeepsItsTasksAndMembersAndCustomersAreFound()
         {
