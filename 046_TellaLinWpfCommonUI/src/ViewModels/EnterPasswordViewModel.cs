@@ -194,7 +194,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
 
 					if (EvaluateFault(wcfSuccessful, fault, null, Authentication) || (foundUserProfiles != null && foundUserProfiles.Any()))
 					{
-						UserProfiles = foundUserProfiles
+						UserProfiles = (foundUserProfiles ?? new List<UserProfileDto>())
 							.Where(up => up.LogonName.StartsWith(searchValue, StringComparison.CurrentCultureIgnoreCase)
 							|| up.SaveAsName.StartsWith(searchValue, StringComparison.CurrentCultureIgnoreCase))
 							.ToObservableCollection();
@@ -237,7 +237,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
 
 					if (EvaluateFault(wcfSuccessful, fault, null, Authentication) || (foundUserProfiles != null && foundUserProfiles.Any()))
 					{
-						UserProfiles = foundUserProfiles.ToObservableCollection();
+						UserProfiles = (foundUserProfiles ?? new List<UserProfileDto>()).ToObservableCollection();
 						SelectedUser = UserProfiles.FirstOrDefault(up => up.LogonName == LogonName) ?? SelectedUser;
 						resultAction();
 					}
