@@ -47,10 +47,6 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
     {
         private const string PASSWORD_PATTERN = @"^(?=.*[a-z])(?=.*[A-Z])(?=.*\d).{6,20}$";
 
-        [DllImport("gdi32.dll")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        private static extern bool DeleteObject(IntPtr hObject);
-
 
         protected StartupUserProfileViewModel(List<string> applicationKeys)
         {
@@ -419,18 +415,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                                         using (var image = Image.FromStream(new MemoryStream(data.ImageData)))
                                         using (var raw = BitmapConverter.ToBitmap(image))
                                         {
-                                            var hBitmap = raw.GetHbitmap();
-                                            try
-                                            {
-                                                ProfileImage =
-                                                    Imaging.CreateBitmapSourceFromHBitmap(
-                                                        hBitmap, IntPtr.Zero, Int32Rect.Empty,
-                                                        BitmapSizeOptions.FromWidthAndHeight(raw.Width, raw.Height));
-                                            }
-                                            finally
-                                            {
-                                                DeleteObject(hBitmap);
-                                            }
+                                            ProfileImage = UserProfileControlViewModel.ToBitmapSource(raw);
                                         }
 
                                         okAction();

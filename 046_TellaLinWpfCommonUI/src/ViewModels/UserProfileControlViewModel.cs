@@ -33,6 +33,22 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
         [return: MarshalAs(UnmanagedType.Bool)]
         private static extern bool DeleteObject(IntPtr hObject);
 
+        /// <summary>
+        /// The bitmap as a WPF image; the GDI handle made for the copy is released again.
+        /// </summary>
+        internal static BitmapSource ToBitmapSource(Bitmap bmp)
+        {
+            var hBitmap = bmp.GetHbitmap();
+            try
+            {
+                return Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(bmp.Width, bmp.Height));
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
+        }
+
         public UserProfileControlViewModel(
             Func<AuthenticationServiceDelegate> authenticationService = null,
             Func<UserProfileServiceDelegate> userProfileService = null,
@@ -180,15 +196,7 @@ namespace TellaLin.Wpf.Common.UI.ViewModels
                                 using (var image = Image.FromStream(new MemoryStream(data.ImageData)))
                                 using (var bmp = image.ToBitmap())
                                 {
-                                    var hBitmap = bmp.GetHbitmap();
-                                    try
-                                    {
-                                        this.ProfileImage = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(bmp.Width, bmp.Height));
-                                    }
-                                    finally
-                                    {
-                                        DeleteObject(hBitmap);
-                                    }
+                                    this.ProfileImage = ToBitmapSource(bmp);
                                 }
 
                                 okAction.Invoke();
