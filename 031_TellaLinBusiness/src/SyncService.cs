@@ -521,7 +521,7 @@ namespace TellaLin.Business
         public bool MergeTasks(ITellaLinConnection connection, List<ITask> existingTasks, List<ITask> importedTasks, out List<ITask> updatedTasks, ref Dictionary<Guid, Guid> taskIdLookup)
         {
             var updated = false;
-            var modelAkins = new List<ITask>();
+            var matchedTasks = new List<ITask>();
 
             // set unspecified descriptions to 'N/A'
             foreach (var unspecTask in importedTasks.Where(task => string.IsNullOrEmpty(task.Description)))
@@ -538,16 +538,16 @@ namespace TellaLin.Business
                 // update
                 updated |= !ObjectHelper.MemberCompare(existing, updateWithTask, false, ExcludeIgnoredProperties);
                 ObjectHelper.CopyMembers(updateWithTask, existing, false, false, ExcludeIgnoredProperties);
-                modelAkins.Add(existing);
+                matchedTasks.Add(existing);
 
                 {
                     // A separate existing task that already carries the imported id is also added
-                    // to modelAkins, keeping it out of the id-based pass so it is not overwritten
+                    // to matchedTasks, keeping it out of the id-based pass so it is not overwritten
                     // a second time.
                     var deleted = existingTasks.FirstOrDefault(et => et.Id == updateWithTask.Id);
                     if (deleted != null)
                     {
-                        modelAkins.Add(deleted);
+                        matchedTasks.Add(deleted);
                     }
                 }
 
@@ -561,7 +561,7 @@ namespace TellaLin.Business
             }
 
             // Match from here on (id)
-            foreach (var updateWith in existingTasks.Except(modelAkins).Join(importedTasks, et => et.Id, nt => nt.Id,
+            foreach (var updateWith in existingTasks.Except(matchedTasks).Join(importedTasks, et => et.Id, nt => nt.Id,
                 (et, nt) => new { Existing = et, UpdateWith = nt }))
             {
                 var existing = updateWith.Existing;
@@ -570,7 +570,7 @@ namespace TellaLin.Business
                 // update
                 updated |= !ObjectHelper.MemberCompare(existing, updateWithTask, false, ExcludeIgnoredProperties);
                 ObjectHelper.CopyMembers(updateWithTask, existing, false, false, ExcludeIgnoredProperties);
-                modelAkins.Add(existing);
+                matchedTasks.Add(existing);
             }
 
             // now find ones that are totally like new
