@@ -468,8 +468,8 @@ namespace TellaLin.Business
         /// </summary>
         private bool MergeCustomers(List<ICustomer> allCustomers, List<ICustomer> toUpdate, out List<ICustomer> updatedCustomers, ref Dictionary<Guid, Guid> customerIdLookup)
         {
-            // calculate the akin objects  new and existing
-            var theAkin = new List<ICustomer>();
+            // collect the customers to save: the new ones and the changed existing ones
+            var customersToSave = new List<ICustomer>();
             var customerUpdated = false;
             foreach (var update in toUpdate)
             {
@@ -490,7 +490,7 @@ namespace TellaLin.Business
                 if (pa == null)
                 {
                     customerIdLookup.Add(update.Id, update.Id);
-                    theAkin.Add(update);
+                    customersToSave.Add(update);
                 }
                 else
                 {
@@ -504,11 +504,11 @@ namespace TellaLin.Business
                     if (hasChanged)
                     {
                         ObjectHelper.CopyMembers(update, pa, false, false, ExcludeIgnoredProperties);
-                        theAkin.Add(pa);
+                        customersToSave.Add(pa);
                     }                    
                 }
             }
-            updatedCustomers = theAkin;
+            updatedCustomers = customersToSave;
             return customerUpdated;
         }
 
