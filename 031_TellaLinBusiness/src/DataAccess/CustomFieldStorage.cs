@@ -46,15 +46,15 @@ namespace TellaLin.Business.DataAccess
                 sourceData = SourceData.TimeEntry;
             using (var lp = new LinqProvider(connection))
             {
-                var dinarCfs = lp.CustomFields;
+                var customFields = lp.CustomFields;
                 // A zero or negative SourceData skips the filter and returns the field definitions
                 // for every kind of parent object.
                 if (sourceData > 0)
-                    dinarCfs = dinarCfs.Where(cf => cf.RelatedTo == sourceData);
-                dinarCfs = dinarCfs.OrderBy(cf => cf.Sorting);
+                    customFields = customFields.Where(cf => cf.RelatedTo == sourceData);
+                customFields = customFields.OrderBy(cf => cf.Sorting);
                 // The query is materialised before the cast so that the interface filtering runs
                 // in memory, not in the query provider.
-                return dinarCfs.ToList().OfType<ICustomField>().ToList();
+                return customFields.ToList().OfType<ICustomField>().ToList();
             }
         }
 
@@ -395,18 +395,18 @@ namespace TellaLin.Business.DataAccess
                 return null;
             using (var lp = new LinqProvider(connection))
             {
-                var dinarCfs = lp.CustomFields;
+                var customFields = lp.CustomFields;
                 // A single id is compared by equality, and several ids go through Contains, which
                 // translates to an IN list.
                 if (customFieldIds.Length  > 1)
-                    dinarCfs = dinarCfs.Where(cf => customFieldIds.Contains(cf.Id));
+                    customFields = customFields.Where(cf => customFieldIds.Contains(cf.Id));
                 else
                 {
                     var customFieldId = customFieldIds[0];
-                    dinarCfs = dinarCfs.Where(cf => cf.Id == customFieldId);
+                    customFields = customFields.Where(cf => cf.Id == customFieldId);
                 }
-                dinarCfs= dinarCfs.OrderBy(cf  => cf.Sorting);
-                return dinarCfs.ToList().OfType<ICustomField>().ToList();
+                customFields= customFields.OrderBy(cf  => cf.Sorting);
+                return customFields.ToList().OfType<ICustomField>().ToList();
             }
         }
 
