@@ -215,8 +215,8 @@ namespace TellaLin.Business
 
             // This is paid overtime minus its within-calculation share. For example, 10 paid and 4
             // within gives 6.
-            var premealTime = summary.PaidOvertime - (summary.WithinCalcPaidOvertime ?? 0);
-            var calcSummaryData = CalculateSummaryData(connection, summary.UserId, summary.WorkContract, summary.WagePayment, summary.PaidTime, summary.MaxPaidTime, summary.CountryId, summary.DistrictId, start, end, leaveCalculation, summary.OvertimeCutMode, summary.IsPaidOvertimeCalculated, summary.MaximumOvertime, preTotalOvertime, summary.EndCalcPaidOvertime, premealTime, summary.DecreasePaidTime, summary.MissingHourCompensation, summary.OvertimeStartsAt, summary.ExceptionForMinusWorkingTimeAccount, summary.LowerOvertimeLimit, summary.PreviousMonthOvertime, out _);
+            var paidOvertime = summary.PaidOvertime - (summary.WithinCalcPaidOvertime ?? 0);
+            var calcSummaryData = CalculateSummaryData(connection, summary.UserId, summary.WorkContract, summary.WagePayment, summary.PaidTime, summary.MaxPaidTime, summary.CountryId, summary.DistrictId, start, end, leaveCalculation, summary.OvertimeCutMode, summary.IsPaidOvertimeCalculated, summary.MaximumOvertime, preTotalOvertime, summary.EndCalcPaidOvertime, paidOvertime, summary.DecreasePaidTime, summary.MissingHourCompensation, summary.OvertimeStartsAt, summary.ExceptionForMinusWorkingTimeAccount, summary.LowerOvertimeLimit, summary.PreviousMonthOvertime, out _);
 
             summary.Worktime = calcSummaryData.worktime;
             summary.Breaktime = calcSummaryData.breaktime;

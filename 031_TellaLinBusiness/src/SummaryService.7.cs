@@ -162,8 +162,8 @@ namespace TellaLin.Business
         {
             var start = new DateTime(summary.Year, summary.Month, 1);
             var leaveCalculation = EvaluateLeaveCalculation(connection, summary.UserId, start);
-            var premealTime = summary.PaidOvertime - (summary.WithinCalcPaidOvertime ?? 0);
-            return CalculateSummaryData(connection, summary.UserId, summary.WorkContract, summary.WagePayment, summary.PaidTime, summary.MaxPaidTime, summary.CountryId, summary.DistrictId, start, end, leaveCalculation, summary.OvertimeCutMode, summary.IsPaidOvertimeCalculated, summary.MaximumOvertime, preTotalOvertime, summary.EndCalcPaidOvertime, premealTime, summary.DecreasePaidTime, summary.MissingHourCompensation, summary.OvertimeStartsAt, summary.ExceptionForMinusWorkingTimeAccount, summary.LowerOvertimeLimit, summary.PreviousMonthOvertime, out daily);
+            var paidOvertime = summary.PaidOvertime - (summary.WithinCalcPaidOvertime ?? 0);
+            return CalculateSummaryData(connection, summary.UserId, summary.WorkContract, summary.WagePayment, summary.PaidTime, summary.MaxPaidTime, summary.CountryId, summary.DistrictId, start, end, leaveCalculation, summary.OvertimeCutMode, summary.IsPaidOvertimeCalculated, summary.MaximumOvertime, preTotalOvertime, summary.EndCalcPaidOvertime, paidOvertime, summary.DecreasePaidTime, summary.MissingHourCompensation, summary.OvertimeStartsAt, summary.ExceptionForMinusWorkingTimeAccount, summary.LowerOvertimeLimit, summary.PreviousMonthOvertime, out daily);
         }
 
         private static IDailyBasedSummary ToDailySummary(Guid userId, DateTime date, CalculatedSummaryData data)
