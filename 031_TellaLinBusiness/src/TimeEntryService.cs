@@ -187,13 +187,13 @@ namespace TellaLin.Business
                     {
                         // The user is loaded for every travel entry, even when the project
                         // relation supplies the rate.
-                        var cust = UserService.LoadUser(connection, timeEntry.UserId);
+                        var user = UserService.LoadUser(connection, timeEntry.UserId);
 
                         var relation = ProjectService.GetCombinedUserRelation(connection, timeEntry.ProjectId, timeEntry.UserId);
 
                         // The project relation's journey charging rate takes precedence; only when
                         // no relation exists is the user's default rate used.
-                        var profitFactor = relation?.ChargingJourneyTime ?? cust.DefaultChargingJourneyTime;
+                        var profitFactor = relation?.ChargingJourneyTime ?? user.DefaultChargingJourneyTime;
 
                         var minutes = Math.Max(0, timeEntry.DrivingTime100);
                         // The charging rate is a percentage: 120 driving minutes at factor 1 and
