@@ -71,7 +71,7 @@ namespace TellaLin.Common.DataAccess
         }
 
         /// <summary>
-        /// The connected persister for the connection's database type (see DataAccessBase.2.cs).
+        /// The connected persister for the connection's database type (see DataAccessBase.Persisters.cs).
         /// </summary>
         protected virtual IPersister GetPersister(ITellaLinConnection connection)
         {
