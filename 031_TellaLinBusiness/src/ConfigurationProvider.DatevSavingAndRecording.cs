@@ -14,10 +14,9 @@ namespace TellaLin.Business
     {
         public void SaveDatevExportSettings(ITellaLinConnection connection, IGlobalSalaryExport datevExport)
         {
-            // Export type and target are cast to their enums before saving, so the storage
-            // receives the enum values rather than the raw properties of the input.
-            this.SettingsStorage.SaveSetting(connection, Datev.GroupKey, Datev.ExportType, (SalaryExportType)datevExport.ExportType);
-            this.SettingsStorage.SaveSetting(connection, Datev.GroupKey, Datev.ExportTarget, (SalaryExportTarget)datevExport.ExportTarget);
+            // Export type and target are stored as their enum values.
+            this.SettingsStorage.SaveSetting(connection, Datev.GroupKey, Datev.ExportType, datevExport.ExportType);
+            this.SettingsStorage.SaveSetting(connection, Datev.GroupKey, Datev.ExportTarget, datevExport.ExportTarget);
 
             // Each wage-type number in this block is written only when it is non-empty, so
             // clearing one of them in the input leaves the previously stored number in place

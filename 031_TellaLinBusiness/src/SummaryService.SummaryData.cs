@@ -626,7 +626,7 @@ namespace TellaLin.Business
             }
             else if (calcPaidOvertimeWithinCalcOvertimeLimit != null)
             {
-                monthlyCalcData.paidOvertime = (double) (calcPaidOvertimeWithinCalcOvertimeLimit ?? 0);
+                monthlyCalcData.paidOvertime = calcPaidOvertimeWithinCalcOvertimeLimit ?? 0;
             }
 
             return monthlyCalcData;

@@ -46,10 +46,10 @@ namespace TellaLin.Business
 			int roundPrecision = user.WatcherSettings.RoundPrecisionInMinutes;
 			double durationOfAllEntries = timeEntries.Sum(de => de.WorkTime100);
 
-			IWorkday workdayModel = WorkModelService.GetWorkDayModel(connection, ((IUser)user).Id, entryDate);
+			IWorkday workdayModel = WorkModelService.GetWorkDayModel(connection, user.Id, entryDate);
 			// workdayModel is dereferenced here before the null check further down, so a missing
 			// work day model fails at this line.
-			double defaultCutterBreak = TimeEntryStorage.GetCutterDefaultBreak(connection, ((IUser)user).Id, entryDate, workdayModel.EstimatedWorkTime);
+			double defaultCutterBreak = TimeEntryStorage.GetCutterDefaultBreak(connection, user.Id, entryDate, workdayModel.EstimatedWorkTime);
 			double hoursToWork = workdayModel.EstimatedWorkTime + defaultCutterBreak;
 
 			DateTime from;
@@ -187,7 +187,7 @@ namespace TellaLin.Business
 		/// </summary>
 		private DateTime GetNextFreeTimeFrame(ITellaLinConnection connection, IUser user, DateTime entryDate, out IWorkday workday)
 		{
-			workday = WorkModelService.GetWorkDayModel(connection, ((IUser)user).Id, entryDate);
+			workday = WorkModelService.GetWorkDayModel(connection, user.Id, entryDate);
 
 			var timeFrameEntriesFilter = new TimeEntryFilter
 			{
