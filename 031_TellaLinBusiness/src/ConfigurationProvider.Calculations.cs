@@ -395,7 +395,7 @@ namespace TellaLin.Business
                 null,
                 null,
                 null);
-            var test =
+            return
                 new CostCenterStub
                 {
                     LeaveCostcenter = leaveCostCenter,
@@ -404,8 +404,6 @@ namespace TellaLin.Business
                     SpecialLeaveCostCenter = specialLeaveCostCenter,
                     CorrectionCostCenter = correctionCostCenter
                 };
-
-            return test;
         }
 
         #endregion
