@@ -420,10 +420,9 @@ namespace TellaLin.Dao.TimeEntries
                 // With NoWorkTimeDuringBreak only the cut time is deducted. Otherwise break time
                 // is deducted as well.
                 var decrease = calculationInternals.SurchargePayment.HasFlag(SurchargePayment.NoWorkTimeDuringBreak) ? entry.CutTime100 : entry.CutTime100 + entry.BreakTime100;
-                var restuni = restUni;
                 // The deduction is spread over the four parts in proportion to their size. For
                 // example, parts (1,1,0,2) with a deduction of 1 become (0.75,0.75,0,1.5).
-                var nt = DecreaseTimeBySplit(new Tuple<double, double, double, double>(nightSurchargeTilMidnightUni, nightSurchargeCoreTimeUni, nightSurchargeAfterCoreTimeUni, restuni), decrease);
+                var nt = DecreaseTimeBySplit(new Tuple<double, double, double, double>(nightSurchargeTilMidnightUni, nightSurchargeCoreTimeUni, nightSurchargeAfterCoreTimeUni, restUni), decrease);
                 nightSurchargeTilMidnightUni = nt.Item1;
                 nightSurchargeCoreTimeUni = nt.Item2;
                 nightSurchargeAfterCoreTimeUni = nt.Item3;
