@@ -87,16 +87,16 @@ namespace TellaLin.Datafox
           HttpGetEnabled = true,
           HttpsGetEnabled = baseAddresses.Any(uri => uri.Scheme == Uri.UriSchemeHttps)
         };
-        serviceHost.Description.Behaviors.Add((IServiceBehavior) metadataBehavior);
+        serviceHost.Description.Behaviors.Add(metadataBehavior);
       }
       foreach (Uri baseAddress in baseAddresses)
       {
         if (baseAddress.Scheme == Uri.UriSchemeHttp)
-          serviceHost.AddServiceEndpoint(serviceType.GetInterfaces()[0], (Binding) this.HttpBinding, string.Empty);
+          serviceHost.AddServiceEndpoint(serviceType.GetInterfaces()[0], this.HttpBinding, string.Empty);
         if (baseAddress.Scheme == Uri.UriSchemeHttps)
-          serviceHost.AddServiceEndpoint(serviceType.GetInterfaces()[0], (Binding) this.HttpsBinding, string.Empty);
+          serviceHost.AddServiceEndpoint(serviceType.GetInterfaces()[0], this.HttpsBinding, string.Empty);
         if (baseAddress.Scheme == Uri.UriSchemeNetPipe)
-          serviceHost.AddServiceEndpoint(serviceType.GetInterfaces()[0], (Binding) this.NamedPipeBinding, string.Empty);
+          serviceHost.AddServiceEndpoint(serviceType.GetInterfaces()[0], this.NamedPipeBinding, string.Empty);
       }
       return serviceHost;
     }
