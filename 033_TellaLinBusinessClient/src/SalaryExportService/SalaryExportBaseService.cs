@@ -75,7 +75,7 @@ namespace TellaLin.Business.Client.SalaryExportService {
             // Forecast runs skip paid overtime entirely; otherwise only workers with no reduction
             // of paid time get a paid-overtime line, for employees as well as students and
             // trainees.
-            var dailyArgeeSurchargeCentered = isForecast ? new List<CostCenterEntry>() : workerSummaries.Where(s => s.DecreasePaidTime == 0).Select(s =>
+            var paidOvertimeCentered = isForecast ? new List<CostCenterEntry>() : workerSummaries.Where(s => s.DecreasePaidTime == 0).Select(s =>
                 new CostCenterEntry(string.Empty, s.PaidOvertimeTypeNo, s.PersonnelNumber, s.PaidOvertime,
                     s.HourlyWage)).ToList();
 
@@ -99,7 +99,7 @@ namespace TellaLin.Business.Client.SalaryExportService {
                 .Concat(studentHolidayCentered)
                 .Concat(studentSpecialHolidayCentered)
                 .Concat(studentHolidayHourlyCentered)
-                .Concat(dailyArgeeSurchargeCentered)
+                .Concat(paidOvertimeCentered)
                 .Concat(studentDecreasePaidTimeCentered)
                 .Concat(studentOvertimeTimeCentered)
                 .Concat(studentUnpaidAccountTimeCentered)
