@@ -38,16 +38,16 @@ namespace TellaLin.Business.Client.Registry
 		public RegDatabaseEntries(ITellaLinConnection copy, IRegistry registry = null)
 		{
             Registry = registry;
-            var unwanted = copy.ConnectionString;
-			ReadEntries(unwanted);
+            var connectionString = copy.ConnectionString;
+			ReadEntries(connectionString);
 			// Only trims when the list is full; inserting without it would make eleven entries,
 			// and Save would write a Connection10 key that ReadEntries never reads.
 			if (connection.Count == MAX_ENTRIES)
 				connection.RemoveAt(9);
 			// An empty connection string is never added, so Connection may then return the
 			// previous first entry, or null if the list is empty.
-			if (!string.IsNullOrEmpty(unwanted))
-				connection.Insert(0, unwanted);
+			if (!string.IsNullOrEmpty(connectionString))
+				connection.Insert(0, connectionString);
 		}
 
 		public string Connection
