@@ -364,7 +364,7 @@ namespace TellaLin.Studio.ViewModels
                         .ToObservableCollection();
 
                     //set up the window mode
-                    CurrentWindowMode = WindowModeItems.Single(wmi => (int)wmi.Value == (studioSettings.RentaVioWindowFullScreen ? 1 : 0));
+                    CurrentWindowMode = WindowModeItems.Single(wmi => wmi.Value == (studioSettings.RentaVioWindowFullScreen ? WindowMode.FullScreen : WindowMode.Sizeable));
                     // A non-empty stored closing password turns protection on when the screen
                     // loads.
                     PasswordProtected = !string.IsNullOrEmpty(studioSettings.PasswordForClosing);
