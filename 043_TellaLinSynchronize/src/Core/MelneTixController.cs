@@ -5,7 +5,7 @@ using TellaLin.Metro.Wpf.Controls.Picker;
 using TellaLin.Metro.Wpf.Events;
 using TellaLin.MVVM.EventAggregation;
 using TellaLin.Synchronize.NavigationEvents;
-using IS = TellaLin.Metro.Wpf.Frames.AnimationMode;
+using AnimationMode = TellaLin.Metro.Wpf.Frames.AnimationMode;
 using System.Threading;
 using TellaLin.Synchronize.Pages;
 using System.Windows.Navigation;
@@ -136,14 +136,14 @@ namespace TellaLin.Synchronize.Core
         public override void Handle(ListPickerFullModeRequest message)
         {
             this.EventAggregator.PublishMessage<HideNavigationArea>(new HideNavigationArea());
-            this.EventAggregator.PublishMessage<SetAnimationMode>(new SetAnimationMode(IS.Fade));
+            this.EventAggregator.PublishMessage<SetAnimationMode>(new SetAnimationMode(AnimationMode.Fade));
             base.Handle(message);
         }
 
         public override void Handle(DatePickerFullModeRequest message)
         {
             this.EventAggregator.PublishMessage<HideNavigationArea>(new HideNavigationArea());
-            this.EventAggregator.PublishMessage<SetAnimationMode>(new SetAnimationMode(IS.Fade));
+            this.EventAggregator.PublishMessage<SetAnimationMode>(new SetAnimationMode(AnimationMode.Fade));
             base.Handle(message);
         }
 
@@ -155,7 +155,7 @@ namespace TellaLin.Synchronize.Core
         {
             if (!(e.Content?.GetType().Name.EndsWith("FullMode") ?? false))
             {
-                this.EventAggregator.PublishMessage<SetAnimationMode>(new SetAnimationMode(IS.Slide));
+                this.EventAggregator.PublishMessage<SetAnimationMode>(new SetAnimationMode(AnimationMode.Slide));
                 this.EventAggregator.PublishMessage<ShowNavigationArea>(new ShowNavigationArea());
             }
 
