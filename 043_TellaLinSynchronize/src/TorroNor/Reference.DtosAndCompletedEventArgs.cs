@@ -2,7 +2,7 @@ namespace TellaLin.Synchronize.TorroNor {
     using System.Runtime.Serialization;
 
     // Data contracts and completion arguments of the sync proxy that Reference*.cs and TpSyncServiceClient.cs name;
-    // the contracts as 025's TpCloudSync.CustomerDto/SyncTicketDto (same wire names).
+    // the contracts as TpCloudSync.CustomerDto/SyncTicketDto (same wire names).
 
     [DataContract(Name = "CustomerDto", Namespace = "http://schemas.datacontract.org/2004/07/TellaLin.Azure.Sync.Role.Dto")]
     public partial class CustomerDto : TellaLin.Synchronize.TorroNor.EntityDto {
