@@ -1,4 +1,4 @@
-// Texts of the Datafox terminal screens (035) named DfServerStrings; no .resx of the first commit holds them.
+// Texts of the Datafox terminal screens (035) named DfServerStrings; no .resx file holds them.
 namespace TellaLin.TelviLia.Controls.Resources
 {
     public static class DfServerStrings

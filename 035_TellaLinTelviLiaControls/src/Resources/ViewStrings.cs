@@ -1,4 +1,4 @@
-// Texts of the client screens (035), read through these classes; the .resx files of the first commit are missing.
+// Texts of the client screens (035), read through these classes; no .resx file holds them.
 namespace TellaLin.TelviLia.Controls.Resources
 {
     public static class DatevView
