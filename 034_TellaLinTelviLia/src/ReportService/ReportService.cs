@@ -644,7 +644,7 @@ namespace TellaLin.TelviLia.ReportService
                 users = new List<T>();
             }
 
-            var workers = timeEntries.Concat(users);
+            var upToUsers = timeEntries.Concat(users);
             IEnumerable<T> projects = reportProjects != null ? reportProjects.OfType<T>() : null;
 
             if (projects == null)
@@ -652,7 +652,7 @@ namespace TellaLin.TelviLia.ReportService
                 projects = new List<T>();
             }
 
-            var constructionSites = workers.Concat(projects);
+            var upToProjects = upToUsers.Concat(projects);
             IEnumerable<T> tasks = reportTasks != null ? reportTasks.OfType<T>() : null;
 
             if (tasks == null)
@@ -660,7 +660,7 @@ namespace TellaLin.TelviLia.ReportService
                 tasks = new List<T>();
             }
 
-            var constructionActivities = constructionSites.Concat(tasks);
+            var upToTasks = upToProjects.Concat(tasks);
             IEnumerable<T> monthlySummaries = reportSummaries != null ? reportSummaries.OfType<T>() : null;
 
             if (monthlySummaries == null)
@@ -668,15 +668,15 @@ namespace TellaLin.TelviLia.ReportService
                 monthlySummaries = new List<T>();
             }
 
-            var dailySummaries = constructionActivities.Concat(monthlySummaries);
-            IEnumerable<T> reportedWorktimes = reportDailySummaries != null ? reportDailySummaries.OfType<T>() : null;
+            var upToMonthlySummaries = upToTasks.Concat(monthlySummaries);
+            IEnumerable<T> dailySummaries = reportDailySummaries != null ? reportDailySummaries.OfType<T>() : null;
 
-            if (reportedWorktimes == null)
+            if (dailySummaries == null)
             {
-                reportedWorktimes = new List<T>();
+                dailySummaries = new List<T>();
             }
 
-            var zeitenIncludingReportedWorktimes = dailySummaries.Concat(reportedWorktimes);
+            var upToDailySummaries = upToMonthlySummaries.Concat(dailySummaries);
             IEnumerable<T> projectTimes = reportProjectTimes != null ? reportProjectTimes.OfType<T>() : null;
 
             if (projectTimes == null)
@@ -684,7 +684,7 @@ namespace TellaLin.TelviLia.ReportService
                 projectTimes = new List<T>();
             }
 
-            var allExpetTeam = zeitenIncludingReportedWorktimes.Concat(projectTimes);
+            var upToProjectTimes = upToDailySummaries.Concat(projectTimes);
             IEnumerable<T> customers = reportCustomers != null ? reportCustomers.OfType<T>() : null;
 
             if (customers == null)
@@ -692,7 +692,7 @@ namespace TellaLin.TelviLia.ReportService
                 customers = new List<T>();
             }
 
-            var all = allExpetTeam.Concat(customers);
+            var upToCustomers = upToProjectTimes.Concat(customers);
             IEnumerable<T> attendance = reportAttendance != null ? reportAttendance.OfType<T>() : null;
 
             if (attendance == null)
@@ -700,7 +700,7 @@ namespace TellaLin.TelviLia.ReportService
                 attendance = new List<T>();
             }
 
-            var allIncludingCustomerAndAttendance = all.Concat(attendance);
+            var upToAttendance = upToCustomers.Concat(attendance);
             IEnumerable<T> salary = reportSalary != null ? reportSalary.OfType<T>() : null;
 
             if (salary == null)
@@ -708,7 +708,7 @@ namespace TellaLin.TelviLia.ReportService
                 salary = new List<T>();
             }
 
-            return allIncludingCustomerAndAttendance.Concat(salary);
+            return upToAttendance.Concat(salary);
         }
     }
 }
