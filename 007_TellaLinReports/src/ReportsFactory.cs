@@ -105,7 +105,7 @@ namespace TellaLin.Reports
 
     public static string GetReportName(ReportElement report)
     {
-      var name = ReportsFactory.Reader.GetRegisteredString((object)report, report.Key, report.Name);
+      var name = ReportsFactory.Reader.GetRegisteredString(report, report.Key, report.Name);
       // When no translation is registered the reader returns "???", and the configured report name
       // is used in its place.
       return name == "???" ? report.Name : name;
