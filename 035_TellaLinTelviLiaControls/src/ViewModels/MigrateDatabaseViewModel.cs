@@ -46,8 +46,8 @@ namespace TellaLin.TelviLia.Controls.ViewModels
             base.InitializePage(extraData);
             // The update starts only when the page was reached with a
             // NavigateToMigrateDatabaseEvent; any other extra data leaves the page idle.
-            NavigateToMigrateDatabaseEvent antwort = extraData as NavigateToMigrateDatabaseEvent;
-            if (antwort != null)
+            NavigateToMigrateDatabaseEvent navigation = extraData as NavigateToMigrateDatabaseEvent;
+            if (navigation != null)
             {
                 IsLoading = true;
                 // The update runs on a thread-pool thread so the UI stays responsive while
@@ -57,14 +57,14 @@ namespace TellaLin.TelviLia.Controls.ViewModels
                     {
                         TpFault evFault = ConnectionProvider.UpdateDatabase(
                             null,
-                            antwort.Authentication.TpUser,
-                            antwort.Authentication.TpHashedPwd,
+                            navigation.Authentication.TpUser,
+                            navigation.Authentication.TpHashedPwd,
                             (modul, version, step, info) => Dispatch(() => InfoMessages.Add(info)));
 
                         
                         // The fault is evaluated after the update returns, and only then is
                         // IsLoading cleared.
-                        EvaluateFault(true, evFault, null, antwort.Authentication);
+                        EvaluateFault(true, evFault, null, navigation.Authentication);
                         IsLoading = false;
                     });
             }

@@ -81,15 +81,15 @@ namespace TellaLin.TelviLia.Controls.ViewModels
         {
             base.InitializePage(extraData);
 
-            var temp = extraData as NavigateToEditYearlySummary;
+            var navigation = extraData as NavigateToEditYearlySummary;
             // Without NavigateToEditYearlySummary data, Summary stays unset, and
             // ExecuteOkDialogCommand would then dereference null.
-            if (temp == null)
+            if (navigation == null)
             {
                 return;
             }
-            Authentication = temp.Authentication;
-            Summary = temp.Summary;
+            Authentication = navigation.Authentication;
+            Summary = navigation.Summary;
             Title = string.Format(Resources.YearlySummaryView.Title, Summary.Year);
             // Order matters. SelectedLeaveCalculation must be set before LeavePerDay and
             // AnnualLeave, because the AnnualLeave getter, and with it the conversions in both
