@@ -326,7 +326,7 @@ namespace TellaLin.HolidayEditor {
         private void okButton_Click(object sender, EventArgs e) {
             // A new holiday passes Guid.Empty. An edited one passes its own Id so that its current
             // name does not count as a duplicate.
-            Guid updateId = holiday != null ? (Guid)holiday.Id : Guid.Empty;
+            Guid updateId = holiday != null ? holiday.Id : Guid.Empty;
 
             // The name must be non-empty and unused by any other holiday of the district.
             // Otherwise nothing is saved and the dialog stays open.
