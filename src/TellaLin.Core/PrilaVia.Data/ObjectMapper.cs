@@ -276,7 +276,6 @@ namespace PrilaVia.Data
             return result;
         }
 
-        /// <summary>One page of objects; page counts from 0.</summary>
         /// <summary>Rows firstRow..lastRow (1-based, inclusive; lastRow int.MaxValue = to the end), as the callers' PagingContext.FirstRow/LastRow.</summary>
         public IList FlatPaging(Type type, ICondition condition, ICondition orderBy, int firstRow, int lastRow) => ReadRows(type, condition, orderBy, false, firstRow, lastRow);
         public IList FlatDistinctPaging(Type type, ICondition condition, ICondition orderBy, int firstRow, int lastRow) => ReadRows(type, condition, orderBy, true, firstRow, lastRow);
