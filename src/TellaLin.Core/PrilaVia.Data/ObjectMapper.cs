@@ -321,7 +321,7 @@ namespace PrilaVia.Data
                 var n = 1;
                 if (parameters is IDictionary dictionary)
                     foreach (DictionaryEntry e in dictionary)
-                        command.Parameters.Add(((Internal.Persister)Persister).CreateParameter(e.Key.ToString(), e.Value?.GetType() ?? typeof(object), e.Value, null));
+                        command.Parameters.Add(Persister.CreateParameter(e.Key.ToString(), e.Value?.GetType() ?? typeof(object), e.Value, null));
                 else if (parameters is IEnumerable values && !(parameters is string))
                     foreach (var v in values) Persister.AddParameter(command.Parameters, ref n, v, null);
                 else if (parameters != null) Persister.AddParameter(command.Parameters, ref n, parameters, null);
