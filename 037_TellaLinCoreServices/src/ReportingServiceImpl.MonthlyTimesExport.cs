@@ -66,46 +66,46 @@ namespace TellaLin.Core.Services
             var exports = new List<ReportSalaryTimeDto>();
 
             // Normal Worktime
-            exports.AddRange(workers.Where(s => s.IsPaidTimeCalculated).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, ((-s.Overtime) > 0) & !isForecast & bookMissingButPaidWorkTimesToPaidOvertime ? s.PaidOvertimeTypeNo : s.HourlyWageTypeNo, s.PersonnelNumber, -s.Overtime, s.HourlyWage, 0)));
+            exports.AddRange(workers.Where(s => s.IsPaidTimeCalculated).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, ((-s.Overtime) > 0) & !isForecast & bookMissingButPaidWorkTimesToPaidOvertime ? s.PaidOvertimeTypeNo : s.HourlyWageTypeNo, s.PersonnelNumber, -s.Overtime, s.HourlyWage, 0)));
 
             // Sickness
-            exports.AddRange(workers.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, salaryExport.SicknessCostcenter, s.SicknessTypeNo, s.PersonnelNumber, s.PaidSick, s.HourlyWage, s.SickAsDays)));
+            exports.AddRange(workers.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, salaryExport.SicknessCostcenter, s.SicknessTypeNo, s.PersonnelNumber, s.PaidSick, s.HourlyWage, s.SickAsDays)));
 
             // Leave
-            exports.AddRange(workers.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, salaryExport.LeaveCostcenter, s.LeaveTypeNo, s.PersonnelNumber, s.PaidLeave, s.HourlyWage, s.LeaveAsDays)));
+            exports.AddRange(workers.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, salaryExport.LeaveCostcenter, s.LeaveTypeNo, s.PersonnelNumber, s.PaidLeave, s.HourlyWage, s.LeaveAsDays)));
 
             // Leave statistic
-            exports.AddRange(summaries.Where(s => !string.IsNullOrEmpty(s.StatisticLeaveAsDaysTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, string.Empty, s.StatisticLeaveAsDaysTypeNo, s.PersonnelNumber, s.Leave, null, s.LeaveAsDays)));
+            exports.AddRange(summaries.Where(s => !string.IsNullOrEmpty(s.StatisticLeaveAsDaysTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, string.Empty, s.StatisticLeaveAsDaysTypeNo, s.PersonnelNumber, s.Leave, null, s.LeaveAsDays)));
 
             // Remaining leave statistic until leave expiration date
-            exports.AddRange(isForecast ? new List<ReportSalaryTimeDto>() : summaries.Where(s => !string.IsNullOrEmpty(s.StatisticRemainingLeaveAsDaysTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, string.Empty, s.StatisticRemainingLeaveAsDaysTypeNo, s.PersonnelNumber, Today < s.LeaveExpirationDate ? s.RemainingLeaveUntilExpiration ?? 0 : s.RemainingLeaveNewPeriod ?? 0, null, Today < s.LeaveExpirationDate ? s.RemainingLeaveAsDaysUntilExpiration : s.RemainingLeaveAsDaysNewPeriod)));
+            exports.AddRange(isForecast ? new List<ReportSalaryTimeDto>() : summaries.Where(s => !string.IsNullOrEmpty(s.StatisticRemainingLeaveAsDaysTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, string.Empty, s.StatisticRemainingLeaveAsDaysTypeNo, s.PersonnelNumber, Today < s.LeaveExpirationDate ? s.RemainingLeaveUntilExpiration ?? 0 : s.RemainingLeaveNewPeriod ?? 0, null, Today < s.LeaveExpirationDate ? s.RemainingLeaveAsDaysUntilExpiration : s.RemainingLeaveAsDaysNewPeriod)));
 
             // Sick statistic
-            exports.AddRange(summaries.Where(s => !string.IsNullOrEmpty(s.StatisticSickAsDaysTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, string.Empty, s.StatisticSickAsDaysTypeNo, s.PersonnelNumber, s.Sick, null, s.SickAsDays)));
+            exports.AddRange(summaries.Where(s => !string.IsNullOrEmpty(s.StatisticSickAsDaysTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, string.Empty, s.StatisticSickAsDaysTypeNo, s.PersonnelNumber, s.Sick, null, s.SickAsDays)));
 
             // Time balance
-            exports.AddRange(isForecast ? new List<ReportSalaryTimeDto>() : summaries.Where(s => !string.IsNullOrEmpty(s.StatisticWorkAccountTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, string.Empty, s.StatisticWorkAccountTypeNo, s.PersonnelNumber, s.TotalOvertime, null, null)));
+            exports.AddRange(isForecast ? new List<ReportSalaryTimeDto>() : summaries.Where(s => !string.IsNullOrEmpty(s.StatisticWorkAccountTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, string.Empty, s.StatisticWorkAccountTypeNo, s.PersonnelNumber, s.TotalOvertime, null, null)));
 
             // Bankholidays
-            exports.AddRange(interns.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, salaryExport.OfficialBankHolidayCostCenter, s.PaidOfficialBankHolidayTypeNo, s.PersonnelNumber, s.PaidBankHoliday, s.HourlyWage, s.BankHolidayAsDays)));
+            exports.AddRange(interns.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, salaryExport.OfficialBankHolidayCostCenter, s.PaidOfficialBankHolidayTypeNo, s.PersonnelNumber, s.PaidBankHoliday, s.HourlyWage, s.BankHolidayAsDays)));
 
             // Paid time from overtime
-            exports.AddRange(isForecast ? new List<ReportSalaryTimeDto>() : workingStudents.Where(s => s.DecreasePaidTime == 0).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, s.PaidOvertimeTypeNo, s.PersonnelNumber, s.PaidOvertime, s.HourlyWage)));
+            exports.AddRange(isForecast ? new List<ReportSalaryTimeDto>() : workingStudents.Where(s => s.DecreasePaidTime == 0).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, s.PaidOvertimeTypeNo, s.PersonnelNumber, s.PaidOvertime, s.HourlyWage)));
 
             // Overtime
-            exports.AddRange(workers.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, s.HourlyWageTypeNo, s.PersonnelNumber, s.Overtime - s.CalculatedOvertime, s.HourlyWage, 0)));
+            exports.AddRange(workers.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, s.HourlyWageTypeNo, s.PersonnelNumber, s.Overtime - s.CalculatedOvertime, s.HourlyWage, 0)));
 
             // Decreased paid time
-            exports.AddRange(workingStudents.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, s.HourlyWageTypeNo, s.PersonnelNumber, -s.DecreasePaidTime, s.HourlyWage, 0)));
+            exports.AddRange(workingStudents.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, s.HourlyWageTypeNo, s.PersonnelNumber, -s.DecreasePaidTime, s.HourlyWage, 0)));
 
             // Unpaid time
-            exports.AddRange(workers.Where(s => !s.IsPaidTimeCalculated).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, s.UnpaidTime < 0 && !isForecast & bookMissingButPaidWorkTimesToPaidOvertime ? s.PaidOvertimeTypeNo : s.HourlyWageTypeNo, s.PersonnelNumber, -s.UnpaidTime, s.HourlyWage, 0)));
+            exports.AddRange(workers.Where(s => !s.IsPaidTimeCalculated).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, salaryExport.CorrectionCostCenter, s.UnpaidTime < 0 && !isForecast & bookMissingButPaidWorkTimesToPaidOvertime ? s.PaidOvertimeTypeNo : s.HourlyWageTypeNo, s.PersonnelNumber, -s.UnpaidTime, s.HourlyWage, 0)));
 
             // Short timework
-            exports.AddRange(workers.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.RealTimes, string.Empty, s.ShortTimeWorkTypeNo, s.PersonnelNumber, s.ShortTimeWork, s.HourlyWage)));
+            exports.AddRange(workers.Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.RealTimes, string.Empty, s.ShortTimeWorkTypeNo, s.PersonnelNumber, s.ShortTimeWork, s.HourlyWage)));
 
             // SurchargedOvertime
-            exports.AddRange(isForecast ? new List<ReportSalaryTimeDto>() : workingStudents.Where(s => !string.IsNullOrEmpty(s.OvertimeTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto((ReportUserDto)s.User, startDate, SalaryType.WorkingStudentTimes, string.Empty, s.OvertimeTypeNo, s.PersonnelNumber, s.SurchargedOvertime, s.HourlyWage)));
+            exports.AddRange(isForecast ? new List<ReportSalaryTimeDto>() : workingStudents.Where(s => !string.IsNullOrEmpty(s.OvertimeTypeNo)).Select(s => ReportServiceFactory.CreateReportSalaryTimeDto(s.User, startDate, SalaryType.WorkingStudentTimes, string.Empty, s.OvertimeTypeNo, s.PersonnelNumber, s.SurchargedOvertime, s.HourlyWage)));
 
             // Returns a new list, separate from the one built above.
             return exports.ToList();

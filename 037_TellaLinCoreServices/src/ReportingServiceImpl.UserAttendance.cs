@@ -103,15 +103,12 @@ namespace TellaLin.Core.Services
             {
                 
                 // Names are compared case-insensitively in the UI culture, and equal names are
-                // ordered by ReferenceDate. Every item must have a ReferenceDate, because the
-                // casts below throw on null.
+                // ordered by ReferenceDate.
                 int displayNameComp = string.Compare(leftAttendance.UserName, rightAttendance.UserName, culture, System.Globalization.CompareOptions.IgnoreCase);
                 if (displayNameComp != 0) return displayNameComp;
                 else
                 {
-                    DateTime leftDate = (DateTime)leftAttendance.ReferenceDate;
-                    DateTime rightDate = (DateTime)rightAttendance.ReferenceDate;
-                    return leftDate.CompareTo(rightDate);
+                    return leftAttendance.ReferenceDate.CompareTo(rightAttendance.ReferenceDate);
                 }
             });
 
