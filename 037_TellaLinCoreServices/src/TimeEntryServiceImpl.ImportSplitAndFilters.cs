@@ -199,13 +199,13 @@ namespace TellaLin.Core.Services
 
 						// active TE can overlap with itself because it stretches to the future
 						DateTime startDate = timeEntries.Min(te => te.LogonTime);
-						DateTime fromWhen = timeEntries.Max(te => te.LogoffTime);
+						DateTime endDate = timeEntries.Max(te => te.LogoffTime);
 
-						var unionedCrop = new Tuple<DateTime, DateTime>(startDate, fromWhen);
-						var unionedRange = new Tuple<DateTime, DateTime>(timeEntry.LogonTime, timeEntry.LogoffTime);
+						var partsRange = new Tuple<DateTime, DateTime>(startDate, endDate);
+						var entryRange = new Tuple<DateTime, DateTime>(timeEntry.LogonTime, timeEntry.LogoffTime);
 
-						if (!unionedRange.Union(unionedCrop).Equals(unionedRange))
-							throw new TimeEntryNotInRangeException(unionedRange.Item1, unionedRange.Item2);
+						if (!entryRange.Union(partsRange).Equals(entryRange))
+							throw new TimeEntryNotInRangeException(entryRange.Item1, entryRange.Item2);
 
 						// Durations are compared after rounding to hours, so the new entries may
 						// exceed the original by less than the rounding step without being
