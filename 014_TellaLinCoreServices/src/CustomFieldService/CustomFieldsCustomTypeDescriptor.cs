@@ -20,8 +20,8 @@ namespace TellaLin.Core.Services.CustomFieldService
         /// </summary>
         public CustomFieldsCustomTypeDescriptor(ICustomTypeDescriptor parent, object instance) : base(parent)
         {
-            var foo = (ICustomFields)instance;
-            customFields.AddRange(foo.CustomFields.Select(f => new CustomFieldPropertyDescriptor(f)));
+            var customFieldsOwner = (ICustomFields)instance;
+            customFields.AddRange(customFieldsOwner.CustomFields.Select(f => new CustomFieldPropertyDescriptor(f)));
         }
 
         public override PropertyDescriptorCollection GetProperties()
