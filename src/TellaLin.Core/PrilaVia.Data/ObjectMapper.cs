@@ -276,7 +276,6 @@ namespace PrilaVia.Data
             return result;
         }
 
-        /// <summary>One page of objects; page counts from 0.</summary>
         /// <summary>Rows firstRow..lastRow (1-based, inclusive; lastRow int.MaxValue = to the end), as the callers' PagingContext.FirstRow/LastRow.</summary>
         public IList FlatPaging(Type type, ICondition condition, ICondition orderBy, int firstRow, int lastRow) => ReadRows(type, condition, orderBy, false, firstRow, lastRow);
         public IList FlatDistinctPaging(Type type, ICondition condition, ICondition orderBy, int firstRow, int lastRow) => ReadRows(type, condition, orderBy, true, firstRow, lastRow);
@@ -322,7 +321,7 @@ namespace PrilaVia.Data
                 var n = 1;
                 if (parameters is IDictionary dictionary)
                     foreach (DictionaryEntry e in dictionary)
-                        command.Parameters.Add(((Internal.Persister)Persister).CreateParameter(e.Key.ToString(), e.Value?.GetType() ?? typeof(object), e.Value, null));
+                        command.Parameters.Add(Persister.CreateParameter(e.Key.ToString(), e.Value?.GetType() ?? typeof(object), e.Value, null));
                 else if (parameters is IEnumerable values && !(parameters is string))
                     foreach (var v in values) Persister.AddParameter(command.Parameters, ref n, v, null);
                 else if (parameters != null) Persister.AddParameter(command.Parameters, ref n, parameters, null);
