@@ -195,7 +195,7 @@ namespace TellaLin.Business.CachedServices
             // The write goes straight to the service. The cached default project id is then
             // removed.
             var saved = this.Service.SaveProject(connection, project, tasks, projectUserRelations);
-            Cache.Remove("DefProjectId:" + connection.HardenedDisplayName);
+            Cache.Remove(DefaultProjectIdKey(connection));
             return saved;
         }
 
@@ -266,7 +266,7 @@ namespace TellaLin.Business.CachedServices
             // The delete is forwarded, then the cached default project id is removed so it is
             // read again by GetDefaultProjectId.
             this.Service.DeleteProject(connection, projectId);
-            Cache.Remove("DefProjectId:" + connection.HardenedDisplayName);
+            Cache.Remove(DefaultProjectIdKey(connection));
         }
 
         ///<summary>
@@ -376,7 +376,7 @@ namespace TellaLin.Business.CachedServices
             // The key holds one entry per value of HardenedDisplayName, so connections that share
             // that name also share the cached id. For example, a display name "X" gives the key
             // "DefProjectId:X".
-            var cacheKey = "DefProjectId:" + connection.HardenedDisplayName;
+            var cacheKey = DefaultProjectIdKey(connection);
             // The entry is never stored as null, because Guid is a value type and is boxed on
             // insert. A null here therefore means the key has not been filled yet.
             var value = Cache.Get(cacheKey);
@@ -398,6 +398,11 @@ namespace TellaLin.Business.CachedServices
             Cache.Insert(cacheKey, result, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration);
             return result;
         }
+
+        /// <summary>
+        /// The cache key of the default project id of the connection's display name.
+        /// </summary>
+        private static string DefaultProjectIdKey(ITellaLinConnection connection) => "DefProjectId:" + connection.HardenedDisplayName;
 
         /// <summary>
         /// Gets a list of all available common tasks.
@@ -481,7 +486,7 @@ namespace TellaLin.Business.CachedServices
             // The life cycle change is forwarded as a whole set of ids. The cached default project
             // id is then removed.
             this.Service.SetProjectLifeCycle(connection, projectIds, projectLifeCycle);
-            Cache.Remove("DefProjectId:" + connection.HardenedDisplayName);
+            Cache.Remove(DefaultProjectIdKey(connection));
         }
 
         /// <summary>
