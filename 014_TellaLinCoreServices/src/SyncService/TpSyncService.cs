@@ -87,13 +87,27 @@ namespace TellaLin.Core.Services.SyncService
 				                        		                                 });
 				                        	});
 
-				if (fault != null)
+				// The client may have closed or dropped its channel meanwhile; an exception here
+				// would be unhandled on the pool thread and end the process.
+				try
 				{
-					callback.SyncFailed(fault);
+					if (fault != null)
+					{
+						callback.SyncFailed(fault);
+					}
+					else
+					{
+						callback.SyncSucceeded();
+					}
 				}
-				else
+				catch (CommunicationException)
 				{
-					callback.SyncSucceeded();
+				}
+				catch (TimeoutException)
+				{
+				}
+				catch (ObjectDisposedException)
+				{
 				}
 			});
 		}
@@ -145,13 +159,27 @@ namespace TellaLin.Core.Services.SyncService
 				                        		                                      });
 				                        	});
 
-				if (fault != null)
+				// The client may have closed or dropped its channel meanwhile; an exception here
+				// would be unhandled on the pool thread and end the process.
+				try
 				{
-					callback.SyncFailed(fault);
+					if (fault != null)
+					{
+						callback.SyncFailed(fault);
+					}
+					else
+					{
+						callback.SyncSucceeded();
+					}
 				}
-				else
+				catch (CommunicationException)
 				{
-					callback.SyncSucceeded();
+				}
+				catch (TimeoutException)
+				{
+				}
+				catch (ObjectDisposedException)
+				{
 				}
 			});
 		}
