@@ -103,7 +103,7 @@ namespace TellaLin.HolidayEditor.Core
         }
 
         /// <summary>
-        /// Runs on its own thread. It opens the hosts one by one, then blocks so they stay open
+        /// Runs on a pool thread. It opens the hosts one by one, then blocks so they stay open
         /// until Stop. Each service listens as soon as its Open returns, before startEvent is set.
         /// </summary>
         private static void RunServiceHost()
@@ -196,11 +196,15 @@ namespace TellaLin.HolidayEditor.Core
 
         public static void Start()
         {
-            // Background, so the host thread never keeps the process alive after the UI exits.
-            var thread = new Thread(RunServiceHost) { IsBackground = true };
-            thread.Start();
-            // Returns only once all six hosts are open.
-            startEvent.WaitOne();
+            // A pool thread is a background thread, so the host thread never keeps the process
+            // alive after the UI exits.
+            var run = new Action(RunServiceHost);
+            var result = run.BeginInvoke(null, null);
+            // Returns only once all six hosts are open; if an Open throws, EndInvoke rethrows it.
+            if (WaitHandle.WaitAny(new WaitHandle[] { startEvent, result.AsyncWaitHandle }) == 1)
+            {
+                run.EndInvoke(result);
+            }
         }
 
         public static void Stop()

@@ -65,8 +65,8 @@ namespace TellaLin.Studio.Core
             IoC.TechLogService.LogInformation(typeof(RentaVioServiceHoster), "Starting TpAuthenticationService ...");
             var tpAuthenticationService = new ServiceHost(typeof(TpAuthenticationService), AuthenticationServiceBaseAddress);
             tpAuthenticationService.Faulted += OnFaultedState;
-            // Open throws if the address is taken or unreachable; the thread then dies before
-            // StartEvent.Set, so Start() waits forever.
+            // Open throws if the address is taken or unreachable; the run then ends before
+            // StartEvent.Set, and Start() rethrows the exception.
             tpAuthenticationService.Open();
 
             IoC.TechLogService.LogInformation(typeof(RentaVioServiceHoster), "Starting TimeEntryLoggingService ...");
@@ -134,16 +134,16 @@ namespace TellaLin.Studio.Core
         // Starts the service host.
         public static void Start()
         {
-            // Spawn new thread to execute service host
-            new Thread(RunServiceHost)
-            {
-                // Background thread so a blocked host thread does not keep the process alive after
-                // the UI exits.
-                IsBackground = true
-            }.Start();
+            // Execute service host on a pool thread, a background thread, so a blocked host thread
+            // does not keep the process alive after the UI exits.
+            var run = new Action(RunServiceHost);
+            var result = run.BeginInvoke(null, null);
 
-            // Wait for the server to start ...
-            StartEvent.WaitOne();
+            // Wait for the server to start, or rethrow what ended the run before it did ...
+            if (WaitHandle.WaitAny(new WaitHandle[] { StartEvent, result.AsyncWaitHandle }) == 1)
+            {
+                run.EndInvoke(result);
+            }
         }
 
         /// <summary>

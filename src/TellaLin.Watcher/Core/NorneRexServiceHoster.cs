@@ -115,7 +115,7 @@ namespace TellaLin.Watcher.Core
 
     /// <summary>
     /// Opens the hosts in a fixed order, then parks this thread on StopEvent and closes them in the
-    /// same order. If any Open throws, StartEvent is never set and Start keeps waiting.
+    /// same order. If any Open throws, StartEvent is never set and Start rethrows the exception.
     /// </summary>
     private static void RunServiceHost()
     {
@@ -246,16 +246,19 @@ namespace TellaLin.Watcher.Core
     }
 
     /// <summary>
-    /// Background thread, so an open host never keeps the process alive when the application exits.
+    /// Pool thread, a background thread, so an open host never keeps the process alive when the
+    /// application exits.
     /// </summary>
     public static void Start()
     {
-      var thread = new Thread(RunServiceHost);
-      thread.IsBackground = true;
-      thread.Start();
-      // Blocks the caller until every host has opened; a second Start call starts another host
-      // thread on the same addresses.
-      StartEvent.WaitOne();
+      var run = new Action(RunServiceHost);
+      var result = run.BeginInvoke(null, null);
+      // Blocks the caller until every host has opened, or rethrows what ended the run before; a
+      // second Start call starts another host run on the same addresses.
+      if (WaitHandle.WaitAny(new WaitHandle[] { StartEvent, result.AsyncWaitHandle }) == 1)
+      {
+        run.EndInvoke(result);
+      }
     }
 
     public static void Stop()

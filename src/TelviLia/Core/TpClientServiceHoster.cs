@@ -374,17 +374,21 @@ namespace TellaLin.TelviLia.Core
         }
 
         /// <summary>
-        /// Starts a new hosting thread on each call. Stop signals only one of these threads per
-        /// call.
+        /// Starts a new hosting run on each call. Stop signals only one of these runs per call.
         /// </summary>
         public static void Start()
         {
-            // The host thread is a background thread, so it never keeps the process alive once the
-            // foreground threads have ended.
-            new Thread(RunServiceHost) { IsBackground = true }.Start();
-            // Start blocks the caller until the worker thread has opened every host and set
-            // startEvent, so the services are reachable when Start returns.
-            startEvent.WaitOne();
+            // The hosts run on a pool thread, a background thread, so it never keeps the process
+            // alive once the foreground threads have ended.
+            var run = new Action(RunServiceHost);
+            var result = run.BeginInvoke(null, null);
+            // Start blocks the caller until the worker has opened every host and set startEvent,
+            // so the services are reachable when Start returns. If an Open throws, the run ends
+            // without setting it, and EndInvoke rethrows that exception to the caller.
+            if (WaitHandle.WaitAny(new WaitHandle[] { startEvent, result.AsyncWaitHandle }) == 1)
+            {
+                run.EndInvoke(result);
+            }
         }
 
         /// <summary>

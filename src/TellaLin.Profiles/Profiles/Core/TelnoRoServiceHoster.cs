@@ -177,7 +177,8 @@ namespace TellaLin.Profiles.Core
             IoC.TechLogService.LogInformation(typeof(TelnoRoServiceHoster), "Starting TpAuthenticationService ...");
 
             // Hosts open one after another in this order. An exception from construction or Open
-            // leaves this thread before startEvent is set, and hosts opened earlier stay open.
+            // leaves this run before startEvent is set, Start rethrows it, and hosts opened earlier
+            // stay open.
             var authenticationHost = new ServiceHost(typeof(TpAuthenticationService), AuthenticationServiceBaseAddress);
             // The Faulted handler is attached before Open, so a host that faults while opening is
             // logged too.
@@ -250,12 +251,16 @@ namespace TellaLin.Profiles.Core
         /// </summary>
         public static void Start()
         {
-            // As a background thread it does not keep the process alive if Stop is never called.
-            var worker = new Thread(RunServiceHost) { IsBackground = true };
-            worker.Start();
+            // A pool thread is a background thread; it does not keep the process alive if Stop is
+            // never called.
+            var run = new Action(RunServiceHost);
+            var result = run.BeginInvoke(null, null);
             // Start returns only after the worker thread has opened all seven hosts and set
-            // startEvent.
-            startEvent.WaitOne();
+            // startEvent; if the run ends before that, EndInvoke rethrows its exception.
+            if (WaitHandle.WaitAny(new WaitHandle[] { startEvent, result.AsyncWaitHandle }) == 1)
+            {
+                run.EndInvoke(result);
+            }
         }
 
         /// <summary>
