@@ -112,14 +112,29 @@ namespace TellaLin.Studio.Core
 
             // Closing is asynchronous and not awaited, and the thread is a background thread, so
             // process exit may cut the close short.
-            tpAuthenticationService.BeginClose(tpAuthenticationService.EndClose, null);
-            timeEntryLoggingServiceHost.BeginClose(timeEntryLoggingServiceHost.EndClose, null);
-            timeEntryServicee.BeginClose(timeEntryServicee.EndClose, null);
-            customerService.BeginClose(customerService.EndClose, null);
-            projectServicee.BeginClose(projectServicee.EndClose, null);
-            commonTaskService.BeginClose(commonTaskService.EndClose, null);
-            licensingService.BeginClose(licensingService.EndClose, null);
-            customFieldService.BeginClose(customFieldService.EndClose, null);
+            Close(tpAuthenticationService);
+            Close(timeEntryLoggingServiceHost);
+            Close(timeEntryServicee);
+            Close(customerService);
+            Close(projectServicee);
+            Close(commonTaskService);
+            Close(licensingService);
+            Close(customFieldService);
+        }
+
+        /// <summary>
+        /// BeginClose throws on a faulted host, which would leave the hosts after it open; a faulted
+        /// host is aborted instead.
+        /// </summary>
+        private static void Close(ServiceHost host)
+        {
+            if (host.State == CommunicationState.Faulted)
+            {
+                host.Abort();
+                return;
+            }
+
+            host.BeginClose(host.EndClose, null);
         }
 
         private static void OnFaultedState(object sender, EventArgs e)

@@ -201,35 +201,47 @@ namespace TellaLin.Watcher.Core
 
       // Close the ServiceHost.
       IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing TpAuthenticationService ...");
-      serviceAuthentication.Close();
+      Close(serviceAuthentication);
 
       IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing TimeEntryLoggingService ...");
-      timeTimeEntryLoggingService.Close();
+      Close(timeTimeEntryLoggingService);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing ProjectService ...");
-      serviceProject.Close();
+      Close(serviceProject);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing CommonTaskService ...");
-			serviceCommonTask.Close();
+			Close(serviceCommonTask);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing TimeEntryService ...");
-			serviceTimeEntry.Close();
+			Close(serviceTimeEntry);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing LicensingService ...");
-			serviceLicensing.Close();
+			Close(serviceLicensing);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing CustomerService ...");
-			serviceCustomer.Close();
+			Close(serviceCustomer);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing UserProfileService ...");
-			serviceUserProfile.Close();
+			Close(serviceUserProfile);
 
 			#region TellaLinCorporate
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing CustomFieldService ...");
-			serviceCustomField.Close();
+			Close(serviceCustomField);
       #endregion
 
       IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Stopped Services");
+    }
+
+    /// <summary>
+    /// Close throws on a faulted host, which would leave the hosts after it open; a faulted host is
+    /// aborted instead.
+    /// </summary>
+    private static void Close(ServiceHost host)
+    {
+      if (host.State == CommunicationState.Faulted)
+        host.Abort();
+      else
+        host.Close();
     }
 
     /// <summary>
