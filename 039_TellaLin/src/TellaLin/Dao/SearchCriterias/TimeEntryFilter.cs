@@ -124,28 +124,26 @@ namespace TellaLin.Dao.SearchCriterias
                 // When a Scope is set, the filter adds its conditions to the object returned by
                 // Scope.Condition; otherwise it starts from an empty ConditionList.
                 ICondition condition = Scope != null ? Scope.Condition : new ConditionList();
-                // Date conditions are built only for preset periods; with UserDefined this getter
-                // adds none, whatever LogonTime and LogoffTime hold.
+                // Only preset periods are recalculated; with UserDefined the dates LogonTime and
+                // LogoffTime hold are used as they are.
                 if (TimeFrame != TimeEntrySearchTimeFrame.UserDefined)
-                {
                     // Re-runs the preset against today's date, so a filter saved with CurrentMonth
                     // queries the month in which the condition is built, not the one it was saved
                     // in.
                     UpdateTimeFrame();
-                    // PostgreSQL does not support timestamps that are lower than 1.01.4713 BC
-                    // and ADO.NET does not uses BC/AC format. 
-                    if (!TypeHelper.IsEmpty(LogonTime))
-                        condition.Add(
-                            new AndCondition(typeof (TimeEntry), "LogonTime", QueryOperator.MoreOrEqual,
-                                             LogonTime.Date));
-                    // The upper bound is the day after LogoffTime at midnight, so entries ending
-                    // any time on the last day still match. A LogoffTime on the 31st at 15:00
-                    // becomes the 1st of the next month at 00:00.
-                    if (!TypeHelper.IsEmpty(LogoffTime))
-                        condition.Add(
-                            new AndCondition(typeof (TimeEntry), "LogoffTime", QueryOperator.LessOrEqual,
-                                             LogoffTime.Date.AddDays(1)));
-                }
+                // PostgreSQL does not support timestamps that are lower than 1.01.4713 BC
+                // and ADO.NET does not uses BC/AC format. 
+                if (!TypeHelper.IsEmpty(LogonTime))
+                    condition.Add(
+                        new AndCondition(typeof (TimeEntry), "LogonTime", QueryOperator.MoreOrEqual,
+                                         LogonTime.Date));
+                // The upper bound is the day after LogoffTime at midnight, so entries ending
+                // any time on the last day still match. A LogoffTime on the 31st at 15:00
+                // becomes the 1st of the next month at 00:00.
+                if (!TypeHelper.IsEmpty(LogoffTime))
+                    condition.Add(
+                        new AndCondition(typeof (TimeEntry), "LogoffTime", QueryOperator.LessOrEqual,
+                                         LogoffTime.Date.AddDays(1)));
                 // A set flag with an empty list adds no condition, so every project matches rather
                 // than none.
                 if (filterProjects && FilteredProjects.Count > 0)
