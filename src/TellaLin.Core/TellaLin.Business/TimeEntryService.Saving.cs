@@ -402,10 +402,10 @@ namespace TellaLin.Business
 
         public List<ITimeEntry> SaveTimeEntry(ITellaLinConnection connection, ITimeEntry timeEntry, out TimeEntrySaveResult result)
         {
-            // The duration is recalculated before the overnight fix moves the logoff time, and
-            // InternalSaveTimeEntry reads the later value.
-            TimeEntryHelper.RecalcDuration(timeEntry);
+            // The overnight fix moves the logoff time before the duration is recalculated, so
+            // InternalSaveTimeEntry reads the duration up to the moved logoff time.
             AdjustBreaktimeForOvernightEntries(timeEntry);
+            TimeEntryHelper.RecalcDuration(timeEntry);
             return InternalSaveTimeEntry(connection, timeEntry, true, out result);
         }
 

@@ -302,10 +302,10 @@ namespace TellaLin.Business
 
             }
 
-            TimeEntryHelper.RecalcDuration(timeEntry); // wird auch in RecalcCompleteTimeentry aufgerufen. 
-            // Runs after the duration is recalculated so overnight entries see the duration
-            // derived from their timestamps.
+            // Runs before the duration is recalculated so overnight entries get the duration
+            // up to the moved logoff time.
             AdjustBreaktimeForOvernightEntries(timeEntry);
+            TimeEntryHelper.RecalcDuration(timeEntry); // wird auch in RecalcCompleteTimeentry aufgerufen. 
 
             return InternalSaveTimeEntry(connection, timeEntry, calculateSummary, out saveResult);
         }

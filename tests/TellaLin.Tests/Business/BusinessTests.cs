@@ -282,6 +282,20 @@ namespace TellaLin.Tests.Business
             Assert.False(Factory.TimeEntryService.CheckTimeEntryOverlapping(Connection, Entry(Connection, user, project, day.AddHours(12), 2), out _));
         }
 
+        /// <summary>An entry from 22:00 to 00:00 (logoff clock time before logon) is stored with its two hours.</summary>
+        [Fact]
+        public void AnEntryEndingAtMidnightIsStoredWithItsTwoHours()
+        {
+            var user = LogOn("nina");
+            var entry = Entry(Connection, user, BookedProject(Connection, user, 40, null), new DateTime(2024, 3, 6, 22, 0, 0), 0);
+            entry.LogoffTime = entry.LogonDate;
+
+            Factory.TimeEntryService.SaveTimeEntry(Connection, entry, out _);
+
+            var stored = Factory.TimeEntryService.SearchTimeEntries(Connection, new TimeEntryFilter(TimeEntryFilter.OrderByDate) { LogonTime = entry.LogonDate, LogoffTime = entry.LogonDate, UserId = user.Id });
+            Assert.Equal(2, stored.Single(e => e.LogonTime.Hour == 22).Duration100, 2);
+        }
+
         [Fact]
         public void SearchWithAnExcludedGroupLeavesOutItsMembersOnly()
         {
