@@ -84,6 +84,17 @@ namespace TellaLin.Tests.Servers
         }
 
         [Fact]
+        public void Tenants_on_one_host_that_differ_by_path_each_get_their_own_requests()
+        {
+            var handler = TenantHandler();
+            var token = "p" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            handler.AddMandantenConfigurationToJsonFile(new MandantenConfiguration(token + "a", "http://127.0.0.1:8089/" + token + "a/CoreServices", "sqlite", "a.sqlite", "", ""));
+            handler.AddMandantenConfigurationToJsonFile(new MandantenConfiguration(token + "b", "http://127.0.0.1:8089/" + token + "b/CoreServices", "sqlite", "b.sqlite", "", ""));
+
+            Assert.Equal(token + "b", handler.GetMandantenConfigByUrl(new Uri("http://127.0.0.1:8089/" + token + "b/CoreServices/Api/TpTimeEntries.svc")).CustomerToken);
+        }
+
+        [Fact]
         public void Recalc_summary_timer_recalculates_the_summaries_of_each_tenant()
         {
             TellaLin.AppServer.MvcApplication.GlobalInitialization();

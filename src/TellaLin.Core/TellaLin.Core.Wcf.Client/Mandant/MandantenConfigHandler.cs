@@ -567,9 +567,12 @@ namespace TellaLin.Core.Wcf.Client.Mandant
 				{
 					requestAuthority = new Uri(string.Format("{0}://{1}:{2}", scheme, requestUrl.Host, requestUrl.Port)).AbsoluteUri.TrimEnd('/');
 
-					// Prefix match, so the first entry whose base URL starts with scheme, host and
-					// port wins; list order decides between tenants on the same host.
-					var mandantenConfiguration = this.MandantenConfigurations.FirstOrDefault(m => m.ApplicationBaseUrl.StartsWith(requestAuthority, StringComparison.InvariantCultureIgnoreCase));
+					// The tenant whose base URL holds the request's path wins, the longest first, so
+					// tenants on one host that differ only by path each get their own requests. A
+					// request outside every tenant's path gets the first entry whose base URL starts
+					// with scheme, host and port.
+					var mandantenConfiguration = this.MandantenConfigurations.Where(m => (requestAuthority + requestUrl.AbsolutePath.TrimEnd('/') + "/").StartsWith(m.ApplicationBaseUrl + "/", StringComparison.InvariantCultureIgnoreCase)).OrderByDescending(m => m.ApplicationBaseUrl.Length).FirstOrDefault()
+						?? this.MandantenConfigurations.FirstOrDefault(m => m.ApplicationBaseUrl.StartsWith(requestAuthority, StringComparison.InvariantCultureIgnoreCase));
 
 					if(mandantenConfiguration != null)
 						return mandantenConfiguration;
