@@ -296,7 +296,9 @@ namespace TellaLin.AppServer.Controllers
                 {
                     var user = Membership.GetUser("Administrator", true);
                     // user.ChangePassword === user.ResetPassword + user.ChangePassword
-                    if (user != null)
+                    // A locked account refuses the change, so it is not reset first: its password
+                    // would be lost.
+                    if (user != null && !user.IsLockedOut)
                     {
                         string resetPassword = user.ResetPassword();
                         passwordChanged = user.ChangePassword(resetPassword, model.NewPassword);

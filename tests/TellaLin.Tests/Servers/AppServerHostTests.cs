@@ -192,6 +192,39 @@ namespace TellaLin.Tests.Servers
         }
     }
 
+    // The account is locked here: on a server of its own.
+    [Collection("Kernel")]
+    public class AppServerPasswordTests : IClassFixture<RunningAppServer>
+    {
+        private readonly RunningAppServer server;
+
+        public AppServerPasswordTests(RunningAppServer server)
+        {
+            this.server = server;
+        }
+
+        [Fact]
+        public void Password_change_refused_on_a_locked_account_keeps_the_old_password()
+        {
+            server.Send("Account/Register", AppServerHostTests.Password("geheim1"));
+            for (var i = 0; i < 5; i++)
+            {
+                server.Send("Account/LogOn", AppServerHostTests.Password("wrong password"), new CookieContainer());
+            }
+
+            var refused = server.Send("Account/ChangePassword", new NameValueCollection { { "NewPassword", "geheim2" }, { "ConfirmPassword", "geheim2" } });
+            // Unlocked as the unlock mail's link does.
+            using (var persister = new PrilaVia.Data.SqlitePersister())
+            {
+                persister.Connect(Path.Combine(Path.GetDirectoryName(typeof(RunningAppServer).Assembly.Location).Replace(Path.Combine("tests", "TellaLin.Tests"), Path.Combine("projects", "TellaLin.AppServer.Host")), "www", "App_Data", "AppServerMembership.sqlite"));
+                persister.Execute("UPDATE AppServerUsers SET FailedAttempts = 0, IsLockedOut = 0");
+            }
+
+            Assert.Equal(HttpStatusCode.OK, refused.Status);
+            Assert.Equal(HttpStatusCode.Found, server.Send("Account/LogOn", AppServerHostTests.Password("geheim1"), new CookieContainer()).Status);
+        }
+    }
+
     [Collection("Kernel")]
     public class AppServerDatabasePageTests : IClassFixture<RunningAppServer>
     {
