@@ -402,15 +402,15 @@ namespace TellaLin.HolidayEditor
         }
 
         /// <summary>
-        /// When cutting, the holiday is removed from the source even if the target already has one
-        /// with the same name. In that case it ends up in neither place. Copies are inserted so the
-        /// source and target never share an instance.
+        /// When cutting, the holiday is removed from the source only if the target has none with
+        /// the same name, so a holiday that is not added stays where it was. Copies are inserted so
+        /// the source and target never share an instance.
         /// </summary>
         private static void InsertObject(IDistrict district, HolidayClipboardData data)
         {
             foreach (IOfficialHoliday holiday in data.Holidays)
             {
-                if (data.MarkedAsCut)
+                if (data.MarkedAsCut && HolidayView.FindHolidayWithName(district, holiday.Name) == null)
                 {
                     data.Parent.OfficialHolidays.Remove(holiday);
                 }

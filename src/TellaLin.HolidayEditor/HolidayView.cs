@@ -334,10 +334,9 @@ namespace TellaLin.HolidayEditor
 
 			foreach( IOfficialHoliday holiday in data.Holidays )
 			{
-				// A cut removes each holiday from its source district before the duplicate-name
-				// check, so a cut holiday whose name already exists here is removed from its
-				// source and not added again.
-				if( data.MarkedAsCut )
+				// A cut removes each holiday from its source district only when no holiday of that
+				// name exists here, so one that is not added stays in its source.
+				if( data.MarkedAsCut && HolidayView.FindHolidayWithName( this.district, holiday.Name ) == null )
 				{
 					data.Parent.OfficialHolidays.Remove( holiday );
 				}

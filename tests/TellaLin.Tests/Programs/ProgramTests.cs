@@ -161,6 +161,22 @@ namespace TellaLin.Tests.Programs
             }
         }
 
+        /// <summary>
+        /// The country tree: a holiday dropped without Ctrl on a district that already has one of that name stays in its own
+        /// district.
+        /// </summary>
+        [Fact]
+        public void HolidayEditorKeepsAMovedHolidayTheTargetAlreadyHas()
+        {
+            var source = new District { Name = "Bayern", OfficialHolidays = new List<IOfficialHoliday> { new FixHoliday { Name = "Neujahr", Day = 1, Month = 1 } } };
+            var target = new District { Name = "Berlin", OfficialHolidays = new List<IOfficialHoliday> { new FixHoliday { Name = "Neujahr", Day = 2, Month = 1 } } };
+            var data = new HolidayClipboardData(source.OfficialHolidays.ToList(), source, true);
+
+            typeof(CountryTree).GetMethod("InsertObject", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { target, data });
+
+            Assert.Equal("Neujahr", source.OfficialHolidays.Single().Name);
+        }
+
         internal class TestKernel : Kernel
         {
             private readonly IEventAggregator aggregator = new EventAggregator();
