@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using CtrlState;
 using PrilaVia.Utils;
+using TellaLin.CommonDialogs.Common.Controls;
+using TellaLin.Dao.Users;
 using Xunit;
 
 namespace TellaLin.Tests.Desktop
@@ -41,6 +43,27 @@ namespace TellaLin.Tests.Desktop
 
 				Assert.True(host.Save.Enabled);
 				Assert.False(host.Delete.Enabled);
+			}
+		}
+
+		/// <summary>
+		/// The profile's defaults page: a user with a locked month gets the counted defaults read-only by Initialize itself.
+		/// </summary>
+		[Fact]
+		public void UserDefaultsAreReadOnlyRightAfterInitializeWithLockedData()
+		{
+			const string rules = "<uipConfig><StateSections><section name=\"UserDefaultsControl\"><Elements>"
+				+ "<add key=\"txtPreviousSickdays\" check=\"IfNotDataLocked\" />"
+				+ "</Elements></section></StateSections></uipConfig>";
+			var section = (SerializableUIPConfigSection)new XmlSerializer(typeof(SerializableUIPConfigSection)).Deserialize(new StringReader(rules));
+			var cache = (Cache)typeof(ControlStateExtender).GetField("configCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			cache.Insert(Assembly.GetEntryAssembly().FullName, section, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration);
+
+			using (var control = new UserDefaultsControl())
+			{
+				control.Initialize(new User(), true);
+
+				Assert.False(((TextBox)typeof(UserDefaultsControl).GetField("txtPreviousSickdays", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).Enabled);
 			}
 		}
 	}

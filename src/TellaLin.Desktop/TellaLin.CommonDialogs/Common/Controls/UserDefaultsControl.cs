@@ -115,12 +115,12 @@ namespace TellaLin.CommonDialogs.Common.Controls
                 txtAllLeftVacation.Text = user.DefaultAnnualVacation.ToString(Thread.CurrentThread.CurrentUICulture);
             }
 
+            // This is set before EmployeedContract's refresh, so IfNotDataLocked is evaluated there
+            // with the current value.
+            hasLockedData = hasLockedDataParameter;
             // Setting the property refreshes the control states, so the employment predicate is
             // current before the control is shown.
             EmployeedContract = user.Employed;
-            // This is set after EmployeedContract's refresh, so IfNotDataLocked is evaluated there
-            // with the previous value until the next refresh.
-            hasLockedData = hasLockedDataParameter;
         }
 
         /// <summary>
