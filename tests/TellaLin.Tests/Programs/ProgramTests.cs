@@ -11,9 +11,12 @@ using PrilaVia.Utils.Localization;
 using TellaLin.Business;
 using TellaLin.Business.Updates;
 using TellaLin.CommonDialogs.Common.Controls;
+using TellaLin.CommonDialogs.Option.Controls;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Dao.Security;
+using TellaLin.Dao.Settings;
 using TellaLin.Dao.Users;
+using TellaLin.Enums.Settings;
 using TellaLin.Enums.Users;
 using TellaLin.HolidayEditor;
 using TellaLin.Interfaces.TimeEntryLoggingService;
@@ -220,6 +223,28 @@ namespace TellaLin.Tests.Programs
                 restrict.Checked = false;
                 control.TakeData();
                 Assert.Equal(OvertimeCutMode.None, user.DefaultOvertimeCutMode);
+            }
+        }
+
+        /// <summary>
+        /// The watcher's recording page: the fixed-project box shows the stored default-project mode, not the logon task
+        /// dialog setting.
+        /// </summary>
+        [Fact]
+        public void WatcherRecordingOptionsShowTheFixedProjectChoice()
+        {
+            var connection = Database();
+            var user = BusinessTests.LogOn(connection, "mira");
+            var settings = NorneRexSettings.DefaultSetting();
+            settings.AutomaticStartEndLogging = true;
+            settings.DefaultProjectMode = DefaultProjectMode.ManualSelection;
+            using (var form = new Form())
+            using (var control = new WatcherRecordingOptionControl(connection, user, settings))
+            {
+                form.Controls.Add(control);
+                form.Show();
+
+                Assert.False(((CheckBox)Field(control, "chkUseFixProject")).Checked);
             }
         }
 

@@ -110,7 +110,6 @@ namespace TellaLin.CommonDialogs.Option.Controls
             this.chkUseFixProject.BackColor = System.Drawing.SystemColors.Control;
             this.controlState.SetControlKey(this.chkUseFixProject, "chkUseFixProject");
             this.chkUseFixProject.Cursor = System.Windows.Forms.Cursors.Default;
-            this.chkUseFixProject.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.watcherBinding, "AutomaticStartEndLogging", true));
             this.chkUseFixProject.ForeColor = System.Drawing.SystemColors.ControlText;
             this.chkUseFixProject.Location = new System.Drawing.Point(15, 84);
             this.chkUseFixProject.Name = "chkUseFixProject";

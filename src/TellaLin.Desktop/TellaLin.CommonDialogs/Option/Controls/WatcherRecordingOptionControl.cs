@@ -43,6 +43,7 @@ namespace TellaLin.CommonDialogs.Option.Controls
 				return;
 
 			this.watcherBinding.DataSource = this.settings;
+			this.chkUseFixProject.Checked = this.settings.DefaultProjectMode == DefaultProjectMode.UseDefaultProject;
 
 			if ( this.settings.RemaindUserAfterTimeSpanActivated )
 			{
@@ -126,7 +127,7 @@ namespace TellaLin.CommonDialogs.Option.Controls
 		{
 			if ( this.settings != null )
 			{
-				// EndEdit must run first so the bound check box values reach the settings before
+				// EndEdit must run first so the bound check box value reaches the settings before
 				// AutomaticStartEndLogging is read and derived again below.
 				this.watcherBinding.EndEdit();
 
@@ -195,7 +196,7 @@ namespace TellaLin.CommonDialogs.Option.Controls
 				this.settings.RecordBreakTimeAsSeparateEntries = mode.RecordBreakTimeAsSeparateEntries();
 				this.settings.PreventManualStopRecording = mode.PreventManualStopRecording();
 				// The mode decides the final value. The current setting, just committed by EndEdit
-				// from the bound check boxes, is passed in as the fallback.
+				// from the bound check box, is passed in as the fallback.
 				this.settings.AutomaticStartEndLogging = mode.AutomaticStartEndLogging(this.settings.AutomaticStartEndLogging);
 
 				if ( this.chkUseFixProject.Checked )
