@@ -214,8 +214,9 @@ namespace TellaLin.Wpf.Common.UI.Controls.Documents
         }
 
         /// <summary>
-        /// Unlike the other loads, this one passes no retry command. It continues only when the
-        /// call succeeded and returned a non-null list.
+        /// Like the other loads, a failure offers a retry command that runs this step again with
+        /// the same continuation. It continues only when the call succeeded and returned a
+        /// non-null list.
         /// </summary>
         private void LoadDocuments(CancellationToken cancellationToken, Action okAction)
         {
@@ -238,7 +239,7 @@ namespace TellaLin.Wpf.Common.UI.Controls.Documents
                                                                             fileEntries = s.EndListDocuments(out fault, async);
                                                                         });
 
-                                                                 if (EvaluateFault(success, fault, null, Authentication) && fileEntries is not null)
+                                                                 if (EvaluateFault(success, fault, new DynamicCommand((x) => LoadDocuments(cancellationToken, okAction)), Authentication) && fileEntries is not null)
                                                                  {
                                                                      // The tree is rebuilt from the full flat list, and
                                                                      // then the chain moves on to loading the
