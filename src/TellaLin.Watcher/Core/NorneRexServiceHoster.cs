@@ -115,7 +115,7 @@ namespace TellaLin.Watcher.Core
 
     /// <summary>
     /// Opens the hosts in a fixed order, then parks this thread on StopEvent and closes them in the
-    /// same order. If any Open throws, StartEvent is never set and Start keeps waiting.
+    /// same order. If any Open throws, StartEvent is never set and Start rethrows the exception.
     /// </summary>
     private static void RunServiceHost()
     {
@@ -201,35 +201,47 @@ namespace TellaLin.Watcher.Core
 
       // Close the ServiceHost.
       IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing TpAuthenticationService ...");
-      serviceAuthentication.Close();
+      Close(serviceAuthentication);
 
       IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing TimeEntryLoggingService ...");
-      timeTimeEntryLoggingService.Close();
+      Close(timeTimeEntryLoggingService);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing ProjectService ...");
-      serviceProject.Close();
+      Close(serviceProject);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing CommonTaskService ...");
-			serviceCommonTask.Close();
+			Close(serviceCommonTask);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing TimeEntryService ...");
-			serviceTimeEntry.Close();
+			Close(serviceTimeEntry);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing LicensingService ...");
-			serviceLicensing.Close();
+			Close(serviceLicensing);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing CustomerService ...");
-			serviceCustomer.Close();
+			Close(serviceCustomer);
 
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing UserProfileService ...");
-			serviceUserProfile.Close();
+			Close(serviceUserProfile);
 
 			#region TellaLinCorporate
 			IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Closing CustomFieldService ...");
-			serviceCustomField.Close();
+			Close(serviceCustomField);
       #endregion
 
       IoC.TechLogService.LogInformation(typeof(NorneRexServiceHoster), "Stopped Services");
+    }
+
+    /// <summary>
+    /// Close throws on a faulted host, which would leave the hosts after it open; a faulted host is
+    /// aborted instead.
+    /// </summary>
+    private static void Close(ServiceHost host)
+    {
+      if (host.State == CommunicationState.Faulted)
+        host.Abort();
+      else
+        host.Close();
     }
 
     /// <summary>
@@ -246,16 +258,19 @@ namespace TellaLin.Watcher.Core
     }
 
     /// <summary>
-    /// Background thread, so an open host never keeps the process alive when the application exits.
+    /// Pool thread, a background thread, so an open host never keeps the process alive when the
+    /// application exits.
     /// </summary>
     public static void Start()
     {
-      var thread = new Thread(RunServiceHost);
-      thread.IsBackground = true;
-      thread.Start();
-      // Blocks the caller until every host has opened; a second Start call starts another host
-      // thread on the same addresses.
-      StartEvent.WaitOne();
+      var run = new Action(RunServiceHost);
+      var result = run.BeginInvoke(null, null);
+      // Blocks the caller until every host has opened, or rethrows what ended the run before; a
+      // second Start call starts another host run on the same addresses.
+      if (WaitHandle.WaitAny(new WaitHandle[] { StartEvent, result.AsyncWaitHandle }) == 1)
+      {
+        run.EndInvoke(result);
+      }
     }
 
     public static void Stop()
