@@ -7,6 +7,7 @@ using System.ServiceModel;
 using TellaLin.Core.Wcf.Client;
 using TellaLin.Module.Infrastructure.Core;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml.Serialization;
 using System.ServiceModel.Description;
 using System.ServiceModel.Configuration;
@@ -103,7 +104,7 @@ namespace TellaLin.HolidayEditor.Core
         }
 
         /// <summary>
-        /// Runs on a pool thread. It opens the hosts one by one, then blocks so they stay open
+        /// Runs on its own thread. It opens the hosts one by one, then blocks so they stay open
         /// until Stop. Each service listens as soon as its Open returns, before startEvent is set.
         /// </summary>
         private static void RunServiceHost()
@@ -196,14 +197,13 @@ namespace TellaLin.HolidayEditor.Core
 
         public static void Start()
         {
-            // A pool thread is a background thread, so the host thread never keeps the process
+            // Its own thread is a background thread, so the host thread never keeps the process
             // alive after the UI exits.
-            var run = new Action(RunServiceHost);
-            var result = run.BeginInvoke(null, null);
-            // Returns only once all six hosts are open; if an Open throws, EndInvoke rethrows it.
-            if (WaitHandle.WaitAny(new WaitHandle[] { startEvent, result.AsyncWaitHandle }) == 1)
+            var run = Task.Factory.StartNew(RunServiceHost, TaskCreationOptions.LongRunning);
+            // Returns only once all six hosts are open; if an Open throws, GetResult rethrows it.
+            if (WaitHandle.WaitAny(new WaitHandle[] { startEvent, ((IAsyncResult)run).AsyncWaitHandle }) == 1)
             {
-                run.EndInvoke(result);
+                run.GetAwaiter().GetResult();
             }
         }
 

@@ -3,6 +3,7 @@ using System.Linq;
 using PrilaVia.Utils.IoC;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 using TellaLin.Core.Services;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Wcf.Client;
@@ -149,15 +150,14 @@ namespace TellaLin.Studio.Core
         // Starts the service host.
         public static void Start()
         {
-            // Execute service host on a pool thread, a background thread, so a blocked host thread
+            // Execute service host on its own background thread, so a blocked host thread
             // does not keep the process alive after the UI exits.
-            var run = new Action(RunServiceHost);
-            var result = run.BeginInvoke(null, null);
+            var run = Task.Factory.StartNew(RunServiceHost, TaskCreationOptions.LongRunning);
 
             // Wait for the server to start, or rethrow what ended the run before it did ...
-            if (WaitHandle.WaitAny(new WaitHandle[] { StartEvent, result.AsyncWaitHandle }) == 1)
+            if (WaitHandle.WaitAny(new WaitHandle[] { StartEvent, ((IAsyncResult)run).AsyncWaitHandle }) == 1)
             {
-                run.EndInvoke(result);
+                run.GetAwaiter().GetResult();
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace TellaLin.Watcher.Core
 {
@@ -258,18 +259,17 @@ namespace TellaLin.Watcher.Core
     }
 
     /// <summary>
-    /// Pool thread, a background thread, so an open host never keeps the process alive when the
+    /// Its own background thread, so an open host never keeps the process alive when the
     /// application exits.
     /// </summary>
     public static void Start()
     {
-      var run = new Action(RunServiceHost);
-      var result = run.BeginInvoke(null, null);
+      var run = Task.Factory.StartNew(RunServiceHost, TaskCreationOptions.LongRunning);
       // Blocks the caller until every host has opened, or rethrows what ended the run before; a
       // second Start call starts another host run on the same addresses.
-      if (WaitHandle.WaitAny(new WaitHandle[] { StartEvent, result.AsyncWaitHandle }) == 1)
+      if (WaitHandle.WaitAny(new WaitHandle[] { StartEvent, ((IAsyncResult)run).AsyncWaitHandle }) == 1)
       {
-        run.EndInvoke(result);
+        run.GetAwaiter().GetResult();
       }
     }
 

@@ -6,6 +6,7 @@ namespace TellaLin.TelviLia.Core
     using System.Linq;
     using System.ServiceModel;
     using System.Threading;
+    using System.Threading.Tasks;
 
     using PrilaVia.Utils.IoC;
 
@@ -378,16 +379,15 @@ namespace TellaLin.TelviLia.Core
         /// </summary>
         public static void Start()
         {
-            // The hosts run on a pool thread, a background thread, so it never keeps the process
+            // The hosts run on their own background thread, which never keeps the process
             // alive once the foreground threads have ended.
-            var run = new Action(RunServiceHost);
-            var result = run.BeginInvoke(null, null);
+            var run = Task.Factory.StartNew(RunServiceHost, TaskCreationOptions.LongRunning);
             // Start blocks the caller until the worker has opened every host and set startEvent,
             // so the services are reachable when Start returns. If an Open throws, the run ends
-            // without setting it, and EndInvoke rethrows that exception to the caller.
-            if (WaitHandle.WaitAny(new WaitHandle[] { startEvent, result.AsyncWaitHandle }) == 1)
+            // without setting it, and GetResult rethrows that exception to the caller.
+            if (WaitHandle.WaitAny(new WaitHandle[] { startEvent, ((IAsyncResult)run).AsyncWaitHandle }) == 1)
             {
-                run.EndInvoke(result);
+                run.GetAwaiter().GetResult();
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 using PrilaVia.Utils.IoC;
 using Ninject;
 using TellaLin.Core.Services;
@@ -251,15 +252,14 @@ namespace TellaLin.Profiles.Core
         /// </summary>
         public static void Start()
         {
-            // A pool thread is a background thread; it does not keep the process alive if Stop is
+            // Its own thread is a background thread; it does not keep the process alive if Stop is
             // never called.
-            var run = new Action(RunServiceHost);
-            var result = run.BeginInvoke(null, null);
+            var run = Task.Factory.StartNew(RunServiceHost, TaskCreationOptions.LongRunning);
             // Start returns only after the worker thread has opened all seven hosts and set
-            // startEvent; if the run ends before that, EndInvoke rethrows its exception.
-            if (WaitHandle.WaitAny(new WaitHandle[] { startEvent, result.AsyncWaitHandle }) == 1)
+            // startEvent; if the run ends before that, GetResult rethrows its exception.
+            if (WaitHandle.WaitAny(new WaitHandle[] { startEvent, ((IAsyncResult)run).AsyncWaitHandle }) == 1)
             {
-                run.EndInvoke(result);
+                run.GetAwaiter().GetResult();
             }
         }
 
