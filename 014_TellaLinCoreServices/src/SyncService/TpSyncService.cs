@@ -87,28 +87,7 @@ namespace TellaLin.Core.Services.SyncService
 				                        		                                 });
 				                        	});
 
-				// The client may have closed or dropped its channel meanwhile; an exception here
-				// would be unhandled on the pool thread and end the process.
-				try
-				{
-					if (fault != null)
-					{
-						callback.SyncFailed(fault);
-					}
-					else
-					{
-						callback.SyncSucceeded();
-					}
-				}
-				catch (CommunicationException)
-				{
-				}
-				catch (TimeoutException)
-				{
-				}
-				catch (ObjectDisposedException)
-				{
-				}
+				SendFinalCallback(callback, fault);
 			});
 		}
 
@@ -159,29 +138,31 @@ namespace TellaLin.Core.Services.SyncService
 				                        		                                      });
 				                        	});
 
-				// The client may have closed or dropped its channel meanwhile; an exception here
-				// would be unhandled on the pool thread and end the process.
-				try
-				{
-					if (fault != null)
-					{
-						callback.SyncFailed(fault);
-					}
-					else
-					{
-						callback.SyncSucceeded();
-					}
-				}
-				catch (CommunicationException)
-				{
-				}
-				catch (TimeoutException)
-				{
-				}
-				catch (ObjectDisposedException)
-				{
-				}
+				SendFinalCallback(callback, fault);
 			});
+		}
+
+		/// <summary>
+		/// Sends the final callback, SyncFailed or SyncSucceeded. The client may have closed or
+		/// dropped its channel meanwhile; an exception here would be unhandled on the pool thread
+		/// and end the process.
+		/// </summary>
+		private static void SendFinalCallback(ITpSyncCallbackService callback, TpFault fault)
+		{
+			try
+			{
+				if (fault != null)
+				{
+					callback.SyncFailed(fault);
+				}
+				else
+				{
+					callback.SyncSucceeded();
+				}
+			}
+			catch (Exception exc) when (exc is CommunicationException || exc is TimeoutException || exc is ObjectDisposedException)
+			{
+			}
 		}
 	}
 }
