@@ -410,13 +410,13 @@ namespace TellaLin.HolidayEditor
         {
             foreach (IOfficialHoliday holiday in data.Holidays)
             {
-                if (data.MarkedAsCut && HolidayView.FindHolidayWithName(district, holiday.Name) == null)
-                {
-                    data.Parent.OfficialHolidays.Remove(holiday);
-                }
-
                 if (HolidayView.FindHolidayWithName(district, holiday.Name) == null)
                 {
+                    if (data.MarkedAsCut)
+                    {
+                        data.Parent.OfficialHolidays.Remove(holiday);
+                    }
+
                     district.OfficialHolidays.Add(holiday.Copy());
                 }
             }

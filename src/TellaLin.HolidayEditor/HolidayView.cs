@@ -334,17 +334,16 @@ namespace TellaLin.HolidayEditor
 
 			foreach( IOfficialHoliday holiday in data.Holidays )
 			{
-				// A cut removes each holiday from its source district only when no holiday of that
-				// name exists here, so one that is not added stays in its source.
-				if( data.MarkedAsCut && HolidayView.FindHolidayWithName( this.district, holiday.Name ) == null )
-				{
-					data.Parent.OfficialHolidays.Remove( holiday );
-				}
-
 				// Holidays are matched by name only; a pasted holiday whose name already exists in
-				// this district is skipped rather than duplicated.
+				// this district is skipped rather than duplicated, and a cut one then stays in its
+				// source.
 				if( HolidayView.FindHolidayWithName( this.district, holiday.Name ) == null )
 				{
+					if( data.MarkedAsCut )
+					{
+						data.Parent.OfficialHolidays.Remove( holiday );
+					}
+
 					// A copy of the holiday is stored, so the source and target districts never
 					// share one holiday instance.
 					this.district.OfficialHolidays.Add( holiday.Copy() );
