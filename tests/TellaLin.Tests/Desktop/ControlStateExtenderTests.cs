@@ -28,10 +28,7 @@ namespace TellaLin.Tests.Desktop
 				+ "<add key=\"cmdSave\" state=\"True\" />"
 				+ "<add key=\"cmdDelete\" check=\"CanEdit, CanDelete\" />"
 				+ "</Elements></section></StateSections></uipConfig>";
-			var section = (SerializableUIPConfigSection)new XmlSerializer(typeof(SerializableUIPConfigSection)).Deserialize(new StringReader(rules));
-			// The extender reads its rules once per entry assembly; the test host has no uiStates.config resource.
-			var cache = (Cache)typeof(ControlStateExtender).GetField("configCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			cache.Insert(Assembly.GetEntryAssembly().FullName, section, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration);
+			UseRules(rules);
 
 			using (var host = new Host())
 			{
@@ -55,9 +52,7 @@ namespace TellaLin.Tests.Desktop
 			const string rules = "<uipConfig><StateSections><section name=\"UserDefaultsControl\"><Elements>"
 				+ "<add key=\"txtPreviousSickdays\" check=\"IfNotDataLocked\" />"
 				+ "</Elements></section></StateSections></uipConfig>";
-			var section = (SerializableUIPConfigSection)new XmlSerializer(typeof(SerializableUIPConfigSection)).Deserialize(new StringReader(rules));
-			var cache = (Cache)typeof(ControlStateExtender).GetField("configCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			cache.Insert(Assembly.GetEntryAssembly().FullName, section, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration);
+			UseRules(rules);
 
 			using (var control = new UserDefaultsControl())
 			{
@@ -65,6 +60,17 @@ namespace TellaLin.Tests.Desktop
 
 				Assert.False(((TextBox)typeof(UserDefaultsControl).GetField("txtPreviousSickdays", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).Enabled);
 			}
+		}
+
+		/// <summary>
+		/// The extender reads its rules once per entry assembly; the test host has no uiStates.config resource, so the
+		/// rules are put into its cache.
+		/// </summary>
+		private static void UseRules(string rules)
+		{
+			var section = (SerializableUIPConfigSection)new XmlSerializer(typeof(SerializableUIPConfigSection)).Deserialize(new StringReader(rules));
+			var cache = (Cache)typeof(ControlStateExtender).GetField("configCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			cache.Insert(Assembly.GetEntryAssembly().FullName, section, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration);
 		}
 	}
 }
