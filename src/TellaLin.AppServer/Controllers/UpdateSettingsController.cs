@@ -154,9 +154,8 @@ namespace TellaLin.AppServer.Controllers
 				updateSettings.DayOfWeek = (DayOfWeek)Enum.Parse(typeof(DayOfWeek), model.SelectedDayOfWeek);
 				updateSettings.WeekOfMonth = int.Parse(model.SelectedWeekOfMonth);
 				updateSettings.UpdateTime = DateTime.Parse(model.UpdateInstallationTime);
-				// This reads the stored backup folder before the new one is saved below, so a
-				// folder changed in this post affects the backup flag only on the next save.
-				updateSettings.ForceDatabaseBackup = !string.IsNullOrEmpty(appSettings.BackupFolder);
+				// An empty folder is stored as "no backup" below, so it turns the backup off.
+				updateSettings.ForceDatabaseBackup = !string.IsNullOrEmpty(model.UpdateBackupFolder);
 
 				appSettings.SetUpdateEmailAddress(model.UpdateEmailAddress);
 				appSettings.SetClientDownloadUrl(model.SelectedClientDownloadUrl);

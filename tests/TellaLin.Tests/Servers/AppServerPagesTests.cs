@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using System.Threading;
 using PrilaVia.Utils.IoC;
+using PrilaVia.Utils.Registry;
 using TellaLin.Business;
 using TellaLin.Business.Updates;
 using TellaLin.Core.Wcf.Client.Mandant;
@@ -78,12 +80,19 @@ namespace TellaLin.Tests.Servers
             var settings = new NameValueCollection
             {
                 { "SelectedUpdateBehaviour", "InformAboutAvailableUpdate" }, { "SelectedDayOfWeek", "-1" }, { "SelectedWeekOfMonth", "0" },
-                { "UpdateInstallationTime", "02:00" }, { "UpdateEmailAddress", "admin@example.org" }, { "SelectedClientDownloadUrl", "" }, { "UpdateBackupFolder", "" }
+                { "UpdateInstallationTime", "02:00" }, { "UpdateEmailAddress", "admin@example.org" }, { "SelectedClientDownloadUrl", "" }, { "UpdateBackupFolder", Path.GetTempPath() }
             };
+            var updateCheck = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, "TellaLin\\TellaLin.ini", "UpdateCheck");
             var saved = server.Send("UpdateSettings", settings);
-            // A save sets the backup before updates from the folder stored so far: saved again (now without one), the
-            // other tests update without a backup.
+            updateCheck.ClearCache();
+            var backupWithFolder = updateCheck.GetValue("ForceDatabaseBackup", false);
+            // The folder cleared in the same post turns the backup off at once; the other tests update without one.
+            settings["UpdateBackupFolder"] = "";
             server.Send("UpdateSettings", settings);
+            updateCheck.ClearCache();
+
+            Assert.True(backupWithFolder);
+            Assert.False(updateCheck.GetValue("ForceDatabaseBackup", true));
 
             // Redirected back to the page, not to the error page (which signs the administrator out).
             Assert.EndsWith("/UpdateSettings", saved.Location);
