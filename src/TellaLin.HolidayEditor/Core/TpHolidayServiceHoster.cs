@@ -187,12 +187,27 @@ namespace TellaLin.HolidayEditor.Core
 
             // Closes asynchronously without waiting; EndClose, passed as the callback, completes
             // each close. The thread then ends, possibly before the hosts finish closing.
-            serviceHostTpAuthenticationService.BeginClose(serviceHostTpAuthenticationService.EndClose, null);
-            serviceHostSummaryService.BeginClose(serviceHostSummaryService.EndClose, null);
-            serviceHostWorkModelService.BeginClose(serviceHostWorkModelService.EndClose, null);
-            serviceHostUserGroupService.BeginClose(serviceHostUserGroupService.EndClose, null);
-            serviceHostLicensingService.BeginClose(serviceHostLicensingService.EndClose, null);
-            serviceHostUserProfileService.BeginClose(serviceHostUserProfileService.EndClose, null);
+            Close(serviceHostTpAuthenticationService);
+            Close(serviceHostSummaryService);
+            Close(serviceHostWorkModelService);
+            Close(serviceHostUserGroupService);
+            Close(serviceHostLicensingService);
+            Close(serviceHostUserProfileService);
+        }
+
+        /// <summary>
+        /// BeginClose throws on a faulted host, which would leave the hosts after it open; a faulted
+        /// host is aborted instead.
+        /// </summary>
+        private static void Close(ServiceHost host)
+        {
+            if (host.State == CommunicationState.Faulted)
+            {
+                host.Abort();
+                return;
+            }
+
+            host.BeginClose(host.EndClose, null);
         }
 
         public static void Start()

@@ -336,42 +336,57 @@ namespace TellaLin.TelviLia.Core
             // BeginClose starts closing the host without waiting for it, and EndClose is passed as
             // the completion callback. The thread issues all the closes one after another and then
             // returns, so nothing waits for any host to finish closing.
-            authenticationServiceHost.BeginClose(authenticationServiceHost.EndClose, null);
+            Close(authenticationServiceHost);
 
-            summaryServiceHost.BeginClose(summaryServiceHost.EndClose, null);
+            Close(summaryServiceHost);
 
-            customerServiceHost.BeginClose(customerServiceHost.EndClose, null);
+            Close(customerServiceHost);
 
-            timeEntryServiceHost.BeginClose(timeEntryServiceHost.EndClose, null);
+            Close(timeEntryServiceHost);
 
-            timeEntryLoggingServiceHost.BeginClose(timeEntryLoggingServiceHost.EndClose, null);
+            Close(timeEntryLoggingServiceHost);
 
-            commonTaskServiceHost.BeginClose(commonTaskServiceHost.EndClose, null);
+            Close(commonTaskServiceHost);
 
-            projectServiceHost.BeginClose(projectServiceHost.EndClose, null);
+            Close(projectServiceHost);
 
-            workModelServiceHost.BeginClose(workModelServiceHost.EndClose, null);
+            Close(workModelServiceHost);
 
-            userGroupServiceHost.BeginClose(userGroupServiceHost.EndClose, null);
+            Close(userGroupServiceHost);
 
-            holidayHost.BeginClose(holidayHost.EndClose, null);
+            Close(holidayHost);
 
-            licensingServiceHost.BeginClose(licensingServiceHost.EndClose, null);
+            Close(licensingServiceHost);
 
-            userProfileServiceHost.BeginClose(userProfileServiceHost.EndClose, null);
+            Close(userProfileServiceHost);
 
-            reportingServiceHost.BeginClose(reportingServiceHost.EndClose, null);
+            Close(reportingServiceHost);
 
-            configurationServiceHost.BeginClose(configurationServiceHost.EndClose, null);
+            Close(configurationServiceHost);
 
-            customFieldServiceHost.BeginClose(customFieldServiceHost.EndClose, null);
+            Close(customFieldServiceHost);
 
-            documentServiceHost.BeginClose(documentServiceHost.EndClose, null);
+            Close(documentServiceHost);
 
-            syncServiceHost.BeginClose(syncServiceHost.EndClose, null);
+            Close(syncServiceHost);
 
-            DataFoxServiceHost.BeginClose(DataFoxServiceHost.EndClose, null);
+            Close(DataFoxServiceHost);
 
+        }
+
+        /// <summary>
+        /// BeginClose throws on a faulted host, which would leave the hosts after it open; a faulted
+        /// host is aborted instead.
+        /// </summary>
+        private static void Close(ServiceHost host)
+        {
+            if (host.State == CommunicationState.Faulted)
+            {
+                host.Abort();
+                return;
+            }
+
+            host.BeginClose(host.EndClose, null);
         }
 
         /// <summary>

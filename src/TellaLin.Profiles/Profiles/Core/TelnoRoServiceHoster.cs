@@ -230,21 +230,36 @@ namespace TellaLin.Profiles.Core
 
             // Haenge des Wcf-Subsystems sind mit dem harten Close nicht immer zu vermeiden.
             // Dadurch wuerde der Thread nie beendet werden. BeginClose und EndClose loesen dieses Problem
-            authenticationHost.BeginClose(authenticationHost.EndClose, null);
+            Close(authenticationHost);
 
             // Each close runs asynchronously with EndClose as its callback. The thread finishes
             // without waiting for any host to finish closing.
-            summaryService.BeginClose(summaryService.EndClose, null);
+            Close(summaryService);
 
-            workModelHost.BeginClose(workModelHost.EndClose, null);
+            Close(workModelHost);
 
-            userGroupHost.BeginClose(userGroupHost.EndClose, null);
+            Close(userGroupHost);
 
-            holidayHost.BeginClose(holidayHost.EndClose, null);
+            Close(holidayHost);
 
-            licensingHost.BeginClose(licensingHost.EndClose, null);
+            Close(licensingHost);
 
-            userProfileHost.BeginClose(userProfileHost.EndClose, null);
+            Close(userProfileHost);
+        }
+
+        /// <summary>
+        /// BeginClose throws on a faulted host, which would leave the hosts after it open; a faulted
+        /// host is aborted instead.
+        /// </summary>
+        private static void Close(ServiceHost host)
+        {
+            if (host.State == CommunicationState.Faulted)
+            {
+                host.Abort();
+                return;
+            }
+
+            host.BeginClose(host.EndClose, null);
         }
 
         /// <summary>
