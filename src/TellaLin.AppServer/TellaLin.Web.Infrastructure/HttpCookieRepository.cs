@@ -38,7 +38,7 @@ namespace TellaLin.Web.Infrastructure
             HttpCookie cookie = httpContext.Request.Cookies.Get(cookieKey);
 
             if (cookie == null)
-                throw new ArgumentException("The cookie does not exists", "cookieKey");
+                cookie = new HttpCookie(cookieKey);
 
             cookie.Value = content;
             httpContext.Response.Cookies.Set(cookie);
