@@ -187,27 +187,12 @@ namespace TellaLin.HolidayEditor.Core
 
             // Closes asynchronously without waiting; EndClose, passed as the callback, completes
             // each close. The thread then ends, possibly before the hosts finish closing.
-            Close(serviceHostTpAuthenticationService);
-            Close(serviceHostSummaryService);
-            Close(serviceHostWorkModelService);
-            Close(serviceHostUserGroupService);
-            Close(serviceHostLicensingService);
-            Close(serviceHostUserProfileService);
-        }
-
-        /// <summary>
-        /// BeginClose throws on a faulted host, which would leave the hosts after it open; a faulted
-        /// host is aborted instead.
-        /// </summary>
-        private static void Close(ServiceHost host)
-        {
-            if (host.State == CommunicationState.Faulted)
-            {
-                host.Abort();
-                return;
-            }
-
-            host.BeginClose(host.EndClose, null);
+            serviceHostTpAuthenticationService.CloseOrAbort();
+            serviceHostSummaryService.CloseOrAbort();
+            serviceHostWorkModelService.CloseOrAbort();
+            serviceHostUserGroupService.CloseOrAbort();
+            serviceHostLicensingService.CloseOrAbort();
+            serviceHostUserProfileService.CloseOrAbort();
         }
 
         public static void Start()

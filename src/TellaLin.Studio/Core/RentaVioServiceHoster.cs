@@ -113,29 +113,14 @@ namespace TellaLin.Studio.Core
 
             // Closing is asynchronous and not awaited, and the thread is a background thread, so
             // process exit may cut the close short.
-            Close(tpAuthenticationService);
-            Close(timeEntryLoggingServiceHost);
-            Close(timeEntryServicee);
-            Close(customerService);
-            Close(projectServicee);
-            Close(commonTaskService);
-            Close(licensingService);
-            Close(customFieldService);
-        }
-
-        /// <summary>
-        /// BeginClose throws on a faulted host, which would leave the hosts after it open; a faulted
-        /// host is aborted instead.
-        /// </summary>
-        private static void Close(ServiceHost host)
-        {
-            if (host.State == CommunicationState.Faulted)
-            {
-                host.Abort();
-                return;
-            }
-
-            host.BeginClose(host.EndClose, null);
+            tpAuthenticationService.CloseOrAbort();
+            timeEntryLoggingServiceHost.CloseOrAbort();
+            timeEntryServicee.CloseOrAbort();
+            customerService.CloseOrAbort();
+            projectServicee.CloseOrAbort();
+            commonTaskService.CloseOrAbort();
+            licensingService.CloseOrAbort();
+            customFieldService.CloseOrAbort();
         }
 
         private static void OnFaultedState(object sender, EventArgs e)

@@ -94,12 +94,12 @@ namespace TellaLin.Synchronize.Core
 
 			// Closing is asynchronous. This method returns without waiting, so the hosts may still
 			// be closing after Stop has returned.
-			Close(svcAsyncHost);
-			Close(svcInfoHost);
-			Close(projectSvcHost);
-			Close(customerSvcHost);
-			Close(commonTaskSvcHost);
-			Close(svcHost);
+			svcAsyncHost.CloseOrAbort();
+			svcInfoHost.CloseOrAbort();
+			projectSvcHost.CloseOrAbort();
+			customerSvcHost.CloseOrAbort();
+			commonTaskSvcHost.CloseOrAbort();
+			svcHost.CloseOrAbort();
 		}
 
 		public static void Start()
@@ -118,21 +118,6 @@ namespace TellaLin.Synchronize.Core
 		{
 			// Only signals; it does not wait for the hosts to close.
 			StopEvent.Set();
-		}
-
-		/// <summary>
-		/// BeginClose throws on a faulted host, which would leave the hosts after it open; a faulted
-		/// host is aborted instead.
-		/// </summary>
-		private static void Close(ServiceHost host)
-		{
-			if (host.State == CommunicationState.Faulted)
-			{
-				host.Abort();
-				return;
-			}
-
-			host.BeginClose(host.EndClose, null);
 		}
 
 		private static void OnFaultedState(object sender, EventArgs e)

@@ -336,57 +336,42 @@ namespace TellaLin.TelviLia.Core
             // BeginClose starts closing the host without waiting for it, and EndClose is passed as
             // the completion callback. The thread issues all the closes one after another and then
             // returns, so nothing waits for any host to finish closing.
-            Close(authenticationServiceHost);
+            authenticationServiceHost.CloseOrAbort();
 
-            Close(summaryServiceHost);
+            summaryServiceHost.CloseOrAbort();
 
-            Close(customerServiceHost);
+            customerServiceHost.CloseOrAbort();
 
-            Close(timeEntryServiceHost);
+            timeEntryServiceHost.CloseOrAbort();
 
-            Close(timeEntryLoggingServiceHost);
+            timeEntryLoggingServiceHost.CloseOrAbort();
 
-            Close(commonTaskServiceHost);
+            commonTaskServiceHost.CloseOrAbort();
 
-            Close(projectServiceHost);
+            projectServiceHost.CloseOrAbort();
 
-            Close(workModelServiceHost);
+            workModelServiceHost.CloseOrAbort();
 
-            Close(userGroupServiceHost);
+            userGroupServiceHost.CloseOrAbort();
 
-            Close(holidayHost);
+            holidayHost.CloseOrAbort();
 
-            Close(licensingServiceHost);
+            licensingServiceHost.CloseOrAbort();
 
-            Close(userProfileServiceHost);
+            userProfileServiceHost.CloseOrAbort();
 
-            Close(reportingServiceHost);
+            reportingServiceHost.CloseOrAbort();
 
-            Close(configurationServiceHost);
+            configurationServiceHost.CloseOrAbort();
 
-            Close(customFieldServiceHost);
+            customFieldServiceHost.CloseOrAbort();
 
-            Close(documentServiceHost);
+            documentServiceHost.CloseOrAbort();
 
-            Close(syncServiceHost);
+            syncServiceHost.CloseOrAbort();
 
-            Close(DataFoxServiceHost);
+            DataFoxServiceHost.CloseOrAbort();
 
-        }
-
-        /// <summary>
-        /// BeginClose throws on a faulted host, which would leave the hosts after it open; a faulted
-        /// host is aborted instead.
-        /// </summary>
-        private static void Close(ServiceHost host)
-        {
-            if (host.State == CommunicationState.Faulted)
-            {
-                host.Abort();
-                return;
-            }
-
-            host.BeginClose(host.EndClose, null);
         }
 
         /// <summary>

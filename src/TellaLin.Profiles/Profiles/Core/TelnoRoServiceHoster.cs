@@ -230,36 +230,21 @@ namespace TellaLin.Profiles.Core
 
             // Haenge des Wcf-Subsystems sind mit dem harten Close nicht immer zu vermeiden.
             // Dadurch wuerde der Thread nie beendet werden. BeginClose und EndClose loesen dieses Problem
-            Close(authenticationHost);
+            authenticationHost.CloseOrAbort();
 
             // Each close runs asynchronously with EndClose as its callback. The thread finishes
             // without waiting for any host to finish closing.
-            Close(summaryService);
+            summaryService.CloseOrAbort();
 
-            Close(workModelHost);
+            workModelHost.CloseOrAbort();
 
-            Close(userGroupHost);
+            userGroupHost.CloseOrAbort();
 
-            Close(holidayHost);
+            holidayHost.CloseOrAbort();
 
-            Close(licensingHost);
+            licensingHost.CloseOrAbort();
 
-            Close(userProfileHost);
-        }
-
-        /// <summary>
-        /// BeginClose throws on a faulted host, which would leave the hosts after it open; a faulted
-        /// host is aborted instead.
-        /// </summary>
-        private static void Close(ServiceHost host)
-        {
-            if (host.State == CommunicationState.Faulted)
-            {
-                host.Abort();
-                return;
-            }
-
-            host.BeginClose(host.EndClose, null);
+            userProfileHost.CloseOrAbort();
         }
 
         /// <summary>
