@@ -33,6 +33,11 @@ namespace TellaLin.Tests.Servers
     /// </summary>
     public sealed class RunningAppServer : IDisposable
     {
+        private static readonly string HostFolder = Path.GetDirectoryName(typeof(RunningAppServer).Assembly.Location).Replace(Path.Combine("tests", "TellaLin.Tests"), Path.Combine("projects", "TellaLin.AppServer.Host"));
+
+        /// <summary>The host's account store, deleted before each start.</summary>
+        internal static readonly string MembershipFile = Path.Combine(HostFolder, "www", "App_Data", "AppServerMembership.sqlite");
+
         private readonly MachineSettings found = new MachineSettings();
         private readonly Process process;
 
@@ -43,8 +48,8 @@ namespace TellaLin.Tests.Servers
         /// <summary>Runs prepare with the server's address before the server starts.</summary>
         internal RunningAppServer(Action<string> prepare)
         {
-            var host = Path.Combine(Path.GetDirectoryName(typeof(RunningAppServer).Assembly.Location).Replace(Path.Combine("tests", "TellaLin.Tests"), Path.Combine("projects", "TellaLin.AppServer.Host")), "TellaLin.AppServer.Host.exe");
-            File.Delete(Path.Combine(Path.GetDirectoryName(host), "www", "App_Data", "AppServerMembership.sqlite"));
+            var host = Path.Combine(HostFolder, "TellaLin.AppServer.Host.exe");
+            File.Delete(MembershipFile);
             Url = TellaLin.Tests.CoreServices.CoreServiceSetup.FreeLoopbackAddress() + "/";
             prepare?.Invoke(Url);
             process = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + host + "\" " + new Uri(Url).Port) { UseShellExecute = false, RedirectStandardOutput = true } };
@@ -216,7 +221,7 @@ namespace TellaLin.Tests.Servers
             // Unlocked as the unlock mail's link does.
             using (var persister = new PrilaVia.Data.SqlitePersister())
             {
-                persister.Connect(Path.Combine(Path.GetDirectoryName(typeof(RunningAppServer).Assembly.Location).Replace(Path.Combine("tests", "TellaLin.Tests"), Path.Combine("projects", "TellaLin.AppServer.Host")), "www", "App_Data", "AppServerMembership.sqlite"));
+                persister.Connect(RunningAppServer.MembershipFile);
                 persister.Execute("UPDATE AppServerUsers SET FailedAttempts = 0, IsLockedOut = 0");
             }
 
