@@ -571,7 +571,8 @@ namespace TellaLin.Core.Wcf.Client.Mandant
 					// tenants on one host that differ only by path each get their own requests. A
 					// request outside every tenant's path gets the first entry whose base URL starts
 					// with scheme, host and port.
-					var mandantenConfiguration = this.MandantenConfigurations.Where(m => (requestAuthority + requestUrl.AbsolutePath.TrimEnd('/') + "/").StartsWith(m.ApplicationBaseUrl + "/", StringComparison.InvariantCultureIgnoreCase)).OrderByDescending(m => m.ApplicationBaseUrl.Length).FirstOrDefault()
+					var requestPath = requestAuthority + requestUrl.AbsolutePath.TrimEnd('/') + "/";
+					var mandantenConfiguration = this.MandantenConfigurations.Where(m => requestPath.StartsWith(m.ApplicationBaseUrl.TrimEnd('/') + "/", StringComparison.InvariantCultureIgnoreCase)).OrderByDescending(m => m.ApplicationBaseUrl.Length).FirstOrDefault()
 						?? this.MandantenConfigurations.FirstOrDefault(m => m.ApplicationBaseUrl.StartsWith(requestAuthority, StringComparison.InvariantCultureIgnoreCase));
 
 					if(mandantenConfiguration != null)
